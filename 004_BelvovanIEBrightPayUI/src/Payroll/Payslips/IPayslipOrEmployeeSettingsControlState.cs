@@ -1,0 +1,13 @@
+namespace Belvovan.IE.BrightPay.UI.Payroll.Payslips;
+
+/// <summary>
+/// NoPayslips is the first member and so the default.
+/// </summary>
+public enum IPayslipOrEmployeeSettingsControlState
+{
+    NoPayslips,
+    NoRpns,
+    RpnMatched,
+    RpnNotMatched,
+    RpnOther,
+}

@@ -1,0 +1,7 @@
+namespace Belvovan.IE.BrightPay.UI.Payroll.Payslips;
+
+internal enum ProxyDeductionTypeType
+{
+    CwpsDeduction,
+    NeciDeduction,
+}

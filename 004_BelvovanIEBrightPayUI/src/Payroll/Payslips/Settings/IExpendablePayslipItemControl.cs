@@ -1,0 +1,6 @@
+namespace Belvovan.IE.BrightPay.UI.Payroll.Payslips.Settings;
+
+internal interface IExpendablePayslipItemControl
+{
+    bool IsExpendable();
+}

@@ -1,0 +1,21 @@
+using System.Windows;
+using Belvovan.UK.BrightPay.Controls;
+using Belvovan.UK.BrightPay.Data;
+
+namespace Belvovan.UK.BrightPay.UI.Employees.Calendar
+{
+    /// <summary>
+    /// Interaction logic for the CalendarDialog.
+    /// </summary>
+    public partial class CalendarDialog : Belvovan.UK.BrightPay.Controls.Window
+    {
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        public CalendarDialog()
+        {
+            // Loads the XAML content; this constructor does no other setup.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,479 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Linq;
+using Belvovan.UK.BrightPay.Data;
+using Belvovan.UK.BrightPay.Data.Importing;
+using Belvovan.UK.Workings;
+
+namespace Belvovan.UK.BrightPay.Importing
+{
+	public partial class BrightPayImporter : IImporter
+	{
+		/// <summary>
+		/// Reads every deduction type row into the list. The source Id is kept as ImportedId, which
+		/// suggests the new model gives its own keys, while Guid and Name keep their column names.
+		/// </summary>
+		private static void ImportDeductionTypes(SQLiteConnection connection, List<DeductionType> deductionTypes)
+		{
+			using (SQLiteCommand command = connection.CreateCommand())
+			{
+				command.CommandText = "SELECT * FROM DeductionTypes";
+
+				using (SQLiteDataReader reader = command.ExecuteReader())
+				{
+					while (reader.Read())
+					{
+						DeductionType type = new DeductionType();
+						// Storing the source Id as ImportedId keeps it available for resolving
+						// references from other imported rows.
+						GetDataReaderFieldValue(reader, "Id", type, "ImportedId");
+						GetDataReaderFieldValue(reader, "Guid", type, "Guid");
+						GetDataReaderFieldValue(reader, "Name", type, "Name");
+						// When no target property is named, the field goes to the property with
+						// the same name as the column.
+						GetDataReaderFieldValue(reader, "IsDeductedBeforePaye", type);
+						GetDataReaderFieldValue(reader, "IsDeductedBeforeNationalInsurance", type);
+						GetDataReaderFieldValue(reader, "IsDeductedBeforeEmployeePension", type);
+						GetDataReaderFieldValue(reader, "IsDeductedBeforeEmployerPension", type);
+						GetDataReaderFieldValue(reader, "IsDeductedBeforeCisDeduction", type);
+						GetDataReaderFieldValue(reader, "CalculationMethod", type);
+						GetDataReaderFieldValue(reader, "Amount", type);
+						GetDataReaderFieldValue(reader, "RepetitionMethod", type);
+						GetDataReaderFieldValue(reader, "IsAvailableToEmployees", type);
+						GetDataReaderFieldValue(reader, "IsAvailableToSubcontractors", type);
+
+						deductionTypes.Add(type);
+					}
+
+					// The reader is closed explicitly; the using block would also dispose it.
+					reader.Close();
+				}
+			}
+		}
+
+		private static void ImportHourlyRates(SQLiteConnection connection, List<HourlyRate> hourlyRates)
+		{
+			using (SQLiteCommand command = connection.CreateCommand())
+			{
+				// Only rates that are not tied to an employee, or whose employee is not deceased
+				// and either has no leave date or left on or after the start of the payroll
+				// calendar, are imported. The date is written into the SQL as yyyy-MM-dd text, so
+				// the comparison is a string comparison and relies on LeaveDate being stored in
+				// the same format.
+				command.CommandText = $@"SELECT * FROM HourlyRates WHERE (EmployeeId IS NULL OR EmployeeId IN (SELECT [Id] FROM [Employees] WHERE IsDeceased = 0 AND (Employees.LeaveDate IS NULL OR Employees.LeaveDate >= '{Constants.StartOfPayrollCalendar:yyyy-MM-dd}')))";
+
+				using (SQLiteDataReader reader = command.ExecuteReader())
+				{
+					while (reader.Read())
+					{
+						HourlyRate type = new HourlyRate();
+						GetDataReaderFieldValue(reader, "Id", type, "ImportedId");
+						GetDataReaderFieldValue(reader, "Guid", type);
+						GetDataReaderFieldValue(reader, "EmployeeId", type);
+						GetDataReaderFieldValue(reader, "SubcontractorId", type);
+						GetDataReaderFieldValue(reader, "Rate", type);
+						GetDataReaderFieldValue(reader, "Description", type);
+						GetDataReaderFieldValue(reader, "IsOvertime", type);
+						GetDataReaderFieldValue(reader, "IsPayeDeducted", type);
+						GetDataReaderFieldValue(reader, "IsNationalInsuranceDeducted", type);
+						GetDataReaderFieldValue(reader, "IsEmployeePensionDeducted", type);
+						GetDataReaderFieldValue(reader, "IsEmployerPensionDeducted", type);
+						GetDataReaderFieldValue(reader, "IsCisDeductionDeducted", type);
+						GetDataReaderFieldValue(reader, "IsAccrueAnnualLeave", type);
+						GetDataReaderFieldValue(reader, "IsContributesToMinimumWageGross", type);
+						GetDataReaderFieldValue(reader, "IsAvailableToEmployees", type);
+						GetDataReaderFieldValue(reader, "IsAvailableToSubcontractors", type);
+
+						hourlyRates.Add(type);
+					}
+
+					reader.Close();
+				}
+			}
+		}
+
+		private static void ImportDailyRates(SQLiteConnection connection, List<DailyRate> dailyRates)
+		{
+			using (SQLiteCommand command = connection.CreateCommand())
+			{
+				// Uses the same employee filter as hourly rates, so daily and hourly rates for a
+				// given employee are either both imported or both skipped.
+				command.CommandText = $@"SELECT * FROM DailyRates WHERE (EmployeeId IS NULL OR EmployeeId IN (SELECT [Id] FROM [Employees] WHERE IsDeceased = 0 AND (Employees.LeaveDate IS NULL OR Employees.LeaveDate >= '{Constants.StartOfPayrollCalendar:yyyy-MM-dd}')))";
+
+				using (SQLiteDataReader reader = command.ExecuteReader())
+				{
+					while (reader.Read())
+					{
+						DailyRate type = new DailyRate();
+						GetDataReaderFieldValue(reader, "Id", type, "ImportedId");
+						GetDataReaderFieldValue(reader, "Guid", type);
+						GetDataReaderFieldValue(reader, "EmployeeId", type);
+						GetDataReaderFieldValue(reader, "SubcontractorId", type);
+						GetDataReaderFieldValue(reader, "Rate", type);
+						GetDataReaderFieldValue(reader, "Description", type);
+						GetDataReaderFieldValue(reader, "IsOvertime", type);
+						GetDataReaderFieldValue(reader, "IsPayeDeducted", type);
+						GetDataReaderFieldValue(reader, "IsNationalInsuranceDeducted", type);
+						GetDataReaderFieldValue(reader, "IsEmployeePensionDeducted", type);
+						GetDataReaderFieldValue(reader, "IsEmployerPensionDeducted", type);
+						GetDataReaderFieldValue(reader, "IsCisDeductionDeducted", type);
+						GetDataReaderFieldValue(reader, "IsContributesToMinimumWageGross", type);
+						GetDataReaderFieldValue(reader, "IsAvailableToEmployees", type);
+						GetDataReaderFieldValue(reader, "IsAvailableToSubcontractors", type);
+
+						dailyRates.Add(type);
+					}
+
+					reader.Close();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Piece rates are not filtered by employee, unlike hourly and daily rates.
+		/// </summary>
+		private static void ImportPieceRates(SQLiteConnection connection, List<PieceRate> pieceRates)
+		{
+			using (SQLiteCommand command = connection.CreateCommand())
+			{
+				command.CommandText = "SELECT * FROM [PieceRates]";
+
+				using (SQLiteDataReader reader = command.ExecuteReader())
+				{
+					while (reader.Read())
+					{
+						PieceRate type = new PieceRate();
+						GetDataReaderFieldValue(reader, "Id", type, "ImportedId");
+						GetDataReaderFieldValue(reader, "Guid", type);
+						GetDataReaderFieldValue(reader, "Name", type);
+						GetDataReaderFieldValue(reader, "Description", type);
+						GetDataReaderFieldValue(reader, "OverridingTitleForm", type);
+						GetDataReaderFieldValue(reader, "OverridingSingularForm", type);
+						GetDataReaderFieldValue(reader, "OverridingPluralForm", type);
+						GetDataReaderFieldValue(reader, "DefaultRate", type);
+						GetDataReaderFieldValue(reader, "IsAvailableToEmployees", type);
+						GetDataReaderFieldValue(reader, "IsPayeDeducted", type);
+						GetDataReaderFieldValue(reader, "IsNationalInsuranceDeducted", type);
+						GetDataReaderFieldValue(reader, "IsEmployeePensionDeducted", type);
+						GetDataReaderFieldValue(reader, "IsEmployerPensionDeducted", type);
+						GetDataReaderFieldValue(reader, "IsAvailableToSubcontractors", type);
+						GetDataReaderFieldValue(reader, "IsCisDeductionDeducted", type);
+						GetDataReaderFieldValue(reader, "IsContributesToMinimumWageGross", type);
+
+						pieceRates.Add(type);
+					}
+
+					reader.Close();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Bank account Id is copied into Id rather than ImportedId, so the source key is kept as
+		/// the account's own key.
+		/// </summary>
+		private static void ImportBankAccounts(SQLiteConnection connection, List<BankAccount> bankAccounts)
+		{
+			using (SQLiteCommand command = connection.CreateCommand())
+			{
+				command.CommandText = "SELECT * FROM [BankAccounts]";
+
+				using (SQLiteDataReader reader = command.ExecuteReader())
+				{
+					while (reader.Read())
+					{
+						BankAccount type = new BankAccount();
+						GetDataReaderFieldValue(reader, "Id", type);
+						GetDataReaderFieldValue(reader, "IsPrimary", type);
+						GetDataReaderFieldValue(reader, "Bank", type);
+						GetDataReaderFieldValue(reader, "Branch", type);
+						GetDataReaderFieldValue(reader, "SortCode", type);
+						GetDataReaderFieldValue(reader, "AccountName", type);
+						GetDataReaderFieldValue(reader, "AccountNumber", type);
+						GetDataReaderFieldValue(reader, "Reference", type);
+						GetDataReaderFieldValue(reader, "BankFileTemplateName", type);
+						GetDataReaderFieldValue(reader, "UserId", type);
+						GetDataReaderFieldValue(reader, "VolumeId", type);
+						GetDataReaderFieldValue(reader, "BacsFileName", type);
+						GetDataReaderFieldValue(reader, "BacsFileNumber", type);
+
+						bankAccounts.Add(type);
+					}
+
+					reader.Close();
+				}
+			}
+		}
+
+		private static void ImportPensionSchemes(SQLiteConnection connection, List<PensionScheme> pensionSchemes)
+		{
+			using (SQLiteCommand command = connection.CreateCommand())
+			{
+				command.CommandText = "SELECT * FROM [PensionSchemes]";
+
+				using (SQLiteDataReader reader = command.ExecuteReader())
+				{
+					while (reader.Read())
+					{
+						PensionScheme type = new PensionScheme();
+						GetDataReaderFieldValue(reader, "Id", type, "ImportedId");
+						GetDataReaderFieldValue(reader, "Guid", type);
+						GetDataReaderFieldValue(reader, "Name", type);
+						GetDataReaderFieldValue(reader, "Reference", type);
+						GetDataReaderFieldValue(reader, "TaxReliefMethod", type);
+						GetDataReaderFieldValue(reader, "DefaultEmployeeContributionType", type);
+						GetDataReaderFieldValue(reader, "DefaultEmployeeContribution", type);
+						GetDataReaderFieldValue(reader, "DefaultEmployeeAdditionalVoluntaryContributionType", type);
+						GetDataReaderFieldValue(reader, "DefaultEmployeeAdditionalVoluntaryContribution", type);
+						GetDataReaderFieldValue(reader, "DefaultEmployerContributionType", type);
+						GetDataReaderFieldValue(reader, "DefaultEmployerContribution", type);
+						GetDataReaderFieldValue(reader, "DefaultEmployerAdditionalVoluntaryContributionType", type);
+						GetDataReaderFieldValue(reader, "DefaultEmployerAdditionalVoluntaryContribution", type);
+						// A lower limit of exactly 6240 is replaced with the current annual
+						// qualifying earnings lower limit; any other value is kept as entered. For
+						// example, 6240 becomes the current constant, while 6000 stays 6000.
+						GetDataReaderFieldValue(reader, "ContributionBandLowerLimit", type, x => Equals(x, 6240m) ? Constants.AutoEnrolment.QualifyingEarningsLowerLimit[PeriodType.Annually] : x);
+						// An upper limit of exactly 50270 is replaced with the current annual
+						// qualifying earnings upper limit. The test uses Equals against a boxed
+						// decimal, so it only matches when the field value is a decimal; a value
+						// of another numeric type passes through unchanged.
+						GetDataReaderFieldValue(reader, "ContributionBandUpperLimit", type, x => Equals(x, 50270m) ? Constants.AutoEnrolment.QualifyingEarningsUpperLimit[PeriodType.Annually] : x);
+						GetDataReaderFieldValue(reader, "AddressLine1", type);
+						GetDataReaderFieldValue(reader, "AddressLine2", type);
+						GetDataReaderFieldValue(reader, "AddressLine3", type);
+						GetDataReaderFieldValue(reader, "AddressLine4", type);
+						GetDataReaderFieldValue(reader, "PostCode", type);
+						GetDataReaderFieldValue(reader, "Phone", type);
+						GetDataReaderFieldValue(reader, "PaymentMethod", type);
+						GetDataReaderFieldValue(reader, "PaymentBankName", type);
+						GetDataReaderFieldValue(reader, "PaymentBankBranch", type);
+						GetDataReaderFieldValue(reader, "PaymentBankSortCode", type);
+						GetDataReaderFieldValue(reader, "PaymentBankAccountName", type);
+						GetDataReaderFieldValue(reader, "PaymentBankAccountNumber", type);
+						GetDataReaderFieldValue(reader, "PaymentBankReference", type);
+
+						pensionSchemes.Add(type);
+					}
+
+					reader.Close();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Account Id is kept as Id, not ImportedId, because ImportAeQualifyingSchemes matches
+		/// schemes to accounts on this value.
+		/// </summary>
+		private static void ImportAeAccounts(SQLiteConnection connection, List<AeAccount> aeAccounts)
+		{
+			using (SQLiteCommand command = connection.CreateCommand())
+			{
+				command.CommandText = "SELECT * FROM [AeAccounts]";
+
+				using (SQLiteDataReader reader = command.ExecuteReader())
+				{
+					while (reader.Read())
+					{
+						AeAccount type = new AeAccount();
+						GetDataReaderFieldValue(reader, "Id", type);
+						GetDataReaderFieldValue(reader, "Guid", type);
+						GetDataReaderFieldValue(reader, "Type", type);
+						GetDataReaderFieldValue(reader, "Reference", type);
+						GetDataReaderFieldValue(reader, "SubmissionMethod", type);
+						GetDataReaderFieldValue(reader, "ApiUserId", type);
+						GetDataReaderFieldValue(reader, "EncryptedApiPassword", type);
+						GetDataReaderFieldValue(reader, "EnrolmentSubmissionStatus", type);
+						GetDataReaderFieldValue(reader, "IsIgnoringValidateSetupErrors", type);
+						GetDataReaderFieldValue(reader, "Attributes", type);
+
+						aeAccounts.Add(type);
+					}
+
+					reader.Close();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Reads qualifying schemes and attaches each one to the already-loaded auto-enrolment
+		/// account named by its AeAccountId. ImportAeAccounts must run first with the same list, or
+		/// no scheme gets attached. Every scheme is still added to aeQualifyingSchemes, including
+		/// one whose account id is null or matches no loaded account.
+		/// </summary>
+		private static void ImportAeQualifyingSchemes(SQLiteConnection connection, List<AeAccount> aeAccounts, List<AeQualifyingScheme> aeQualifyingSchemes)
+		{
+			using (SQLiteCommand command = connection.CreateCommand())
+			{
+				command.CommandText = "SELECT * FROM [AeQualifyingSchemes]";
+
+				using (SQLiteDataReader dr = command.ExecuteReader())
+				{
+					while (dr.Read())
+					{
+						AeQualifyingScheme scheme = new AeQualifyingScheme();
+						GetDataReaderFieldValue(dr, "Id", scheme, "ImportedId");
+						GetDataReaderFieldValue(dr, "Guid", scheme);
+						GetDataReaderFieldValue(dr, "Name", scheme);
+						GetDataReaderFieldValue(dr, "Reference", scheme);
+						GetDataReaderFieldValue(dr, "AeContributionLevel", scheme);
+						GetDataReaderFieldValue(dr, "AeEarningsBasis", scheme);
+						GetDataReaderFieldValue(dr, "Phase1EmployerContributionRate", scheme);
+						GetDataReaderFieldValue(dr, "Phase1EmployeeContributionRate", scheme);
+						GetDataReaderFieldValue(dr, "Phase2EmployerContributionRate", scheme);
+						GetDataReaderFieldValue(dr, "Phase2EmployeeContributionRate", scheme);
+						GetDataReaderFieldValue(dr, "Phase3EmployerContributionRate", scheme);
+						GetDataReaderFieldValue(dr, "Phase3EmployeeContributionRate", scheme);
+						// The same override as the pension scheme band limits: only an exact 6240
+						// overriding lower limit is swapped for the current annual constant, so a
+						// scheme-specific figure is preserved.
+						GetDataReaderFieldValue(dr, "OverridingQualifyingEarningsLowerLimit", scheme, x => Equals(x, 6240m) ? Constants.AutoEnrolment.QualifyingEarningsLowerLimit[PeriodType.Annually] : x);
+						// Only an exact 50270 overriding upper limit is swapped for the current
+						// annual constant; other overrides are kept.
+						GetDataReaderFieldValue(dr, "OverridingQualifyingEarningsUpperLimit", scheme, x => Equals(x, 50270m) ? Constants.AutoEnrolment.QualifyingEarningsUpperLimit[PeriodType.Annually] : x);
+						GetDataReaderFieldValue(dr, "DefaultEmployeeContributionFixedAmount", scheme);
+						GetDataReaderFieldValue(dr, "DefaultEmployerContributionFixedAmount", scheme);
+						GetDataReaderFieldValue(dr, "Nest_PaymentInstructions", scheme);
+
+						aeQualifyingSchemes.Add(scheme);
+
+						// A null or DBNull account id leaves the scheme unattached rather than
+						// failing the cast below.
+						if (dr["AeAccountId"] != null && !(dr["AeAccountId"] is DBNull))
+						{
+							// The cast assumes the column holds a 64-bit integer; another stored
+							// type would throw here. If two accounts share an id, only the first
+							// gets the scheme.
+							AeAccount account = aeAccounts.FirstOrDefault(e => e.Id == (long)dr["AeAccountId"]);
+							// An id with no matching account is skipped silently.
+							account?.Schemes.Add(scheme);
+						}
+					}
+
+					dr.Close();
+				}
+			}
+		}
+
+		private static void ImportSavingsSchemes(SQLiteConnection connection, List<SavingsScheme> savingsSchemes)
+		{
+			using (SQLiteCommand command = connection.CreateCommand())
+			{
+				command.CommandText = "SELECT * FROM [SavingsSchemes]";
+
+				using (SQLiteDataReader reader = command.ExecuteReader())
+				{
+					while (reader.Read())
+					{
+						SavingsScheme type = new SavingsScheme();
+						GetDataReaderFieldValue(reader, "Id", type, "ImportedId");
+						GetDataReaderFieldValue(reader, "Guid", type);
+						GetDataReaderFieldValue(reader, "Name", type);
+						GetDataReaderFieldValue(reader, "DefaultEmployeeContributionType", type);
+						GetDataReaderFieldValue(reader, "DefaultEmployeeContribution", type);
+						GetDataReaderFieldValue(reader, "DefaultEmployerContributionType", type);
+						GetDataReaderFieldValue(reader, "DefaultEmployerContribution", type);
+						GetDataReaderFieldValue(reader, "IsEmployerWithdrawlNicFree", type);
+
+						savingsSchemes.Add(type);
+					}
+
+					reader.Close();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Mapping Id is kept as Id because ImportNominalLedgerItems matches items to mappings on
+		/// this value.
+		/// </summary>
+		private static void ImportNominalLedgerMappings(SQLiteConnection connection, List<NominalLedgerMapping> nominalLedgerMappings)
+		{
+			using (SQLiteCommand command = connection.CreateCommand())
+			{
+				command.CommandText = "SELECT * FROM [NominalLedgerMappings]";
+
+				using (SQLiteDataReader reader = command.ExecuteReader())
+				{
+					while (reader.Read())
+					{
+						NominalLedgerMapping type = new NominalLedgerMapping();
+						GetDataReaderFieldValue(reader, "Id", type);
+						GetDataReaderFieldValue(reader, "Target", type);
+						GetDataReaderFieldValue(reader, "Name", type);
+						GetDataReaderFieldValue(reader, "Rollup", type);
+						GetDataReaderFieldValue(reader, "SubmissionMethod", type);
+						GetDataReaderFieldValue(reader, "ApiCustomFieldTemplates", type);
+						GetDataReaderFieldValue(reader, "CsvCustomFieldTemplates", type);
+						GetDataReaderFieldValue(reader, "IsTracking", type);
+						GetDataReaderFieldValue(reader, "TrackingCategoryName", type);
+						GetDataReaderFieldValue(reader, "IsAgent", type);
+						GetDataReaderFieldValue(reader, "CompanyName", type);
+						GetDataReaderFieldValue(reader, "CompanyIdentifier", type);
+
+						nominalLedgerMappings.Add(type);
+					}
+
+					reader.Close();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Adds ledger items to mappings already loaded by ImportNominalLedgerMappings, so that
+		/// must run first with the same list. Items whose mapping id matches no loaded mapping are
+		/// dropped and appear nowhere.
+		/// </summary>
+		private static void ImportNominalLedgerItems(SQLiteConnection connection, List<NominalLedgerMapping> nominalLedgerMappings)
+		{
+			using (SQLiteCommand command = connection.CreateCommand())
+			{
+				command.CommandText = "SELECT * FROM NominalLedgerItems";
+
+				using (SQLiteDataReader dr = command.ExecuteReader())
+				{
+					while (dr.Read())
+					{
+						// The cast to long throws if NominalLedgerMappingId is DBNull, unlike the
+						// account id in ImportAeQualifyingSchemes, which is checked first.
+						NominalLedgerMapping mapping = nominalLedgerMappings.FirstOrDefault(e => e.Id == (long)dr["NominalLedgerMappingId"]);
+						// The cast to object forces a reference comparison, bypassing any
+						// overloaded equality operator on the mapping type.
+						if ((object)mapping != null)
+						{
+							NominalLedgerItem item = new NominalLedgerItem();
+							GetDataReaderFieldValue(dr, "Id", item);
+							GetDataReaderFieldValue(dr, "NominalLedgerMappingId", item);
+							GetDataReaderFieldValue(dr, "Type", item);
+							GetDataReaderFieldValue(dr, "ApiCode", item);
+							GetDataReaderFieldValue(dr, "ApiDescription", item);
+							GetDataReaderFieldValue(dr, "CsvCode", item);
+							GetDataReaderFieldValue(dr, "CsvDescription", item);
+							GetDataReaderFieldValue(dr, "IsVariation", item);
+							GetDataReaderFieldValue(dr, "PeriodTypeId", item);
+							// The department id is kept as an imported value instead of the item's
+							// own department field, since it refers to a row id in the source
+							// file.
+							GetDataReaderFieldValue(dr, "DepartmentId", item, "ImportedDepartmentId");
+							GetDataReaderFieldValue(dr, "IsDirector", item);
+							GetDataReaderFieldValue(dr, "PeriodRateName", item);
+							GetDataReaderFieldValue(dr, "DailyRateName", item);
+							GetDataReaderFieldValue(dr, "HourlyRateName", item);
+							GetDataReaderFieldValue(dr, "PieceRateName", item);
+							GetDataReaderFieldValue(dr, "StatutoryPayName", item);
+							GetDataReaderFieldValue(dr, "AdditionName", item);
+							GetDataReaderFieldValue(dr, "DeductionName", item);
+							GetDataReaderFieldValue(dr, "PensionSchemeName", item);
+							GetDataReaderFieldValue(dr, "SavingsSchemeName", item);
+							GetDataReaderFieldValue(dr, "Order", item);
+
+							mapping.Items.Add(item);
+						}
+					}
+
+					dr.Close();
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,15 @@
+namespace Belvovan.BrightPay.Cloud.Client.Models
+{
+    /// <summary>
+    /// Failed is 1 here but -1 in PadEmployeeState, so never cast between the two.
+    /// </summary>
+    public enum PayrollRequestStatus
+    {
+        Active = 0,
+        Failed = 1,
+        Completed = 2,
+        Canceled = 3,
+        Delete = 4,
+        Rejected = 5
+    }
+}

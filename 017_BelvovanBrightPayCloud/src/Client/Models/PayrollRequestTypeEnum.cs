@@ -1,0 +1,13 @@
+namespace Belvovan.BrightPay.Cloud.Client.Models
+{
+    /// <summary>
+    /// Numbering starts at 1, so the default value 0 matches no named member.
+    /// </summary>
+    public enum PayrollRequestTypeEnum
+    {
+        ResetPassword = 1,
+        EditDetails = 2,
+        RequestLeave = 3,
+        RevenuePayment = 4
+    }
+}

@@ -1,0 +1,13 @@
+namespace Belvovan.IE.Payroll {
+    /// <summary>
+    /// How a recorded step value is formatted for display.
+    /// </summary>
+    public enum StepByStepInstructionValueFormat {
+        String,
+        N,
+        N02,
+        Monetary,
+        Percentage,
+        Date,
+    }
+}

@@ -1,0 +1,10 @@
+namespace Belvovan.IE.Payroll._2012 {
+    /// <summary>
+    /// How PAYE is accumulated across periods for a payslip.
+    /// </summary>
+    public enum CalculationBasis {
+        Cumulative,
+        PeriodOne,
+        Emergency,
+    }
+}

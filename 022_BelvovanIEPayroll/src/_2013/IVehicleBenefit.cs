@@ -1,0 +1,18 @@
+using System;
+
+namespace Belvovan.IE.Payroll._2013 {
+    /// <summary>
+    /// Company car or van benefit; the value depends on market value and kilometres.
+    /// </summary>
+    public interface IVehicleBenefit : IBenefit {
+        bool IsVan { get; }
+        string Description { get; }
+        DateTime? StartDate { get; }
+        DateTime? EndDate { get; }
+        decimal OriginalMarketValue { get; }
+        bool IsReduction { get; }
+        decimal CumulativeKilometres { get; }
+        decimal CumulativeEmployeeContribution { get; }
+        decimal NotionalPayInPastPeriods { get; }
+    }
+}

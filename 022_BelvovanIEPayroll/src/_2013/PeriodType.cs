@@ -1,0 +1,19 @@
+namespace Belvovan.IE.Payroll._2013 {
+    /// <summary>
+    /// A fortnight or four-week period has no basis of its own in PeriodTypeBasis.
+    /// </summary>
+    public enum PeriodType {
+        Week,
+        Fortnight,
+        FourWeek,
+        Month,
+    }
+
+    /// <summary>
+    /// The key used for PRSI band and rate dictionaries.
+    /// </summary>
+    public enum PeriodTypeBasis {
+        Week,
+        Month,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Belvovan.IE.Workings
+{
+	public enum CalculationBasis
+	{
+		Cumulative,
+		PeriodOne,
+		Emergency
+	}
+}

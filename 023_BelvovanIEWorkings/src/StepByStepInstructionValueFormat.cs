@@ -1,0 +1,12 @@
+namespace Belvovan.IE.Workings
+{
+	public enum StepByStepInstructionValueFormat
+	{
+		String,
+		N,
+		N02,
+		Monetary,
+		Percentage,
+		Date
+    }
+}

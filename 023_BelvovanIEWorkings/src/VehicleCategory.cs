@@ -1,0 +1,12 @@
+namespace Belvovan.IE.Workings
+{
+	public enum VehicleCategory
+	{
+		A1,
+		A,
+		B,
+		C,
+		D,
+		E
+	}
+}

@@ -1,0 +1,3 @@
+namespace Belvovan.UK.BrightContracts.Data
+{
+}

@@ -1,0 +1,1 @@
+namespace Belvovan.UK.BrightContracts.Data{public class PeriodType{public string SingularName{get;set;}public string PluralName{get;set;}public string AdverbName{get;set;}public PeriodType(string singularName,string pluralName,string adverbName){SingularName=singularName;PluralName=pluralName;AdverbName=adverbName;}}}

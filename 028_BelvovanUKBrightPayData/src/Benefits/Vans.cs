@@ -1,0 +1,120 @@
+using System;
+using Belvovan.Utilities;
+using Belvovan.UK.Workings;
+
+namespace Belvovan.UK.BrightPay.Data.Benefits
+{
+	// Vans
+	//
+	public class Vans : BenefitWrapper
+	{
+		/// <summary>
+		/// Vans hold their cash equivalents as entered values. Nothing here calculates them, so the
+		/// setters only store the value and raise events.
+		/// </summary>
+		private string _description;
+		private decimal? _cashEquivalent;
+		private decimal? _cashEquivalentOfFuel;
+
+		public string Description
+		{
+			get
+			{
+				return _description;
+			}
+			set
+			{
+				if (_description == value)
+				{
+					return;
+				}
+				OnPropertyChanging("Description");
+				SetPropertyValue("Description", _description = value);
+				OnPropertyChanged("Description");
+			}
+		}
+
+		public decimal? CashEquivalent
+		{
+			get
+			{
+				return _cashEquivalent;
+			}
+			set
+			{
+				decimal? local1 = _cashEquivalent;
+				decimal? local2 = value;
+				if (local1.GetValueOrDefault() == local2.GetValueOrDefault() && local1.HasValue == local2.HasValue)
+				{
+					return;
+				}
+				OnPropertyChanging("CashEquivalent");
+				SetPropertyValue("CashEquivalent", _cashEquivalent = value);
+				OnPropertyChanged("CashEquivalent");
+			}
+		}
+
+		public decimal? CashEquivalentOfFuel
+		{
+			get
+			{
+				return _cashEquivalentOfFuel;
+			}
+			set
+			{
+				decimal? local1 = _cashEquivalentOfFuel;
+				decimal? local2 = value;
+				if (local1.GetValueOrDefault() == local2.GetValueOrDefault() && local1.HasValue == local2.HasValue)
+				{
+					return;
+				}
+				OnPropertyChanging("CashEquivalentOfFuel");
+				SetPropertyValue("CashEquivalentOfFuel", _cashEquivalentOfFuel = value);
+				OnPropertyChanged("CashEquivalentOfFuel");
+			}
+		}
+
+		public override bool IsPayrollable
+		{
+			get
+			{
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// Reads employee.Context.Employer, so employee and its context must not be null.
+		/// </summary>
+		internal Vans(Employee employee)
+			: base(new Benefit
+			{
+				Type = BenefitType.Vans,
+				TaxAccountingMethod = employee.Context.Employer.BenefitTaxAccountingMethod
+			})
+		{
+			//
+			// Properties
+			//
+			base.AddStringProperty("Description");
+			// Both cash equivalents are registered without defaults, so they stay null until
+			// entered.
+			base.AddDecimalProperty("CashEquivalent");
+			base.AddDecimalProperty("CashEquivalentOfFuel");
+
+			Employee = employee;
+		}
+
+		/// <summary>
+		/// Loads stored values into the fields without raising change events.
+		/// </summary>
+		public Vans(Benefit benefit) : base(benefit)
+		{
+			//
+			// Properties
+			//
+			_description                 = GetPropertyStringValue("Description");
+			_cashEquivalent              = GetPropertyDecimalValue("CashEquivalent");
+			_cashEquivalentOfFuel        = GetPropertyDecimalValue("CashEquivalentOfFuel");
+		}
+	}
+}

@@ -1,0 +1,103 @@
+namespace Belvovan.UK.BrightPay.Data
+{
+	#region Namespaces
+
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data.Entity;
+using System.Data.Entity.Core.Objects.DataClasses;
+using System.Linq;
+using System.Xml.Serialization;
+using Belvovan.Utilities;
+using Belvovan.Utilities.Exporting;
+
+using Equtils = Belvovan.Utilities.Importing;
+
+	#endregion
+
+	/// <summary>
+	/// An object representation of the Employee EDM entity.
+	/// </summary>
+    public partial class Employee : EntityObject, Belvovan.BrightPay.Cloud.Data.IEmployee, INotifyPropertyChanging, INotifyPropertyChanged, Equtils.IUpdateableImportable, IOnExporting, IOnExported, IEmailRecipient
+    {
+
+		#region Class Methods
+
+        void Equtils.IImportable.OnImportCancelled()
+        {
+            Delete();
+        }
+
+        void Equtils.IUpdateableImportable.Validate(List<Equtils.ImportAction> actions)
+        {
+            // Only the first action with this name is checked, and an invalid date is dropped on
+            // its own.
+            Equtils.ImportAction action = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "StartDate"));
+            if (action != null && IsStartDateInvalid((DateTime?)action.NewValue))
+                actions.Remove(action);
+
+            action = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "LeaveDate"));
+            if (action != null && IsLeaveDateInvalid((DateTime?)action.NewValue))
+                actions.Remove(action);
+
+
+
+            action = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "IsDirectorDuringYear"));
+
+            Equtils.ImportAction action2 = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "DirectorStartDate"));
+            Equtils.ImportAction action3 = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "DirectorEndDate"));
+
+            if (action != null || action2 != null || action3 != null)
+            {
+                // A field missing from the import falls back to its current value, so the check
+                // sees the combination the record would hold afterwards.
+                bool dd = (bool?)action?.NewValue ?? IsDirectorDuringYear;
+                DateTime? startDate = (DateTime?)action2?.NewValue ?? DirectorStartDate;
+                DateTime? endDate = (DateTime?)action3?.NewValue ?? DirectorEndDate;
+
+                if (IsDirectorshipInvalid(dd, startDate, endDate))
+                {
+                    // All three director fields are dropped together if the combination is
+                    // invalid. Removing a null action from the list does nothing.
+                    actions.Remove(action);
+                    actions.Remove(action2);
+                    actions.Remove(action3);
+                }
+            }
+
+
+
+            // This is looked up again because the directorship check may already have removed it.
+            action = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "IsDirectorDuringYear"));
+            if (action != null && IsOffPayrollWorker)
+                actions.Remove(action);
+
+            action = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "StudentLoanPlan"));
+            if (action != null && IsOffPayrollWorker)
+                actions.Remove(action);
+
+            action = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "PostgraduateLoanPlan"));
+            if (action != null && IsOffPayrollWorker)
+                actions.Remove(action);
+        }
+
+        Tuple<object, System.Reflection.PropertyInfo> Equtils.IUpdateableImportable.GetOverridingUpdateInfo(string propertyName)
+        {
+            // Only the properties declared on IPayslipOrEmployee or the interfaces it extends,
+            // matched case-insensitively, are redirected.
+            System.Reflection.PropertyInfo p = new Type[] { typeof(IPayslipOrEmployee) }.Concat(typeof(IPayslipOrEmployee).GetInterfaces()).SelectMany(i => i.GetProperties())
+                .FirstOrDefault(i => string.Equals(i.Name, propertyName, StringComparison.OrdinalIgnoreCase));
+            if (p?.GetSetMethod() != null)
+            {
+                Payslip ps = GetOpenPayslip();
+                // If there is no open payslip, the result is null, meaning no override.
+                if (ps != null)
+                    return new Tuple<object, System.Reflection.PropertyInfo>(ps, typeof(Payslip).GetProperty(propertyName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase));
+            }
+            return null;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,7 @@
+namespace Belvovan.UK.BrightPay.Data
+{
+	public interface IAeAccountItem : IEntity
+	{
+		AeAccount Account { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace Belvovan.UK.BrightPay.Data
+{
+    public interface IClientDetails
+    {
+        string ClientLabelColour { get; set; }
+    }
+}

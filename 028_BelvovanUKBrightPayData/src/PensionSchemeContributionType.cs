@@ -1,0 +1,19 @@
+using System.Xml.Serialization;
+using System.Data.Objects.DataClasses;
+using Belvovan.UK.GovTalk.RTI.HMRC_FPS.V1_0;
+
+namespace Belvovan.UK.BrightPay.Data
+{
+	/// <summary>
+	/// No Metadata Documentation available.
+	/// </summary>
+	public partial class PensionSchemeContributionType
+	{
+		/// <summary>
+		/// No Metadata Documentation available.
+		/// </summary>
+		public PensionSchemeContributionType()
+		{    
+		}
+	}
+}

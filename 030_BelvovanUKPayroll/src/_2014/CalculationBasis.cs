@@ -1,0 +1,11 @@
+namespace Belvovan.UK.Payroll._2014
+{
+    /// <summary>
+    /// Whether tax is worked on pay to date or on the current period alone.
+    /// </summary>
+    public enum CalculationBasis
+    {
+        Cumulative,
+        PeriodOne
+    }
+}

@@ -1,0 +1,18 @@
+namespace Belvovan.UK.Payroll._2016
+{
+    using System;
+
+    /// <summary>
+    /// A single dated payment used when averaging earnings for parental leave.
+    /// </summary>
+    public interface IEarningsForParentingLeave
+    {
+        #region " Properties "
+
+        decimal Amount { get; }
+
+        DateTime Date { get; }
+
+        #endregion
+    }
+}

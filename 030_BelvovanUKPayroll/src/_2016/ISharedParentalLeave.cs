@@ -1,0 +1,16 @@
+namespace Belvovan.UK.Payroll._2016
+{
+    using System;
+
+    /// <summary>
+    /// Shared parental leave, tested against the qualifying week.
+    /// </summary>
+    public interface ISharedParentalLeave : IParentingLeave
+    {
+        #region " Properties "
+
+        DateTime QualifyingWeek { get; }
+
+        #endregion
+    }
+}
