@@ -10,9 +10,9 @@ using System.Text.RegularExpressions;
 
 namespace Belvovan.Utilities
 {
-    public static class LegacyCollectionUtilities
+    public static partial class CollectionUtilities
     {
-        public static string Serialise( Dictionary<string,object> data, bool forJavascript = false)
+        public static string Serialise(this Dictionary<string,object> data, bool forJavascript = false)
         {
             if (data == null)
             {

@@ -9,6 +9,10 @@ namespace Belvovan.Utilities
 	public enum LogItemFlags
 	{
 		None = 1,
-		RaiseExceptionInDeveloperMode = 4
+		/// <summary>Also written to the log file.</summary>
+		Log = 2,
+		RaiseExceptionInDeveloperMode = 4,
+		/// <summary>Network traffic, kept apart from other entries.</summary>
+		Network = 8
 	}
 }

@@ -3,9 +3,13 @@ namespace Belvovan.Utilities
     /// <summary>
     /// Selects how an OAuth2 client request body is serialized.
     /// </summary>
-    public enum OAuth2ClientRequstFormat 
+    public enum OAuth2ClientRequestFormat 
     { 
         Json,
-        UrlEncodedQueryString
+        UrlEncodedQueryString,
+        /// <summary>
+        /// The body posted as a form, as UrlEncodedQueryString, with the answer read as JSON.
+        /// </summary>
+        JsonP
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using Belvovan.BrightPay.Cloud.Client.Models;
 
 namespace Belvovan.BrightPay.Cloud.Data
 {
@@ -49,6 +50,11 @@ namespace Belvovan.BrightPay.Cloud.Data
         /// Replaces the DocumentPassword property with a new password.
         /// </summary>
         void RandomisePassword();
+
+        /// <summary>
+        /// Applies this employee's part of a PAD request to the payslip of the request's period.
+        /// </summary>
+        void ProcessPadRequest(ClientPadRequestModel padRequest, ClientPadRequestEmployee padEmployee);
     }
 
     #endregion

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using Belvovan.BrightPay.Cloud.Client.Models;
 
 namespace Belvovan.BrightPay.Cloud.Data {
 	public interface IContext {
@@ -47,5 +48,6 @@ namespace Belvovan.BrightPay.Cloud.Data {
 		int CloudPayslipAvailabilityDay { get; set; }
 		String CloudPayslipAvailabilityTime { get; set; }
 		string FinalisedTo { get; }
+		void ProcessPadRequest(IContext context, ClientPadRequestModel padRequest);
 	}
 }

@@ -9,7 +9,11 @@ namespace Belvovan.BrightPay.Cloud.Vendor.Client
         /// <summary>
         /// Use some other authentication provider.
         /// </summary>
-        API
+        API,
+        /// <summary>
+        /// Set by the payments dialog; like API, the token comes from the configured identity provider.
+        /// </summary>
+        AuthorizeCode
     }
 
     /// <summary>

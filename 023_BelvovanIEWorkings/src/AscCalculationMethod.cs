@@ -5,6 +5,8 @@ namespace Belvovan.IE.Workings
 		NotApplicable,
 		Pre2013SatScheme,
 		Pre2013FatScheme,
-        SpsScheme
+        SpsScheme,
+        // The single scheme for members who joined after 2013, as payslips name it.
+        PostJuly2013Scheme = SpsScheme
     }
 }

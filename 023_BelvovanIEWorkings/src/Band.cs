@@ -1,7 +1,3 @@
-using Utilities.Extensions;
-
-
-
 namespace Belvovan.IE.Workings
 {
 	public class Band

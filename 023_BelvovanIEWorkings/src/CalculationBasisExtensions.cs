@@ -1,8 +1,5 @@
 using System;
 
-using Utilities.Extensions;
-using Utilities.Subjects.Services;
-
 
 
 namespace Belvovan.IE.Workings

@@ -886,5 +886,18 @@ namespace Belvovan.IE.Workings
             public const int MaxNumberOfWeeks = 2;
             public const int NumberOfWeeksOfBenefit = 2;
         }
+
+        /// <summary>
+        /// The Employment Wage Subsidy Scheme ran from 1 July 2020 and closed on 30 April 2022;
+        /// payslips paid from 1 July to 31 August 2020 could be swept back into it from the
+        /// temporary scheme.
+        /// </summary>
+        public static class EmploymentWageSubsidyScheme
+        {
+            public static readonly DateTime StartDate = DateTimeUtilities.Utc(2020, 7, 1);
+            public static readonly DateTime SupportedEndDate = DateTimeUtilities.Utc(2022, 4, 30);
+            public static readonly DateTime SweepbackStartDate = DateTimeUtilities.Utc(2020, 7, 1);
+            public static readonly DateTime SweepbackEndDate = DateTimeUtilities.Utc(2020, 8, 31);
+        }
     }
 }

@@ -61,5 +61,18 @@ namespace Belvovan.IE.Workings
         }
 
         #endregion
+
+        #region Assign
+
+        /// <summary>
+        /// Passes the value through the function and returns its result, so a transformation can be
+        /// chained onto an expression.
+        /// </summary>
+        public static T Assign<T>(this T value, Func<T, T> function)
+        {
+            return function(value);
+        }
+
+        #endregion
     }
 }

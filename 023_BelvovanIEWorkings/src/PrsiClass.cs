@@ -16,6 +16,8 @@ namespace Belvovan.IE.Workings
 		J = 8,
 		K = 10,
 		M = 11,
-		S = 12
+		S = 12,
+		// Class A for a community employment participant, as payslips name it.
+		AC = A_IsCommunityEmploymentParticipant
 	}
 }

@@ -7,6 +7,10 @@ namespace Belvovan.IE.Workings
 		N02,
 		Monetary,
 		Percentage,
-		Date
+		Date,
+		DDMMYYYY,
+		Hours,
+		NumberNoDecimalPlaces,
+		PercentTwoPlaces
     }
 }

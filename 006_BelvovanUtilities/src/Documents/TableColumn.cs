@@ -63,7 +63,7 @@ namespace Belvovan.Utilities.Documents {
     }
 
     internal static TableColumn Parse(XmlElement xe) {
-      ValidateBeforeParse(xe, typeof(TableColumn));
+      StyleSet.ValidateBeforeParse(xe, typeof(TableColumn));
       var result = new TableColumn();
       // This accepts either the full property name or its abbreviated XmlNodeName ("W"), so
       // abbreviated and full XML both parse.

@@ -129,7 +129,7 @@ namespace Belvovan.IE.Payroll._2014
                 DateTime start = cursor.AddMonths(number);
                 DateTime startOfFollowing = StartOfFollowingPayrollCalendar;
 
-                return Utilities.DateTimeUtilities.Min(start.AddDays(-1), keepInTaxYear ? startOfFollowing.AddDays(-1) : DateTime.MaxValue);
+                return Belvovan.Utilities.DateTimeUtilities.Min(start.AddDays(-1), keepInTaxYear ? startOfFollowing.AddDays(-1) : DateTime.MaxValue);
             }
 
             if (periodType == PeriodType.Fortnight)
@@ -153,7 +153,7 @@ namespace Belvovan.IE.Payroll._2014
             // period.
             if (keepInTaxYear)
             {
-                return Utilities.DateTimeUtilities.Min(end, startOfFollowing2.AddDays(-1));
+                return Belvovan.Utilities.DateTimeUtilities.Min(end, startOfFollowing2.AddDays(-1));
             }
 
             return end;

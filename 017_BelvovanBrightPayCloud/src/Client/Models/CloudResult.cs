@@ -46,6 +46,38 @@ namespace Belvovan.BrightPay.Cloud.Client.Models
 
         LocalPayrollVersionOutOfDate = 32,
         PayrollEditSessionInProgress = 33,
-        PayrollEditSessionClosed = 34
+        PayrollEditSessionClosed = 34,
+
+        // names read by the clients for the codes above
+        MaintenanceMode = Maintenance,
+        MultipleCustomers = SelectCustomer,
+        SetupSubscriptionNotPossible = SubscriptionSetupNotPossible,
+        NotAuthorized = UserNotAuthorizedForPayroll,
+        ConnectionError = NoNetworkConnection,
+        BadVersion = LocalPayrollVersionOutOfDate,
+
+        ApplicationNotRegistered = 35,
+        AttemptExceeded = 36,
+        BadVerificationCode = 37,
+        ClientException = 38,
+        CloudIdentifierMismatch = 39,
+        CloudIdentifierNotValid = 40,
+        CloudResourceNotFound = 41,
+        CredentialsMismatch = 42,
+        CustomerUnsupplied = 43,
+        Failed = 44,
+        FileTooLarge = 45,
+        Indeterminate = 46,
+        InternalError = 47,
+        InvalidEmployerRegistrationNumberOrYearEnding = 48,
+        NoUploadRequired = 49,
+        None = 50,
+        OfflineMode = 51,
+        PartialSuccess = 52,
+        PayrollNotFound = 53,
+        SecondFactorAppRequired = 54,
+        ServerError = 55,
+        Unauthorized = 56,
+        UploadError = 57
     }
 }

@@ -10,6 +10,11 @@ namespace Belvovan.BrightPay.Cloud.Client.Models
         Completed = 2,
         Canceled = 3,
         Delete = 4,
-        Rejected = 5
+        Rejected = 5,
+
+        // names read by the clients for the states above
+        Pending = Active,
+        Complete = Completed,
+        CompleteWithError = Failed
     }
 }

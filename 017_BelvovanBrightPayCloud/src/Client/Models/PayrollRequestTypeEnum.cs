@@ -8,6 +8,11 @@ namespace Belvovan.BrightPay.Cloud.Client.Models
         ResetPassword = 1,
         EditDetails = 2,
         RequestLeave = 3,
-        RevenuePayment = 4
+        RevenuePayment = 4,
+
+        // names read by the clients for the types above
+        EmployeeResetPassword = ResetPassword,
+        EmployeeEditDetails = EditDetails,
+        EmployeeLeaveRequest = RequestLeave
     }
 }

@@ -1,0 +1,8 @@
+namespace Belvovan.Utilities.Documents
+{
+	public enum PageOrientation
+	{
+		Portrait,
+		Landscape
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+
+namespace Belvovan.Utilities.Importing
+{
+    /// <summary>
+    /// Thrown when an import cannot be completed; the message says why.
+    /// </summary>
+    public class ImportFailedException : Exception
+    {
+        public ImportFailedException(string message)
+            : base(message) { }
+    }
+    
+    /// <summary>
+    /// Thrown when an import finds nothing to bring in.
+    /// </summary>
+    public class NoDataException : Exception { }
+}
