@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 
-using Belvovan.UK.Leave;
-
 namespace Belvovan.UK.Workings
 {
     /// <summary>

@@ -107,13 +107,13 @@ namespace Belvovan.UK.Workings
 
             // Week 53 payslips on the default basis are worked on a non-cumulative (period one)
             // basis, so the year-to-date figures are ignored for that payslip.
-            var basis = payslip.CalculationBasis == CalculationBasis.Default && payslip.IsWeek53 ? CalculationBasis.PeriodOne : payslip.CalculationBasis;
+            var basis = payslip.CalculationBasis == CalculationBasis.Cumulative && payslip.IsWeek53 ? CalculationBasis.PeriodOne : payslip.CalculationBasis;
 
             // For NT-type codes no tax is charged. On the cumulative basis, tax already taken this
             // year is refunded by returning its negative.
             if (payslip.TaxCode[0] == 'N')
             {
-                if (basis == CalculationBasis.Default)
+                if (basis == CalculationBasis.Cumulative)
                 {
                     tax = -payslip.CumulativeTax;
                 }
@@ -124,7 +124,7 @@ namespace Belvovan.UK.Workings
                 // code is read without it.
                 var newTaxCode = payslip.TaxCode.TrimStart('C', 'S');
 
-                var bandType = payslip.TaxCode[0] == 'C' ? TaxBandType.Cymru : (payslip.TaxCode[0] == 'S' ? TaxBandType.Scotland : TaxBandType.UK);
+                var bandType = payslip.TaxCode[0] == 'C' ? TaxBandType.Cymru : (payslip.TaxCode[0] == 'S' ? TaxBandType.Scotland : TaxBandType.Standard);
 
                 var bands = Constants.Tax.Bands[bandType];
 
@@ -197,7 +197,7 @@ namespace Belvovan.UK.Workings
 
                 // On the cumulative basis, tax already deducted to date is subtracted, so the
                 // result can be negative, which is a refund.
-                if (basis == CalculationBasis.Default)
+                if (basis == CalculationBasis.Cumulative)
                 {
                     tax -= payslip.CumulativeTax;
                 }

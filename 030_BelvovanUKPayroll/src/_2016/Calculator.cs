@@ -5,6 +5,7 @@ namespace Belvovan.UK.Payroll._2016
     using System.Linq;
     using System.Text.RegularExpressions;
     using Belvovan.Utilities;
+    using Belvovan.UK.Workings;
 
     public static class Calculator
     {
@@ -111,12 +112,12 @@ namespace Belvovan.UK.Payroll._2016
                 // lookup see the code without the Scottish marker.
                 var taxCodeWithoutS = payslip.TaxCode.TrimStart('S');
                 var isUsingScottishRateOfIncomeTax = IsUsingScottishRateOfIncomeTax(payslip.TaxCode);
-                var taxBands = Constants.Tax.Bands[isUsingScottishRateOfIncomeTax ? TaxBandType.Scotland : TaxBandType.NonScotland];
+                var taxBands = Constants.Tax.Bands[isUsingScottishRateOfIncomeTax ? TaxBandType.ScottishVariableRate : TaxBandType.Standard];
 
                 var calculationTaxablePay = payslip.CalculationBasis == CalculationBasis.PeriodOne ? payslip.TaxablePay : payslip.CumulativeTaxablePay;
                 if (string.CompareOrdinal(taxCodeWithoutS, "BR") == 0)
                 {
-                    var basicRateBand = taxBands.ElementAt(Constants.Tax.BasicRateIndices[isUsingScottishRateOfIncomeTax ? TaxBandType.Scotland : TaxBandType.NonScotland]);
+                    var basicRateBand = taxBands.ElementAt(Constants.Tax.BasicRateIndices[isUsingScottishRateOfIncomeTax ? TaxBandType.ScottishVariableRate : TaxBandType.Standard]);
                     // Pay is floored to whole pounds before the flat rate applies; pence are never
                     // taxed.
                     additionalTax = System.Math.Floor(calculationTaxablePay) * basicRateBand.Rate;
@@ -125,7 +126,7 @@ namespace Belvovan.UK.Payroll._2016
                 {
                     // The digit after D picks a band counted from just above the basic rate band,
                     // so D0 is the first band above it. A digit past the end of the table throws.
-                    var difBand = taxBands.ElementAt(int.Parse(taxCodeWithoutS[1].ToString()) + 1 + Constants.Tax.BasicRateIndices[isUsingScottishRateOfIncomeTax ? TaxBandType.Scotland : TaxBandType.NonScotland]);
+                    var difBand = taxBands.ElementAt(int.Parse(taxCodeWithoutS[1].ToString()) + 1 + Constants.Tax.BasicRateIndices[isUsingScottishRateOfIncomeTax ? TaxBandType.ScottishVariableRate : TaxBandType.Standard]);
                     additionalTax = System.Math.Floor(calculationTaxablePay) * difBand.Rate;
                 }
                 else
@@ -366,7 +367,7 @@ namespace Belvovan.UK.Payroll._2016
 
                     if (nationalInsuranceTableId != NationalInsuranceTable.X)
                     {
-                        if (band.Key == NationalInsuranceEarningsLimitType.BelowLowerEarningsLimit)
+                        if (band.Key == NationalInsuranceEarningsLimitType.Unliable)
                         {
                             // Each summary band figure is kept within the width of that band.
                             summary.EarningsToLel = System.Math.Min(band.Value.UpperLimit - band.Value.LowerLimit, summary.EarningsToLel + payToProcess);

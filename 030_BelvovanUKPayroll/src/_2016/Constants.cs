@@ -4,6 +4,7 @@ using System.Text.RegularExpressions;
 using System.Linq;
 
 using Belvovan.Utilities;
+using Belvovan.UK.Workings;
 
 namespace Belvovan.UK.Payroll._2016
 {
