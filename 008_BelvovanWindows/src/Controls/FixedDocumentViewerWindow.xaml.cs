@@ -25,6 +25,7 @@ using Belvovan.Utilities;
 using Belvovan.Utilities.Documents;
 using Belvovan.Windows;
 using Belvovan.Windows.Documents;
+using PageOrientation = System.Printing.PageOrientation;
 
 namespace Belvovan.Windows.Controls
 {
@@ -223,11 +224,11 @@ namespace Belvovan.Windows.Controls
     {
       if (DataContext == null)
         args.CanExecute = false;
-      else if (args.Command == ApplicationCommands.Print && !DocumentInfo.IsPrintable)
+      else if (args.Command == ApplicationCommands.Print && (!DocumentInfo.IsPrintable || IsPrintDisabled))
         args.CanExecute = false;
       else if (args.Command == Commands.SendAsEmail && !DocumentInfo.IsEmailable)
         args.CanExecute = false;
-      else if (args.Command == Commands.ExportPdf && !DocumentInfo.IsExportable)
+      else if (args.Command == Commands.ExportPdf && (!DocumentInfo.IsExportable || IsExportDisabled))
         args.CanExecute = false;
       else
         args.CanExecute = Document != null;
@@ -238,7 +239,7 @@ namespace Belvovan.Windows.Controls
     private void Print_Executed(object sender, ExecutedRoutedEventArgs args)
     {
       args.Handled = true;
-      if (!DocumentInfo.IsPrintable)
+      if (!DocumentInfo.IsPrintable || IsPrintDisabled)
         return;
       try
       {
@@ -249,7 +250,7 @@ namespace Belvovan.Windows.Controls
 
         // A page wider than it is tall selects landscape before the dialog opens, so the user sees
         // it as the default.
-        if (DocumentInfo.PageWidth > DocumentInfo.PageHeight)
+        if (DocumentInfo.PageWidth > DocumentInfo.PageHeight || IsPrintLandscape)
         {
           printDialog.PrintTicket.PageOrientation = PageOrientation.Landscape;
         }
@@ -286,7 +287,7 @@ namespace Belvovan.Windows.Controls
     }
     private void ExportPdf_Executed(object sender, ExecutedRoutedEventArgs args)
     {
-      if (!DocumentInfo.IsExportable)
+      if (!DocumentInfo.IsExportable || IsExportDisabled)
         return;
       ExportPdfDialog exportPdfDialog = new ExportPdfDialog(DocumentInfo) { Owner = this };
       if (!exportPdfDialog.ShowDialog().GetValueOrDefault())

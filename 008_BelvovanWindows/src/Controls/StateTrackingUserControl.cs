@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Data;
-using System.Data.Objects.DataClasses;
+using System.Data.Entity;
+using System.Data.Entity.Core.Objects.DataClasses;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -194,9 +194,9 @@ namespace Belvovan.Windows.Controls
         private void StateTrackingUserControl_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs args)
         {
             bool isVisible = (bool)args.NewValue;
-            // Only the visible screen answers NavigationRequested, so hidden screens never prompt.
-            if (isVisible) _navigator.NavigationRequested += Navigator_NavigationRequested;
-            else _navigator.NavigationRequested -= Navigator_NavigationRequested;
+            // Only the visible screen answers the navigator's Requested event, so hidden screens never prompt.
+            if (isVisible) _navigator.Requested += Navigator_NavigationRequested;
+            else _navigator.Requested -= Navigator_NavigationRequested;
         }
 
         /// <summary>

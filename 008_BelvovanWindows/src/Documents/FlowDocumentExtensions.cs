@@ -10,6 +10,7 @@ using System.Windows.Xps.Packaging;
 using Belvovan.Utilities;
 using Belvovan.Utilities.Documents;
 using Belvovan.Windows.Controls;
+using FlowDocument = System.Windows.Documents.FlowDocument;
 
 namespace Belvovan.Windows.Documents
 {
@@ -81,6 +82,60 @@ namespace Belvovan.Windows.Documents
                 catch { }
             };
             
+            fixedDocumentViewerWindow.IsIndeterminateLoading = false;
+            fixedDocumentViewerWindow.Document = xpsDocument.GetFixedDocumentSequence();
+            dispatcher.BeginInvoke(new Action(() => Mouse.OverrideCursor = null));
+
+            return fixedDocumentViewerWindow;
+        }
+
+        /// <summary>
+        /// Shows the document in a viewer window set up from the document info: its title, and its
+        /// page size and margins (in inches) when it has them. Returns null when the window is
+        /// closed before the document is ready.
+        /// </summary>
+        public static Window PrintPreview(this FlowDocument document, Dispatcher dispatcher, DocumentInfo documentInfo)
+        {
+            var fixedDocumentViewerWindow = new FixedDocumentViewerWindow(documentInfo)
+            {
+                Title = documentInfo.Title,
+                IsIndeterminateLoading = true
+            };
+            fixedDocumentViewerWindow.Show();
+
+            var path = Path.GetTempFileName();
+            dispatcher.Invoke(DispatcherPriority.Background, new Action(() =>
+            {
+                if (documentInfo.PageWidth > 0 && documentInfo.PageHeight > 0)
+                {
+                    document.PageWidth = MeasurementUnitUtilities.ConvertToPixels(documentInfo.PageWidth, 96d, MeasurementUnit.Inch);
+                    document.PageHeight = MeasurementUnitUtilities.ConvertToPixels(documentInfo.PageHeight, 96d, MeasurementUnit.Inch);
+                    document.PagePadding = new Thickness(
+                        MeasurementUnitUtilities.ConvertToPixels(documentInfo.LeftMargin, 96d, MeasurementUnit.Inch),
+                        MeasurementUnitUtilities.ConvertToPixels(documentInfo.TopMargin, 96d, MeasurementUnit.Inch),
+                        MeasurementUnitUtilities.ConvertToPixels(documentInfo.RightMargin, 96d, MeasurementUnit.Inch),
+                        MeasurementUnitUtilities.ConvertToPixels(documentInfo.BottomMargin, 96d, MeasurementUnit.Inch));
+                    document.ColumnWidth = document.PageWidth - document.PagePadding.Left - document.PagePadding.Right;
+                }
+                document.SaveAsXpsDocument(path);
+            }));
+
+            if (!fixedDocumentViewerWindow.IsLoaded)
+            {
+                try { File.Delete(path); }
+                catch { }
+
+                return null;
+            }
+
+            var xpsDocument = new XpsDocument(path, FileAccess.Read);
+            fixedDocumentViewerWindow.Closed += (s, a) =>
+            {
+                xpsDocument.Close();
+                try { File.Delete(path); }
+                catch { }
+            };
+
             fixedDocumentViewerWindow.IsIndeterminateLoading = false;
             fixedDocumentViewerWindow.Document = xpsDocument.GetFixedDocumentSequence();
             dispatcher.BeginInvoke(new Action(() => Mouse.OverrideCursor = null));

@@ -104,7 +104,7 @@ namespace Belvovan.Windows.Licensing
                     {
                         // The licence has changed in memory, so it is written back at once so the
                         // new slot survives a restart.
-                        application.WriteLicenceString();
+                        application.WriteLicenceString(licence);
                         return null;
                     }
 

@@ -9,5 +9,13 @@ namespace Belvovan.Windows.Licensing
     {
         public LicenceRestrictionException(string message)
             : base(message) { }
+
+        public LicenceRestrictionException() { }
+
+        /// <summary>
+        /// Set when the user has already been told about the restriction, so no further message is
+        /// needed.
+        /// </summary>
+        public bool IsHandled { get; set; }
     }
 }

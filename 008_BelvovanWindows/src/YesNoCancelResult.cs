@@ -1,0 +1,12 @@
+namespace Belvovan.Windows
+{
+    /// <summary>
+    /// The button chosen in a <see cref="YesNoCancelDialog"/>.
+    /// </summary>
+    public enum YesNoCancelResult
+    {
+        Yes,
+        No,
+        Cancel
+    }
+}
