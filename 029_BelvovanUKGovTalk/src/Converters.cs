@@ -4,13 +4,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Data;
 using Belvovan.UK.GovTalk.Definitions.Hmrc;
-using Belvovan.UK.GovTalk.Definitions.Hmrc.Ctsa;
-using Belvovan.UK.GovTalk.Definitions.Hmrc.Cvr.R73;
-using Belvovan.UK.GovTalk.Definitions.Hmrc.Cvr.Scr;
 using Belvovan.UK.GovTalk.Definitions.Hmrc.Eoy;
 using Belvovan.UK.GovTalk.Definitions.Hmrc.Mov;
-using Belvovan.UK.GovTalk.Definitions.Mib;
-using Belvovan.UK.GovTalk.Definitions.Niif;
 
 namespace Belvovan.UK.GovTalk {
 	/// <summary>

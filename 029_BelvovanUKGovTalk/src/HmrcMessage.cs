@@ -176,7 +176,7 @@ namespace Belvovan.UK.GovTalk
         /// <summary>
         /// Inclusive Canonical XML without comments.
         /// </summary>
-        private static string Canonicalize(XmlDocument xmlDocument)
+        internal static string Canonicalize(XmlDocument xmlDocument)
         {
             var transform = new XmlDsigC14NTransform { Algorithm = "http://www.w3.org/TR/2001/REC-xml-c14n-20010315" };
 

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.ObjectModel;
-using Belvovan.UK.GovTalk.Definitions.Hmrc.Ctsa;
-using Belvovan.UK.GovTalk.Definitions.Hmrc.Cvr.R73;
-using Belvovan.UK.GovTalk.Definitions.Hmrc.Cvr.Scr;
 using Belvovan.UK.GovTalk.Definitions.Hmrc.Eoy;
 using Belvovan.UK.GovTalk.Definitions.Hmrc.Mov;
 
