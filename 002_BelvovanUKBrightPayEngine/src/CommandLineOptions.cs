@@ -10,7 +10,7 @@ namespace Belvovan.UK.BrightPay.Engine
         /// </summary>
         [Option('c', "console", 
             Required = false, 
-            DefaultValue = false,
+            Default = false,
             HelpText = "Run in console mode.")]
         public bool Console { get; set; }
 
@@ -19,17 +19,17 @@ namespace Belvovan.UK.BrightPay.Engine
         /// </summary>
         [Option('i', "input",
             Required = false,
-            DefaultValue = "EngineTest.bpuk14",
+            Default = "EngineTest.bpuk14",
             HelpText = "Input file to be processed.")]
         public string InputFile { get; set; }
 
         [Option('o', "output",
-            DefaultValue = false,
+            Default = false,
             HelpText = "Output entity data.")]
         public bool Output { get; set; }
 
         [Option('a', "appdomain",
-            DefaultValue = false,
+            Default = false,
             HelpText = "Display app domain info.")]
         public bool AppDomain { get; set; }
 
@@ -37,31 +37,21 @@ namespace Belvovan.UK.BrightPay.Engine
         /// Defaults and Verbose are parsed but not read by the launcher.
         /// </summary>
         [Option('d', "defaults",
-            DefaultValue = false,
+            Default = false,
             HelpText = "Display defaults.")]
         public bool Defaults { get; set; }
 
         [Option('v', "verbose",
-            DefaultValue = false,
+            Default = false,
             HelpText = "Verbose output.")]
         public bool Verbose { get; set; }
 
         [Option('t', "test",
-            DefaultValue = false,
+            Default = false,
             HelpText = "Run test.")]
         public bool Test { get; set; }
 
-        /// <summary>
-        /// Filled in by the parser with errors, which DefaultParsingErrorsHandler adds to the help
-        /// text.
-        /// </summary>
-        [ParserState]
-        public IParserState LastParserState { get; set; }
-
-        [HelpOption]
-        public string GetUsage()
-        {
-            return HelpText.AutoBuild(this, (HelpText current) => HelpText.DefaultParsingErrorsHandler(this, current), false);
-        }
+        // The parser state and the usage text with its parsing errors (GetUsage) are built by
+        // CommandLineParser 2 itself, which writes them to the console on --help or an error.
     }
 }

@@ -54,6 +54,10 @@ namespace Belvovan.UK.BrightPay.Engine
             BPData.SendingGatewaySubmission += new EventHandler<ItemEventArgs<GatewaySubmission>>(this.entities_SendingRtiSubmission);
             BPData.FinishedSendingGatewaySubmission += new EventHandler<FinishedSendingGatewaySubmissionEventArgs>(this.entities_FinishedSendingRtiSubmission);
 
+            // The submission is sent from the data file's context, which raises the events above
+            // and gives the employer's credentials.
+            BPData.GatewaySubmissions.AddObject(submission);
+
             submission.Send();
 
             // Nothing blocks here. Any response can only show up in the handlers while the

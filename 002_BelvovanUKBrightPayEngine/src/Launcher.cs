@@ -3,6 +3,7 @@ namespace Belvovan.UK.BrightPay.Engine
     using System;
     using System.IO;
     using System.Data.Entity;
+    using CommandLine;
 
     public class Launcher
     {
@@ -17,11 +18,11 @@ namespace Belvovan.UK.BrightPay.Engine
             {
                 LogToStderr("UK BrightPay Engine is initialising...");
 
-                CommandLineOptions options = new CommandLineOptions();
+                CommandLineOptions options = null;
 
                 // On a parse failure or a help request the parser prints usage and returns false,
                 // so the method falls through to the finally block.
-                if (CommandLine.Parser.Default.ParseArguments(args, options))
+                if (CommandLine.Parser.Default.ParseArguments<CommandLineOptions>(args).WithParsed(parsed => options = parsed).Tag == CommandLine.ParserResultType.Parsed)
                 {
                     if (options.Console)
                     {

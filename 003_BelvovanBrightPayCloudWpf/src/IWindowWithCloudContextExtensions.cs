@@ -1,4 +1,5 @@
 using System.Windows;
+using Belvovan.BrightPay.Cloud.Client.Async;
 
 namespace Belvovan.BrightPay.Cloud.Wpf
 {

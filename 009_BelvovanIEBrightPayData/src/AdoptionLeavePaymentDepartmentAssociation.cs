@@ -97,6 +97,7 @@ namespace Belvovan.IE.BrightPay.Data
         }
         private global::System.Decimal _Weighting;
         partial void OnWeightingChanging(global::System.Decimal value);
+        partial void OnWeightingChanged();
 
         /// <summary>
         /// After an update, the other department weightings are updated

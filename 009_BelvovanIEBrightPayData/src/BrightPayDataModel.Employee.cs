@@ -2,15 +2,9 @@ using System.Data.Entity.Core.Objects.DataClasses;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using Belvovan.BrightPay.Cloud.Data;
-using Belvovan.BrightPay.Cloud.Common.MetadataStore;
-using Belvovan.IE.BrightPay.Common;
 using Belvovan.IE.Workings;
 using Belvovan.Utilities;
-using Belvovan.Utilities.Linq;
-using Belvovan.IE.Workings.Extensions;
-using Belvovan.Utilities.Extensions;
 using Belvovan.Utilities.Importing;
-using Belvovan.Utilities.Cache;
 
 namespace Belvovan.IE.BrightPay.Data
 {

@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Data.SQLite;
 using System.Linq;
 using Belvovan.IE.Workings;
-using Belvovan.Utilities.Core;
-using Belvovan.Utilities.Wpf;
 
 namespace Belvovan.IE.BrightPay.Data
 {

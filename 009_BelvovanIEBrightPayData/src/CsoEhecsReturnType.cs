@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Belvovan.IE.BrightPay.Data.Properties;
 using Belvovan.IE.Workings;
 namespace Belvovan.IE.BrightPay.Data
 {

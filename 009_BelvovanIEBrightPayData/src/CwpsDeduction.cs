@@ -11,7 +11,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using Belvovan.IE.Workings;
-using Belvovan.IE.Workings.Constants;
+using static Belvovan.IE.Workings.Constants;
 
 namespace Belvovan.IE.BrightPay.Data
 {

@@ -3,8 +3,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Data;
-using System.Data.Objects.DataClasses;
+using System.Data.Entity;
+using System.Data.Entity.Core.Objects.DataClasses;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
@@ -379,7 +379,7 @@ namespace Belvovan.IE.BrightPay.Data
 		}
 		private string _BenefitDescription;
 
-        public IEnumerable<IDepartmentAssociation> IDepartmentAssociations
+        IEnumerable<IDepartmentAssociation> IEntityWithDepartmentAssociations.DepartmentAssociations
         {
             get { return DepartmentAssociations; }
         }

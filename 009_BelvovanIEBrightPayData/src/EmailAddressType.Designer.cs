@@ -1,8 +1,8 @@
 #pragma warning disable 1591
 
 using System;
-using System.Data;
-using System.Data.Objects.DataClasses;
+using System.Data.Entity;
+using System.Data.Entity.Core.Objects.DataClasses;
 using System.Runtime.Serialization;
 
 namespace Belvovan.IE.BrightPay.Data

@@ -5,8 +5,6 @@ using Belvovan.BrightPay.Cloud.Common;
 using Belvovan.BrightPay.Cloud.Data;
 using Belvovan.IE.Workings;
 using Belvovan.Utilities;
-using Belvovan.Utilities.Collections;
-using Belvovan.Utilities.ComponentModel;
 using Belvovan.Utilities.Importing;
 
 namespace Belvovan.IE.BrightPay.Data

@@ -749,7 +749,6 @@ namespace Belvovan.IE.BrightPay.Data
         /// A required bool column. A new instance holds false, so self-service starts off unless it
         /// is set explicitly.
         /// </summary>
-        private bool _CloudIsSelfServiceEnabled;
         [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public bool CloudIsSelfServiceEnabled

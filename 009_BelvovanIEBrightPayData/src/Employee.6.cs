@@ -236,13 +236,13 @@ namespace Belvovan.IE.BrightPay.Data {
 				switch (key)
 				{
 					case 1:
-						return Belvovan.IE.Workings.PeriodType.Weekly;
+						return Belvovan.IE.Workings.PeriodType.Week;
 					case 2:
-						return Belvovan.IE.Workings.PeriodType.Fortnightly;
+						return Belvovan.IE.Workings.PeriodType.Fortnight;
 					case 3:
-						return Belvovan.IE.Workings.PeriodType.FourWeekly;
+						return Belvovan.IE.Workings.PeriodType.FourWeek;
 					default:
-						return Belvovan.IE.Workings.PeriodType.Monthly;
+						return Belvovan.IE.Workings.PeriodType.Month;
 				}
 			}
 		}
@@ -254,7 +254,7 @@ namespace Belvovan.IE.BrightPay.Data {
 				// Anything other than WeekOne or Cumulative maps to Emergency.
 				if (CalculationBasis == Data.CalculationBasis.WeekOne)
 				{
-					return Belvovan.IE.Workings.CalculationBasis.Weekly;
+					return Belvovan.IE.Workings.CalculationBasis.PeriodOne;
 				}
 				else if (CalculationBasis == Data.CalculationBasis.Cumulative)
 				{

@@ -4,8 +4,6 @@ using System.Data.Entity.Core.Objects.DataClasses;
 using System.Data.Common;
 using Belvovan.Utilities;
 using Belvovan.Utilities.Importing;
-using Belvovan.Utilities.Messaging;
-using Belvovan.Utilities.Extensions;
 using Belvovan.IE.Workings;
 
 namespace Belvovan.IE.BrightPay.Data

@@ -7,7 +7,6 @@ using System.Data.SqlClient;
 using Belvovan.BrightPay.Cloud.Common;
 using Belvovan.BrightPay.Cloud.Data;
 using Belvovan.Utilities;
-using Belvovan.Utilities.Entity;
 using Belvovan.Utilities.Exporting;
 using Belvovan.Utilities.Importing;
 using Belvovan.IE.Workings;

@@ -24,9 +24,6 @@ using static Belvovan.IE.Workings.Constants;
 // ReSharper disable ConvertIfStatementToConditionalTernaryExpression
 namespace Belvovan.IE.BrightPay.Data
 {
-    [Serializable]
-    [EdmEntityType(NamespaceName = "BrightPayModel", Name = "Employee")]
-    [DataContract(IsReference = true)]
     public partial class Employee : EntityObject, INotifyAfterAdded, INotifyAfterDeleted, Belvovan.BrightPay.Cloud.Data.IEmployee, INotifyPropertyChanging, INotifyPropertyChanged, IPayslipOrEmployee, Belvovan.IE.Workings.IPayslipOrEmployee, IEntityWithContext, IEntityWithDepartmentAssociations, IEntity, IEntityWithHourlyRate, IEntityWithDailyRate, IEntityWithHourlyRates, IEntityWithDailyRates, IOnAdding, IOnSaving, IOnReverting, IHasCollectionTracking, IUpdateableImportable, IImportable, IBankPayee
     {
         string                                              _Nationality,
@@ -64,41 +61,6 @@ namespace Belvovan.IE.BrightPay.Data
                                                             _IsFridayWorked,
                                                             _IsSaturdayWorked,
                                                             _IsSundayWorked;
-        AnnualLeaveEntitlementCalculationMethod             _AnnualLeaveEntitlementCalculationMethod;
-        int                                                 _LeaveYearStartDay;
-        decimal                                             _NumberOfAnnualLeaveDaysFromPreviousYear,
-                                                            _NumberOfAnnualLeaveDaysInYear,
-                                                            _NumberOfAnnualLeaveDaysInMonth,
-                                                            _NumberOfHoursInDay,
-                                                            _NumberOfAnnualLeaveHoursFromPreviousYear;
-        bool                                                _IsAnnualLeaveCarriedOver,
-                                                            _IsAnnualLeaveAdjusted;
-        decimal                                             _NumberOfAnnualLeaveDaysAdjustment,
-                                                            _NumberOfAnnualLeaveHoursAdjustment;
-        Nullable<decimal>                                   _OverridingAnnualLeaveHoursRatio;
-        Nullable<long>                                      _PeriodTypeId;
-        PaymentCalculationMethod                            _PaymentCalculationMethod;
-        Nullable<decimal>                                   _AnnualRate,
-                                                            _PeriodRate;
-        decimal                                             _DailyRate,
-                                                            _HourlyRate;
-        PaymentMethod                                       _PaymentMethod;
-        string                                              _PaymentBankName,
-                                                            _PaymentBankBranch,
-                                                            _PaymentBankSortCode,
-                                                            _PaymentBankAccountName,
-                                                            _PaymentBankAccountNumber,
-                                                            _PaymentBankReference,
-                                                            _PaymentIban,
-                                                            _PaymentBic,
-                                                            _JobTitle,
-                                                            _StartingSalary,
-                                                            _EmploymentArrangements;
-        Nullable<DateTime>                                  _NextReviewDate;
-        string                                              _DocumentPassword,
-                                                            _MedicalInformation,
-                                                            _Notes;
-        bool                                                _CloudIsConfidential;
         decimal                                             _PreviousEmploymentPayeablePay,
                                                             _PreviousEmploymentPaye,
                                                             _PreviousEmploymentUscablePay,

@@ -689,16 +689,16 @@ namespace Belvovan.IE.BrightPay.Data {
     /// writes through IEmployer pass straight to the class's own CloudPayslipAvailability property,
     /// so both views always agree.
     /// </summary>
-    CloudDocumentAvailability IEmployer.CloudPayslipAvailability {
-      get { return this.CloudPayslipAvailability; }
-      set { this.CloudPayslipAvailability = value; }
+    Belvovan.BrightPay.Cloud.Data.CloudDocumentAvailability IEmployer.CloudPayslipAvailability {
+      get { return (Belvovan.BrightPay.Cloud.Data.CloudDocumentAvailability)this.CloudPayslipAvailability; }
+      set { this.CloudPayslipAvailability = (CloudDocumentAvailability)value; }
     }
 
     /// <summary>
     /// The year-end statement has no name for this employer. Null is always returned, so portal
     /// code that builds labels from it must handle null.
     /// </summary>
-    string IEmployer.CloudYearEndStatementName {
+    public string CloudYearEndStatementName {
       get { return null; }
     }
 
@@ -706,7 +706,7 @@ namespace Belvovan.IE.BrightPay.Data {
     /// DateTime's default (year 1, midnight) is always returned. A caller that compares it to real
     /// dates will see it as earlier than any of them.
     /// </summary>
-    DateTime IEmployer.CloudYearEndStatementRelevantDate {
+    public DateTime CloudYearEndStatementRelevantDate {
       get { return default(DateTime); }
     }
 
@@ -715,7 +715,7 @@ namespace Belvovan.IE.BrightPay.Data {
     /// default, and the setter drops whatever it is given. A caller that writes and then reads back
     /// through IEmployer gets the default, not its own value.
     /// </summary>
-    CloudDocumentAvailability IEmployer.CloudYearEndStatementAvailability {
+    public CloudDocumentAvailability CloudYearEndStatementAvailability {
       get { return default(CloudDocumentAvailability); }
       set {  }
     }
@@ -724,7 +724,7 @@ namespace Belvovan.IE.BrightPay.Data {
     /// The day always reads as 0, and assignments are dropped. Callers through IEmployer must
     /// accept 0 as the answer for this employer and not treat it as a day they set.
     /// </summary>
-    int IEmployer.CloudYearEndStatementAvailabilityDay {
+    public int CloudYearEndStatementAvailabilityDay {
       get { return 0; }
       set {  }
     }
@@ -733,7 +733,7 @@ namespace Belvovan.IE.BrightPay.Data {
     /// The time always reads as null, and assignments are dropped. IEmployer callers need to handle
     /// null here rather than expect a time string.
     /// </summary>
-    string IEmployer.CloudYearEndStatementAvailabilityTime {
+    public string CloudYearEndStatementAvailabilityTime {
       get { return null; }
       set {  }
     }
@@ -741,14 +741,14 @@ namespace Belvovan.IE.BrightPay.Data {
     /// <summary>
     /// The benefits statement has no name for this employer. Null is always returned.
     /// </summary>
-    string IEmployer.CloudBenefitsStatementName {
+    public string CloudBenefitsStatementName {
       get { return null; }
     }
 
     /// <summary>
     /// DateTime's default is always returned, just as it is for the year-end statement date.
     /// </summary>
-    DateTime IEmployer.CloudBenefitsStatementRelevantDate {
+    public DateTime CloudBenefitsStatementRelevantDate {
       get { return default(DateTime); }
     }
   }

@@ -143,7 +143,6 @@ namespace Belvovan.IE.BrightPay.Data
         /// This is a per-instance cache keyed by date. It is rebuilt in memory and never stored in
         /// the database.
         /// </summary>
-        private Dictionary<DateTime, EmployerDay> _days;
         private List<DateTime> _invalidDates;
         /// <summary>
         /// These hold the unsent counts captured for reverting, so the counts can be restored if

@@ -11,8 +11,6 @@ using System.Text.RegularExpressions;
 using Belvovan.BrightPay.Cloud;
 using Belvovan.BrightPay.Cloud.Common;
 using Belvovan.BrightPay.Cloud.Data;
-using Belvovan.BrightPay.Cloud.Common.Contracts;
-using Belvovan.IE.Workings.Contracts;
 using Belvovan.Utilities;
 
 namespace Belvovan.IE.BrightPay.Data

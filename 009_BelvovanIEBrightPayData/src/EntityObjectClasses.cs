@@ -741,6 +741,7 @@ namespace Belvovan.IE.BrightPay.Data
     	}
     	private global::System.Decimal _Weighting;
     	partial void OnWeightingChanging(global::System.Decimal value);
+    	partial void OnWeightingChanged();
 
     	/// <summary>
     	/// A weighting change spreads to the sibling rows through UpdateOtherWeightings. It is

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Belvovan.IE.Workings.Constants;
+using static Belvovan.IE.Workings.Constants;
 
 namespace Belvovan.IE.BrightPay.Data
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Data.Entity;
-using Belvovan.IE.BrightPay.Data.Properties;
 using Belvovan.IE.Workings;
 using Belvovan.Utilities;
 namespace Belvovan.IE.BrightPay.Data

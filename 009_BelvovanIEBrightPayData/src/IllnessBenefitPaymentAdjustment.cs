@@ -2,8 +2,8 @@ namespace Belvovan.IE.BrightPay.Data {
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
-    using System.Data.Objects;
-    using System.Data.Objects.DataClasses;
+    using System.Data.Entity.Core.Objects;
+    using System.Data.Entity.Core.Objects.DataClasses;
     using System.Linq;
     using System.Runtime.Serialization;
     using System.Xml.Serialization;
@@ -211,12 +211,12 @@ namespace Belvovan.IE.BrightPay.Data {
         void OnWasBenefitKeptByEmployerChanged() {
             // Detached entities skip recalculation, so setting values while building an adjustment
             // before attaching it does not recalculate a payslip.
-            if (EntityState == System.Data.EntityState.Detached) return;
+            if (EntityState == System.Data.Entity.EntityState.Detached) return;
             OnChanged();
         }
         
         void OnBenefitAmountChanged() {
-            if (EntityState == System.Data.EntityState.Detached) return;
+            if (EntityState == System.Data.Entity.EntityState.Detached) return;
             OnChanged();
         }
 
@@ -227,7 +227,7 @@ namespace Belvovan.IE.BrightPay.Data {
 
         public bool IsChanged() {
             // Added, modified and deleted states all count as changed.
-            return EntityState != System.Data.EntityState.Unchanged;
+            return EntityState != System.Data.Entity.EntityState.Unchanged;
         }
 
         /// <summary>
@@ -239,7 +239,7 @@ namespace Belvovan.IE.BrightPay.Data {
         public void DeleteDepartmentAssociations(Entities context) {
         }
 
-        System.Data.EntityState IEntity.EntityState {
+        System.Data.Entity.EntityState IEntity.EntityState {
             get { return EntityState; }
         }
     }

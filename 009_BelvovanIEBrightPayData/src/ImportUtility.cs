@@ -78,7 +78,7 @@ namespace Belvovan.IE.BrightPay.Data
 							AddressLine1 = fields[4].Trim().ToNameCase().NullIfEmpty(), // Join, ColIndex 4
 							AddressLine2 = fields[5].Trim().ToNameCase().NullIfEmpty(), // Join, ColIndex 5
 							AddressLine3 = fields[6].Trim().ToNameCase().NullIfEmpty(), // Join, ColIndex 6
-							CalculationBasis = fields[10] == "1" ? CalculationBasis.Cumulative : CalculationBasis.Week1Month1, // Join, ColIndex 10
+							CalculationBasis = fields[10] == "1" ? CalculationBasis.Cumulative : CalculationBasis.WeekOne, // Join, ColIndex 10
 							ExemptionState =
 								fields[13] == "Y" && fields[34] == "Y" ? ExemptionState.PayeAndUscExempt :
 								fields[13] == "Y" ? ExemptionState.PayeExempt :

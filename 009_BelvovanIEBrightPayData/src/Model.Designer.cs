@@ -15,7 +15,7 @@ namespace Belvovan.IE.BrightPay.Data {
     [EdmEntityTypeAttribute(NamespaceName="BrightPayModel", Name="Addition")]
     [global::System.Runtime.Serialization.DataContractAttribute(IsReference=true)]
     [Serializable()]
-    public class Addition : EntityObject, IRepeatablePayslipItem, IImportablePayslipItem
+    public class Addition : EntityObject, IRepeatablePayslipItem, IImportablePayslipItem, IPayslipItemWithDepartmentAssociations
     {
         #region Event Hooks
         public event EventHandler DepartmentsChanged;

@@ -241,6 +241,7 @@ namespace Belvovan.IE.BrightPay.Data
             }
         }
         partial void OnInsurableWeeksChanging(global::System.Int32 value);
+        partial void OnInsurableWeeksChanged();
         /// <summary>
         /// EmployeePrsiSubclassDisplayName is derived from the insurable weeks, so listeners must
         /// be told it is stale whenever the weeks change.
@@ -782,6 +783,7 @@ namespace Belvovan.IE.BrightPay.Data
             }
         }
         partial void OnPayChanging(global::System.Decimal value);
+        partial void OnPayChanged();
         /// <summary>
         /// PayIncludingPrePay is derived from Pay, so it must be re-announced whenever Pay changes,
         /// or bound views keep showing the old total.

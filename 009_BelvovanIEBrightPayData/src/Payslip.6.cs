@@ -671,16 +671,16 @@ namespace Belvovan.IE.BrightPay.Data
         {
             get
             {
-                // Any basis other than WeekOne or Cumulative maps to Normal.
+                // Any basis other than WeekOne or Cumulative maps to Emergency.
                 if (CalculationBasis == BrightPay.Data.CalculationBasis.WeekOne)
                 {
-                    return Belvovan.IE.Workings.CalculationBasis.WeekOne;
+                    return Belvovan.IE.Workings.CalculationBasis.PeriodOne;
                 }
                 else if (CalculationBasis == BrightPay.Data.CalculationBasis.Cumulative)
                 {
                     return Belvovan.IE.Workings.CalculationBasis.Cumulative;
                 }
-                return Belvovan.IE.Workings.CalculationBasis.Normal;
+                return Belvovan.IE.Workings.CalculationBasis.Emergency;
             }
         }
 

@@ -827,7 +827,6 @@ namespace Belvovan.IE.BrightPay.Data
         /// These cached links to neighbouring payslips and the query cache are plain fields with no
         /// scalar mapping, so they are not stored as columns of this entity.
         /// </summary>
-        private PotentialPayslip _potentialPayslip;
         private Payslip _previousPayslip;
         private List<Payslip> _previousPayslips;
         private Payslip _nextPayslip;

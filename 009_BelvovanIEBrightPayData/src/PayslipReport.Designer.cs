@@ -5,9 +5,9 @@ using Belvovan.IE.BrightPay.Data.Reporting;
 
 namespace Belvovan.IE.BrightPay.Data {
     [System.Serializable()]
-    [System.Data.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="BrightPayModel", Name="PayslipReport")]
+    [System.Data.Entity.Core.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="BrightPayModel", Name="PayslipReport")]
     [System.Runtime.Serialization.DataContractAttribute(IsReference=true)]
-    public class PayslipReport : System.Data.Objects.DataClasses.EntityObject, IEntity, IEntityWithContext, IHasCollectionTracking
+    public class PayslipReport : System.Data.Entity.Core.Objects.DataClasses.EntityObject, IEntity, IEntityWithContext, IHasCollectionTracking
     {
         private System.Collections.Generic.List<PayslipReportColumnAssociation> _orderedColumnAssociations;
 
@@ -108,7 +108,7 @@ namespace Belvovan.IE.BrightPay.Data {
 
         private void OnFromPeriodNumberChanged()
         {
-            if (this.EntityState == System.Data.EntityState.Detached)
+            if (this.EntityState == System.Data.Entity.EntityState.Detached)
             {
                 return;
             }
@@ -121,7 +121,7 @@ namespace Belvovan.IE.BrightPay.Data {
 
         private void OnToPeriodNumberChanged()
         {
-            if (this.EntityState == System.Data.EntityState.Detached)
+            if (this.EntityState == System.Data.Entity.EntityState.Detached)
             {
                 return;
             }
@@ -156,7 +156,7 @@ namespace Belvovan.IE.BrightPay.Data {
             }
             else if (this.RevenuePeriodTypeId.HasValue)
             {
-                if (this.RevenuePeriodTypeId.Value == (long)RevenuePeriodType.Week)
+                if (this.RevenuePeriodTypeId.Value == global::Belvovan.IE.BrightPay.Data.RevenuePeriodTypeId.Week)
                 {
                     var numbers = this.Context.RevenueWeeks
                         .Where(e => e.Number >= this.FromPeriodNumber && e.Number <= this.ToPeriodNumber)
@@ -169,7 +169,7 @@ namespace Belvovan.IE.BrightPay.Data {
 
                     payslips = this.Context.Payslips.Where(e => weekNumbers.Contains(e.RevenueWeekNumber.Value) && employeeIds.Contains(e.EmployeeId) && e.IsOpen == false).ToList();
                 }
-                else if (this.RevenuePeriodTypeId.Value == (long)RevenuePeriodType.Month)
+                else if (this.RevenuePeriodTypeId.Value == global::Belvovan.IE.BrightPay.Data.RevenuePeriodTypeId.Month)
                 {
                     var numbers = this.Context.RevenueMonths
                         .Where(e => e.Number >= this.FromPeriodNumber && e.Number <= this.ToPeriodNumber)
@@ -182,7 +182,7 @@ namespace Belvovan.IE.BrightPay.Data {
 
                     payslips = this.Context.Payslips.Where(e => weekNumbers.Contains(e.RevenueMonthNumber.Value) && employeeIds.Contains(e.EmployeeId) && e.IsOpen == false).ToList();
                 }
-                else if (this.RevenuePeriodTypeId.Value == (long)RevenuePeriodType.PayrollYear)
+                else if (this.RevenuePeriodTypeId.Value == global::Belvovan.IE.BrightPay.Data.RevenuePeriodTypeId.Year)
                 {
                     periods = this.Context.RevenueYears;
 
@@ -1156,7 +1156,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for Id in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Int64 Id
         {
@@ -1169,7 +1169,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_Id != value)
                 {
                     this.ReportPropertyChanging("Id");
-                    _Id = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _Id = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("Id");
                 }
             }
@@ -1179,7 +1179,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for Name in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.String Name
         {
@@ -1192,7 +1192,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_Name != value)
                 {
                     this.ReportPropertyChanging("Name");
-                    _Name = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value, false);
+                    _Name = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, false);
                     this.ReportPropertyChanged("Name");
                 }
             }
@@ -1202,7 +1202,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for PeriodTypeId in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public Nullable<global::System.Int64> PeriodTypeId
         {
@@ -1215,7 +1215,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_PeriodTypeId != value)
                 {
                     this.ReportPropertyChanging("PeriodTypeId");
-                    _PeriodTypeId = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _PeriodTypeId = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("PeriodTypeId");
                 }
             }
@@ -1225,7 +1225,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for RevenuePeriodTypeId in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public Nullable<global::System.Int64> RevenuePeriodTypeId
         {
@@ -1238,7 +1238,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_RevenuePeriodTypeId != value)
                 {
                     this.ReportPropertyChanging("RevenuePeriodTypeId");
-                    _RevenuePeriodTypeId = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _RevenuePeriodTypeId = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("RevenuePeriodTypeId");
                 }
             }
@@ -1248,7 +1248,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for FromPeriodNumber in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public Nullable<global::System.Int32> FromPeriodNumber
         {
@@ -1261,7 +1261,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_FromPeriodNumber != value)
                 {
                     this.ReportPropertyChanging("FromPeriodNumber");
-                    this._FromPeriodNumber = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._FromPeriodNumber = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("FromPeriodNumber");
                     this.OnFromPeriodNumberChanged();
                 }
@@ -1272,7 +1272,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for ToPeriodNumber in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public Nullable<global::System.Int32> ToPeriodNumber
         {
@@ -1285,7 +1285,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_ToPeriodNumber != value)
                 {
                     this.ReportPropertyChanging("ToPeriodNumber");
-                    _ToPeriodNumber = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _ToPeriodNumber = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("ToPeriodNumber");
                     this.OnToPeriodNumberChanged();
                 }
@@ -1296,7 +1296,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for ShowDepartments in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Boolean ShowDepartments
         {
@@ -1309,7 +1309,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_ShowDepartments != value)
                 {
                     this.ReportPropertyChanging("ShowDepartments");
-                    _ShowDepartments = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _ShowDepartments = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("ShowDepartments");
                 }
             }
@@ -1319,7 +1319,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for ShowResultsFor in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Int32 ShowResultsFor
         {
@@ -1332,7 +1332,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_ShowResultsFor != value)
                 {
                     this.ReportPropertyChanging("ShowResultsFor");
-                    _ShowResultsFor = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _ShowResultsFor = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("ShowResultsFor");
                 }
             }
@@ -1341,7 +1341,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for ShowIndividualResultsForEachPeriod in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Boolean ShowIndividualResultsForEachPeriod
         {
@@ -1354,7 +1354,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_ShowIndividualResultsForEachPeriod != value)
                 {
                     this.ReportPropertyChanging("ShowIndividualResultsForEachPeriod");
-                    _ShowIndividualResultsForEachPeriod = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _ShowIndividualResultsForEachPeriod = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("ShowIndividualResultsForEachPeriod");
                 }
             }
@@ -1363,7 +1363,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for ShowAggregateResults in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Boolean ShowAggregateResults
         {
@@ -1376,7 +1376,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_ShowAggregateResults != value)
                 {
                     this.ReportPropertyChanging("ShowAggregateResults");
-                    _ShowAggregateResults = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _ShowAggregateResults = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("ShowAggregateResults");
                 }
             }
@@ -1385,7 +1385,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for ShowSumResultsForEachPeriod in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Boolean ShowSumResultsForEachPeriod
         {
@@ -1398,7 +1398,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_ShowSumResultsForEachPeriod != value)
                 {
                     this.ReportPropertyChanging("ShowSumResultsForEachPeriod");
-                    _ShowSumResultsForEachPeriod = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _ShowSumResultsForEachPeriod = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("ShowSumResultsForEachPeriod");
                 }
             }
@@ -1407,7 +1407,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for ShowAverageResultsForEachPeriod in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Boolean ShowAverageResultsForEachPeriod
         {
@@ -1420,7 +1420,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_ShowAverageResultsForEachPeriod != value)
                 {
                     this.ReportPropertyChanging("ShowAverageResultsForEachPeriod");
-                    _ShowAverageResultsForEachPeriod = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _ShowAverageResultsForEachPeriod = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("ShowAverageResultsForEachPeriod");
                 }
             }
@@ -1430,7 +1430,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for ShowMinimumResultsForEachPeriod in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Boolean ShowMinimumResultsForEachPeriod
         {
@@ -1443,7 +1443,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_ShowMinimumResultsForEachPeriod != value)
                 {
                     this.ReportPropertyChanging("ShowMinimumResultsForEachPeriod");
-                    _ShowMinimumResultsForEachPeriod = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _ShowMinimumResultsForEachPeriod = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("ShowMinimumResultsForEachPeriod");
                 }
             }
@@ -1453,7 +1453,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for ShowMaximumResultsForEachPeriod in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Boolean ShowMaximumResultsForEachPeriod
         {
@@ -1466,7 +1466,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_ShowMaximumResultsForEachPeriod != value)
                 {
                     this.ReportPropertyChanging("ShowMaximumResultsForEachPeriod");
-                    _ShowMaximumResultsForEachPeriod = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _ShowMaximumResultsForEachPeriod = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("ShowMaximumResultsForEachPeriod");
                 }
             }
@@ -1476,7 +1476,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for ShowSumResultsForAllPeriods in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Boolean ShowSumResultsForAllPeriods
         {
@@ -1489,7 +1489,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_ShowSumResultsForAllPeriods != value)
                 {
                     this.ReportPropertyChanging("ShowSumResultsForAllPeriods");
-                    _ShowSumResultsForAllPeriods = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _ShowSumResultsForAllPeriods = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("ShowSumResultsForAllPeriods");
                 }
             }
@@ -1498,7 +1498,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for ShowAverageResultsForAllPeriods in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Boolean ShowAverageResultsForAllPeriods
         {
@@ -1511,7 +1511,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_ShowAverageResultsForAllPeriods != value)
                 {
                     this.ReportPropertyChanging("ShowAverageResultsForAllPeriods");
-                    _ShowAverageResultsForAllPeriods = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _ShowAverageResultsForAllPeriods = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("ShowAverageResultsForAllPeriods");
                 }
             }
@@ -1521,7 +1521,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for ShowMinimumResultsForAllPeriods in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Boolean ShowMinimumResultsForAllPeriods
         {
@@ -1534,7 +1534,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_ShowMinimumResultsForAllPeriods != value)
                 {
                     this.ReportPropertyChanging("ShowMinimumResultsForAllPeriods");
-                    _ShowMinimumResultsForAllPeriods = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _ShowMinimumResultsForAllPeriods = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("ShowMinimumResultsForAllPeriods");
                 }
             }
@@ -1544,7 +1544,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for ShowMaximumResultsForAllPeriods in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Boolean ShowMaximumResultsForAllPeriods
         {
@@ -1557,7 +1557,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_ShowMaximumResultsForAllPeriods != value)
                 {
                     this.ReportPropertyChanging("ShowMaximumResultsForAllPeriods");
-                    _ShowMaximumResultsForAllPeriods = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _ShowMaximumResultsForAllPeriods = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("ShowMaximumResultsForAllPeriods");
                 }
             }
@@ -1567,7 +1567,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for IsIgnoreZeroPayslips in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Boolean IsIgnoreZeroPayslips
         {
@@ -1580,7 +1580,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_IsIgnoreZeroPayslips != value)
                 {
                     this.ReportPropertyChanging("IsIgnoreZeroPayslips");
-                    _IsIgnoreZeroPayslips = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _IsIgnoreZeroPayslips = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("IsIgnoreZeroPayslips");
                 }
             }
@@ -1590,7 +1590,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for IsRollUpPrePay in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Boolean IsRollUpPrePay
         {
@@ -1603,7 +1603,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_IsRollUpPrePay != value)
                 {
                     this.ReportPropertyChanging("IsRollUpPrePay");
-                    _IsRollUpPrePay = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _IsRollUpPrePay = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("IsRollUpPrePay");
                 }
             }
@@ -1613,7 +1613,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for IsSaved in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Boolean IsSaved
         {
@@ -1626,7 +1626,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_IsSaved != value)
                 {
                     this.ReportPropertyChanging("IsSaved");
-                    _IsSaved = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _IsSaved = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("IsSaved");
                 }
             }
@@ -1636,7 +1636,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// There are no comments for IsFavourite in the schema.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Boolean IsFavourite
         {
@@ -1649,7 +1649,7 @@ namespace Belvovan.IE.BrightPay.Data {
                 if (_IsFavourite != value)
                 {
                     this.ReportPropertyChanging("IsFavourite");
-                    _IsFavourite = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _IsFavourite = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("IsFavourite");
                 }
             }
@@ -1661,21 +1661,21 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "PayslipReportPayslipReportColumnAssociation", "PayslipReportColumnAssociation")]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "PayslipReportPayslipReportColumnAssociation", "PayslipReportColumnAssociation")]
         [global::System.Xml.Serialization.XmlIgnoreAttribute()]
         [global::System.Xml.Serialization.SoapIgnoreAttribute()]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        public global::System.Data.Objects.DataClasses.EntityCollection<PayslipReportColumnAssociation> ColumnAssociations
+        public global::System.Data.Entity.Core.Objects.DataClasses.EntityCollection<PayslipReportColumnAssociation> ColumnAssociations
         {
             get
             {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedCollection<PayslipReportColumnAssociation>("BrightPayModel.PayslipReportPayslipReportColumnAssociation", "PayslipReportColumnAssociation");
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedCollection<PayslipReportColumnAssociation>("BrightPayModel.PayslipReportPayslipReportColumnAssociation", "PayslipReportColumnAssociation");
             }
             set
             {
                 if ((value != null))
                 {
-                    ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.InitializeRelatedCollection<PayslipReportColumnAssociation>("BrightPayModel.PayslipReportPayslipReportColumnAssociation", "PayslipReportColumnAssociation", value);
+                    ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.InitializeRelatedCollection<PayslipReportColumnAssociation>("BrightPayModel.PayslipReportPayslipReportColumnAssociation", "PayslipReportColumnAssociation", value);
                 }
             }
         }
@@ -1683,21 +1683,21 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "PayslipReportPayslipReportEmployeeAssociation", "PayslipReportEmployeeAssociation")]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "PayslipReportPayslipReportEmployeeAssociation", "PayslipReportEmployeeAssociation")]
         [global::System.Xml.Serialization.XmlIgnoreAttribute()]
         [global::System.Xml.Serialization.SoapIgnoreAttribute()]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        public global::System.Data.Objects.DataClasses.EntityCollection<PayslipReportEmployeeAssociation> EmployeeAssociations
+        public global::System.Data.Entity.Core.Objects.DataClasses.EntityCollection<PayslipReportEmployeeAssociation> EmployeeAssociations
         {
             get
             {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedCollection<PayslipReportEmployeeAssociation>("BrightPayModel.PayslipReportPayslipReportEmployeeAssociation", "PayslipReportEmployeeAssociation");
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedCollection<PayslipReportEmployeeAssociation>("BrightPayModel.PayslipReportPayslipReportEmployeeAssociation", "PayslipReportEmployeeAssociation");
             }
             set
             {
                 if ((value != null))
                 {
-                    ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.InitializeRelatedCollection<PayslipReportEmployeeAssociation>("BrightPayModel.PayslipReportPayslipReportEmployeeAssociation", "PayslipReportEmployeeAssociation", value);
+                    ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.InitializeRelatedCollection<PayslipReportEmployeeAssociation>("BrightPayModel.PayslipReportPayslipReportEmployeeAssociation", "PayslipReportEmployeeAssociation", value);
                 }
             }
         }
@@ -1705,7 +1705,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "PeriodTypePayslipReport", "PeriodType")]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "PeriodTypePayslipReport", "PeriodType")]
         [global::System.Xml.Serialization.XmlIgnoreAttribute()]
         [global::System.Xml.Serialization.SoapIgnoreAttribute()]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
@@ -1713,11 +1713,11 @@ namespace Belvovan.IE.BrightPay.Data {
         {
             get
             {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<PeriodType>("BrightPayModel.PeriodTypePayslipReport", "PeriodType").Value;
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<PeriodType>("BrightPayModel.PeriodTypePayslipReport", "PeriodType").Value;
             }
             set
             {
-                ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<PeriodType>("BrightPayModel.PeriodTypePayslipReport", "PeriodType").Value = value;
+                ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<PeriodType>("BrightPayModel.PeriodTypePayslipReport", "PeriodType").Value = value;
             }
         }
         /// <summary>
@@ -1725,17 +1725,17 @@ namespace Belvovan.IE.BrightPay.Data {
         /// </summary>
         [global::System.ComponentModel.BrowsableAttribute(false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        public global::System.Data.Objects.DataClasses.EntityReference<PeriodType> PeriodTypeReference
+        public global::System.Data.Entity.Core.Objects.DataClasses.EntityReference<PeriodType> PeriodTypeReference
         {
             get
             {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<PeriodType>("BrightPayModel.PeriodTypePayslipReport", "PeriodType");
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<PeriodType>("BrightPayModel.PeriodTypePayslipReport", "PeriodType");
             }
             set
             {
                 if ((value != null))
                 {
-                    ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.InitializeRelatedReference<PeriodType>("BrightPayModel.PeriodTypePayslipReport", "PeriodType", value);
+                    ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.InitializeRelatedReference<PeriodType>("BrightPayModel.PeriodTypePayslipReport", "PeriodType", value);
                 }
             }
         }
@@ -1744,7 +1744,7 @@ namespace Belvovan.IE.BrightPay.Data {
 
         #region IEntity Members
 
-        global::System.Data.EntityState IEntity.EntityState
+        global::System.Data.Entity.EntityState IEntity.EntityState
         {
             get
             {

@@ -2,8 +2,8 @@
 
 using System;
 using System.ComponentModel;
-using System.Data;
-using System.Data.Objects.DataClasses;
+using System.Data.Entity;
+using System.Data.Entity.Core.Objects.DataClasses;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using Belvovan.IE.BrightPay.Data.Reporting;

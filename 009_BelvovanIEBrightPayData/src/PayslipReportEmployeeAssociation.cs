@@ -1,8 +1,8 @@
 namespace Belvovan.IE.BrightPay.Data {
     using System;
     using System.ComponentModel;
-    using System.Data.Objects;
-    using System.Data.Objects.DataClasses;
+    using System.Data.Entity.Core.Objects;
+    using System.Data.Entity.Core.Objects.DataClasses;
     using System.Runtime.Serialization;
     using System.Xml.Serialization;
     
@@ -122,7 +122,7 @@ namespace Belvovan.IE.BrightPay.Data {
         }
         #endregion
 
-        System.Data.EntityState IEntity.EntityState {
+        System.Data.Entity.EntityState IEntity.EntityState {
             get { return EntityState; }
         }
     }

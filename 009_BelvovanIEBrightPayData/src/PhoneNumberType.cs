@@ -1,7 +1,7 @@
 namespace Belvovan.IE.BrightPay.Data {
     using System;
-    using System.Data.Objects;
-    using System.Data.Objects.DataClasses;
+    using System.Data.Entity.Core.Objects;
+    using System.Data.Entity.Core.Objects.DataClasses;
     using System.Runtime.Serialization;
     
     
@@ -45,7 +45,7 @@ namespace Belvovan.IE.BrightPay.Data {
         private string _Name;
         #endregion
 
-        System.Data.EntityState IEntity.EntityState {
+        System.Data.Entity.EntityState IEntity.EntityState {
             get { return EntityState; }
         }
     }

@@ -84,7 +84,7 @@ namespace Belvovan.IE.BrightPay.Data
 						// The override is used only when the handling is not DoNotInclude and the
 						// override text is non-empty; in every other case the id is derived from
 						// the period and employee.
-						if (setting == null || setting.LineItemIdHandling == PsrPayslipAssociationFieldHandling.DoNotInclude || string.IsNullOrEmpty(setting.OverridingLineItemId))
+						if (setting == null || setting.LineItemIdHandling == PsrPayslipAssociationFieldHandling.Auto || string.IsNullOrEmpty(setting.OverridingLineItemId))
 						{
 							// Needs to conform to the regex ^([a-zA-Z0-9_\-]{1,50})$
 							aLineItemId = string.Format("{0}{1}-{2}", payslip.Period.Type.ShortName, payslip.Period.Number, payslip.Employee.LineItemIdSuffix).RemoveMatchingPattern("[^A-Za-z0-9_\\-]").UpToLength(50);
@@ -131,7 +131,7 @@ namespace Belvovan.IE.BrightPay.Data
 								// override. In those cases the code falls through to the automatic
 								// lookup. Any other handling value enters this branch but writes
 								// nothing.
-								if (setting != null && setting.PreviousLineItemIdHandling != PsrPayslipAssociationFieldHandling.DoNotInclude && (setting.PreviousLineItemIdHandling != PsrPayslipAssociationFieldHandling.ForceInclude || !string.IsNullOrEmpty(setting.OverridingPreviousLineItemId)))
+								if (setting != null && setting.PreviousLineItemIdHandling != PsrPayslipAssociationFieldHandling.Auto && (setting.PreviousLineItemIdHandling != PsrPayslipAssociationFieldHandling.ForceInclude || !string.IsNullOrEmpty(setting.OverridingPreviousLineItemId)))
 								{
 									if (setting.PreviousLineItemIdHandling == PsrPayslipAssociationFieldHandling.ForceInclude)
 										await writer.WritePropertyNameAndValueAsync("previousLineItemID", setting.OverridingPreviousLineItemId);
@@ -222,12 +222,12 @@ namespace Belvovan.IE.BrightPay.Data
 							// By default a start date is sent only on a starter payslip.
 							// ForceInclude sends it regardless, and any other handling value
 							// suppresses it.
-							if ((setting == null || setting.StartDateHandling == PsrPayslipAssociationFieldHandling.DoNotInclude) && payslip.IsStarter && employee.StartDate.HasValue)
+							if ((setting == null || setting.StartDateHandling == PsrPayslipAssociationFieldHandling.Auto) && payslip.IsStarter && employee.StartDate.HasValue)
 								await writer.WritePropertyNameAndValueAsync("startDate", employee.StartDate.Value);
 							else if (setting != null && setting.StartDateHandling == PsrPayslipAssociationFieldHandling.ForceInclude && employee.StartDate.HasValue)
 								await writer.WritePropertyNameAndValueAsync("startDate", employee.StartDate.Value);
 
-							if ((setting == null || setting.LeaveDateHandling == PsrPayslipAssociationFieldHandling.DoNotInclude) && (payslip.IsLeaver || payslip.IsAfterLeaving) && employee.LeaveDate.HasValue)
+							if ((setting == null || setting.LeaveDateHandling == PsrPayslipAssociationFieldHandling.Auto) && (payslip.IsLeaver || payslip.IsAfterLeaving) && employee.LeaveDate.HasValue)
 								await writer.WritePropertyNameAndValueAsync("leaveDate", employee.LeaveDate.Value);
 							else if (setting != null && setting.LeaveDateHandling == PsrPayslipAssociationFieldHandling.ForceInclude && employee.LeaveDate.HasValue)
 								await writer.WritePropertyNameAndValueAsync("leaveDate", employee.LeaveDate.Value);

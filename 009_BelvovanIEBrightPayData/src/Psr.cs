@@ -15,9 +15,6 @@ using Belvovan.Utilities;
 
 namespace Belvovan.IE.BrightPay.Data
 {
-	[Serializable]
-	[EdmEntityType(NamespaceName = "BrightPayModel", Name = "Psr")]
-	[DataContract(IsReference = true)]
 	public partial class Psr : EntityObject, IRosSubmissionSource, IOnSaving
 	{
 		private const string NotApplicableIndicator = "N/A";

@@ -7,8 +7,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 
-using Belvovan.IE.BrightPay.Data.Benefits;
-using Belvovan.IE.BrightPay.Data.ScriptEngine;
 using Belvovan.IE.Workings;
 using Enumerable = System.Linq.Enumerable;
 

@@ -383,11 +383,11 @@ namespace Belvovan.IE.BrightPay.Data
             get { return Vehicle.OriginalMarketValue; }
         }
 
-        public VehicleCategory Category
+        public Belvovan.IE.Workings.VehicleCategory Category
         {
             // Converts between the two enum types by member name, so both must declare the same
             // names or Enum.Parse throws.
-            get { return (VehicleCategory)Enum.Parse(typeof(VehicleCategory), Vehicle.VehicleCategory.ToString()); }
+            get { return (Belvovan.IE.Workings.VehicleCategory)Enum.Parse(typeof(Belvovan.IE.Workings.VehicleCategory), Vehicle.VehicleCategory.ToString()); }
         }
 
         public bool IsReduction

@@ -44,7 +44,7 @@ namespace Belvovan.BigRedTPMImport
             var directories = Directory.GetDirectories(_defaultPath, "*", SearchOption.AllDirectories).ToList();
             // Removes the package's own program folder so it is not read as a company. This only
             // matches when the path string is exactly the same.
-            directories.Remove(_defaultPath + "\\BRBPay");
+            directories.Remove(Path.Combine(_defaultPath, "BRBPay"));
 
             XDocument xd = new XDocument();
             XElement xe = new XElement("Companies");
@@ -67,7 +67,7 @@ namespace Belvovan.BigRedTPMImport
                     CreateXML(new OleDbConnection(_connection), xe, dir);
                 }
 
-                string folderPath = _directory + @"\tmp";
+                string folderPath = Path.Combine(_directory, "tmp");
 
                 if (!Directory.Exists(folderPath))
                 {

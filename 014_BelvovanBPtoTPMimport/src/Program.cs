@@ -119,7 +119,7 @@ namespace Belvovan.BPtoTPMimport
 
             // Output always goes to a tmp folder beside the executable, overwriting any earlier
             // BrightPay.xml there.
-            string tempFile = $@"{currentPath}\tmp";
+            string tempFile = Path.Combine(currentPath, "tmp");
             string fileName1 = "BrightPay.xml";
 
             // Both branches save the same file; the only difference is creating the tmp folder
@@ -169,7 +169,7 @@ namespace Belvovan.BPtoTPMimport
         {
             // all BP files are in \Documents\BrightPay
             //check for that folder first
-            string bpDefaultFilePath= System.IO.Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.Personal),@"BrightPay\");
+            string bpDefaultFilePath= System.IO.Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.Personal),@"BrightPay");
             if (Directory.Exists(bpDefaultFilePath))
             {
                 _filePath = bpDefaultFilePath;

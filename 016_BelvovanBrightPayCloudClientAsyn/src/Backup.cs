@@ -61,5 +61,25 @@ namespace Belvovan.BrightPay.Cloud.Client.Async
             VersionId = versionId;
             Date = date;
         }
+
+        /// <summary>
+        /// Gets the user who uploaded the backup
+        /// </summary>
+        public string Username { get; set; }
+
+        public string UserDisplayName { get; set; }
+
+        /// <summary>
+        /// Gets the last finalised period in the backup, e.g. "Month 1"
+        /// </summary>
+        public string FinalisedTo { get; set; }
+
+        public Backup(string versionId, DateTime date, string username, string userDisplayName, string finalisedTo)
+            : this(versionId, date)
+        {
+            Username = username;
+            UserDisplayName = userDisplayName;
+            FinalisedTo = finalisedTo;
+        }
     }
 }

@@ -35,5 +35,9 @@ namespace Belvovan.BrightPay.Cloud.Client.Async
         /// There was an error when trying to upload the payroll
         /// </summary>
         Error = 5,
+        /// <summary>
+        /// Payroll was linked for an earlier tax year but not yet for the current one
+        /// </summary>
+        Pending = 6,
     }
 }

@@ -557,7 +557,7 @@ namespace Belvovan.IE.BrightContracts.Data
         /// <summary>
         /// Exposes the state tracked by the EntityObject base through IEntity.
         /// </summary>
-        EntityState IEntity.EntityState
+        System.Data.EntityState IEntity.EntityState
         {
             get { return this.EntityState; }
         }

@@ -78,7 +78,7 @@ namespace Belvovan.QuickPayTPMImport
                 }
 
                 // The output is overwritten on each run.
-                var tmpFolder = _directory + "\\tmp";
+                var tmpFolder = Path.Combine(_directory, "tmp");
 
                 if (!Directory.Exists(tmpFolder))
                 {
@@ -114,8 +114,8 @@ namespace Belvovan.QuickPayTPMImport
 
             for (int i = 0; i < files.Length; i++)
             {
-                var companyFile = String.Format(_dataSource + @"\paycomp{0}.dat",files[i]);
-                var employeeFile = String.Format(_dataSource + @"\payempl{0}.dat", files[i]);
+                var companyFile = Path.Combine(_dataSource, String.Format(@"paycomp{0}.dat",files[i]));
+                var employeeFile = Path.Combine(_dataSource, String.Format(@"payempl{0}.dat", files[i]));
                 if (File.Exists(companyFile))
                 {
                     _fileStream = new FileStream(companyFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);

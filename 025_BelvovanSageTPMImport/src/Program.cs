@@ -86,7 +86,7 @@ namespace Belvovan.SageTPMImport
 
                         }
 
-                        var tmpFullPath = _directory + "\\tmp";
+                        var tmpFullPath = Path.Combine(_directory, "tmp");
 
                         if (!Directory.Exists(tmpFullPath))
                         {

@@ -12,6 +12,7 @@ using System.Windows.Markup;
 using System.Windows.Threading;
 using System.Windows.Xps.Packaging;
 using System.Windows.Xps.Serialization;
+using System.Windows.Xps;
 using System.Xml.Serialization;
 using Belvovan.Utilities;
 using Belvovan.Windows;

@@ -26,7 +26,7 @@ using Belvovan.Windows.Documents;
 using System.Xml;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using Belvovan.Windows.Xps;
+using System.Windows.Xps;
 
 #endregion
 

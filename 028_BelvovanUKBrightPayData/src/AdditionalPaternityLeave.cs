@@ -8,14 +8,14 @@ namespace Belvovan.UK.BrightPay.Data {
     /// <summary>
     /// No Metadata Documentation available.
     /// </summary>
-    [global::System.Data.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="BrightPayModel", Name="AdditionalPaternityLeave")]
+    [global::System.Data.Entity.Core.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="BrightPayModel", Name="AdditionalPaternityLeave")]
     [global::System.Runtime.Serialization.DataContractAttribute(IsReference=true)]
     [global::System.Serializable()]
-    public class AdditionalPaternityLeave : global::System.Data.Objects.DataClasses.EntityObject, IParentingLeave, IEntity {
+    public class AdditionalPaternityLeave : global::System.Data.Entity.Core.Objects.DataClasses.EntityObject, IParentingLeave, IEntity {
         
         #region Primitive Properties
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public long Id {
             get {
@@ -24,14 +24,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_Id != value)) {
                     this.ReportPropertyChanging("Id");
-                    this._Id = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._Id = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("Id");
                 }
             }
         }
         private long _Id;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public long EmployeeId {
             get {
@@ -40,14 +40,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_EmployeeId != value)) {
                     this.ReportPropertyChanging("EmployeeId");
-                    this._EmployeeId = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._EmployeeId = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("EmployeeId");
                 }
             }
         }
         private long _EmployeeId;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.DateTime ExpectedBirthDate {
             get {
@@ -56,7 +56,7 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_ExpectedBirthDate != value)) {
                     this.ReportPropertyChanging("ExpectedBirthDate");
-                    this._ExpectedBirthDate = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._ExpectedBirthDate = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("ExpectedBirthDate");
                     this.OnExpectedBirthDateChanged();
                 }
@@ -64,7 +64,7 @@ namespace Belvovan.UK.BrightPay.Data {
         }
         private global::System.DateTime _ExpectedBirthDate;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.DateTime ExpectedWeekOfChildbirth {
             get {
@@ -73,14 +73,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_ExpectedWeekOfChildbirth != value)) {
                     this.ReportPropertyChanging("ExpectedWeekOfChildbirth");
-                    this._ExpectedWeekOfChildbirth = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._ExpectedWeekOfChildbirth = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("ExpectedWeekOfChildbirth");
                 }
             }
         }
         private global::System.DateTime _ExpectedWeekOfChildbirth;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.DateTime QualifyingWeek {
             get {
@@ -89,14 +89,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_QualifyingWeek != value)) {
                     this.ReportPropertyChanging("QualifyingWeek");
-                    this._QualifyingWeek = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._QualifyingWeek = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("QualifyingWeek");
                 }
             }
         }
         private global::System.DateTime _QualifyingWeek;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Nullable<global::System.DateTime> ActualBirthDate {
             get {
@@ -105,14 +105,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_ActualBirthDate != value)) {
                     this.ReportPropertyChanging("ActualBirthDate");
-                    this._ActualBirthDate = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._ActualBirthDate = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("ActualBirthDate");
                 }
             }
         }
         private global::System.Nullable<global::System.DateTime> _ActualBirthDate;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.DateTime StatutoryMaternityPayStartDate {
             get {
@@ -121,7 +121,7 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_StatutoryMaternityPayStartDate != value)) {
                     this.ReportPropertyChanging("StatutoryMaternityPayStartDate");
-                    this._StatutoryMaternityPayStartDate = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._StatutoryMaternityPayStartDate = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("StatutoryMaternityPayStartDate");
                     this.OnStatutoryMaternityPayStartDateChanged();
                 }
@@ -129,7 +129,7 @@ namespace Belvovan.UK.BrightPay.Data {
         }
         private global::System.DateTime _StatutoryMaternityPayStartDate;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.DateTime StatutoryMaternityPayEndDate {
             get {
@@ -138,7 +138,7 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_StatutoryMaternityPayEndDate != value)) {
                     this.ReportPropertyChanging("StatutoryMaternityPayEndDate");
-                    this._StatutoryMaternityPayEndDate = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._StatutoryMaternityPayEndDate = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("StatutoryMaternityPayEndDate");
                     this.OnStatutoryMaternityPayEndDateChanged();
                 }
@@ -146,7 +146,7 @@ namespace Belvovan.UK.BrightPay.Data {
         }
         private global::System.DateTime _StatutoryMaternityPayEndDate;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.DateTime LastDayOfMpp {
             get {
@@ -155,14 +155,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_LastDayOfMpp != value)) {
                     this.ReportPropertyChanging("LastDayOfMpp");
-                    this._LastDayOfMpp = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._LastDayOfMpp = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("LastDayOfMpp");
                 }
             }
         }
         private global::System.DateTime _LastDayOfMpp;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public int NumberOfWeeksOfMppRemaining {
             get {
@@ -171,14 +171,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_NumberOfWeeksOfMppRemaining != value)) {
                     this.ReportPropertyChanging("NumberOfWeeksOfMppRemaining");
-                    this._NumberOfWeeksOfMppRemaining = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._NumberOfWeeksOfMppRemaining = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("NumberOfWeeksOfMppRemaining");
                 }
             }
         }
         private int _NumberOfWeeksOfMppRemaining;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Nullable<global::System.DateTime> MotherReturnToWorkDate {
             get {
@@ -187,14 +187,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_MotherReturnToWorkDate != value)) {
                     this.ReportPropertyChanging("MotherReturnToWorkDate");
-                    this._MotherReturnToWorkDate = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._MotherReturnToWorkDate = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("MotherReturnToWorkDate");
                 }
             }
         }
         private global::System.Nullable<global::System.DateTime> _MotherReturnToWorkDate;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public bool IsMotherDeceased {
             get {
@@ -203,14 +203,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_IsMotherDeceased != value)) {
                     this.ReportPropertyChanging("IsMotherDeceased");
-                    this._IsMotherDeceased = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._IsMotherDeceased = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("IsMotherDeceased");
                 }
             }
         }
         private bool _IsMotherDeceased;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public string PartnerNationalInsuranceNumber {
             get {
@@ -219,14 +219,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_PartnerNationalInsuranceNumber != value)) {
                     this.ReportPropertyChanging("PartnerNationalInsuranceNumber");
-                    this._PartnerNationalInsuranceNumber = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value, true);
+                    this._PartnerNationalInsuranceNumber = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, true);
                     this.ReportPropertyChanged("PartnerNationalInsuranceNumber");
                 }
             }
         }
         private string _PartnerNationalInsuranceNumber;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public string PartnerName {
             get {
@@ -235,14 +235,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_PartnerName != value)) {
                     this.ReportPropertyChanging("PartnerName");
-                    this._PartnerName = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value, true);
+                    this._PartnerName = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, true);
                     this.ReportPropertyChanged("PartnerName");
                 }
             }
         }
         private string _PartnerName;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public string PartnerMiddleName {
             get {
@@ -251,14 +251,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_PartnerMiddleName != value)) {
                     this.ReportPropertyChanging("PartnerMiddleName");
-                    this._PartnerMiddleName = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value, true);
+                    this._PartnerMiddleName = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, true);
                     this.ReportPropertyChanged("PartnerMiddleName");
                 }
             }
         }
         private string _PartnerMiddleName;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public string PartnerSurname {
             get {
@@ -267,14 +267,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_PartnerSurname != value)) {
                     this.ReportPropertyChanging("PartnerSurname");
-                    this._PartnerSurname = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value, true);
+                    this._PartnerSurname = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, true);
                     this.ReportPropertyChanged("PartnerSurname");
                 }
             }
         }
         private string _PartnerSurname;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.DateTime StartDate {
             get {
@@ -283,14 +283,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_StartDate != value)) {
                     this.ReportPropertyChanging("StartDate");
-                    this._StartDate = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._StartDate = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("StartDate");
                 }
             }
         }
         private global::System.DateTime _StartDate;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.DateTime EndDate {
             get {
@@ -299,14 +299,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_EndDate != value)) {
                     this.ReportPropertyChanging("EndDate");
-                    this._EndDate = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._EndDate = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("EndDate");
                 }
             }
         }
         private global::System.DateTime _EndDate;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public long StatutoryPaymentMethodId {
             get {
@@ -315,14 +315,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_StatutoryPaymentMethodId != value)) {
                     this.ReportPropertyChanging("StatutoryPaymentMethodId");
-                    this._StatutoryPaymentMethodId = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._StatutoryPaymentMethodId = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("StatutoryPaymentMethodId");
                 }
             }
         }
         private long _StatutoryPaymentMethodId = 1L;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public bool IsUsingCalculatedAverageWeeklyEarnings {
             get {
@@ -331,14 +331,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_IsUsingCalculatedAverageWeeklyEarnings != value)) {
                     this.ReportPropertyChanging("IsUsingCalculatedAverageWeeklyEarnings");
-                    this._IsUsingCalculatedAverageWeeklyEarnings = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._IsUsingCalculatedAverageWeeklyEarnings = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("IsUsingCalculatedAverageWeeklyEarnings");
                 }
             }
         }
         private bool _IsUsingCalculatedAverageWeeklyEarnings = true;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public string AdditionalEarningsRecords {
             get {
@@ -347,14 +347,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_AdditionalEarningsRecords != value)) {
                     this.ReportPropertyChanging("AdditionalEarningsRecords");
-                    this._AdditionalEarningsRecords = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value, true);
+                    this._AdditionalEarningsRecords = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, true);
                     this.ReportPropertyChanged("AdditionalEarningsRecords");
                 }
             }
         }
         private string _AdditionalEarningsRecords;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public decimal AverageWeeklyEarnings {
             get {
@@ -363,14 +363,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_AverageWeeklyEarnings != value)) {
                     this.ReportPropertyChanging("AverageWeeklyEarnings");
-                    this._AverageWeeklyEarnings = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._AverageWeeklyEarnings = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("AverageWeeklyEarnings");
                 }
             }
         }
         private decimal _AverageWeeklyEarnings;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public decimal OverridingAverageWeeklyEarnings {
             get {
@@ -379,14 +379,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_OverridingAverageWeeklyEarnings != value)) {
                     this.ReportPropertyChanging("OverridingAverageWeeklyEarnings");
-                    this._OverridingAverageWeeklyEarnings = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._OverridingAverageWeeklyEarnings = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("OverridingAverageWeeklyEarnings");
                 }
             }
         }
         private decimal _OverridingAverageWeeklyEarnings;
         
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public bool IsStatutoryPaySettingsLocked {
             get {
@@ -395,7 +395,7 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if ((_IsStatutoryPaySettingsLocked != value)) {
                     this.ReportPropertyChanging("IsStatutoryPaySettingsLocked");
-                    this._IsStatutoryPaySettingsLocked = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    this._IsStatutoryPaySettingsLocked = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("IsStatutoryPaySettingsLocked");
                 }
             }
@@ -408,66 +408,66 @@ namespace Belvovan.UK.BrightPay.Data {
         [global::System.Xml.Serialization.XmlIgnoreAttribute()]
         [global::System.Xml.Serialization.SoapIgnoreAttribute()]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "AdditionalPaternityLeaveAdditionalStatutoryPaternityPayPayment", "AdditionalStatutoryPaternityPayPayment")]
-        public global::System.Data.Objects.DataClasses.EntityCollection<AdditionalStatutoryPaternityPayPayment> AdditionalStatutoryPaternityPayPayments {
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "AdditionalPaternityLeaveAdditionalStatutoryPaternityPayPayment", "AdditionalStatutoryPaternityPayPayment")]
+        public global::System.Data.Entity.Core.Objects.DataClasses.EntityCollection<AdditionalStatutoryPaternityPayPayment> AdditionalStatutoryPaternityPayPayments {
             get {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedCollection<AdditionalStatutoryPaternityPayPayment>("BrightPayModel.AdditionalPaternityLeaveAdditionalStatutoryPaternityPayPayment", "AdditionalStatutoryPaternityPayPayment");
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedCollection<AdditionalStatutoryPaternityPayPayment>("BrightPayModel.AdditionalPaternityLeaveAdditionalStatutoryPaternityPayPayment", "AdditionalStatutoryPaternityPayPayment");
             }
             set {
                 if ((value != null)) {
-                    ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.InitializeRelatedCollection<AdditionalStatutoryPaternityPayPayment>("BrightPayModel.AdditionalPaternityLeaveAdditionalStatutoryPaternityPayPayment", "AdditionalStatutoryPaternityPayPayment", value);
+                    ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.InitializeRelatedCollection<AdditionalStatutoryPaternityPayPayment>("BrightPayModel.AdditionalPaternityLeaveAdditionalStatutoryPaternityPayPayment", "AdditionalStatutoryPaternityPayPayment", value);
                 }
             }
         }
         
         [global::System.Xml.Serialization.XmlIgnoreAttribute()]
         [global::System.Xml.Serialization.SoapIgnoreAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "EmployeeAdditionalPaternityLeave", "Employee")]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "EmployeeAdditionalPaternityLeave", "Employee")]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public Employee Employee {
             get {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<Employee>("BrightPayModel.EmployeeAdditionalPaternityLeave", "Employee").Value;
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<Employee>("BrightPayModel.EmployeeAdditionalPaternityLeave", "Employee").Value;
             }
             set {
-                ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<Employee>("BrightPayModel.EmployeeAdditionalPaternityLeave", "Employee").Value = value;
+                ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<Employee>("BrightPayModel.EmployeeAdditionalPaternityLeave", "Employee").Value = value;
             }
         }
         
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         [global::System.ComponentModel.Browsable(false)]
-        public global::System.Data.Objects.DataClasses.EntityReference<Employee> EmployeeReference {
+        public global::System.Data.Entity.Core.Objects.DataClasses.EntityReference<Employee> EmployeeReference {
             get {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<Employee>("BrightPayModel.EmployeeAdditionalPaternityLeave", "Employee");
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<Employee>("BrightPayModel.EmployeeAdditionalPaternityLeave", "Employee");
             }
             set {
                 if ((value != null)) {
-                    ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.InitializeRelatedReference<Employee>("BrightPayModel.EmployeeAdditionalPaternityLeave", "Employee", value);
+                    ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.InitializeRelatedReference<Employee>("BrightPayModel.EmployeeAdditionalPaternityLeave", "Employee", value);
                 }
             }
         }
         
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         [global::System.Xml.Serialization.SoapIgnoreAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "StatutoryPaymentMethodAdditionalPaternityLeave", "StatutoryPaymentMethod")]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "StatutoryPaymentMethodAdditionalPaternityLeave", "StatutoryPaymentMethod")]
         [global::System.Xml.Serialization.XmlIgnoreAttribute()]
         public StatutoryPaymentMethod StatutoryPaymentMethod {
             get {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<StatutoryPaymentMethod>("BrightPayModel.StatutoryPaymentMethodAdditionalPaternityLeave", "StatutoryPaymentMethod").Value;
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<StatutoryPaymentMethod>("BrightPayModel.StatutoryPaymentMethodAdditionalPaternityLeave", "StatutoryPaymentMethod").Value;
             }
             set {
-                ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<StatutoryPaymentMethod>("BrightPayModel.StatutoryPaymentMethodAdditionalPaternityLeave", "StatutoryPaymentMethod").Value = value;
+                ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<StatutoryPaymentMethod>("BrightPayModel.StatutoryPaymentMethodAdditionalPaternityLeave", "StatutoryPaymentMethod").Value = value;
             }
         }
         
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         [global::System.ComponentModel.Browsable(false)]
-        public global::System.Data.Objects.DataClasses.EntityReference<StatutoryPaymentMethod> StatutoryPaymentMethodReference {
+        public global::System.Data.Entity.Core.Objects.DataClasses.EntityReference<StatutoryPaymentMethod> StatutoryPaymentMethodReference {
             get {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<StatutoryPaymentMethod>("BrightPayModel.StatutoryPaymentMethodAdditionalPaternityLeave", "StatutoryPaymentMethod");
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.GetRelatedReference<StatutoryPaymentMethod>("BrightPayModel.StatutoryPaymentMethodAdditionalPaternityLeave", "StatutoryPaymentMethod");
             }
             set {
                 if ((value != null)) {
-                    ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.InitializeRelatedReference<StatutoryPaymentMethod>("BrightPayModel.StatutoryPaymentMethodAdditionalPaternityLeave", "StatutoryPaymentMethod", value);
+                    ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)(this)).RelationshipManager.InitializeRelatedReference<StatutoryPaymentMethod>("BrightPayModel.StatutoryPaymentMethodAdditionalPaternityLeave", "StatutoryPaymentMethod", value);
                 }
             }
         }
@@ -500,7 +500,7 @@ namespace Belvovan.UK.BrightPay.Data {
         private void OnExpectedBirthDateChanged() {
             // Skipped while detached, so values loaded by materialisation or set before the entity
             // is attached are not overwritten with derived dates.
-            if (EntityState == global::System.Data.EntityState.Detached)
+            if (EntityState == global::System.Data.Entity.EntityState.Detached)
                 return;
 
             var wk = ExpectedBirthDate;
@@ -516,7 +516,7 @@ namespace Belvovan.UK.BrightPay.Data {
         /// because a new start date moves the last day.
         /// </summary>
         private void OnStatutoryMaternityPayStartDateChanged() {
-            if (EntityState == global::System.Data.EntityState.Detached)
+            if (EntityState == global::System.Data.Entity.EntityState.Detached)
                 return;
 
             // 273 days is 39 weeks; subtracting one day makes the last day inclusive. Example: a
@@ -529,7 +529,7 @@ namespace Belvovan.UK.BrightPay.Data {
         }
 
         private void OnStatutoryMaternityPayEndDateChanged() {
-            if (EntityState == global::System.Data.EntityState.Detached)
+            if (EntityState == global::System.Data.Entity.EntityState.Detached)
                 return;
 
             // Reads the stored last day, so it only matches the current start date if that start
@@ -539,7 +539,7 @@ namespace Belvovan.UK.BrightPay.Data {
 
         public bool IsChanged()
         {
-            return EntityState != global::System.Data.EntityState.Unchanged;
+            return EntityState != global::System.Data.Entity.EntityState.Unchanged;
         }
 
         /// <summary>
@@ -705,6 +705,6 @@ namespace Belvovan.UK.BrightPay.Data {
 
         public string Type => "Additional Paternity Leave";
 
-        System.Data.EntityState IEntity.EntityState => EntityState;
+        System.Data.Entity.EntityState IEntity.EntityState => EntityState;
     }
 }

@@ -4,7 +4,7 @@ namespace Belvovan.UK.BrightPay.Data
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Data;
-    using System.Data.Objects.DataClasses;
+    using System.Data.Entity.Core.Objects.DataClasses;
     using System.Linq;
     using System.Runtime.Serialization;
     using System.Xml.Serialization;

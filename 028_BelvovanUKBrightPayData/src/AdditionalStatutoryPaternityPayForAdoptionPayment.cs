@@ -8,7 +8,7 @@ using System.Windows.Controls;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
-using System.Data.Objects.DataClasses;
+using System.Data.Entity.Core.Objects.DataClasses;
 
 namespace Belvovan.UK.BrightPay.Data
 {
@@ -410,7 +410,7 @@ namespace Belvovan.UK.BrightPay.Data
   partial void OnAmountChanged()
   {
     // Before the entity is attached there is no payslip context to recalculate.
-    if (EntityState == System.Data.EntityState.Detached)
+    if (EntityState == System.Data.Entity.EntityState.Detached)
       return;
     // Only a manual override recalculates the payslip. Calculated amounts are set from within the
     // payslip's own calculation, which would otherwise cause recursion.
@@ -427,7 +427,7 @@ namespace Belvovan.UK.BrightPay.Data
   public bool IsChanged()
   {
     // Added, Modified and Deleted all count as changed. Detached also counts as changed here.
-    return EntityState != System.Data.EntityState.Unchanged;
+    return EntityState != System.Data.Entity.EntityState.Unchanged;
   }
 
   /// <summary>
@@ -590,7 +590,7 @@ namespace Belvovan.UK.BrightPay.Data
     }
   }
 
-  System.Data.EntityState IEntity.EntityState
+  System.Data.Entity.EntityState IEntity.EntityState
   {
     get
     {

@@ -5,16 +5,16 @@ namespace Belvovan.UK.BrightPay.Data
     /// No Metadata Documentation available.
     /// </summary>
     [global::System.Runtime.Serialization.DataContractAttribute(IsReference=true)]
-    [global::System.Data.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="BrightPayModel", Name="AdditionalStatutoryPaternityPayForAdoptionPaymentDepartmentAssociation")]
+    [global::System.Data.Entity.Core.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="BrightPayModel", Name="AdditionalStatutoryPaternityPayForAdoptionPaymentDepartmentAssociation")]
     [global::System.Serializable()]
-    public class AdditionalStatutoryPaternityPayForAdoptionPaymentDepartmentAssociation : global::System.Data.Objects.DataClasses.EntityObject, IDepartmentAssociation
+    public class AdditionalStatutoryPaternityPayForAdoptionPaymentDepartmentAssociation : global::System.Data.Entity.Core.Objects.DataClasses.EntityObject, IDepartmentAssociation
     {
         #region Primitive Properties
     
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public long AdditionalStatutoryPaternityPayForAdoptionPaymentId
         {
@@ -27,7 +27,7 @@ namespace Belvovan.UK.BrightPay.Data
                 if (_AdditionalStatutoryPaternityPayForAdoptionPaymentId != value)
                 {
                     this.ReportPropertyChanging("AdditionalStatutoryPaternityPayForAdoptionPaymentId");
-                    _AdditionalStatutoryPaternityPayForAdoptionPaymentId = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _AdditionalStatutoryPaternityPayForAdoptionPaymentId = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("AdditionalStatutoryPaternityPayForAdoptionPaymentId");
                 }
             }
@@ -37,7 +37,7 @@ namespace Belvovan.UK.BrightPay.Data
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public long DepartmentId
         {
@@ -50,7 +50,7 @@ namespace Belvovan.UK.BrightPay.Data
                 if (_DepartmentId != value)
                 {
                     this.ReportPropertyChanging("DepartmentId");
-                    _DepartmentId = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _DepartmentId = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("DepartmentId");
                 }
             }
@@ -60,7 +60,7 @@ namespace Belvovan.UK.BrightPay.Data
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public decimal Weighting
         {
@@ -73,7 +73,7 @@ namespace Belvovan.UK.BrightPay.Data
                 if (_Weighting != value)
                 {
                     this.ReportPropertyChanging("Weighting");
-                    _Weighting = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _Weighting = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("Weighting");
                     OnWeightingChanged();
                 }
@@ -87,7 +87,7 @@ namespace Belvovan.UK.BrightPay.Data
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "AdditionalStatutoryPaternityPayForAdoptionPaymentAdditionalS" +
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "AdditionalStatutoryPaternityPayForAdoptionPaymentAdditionalS" +
             "tatutoryPaternityPayForAdoptionPaymentDepartmentAssociation", "AdditionalStatutoryPaternityPayForAdoptionPayment")]
         [global::System.Xml.Serialization.XmlIgnoreAttribute()]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
@@ -96,12 +96,12 @@ namespace Belvovan.UK.BrightPay.Data
         {
             get
             {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<AdditionalStatutoryPaternityPayForAdoptionPayment>("BrightPayModel.AdditionalStatutoryPaternityPayForAdoptionPaymentAdditionalS" +
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<AdditionalStatutoryPaternityPayForAdoptionPayment>("BrightPayModel.AdditionalStatutoryPaternityPayForAdoptionPaymentAdditionalS" +
                         "tatutoryPaternityPayForAdoptionPaymentDepartmentAssociation", "AdditionalStatutoryPaternityPayForAdoptionPayment").Value;
             }
             set
             {
-                ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<AdditionalStatutoryPaternityPayForAdoptionPayment>("BrightPayModel.AdditionalStatutoryPaternityPayForAdoptionPaymentAdditionalS" +
+                ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<AdditionalStatutoryPaternityPayForAdoptionPayment>("BrightPayModel.AdditionalStatutoryPaternityPayForAdoptionPaymentAdditionalS" +
                         "tatutoryPaternityPayForAdoptionPaymentDepartmentAssociation", "AdditionalStatutoryPaternityPayForAdoptionPayment").Value = value;
             }
         }
@@ -110,18 +110,18 @@ namespace Belvovan.UK.BrightPay.Data
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         [global::System.ComponentModel.Browsable(false)]
-        public global::System.Data.Objects.DataClasses.EntityReference<AdditionalStatutoryPaternityPayForAdoptionPayment> AdditionalStatutoryPaternityPayForAdoptionPaymentReference
+        public global::System.Data.Entity.Core.Objects.DataClasses.EntityReference<AdditionalStatutoryPaternityPayForAdoptionPayment> AdditionalStatutoryPaternityPayForAdoptionPaymentReference
         {
             get
             {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<AdditionalStatutoryPaternityPayForAdoptionPayment>("BrightPayModel.AdditionalStatutoryPaternityPayForAdoptionPaymentAdditionalS" +
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<AdditionalStatutoryPaternityPayForAdoptionPayment>("BrightPayModel.AdditionalStatutoryPaternityPayForAdoptionPaymentAdditionalS" +
                         "tatutoryPaternityPayForAdoptionPaymentDepartmentAssociation", "AdditionalStatutoryPaternityPayForAdoptionPayment");
             }
             set
             {
                 if ((value != null))
                 {
-                    ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<AdditionalStatutoryPaternityPayForAdoptionPayment>("BrightPayModel.AdditionalStatutoryPaternityPayForAdoptionPaymentAdditionalS" +
+                    ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<AdditionalStatutoryPaternityPayForAdoptionPayment>("BrightPayModel.AdditionalStatutoryPaternityPayForAdoptionPaymentAdditionalS" +
                             "tatutoryPaternityPayForAdoptionPaymentDepartmentAssociation", "AdditionalStatutoryPaternityPayForAdoptionPayment", value);
                 }
             }
@@ -132,19 +132,19 @@ namespace Belvovan.UK.BrightPay.Data
         /// </summary>
         [global::System.Xml.Serialization.SoapIgnoreAttribute()]
         [global::System.Xml.Serialization.XmlIgnoreAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "DepartmentAdditionalStatutoryPaternityPayForAdoptionPaymentDepartmen" +
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "DepartmentAdditionalStatutoryPaternityPayForAdoptionPaymentDepartmen" +
             "tAssociation", "Department")]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public Department Department
         {
             get
             {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Department>("BrightPayModel.DepartmentAdditionalStatutoryPaternityPayForAdoptionPaymentDepartmen" +
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Department>("BrightPayModel.DepartmentAdditionalStatutoryPaternityPayForAdoptionPaymentDepartmen" +
                         "tAssociation", "Department").Value;
             }
             set
             {
-                ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Department>("BrightPayModel.DepartmentAdditionalStatutoryPaternityPayForAdoptionPaymentDepartmen" +
+                ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Department>("BrightPayModel.DepartmentAdditionalStatutoryPaternityPayForAdoptionPaymentDepartmen" +
                         "tAssociation", "Department").Value = value;
             }
         }
@@ -153,18 +153,18 @@ namespace Belvovan.UK.BrightPay.Data
         /// </summary>
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         [global::System.ComponentModel.Browsable(false)]
-        public global::System.Data.Objects.DataClasses.EntityReference<Department> DepartmentReference
+        public global::System.Data.Entity.Core.Objects.DataClasses.EntityReference<Department> DepartmentReference
         {
             get
             {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Department>("BrightPayModel.DepartmentAdditionalStatutoryPaternityPayForAdoptionPaymentDepartmen" +
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Department>("BrightPayModel.DepartmentAdditionalStatutoryPaternityPayForAdoptionPaymentDepartmen" +
                         "tAssociation", "Department");
             }
             set
             {
                 if ((value != null))
                 {
-                    ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<Department>("BrightPayModel.DepartmentAdditionalStatutoryPaternityPayForAdoptionPaymentDepartmen" +
+                    ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<Department>("BrightPayModel.DepartmentAdditionalStatutoryPaternityPayForAdoptionPaymentDepartmen" +
                             "tAssociation", "Department", value);
                 }
             }
@@ -200,7 +200,7 @@ namespace Belvovan.UK.BrightPay.Data
         /// </summary>
         private void OnWeightingChanged()
         {
-            if (IsUpdating || (EntityState == System.Data.EntityState.Detached) || (Entity == null)) return;
+            if (IsUpdating || (EntityState == System.Data.Entity.EntityState.Detached) || (Entity == null)) return;
             IDepartmentAssociationExtensions.UpdateOtherWeightings(this, null);
         }
 

@@ -1,6 +1,6 @@
 namespace Belvovan.UK.BrightPay.Data {
     using System;
-    using System.Data.Objects.DataClasses;
+    using System.Data.Entity.Core.Objects.DataClasses;
     
     
     /// <summary>
@@ -8,12 +8,12 @@ namespace Belvovan.UK.BrightPay.Data {
     /// </summary>
     [global::System.Serializable()]
     [global::System.Runtime.Serialization.DataContractAttribute(IsReference=true)]
-    [global::System.Data.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="BrightPayModel", Name="GatewayCommunicationLog")]
+    [global::System.Data.Entity.Core.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="BrightPayModel", Name="GatewayCommunicationLog")]
     public partial class GatewayCommunicationLog : EntityObject, IEntityWithId, IEntity {
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(IsNullable=false, EntityKeyProperty=true)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(IsNullable=false, EntityKeyProperty=true)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public int Id {
             get {
@@ -22,7 +22,7 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if (_Id != value) {
                     this.ReportPropertyChanging("Id");
-                    _Id = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _Id = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("Id");
                 }
             }
@@ -32,7 +32,7 @@ namespace Belvovan.UK.BrightPay.Data {
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(IsNullable=false, EntityKeyProperty=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(IsNullable=false, EntityKeyProperty=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.DateTime Date {
             get {
@@ -41,7 +41,7 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if (_Date != value) {
                     this.ReportPropertyChanging("Date");
-                    _Date = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _Date = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("Date");
                 }
             }
@@ -51,7 +51,7 @@ namespace Belvovan.UK.BrightPay.Data {
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(IsNullable=true, EntityKeyProperty=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(IsNullable=true, EntityKeyProperty=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public string Description {
             get {
@@ -60,7 +60,7 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if (_Description != value) {
                     this.ReportPropertyChanging("Description");
-                    _Description = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value, true);
+                    _Description = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, true);
                     this.ReportPropertyChanged("Description");
                 }
             }
@@ -70,7 +70,7 @@ namespace Belvovan.UK.BrightPay.Data {
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(IsNullable=true, EntityKeyProperty=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(IsNullable=true, EntityKeyProperty=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public string Log {
             get {
@@ -79,14 +79,14 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if (_Log != value) {
                     this.ReportPropertyChanging("Log");
-                    _Log = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value, true);
+                    _Log = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, true);
                     this.ReportPropertyChanged("Log");
                 }
             }
         }
         private string _Log;
 
-        global::System.Data.EntityState IEntity.EntityState
+        global::System.Data.Entity.EntityState IEntity.EntityState
         {
             get { return this.EntityState; }
         }
@@ -97,12 +97,12 @@ namespace Belvovan.UK.BrightPay.Data {
     /// </summary>
     [global::System.Serializable()]
     [global::System.Runtime.Serialization.DataContractAttribute(IsReference=true)]
-    [global::System.Data.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="BrightPayModel", Name="PensionSchemeContributionType")]
+    [global::System.Data.Entity.Core.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="BrightPayModel", Name="PensionSchemeContributionType")]
     public partial class PensionSchemeContributionType : EntityObject {
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(IsNullable=false, EntityKeyProperty=true)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(IsNullable=false, EntityKeyProperty=true)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public int Id {
             get {
@@ -111,7 +111,7 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if (_Id != value) {
                     this.ReportPropertyChanging("Id");
-                    _Id = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _Id = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("Id");
                 }
             }
@@ -121,7 +121,7 @@ namespace Belvovan.UK.BrightPay.Data {
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(IsNullable=false, EntityKeyProperty=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(IsNullable=false, EntityKeyProperty=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public string Name {
             get {
@@ -130,7 +130,7 @@ namespace Belvovan.UK.BrightPay.Data {
             set {
                 if (_Name != value) {
                     this.ReportPropertyChanging("Name");
-                    _Name = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value, false);
+                    _Name = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value, false);
                     this.ReportPropertyChanged("Name");
                 }
             }
@@ -140,7 +140,7 @@ namespace Belvovan.UK.BrightPay.Data {
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "FK_PensionSchemeDeductions_PensionSchemeContributionTypes", "PensionSchemeDeductions")]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "FK_PensionSchemeDeductions_PensionSchemeContributionTypes", "PensionSchemeDeductions")]
         [global::System.Xml.Serialization.XmlIgnore()]
         [global::System.Xml.Serialization.SoapIgnore()]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
@@ -157,7 +157,7 @@ namespace Belvovan.UK.BrightPay.Data {
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "FK_PensionSchemeDeductions_PensionSchemeContributionTypes_1", "PensionSchemeDeductions")]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "FK_PensionSchemeDeductions_PensionSchemeContributionTypes_1", "PensionSchemeDeductions")]
         [global::System.Xml.Serialization.XmlIgnore()]
         [global::System.Xml.Serialization.SoapIgnore()]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
@@ -174,7 +174,7 @@ namespace Belvovan.UK.BrightPay.Data {
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [global::System.Data.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "FK_PensionSchemeDeductions_PensionSchemeContributionTypes_2", "PensionSchemeDeductions")]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "FK_PensionSchemeDeductions_PensionSchemeContributionTypes_2", "PensionSchemeDeductions")]
         [global::System.Xml.Serialization.XmlIgnore()]
         [global::System.Xml.Serialization.SoapIgnore()]
         [global::System.Runtime.Serialization.DataMemberAttribute()]

@@ -1,7 +1,7 @@
 namespace Belvovan.UK.BrightPay.Data
 {
     using System;
-    using System.Data.Objects.DataClasses;
+    using System.Data.Entity.Core.Objects.DataClasses;
     using System.Runtime.Serialization;
     using System.Xml.Serialization;
 
@@ -165,7 +165,7 @@ namespace Belvovan.UK.BrightPay.Data
         /// <summary>
         /// Explicit implementation that exposes the tracked EntityState through IEntity.
         /// </summary>
-        System.Data.EntityState IEntity.EntityState
+        System.Data.Entity.EntityState IEntity.EntityState
         {
             get { return EntityState; }
         }

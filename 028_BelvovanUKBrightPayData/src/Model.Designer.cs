@@ -2,9 +2,9 @@ namespace Belvovan.UK.BrightPay.Data
 {
     using System;
     using System.ComponentModel;
-    using System.Data.EntityClient;
-    using System.Data.Objects;
-    using System.Data.Objects.DataClasses;
+    using System.Data.Entity.Core.EntityClient;
+    using System.Data.Entity.Core.Objects;
+    using System.Data.Entity.Core.Objects.DataClasses;
     using System.Xml.Serialization;
     using System.Runtime.Serialization;
 
@@ -369,7 +369,7 @@ namespace Belvovan.UK.BrightPay.Data
             get { return String.CompareOrdinal(Name, "WorksNumber") == 0; }
         }
 
-        System.Data.EntityState IEntity.EntityState
+        System.Data.Entity.EntityState IEntity.EntityState
         {
             get { return EntityState; }
         }
@@ -538,7 +538,7 @@ namespace Belvovan.UK.BrightPay.Data
 
         #endregion
 
-        System.Data.EntityState IEntity.EntityState
+        System.Data.Entity.EntityState IEntity.EntityState
         {
             get { return EntityState; }
         }
@@ -629,7 +629,7 @@ namespace Belvovan.UK.BrightPay.Data
 
         #endregion
 
-        System.Data.EntityState IEntity.EntityState
+        System.Data.Entity.EntityState IEntity.EntityState
         {
             get { return EntityState; }
         }

@@ -3,9 +3,9 @@ namespace Belvovan.UK.BrightPay.Data
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
-    using System.Data.EntityClient;
-    using System.Data.Objects;
-    using System.Data.Objects.DataClasses;
+    using System.Data.Entity.Core.EntityClient;
+    using System.Data.Entity.Core.Objects;
+    using System.Data.Entity.Core.Objects.DataClasses;
     using System.Linq;
     using System.Runtime.Serialization;
     using System.Xml.Serialization;
@@ -369,7 +369,7 @@ namespace Belvovan.UK.BrightPay.Data
         /// <summary>
         /// Any state other than Unchanged counts as changed, including Added, Modified and Deleted.
         /// </summary>
-        public bool IsChanged() => EntityState != System.Data.EntityState.Unchanged;
+        public bool IsChanged() => EntityState != System.Data.Entity.EntityState.Unchanged;
 
         public void OnChanged() {
             // Locked settings keep the stored average weekly earnings, so later payslip changes do
@@ -522,6 +522,6 @@ namespace Belvovan.UK.BrightPay.Data
 
         public string Type => "Ordinary Paternity Leave (Adoption)";
 
-        System.Data.EntityState IEntity.EntityState => EntityState;
+        System.Data.Entity.EntityState IEntity.EntityState => EntityState;
     }
 }

@@ -5,7 +5,7 @@ namespace Belvovan.UK.BrightPay.Data {
 	using System.Linq;
 	using System.ComponentModel;
 	using System.Runtime.Serialization;
-	using System.Data.Objects.DataClasses;
+	using System.Data.Entity.Core.Objects.DataClasses;
 	using Belvovan.Utilities;
 	using Belvovan.Windows;
 	using System.Xml.Serialization;
@@ -415,6 +415,6 @@ namespace Belvovan.UK.BrightPay.Data {
 			}
 		}
 
-		System.Data.EntityState IEntity.EntityState { get { return EntityState; } }
+		System.Data.Entity.EntityState IEntity.EntityState { get { return EntityState; } }
 	}
 }

@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using System.Data.Objects.DataClasses;
+using System.Data.Entity.Core.Objects.DataClasses;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 
@@ -125,7 +125,7 @@ namespace Belvovan.UK.BrightPay.Data {
 			// Rebalancing is skipped while IsUpdating is set, while the record is detached from a
 			// context, or while the payment reference is not loaded, because there are no sibling
 			// rows to reach.
-			if (this.IsUpdating || this.EntityState == System.Data.EntityState.Detached || this.Entity == null)
+			if (this.IsUpdating || this.EntityState == System.Data.Entity.EntityState.Detached || this.Entity == null)
 				return;
 
 			IDepartmentAssociationExtensions.UpdateOtherWeightings(this, null);

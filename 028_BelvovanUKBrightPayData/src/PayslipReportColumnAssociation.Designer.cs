@@ -1,9 +1,9 @@
 namespace Belvovan.UK.BrightPay.Data
 {
-    [global::System.Data.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="BrightPayModel", Name="PayslipReportColumnAssociation")]
+    [global::System.Data.Entity.Core.Objects.DataClasses.EdmEntityTypeAttribute(NamespaceName="BrightPayModel", Name="PayslipReportColumnAssociation")]
     [global::System.Runtime.Serialization.DataContractAttribute(IsReference=true)]
     [global::System.Serializable()]
-    public class PayslipReportColumnAssociation : global::System.Data.Objects.DataClasses.EntityObject, IEntity, Belvovan.UK.BrightPay.Data.Reporting.IReportColumnAssociation
+    public class PayslipReportColumnAssociation : global::System.Data.Entity.Core.Objects.DataClasses.EntityObject, IEntity, Belvovan.UK.BrightPay.Data.Reporting.IReportColumnAssociation
     {
         private long _Id = default(long);
 
@@ -21,7 +21,7 @@ namespace Belvovan.UK.BrightPay.Data
 
         public Belvovan.UK.BrightPay.Data.Reporting.IReportColumn GetReportColumn() => Column;
 
-        global::System.Data.EntityState IEntity.EntityState
+        global::System.Data.Entity.EntityState IEntity.EntityState
         {
             get
             {
@@ -29,7 +29,7 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
 
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=true, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public long Id
         {
@@ -42,13 +42,13 @@ namespace Belvovan.UK.BrightPay.Data
                 if (_Id != value)
                 {
                     this.ReportPropertyChanging("Id");
-                    _Id = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _Id = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("Id");
                 }
             }
         }
     
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public long PayslipReportId
         {
@@ -61,13 +61,13 @@ namespace Belvovan.UK.BrightPay.Data
                 if (_PayslipReportId != value)
                 {
                     this.ReportPropertyChanging("PayslipReportId");
-                    _PayslipReportId = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _PayslipReportId = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("PayslipReportId");
                 }
             }
         }
     
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public long PayslipReportColumnId
         {
@@ -80,13 +80,13 @@ namespace Belvovan.UK.BrightPay.Data
                 if (_PayslipReportColumnId != value)
                 {
                     this.ReportPropertyChanging("PayslipReportColumnId");
-                    _PayslipReportColumnId = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _PayslipReportColumnId = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("PayslipReportColumnId");
                 }
             }
         }
     
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Double Width
         {
@@ -99,13 +99,13 @@ namespace Belvovan.UK.BrightPay.Data
                 if (_Width != value)
                 {
                     this.ReportPropertyChanging("Width");
-                    _Width = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _Width = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("Width");
                 }
             }
         }
     
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Int32 Order
         {
@@ -118,13 +118,13 @@ namespace Belvovan.UK.BrightPay.Data
                 if (_Order != value)
                 {
                     this.ReportPropertyChanging("Order");
-                    _Order = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _Order = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("Order");
                 }
             }
         }
     
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public global::System.Nullable<global::System.Int32> ResultsOrderPriority
         {
@@ -137,13 +137,13 @@ namespace Belvovan.UK.BrightPay.Data
                 if (_ResultsOrderPriority != value)
                 {
                     this.ReportPropertyChanging("ResultsOrderPriority");
-                    _ResultsOrderPriority = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _ResultsOrderPriority = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("ResultsOrderPriority");
                 }
             }
         }
     
-        [global::System.Data.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public bool IsReverseResultsOrder
         {
@@ -156,7 +156,7 @@ namespace Belvovan.UK.BrightPay.Data
                 if (_IsReverseResultsOrder != value)
                 {
                     this.ReportPropertyChanging("IsReverseResultsOrder");
-                    _IsReverseResultsOrder = global::System.Data.Objects.DataClasses.StructuralObject.SetValidValue(value);
+                    _IsReverseResultsOrder = global::System.Data.Entity.Core.Objects.DataClasses.StructuralObject.SetValidValue(value);
                     this.ReportPropertyChanged("IsReverseResultsOrder");
                 }
             }
@@ -164,66 +164,66 @@ namespace Belvovan.UK.BrightPay.Data
     
         [global::System.Xml.Serialization.SoapIgnoreAttribute()]
         [global::System.Xml.Serialization.XmlIgnoreAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "PayslipReportColumnPayslipReportColumnAssociation", "PayslipReportColumn")]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "PayslipReportColumnPayslipReportColumnAssociation", "PayslipReportColumn")]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public Belvovan.UK.BrightPay.Data.PayslipReportColumn Column
         {
             get
             {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Belvovan.UK.BrightPay.Data.PayslipReportColumn>("BrightPayModel.PayslipReportColumnPayslipReportColumnAssociation", "PayslipReportColumn").Value;
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Belvovan.UK.BrightPay.Data.PayslipReportColumn>("BrightPayModel.PayslipReportColumnPayslipReportColumnAssociation", "PayslipReportColumn").Value;
             }
             set
             {
-                ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Belvovan.UK.BrightPay.Data.PayslipReportColumn>("BrightPayModel.PayslipReportColumnPayslipReportColumnAssociation", "PayslipReportColumn").Value = value;
+                ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Belvovan.UK.BrightPay.Data.PayslipReportColumn>("BrightPayModel.PayslipReportColumnPayslipReportColumnAssociation", "PayslipReportColumn").Value = value;
             }
         }
 
         [global::System.ComponentModel.BrowsableAttribute(false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        public global::System.Data.Objects.DataClasses.EntityReference<Belvovan.UK.BrightPay.Data.PayslipReportColumn> ColumnReference
+        public global::System.Data.Entity.Core.Objects.DataClasses.EntityReference<Belvovan.UK.BrightPay.Data.PayslipReportColumn> ColumnReference
         {
             get
             {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Belvovan.UK.BrightPay.Data.PayslipReportColumn>("BrightPayModel.PayslipReportColumnPayslipReportColumnAssociation", "PayslipReportColumn");
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Belvovan.UK.BrightPay.Data.PayslipReportColumn>("BrightPayModel.PayslipReportColumnPayslipReportColumnAssociation", "PayslipReportColumn");
             }
             set
             {
                 if ((value != null))
                 {
-                    ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<Belvovan.UK.BrightPay.Data.PayslipReportColumn>("BrightPayModel.PayslipReportColumnPayslipReportColumnAssociation", "PayslipReportColumn", value);
+                    ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<Belvovan.UK.BrightPay.Data.PayslipReportColumn>("BrightPayModel.PayslipReportColumnPayslipReportColumnAssociation", "PayslipReportColumn", value);
                 }
             }
         }
     
         [global::System.Xml.Serialization.SoapIgnoreAttribute()]
         [global::System.Xml.Serialization.XmlIgnoreAttribute()]
-        [global::System.Data.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "PayslipReportPayslipReportColumnAssociation", "PayslipReport")]
+        [global::System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "PayslipReportPayslipReportColumnAssociation", "PayslipReport")]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
         public Belvovan.UK.BrightPay.Data.PayslipReport Report
         {
             get
             {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Belvovan.UK.BrightPay.Data.PayslipReport>("BrightPayModel.PayslipReportPayslipReportColumnAssociation", "PayslipReport").Value;
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Belvovan.UK.BrightPay.Data.PayslipReport>("BrightPayModel.PayslipReportPayslipReportColumnAssociation", "PayslipReport").Value;
             }
             set
             {
-                ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Belvovan.UK.BrightPay.Data.PayslipReport>("BrightPayModel.PayslipReportPayslipReportColumnAssociation", "PayslipReport").Value = value;
+                ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Belvovan.UK.BrightPay.Data.PayslipReport>("BrightPayModel.PayslipReportPayslipReportColumnAssociation", "PayslipReport").Value = value;
             }
         }
 
         [global::System.ComponentModel.BrowsableAttribute(false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]
-        public global::System.Data.Objects.DataClasses.EntityReference<Belvovan.UK.BrightPay.Data.PayslipReport> ReportReference
+        public global::System.Data.Entity.Core.Objects.DataClasses.EntityReference<Belvovan.UK.BrightPay.Data.PayslipReport> ReportReference
         {
             get
             {
-                return ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Belvovan.UK.BrightPay.Data.PayslipReport>("BrightPayModel.PayslipReportPayslipReportColumnAssociation", "PayslipReport");
+                return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Belvovan.UK.BrightPay.Data.PayslipReport>("BrightPayModel.PayslipReportPayslipReportColumnAssociation", "PayslipReport");
             }
             set
             {
                 if ((value != null))
                 {
-                    ((global::System.Data.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<Belvovan.UK.BrightPay.Data.PayslipReport>("BrightPayModel.PayslipReportPayslipReportColumnAssociation", "PayslipReport", value);
+                    ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<Belvovan.UK.BrightPay.Data.PayslipReport>("BrightPayModel.PayslipReportPayslipReportColumnAssociation", "PayslipReport", value);
                 }
             }
         }

@@ -1,7 +1,7 @@
 #region Using Directives
 
 using System;
-using System.Data.Objects.DataClasses;
+using System.Data.Entity.Core.Objects.DataClasses;
 using System.Runtime.Serialization;
 
 #endregion
@@ -15,7 +15,7 @@ namespace Belvovan.UK.BrightPay.Data
     [Serializable]
     [EdmComplexTypeAttribute(NamespaceName = "BrightPayModel", Name = "PreviousEmployment")]
     [DataContractAttribute(IsReference = true)]
-    public class PreviousEmployment : global::System.Data.Objects.DataClasses.ComplexObject
+    public class PreviousEmployment : global::System.Data.Entity.Core.Objects.DataClasses.ComplexObject
     {
         #region Simple Properties
         /// <summary>

@@ -1,5 +1,3 @@
-using Belvovan.Utilities.Diagnostics;
-using Belvovan.Utilities.Compatibility;
 
 
 namespace Belvovan.IE.BrightPay.Data.Reporting

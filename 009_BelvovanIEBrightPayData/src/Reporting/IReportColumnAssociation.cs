@@ -1,7 +1,3 @@
-using Belvovan.Utilities.Comparing;
-using Belvovan.Utilities.Diagnostics;
-using Belvovan.Utilities.Compatibility;
-using Belvovan.Utilities.Extensions;
 
 namespace Belvovan.IE.BrightPay.Data.Reporting
 {

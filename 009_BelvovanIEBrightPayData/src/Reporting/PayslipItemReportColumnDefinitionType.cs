@@ -1,5 +1,3 @@
-using Belvovan.Utilities.Parsing;
-using Belvovan.Utilities.Extensions;
 
 namespace Belvovan.IE.BrightPay.Data.Reporting
 {

@@ -191,6 +191,8 @@ namespace Belvovan.BrightPay.Cloud.Client
         /// Retrieve the current availability of employer slots
         /// </summary>
         ClientQueryAvailableEmployerSlotsOutput QueryAvailableEmployerSlots();
+
+        ClientRequestPayrollEditSessionNotificationOutput RequestPayrollEditSessionNotification(ClientRequestPayrollEditSessionNotificationInput input);
 	}
 
     /// <summary>

@@ -935,6 +935,25 @@ namespace Belvovan.BrightPay.Cloud.Client
             return output;
         }
 
+        /// <summary>
+        /// Ask to be told when the user holding the payroll's edit session closes it
+        /// </summary>
+        public ClientRequestPayrollEditSessionNotificationOutput RequestPayrollEditSessionNotification(ClientRequestPayrollEditSessionNotificationInput input)
+        {
+            ClientRequestPayrollEditSessionNotificationOutput output = null;
+
+            var processInput = new ProcessRequestInput()
+            {
+                ClientAction = "request-payroll-edit-session-notification",
+                Payload = input,
+                TimeoutSeconds = 60
+            };
+
+            output = this.ProcessRequestWithOutput<ClientRequestPayrollEditSessionNotificationOutput>(processInput);
+
+            return output;
+        }
+
         private HostProperties LoadHostProperties()
         {
             // The static cache short-circuits every source below. A failed load is not cached, so

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Belvovan.BrightPay.Cloud.Data;
 using System.Data.SQLite;
 using System.Data.Entity.Core.EntityClient;
-using Belvovan.BrightPay.Cloud.Data.Models;
 using Belvovan.BrightPay.Cloud.Client.Models;
 
 namespace Belvovan.BrightPay.Cloud.Client

@@ -2,7 +2,6 @@ using System;
 using System.Net;
 using Belvovan.BrightPay.Cloud.Common.Services;
 using Belvovan.BrightPay.Cloud.Common.Constants;
-using Belvovan.BrightPay.Cloud.Common.Models;
 
 namespace Belvovan.BrightPay.Cloud.Client
 {

@@ -264,6 +264,25 @@ namespace Belvovan.BrightPay.Cloud.Client
             return output;
         }
 
+        public static ClientRequestPayrollEditSessionNotificationOutput RequestPayrollEditSessionNotification(ClientRequestPayrollEditSessionNotificationInput input)
+        {
+            ClientRequestPayrollEditSessionNotificationOutput output = null;
+            try
+            {
+                CloudApplicationInfo appInfo = CloudApplicationInfo.Load();
+                if (appInfo == null)
+                    return new ClientRequestPayrollEditSessionNotificationOutput { Result = CloudResult.ApplicationNotRegistered };
+                CloudClientConfiguration config = GetConfigurationFromCloudInfo(appInfo, CloudPayrollInfo.Load(input.CloudPayrollID));
+                IBrightPayCloudClient client = CloudClientFactory.CreateClient(config);
+                output = client.RequestPayrollEditSessionNotification(input);
+            }
+            catch (Exception ex)
+            {
+                output = HandleException<ClientRequestPayrollEditSessionNotificationOutput>(ex, input.CloudPayrollID, input, "Error calling CloudService.RequestPayrollEditSessionNotification");
+            }
+            return output;
+        }
+
         public static ClientDownloadPayrollOutput DownloadPayroll(ClientDownloadPayrollInput input)
         {
             ClientDownloadPayrollOutput output = null;
@@ -1093,6 +1112,21 @@ namespace Belvovan.BrightPay.Cloud.Client
                 return null;
             }
             return status;
+        }
+
+        /// <summary>
+        /// Failures are reported and the record is left as it was.
+        /// </summary>
+        public static void UpdatePayrollStatusRecord(PayrollStatus status)
+        {
+            try
+            {
+                CloudDBContext.UpatePayrollStatus(status);
+            }
+            catch (Exception ex)
+            {
+                RaiseCloudClientExceptionEvent(null, ex, "Error calling CloudDB.UpatePayrollStatus", null);
+            }
         }
 
         /// <summary>

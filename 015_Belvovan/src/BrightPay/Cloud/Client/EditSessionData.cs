@@ -1,7 +1,6 @@
 using System;
 using System.Management;
 using Belvovan.BrightPay.Cloud.Client.Models;
-using Belvovan.BrightPay.Cloud.Common.Models;
 using Belvovan.BrightPay.Cloud.Common.Services;
 
 namespace Belvovan.BrightPay.Cloud.Client

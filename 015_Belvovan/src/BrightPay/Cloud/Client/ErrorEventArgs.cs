@@ -1,7 +1,6 @@
 using System;
 using Belvovan.BrightPay.Cloud.Client.Models;
 using Belvovan.BrightPay.Cloud.Data;
-using Belvovan.BrightPay.Cloud.Data.Models;
 
 namespace Belvovan.BrightPay.Cloud.Client
 {

@@ -42,5 +42,13 @@ namespace Belvovan.BrightPay.Cloud.Client
                 }
             }
         }
+
+        /// <summary>
+        /// Edit session files (EditSessionData) sit in their own folder under the cloud payrolls folder.
+        /// </summary>
+        public static string SessionsFolderPath
+        {
+            get { return Path.Combine(CloudPayrollsFolderPath, "Sessions"); }
+        }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
-using Belvovan.BrightPay.Cloud.Client.TpmConnector;
 
 namespace Belvovan.BrightPay.Cloud.Client.Vendor
 {
