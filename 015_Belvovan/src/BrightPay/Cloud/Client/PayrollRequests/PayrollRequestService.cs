@@ -273,7 +273,7 @@ namespace Belvovan.BrightPay.Cloud.Client.PayrollRequests
 
 				// Retrieve all requests with sequence greater than sequence number specified.
                 ClientGetPayrollRequestsOutput output = processor.DownloadRequests (input);
-				if (output.Result == CloudResult.None)
+				if (output.Result == CloudResult.Success)
 				{
 					// If there were no new requests, the download is complete
 					if (output.Requests.Count == 0)
@@ -305,7 +305,7 @@ namespace Belvovan.BrightPay.Cloud.Client.PayrollRequests
 				}
                 else
                 {
-                    // Any result other than None ends polling for this payroll until the next
+                    // Any result other than Success ends polling for this payroll until the next
                     // pass, and the sequence stays where it was.
                     return;
                 }
