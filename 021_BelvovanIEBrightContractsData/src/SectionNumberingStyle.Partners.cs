@@ -107,35 +107,25 @@ namespace Belvovan.IE.BrightContracts.Data
             }
         }
 
+        /// <summary>
+        /// The privacy policies using this style: the many end of SectionNumberingStylePrivacyPolicy
+        /// (PrivacyPolicy.SectionNumberingStyleId), so a collection.
+        /// </summary>
         [XmlIgnore]
         [SoapIgnore]
         [DataMember]
         [EdmRelationshipNavigationProperty("BrightContracts", "SectionNumberingStylePrivacyPolicy", "PrivacyPolicy")]
-        public PrivacyPolicy PrivacyPolicy
+        public EntityCollection<PrivacyPolicy> PrivacyPolicies
         {
             get
             {
-                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<PrivacyPolicy>(PolicyRelationship, "PrivacyPolicy").Value;
-            }
-            set
-            {
-                ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<PrivacyPolicy>(PolicyRelationship, "PrivacyPolicy").Value = value;
-            }
-        }
-
-        [Browsable(false)]
-        [DataMember]
-        public EntityReference<PrivacyPolicy> PrivacyPolicyReference
-        {
-            get
-            {
-                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<PrivacyPolicy>(PolicyRelationship, "PrivacyPolicy");
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<PrivacyPolicy>(PolicyRelationship, "PrivacyPolicy");
             }
             set
             {
                 if (value != null)
                 {
-                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<PrivacyPolicy>(PolicyRelationship, "PrivacyPolicy", value);
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedCollection<PrivacyPolicy>(PolicyRelationship, "PrivacyPolicy", value);
                 }
             }
         }

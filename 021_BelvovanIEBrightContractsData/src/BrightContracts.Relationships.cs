@@ -1,0 +1,37 @@
+using System.Data.Metadata.Edm;
+using System.Data.Objects.DataClasses;
+using Belvovan.IE.BrightContracts.Data;
+
+// The entity types of this assembly are mapped by their attributes (EdmEntityType,
+// EdmScalarProperty, EdmRelationshipNavigationProperty) to the BrightContracts conceptual model in
+// BrightContracts.csdl. Each relationship named by a navigation property is declared here: the
+// first end is the principal, the second end holds its key (named in the comment). An employer's
+// JLC agreements carry no key property: their EmployerJlcAgreement end is kept in the store only.
+[assembly: EdmSchema]
+[assembly: EdmRelationship("BrightContracts", "ArchivedHandbookArchivedHandbookSection", "ArchivedHandbook", RelationshipMultiplicity.One, typeof(ArchivedHandbook), "ArchivedHandbookSection", RelationshipMultiplicity.Many, typeof(ArchivedHandbookSection), true)]  // ArchivedHandbookId
+[assembly: EdmRelationship("BrightContracts", "ContractContractSection", "Contract", RelationshipMultiplicity.One, typeof(Contract), "ContractSection", RelationshipMultiplicity.Many, typeof(ContractSection), true)]  // ContractId
+[assembly: EdmRelationship("BrightContracts", "ContractSectionContractSection", "ContractSection", RelationshipMultiplicity.ZeroOrOne, typeof(ContractSection), "ContractSection1", RelationshipMultiplicity.Many, typeof(ContractSection), true)]  // ParentSectionId
+[assembly: EdmRelationship("BrightContracts", "EmployeeContract", "Employee", RelationshipMultiplicity.One, typeof(Employee), "Contract", RelationshipMultiplicity.Many, typeof(Contract), true)]  // EmployeeId
+[assembly: EdmRelationship("BrightContracts", "EmployeeCurrentContract", "Contract", RelationshipMultiplicity.ZeroOrOne, typeof(Contract), "Employee", RelationshipMultiplicity.Many, typeof(Employee), true)]  // CurrentContractId
+[assembly: EdmRelationship("BrightContracts", "EmployeeEmailAddress", "Employee", RelationshipMultiplicity.One, typeof(Employee), "EmailAddress", RelationshipMultiplicity.Many, typeof(EmailAddress), true)]  // EmployeeId
+[assembly: EdmRelationship("BrightContracts", "EmployeePhoneNumber", "Employee", RelationshipMultiplicity.One, typeof(Employee), "PhoneNumber", RelationshipMultiplicity.Many, typeof(PhoneNumber), true)]  // EmployeeId
+[assembly: EdmRelationship("BrightContracts", "EmployerJlcAgreement", "Employer", RelationshipMultiplicity.ZeroOrOne, typeof(Employer), "JlcAgreement", RelationshipMultiplicity.Many, typeof(JlcAgreement), false)]
+[assembly: EdmRelationship("BrightContracts", "GenderContract", "Gender", RelationshipMultiplicity.One, typeof(Gender), "Contract", RelationshipMultiplicity.Many, typeof(Contract), true)]  // GenderId
+[assembly: EdmRelationship("BrightContracts", "GenderEmployee", "Gender", RelationshipMultiplicity.One, typeof(Gender), "Employee", RelationshipMultiplicity.Many, typeof(Employee), true)]  // GenderId
+[assembly: EdmRelationship("BrightContracts", "HandbookHandbookSection", "Handbook", RelationshipMultiplicity.One, typeof(Handbook), "HandbookSection", RelationshipMultiplicity.Many, typeof(HandbookSection), true)]  // HandbookId
+[assembly: EdmRelationship("BrightContracts", "HandbookSectionHandbookSection", "HandbookSection", RelationshipMultiplicity.ZeroOrOne, typeof(HandbookSection), "HandbookSection1", RelationshipMultiplicity.Many, typeof(HandbookSection), true)]  // ParentSectionId
+[assembly: EdmRelationship("BrightContracts", "HeaderOrFooterVisibilityContractsSettings", "HeaderOrFooterVisibility", RelationshipMultiplicity.One, typeof(HeaderOrFooterVisibility), "ContractsSettings", RelationshipMultiplicity.Many, typeof(ContractsSettings), true)]  // HeaderVisibilityId
+[assembly: EdmRelationship("BrightContracts", "HeaderOrFooterVisibilityContractsSettings1", "HeaderOrFooterVisibility", RelationshipMultiplicity.One, typeof(HeaderOrFooterVisibility), "ContractsSettings", RelationshipMultiplicity.Many, typeof(ContractsSettings), true)]  // FooterVisibilityId
+[assembly: EdmRelationship("BrightContracts", "HeaderOrFooterVisibilityHandbook", "HeaderOrFooterVisibility", RelationshipMultiplicity.One, typeof(HeaderOrFooterVisibility), "Handbook", RelationshipMultiplicity.Many, typeof(Handbook), true)]  // HeaderVisibilityId
+[assembly: EdmRelationship("BrightContracts", "HeaderOrFooterVisibilityHandbook1", "HeaderOrFooterVisibility", RelationshipMultiplicity.One, typeof(HeaderOrFooterVisibility), "Handbook", RelationshipMultiplicity.Many, typeof(Handbook), true)]  // FooterVisibilityId
+[assembly: EdmRelationship("BrightContracts", "HorizontalAlignmentContractsSettings", "HorizontalAlignment", RelationshipMultiplicity.One, typeof(HorizontalAlignment), "ContractsSettings", RelationshipMultiplicity.Many, typeof(ContractsSettings), true)]  // HeaderHorizontalAlignmentId
+[assembly: EdmRelationship("BrightContracts", "HorizontalAlignmentContractsSettings1", "HorizontalAlignment", RelationshipMultiplicity.One, typeof(HorizontalAlignment), "ContractsSettings", RelationshipMultiplicity.Many, typeof(ContractsSettings), true)]  // FooterHorizontalAlignmentId
+[assembly: EdmRelationship("BrightContracts", "HorizontalAlignmentHandbook", "HorizontalAlignment", RelationshipMultiplicity.One, typeof(HorizontalAlignment), "Handbook", RelationshipMultiplicity.Many, typeof(Handbook), true)]  // HeaderHorizontalAlignmentId
+[assembly: EdmRelationship("BrightContracts", "HorizontalAlignmentHandbook1", "HorizontalAlignment", RelationshipMultiplicity.One, typeof(HorizontalAlignment), "Handbook", RelationshipMultiplicity.Many, typeof(Handbook), true)]  // FooterHorizontalAlignmentId
+[assembly: EdmRelationship("BrightContracts", "JlcAgreementContract", "JlcAgreement", RelationshipMultiplicity.ZeroOrOne, typeof(JlcAgreement), "Contract", RelationshipMultiplicity.Many, typeof(Contract), true)]  // JlcAgreementId
+[assembly: EdmRelationship("BrightContracts", "JlcAgreementTypeJlcAgreement", "JlcAgreementType", RelationshipMultiplicity.One, typeof(JlcAgreementType), "JlcAgreement", RelationshipMultiplicity.Many, typeof(JlcAgreement), true)]  // JlcAgreementTypeId
+[assembly: EdmRelationship("BrightContracts", "PrivacyPolicyPrivacyPolicySection", "PrivacyPolicy", RelationshipMultiplicity.ZeroOrOne, typeof(PrivacyPolicy), "PrivacyPolicySection", RelationshipMultiplicity.Many, typeof(PrivacyPolicySection), true)]  // PrivacyPolicyId
+[assembly: EdmRelationship("BrightContracts", "PrivacyPolicySectionPrivacyPolicySection", "PrivacyPolicySection", RelationshipMultiplicity.ZeroOrOne, typeof(PrivacyPolicySection), "PrivacyPolicySection1", RelationshipMultiplicity.Many, typeof(PrivacyPolicySection), true)]  // ParentSectionId
+[assembly: EdmRelationship("BrightContracts", "SectionNumberingStyleContractsSettings", "SectionNumberingStyle", RelationshipMultiplicity.One, typeof(SectionNumberingStyle), "ContractsSettings", RelationshipMultiplicity.Many, typeof(ContractsSettings), true)]  // SectionNumberingStyleId
+[assembly: EdmRelationship("BrightContracts", "SectionNumberingStyleHandbook", "SectionNumberingStyle", RelationshipMultiplicity.One, typeof(SectionNumberingStyle), "Handbook", RelationshipMultiplicity.Many, typeof(Handbook), true)]  // SectionNumberingStyleId
+[assembly: EdmRelationship("BrightContracts", "SectionNumberingStylePrivacyPolicy", "SectionNumberingStyle", RelationshipMultiplicity.One, typeof(SectionNumberingStyle), "PrivacyPolicy", RelationshipMultiplicity.Many, typeof(PrivacyPolicy), true)]  // SectionNumberingStyleId
