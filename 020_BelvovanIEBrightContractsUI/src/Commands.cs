@@ -18,6 +18,7 @@ namespace Belvovan.IE.BrightContracts.UI
         public static readonly RoutedCommand NavigateToHandbook = new RoutedCommand("NavigateToHandbook", typeof(Commands));
         public static readonly RoutedCommand PageSetup = new RoutedCommand("PageSetup", typeof(Commands));
         public static readonly RoutedCommand PrintPreview = new RoutedCommand("PrintPreview", typeof(Commands));
+        public static readonly RoutedCommand Revert = new RoutedCommand("Revert", typeof(Commands));
         #endregion
 
         #region Menu

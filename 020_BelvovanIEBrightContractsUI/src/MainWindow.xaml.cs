@@ -110,7 +110,7 @@ namespace Belvovan.IE.BrightContracts.UI
 
             // The callback runs on a thread-pool thread, not the UI thread.
             _timer = new System.Threading.Timer(e => Entities.ScheduleUpdateStatusOfAllContracts(), null, 0, CheckContractDatesPeriod);
-            Navigator.NavigationAllowed += Navigator_NavigationAllowed;
+            Navigator.Allowed += Navigator_NavigationAllowed;
 
             // Keys must match the first segment of a navigation path. SetPath forwards the rest of
             // the path to the matching control.
@@ -269,7 +269,7 @@ namespace Belvovan.IE.BrightContracts.UI
             Console.WriteLine("Updated JLC agreements");
         }
 
-        private void App_LicenceChanged(object sender, ItemEventArgs<Belvovan.Windows.Licensing.Licence> args)
+        private void App_LicenceChanged(object sender, ItemEventArgs<Belvovan.Utilities.Licensing.Licence> args)
         {
             // An expired licence takes precedence over trial mode. A null suffix concatenates as
             // empty, giving for example "Name (TRIAL MODE) - Bright Contracts" or "Name - Bright
@@ -279,7 +279,7 @@ namespace Belvovan.IE.BrightContracts.UI
 
         private void Navigator_NavigationAllowed(object sender, NavigationEventArgs args)
         {
-            SetPath(args.NavigationPath);
+            Navigate(args.NavigationPath);
         }
 
         private void NavigationControl_Loaded(object sender, RoutedEventArgs args)
@@ -343,12 +343,12 @@ namespace Belvovan.IE.BrightContracts.UI
         /// First throws if the path has no instructions. An unregistered first segment only updates
         /// Path.
         /// </summary>
-        public void SetPath(NavigationPath navigationPath)
+        public void Navigate(NavigationPath navigationPath)
         {
             Path = navigationPath.Instructions.First().Name;
 
             if (_pathHandlers.ContainsKey(Path))
-                _pathHandlers[Path].SetPath(navigationPath.GetSubPath());
+                _pathHandlers[Path].Navigate(navigationPath.GetSubPath());
         }
 
         /// <summary>
@@ -398,7 +398,7 @@ namespace Belvovan.IE.BrightContracts.UI
             Entities.Dispose();
             Entities = null;
 
-            Navigator.NavigationAllowed -= Navigator_NavigationAllowed;
+            Navigator.Allowed -= Navigator_NavigationAllowed;
             ((App) Application.Current).LicenceChanged -= App_LicenceChanged;
             ((App) Application.Current).EmployeeNameDisplayStyleChanged -= App_EmployeeNameDisplayStyleChanged;
             ((App) Application.Current).EmployeeOrderingMethodChanged -= App_EmployeeOrderingMethodChanged;

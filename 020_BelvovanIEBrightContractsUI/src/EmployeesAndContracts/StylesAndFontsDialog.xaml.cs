@@ -12,7 +12,6 @@ using System.Windows.Media;
 using Belvovan.IE.BrightContracts.Data;
 using Belvovan.Utilities;
 using Belvovan.Windows.Controls;
-using Belvovan.Windows.Documents.Data;
 using Belvovan.Windows.Validation;
 
 namespace Belvovan.IE.BrightContracts.UI.EmployeesAndContracts

@@ -135,7 +135,7 @@ namespace Belvovan.IE.BrightContracts.UI.Employers
             Settings.Default.Save();
         }
 
-        public void SetPath(NavigationPath path)
+        public void Navigate(NavigationPath path)
         {
         }
     }

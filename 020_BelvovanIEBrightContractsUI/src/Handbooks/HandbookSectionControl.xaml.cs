@@ -37,7 +37,7 @@ namespace Belvovan.IE.BrightContracts.UI.Handbooks
 			// again.
 			Loaded -= UserControl_Loaded;
 			Belvovan.Windows.Navigation.Navigator navigator = this.FindNavigator();
-			navigator.NavigationRequested += Navigator_NavigationRequested;
+			navigator.Requested += Navigator_NavigationRequested;
 
 			// Strip text of all formatting when pasting
 			DataObject.AddPastingHandler(ContentRichTextBox, (o, a) => { a.FormatToApply = DataFormats.Text; });

@@ -10,6 +10,7 @@ namespace Belvovan.IE.BrightContracts.UI.Handbooks
     using System.Printing;
     using System.Reflection;
     using System.Windows;
+    using Window = System.Windows.Window;
     using System.Windows.Controls;
     using System.Windows.Data;
     using System.Windows.Documents;
@@ -27,6 +28,7 @@ namespace Belvovan.IE.BrightContracts.UI.Handbooks
     using Belvovan.IE.BrightContracts.Controls;
     using Belvovan.IE.BrightContracts.Data;
     using Belvovan.IE.BrightContracts.UI;
+    using Belvovan.IE.BrightContracts.UI.EmployeesAndContracts;
     using Belvovan.Utilities;
     using Belvovan.Windows;
     using Belvovan.Windows.Controls;
@@ -161,8 +163,8 @@ namespace Belvovan.IE.BrightContracts.UI.Handbooks
             // Both outcome handlers are attached for each navigation attempt. Whichever outcome
             // fires detaches both, so the pairs do not accumulate.
             Navigator navigator = this.FindNavigator();
-            navigator.NavigationPrevented += this.Navigator_NavigationPrevented;
-            navigator.NavigationAllowed += this.Navigator_NavigationAllowed;
+            navigator.Prevented += this.Navigator_NavigationPrevented;
+            navigator.Allowed += this.Navigator_NavigationAllowed;
 
             // SelectedValuePath is "Id", so SelectedValue is the section Id. The path format must
             // match what SetPath parses.
@@ -177,8 +179,8 @@ namespace Belvovan.IE.BrightContracts.UI.Handbooks
         private void Navigator_NavigationPrevented(object sender, NavigationEventArgs args)
         {
             Navigator navigator = this.FindNavigator();
-            navigator.NavigationPrevented -= this.Navigator_NavigationPrevented;
-            navigator.NavigationAllowed -= this.Navigator_NavigationAllowed;
+            navigator.Prevented -= this.Navigator_NavigationPrevented;
+            navigator.Allowed -= this.Navigator_NavigationAllowed;
 
             // NOTE: Reset the selection in the tree view back to the handbook section control.
             TreeViewItem selectedTreeViewItem = this.HandbookSectionsTreeView.FindVisualDescendant<TreeViewItem>(e => ReferenceEquals(e.DataContext, this.HandbookSectionControl.HandbookSection));
@@ -201,8 +203,8 @@ namespace Belvovan.IE.BrightContracts.UI.Handbooks
         private void Navigator_NavigationAllowed(object sender, NavigationEventArgs args)
         {
             Navigator navigator = this.FindNavigator();
-            navigator.NavigationPrevented -= this.Navigator_NavigationPrevented;
-            navigator.NavigationAllowed -= this.Navigator_NavigationAllowed;
+            navigator.Prevented -= this.Navigator_NavigationPrevented;
+            navigator.Allowed -= this.Navigator_NavigationAllowed;
         }
 
         /// <summary>
@@ -1103,7 +1105,7 @@ namespace Belvovan.IE.BrightContracts.UI.Handbooks
         /// Sets the current path.
         /// </summary>
         /// <param name="path">The navigation path.</param>
-        public void SetPath(NavigationPath path)
+        public void Navigate(NavigationPath path)
         {
             ////////////////////////////////////////////////////////////////////////
             // NOTE: The path should have at least one instruction.

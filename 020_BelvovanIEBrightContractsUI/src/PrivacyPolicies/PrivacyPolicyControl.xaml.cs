@@ -163,8 +163,8 @@ namespace Belvovan.IE.BrightContracts.UI.PrivacyPolicies
             var navigator = this.FindNavigator();
             // A fresh pair of handlers is attached for each navigation. Whichever outcome fires
             // detaches both, so they never build up across navigations.
-            navigator.NavigationPrevented += Navigator_NavigationPrevented;
-            navigator.NavigationAllowed += Navigator_NavigationAllowed;
+            navigator.Prevented += Navigator_NavigationPrevented;
+            navigator.Allowed += Navigator_NavigationAllowed;
             navigator.Navigate(Dispatcher, String.Format("PrivacyPolicy/NewPrivacyPolicy/Section[Id={0}]", PrivacyPolicySectionsTreeView.SelectedValue));
         }
 
@@ -177,8 +177,8 @@ namespace Belvovan.IE.BrightContracts.UI.PrivacyPolicies
             // We need to select the policy back to what it was before.
 
             var navigator = this.FindNavigator();
-            navigator.NavigationPrevented -= Navigator_NavigationPrevented;
-            navigator.NavigationAllowed -= Navigator_NavigationAllowed;
+            navigator.Prevented -= Navigator_NavigationPrevented;
+            navigator.Allowed -= Navigator_NavigationAllowed;
 
             // Reselects the section still shown in the section pane. SelectedItemChanged is
             // detached meanwhile, so putting the selection back does not start another navigation.
@@ -198,8 +198,8 @@ namespace Belvovan.IE.BrightContracts.UI.PrivacyPolicies
         private void Navigator_NavigationAllowed(Object sender, NavigationEventArgs args)
         {
             var navigator = this.FindNavigator();
-            navigator.NavigationPrevented -= Navigator_NavigationPrevented;
-            navigator.NavigationAllowed -= Navigator_NavigationAllowed;
+            navigator.Prevented -= Navigator_NavigationPrevented;
+            navigator.Allowed -= Navigator_NavigationAllowed;
         }
 
         #endregion
@@ -494,7 +494,7 @@ namespace Belvovan.IE.BrightContracts.UI.PrivacyPolicies
 
         #endregion
 
-        public void SetPath(NavigationPath path)
+        public void Navigate(NavigationPath path)
         {
             int privacyPolicySectionId;
             

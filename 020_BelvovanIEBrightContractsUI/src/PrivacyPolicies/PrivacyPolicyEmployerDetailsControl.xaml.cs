@@ -164,7 +164,7 @@ namespace Belvovan.IE.BrightContracts.UI.PrivacyPolicies
         public string Path { get; set; }
 
         /// <see cref="Belvovan.Windows.Navigation.INavigationPathHandler" />
-        public void SetPath(NavigationPath path)
+        public void Navigate(NavigationPath path)
         {
         }
 

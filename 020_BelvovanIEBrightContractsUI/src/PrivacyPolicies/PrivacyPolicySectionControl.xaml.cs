@@ -55,7 +55,7 @@ namespace Belvovan.IE.BrightContracts.UI.PrivacyPolicies
             Loaded -= UserControl_Loaded;
 
             var navigator = this.FindNavigator();
-            navigator.NavigationRequested += Navigator_NavigationRequested;
+            navigator.Requested += Navigator_NavigationRequested;
 
             // Pasting is forced to plain text so that formatting from other applications does not
             // enter the section document.

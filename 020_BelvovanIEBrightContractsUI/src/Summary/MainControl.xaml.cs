@@ -476,7 +476,7 @@ namespace Belvovan.IE.BrightContracts.UI.Summary
         /// <summary>
         /// Any navigation path is ignored; this screen shows the same content for every path.
         /// </summary>
-        public void SetPath(NavigationPath path)
+        public void Navigate(NavigationPath path)
         {}
         
         #endregion

@@ -19,7 +19,7 @@ using Belvovan.UK.BrightContracts.Data;
 using Belvovan.Utilities;
 using Belvovan.Windows;
 using Belvovan.Windows.Controls;
-using Belvovan.Windows.Extensions;
+using static Belvovan.Windows.Extensions;
 using Belvovan.Windows.Navigation;
 
 namespace Belvovan.UK.BrightContracts.UI.Employers

@@ -12,7 +12,7 @@ using System.Xml.XPath;
 using Belvovan.UK.BrightContracts.Controls;
 using Belvovan.Windows;
 using Belvovan.Windows.Controls;
-using Belvovan.Windows.Extensions;
+using static Belvovan.Windows.Extensions;
 using Belvovan.UK.BrightContracts.Data;
 using Belvovan.Utilities;
 
@@ -99,7 +99,7 @@ namespace Belvovan.UK.BrightContracts.UI.Handbooks
       using (var xpsPackage = new System.Windows.Xps.Packaging.XpsDocument( xpsFileName, FileAccess.ReadWrite ))
       {
         System.Windows.Xps.XpsDocumentWriter xpsDocumentWriter = System.Windows.Xps.Packaging.XpsDocument.CreateXpsDocumentWriter( xpsPackage );
-        xpsDocumentWriter.Write( flowDocument.DocumentPaginator );
+        xpsDocumentWriter.Write( ((IDocumentPaginatorSource) flowDocument).DocumentPaginator );
         // ShowDialog blocks, so the package stays open while the viewer reads from it. The
         // document's Tag must not be null.
         new FixedDocumentViewerWindow { Title             = flowDocument.Tag.ToString(),

@@ -264,14 +264,14 @@ namespace Belvovan.UK.BrightContracts.UI.PrivacyPolicies
 
             var yesNoCancelDialog = new Belvovan.Windows.YesNoCancelDialog() { Title = "Bright Contracts", Message = String.Format("Do you want to save changes to the content of '{0}'?", PrivacyPolicySection.Title), Owner = Window.GetWindow(this) };
             yesNoCancelDialog.ShowDialog();
-            if (yesNoCancelDialog.YesNoCancelResult == Windows.YesNoCancelResult.YesOrOK)
+            if (yesNoCancelDialog.YesNoCancelResult == Windows.YesNoCancelResult.Yes)
             {
                 Save();
 
                 return true;
             }
 
-            if (yesNoCancelDialog.YesNoCancelResult == Windows.YesNoCancelResult.NoOrCancel)
+            if (yesNoCancelDialog.YesNoCancelResult == Windows.YesNoCancelResult.No)
             {
                 Revert();
 

@@ -33,7 +33,7 @@ namespace Belvovan.UK.BrightContracts.UI.EmployeesAndContracts.Notifications
         #region Properties 
 
         public static readonly DependencyProperty DateOfHandbookProperty =
-            DependencyProperty.Register("DateOfHandbook", typeof(DateTime), typeof(MultiNoHandbookDialog));
+            DependencyProperty.Register("DateOfHandbook", typeof(DateTime), typeof(MultiNoPrivacyPolicyDialog));
         public DateTime DateOfHandbook
         {
             get { return (DateTime)GetValue(DateOfHandbookProperty); }

@@ -1,0 +1,16 @@
+namespace Belvovan.IE.BrightContracts.UI.Handbooks
+{
+    /// <summary>
+    /// One predefined handbook section offered for adding, as read from the employer's handbook
+    /// sections definition; Indent shows its depth in the definition's tree.
+    /// </summary>
+    public class AdditionalHandbookSectionOption
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public bool HasTextContent { get; set; }
+        public int Indent { get; set; }
+        public bool IsUsed { get; set; }
+    }
+}
