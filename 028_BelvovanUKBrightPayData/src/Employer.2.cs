@@ -5,8 +5,6 @@ using System.Runtime.Serialization;
 using Belvovan.Utilities;
 using Belvovan.BrightPay.Cloud.Data;
 using Belvovan.BrightPay.Cloud.Common;
-using Belvovan.BrightPay.Cloud.Data.Payslips;
-using Belvovan.BrightPay.Cloud.Common.Details;
 
 namespace Belvovan.UK.BrightPay.Data {
     public partial class Employer : EntityObject, IEmployerUK {

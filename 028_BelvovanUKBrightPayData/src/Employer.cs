@@ -3,9 +3,8 @@ namespace Belvovan.UK.BrightPay.Data
     using System;
     using System.Data.Entity.Core.Objects.DataClasses;
     using System.Runtime.Serialization;
-    using Belvovan.BrightPay.Cloud.Contracts.AutoEnrolment;
     using Belvovan.BrightPay.Cloud.Data;
-    using Belvovan.UK.Workings.Constants;
+    using static Belvovan.UK.Workings.Constants;
 
     /// <summary>
     ///     <para>UK-specific</para>

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Data.Entity.Core.Objects.DataClasses;
 using System.Runtime.Serialization;
 using System.Windows;
-using Belvovan.UK.Workings.Common;
 using Belvovan.Utilities;
 
 namespace Belvovan.UK.BrightPay.Data

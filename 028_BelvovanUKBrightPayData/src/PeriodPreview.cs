@@ -1,5 +1,5 @@
 using System;
-using Belvovan.UK.Workings.Constants;
+using static Belvovan.UK.Workings.Constants;
 
 namespace Belvovan.UK.BrightPay.Data
 {

@@ -1,0 +1,570 @@
+using System;
+using System.Data.Entity.Core.Objects.DataClasses;
+using System.Runtime.Serialization;
+using Belvovan.BrightPay.Cloud.Client.Models;
+using Belvovan.BrightPay.Cloud.Data;
+
+namespace Belvovan.UK.BrightPay.Data
+{
+    /// <summary>
+    /// The Employee entity of the BrightPayModel: its key, identity, name and address properties,
+    /// which the other partials of Employee read, and the members of IEmployee.
+    /// </summary>
+    [EdmEntityTypeAttribute(NamespaceName = "BrightPayModel", Name = "Employee")]
+    [Serializable()]
+    [DataContractAttribute(IsReference = true)]
+    public partial class Employee : IEntityWithContext
+    {
+        #region Primitive Properties
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = true, IsNullable = false)]
+        [DataMemberAttribute()]
+        public long Id
+        {
+            get
+            {
+                return _Id;
+            }
+            set
+            {
+                if (_Id != value)
+                {
+                    ReportPropertyChanging("Id");
+                    _Id = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("Id");
+                }
+            }
+        }
+        private long _Id;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public string Guid
+        {
+            get
+            {
+                return _Guid;
+            }
+            set
+            {
+                if (_Guid != value)
+                {
+                    ReportPropertyChanging("Guid");
+                    _Guid = StructuralObject.SetValidValue(value, false);
+                    ReportPropertyChanged("Guid");
+                }
+            }
+        }
+        private string _Guid;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string WorksNumber
+        {
+            get
+            {
+                return _WorksNumber;
+            }
+            set
+            {
+                if (_WorksNumber != value)
+                {
+                    ReportPropertyChanging("WorksNumber");
+                    _WorksNumber = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("WorksNumber");
+                }
+            }
+        }
+        private string _WorksNumber;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string Title
+        {
+            get
+            {
+                return _Title;
+            }
+            set
+            {
+                if (_Title != value)
+                {
+                    ReportPropertyChanging("Title");
+                    _Title = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("Title");
+                }
+            }
+        }
+        private string _Title;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public string Name
+        {
+            get
+            {
+                return _Name;
+            }
+            set
+            {
+                if (_Name != value)
+                {
+                    ReportPropertyChanging("Name");
+                    _Name = StructuralObject.SetValidValue(value, false);
+                    ReportPropertyChanged("Name");
+                }
+            }
+        }
+        private string _Name;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string MiddleName
+        {
+            get
+            {
+                return _MiddleName;
+            }
+            set
+            {
+                if (_MiddleName != value)
+                {
+                    ReportPropertyChanging("MiddleName");
+                    _MiddleName = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("MiddleName");
+                }
+            }
+        }
+        private string _MiddleName;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public string Surname
+        {
+            get
+            {
+                return _Surname;
+            }
+            set
+            {
+                if (_Surname != value)
+                {
+                    ReportPropertyChanging("Surname");
+                    _Surname = StructuralObject.SetValidValue(value, false);
+                    ReportPropertyChanged("Surname");
+                }
+            }
+        }
+        private string _Surname;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string NationalInsuranceNumber
+        {
+            get
+            {
+                return _NationalInsuranceNumber;
+            }
+            set
+            {
+                if (_NationalInsuranceNumber != value)
+                {
+                    ReportPropertyChanging("NationalInsuranceNumber");
+                    _NationalInsuranceNumber = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("NationalInsuranceNumber");
+                }
+            }
+        }
+        private string _NationalInsuranceNumber;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public DateTime? DateOfBirth
+        {
+            get
+            {
+                return _DateOfBirth;
+            }
+            set
+            {
+                if (_DateOfBirth != value)
+                {
+                    ReportPropertyChanging("DateOfBirth");
+                    _DateOfBirth = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("DateOfBirth");
+                }
+            }
+        }
+        private DateTime? _DateOfBirth;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public DateTime? StartDate
+        {
+            get
+            {
+                return _StartDate;
+            }
+            set
+            {
+                if (_StartDate != value)
+                {
+                    ReportPropertyChanging("StartDate");
+                    _StartDate = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("StartDate");
+                }
+            }
+        }
+        private DateTime? _StartDate;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public DateTime? LeaveDate
+        {
+            get
+            {
+                return _LeaveDate;
+            }
+            set
+            {
+                if (_LeaveDate != value)
+                {
+                    ReportPropertyChanging("LeaveDate");
+                    _LeaveDate = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("LeaveDate");
+                }
+            }
+        }
+        private DateTime? _LeaveDate;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string AddressLine1
+        {
+            get
+            {
+                return _AddressLine1;
+            }
+            set
+            {
+                if (_AddressLine1 != value)
+                {
+                    ReportPropertyChanging("AddressLine1");
+                    _AddressLine1 = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("AddressLine1");
+                }
+            }
+        }
+        private string _AddressLine1;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string AddressLine2
+        {
+            get
+            {
+                return _AddressLine2;
+            }
+            set
+            {
+                if (_AddressLine2 != value)
+                {
+                    ReportPropertyChanging("AddressLine2");
+                    _AddressLine2 = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("AddressLine2");
+                }
+            }
+        }
+        private string _AddressLine2;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string AddressLine3
+        {
+            get
+            {
+                return _AddressLine3;
+            }
+            set
+            {
+                if (_AddressLine3 != value)
+                {
+                    ReportPropertyChanging("AddressLine3");
+                    _AddressLine3 = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("AddressLine3");
+                }
+            }
+        }
+        private string _AddressLine3;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string AddressLine4
+        {
+            get
+            {
+                return _AddressLine4;
+            }
+            set
+            {
+                if (_AddressLine4 != value)
+                {
+                    ReportPropertyChanging("AddressLine4");
+                    _AddressLine4 = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("AddressLine4");
+                }
+            }
+        }
+        private string _AddressLine4;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string PostCode
+        {
+            get
+            {
+                return _PostCode;
+            }
+            set
+            {
+                if (_PostCode != value)
+                {
+                    ReportPropertyChanging("PostCode");
+                    _PostCode = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("PostCode");
+                }
+            }
+        }
+        private string _PostCode;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public int CountryId
+        {
+            get
+            {
+                return _CountryId;
+            }
+            set
+            {
+                if (_CountryId != value)
+                {
+                    ReportPropertyChanging("CountryId");
+                    _CountryId = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("CountryId");
+                }
+            }
+        }
+        private int _CountryId;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string Nationality
+        {
+            get
+            {
+                return _Nationality;
+            }
+            set
+            {
+                if (_Nationality != value)
+                {
+                    ReportPropertyChanging("Nationality");
+                    _Nationality = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("Nationality");
+                }
+            }
+        }
+        private string _Nationality;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string PassportNumber
+        {
+            get
+            {
+                return _PassportNumber;
+            }
+            set
+            {
+                if (_PassportNumber != value)
+                {
+                    ReportPropertyChanging("PassportNumber");
+                    _PassportNumber = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("PassportNumber");
+                }
+            }
+        }
+        private string _PassportNumber;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string EmailAddress
+        {
+            get
+            {
+                return _EmailAddress;
+            }
+            set
+            {
+                if (_EmailAddress != value)
+                {
+                    ReportPropertyChanging("EmailAddress");
+                    _EmailAddress = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("EmailAddress");
+                }
+            }
+        }
+        private string _EmailAddress;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string TaxCode
+        {
+            get
+            {
+                return _TaxCode;
+            }
+            set
+            {
+                if (_TaxCode != value)
+                {
+                    ReportPropertyChanging("TaxCode");
+                    _TaxCode = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("TaxCode");
+                }
+            }
+        }
+        private string _TaxCode;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public long? PeriodTypeId
+        {
+            get
+            {
+                return _PeriodTypeId;
+            }
+            set
+            {
+                if (_PeriodTypeId != value)
+                {
+                    ReportPropertyChanging("PeriodTypeId");
+                    _PeriodTypeId = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("PeriodTypeId");
+                }
+            }
+        }
+        private long? _PeriodTypeId;
+        #endregion
+
+        #region Backing fields of the properties in Employee.cs
+
+        private global::Belvovan.UK.BrightPay.Data.HoursWorkedStatus _HoursWorkedStatus;
+        private string _WorkplacePostcode;
+        private bool _IsIrregularPaymentPattern;
+        private bool _IsNonIndividual;
+        private bool _IsFlexibleDrawdown;
+        private bool _IsFlexiblyAccessingPensionRights;
+        private bool _IsPensionDeathBenefit;
+        private bool _IsSeriousIllHealthLumpSum;
+        private bool _IsPensionCommencementExcessLumpSum;
+        private bool _IsStandAloneLumpSum;
+        private decimal _FlexibleDrawdownTaxablePayment;
+        private decimal _FlexibleDrawdownNonTaxablePayment;
+        private bool _IsTrivialCommutationPayment;
+        private decimal _TrivialCommutationPaymentA;
+        private decimal _TrivialCommutationPaymentB;
+        private decimal _TrivialCommutationPaymentC;
+        private string _FpsPayrollId;
+        private string _LastUsedFpsPayrollId;
+        private global::Belvovan.UK.BrightPay.Data.FpsPayrollIdChange _FpsPayrollIdChange;
+        private string _OldFpsPayrollId;
+        private string _FpsPaymentFrequency;
+        private string _JobTitle;
+        private string _StartingSalary;
+        private string _EmploymentArrangements;
+        private Nullable<global::System.DateTime> _NextReviewDate;
+        private string _DocumentPassword;
+        private string _MedicalInformation;
+        private string _Notes;
+        private bool _CloudIsSelfServiceEnabled;
+        private bool _CloudIsConfidential;
+        private decimal _StartingCumulativeBenefitsCashEquivalent;
+        private decimal _StartingCumulativeStatutorySickPay;
+        private decimal _StartingCumulativeStatutoryMaternityPay;
+        private decimal _StartingCumulativeStatutoryPaternityPay;
+        private decimal _StartingCumulativeStatutoryAdoptionPay;
+        private decimal _StartingCumulativeStatutorySharedParentalPay;
+
+        #endregion
+
+        [global::System.Xml.Serialization.XmlIgnore]
+        public Entities Context { get; set; }
+
+        public string FullName => string.Join(" ", new[] { Name, MiddleName, Surname }).Replace("  ", " ").Trim();
+
+        /// <summary>
+        /// A new employee gets its own Guid, as every entity the cloud and importers match by Guid.
+        /// </summary>
+        public Employee()
+        {
+            _Guid = System.Guid.NewGuid().ToString();
+        }
+
+        public void Delete()
+        {
+            Context?.DeleteObject(this);
+        }
+
+        public override string ToString()
+        {
+            return FullName;
+        }
+
+        #region IEmployee
+
+        int IEmployee.Country
+        {
+            get => CountryId;
+            set => CountryId = value;
+        }
+
+        void IEmployee.UpdateEmailAddress(string value)
+        {
+            EmailAddress = value;
+        }
+
+        void IEmployee.UpdatePhoneNumber(string value)
+        {
+            throw new NotSupportedException("Phone numbers are not in this build of the data model.");
+        }
+
+        void IEmployee.UpdateMobileNumber(string value)
+        {
+            throw new NotSupportedException("Phone numbers are not in this build of the data model.");
+        }
+
+        void IEmployee.UpdateEmergencyContact(string name, string relationship, string phone, string mobile, string address, string notes)
+        {
+            throw new NotSupportedException("Emergency contacts are not in this build of the data model.");
+        }
+
+        IDay IEmployee.GetDay(DateTime date)
+        {
+            throw new NotSupportedException("Days are not in this build of the data model.");
+        }
+
+        void IEmployee.RandomisePassword()
+        {
+            DocumentPassword = System.Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        void IEmployee.ProcessPadRequest(ClientPadRequestModel padRequest, ClientPadRequestEmployee padEmployee)
+        {
+            throw new NotSupportedException("Payslips are not in this build of the data model.");
+        }
+
+        #endregion
+    }
+}

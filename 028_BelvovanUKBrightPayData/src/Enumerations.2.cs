@@ -1,0 +1,166 @@
+using System.ComponentModel;
+using System.Data.Entity.Core.Objects.DataClasses;
+using System.Runtime.Serialization;
+
+namespace Belvovan.UK.BrightPay.Data
+{
+	/// <summary>
+	/// The auto-enrolment status of a worker on a payslip.
+	/// </summary>
+	[DataContract, EdmEnumType(NamespaceName = "BrightPayModel", Name = "AeStatus")]
+	public enum AeStatus
+	{
+		[EnumMember, Description("Unknown")]
+		Unknown = 0,
+
+		[EnumMember, Description("Before staging date")]
+		BeforeStagingDate,
+
+		[EnumMember, Description("Postponed")]
+		Postponed,
+
+		[EnumMember, Description("Must enrol")]
+		MustEnrol,
+
+		[EnumMember, Description("Must re-enrol")]
+		MustReenrol,
+
+		[EnumMember, Description("Enrolled")]
+		Enrolled,
+
+		[EnumMember, Description("Can opt in")]
+		CanOptIn,
+
+		[EnumMember, Description("Opted in")]
+		OptedIn,
+
+		[EnumMember, Description("Can join")]
+		CanJoin,
+
+		[EnumMember, Description("Joined")]
+		Joined,
+
+		[EnumMember, Description("Opted out")]
+		OptedOut,
+
+		[EnumMember, Description("Ceased")]
+		Ceased,
+
+		[EnumMember, Description("Under age")]
+		UnderAge,
+
+		[EnumMember, Description("Over age")]
+		OverAge
+	}
+
+	[DataContract, EdmEnumType(NamespaceName = "BrightPayModel", Name = "AnnualLeaveEntitlementCalculationMethod")]
+	public enum AnnualLeaveEntitlementCalculationMethod
+	{
+		[EnumMember, Description("Number of annual leave days in year")]
+		NumberOfAnnualLeaveDaysInYear = 0,
+
+		[EnumMember, Description("Number of working days")]
+		NumberOfWorkingDays,
+
+		[EnumMember, Description("Number of hours worked, including overtime")]
+		NumberOfHoursWorkedIncludingOvertime,
+
+		[EnumMember, Description("Number of hours worked, excluding overtime")]
+		NumberOfHoursWorkedExcludingOvertime,
+
+		[EnumMember, Description("Number of hours worked by hour, including overtime")]
+		NumberOfHoursWorkedByHourIncludingOvertime,
+
+		[EnumMember, Description("Number of hours worked by hour, excluding overtime")]
+		NumberOfHoursWorkedByHourExcludingOvertime
+	}
+
+	[DataContract, EdmEnumType(NamespaceName = "BrightPayModel", Name = "AdditionCalculationMethod")]
+	public enum AdditionCalculationMethod
+	{
+		[EnumMember, Description("Basic amount")]
+		BasicAmount = 0,
+
+		[EnumMember, Description("Percentage of basic pay")]
+		PercentageOfBasicPay,
+
+		[EnumMember, Description("Percentage of gross pay")]
+		PercentageOfGrossPay,
+
+		[EnumMember, Description("Percentage of net pay")]
+		PercentageOfNetPay,
+
+		[EnumMember, Description("JSS top-up")]
+		JssTopUp,
+
+		[EnumMember, Description("Sporting testimonial payment")]
+		SportingTestimonialPayment,
+
+		[EnumMember, Description("Termination award")]
+		TerminationAward
+	}
+
+	[DataContract, EdmEnumType(NamespaceName = "BrightPayModel", Name = "ContributionType")]
+	public enum ContributionType
+	{
+		[EnumMember, Description("Amount")]
+		Amount = 0,
+
+		[EnumMember, Description("Percentage")]
+		Percentage
+	}
+
+	[DataContract, EdmEnumType(NamespaceName = "BrightPayModel", Name = "AeContributionLevel")]
+	public enum AeContributionLevel
+	{
+		[EnumMember, Description("Percentage (phased)")]
+		PercentagePhased = 0,
+
+		[EnumMember, Description("Fixed amount (custom)")]
+		FixedAmountCustom
+	}
+
+	/// <summary>
+	/// Where the employer stands on its auto-enrolment duties start date.
+	/// </summary>
+	[DataContract, EdmEnumType(NamespaceName = "BrightPayModel", Name = "AeDuty")]
+	public enum AeDuty
+	{
+		[EnumMember, Description("Not set")]
+		NotSet = 0,
+
+		[EnumMember, Description("Set")]
+		Set,
+
+		[EnumMember, Description("Already set")]
+		AlreadySet,
+
+		[EnumMember, Description("Yes")]
+		Yes,
+
+		[EnumMember, Description("I am exempt")]
+		IAmExempt,
+
+		[EnumMember, Description("Statement not signed off")]
+		StatementNotSignedOff,
+
+		[EnumMember, Description("January 2018")]
+		January2018,
+
+		[EnumMember, Description("February 2018")]
+		February2018
+	}
+
+	/// <summary>
+	/// The end-of-year returns a submission holds.
+	/// </summary>
+	public enum EndOfYearSubmissionType
+	{
+		P35AndP14s,
+		AmendedP35AndP14s,
+		P35Only,
+		AmendedP35Only,
+		P14Only,
+		AmendedP14Only
+	}
+}
