@@ -140,7 +140,7 @@ namespace Belvovan.IE.BrightPay.Data
                         // when the frequency changes, and it is unchanged when both periods are
                         // the same type.
                         accommodationBenefit.EmployeeContribution = Calculator.ConvertPeriodAmount(previousBenefit.EmployeeContribution,
-                                                                                                   previousPayslip.PeriodType, payslip.PeriodType, false);
+                                                                                                   previousPayslip.Period.PayrollPeriodType, payslip.Period.PayrollPeriodType, false);
                     }
                     else
                     {

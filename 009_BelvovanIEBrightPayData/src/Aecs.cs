@@ -367,7 +367,7 @@ namespace Belvovan.IE.BrightPay.Data
                         // The derived ID is used when there are no settings, when the line item ID
                         // is set to SkipInclude, or when no override is given. Otherwise the
                         // override is used exactly as entered.
-                        if (settings == null || settings.LineItemIdHandling == AecsPayslipAssociationFieldHandling.SkipInclude || string.IsNullOrEmpty(settings.OverridingLineItemId))
+                        if (settings == null || settings.LineItemIdHandling == AecsPayslipAssociationLineItemIdHandling.SkipInclude || string.IsNullOrEmpty(settings.OverridingLineItemId))
                         {
                             // The default line item ID is the period type short name, the period
                             // number, "-" and the employee's suffix. Any character outside A-Z,

@@ -236,6 +236,12 @@ namespace Belvovan.IE.BrightPay.Data
         [System.Runtime.Serialization.EnumMember]
         [System.ComponentModel.Description("Class M")]
         SelfEmployedAtStatePensionAge = 15,
+        [System.Runtime.Serialization.EnumMember]
+        [System.ComponentModel.Description("COVID-19 EWSS")]
+        Covid19Standard = 17,
+        [System.Runtime.Serialization.EnumMember]
+        [System.ComponentModel.Description("COVID-19 TWSS")]
+        Covid19Jobseeker = 18,
     }
 
     /// <summary>
@@ -568,6 +574,9 @@ namespace Belvovan.IE.BrightPay.Data
         [System.Runtime.Serialization.EnumMember]
         [System.ComponentModel.Description("Ignored")]
         Ignored = 4,
+        [System.Runtime.Serialization.EnumMember]
+        [System.ComponentModel.Description("NotSet")]
+        NotSet = 5,
     }
 
     /// <summary>

@@ -61,10 +61,10 @@ namespace Belvovan.IE.BrightPay.Data
 			this.Employee = payslip.Context.Employer.Covid19WssGetEmployee(payslip.Employee.PpsNumber, payslip.Employee.EmploymentId);
 			if(this.Employee != null)
 			{
-				this.TransposedTier1MWWS = Calculator.ConvertPeriodAmount(this.Employee.Tier1MWWS, PeriodType.Week, ((IPayslipOrEmployee)this.Payslip).PeriodType, false);
+				this.TransposedTier1MWWS = Calculator.ConvertPeriodAmount(this.Employee.Tier1MWWS, Belvovan.IE.Workings.PeriodType.Week, ((Belvovan.IE.Workings.IPayslipOrEmployee)this.Payslip).PeriodType, false);
 				// Rounded down so UseMaxTopUp gives the largest top-up IsTapered treats as
 				// untapered while it stays in tier 1.
-				this.TransposedTier1MWEPBT = Calculator.ConvertPeriodAmount(this.Employee.Tier1MWEPBT, PeriodType.Week, ((IPayslipOrEmployee)this.Payslip).PeriodType, true).RoundDownPenny();
+				this.TransposedTier1MWEPBT = Calculator.ConvertPeriodAmount(this.Employee.Tier1MWEPBT, Belvovan.IE.Workings.PeriodType.Week, ((Belvovan.IE.Workings.IPayslipOrEmployee)this.Payslip).PeriodType, true).RoundDownPenny();
 			}
 
 			Calculate();
@@ -73,7 +73,7 @@ namespace Belvovan.IE.BrightPay.Data
 		void Calculate()
 		{
 			if(this.Employee == null) return;
-			this.SubsidyAmount = CalculateSubsidy(this.Employee, this.TopUpAmount, ((IPayslipOrEmployee)this.Payslip).PeriodType);
+			this.SubsidyAmount = CalculateSubsidy(this.Employee, this.TopUpAmount, ((Belvovan.IE.Workings.IPayslipOrEmployee)this.Payslip).PeriodType);
 		}
 
 		/// <summary>
@@ -81,10 +81,10 @@ namespace Belvovan.IE.BrightPay.Data
 		/// tier's maximum subsidy drops one for one above its threshold. Example: Tier1MWWS 350,
 		/// Tier1MWEPBT 100, weekly top-up 130 in tier 1, subsidy 350 - 30 = 320.
 		/// </summary>
-		public static decimal CalculateSubsidy(Covid19WssCsvEmployee employee, decimal topUpAmount, PeriodType periodType)
+		public static decimal CalculateSubsidy(Covid19WssCsvEmployee employee, decimal topUpAmount, Belvovan.IE.Workings.PeriodType periodType)
 		{
 			if(employee == null) throw new ArgumentNullException(nameof(employee));
-			var transposedTopUpAmount = Calculator.ConvertPeriodAmount(topUpAmount, periodType, PeriodType.Week, true);
+			var transposedTopUpAmount = Calculator.ConvertPeriodAmount(topUpAmount, periodType, Belvovan.IE.Workings.PeriodType.Week, true);
 			decimal SubsidyAmount;
 			// A Tier1 of zero sends every top-up to tier 1; otherwise tier 1 covers weekly top-ups
 			// up to Tier1 to the penny.
@@ -96,15 +96,15 @@ namespace Belvovan.IE.BrightPay.Data
 				SubsidyAmount = employee.Tier3MWWS;
 			// Tapering can exceed the tier maximum, so the subsidy is floored at zero.
 			if(SubsidyAmount < 0) SubsidyAmount = 0;
-			return Calculator.ConvertPeriodAmount(SubsidyAmount, PeriodType.Week, periodType, false);
+			return Calculator.ConvertPeriodAmount(SubsidyAmount, Belvovan.IE.Workings.PeriodType.Week, periodType, false);
 		}
 
-		public static bool IsTapered(Covid19WssCsvEmployee employee, decimal topUpAmount, PeriodType periodType)
+		public static bool IsTapered(Covid19WssCsvEmployee employee, decimal topUpAmount, Belvovan.IE.Workings.PeriodType periodType)
 		{
 			if(employee == null) throw new ArgumentNullException(nameof(employee));
-			var transposedTopUpAmount = Calculator.ConvertPeriodAmount(topUpAmount, periodType, PeriodType.Week, true);
+			var transposedTopUpAmount = Calculator.ConvertPeriodAmount(topUpAmount, periodType, Belvovan.IE.Workings.PeriodType.Week, true);
 			if(employee.Tier1 == 0 || transposedTopUpAmount < employee.Tier1 + 0.01M)
-				return topUpAmount > Calculator.ConvertPeriodAmount(employee.Tier1MWEPBT, PeriodType.Week, periodType, true).RoundDownPenny();
+				return topUpAmount > Calculator.ConvertPeriodAmount(employee.Tier1MWEPBT, Belvovan.IE.Workings.PeriodType.Week, periodType, true).RoundDownPenny();
 			// Any top-up above tier 1 counts as tapered.
 			return true;
 		}

@@ -772,8 +772,8 @@ namespace Belvovan.IE.BrightPay.Data {
                     var previousBenefit = previousPayslip != null ? Benefits.FirstOrDefault(e => e.PayslipId == previousPayslip.Id) : null;
                     if (previousBenefit != null)
                     {
-                        benefit.Kilometres = Calculator.ConvertPeriodAmount(previousBenefit.Kilometres, ((IPayslipOrEmployee)previousPayslip).PeriodType, ((IPayslipOrEmployee)payslip).PeriodType, false);
-                        benefit.EmployeeContribution = Calculator.ConvertPeriodAmount(previousBenefit.EmployeeContribution, ((IPayslipOrEmployee)previousPayslip).PeriodType, ((IPayslipOrEmployee)payslip).PeriodType, false);
+                        benefit.Kilometres = Calculator.ConvertPeriodAmount(previousBenefit.Kilometres, ((Belvovan.IE.Workings.IPayslipOrEmployee)previousPayslip).PeriodType, ((Belvovan.IE.Workings.IPayslipOrEmployee)payslip).PeriodType, false);
+                        benefit.EmployeeContribution = Calculator.ConvertPeriodAmount(previousBenefit.EmployeeContribution, ((Belvovan.IE.Workings.IPayslipOrEmployee)previousPayslip).PeriodType, ((Belvovan.IE.Workings.IPayslipOrEmployee)payslip).PeriodType, false);
                     }
                     else
                     {

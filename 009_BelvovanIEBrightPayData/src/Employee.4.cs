@@ -626,7 +626,7 @@ namespace Belvovan.IE.BrightPay.Data
         /// <summary>
         /// Applies a submitted pay entry to this employee's payslip for the request's period.
         /// Failures are never thrown to the caller: they are recorded on padEmployee as errors, and
-        /// its State ends as Success only when no error was added.
+        /// its State ends as Processed only when no error was added.
         /// </summary>
         void IEmployee.ProcessPadRequest(ClientPadRequestModel padRequest, ClientPadRequestEmployee padEmployee)
         {
@@ -672,8 +672,8 @@ namespace Belvovan.IE.BrightPay.Data
 
                 // Errors added by the Process steps do not stop the later steps, so a Failure can
                 // still leave some entries applied to the payslip.
-                padEmployee.State = padEmployee.Errors.Count == 0 ? PadEmployeeState.Success :
-                                                                    PadEmployeeState.Failure;
+                padEmployee.State = padEmployee.Errors.Count == 0 ? PadEmployeeState.Processed :
+                                                                    PadEmployeeState.Failed;
             }
             catch (Exception exception)
             {
@@ -683,7 +683,7 @@ namespace Belvovan.IE.BrightPay.Data
                                                             "An error occurred processing a PAD request for employee " +
                                                             FullName, padEmployee);
                 padEmployee.AddError("An exception occurred processing a PAD request.", exception);
-                padEmployee.State = PadEmployeeState.Failure;
+                padEmployee.State = PadEmployeeState.Failed;
             }
         }
     }

@@ -336,7 +336,7 @@ namespace Belvovan.IE.BrightPay.Data
         {
             OnImport();
 
-            if (Gender == Gender.None)
+            if (Gender == default(Gender))
             {
                 bool? isMale = null;
 
@@ -542,8 +542,8 @@ namespace Belvovan.IE.BrightPay.Data
                 Import_HasA1Certificate ??= false;
 
                 PayeStatus = Import_HasA1Certificate.Value
-                                 ? PayeStatus.A1
-                                 : Import_HasPayeExclusionOrder.Value ? PayeStatus.PaymentExclusionCertificate : PayeStatus.Normal;
+                                 ? PayeStatus.ExclusionOrderWithA1
+                                 : Import_HasPayeExclusionOrder.Value ? PayeStatus.ExclusionOrder : PayeStatus.Ordinary;
 
                 Import_HasPayeExclusionOrder = null;
                 Import_HasA1Certificate = null;
@@ -551,7 +551,7 @@ namespace Belvovan.IE.BrightPay.Data
 
             if (Import_IsExemptFromUsc != null)
             {
-                UscStatus = Import_IsExemptFromUsc.Value ? UscStatus.Exempt : UscStatus.Normal;
+                UscStatus = Import_IsExemptFromUsc.Value ? UscStatus.Exempt : UscStatus.Ordinary;
 
                 Import_IsExemptFromUsc = null;
             }

@@ -26,15 +26,15 @@ namespace Belvovan.IE.BrightPay.Data
             // same property would stay in the list. Dropping an invalid date leaves the employee's
             // current value in place instead of failing the whole import.
             ImportAction startDate = actions.FirstOrDefault(e => String.Equals(e.PropertyName, "StartDate"));
-            // The cast assumes NewValue is a DateTime or null. Any other boxed type throws
+            // The cast assumes Value is a DateTime or null. Any other boxed type throws
             // InvalidCastException here.
-            if (startDate != null && IsStartDateInvalid((DateTime?)startDate.NewValue))
+            if (startDate != null && IsStartDateInvalid((DateTime?)startDate.Value))
                 actions.Remove(startDate);
 
             // The leave date is checked on its own after the start date, so an invalid leave date
             // is dropped while a valid start date in the same row is kept.
             ImportAction leaveDate = actions.FirstOrDefault(e => String.Equals(e.PropertyName, "LeaveDate"));
-            if (leaveDate != null && IsLeaveDateInvalid((DateTime?)leaveDate.NewValue))
+            if (leaveDate != null && IsLeaveDateInvalid((DateTime?)leaveDate.Value))
                 actions.Remove(leaveDate);
         }
 

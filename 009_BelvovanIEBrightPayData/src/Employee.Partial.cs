@@ -218,10 +218,10 @@ namespace Belvovan.IE.BrightPay.Data
 			// Set period or annual rate in case they have not been set.
 			// Calculate period from annual.
 			if (PeriodRate == null && AnnualRate != null)
-				PeriodRate = (AnnualRate.Value / ((decimal)Extensions.GetNumberInYear(PeriodType.PeriodTypeBasis) / PeriodType.Length)).RoundToNearestPenny();
+				PeriodRate = (AnnualRate.Value / ((decimal)PeriodType.PeriodTypeBasis.GetNumberInYear() / PeriodType.Length)).RoundToNearestPenny();
 			// Calculate annual from period.
 			else if (AnnualRate == null && PeriodRate != null)
-				AnnualRate = (PeriodRate.Value * ((decimal)Extensions.GetNumberInYear(PeriodType.PeriodTypeBasis) / PeriodType.Length)).RoundToNearestPenny();
+				AnnualRate = (PeriodRate.Value * ((decimal)PeriodType.PeriodTypeBasis.GetNumberInYear() / PeriodType.Length)).RoundToNearestPenny();
 			// Set both to zero as no rate is available.
 			else if (AnnualRate == null && PeriodRate == null)
 				AnnualRate = PeriodRate = 0.00M;
@@ -331,7 +331,7 @@ namespace Belvovan.IE.BrightPay.Data
 				if (modifiedPropertyNames.Contains("EncryptedPpsNumber") || modifiedPropertyNames.Contains("EmploymentId") || modifiedPropertyNames.Contains("Reference"))
 				{
 					payslipToCalculate.CheckRpnRetrievedOrMatchedStatus();
-					payslipToCalculate.CheckAepnRetrievedOrMatchedStatus(false);
+					payslipToCalculate.CheckAepnRetrievedOrMatchedStatus(false, false);
 				}
 				#endregion
 

@@ -79,10 +79,8 @@ namespace Belvovan.IE.BrightPay.Data
 							AddressLine2 = fields[5].Trim().ToNameCase().NullIfEmpty(), // Join, ColIndex 5
 							AddressLine3 = fields[6].Trim().ToNameCase().NullIfEmpty(), // Join, ColIndex 6
 							CalculationBasis = fields[10] == "1" ? CalculationBasis.Cumulative : CalculationBasis.WeekOne, // Join, ColIndex 10
-							ExemptionState =
-								fields[13] == "Y" && fields[34] == "Y" ? ExemptionState.PayeAndUscExempt :
-								fields[13] == "Y" ? ExemptionState.PayeExempt :
-								fields[34] == "Y" ? ExemptionState.UscExempt : ExemptionState.NotApplicable, // Join, ColIndex 13, 34
+							PayeStatus = fields[13] == "Y" ? PayeStatus.ExclusionOrder : PayeStatus.Ordinary, // Join, ColIndex 13
+							UscStatus = fields[34] == "Y" ? UscStatus.Exempt : UscStatus.Ordinary, // Join, ColIndex 34
 							PreviousEmploymentPayeablePay = StringToDecimal(fields[11]), // Join, ColIndex 11
 							PreviousEmploymentPaye = StringToDecimal(fields[12]), // Join, ColIndex 12
 							AnnualPayeCredit = StringToDecimal(fields[14]), // Join, ColIndex 14

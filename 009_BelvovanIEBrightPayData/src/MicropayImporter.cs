@@ -307,7 +307,7 @@ namespace Belvovan.IE.BrightPay.Data
       string importedDataFilePath = FileUtilities.GetSequentialPath(Path.Combine(_importToPath,
                                                                           FileUtilities.RemoveInvalidFilenameCharacters
                                                                           (employer.Name, "")) + "." +
-                                                             "bpie26");
+                                                             "bpie26", 1);
 
       Entities.CreateDataFile(importedDataFilePath, employer, null, null, null, null, null, null, null, null, null,
                               employees, null);

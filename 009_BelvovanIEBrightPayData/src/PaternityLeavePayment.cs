@@ -252,7 +252,7 @@ namespace Belvovan.IE.BrightPay.Data
                 {
                     OnTopUpMethodChanging(value);
                     ReportPropertyChanging("TopUpMethod");
-                    _TopUpMethod = StructuralObject.SetValidValue(value);
+                    _TopUpMethod = (Belvovan.IE.BrightPay.Data.TopUpMethod)StructuralObject.SetValidValue((int)value);
                     ReportPropertyChanged("TopUpMethod");
                     OnTopUpMethodChanged();
                 }

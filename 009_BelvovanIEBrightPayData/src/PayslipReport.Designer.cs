@@ -136,8 +136,8 @@ namespace Belvovan.IE.BrightPay.Data {
         {
             var includeConsolidatedTotalSection = this.FromPeriodNumber == this.ToPeriodNumber || this.ShowIndividualResultsForEachPeriod;
             var includeGrandTotalSection = this.ToPeriodNumber != this.FromPeriodNumber && this.ShowSumResultsForAllPeriods;
-            var includeDepartmentSubSection = this.ShowResultsFor == (int)ReportType.Department || this.ShowResultsFor == (int)ReportType.DepartmentAndEmployee;
-            var includeEmployeeSubSection = this.ShowResultsFor == (int)ReportType.Employee || this.ShowResultsFor == (int)ReportType.DepartmentAndEmployee;
+            var includeDepartmentSubSection = this.ShowResultsFor == (int)ReportShowResultsFor.Departments || this.ShowResultsFor == (int)ReportShowResultsFor.Both;
+            var includeEmployeeSubSection = this.ShowResultsFor == (int)ReportShowResultsFor.Items || this.ShowResultsFor == (int)ReportShowResultsFor.Both;
 
             System.Collections.IList periods = null;
             List<Payslip> payslips = null;
@@ -167,7 +167,7 @@ namespace Belvovan.IE.BrightPay.Data {
                     var weekNumbers = numbers
                         .Select(e => e.Number).ToList();
 
-                    payslips = this.Context.Payslips.Where(e => weekNumbers.Contains(e.RevenueWeekNumber.Value) && employeeIds.Contains(e.EmployeeId) && e.IsOpen == false).ToList();
+                    payslips = this.Context.Payslips.Where(e => weekNumbers.Contains(e.TaxWeekNumber.Value) && employeeIds.Contains(e.EmployeeId) && e.IsOpen == false).ToList();
                 }
                 else if (this.RevenuePeriodTypeId.Value == global::Belvovan.IE.BrightPay.Data.RevenuePeriodTypeId.Month)
                 {
@@ -180,7 +180,7 @@ namespace Belvovan.IE.BrightPay.Data {
                     var weekNumbers = numbers
                         .Select(e => e.Number).ToList();
 
-                    payslips = this.Context.Payslips.Where(e => weekNumbers.Contains(e.RevenueMonthNumber.Value) && employeeIds.Contains(e.EmployeeId) && e.IsOpen == false).ToList();
+                    payslips = this.Context.Payslips.Where(e => weekNumbers.Contains(e.TaxMonthNumber.Value) && employeeIds.Contains(e.EmployeeId) && e.IsOpen == false).ToList();
                 }
                 else if (this.RevenuePeriodTypeId.Value == global::Belvovan.IE.BrightPay.Data.RevenuePeriodTypeId.Year)
                 {
@@ -226,8 +226,8 @@ namespace Belvovan.IE.BrightPay.Data {
                 foreach (var period in periods)
                 {
                     var ps = period is Period ? payslips.Where(e => e.Period == period).ToList()
-                        : period is RevenueWeek ? payslips.Where(e => e.RevenueWeekNumber == ((RevenueWeek)period).Number).ToList()
-                        : period is RevenueMonth ? payslips.Where(e => e.RevenueMonthNumber == ((RevenueMonth)period).Number).ToList()
+                        : period is RevenueWeek ? payslips.Where(e => e.TaxWeekNumber == ((RevenueWeek)period).Number).ToList()
+                        : period is RevenueMonth ? payslips.Where(e => e.TaxMonthNumber == ((RevenueMonth)period).Number).ToList()
                         : payslips;
 
                     if (period is Period && this.IsRollUpPrePay)
@@ -521,7 +521,7 @@ namespace Belvovan.IE.BrightPay.Data {
             }
         }
 
-        private IEnumerable<ReportDataRecord> GetRecords(IEnumerable<IPayslipReportRecordSource> sources, IEnumerable<ReportDataRecord> incrementRecords, Dictionary<Int32, OrderInstruction> orderInstructions)
+        private IEnumerable<ReportDataRecord> GetRecords(IEnumerable<IReportRecordSource> sources, IEnumerable<ReportDataRecord> incrementRecords, Dictionary<Int32, OrderInstruction> orderInstructions)
         {
             var employeeRecords = new Dictionary<Employee, ReportDataRecord>();
 

@@ -41,14 +41,14 @@ namespace Belvovan.IE.BrightPay.Data
         }
 
         /// <summary>
-        /// Gets the length of<see cref="PsrPayslipAssociations"/>.
+        /// Gets the length of<see cref="PayslipAssociations"/>.
         /// </summary>
         public int PayslipCount
         {
             get
             {
                 // Counts every association, accepted or not.
-                return this.PsrPayslipAssociations.Count;
+                return this.PayslipAssociations.Count;
             }
         }
 

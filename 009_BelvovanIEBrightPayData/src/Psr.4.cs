@@ -19,7 +19,7 @@ namespace Belvovan.IE.BrightPay.Data
 		/// status is Populating while this runs and returns to Idle at the end, but an exception
 		/// leaves it Populating.
 		/// </summary>
-		public async Task BuildJson(List<Payslip> payslips, bool isForceCorrection, Dictionary<Payslip, PsrPayslipAssociationSettings> settingsDictionary, RosSubmission submission)
+		public async Task Populate(List<Payslip> payslips, RosSubmission submission, Dictionary<Payslip, PsrPayslipAssociationSettings> settingsDictionary, bool isForceCorrection = false)
 		{
 			if (submission != null)
 				submission.Status = RosSubmissionStatus.Populating;
@@ -232,7 +232,7 @@ namespace Belvovan.IE.BrightPay.Data
 							else if (setting != null && setting.LeaveDateHandling == PsrPayslipAssociationFieldHandling.ForceInclude && employee.LeaveDate.HasValue)
 								await writer.WritePropertyNameAndValueAsync("leaveDate", employee.LeaveDate.Value);
 
-							if (employee.Directorship != Directorship.NotADirector)
+							if (employee.Directorship != Directorship.None)
 								await writer.WritePropertyNameAndValueAsync("director", employee.Directorship != Directorship.Proprietary ? "NON_PROPRIETARY" : "PROPRIETARY");
 
 							if (employee.IsShadowPayroll)
@@ -277,7 +277,7 @@ namespace Belvovan.IE.BrightPay.Data
 								{
 									// The emergency basis uses RelativePeriodNumber, whereas the
 									// cumulative basis uses PeriodNumber.
-									var emergencyTaxCreditCalculationRatio = Calculator.GetCumulativeCalculationRatio(payslip.PeriodType, cumulativePayslips.Last().RelativePeriodNumber);
+									var emergencyTaxCreditCalculationRatio = Calculator.GetCumulativeCalculationRatio(payslip.Period.PayrollPeriodType, cumulativePayslips.Last().RelativePeriodNumber);
 									cumulativeTaxCutOff = (tempCutOffPoint * emergencyTaxCreditCalculationRatio).RoundDownPenny();
 								}
 								else
@@ -290,7 +290,7 @@ namespace Belvovan.IE.BrightPay.Data
 								// The annual credit and cut-off are prorated up to the last
 								// covered period and rounded down to the penny, so the reported
 								// figures never exceed the exact prorated amount.
-								var cumulativeTaxCreditCalculationRatio = Calculator.GetCumulativeCalculationRatio(payslip.PeriodType, cumulativePayslips.Last().PeriodNumber);
+								var cumulativeTaxCreditCalculationRatio = Calculator.GetCumulativeCalculationRatio(payslip.Period.PayrollPeriodType, cumulativePayslips.Last().PeriodNumber);
 								cumulativeTaxCredit = (payslip.AnnualPayeCredit * cumulativeTaxCreditCalculationRatio).RoundDownPenny();
 								cumulativeTaxCutOff = (payslip.AnnualPayeCutOffPoint * cumulativeTaxCreditCalculationRatio).RoundDownPenny();
 							}

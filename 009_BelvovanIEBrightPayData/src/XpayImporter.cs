@@ -307,7 +307,7 @@ namespace Belvovan.IE.BrightPay.Data
 
 			string filePath = FileUtilities.GetSequentialPath(Path.Combine(_importToPath,
 				FileUtilities.RemoveInvalidFilenameCharacters(employer.Name, "") + "." + "bpie21"),
-				startingSequence: 1);
+				startNumber: 1);
 
 			  // Collections are passed by position. This importer fills only the first, second and
 			  // tenth slots, with departments, deduction types and employees.

@@ -105,7 +105,7 @@ namespace Belvovan.IE.BrightPay.Data.Documents {
                 {
                     var p = new Paragraph(date.Day.ToString()) { ClassName = "day_p" };
                     if (d != null && !string.IsNullOrEmpty(d.Notes)) {
-                        p.Styles[Style.TextDecoration] = "underline";
+                        p.Styles[Style.TextDecorations] = "underline";
                     }
                     dayContainer.Add(p);
 
@@ -145,10 +145,10 @@ namespace Belvovan.IE.BrightPay.Data.Documents {
                         if (d.IsSick) {
                             var prevDay = date.Day == 1 ? null : employee.Days.FirstOrDefault(e => e.Date == date.AddDays(-1));
                             var nextDay = date.Day == DateTime.DaysInMonth(date.Year, date.Month) ? null : employee.Days.FirstOrDefault(e => e.Date == date.AddDays(1));
-                            dayContainer.Styles[Style.BorderColor] = _sickLeaveHexColor;
+                            dayContainer.Styles[Style.BorderBrush] = _sickLeaveHexColor;
                             // Thickness order is top, right, bottom, left.
                             dayContainer.Styles[Style.BorderThickness] = $"2 {(nextDay != null && nextDay.IsSick ? "0" : "2")} 2 {(prevDay != null && prevDay.IsSick ? "0" : "2")}";
-                            dayContainer.Styles[Style.BorderWidth] = "1 0 0 0";
+                            dayContainer.Styles[Style.BorderThickness] = "1 0 0 0";
                         }
                     }
                 }
@@ -175,7 +175,7 @@ namespace Belvovan.IE.BrightPay.Data.Documents {
             }
             // Parenting, paternity and adoption leave share one colour; unlisted types get the
             // same grey as the notes key.
-            if (type == CalendarEventType.ParentingLeave || type == CalendarEventType.PaternityLeave || type == CalendarEventType.AdoptionLeave) {
+            if (type == CalendarEventType.MaternityLeave || type == CalendarEventType.PaternityLeave || type == CalendarEventType.AdoptionLeave) {
                 return _parentingLeaveHexColor;
             }
             return "#b4b5b6";

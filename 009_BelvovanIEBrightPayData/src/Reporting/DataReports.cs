@@ -1,4 +1,3 @@
-using Belvovan.Windows;
 
 
 namespace Belvovan.IE.BrightPay.Data.Reporting

@@ -6,6 +6,7 @@ using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
+using Belvovan.Utilities;
 using Belvovan.IE.Workings;
 
 namespace Belvovan.IE.BrightPay.Data.Ros

@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.Linq;
+using Belvovan.Utilities.Importing;
+
+namespace Belvovan.IE.BrightPay.Data
+{
+	/// <summary>
+	/// Change tracking and department associations of a HourlyPayment, as for PeriodPayment.
+	/// </summary>
+	public partial class HourlyPayment
+	{
+		IEnumerable<IDepartmentAssociation> IEntityWithDepartmentAssociations.DepartmentAssociations => DepartmentAssociations;
+
+		public HourlyPayment()
+		{
+		    Multiplier = 1M;
+		}
+
+		/// <summary>
+		/// Set while several values are changed together, so the amount and the payslip are worked out
+		/// once at the end by Calculate.
+		/// </summary>
+		public bool DisableCalculation { get; set; }
+
+		/// <summary>
+		/// The rate paid per hour: the payslip's standard hourly rate, else the custom rate, else
+		/// the chosen HourlyRate's rate, times the multiplier.
+		/// </summary>
+		public decimal Rate => (IsUsingStandardRate ? (Payslip?.HourlyRate ?? 0M) : CustomRate ?? HourlyRate?.Rate ?? 0M) * Multiplier;
+
+		public string Description => IsUsingStandardRate ? null : CustomDescription ?? HourlyRate?.Description;
+
+		/// <summary>
+		/// Overtime is the standard rate at a multiplier above one, or a rate marked as overtime.
+		/// </summary>
+		public bool IsOvertime => (IsUsingStandardRate && Multiplier > 1M) || CustomIsOvertime == true || HourlyRate?.IsOvertime == true;
+
+		/// <summary>
+		/// Takes the deduction settings of the chosen rate.
+		/// </summary>
+		public void UseRateSettings(HourlyRate rate)
+		{
+		    IsPayeDeducted = rate.IsPayeDeducted;
+		    IsEmployeePrsiDeducted = rate.IsEmployeePrsiDeducted;
+		    IsEmployerPrsiDeducted = rate.IsEmployerPrsiDeducted;
+		    IsUscDeducted = rate.IsUscDeducted;
+		    IsAscDeducted = rate.IsAscDeducted;
+		    IsPensionDeducted = rate.IsPensionDeducted;
+		    IsAccrueAnnualLeave = rate.IsAccrueAnnualLeave;
+		}
+
+		/// <summary>
+		/// Works out the amount: Hours at the rate, to the cent.
+		/// </summary>
+		public void Calculate()
+		{
+		    if (DisableCalculation)
+		    {
+		        return;
+		    }
+
+		    Amount = Math.Round(Hours * Rate, 2, MidpointRounding.AwayFromZero);
+		}
+
+		private void OnValueChanged()
+		{
+		    if (EntityState == EntityState.Detached || DisableCalculation)
+		    {
+		        return;
+		    }
+
+		    Calculate();
+		}
+
+		partial void OnAmountChanged()
+		{
+		    if (EntityState == EntityState.Detached || DisableCalculation)
+		    {
+		        return;
+		    }
+
+		    OnChanged();
+		}
+
+		partial void OnHoursChanged() { OnValueChanged(); }
+		partial void OnMultiplierChanged() { OnValueChanged(); }
+		partial void OnCustomRateChanged() { OnValueChanged(); }
+		partial void OnIsUsingStandardRateChanged() { OnValueChanged(); }
+		partial void OnHourlyRateIdChanged() { OnValueChanged(); }
+
+		public event EventHandler DepartmentsChanged;
+
+		/// <summary>
+		/// Recalculates the payslip the item is on; does nothing when there is none.
+		/// </summary>
+		public void OnChanged()
+		{
+			Payslip?.Calculate(false, false, false);
+		}
+
+		public bool IsChanged()
+		{
+			return EntityState != EntityState.Unchanged;
+		}
+
+		/// <summary>
+		/// Replaces the item's department associations by copies of the payslip's.
+		/// </summary>
+		public void CopyPayslipDepartmentAssociations()
+		{
+			DeleteDepartmentAssociations(Payslip.Context);
+
+			foreach (PayslipDepartmentAssociation payslipDepartmentAssociation in Payslip.DepartmentAssociations)
+			{
+				DepartmentAssociations.Add(new HourlyPaymentDepartmentAssociation
+				{
+					Department = payslipDepartmentAssociation.Department,
+					Weighting = payslipDepartmentAssociation.Weighting
+				});
+			}
+
+			DepartmentsChanged?.Invoke(this, EventArgs.Empty);
+		}
+
+		public void CopyDepartmentAssociations(Entities context, IPayslipItemWithDepartmentAssociations payslipItem)
+		{
+			DeleteDepartmentAssociations(context);
+
+			foreach (IDepartmentAssociation departmentAssociation in payslipItem.DepartmentAssociations)
+			{
+				DepartmentAssociations.Add(new HourlyPaymentDepartmentAssociation
+				{
+					Department = departmentAssociation.Department,
+					Weighting = departmentAssociation.Weighting
+				});
+			}
+		}
+
+		public void DeleteDepartmentAssociations(Entities context)
+		{
+			foreach (HourlyPaymentDepartmentAssociation departmentAssociation in DepartmentAssociations.ToList())
+			{
+				context.DeleteObject(departmentAssociation);
+			}
+		}
+
+		long IPostProcessImport.ImportLineNumber { get; set; }
+
+		public Dictionary<string, object> ImportValues { get; set; }
+	}
+}
