@@ -1,4 +1,156 @@
 -- The tables of a UK data file (written by tools/ModelWriter.cs from the entity classes).
+CREATE TABLE [Additions] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AeEmployerRefundAmount] decimal NOT NULL,
+    [AeIsAmountOverridden] bit NOT NULL,
+    [AeRefundTaxReliefMethod] int NOT NULL,
+    [Amount] decimal NOT NULL,
+    [Attributes] nvarchar,
+    [CalculationMethod] int NOT NULL,
+    [Description] nvarchar,
+    [DescriptionOnPayslip] nvarchar,
+    [IsCisDeductionDeducted] bit NOT NULL,
+    [IsContributesToMinimumWageGross] bit NOT NULL,
+    [IsEmployeePensionDeducted] bit NOT NULL,
+    [IsEmployerPensionDeducted] bit NOT NULL,
+    [IsNationalInsuranceDeducted] bit NOT NULL,
+    [IsNotional] bit NOT NULL,
+    [IsPayeDeducted] bit NOT NULL,
+    [IsVisibleOnPayslip] bit NOT NULL,
+    [IsZeroisedWhenRepeated] bit NOT NULL,
+    [Order] int NOT NULL,
+    [PayslipId] integer,
+    [PercentageAmount] decimal NOT NULL,
+    [RepeatToDate] datetime,
+    [RepetitionMethod] int NOT NULL,
+    [SubcontractorPayslipId] integer,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
+);
+CREATE TABLE [AdditionDepartmentAssociations] (
+    [AdditionId] integer NOT NULL,
+    [DepartmentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([AdditionId], [DepartmentId]),
+    FOREIGN KEY ([AdditionId]) REFERENCES [Additions] ([Id]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id])
+);
+CREATE TABLE [AdditionTypes] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
+    [CalculationMethod] int NOT NULL,
+    [Guid] nvarchar NOT NULL,
+    [IsCisDeductionDeducted] bit NOT NULL,
+    [IsContributesToMinimumWageGross] bit NOT NULL,
+    [IsEmployeePensionDeducted] bit NOT NULL,
+    [IsEmployerPensionDeducted] bit NOT NULL,
+    [IsNationalInsuranceDeducted] bit NOT NULL,
+    [IsNotional] bit NOT NULL,
+    [IsPayeDeducted] bit NOT NULL,
+    [Name] nvarchar NOT NULL,
+    [RepetitionMethod] int NOT NULL
+);
+CREATE TABLE [AeAccountFieldValues] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [PayslipId] integer,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [AeContributions] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL
+);
+CREATE TABLE [AeEnrolments] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL
+);
+CREATE TABLE [AeQualifyingSchemeDeductions] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [PayslipId] integer,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [AttachmentOrderDeductions] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [PayslipId] integer,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [BenefitPayments] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
+    [Order] int NOT NULL,
+    [PayslipId] integer,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [DailyPayments] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
+    [Days] decimal NOT NULL,
+    [Order] int NOT NULL,
+    [PayslipId] integer,
+    [Rate] decimal NOT NULL,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [DailyRates] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Description] nvarchar,
+    [EmployeeId] integer,
+    [Guid] nvarchar NOT NULL,
+    [ImportedId] integer,
+    [IsAccrueAnnualLeave] bit NOT NULL,
+    [IsAvailableToEmployees] bit NOT NULL,
+    [IsAvailableToSubcontractors] bit NOT NULL,
+    [IsCisDeductionDeducted] bit NOT NULL,
+    [IsContributesToMinimumWageGross] bit NOT NULL,
+    [IsEmployeePensionDeducted] bit NOT NULL,
+    [IsEmployerPensionDeducted] bit NOT NULL,
+    [IsNationalInsuranceDeducted] bit NOT NULL,
+    [IsOvertime] bit NOT NULL,
+    [IsPayeDeducted] bit NOT NULL,
+    [Rate] decimal NOT NULL,
+    [SubcontractorId] integer,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
+    FOREIGN KEY ([SubcontractorId]) REFERENCES [Subcontractors] ([Id])
+);
+CREATE TABLE [Deductions] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
+    [CalculationMethod] int NOT NULL,
+    [Description] nvarchar,
+    [DescriptionOnPayslip] nvarchar,
+    [IsDeductedBeforeCisDeduction] bit NOT NULL,
+    [IsDeductedBeforeEmployeePension] bit NOT NULL,
+    [IsDeductedBeforeEmployerPension] bit NOT NULL,
+    [IsDeductedBeforeNationalInsurance] bit NOT NULL,
+    [IsDeductedBeforePaye] bit NOT NULL,
+    [IsVisibleOnPayslip] bit NOT NULL,
+    [IsZeroisedWhenRepeated] bit NOT NULL,
+    [Order] int NOT NULL,
+    [PayslipId] integer,
+    [PercentageAmount] decimal NOT NULL,
+    [RepeatToDate] datetime,
+    [RepetitionMethod] int NOT NULL,
+    [SubcontractorPayslipId] integer,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
+);
+CREATE TABLE [DeductionDepartmentAssociations] (
+    [DeductionId] integer NOT NULL,
+    [DepartmentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DeductionId], [DepartmentId]),
+    FOREIGN KEY ([DeductionId]) REFERENCES [Deductions] ([Id]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id])
+);
+CREATE TABLE [DeductionTypes] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
+    [CalculationMethod] int NOT NULL,
+    [Guid] nvarchar NOT NULL,
+    [IsDeductedBeforeCisDeduction] bit NOT NULL,
+    [IsDeductedBeforeEmployeePension] bit NOT NULL,
+    [IsDeductedBeforeEmployerPension] bit NOT NULL,
+    [IsDeductedBeforeNationalInsurance] bit NOT NULL,
+    [IsDeductedBeforePaye] bit NOT NULL,
+    [Name] nvarchar NOT NULL,
+    [RepetitionMethod] int NOT NULL
+);
 CREATE TABLE [Departments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [ImportedId] integer,
@@ -10,10 +162,14 @@ CREATE TABLE [Employees] (
     [AddressLine2] nvarchar,
     [AddressLine3] nvarchar,
     [AddressLine4] nvarchar,
+    [Attributes] nvarchar,
     [CloudIsConfidential] bit NOT NULL,
     [CloudIsSelfServiceEnabled] bit NOT NULL,
     [CountryId] int NOT NULL,
+    [DailyRate] decimal NOT NULL,
     [DateOfBirth] datetime,
+    [DirectorEndDate] datetime,
+    [DirectorStartDate] datetime,
     [DocumentPassword] nvarchar,
     [EmailAddress] nvarchar,
     [EmploymentArrangements] nvarchar,
@@ -23,15 +179,23 @@ CREATE TABLE [Employees] (
     [FpsPayrollId] nvarchar,
     [FpsPayrollIdChange] int NOT NULL,
     [Guid] nvarchar NOT NULL,
+    [HourlyRate] decimal NOT NULL,
     [HoursWorkedStatus] int NOT NULL,
+    [IsDirectorDuringYear] bit NOT NULL,
     [IsFlexibleDrawdown] bit NOT NULL,
     [IsFlexiblyAccessingPensionRights] bit NOT NULL,
     [IsIrregularPaymentPattern] bit NOT NULL,
+    [IsLeaver] bit NOT NULL,
+    [IsLeaverDetailsSent] bit NOT NULL,
     [IsNonIndividual] bit NOT NULL,
+    [IsOffPayrollWorker] bit NOT NULL,
     [IsPensionCommencementExcessLumpSum] bit NOT NULL,
     [IsPensionDeathBenefit] bit NOT NULL,
     [IsSeriousIllHealthLumpSum] bit NOT NULL,
     [IsStandAloneLumpSum] bit NOT NULL,
+    [IsStarter] bit NOT NULL,
+    [IsStarterDetailsSent] bit NOT NULL,
+    [IsStarterInArrears] bit NOT NULL,
     [IsTrivialCommutationPayment] bit NOT NULL,
     [JobTitle] nvarchar,
     [LastUsedFpsPayrollId] nvarchar,
@@ -39,22 +203,69 @@ CREATE TABLE [Employees] (
     [MedicalInformation] nvarchar,
     [MiddleName] nvarchar,
     [Name] nvarchar NOT NULL,
+    [NationalInsuranceAge] int NOT NULL,
     [NationalInsuranceNumber] nvarchar,
     [Nationality] nvarchar,
     [NextReviewDate] datetime,
     [Notes] nvarchar,
     [OldFpsPayrollId] nvarchar,
+    [P14_PostgraduateLoan] decimal NOT NULL,
+    [P14_Sap] decimal NOT NULL,
+    [P14_Shpp] decimal NOT NULL,
+    [P14_Smp] decimal NOT NULL,
+    [P14_Sncp] decimal NOT NULL,
+    [P14_Spbp] decimal NOT NULL,
+    [P14_Spp] decimal NOT NULL,
+    [P14_Ssp] decimal NOT NULL,
+    [P14_StudentLoan] decimal NOT NULL,
+    [P14_Tax] decimal NOT NULL,
+    [P14_TaxablePay] decimal NOT NULL,
+    [P14_TotalNICs] decimal NOT NULL,
     [PassportNumber] nvarchar,
+    [PaymentBankAccountName] nvarchar,
+    [PaymentBankAccountNumber] nvarchar,
+    [PaymentBankBacsHash] nvarchar,
+    [PaymentBankBranch] nvarchar,
+    [PaymentBankName] nvarchar,
+    [PaymentBankReference] nvarchar,
+    [PaymentBankSortCode] nvarchar,
+    [PaymentMethod] int NOT NULL,
     [PeriodTypeId] integer,
     [PostCode] nvarchar,
+    [PostgraduateLoanPlan] int NOT NULL,
+    [PostgraduateLoanStartDate] datetime,
+    [PostgraduateLoanStopDate] datetime,
     [StartDate] datetime,
     [StartingCumulativeBenefitsCashEquivalent] decimal NOT NULL,
+    [StartingCumulativeCostToEmployer] decimal NOT NULL,
+    [StartingCumulativeEmployeeAdditionalVoluntaryPension] decimal NOT NULL,
+    [StartingCumulativeEmployeePension] decimal NOT NULL,
+    [StartingCumulativeEmployeePensionablePay] decimal NOT NULL,
+    [StartingCumulativeEmployerAdditionalVoluntaryPension] decimal NOT NULL,
+    [StartingCumulativeEmployerNIClass1aContribution] decimal NOT NULL,
+    [StartingCumulativeEmployerPension] decimal NOT NULL,
+    [StartingCumulativeEmployerPensionablePay] decimal NOT NULL,
+    [StartingCumulativeFreePay] decimal NOT NULL,
+    [StartingCumulativeGrossPay] decimal NOT NULL,
+    [StartingCumulativeNetPay] decimal NOT NULL,
+    [StartingCumulativePay] decimal NOT NULL,
+    [StartingCumulativePostgraduateLoanDeduction] decimal NOT NULL,
+    [StartingCumulativeSportingTestimonialPayments] decimal NOT NULL,
     [StartingCumulativeStatutoryAdoptionPay] decimal NOT NULL,
     [StartingCumulativeStatutoryMaternityPay] decimal NOT NULL,
+    [StartingCumulativeStatutoryNeonatalCarePay] decimal NOT NULL,
+    [StartingCumulativeStatutoryParentalBereavementPay] decimal NOT NULL,
     [StartingCumulativeStatutoryPaternityPay] decimal NOT NULL,
     [StartingCumulativeStatutorySharedParentalPay] decimal NOT NULL,
     [StartingCumulativeStatutorySickPay] decimal NOT NULL,
+    [StartingCumulativeStudentLoanDeduction] decimal NOT NULL,
+    [StartingCumulativeTax] decimal NOT NULL,
+    [StartingCumulativeTaxablePay] decimal NOT NULL,
+    [StartingCumulativeTerminationAwards] decimal NOT NULL,
     [StartingSalary] nvarchar,
+    [StudentLoanPlan] int NOT NULL,
+    [StudentLoanStartDate] datetime,
+    [StudentLoanStopDate] datetime,
     [Surname] nvarchar NOT NULL,
     [TaxCode] nvarchar,
     [Title] nvarchar,
@@ -62,7 +273,27 @@ CREATE TABLE [Employees] (
     [TrivialCommutationPaymentB] decimal NOT NULL,
     [TrivialCommutationPaymentC] decimal NOT NULL,
     [WorkplacePostcode] nvarchar,
-    [WorksNumber] nvarchar
+    [WorksNumber] nvarchar,
+    FOREIGN KEY ([PeriodTypeId]) REFERENCES [PeriodTypes] ([Id])
+);
+CREATE TABLE [EmployeeDepartmentAssociations] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DepartmentId] integer NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    [IsPrimary] bit NOT NULL,
+    [Weighting] decimal NOT NULL,
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
+);
+CREATE TABLE [EmployeeNationalInsuranceTableSummaries] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
+);
+CREATE TABLE [EmployeePeriodTypeAssociations] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
 );
 CREATE TABLE [Employers] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -200,4 +431,397 @@ CREATE TABLE [GatewaySubmissions] (
     [Status] int NOT NULL,
     [Type] int NOT NULL,
     [Xml] nvarchar
+);
+CREATE TABLE [HourlyPayments] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
+    [Hours] decimal NOT NULL,
+    [Order] int NOT NULL,
+    [PayslipId] integer,
+    [Rate] decimal NOT NULL,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [HourlyRates] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Description] nvarchar,
+    [EmployeeId] integer,
+    [Guid] nvarchar NOT NULL,
+    [ImportedId] integer,
+    [IsAccrueAnnualLeave] bit NOT NULL,
+    [IsAvailableToEmployees] bit NOT NULL,
+    [IsAvailableToSubcontractors] bit NOT NULL,
+    [IsCisDeductionDeducted] bit NOT NULL,
+    [IsContributesToMinimumWageGross] bit NOT NULL,
+    [IsEmployeePensionDeducted] bit NOT NULL,
+    [IsEmployerPensionDeducted] bit NOT NULL,
+    [IsNationalInsuranceDeducted] bit NOT NULL,
+    [IsOvertime] bit NOT NULL,
+    [IsPayeDeducted] bit NOT NULL,
+    [Rate] decimal NOT NULL,
+    [SubcontractorId] integer,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
+    FOREIGN KEY ([SubcontractorId]) REFERENCES [Subcontractors] ([Id])
+);
+CREATE TABLE [Notes] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [PayslipId] integer,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [PastPayslips] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
+);
+CREATE TABLE [PaternityLeaves] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
+);
+CREATE TABLE [PaternityLeavesForAdoption] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
+);
+CREATE TABLE [Payslips] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AdditionalPreviousTax] decimal NOT NULL,
+    [AeAssessmentDate] datetime NOT NULL,
+    [AeContributionId] integer,
+    [AeDeferralDate] datetime,
+    [AeEnrolmentId] integer,
+    [AeStatus] int NOT NULL,
+    [AeWorkerCategory] int NOT NULL,
+    [BasicPay] decimal NOT NULL,
+    [CloudAvailabilityDate] datetime,
+    [CumulativeCostToEmployer] decimal NOT NULL,
+    [CumulativeEmployeeAdditionalVoluntaryPension] decimal NOT NULL,
+    [CumulativeEmployeeBeforeTaxPension] decimal NOT NULL,
+    [CumulativeEmployeePension] decimal NOT NULL,
+    [CumulativeEmployeePensionablePay] decimal NOT NULL,
+    [CumulativeEmployerAdditionalVoluntaryPension] decimal NOT NULL,
+    [CumulativeEmployerNIClass1aContribution] decimal NOT NULL,
+    [CumulativeEmployerPension] decimal NOT NULL,
+    [CumulativeEmployerPensionablePay] decimal NOT NULL,
+    [CumulativeNetPay] decimal NOT NULL,
+    [CumulativePay] decimal NOT NULL,
+    [CumulativePostgraduateLoanDeduction] decimal NOT NULL,
+    [CumulativeSportingTestimonialPayments] decimal NOT NULL,
+    [CumulativeStudentLoanDeduction] decimal NOT NULL,
+    [CumulativeTax] decimal NOT NULL,
+    [CumulativeTaxablePay] decimal NOT NULL,
+    [CumulativeTerminationAwards] decimal NOT NULL,
+    [DailyRate] decimal NOT NULL,
+    [EarningsFromLelToPt] decimal NOT NULL,
+    [EarningsFromLelToSt] decimal NOT NULL,
+    [EarningsFromPtToUel] decimal NOT NULL,
+    [EarningsFromStToUst] decimal NOT NULL,
+    [EarningsToLel] decimal NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    [EmployeeNIContribution] decimal NOT NULL,
+    [EmployeeNIContributionMinusRefund] decimal NOT NULL,
+    [EmployeeNIRefund] decimal NOT NULL,
+    [EmployeePensionablePay] decimal NOT NULL,
+    [EmployerNIClass1aContribution] decimal NOT NULL,
+    [EmployerNIContribution] decimal NOT NULL,
+    [FreePay] decimal NOT NULL,
+    [GrossPay] decimal NOT NULL,
+    [GrossPayForPercentageAdditions] decimal NOT NULL,
+    [HmrcMonthNumber] int,
+    [HmrcWeekNumber] int,
+    [HourlyRate] decimal NOT NULL,
+    [IsAffectedByPreviousEmployment] bit NOT NULL,
+    [IsAfterLeaving] bit NOT NULL,
+    [IsDirector] bit NOT NULL,
+    [IsExemptFromEmployerContribution] bit NOT NULL,
+    [IsOpen] bit NOT NULL,
+    [IsPeriodOneBasis] bit NOT NULL,
+    [IsScheduled] bit NOT NULL,
+    [IsSspFinalised] bit NOT NULL,
+    [IsStarter] bit NOT NULL,
+    [IsTreatedAsDirector] bit NOT NULL,
+    [IsUsedInCumulativeDirectorsNicCalculation] bit NOT NULL,
+    [IsWeek53] bit NOT NULL,
+    [LastEmailedDate] datetime,
+    [LastExportedDate] datetime,
+    [LastPrintedDate] datetime,
+    [LastUsedPayDate] datetime,
+    [MinimumWageProfile] int NOT NULL,
+    [NationalInsuranceAge] int NOT NULL,
+    [NationalInsuranceTable] int NOT NULL,
+    [NetPay] decimal NOT NULL,
+    [NicablePay] decimal NOT NULL,
+    [NumberOfDaysAnnualLeaveBooked] decimal NOT NULL,
+    [NumberOfDaysAnnualLeaveRemaining] decimal NOT NULL,
+    [NumberOfDaysAnnualLeaveTaken] decimal NOT NULL,
+    [NumberOfHoursAnnualLeaveBooked] decimal NOT NULL,
+    [NumberOfHoursAnnualLeaveRemaining] decimal NOT NULL,
+    [NumberOfHoursAnnualLeaveTaken] decimal NOT NULL,
+    [OverridingPaymentAmount] decimal NOT NULL,
+    [PayDate] datetime,
+    [PeriodId] integer NOT NULL,
+    [PostgraduateLoanDeduction] decimal NOT NULL,
+    [PostgraduateLoanPlan] int NOT NULL,
+    [PostgraduateLoanStartDate] datetime,
+    [PostgraduateLoanStopDate] datetime,
+    [PrePayingPeriodNumber] int,
+    [PreviousEmploymentCumulativePay] decimal NOT NULL,
+    [PreviousEmploymentCumulativeTax] decimal NOT NULL,
+    [PreviouslyFinalisedToDate] datetime,
+    [SspFromPreviousPeriods] decimal NOT NULL,
+    [StudentLoanDeduction] decimal NOT NULL,
+    [StudentLoanPlan] int NOT NULL,
+    [StudentLoanStartDate] datetime,
+    [StudentLoanStopDate] datetime,
+    [Tax] decimal NOT NULL,
+    [TaxablePay] decimal NOT NULL,
+    [TaxBeforeRegulatoryLimit] decimal NOT NULL,
+    [TaxCode] nvarchar,
+    [UseAlternateCumulativeCalculation] bit NOT NULL,
+    FOREIGN KEY ([AeEnrolmentId]) REFERENCES [AeEnrolments] ([Id]),
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
+    FOREIGN KEY ([AeContributionId]) REFERENCES [AeContributions] ([Id]),
+    FOREIGN KEY ([PeriodId]) REFERENCES [Periods] ([Id])
+);
+CREATE TABLE [PayslipDepartmentAssociations] (
+    [DepartmentId] integer NOT NULL,
+    [PayslipId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DepartmentId], [PayslipId]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [PayslipNationalInsuranceTableSummaries] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EarningsFromLelToPt] decimal NOT NULL,
+    [EarningsFromLelToSt] decimal NOT NULL,
+    [EarningsFromPtToUel] decimal NOT NULL,
+    [EarningsFromStToUst] decimal NOT NULL,
+    [EarningsToLel] decimal NOT NULL,
+    [EmployeeContribution] decimal NOT NULL,
+    [EmployerContribution] decimal NOT NULL,
+    [NationalInsuranceTable] int NOT NULL,
+    [Order] int NOT NULL,
+    [PayslipId] integer NOT NULL,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [PensionSchemeDeductions] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [PayslipId] integer,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [Periods] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EndDate] datetime NOT NULL,
+    [Number] int NOT NULL,
+    [PeriodTypeId] integer NOT NULL,
+    [StartDate] datetime NOT NULL,
+    FOREIGN KEY ([PeriodTypeId]) REFERENCES [PeriodTypes] ([Id])
+);
+CREATE TABLE [PeriodPayments] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
+    [Order] int NOT NULL,
+    [PayslipId] integer,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [PeriodTypes] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Length] int NOT NULL,
+    [Name] nvarchar NOT NULL,
+    [PeriodTypeBasisId] integer NOT NULL
+);
+CREATE TABLE [PhoneNumbers] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    [Number] nvarchar,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
+);
+CREATE TABLE [Reports] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Name] nvarchar NOT NULL
+);
+CREATE TABLE [ReportEmployeeAssociations] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    [ReportId] integer NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
+    FOREIGN KEY ([ReportId]) REFERENCES [Reports] ([Id])
+);
+CREATE TABLE [SavingsSchemes] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DefaultEmployeeContribution] decimal,
+    [DefaultEmployeeContributionType] int NOT NULL,
+    [DefaultEmployerContribution] decimal,
+    [DefaultEmployerContributionType] int NOT NULL,
+    [Name] nvarchar NOT NULL
+);
+CREATE TABLE [SavingsSchemeTransactions] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EmployeeBalance] decimal NOT NULL,
+    [EmployeeContribution] decimal NOT NULL,
+    [EmployeeContributionAmount] decimal NOT NULL,
+    [EmployeeContributionType] int NOT NULL,
+    [EmployeeWithdrawl] decimal NOT NULL,
+    [EmployerBalance] decimal NOT NULL,
+    [EmployerContribution] decimal NOT NULL,
+    [EmployerContributionAmount] decimal NOT NULL,
+    [EmployerContributionType] int NOT NULL,
+    [EmployerWithdrawl] decimal NOT NULL,
+    [Order] int NOT NULL,
+    [PayslipId] integer,
+    [SavingsSchemeId] integer NOT NULL,
+    [StartingEmployeeBalance] decimal NOT NULL,
+    [StartingEmployerBalance] decimal NOT NULL,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([SavingsSchemeId]) REFERENCES [SavingsSchemes] ([Id])
+);
+CREATE TABLE [SavingsSchemeTransactionDepartmentAssociations] (
+    [DepartmentId] integer NOT NULL,
+    [SavingsSchemeTransactionId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DepartmentId], [SavingsSchemeTransactionId]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([SavingsSchemeTransactionId]) REFERENCES [SavingsSchemeTransactions] ([Id])
+);
+CREATE TABLE [SickLeaves] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
+);
+CREATE TABLE [StartingNationalInsuranceTableSummaries] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
+);
+CREATE TABLE [StatutoryAdoptionPayPayments] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
+    [Order] int NOT NULL,
+    [PayslipId] integer,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [StatutoryMaternityPayPayments] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
+    [Order] int NOT NULL,
+    [PayslipId] integer,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [StatutoryPaternityPayForAdoptionPayments] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
+    [Order] int NOT NULL,
+    [PayslipId] integer,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [StatutoryPaternityPayPayments] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
+    [Order] int NOT NULL,
+    [PayslipId] integer,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [StatutorySharedParentalPayPayments] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
+    [Order] int NOT NULL,
+    [PayslipId] integer,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [StatutorySickPayPayments] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
+    [Order] int NOT NULL,
+    [PayslipId] integer,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [Subcontractors] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AddressLine1] nvarchar,
+    [AddressLine2] nvarchar,
+    [AddressLine3] nvarchar,
+    [AddressLine4] nvarchar,
+    [CloudIsSelfServiceEnabled] bit NOT NULL,
+    [CompanyName] nvarchar,
+    [Crn] nvarchar,
+    [DailyRate] decimal NOT NULL,
+    [DocumentPassword] nvarchar,
+    [FromTaxPeriodNumber] int NOT NULL,
+    [Guid] nvarchar NOT NULL,
+    [HasClosedPayslips] bit NOT NULL,
+    [HourlyRate] decimal NOT NULL,
+    [Image] blob,
+    [IsVatRegistered] bit NOT NULL,
+    [MiddleName] nvarchar,
+    [Name] nvarchar,
+    [Nino] nvarchar,
+    [Notes] nvarchar,
+    [PartnershipName] nvarchar,
+    [PartnershipUtr] nvarchar,
+    [PaymentBankAccountName] nvarchar,
+    [PaymentBankAccountNumber] nvarchar,
+    [PaymentBankBacsHash] nvarchar,
+    [PaymentBankBranch] nvarchar,
+    [PaymentBankName] nvarchar,
+    [PaymentBankReference] nvarchar,
+    [PaymentBankSortCode] nvarchar,
+    [PaymentMethod] int NOT NULL,
+    [PaymentScheduleType] int NOT NULL,
+    [PostCode] nvarchar,
+    [Surname] nvarchar,
+    [TaxPaymentStatus] int NOT NULL,
+    [TaxPeriodTypeId] int NOT NULL,
+    [ToTaxPeriodNumber] int NOT NULL,
+    [TradingName] nvarchar,
+    [Type] int NOT NULL,
+    [Utr] nvarchar,
+    [VatNumber] nvarchar,
+    [VerificationDate] datetime,
+    [VerificationNumber] nvarchar,
+    [WorksNumber] nvarchar
+);
+CREATE TABLE [SubcontractorDepartmentAssociations] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DepartmentId] integer NOT NULL,
+    [IsPrimary] bit NOT NULL,
+    [SubcontractorId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([SubcontractorId]) REFERENCES [Subcontractors] ([Id])
+);
+CREATE TABLE [SubcontractorPayslips] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [BasicPay] decimal NOT NULL,
+    [CisDeductablePay] decimal NOT NULL,
+    [CisDeduction] decimal NOT NULL,
+    [CostOfMaterials] decimal NOT NULL,
+    [DailyRate] decimal NOT NULL,
+    [GrossPay] decimal NOT NULL,
+    [GrossPayForPercentageAdditions] decimal NOT NULL,
+    [HourlyRate] decimal NOT NULL,
+    [IsCostOfMaterialsAddedToBasicPay] bit NOT NULL,
+    [IsOpen] bit NOT NULL,
+    [IsVatAddedToBasicPay] bit NOT NULL,
+    [IsVatRegistered] bit NOT NULL,
+    [NetPay] decimal NOT NULL,
+    [PayDate] datetime,
+    [PaymentBankAccountName] nvarchar,
+    [PaymentBankAccountNumber] nvarchar,
+    [PaymentBankBacsHash] nvarchar,
+    [PaymentBankBranch] nvarchar,
+    [PaymentBankName] nvarchar,
+    [PaymentBankReference] nvarchar,
+    [PaymentBankSortCode] nvarchar,
+    [PaymentMethod] int NOT NULL,
+    [SubcontractorId] integer NOT NULL,
+    [TaxPeriodEndDate] datetime NOT NULL,
+    [TaxPeriodNumber] int NOT NULL,
+    [TaxPeriodTypeId] int NOT NULL,
+    [Vat] decimal NOT NULL,
+    FOREIGN KEY ([SubcontractorId]) REFERENCES [Subcontractors] ([Id])
+);
+CREATE TABLE [UsedFpsPayrollIds] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [PayslipId] integer,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
 );

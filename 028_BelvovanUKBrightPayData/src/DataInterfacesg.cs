@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Belvovan.UK.Workings.Common;
 
 namespace Belvovan.UK.BrightPay.Data
 {

@@ -77,9 +77,9 @@ namespace Belvovan.UK.BrightPay.Data
         /// <summary>
         /// No Metadata Documentation available.
         /// </summary>
-        [EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
+        [EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
         [DataMemberAttribute()]
-        public long SubcontractorPayslipId
+        public Nullable<long> SubcontractorPayslipId
         {
             get
             {
@@ -95,7 +95,7 @@ namespace Belvovan.UK.BrightPay.Data
                 }
             }
         }
-        private long _SubcontractorPayslipId;
+        private Nullable<long> _SubcontractorPayslipId;
 
         /// <summary>
         /// No Metadata Documentation available.

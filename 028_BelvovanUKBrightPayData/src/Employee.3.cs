@@ -34,11 +34,11 @@ using Equtils = Belvovan.Utilities.Importing;
             // Only the first action with this name is checked, and an invalid date is dropped on
             // its own.
             Equtils.ImportAction action = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "StartDate"));
-            if (action != null && IsStartDateInvalid((DateTime?)action.NewValue))
+            if (action != null && IsStartDateInvalid((DateTime?)action.Value))
                 actions.Remove(action);
 
             action = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "LeaveDate"));
-            if (action != null && IsLeaveDateInvalid((DateTime?)action.NewValue))
+            if (action != null && IsLeaveDateInvalid((DateTime?)action.Value))
                 actions.Remove(action);
 
 
@@ -52,9 +52,9 @@ using Equtils = Belvovan.Utilities.Importing;
             {
                 // A field missing from the import falls back to its current value, so the check
                 // sees the combination the record would hold afterwards.
-                bool dd = (bool?)action?.NewValue ?? IsDirectorDuringYear;
-                DateTime? startDate = (DateTime?)action2?.NewValue ?? DirectorStartDate;
-                DateTime? endDate = (DateTime?)action3?.NewValue ?? DirectorEndDate;
+                bool dd = (bool?)action?.Value ?? IsDirectorDuringYear;
+                DateTime? startDate = (DateTime?)action2?.Value ?? DirectorStartDate;
+                DateTime? endDate = (DateTime?)action3?.Value ?? DirectorEndDate;
 
                 if (IsDirectorshipInvalid(dd, startDate, endDate))
                 {

@@ -13,7 +13,7 @@ namespace Belvovan.UK.BrightPay.Data
     [EdmEntityTypeAttribute(NamespaceName = "BrightPayModel", Name = "Employee")]
     [Serializable()]
     [DataContractAttribute(IsReference = true)]
-    public partial class Employee : IEntityWithContext
+    public partial class Employee : IEntityWithContext, IEntityWithDepartmentAssociations
     {
         #region Primitive Properties
 
@@ -456,6 +456,31 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private long? _PeriodTypeId;
+        #endregion
+
+        #region Navigation Properties
+
+        [global::System.Xml.Serialization.XmlIgnore]
+        [global::System.Xml.Serialization.SoapIgnore]
+        [DataMemberAttribute()]
+        [EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "EmployeeEmployeeDepartmentAssociation", "EmployeeDepartmentAssociation")]
+        public EntityCollection<EmployeeDepartmentAssociation> DepartmentAssociations
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<EmployeeDepartmentAssociation>("BrightPayModel.EmployeeEmployeeDepartmentAssociation", "EmployeeDepartmentAssociation");
+            }
+            set
+            {
+                if (value != null)
+                {
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedCollection<EmployeeDepartmentAssociation>("BrightPayModel.EmployeeEmployeeDepartmentAssociation", "EmployeeDepartmentAssociation", value);
+                }
+            }
+        }
+
+        global::System.Collections.Generic.IEnumerable<IDepartmentAssociation> IEntityWithDepartmentAssociations.DepartmentAssociations => DepartmentAssociations;
+
         #endregion
 
         #region Backing fields of the properties in Employee.cs

@@ -47,6 +47,150 @@ namespace Belvovan.UK.BrightPay.Data
         public ObjectSet<GatewaySubmission> GatewaySubmissions => _gatewaySubmissions ?? (_gatewaySubmissions = CreateObjectSet<GatewaySubmission>("GatewaySubmissions"));
         private ObjectSet<GatewaySubmission> _gatewaySubmissions;
 
+        public ObjectSet<Subcontractor> Subcontractors => _subcontractors ?? (_subcontractors = CreateObjectSet<Subcontractor>("Subcontractors"));
+        private ObjectSet<Subcontractor> _subcontractors;
+
+        public ObjectSet<SubcontractorPayslip> SubcontractorPayslips => _subcontractorPayslips ?? (_subcontractorPayslips = CreateObjectSet<SubcontractorPayslip>("SubcontractorPayslips"));
+        private ObjectSet<SubcontractorPayslip> _subcontractorPayslips;
+
+        public ObjectSet<HourlyRate> HourlyRates => _hourlyRates ?? (_hourlyRates = CreateObjectSet<HourlyRate>("HourlyRates"));
+        private ObjectSet<HourlyRate> _hourlyRates;
+
+        public ObjectSet<DailyRate> DailyRates => _dailyRates ?? (_dailyRates = CreateObjectSet<DailyRate>("DailyRates"));
+        private ObjectSet<DailyRate> _dailyRates;
+
+        public ObjectSet<EmployeeDepartmentAssociation> EmployeeDepartmentAssociations => _employeeDepartmentAssociations ?? (_employeeDepartmentAssociations = CreateObjectSet<EmployeeDepartmentAssociation>("EmployeeDepartmentAssociations"));
+        private ObjectSet<EmployeeDepartmentAssociation> _employeeDepartmentAssociations;
+
+        public ObjectSet<SubcontractorDepartmentAssociation> SubcontractorDepartmentAssociations => _subcontractorDepartmentAssociations ?? (_subcontractorDepartmentAssociations = CreateObjectSet<SubcontractorDepartmentAssociation>("SubcontractorDepartmentAssociations"));
+        private ObjectSet<SubcontractorDepartmentAssociation> _subcontractorDepartmentAssociations;
+
+        public ObjectSet<Payslip> Payslips => _payslips ?? (_payslips = CreateObjectSet<Payslip>("Payslips"));
+        private ObjectSet<Payslip> _payslips;
+
+        public ObjectSet<Period> Periods => _periods ?? (_periods = CreateObjectSet<Period>("Periods"));
+        private ObjectSet<Period> _periods;
+
+        public ObjectSet<PeriodType> PeriodTypes => _periodTypes ?? (_periodTypes = CreateObjectSet<PeriodType>("PeriodTypes"));
+        private ObjectSet<PeriodType> _periodTypes;
+
+        public ObjectSet<AdditionType> AdditionTypes => _additionTypes ?? (_additionTypes = CreateObjectSet<AdditionType>("AdditionTypes"));
+        private ObjectSet<AdditionType> _additionTypes;
+
+        public ObjectSet<DeductionType> DeductionTypes => _deductionTypes ?? (_deductionTypes = CreateObjectSet<DeductionType>("DeductionTypes"));
+        private ObjectSet<DeductionType> _deductionTypes;
+
+        public ObjectSet<Addition> Additions => _additions ?? (_additions = CreateObjectSet<Addition>("Additions"));
+        private ObjectSet<Addition> _additions;
+
+        public ObjectSet<Deduction> Deductions => _deductions ?? (_deductions = CreateObjectSet<Deduction>("Deductions"));
+        private ObjectSet<Deduction> _deductions;
+
+        public ObjectSet<AdditionDepartmentAssociation> AdditionDepartmentAssociations => _additionDepartmentAssociations ?? (_additionDepartmentAssociations = CreateObjectSet<AdditionDepartmentAssociation>("AdditionDepartmentAssociations"));
+        private ObjectSet<AdditionDepartmentAssociation> _additionDepartmentAssociations;
+
+        public ObjectSet<DeductionDepartmentAssociation> DeductionDepartmentAssociations => _deductionDepartmentAssociations ?? (_deductionDepartmentAssociations = CreateObjectSet<DeductionDepartmentAssociation>("DeductionDepartmentAssociations"));
+        private ObjectSet<DeductionDepartmentAssociation> _deductionDepartmentAssociations;
+
+        public ObjectSet<PayslipDepartmentAssociation> PayslipDepartmentAssociations => _payslipDepartmentAssociations ?? (_payslipDepartmentAssociations = CreateObjectSet<PayslipDepartmentAssociation>("PayslipDepartmentAssociations"));
+        private ObjectSet<PayslipDepartmentAssociation> _payslipDepartmentAssociations;
+
+        public ObjectSet<AeAccountFieldValue> AeAccountFieldValues => _aeAccountFieldValues ?? (_aeAccountFieldValues = CreateObjectSet<AeAccountFieldValue>("AeAccountFieldValues"));
+        private ObjectSet<AeAccountFieldValue> _aeAccountFieldValues;
+
+        public ObjectSet<AeContribution> AeContributions => _aeContributions ?? (_aeContributions = CreateObjectSet<AeContribution>("AeContributions"));
+        private ObjectSet<AeContribution> _aeContributions;
+
+        public ObjectSet<AeEnrolment> AeEnrolments => _aeEnrolments ?? (_aeEnrolments = CreateObjectSet<AeEnrolment>("AeEnrolments"));
+        private ObjectSet<AeEnrolment> _aeEnrolments;
+
+        public ObjectSet<AeQualifyingSchemeDeduction> AeQualifyingSchemeDeductions => _aeQualifyingSchemeDeductions ?? (_aeQualifyingSchemeDeductions = CreateObjectSet<AeQualifyingSchemeDeduction>("AeQualifyingSchemeDeductions"));
+        private ObjectSet<AeQualifyingSchemeDeduction> _aeQualifyingSchemeDeductions;
+
+        public ObjectSet<AttachmentOrderDeduction> AttachmentOrderDeductions => _attachmentOrderDeductions ?? (_attachmentOrderDeductions = CreateObjectSet<AttachmentOrderDeduction>("AttachmentOrderDeductions"));
+        private ObjectSet<AttachmentOrderDeduction> _attachmentOrderDeductions;
+
+        public ObjectSet<BenefitPayment> BenefitPayments => _benefitPayments ?? (_benefitPayments = CreateObjectSet<BenefitPayment>("BenefitPayments"));
+        private ObjectSet<BenefitPayment> _benefitPayments;
+
+        public ObjectSet<DailyPayment> DailyPayments => _dailyPayments ?? (_dailyPayments = CreateObjectSet<DailyPayment>("DailyPayments"));
+        private ObjectSet<DailyPayment> _dailyPayments;
+
+        public ObjectSet<HourlyPayment> HourlyPayments => _hourlyPayments ?? (_hourlyPayments = CreateObjectSet<HourlyPayment>("HourlyPayments"));
+        private ObjectSet<HourlyPayment> _hourlyPayments;
+
+        public ObjectSet<PeriodPayment> PeriodPayments => _periodPayments ?? (_periodPayments = CreateObjectSet<PeriodPayment>("PeriodPayments"));
+        private ObjectSet<PeriodPayment> _periodPayments;
+
+        public ObjectSet<PensionSchemeDeduction> PensionSchemeDeductions => _pensionSchemeDeductions ?? (_pensionSchemeDeductions = CreateObjectSet<PensionSchemeDeduction>("PensionSchemeDeductions"));
+        private ObjectSet<PensionSchemeDeduction> _pensionSchemeDeductions;
+
+        public ObjectSet<Note> Notes => _notes ?? (_notes = CreateObjectSet<Note>("Notes"));
+        private ObjectSet<Note> _notes;
+
+        public ObjectSet<PastPayslip> PastPayslips => _pastPayslips ?? (_pastPayslips = CreateObjectSet<PastPayslip>("PastPayslips"));
+        private ObjectSet<PastPayslip> _pastPayslips;
+
+        public ObjectSet<PaternityLeave> PaternityLeaves => _paternityLeaves ?? (_paternityLeaves = CreateObjectSet<PaternityLeave>("PaternityLeaves"));
+        private ObjectSet<PaternityLeave> _paternityLeaves;
+
+        public ObjectSet<PaternityLeaveForAdoption> PaternityLeavesForAdoption => _paternityLeavesForAdoption ?? (_paternityLeavesForAdoption = CreateObjectSet<PaternityLeaveForAdoption>("PaternityLeavesForAdoption"));
+        private ObjectSet<PaternityLeaveForAdoption> _paternityLeavesForAdoption;
+
+        public ObjectSet<PhoneNumber> PhoneNumbers => _phoneNumbers ?? (_phoneNumbers = CreateObjectSet<PhoneNumber>("PhoneNumbers"));
+        private ObjectSet<PhoneNumber> _phoneNumbers;
+
+        public ObjectSet<Report> Reports => _reports ?? (_reports = CreateObjectSet<Report>("Reports"));
+        private ObjectSet<Report> _reports;
+
+        public ObjectSet<ReportEmployeeAssociation> ReportEmployeeAssociations => _reportEmployeeAssociations ?? (_reportEmployeeAssociations = CreateObjectSet<ReportEmployeeAssociation>("ReportEmployeeAssociations"));
+        private ObjectSet<ReportEmployeeAssociation> _reportEmployeeAssociations;
+
+        public ObjectSet<SavingsScheme> SavingsSchemes => _savingsSchemes ?? (_savingsSchemes = CreateObjectSet<SavingsScheme>("SavingsSchemes"));
+        private ObjectSet<SavingsScheme> _savingsSchemes;
+
+        public ObjectSet<SavingsSchemeTransaction> SavingsSchemeTransactions => _savingsSchemeTransactions ?? (_savingsSchemeTransactions = CreateObjectSet<SavingsSchemeTransaction>("SavingsSchemeTransactions"));
+        private ObjectSet<SavingsSchemeTransaction> _savingsSchemeTransactions;
+
+        public ObjectSet<SavingsSchemeTransactionDepartmentAssociation> SavingsSchemeTransactionDepartmentAssociations => _savingsSchemeTransactionDepartmentAssociations ?? (_savingsSchemeTransactionDepartmentAssociations = CreateObjectSet<SavingsSchemeTransactionDepartmentAssociation>("SavingsSchemeTransactionDepartmentAssociations"));
+        private ObjectSet<SavingsSchemeTransactionDepartmentAssociation> _savingsSchemeTransactionDepartmentAssociations;
+
+        public ObjectSet<SickLeave> SickLeaves => _sickLeaves ?? (_sickLeaves = CreateObjectSet<SickLeave>("SickLeaves"));
+        private ObjectSet<SickLeave> _sickLeaves;
+
+        public ObjectSet<StartingNationalInsuranceTableSummary> StartingNationalInsuranceTableSummaries => _startingNationalInsuranceTableSummaries ?? (_startingNationalInsuranceTableSummaries = CreateObjectSet<StartingNationalInsuranceTableSummary>("StartingNationalInsuranceTableSummaries"));
+        private ObjectSet<StartingNationalInsuranceTableSummary> _startingNationalInsuranceTableSummaries;
+
+        public ObjectSet<EmployeeNationalInsuranceTableSummary> EmployeeNationalInsuranceTableSummaries => _employeeNationalInsuranceTableSummaries ?? (_employeeNationalInsuranceTableSummaries = CreateObjectSet<EmployeeNationalInsuranceTableSummary>("EmployeeNationalInsuranceTableSummaries"));
+        private ObjectSet<EmployeeNationalInsuranceTableSummary> _employeeNationalInsuranceTableSummaries;
+
+        public ObjectSet<EmployeePeriodTypeAssociation> EmployeePeriodTypeAssociations => _employeePeriodTypeAssociations ?? (_employeePeriodTypeAssociations = CreateObjectSet<EmployeePeriodTypeAssociation>("EmployeePeriodTypeAssociations"));
+        private ObjectSet<EmployeePeriodTypeAssociation> _employeePeriodTypeAssociations;
+
+        public ObjectSet<PayslipNationalInsuranceTableSummary> PayslipNationalInsuranceTableSummaries => _payslipNationalInsuranceTableSummaries ?? (_payslipNationalInsuranceTableSummaries = CreateObjectSet<PayslipNationalInsuranceTableSummary>("PayslipNationalInsuranceTableSummaries"));
+        private ObjectSet<PayslipNationalInsuranceTableSummary> _payslipNationalInsuranceTableSummaries;
+
+        public ObjectSet<StatutoryAdoptionPayPayment> StatutoryAdoptionPayPayments => _statutoryAdoptionPayPayments ?? (_statutoryAdoptionPayPayments = CreateObjectSet<StatutoryAdoptionPayPayment>("StatutoryAdoptionPayPayments"));
+        private ObjectSet<StatutoryAdoptionPayPayment> _statutoryAdoptionPayPayments;
+
+        public ObjectSet<StatutoryMaternityPayPayment> StatutoryMaternityPayPayments => _statutoryMaternityPayPayments ?? (_statutoryMaternityPayPayments = CreateObjectSet<StatutoryMaternityPayPayment>("StatutoryMaternityPayPayments"));
+        private ObjectSet<StatutoryMaternityPayPayment> _statutoryMaternityPayPayments;
+
+        public ObjectSet<StatutoryPaternityPayForAdoptionPayment> StatutoryPaternityPayForAdoptionPayments => _statutoryPaternityPayForAdoptionPayments ?? (_statutoryPaternityPayForAdoptionPayments = CreateObjectSet<StatutoryPaternityPayForAdoptionPayment>("StatutoryPaternityPayForAdoptionPayments"));
+        private ObjectSet<StatutoryPaternityPayForAdoptionPayment> _statutoryPaternityPayForAdoptionPayments;
+
+        public ObjectSet<StatutoryPaternityPayPayment> StatutoryPaternityPayPayments => _statutoryPaternityPayPayments ?? (_statutoryPaternityPayPayments = CreateObjectSet<StatutoryPaternityPayPayment>("StatutoryPaternityPayPayments"));
+        private ObjectSet<StatutoryPaternityPayPayment> _statutoryPaternityPayPayments;
+
+        public ObjectSet<StatutorySharedParentalPayPayment> StatutorySharedParentalPayPayments => _statutorySharedParentalPayPayments ?? (_statutorySharedParentalPayPayments = CreateObjectSet<StatutorySharedParentalPayPayment>("StatutorySharedParentalPayPayments"));
+        private ObjectSet<StatutorySharedParentalPayPayment> _statutorySharedParentalPayPayments;
+
+        public ObjectSet<StatutorySickPayPayment> StatutorySickPayPayments => _statutorySickPayPayments ?? (_statutorySickPayPayments = CreateObjectSet<StatutorySickPayPayment>("StatutorySickPayPayments"));
+        private ObjectSet<StatutorySickPayPayment> _statutorySickPayPayments;
+
+        public ObjectSet<UsedFpsPayrollId> UsedFpsPayrollIds => _usedFpsPayrollIds ?? (_usedFpsPayrollIds = CreateObjectSet<UsedFpsPayrollId>("UsedFpsPayrollIds"));
+        private ObjectSet<UsedFpsPayrollId> _usedFpsPayrollIds;
+
         #endregion
 
         /// <summary>
@@ -81,6 +225,16 @@ namespace Belvovan.UK.BrightPay.Data
 
         public event EventHandler<ItemEventArgs<GatewaySubmission>> AddedGatewaySubmission;
         public event EventHandler<ItemEventArgs<GatewaySubmission>> DeletedGatewaySubmission;
+        public event EventHandler<ItemEventArgs<Subcontractor>> AddedSubcontractor;
+        public event EventHandler<ItemEventArgs<Subcontractor>> DeletedSubcontractor;
+        public event EventHandler<ItemEventArgs<HourlyRate>> AddedHourlyRate;
+        public event EventHandler<ItemEventArgs<HourlyRate>> DeletedHourlyRate;
+        public event EventHandler<ItemEventArgs<DailyRate>> AddedDailyRate;
+        public event EventHandler<ItemEventArgs<DailyRate>> DeletedDailyRate;
+        public event EventHandler<ItemEventArgs<AdditionType>> AddedAdditionType;
+        public event EventHandler<ItemEventArgs<AdditionType>> DeletedAdditionType;
+        public event EventHandler<ItemEventArgs<DeductionType>> AddedDeductionType;
+        public event EventHandler<ItemEventArgs<DeductionType>> DeletedDeductionType;
         public event EventHandler<ItemEventArgs<GatewaySubmission>> SendingGatewaySubmission;
         public event EventHandler<FinishedSendingGatewaySubmissionEventArgs> FinishedSendingGatewaySubmission;
 
@@ -131,16 +285,31 @@ namespace Belvovan.UK.BrightPay.Data
                 entityWithContext.Context = this;
             }
 
-            if (e.Element is GatewaySubmission submission)
+            OnAddedOrDeleted(e, AddedGatewaySubmission, DeletedGatewaySubmission);
+            OnAddedOrDeleted(e, AddedSubcontractor, DeletedSubcontractor);
+            OnAddedOrDeleted(e, AddedHourlyRate, DeletedHourlyRate);
+            OnAddedOrDeleted(e, AddedDailyRate, DeletedDailyRate);
+            OnAddedOrDeleted(e, AddedAdditionType, DeletedAdditionType);
+            OnAddedOrDeleted(e, AddedDeductionType, DeletedDeductionType);
+        }
+
+        /// <summary>
+        /// Raises added when an entity of type T comes into the context, deleted when it leaves it.
+        /// </summary>
+        private void OnAddedOrDeleted<T>(System.ComponentModel.CollectionChangeEventArgs e, EventHandler<ItemEventArgs<T>> added, EventHandler<ItemEventArgs<T>> deleted)
+        {
+            if (!(e.Element is T item))
             {
-                if (e.Action == System.ComponentModel.CollectionChangeAction.Add)
-                {
-                    AddedGatewaySubmission?.Invoke(this, new ItemEventArgs<GatewaySubmission>(submission));
-                }
-                else if (e.Action == System.ComponentModel.CollectionChangeAction.Remove)
-                {
-                    DeletedGatewaySubmission?.Invoke(this, new ItemEventArgs<GatewaySubmission>(submission));
-                }
+                return;
+            }
+
+            if (e.Action == System.ComponentModel.CollectionChangeAction.Add)
+            {
+                added?.Invoke(this, new ItemEventArgs<T>(item));
+            }
+            else if (e.Action == System.ComponentModel.CollectionChangeAction.Remove)
+            {
+                deleted?.Invoke(this, new ItemEventArgs<T>(item));
             }
         }
 
@@ -204,6 +373,25 @@ namespace Belvovan.UK.BrightPay.Data
             return ObjectStateManager.GetObjectStateEntries(EntityState.Added | EntityState.Modified | EntityState.Unchanged).Where(e => !e.IsRelationship).Select(e => e.Entity).OfType<T>();
         }
 
+        /// <summary>
+        /// Writes each unsaved change to the console: its state, the entity and, for a modified
+        /// one, the properties changed with their original and current values.
+        /// </summary>
+        public void WriteChangesToConsole()
+        {
+            foreach (ObjectStateEntry entry in ObjectStateManager.GetObjectStateEntries(EntityState.Added | EntityState.Modified | EntityState.Deleted).Where(e => !e.IsRelationship))
+            {
+                Console.WriteLine("{0} {1} {2}", entry.State, entry.Entity.GetType().Name, entry.Entity);
+                if (entry.State == EntityState.Modified)
+                {
+                    foreach (string name in entry.GetModifiedProperties())
+                    {
+                        Console.WriteLine("\t{0}: {1} -> {2}", name, entry.OriginalValues[name], entry.CurrentValues[name]);
+                    }
+                }
+            }
+        }
+
         public void Initialise(bool isReadOnly)
         {
             if (Connection.State != System.Data.ConnectionState.Open)
@@ -222,6 +410,11 @@ namespace Belvovan.UK.BrightPay.Data
         // The members of each choice with the description shown for it, in declaration order.
 
         public static List<KeyValuePair<NominalLedgerMappingTarget, string>> NominalLedgerMappingTargetOptions => EnumUtilities.GetValuesAndDescriptions<NominalLedgerMappingTarget>();
+
+        /// <summary>
+        /// The repetitions an item can be given without a date: this period only, or until removed.
+        /// </summary>
+        public static List<KeyValuePair<RepetitionMethod, string>> RepetitionMethodBasicOptions => EnumUtilities.GetValuesAndDescriptions<RepetitionMethod>().Where(e => e.Key != RepetitionMethod.RepeatUntilDate).ToList();
 
         public static List<KeyValuePair<PaymentMethod, string>> PaymentMethodOptions => EnumUtilities.GetValuesAndDescriptions<PaymentMethod>();
 

@@ -163,4 +163,75 @@ namespace Belvovan.UK.BrightPay.Data
 		P14Only,
 		AmendedP14Only
 	}
+
+	/// <summary>
+	/// The National Insurance table letter as the data file stores it. Its members and values are
+	/// those of the calculators' Belvovan.UK.Workings.NationalInsuranceTable; Convert and
+	/// ConvertBack pass between the two.
+	/// </summary>
+	[DataContract, EdmEnumType(NamespaceName = "BrightPayModel", Name = "NationalInsuranceTable")]
+	public enum NationalInsuranceTable
+	{
+		[EnumMember, Description("A")]
+		A = 0,
+		[EnumMember, Description("B")]
+		B = 1,
+		[EnumMember, Description("C")]
+		C = 2,
+		[EnumMember, Description("D")]
+		D = 3,
+		[EnumMember, Description("E")]
+		E = 4,
+		[EnumMember, Description("F")]
+		F = 5,
+		[EnumMember, Description("G")]
+		G = 6,
+		[EnumMember, Description("H")]
+		H = 7,
+		[EnumMember, Description("I")]
+		I = 8,
+		[EnumMember, Description("J")]
+		J = 9,
+		[EnumMember, Description("K")]
+		K = 10,
+		[EnumMember, Description("L")]
+		L = 11,
+		[EnumMember, Description("M")]
+		M = 12,
+		[EnumMember, Description("N")]
+		N = 13,
+		[EnumMember, Description("Q")]
+		Q = 14,
+		[EnumMember, Description("P")]
+		P = 15,
+		[EnumMember, Description("R")]
+		R = 16,
+		[EnumMember, Description("S")]
+		S = 17,
+		[EnumMember, Description("T")]
+		T = 18,
+		[EnumMember, Description("V")]
+		V = 19,
+		[EnumMember, Description("W")]
+		W = 20,
+		[EnumMember, Description("X")]
+		X = 21,
+		[EnumMember, Description("Y")]
+		Y = 22,
+		[EnumMember, Description("Z")]
+		Z = 23,
+	}
+
+	public static class NationalInsuranceTableExtensions
+	{
+		public static Belvovan.UK.Workings.NationalInsuranceTable Convert(this NationalInsuranceTable table)
+		{
+			return (Belvovan.UK.Workings.NationalInsuranceTable)(int)table;
+		}
+
+		public static NationalInsuranceTable ConvertBack(this Belvovan.UK.Workings.NationalInsuranceTable table)
+		{
+			return (NationalInsuranceTable)(int)table;
+		}
+	}
 }

@@ -1,6 +1,5 @@
 using System;
 using Belvovan.UK.Workings;
-using Belvovan.UK.Workings.Constants;
 using Belvovan.Utilities;
 
 namespace Belvovan.UK.BrightPay.Data
@@ -115,7 +114,7 @@ namespace Belvovan.UK.BrightPay.Data
 			var employee = (entity as Employee) ?? ((Payslip)entity).Employee;
 			// Age is taken at the start of the payroll calendar. When it is unknown, 30 is used,
 			// which falls in the 21-to-state-pension-age band.
-			var age = employee.GetAge(Workings.Constants.Constants.StartOfPayrollCalendar) ?? 30;
+			var age = employee.GetAge(Constants.StartOfPayrollCalendar) ?? 30;
 			// Under 16 gives Under16, 16 to 20 gives AtLeast16AndUnder21, and anything older gives
 			// AtLeast21AndUnderStatePensionAge. State pension age is set only from the letter.
 			var notLowerAge = (age < 16) ? NationalInsuranceAge.Under16 : (age < 21) ? NationalInsuranceAge.AtLeast16AndUnder21 : NationalInsuranceAge.AtLeast21AndUnderStatePensionAge;

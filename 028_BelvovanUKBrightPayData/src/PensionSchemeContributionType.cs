@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using System.Data.Entity.Core.Objects.DataClasses;
-using Belvovan.UK.GovTalk.RTI.HMRC_FPS.V1_0;
 
 namespace Belvovan.UK.BrightPay.Data
 {

@@ -102,6 +102,7 @@ namespace Belvovan.UK.BrightPay.Data
         }
         private decimal _Weighting;
         partial void OnWeightingChanging(decimal value);
+        partial void OnWeightingChanged();
         /// <summary>
         /// Rebalancing is skipped while IsUpdating is set, so weightings can be changed in bulk
         /// without each assignment setting off another rebalance. It is also skipped for a detached

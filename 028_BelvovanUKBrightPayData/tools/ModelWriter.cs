@@ -78,7 +78,7 @@ internal static class ModelWriter
             foreach (var scalar in entity.Scalars)
             {
                 XElement property = new XElement(Csdl + "Property", new XAttribute("Name", scalar.Item1.Name), new XAttribute("Type", ConceptualType(scalar.Item1.PropertyType)), new XAttribute("Nullable", scalar.Item2.IsNullable ? "true" : "false"));
-                if (scalar.Item2.EntityKeyProperty)
+                if (scalar.Item2.EntityKeyProperty && entity.Scalars.Count(e => e.Item2.EntityKeyProperty) == 1)
                 {
                     property.Add(new XAttribute(Store + "StoreGeneratedPattern", "Identity"));
                 }
@@ -121,10 +121,11 @@ internal static class ModelWriter
                 new XElement(Ssdl + "Key", entity.Scalars.Where(e => e.Item2.EntityKeyProperty).Select(e => new XElement(Ssdl + "PropertyRef", new XAttribute("Name", e.Item1.Name)))));
             XElement fragment = new XElement(Msl + "MappingFragment", new XAttribute("StoreEntitySet", entity.Set));
             List<string> columns = new List<string>();
+            List<string> keys = entity.Scalars.Where(e => e.Item2.EntityKeyProperty).Select(e => e.Item1.Name).ToList();
             foreach (var scalar in entity.Scalars)
             {
                 XElement property = new XElement(Ssdl + "Property", new XAttribute("Name", scalar.Item1.Name), new XAttribute("Type", StoreType(scalar.Item1.PropertyType)), new XAttribute("Nullable", scalar.Item2.IsNullable ? "true" : "false"));
-                if (scalar.Item2.EntityKeyProperty)
+                if (scalar.Item2.EntityKeyProperty && keys.Count == 1)
                 {
                     property.Add(new XAttribute("StoreGeneratedPattern", "Identity"));
                     columns.Add(string.Format("    [{0}] integer PRIMARY KEY AUTOINCREMENT NOT NULL", scalar.Item1.Name));
@@ -140,11 +141,17 @@ internal static class ModelWriter
             mappingContainer.Add(new XElement(Msl + "EntitySetMapping", new XAttribute("Name", entity.Set),
                 new XElement(Msl + "EntityTypeMapping", new XAttribute("TypeName", Ns + "." + entity.Name), fragment)));
 
+            // a key of several columns (an association of two entities) is one primary key
+            if (keys.Count > 1)
+            {
+                columns.Add(string.Format("    PRIMARY KEY ({0})", string.Join(", ", keys.Select(e => "[" + e + "]"))));
+            }
+
             // foreign keys of the relationships this entity is the dependent end of
             foreach (EdmRelationshipAttribute relationship in relationships.Where(r => r.IsForeignKey && DependentType(r) == entity.Type))
             {
                 Entity principal = entities.First(e => e.Type == PrincipalType(relationship));
-                columns.Add(string.Format("    FOREIGN KEY ([{0}]) REFERENCES [{1}] ([Id])", PrincipalRole(relationship) + "Id", principal.Set));
+                columns.Add(string.Format("    FOREIGN KEY ([{0}]) REFERENCES [{1}] ([Id])", principal.Name + "Id", principal.Set));
             }
             sql.AppendLine(string.Format("CREATE TABLE [{0}] (", entity.Set));
             sql.AppendLine(string.Join("," + Environment.NewLine, columns));
@@ -157,7 +164,7 @@ internal static class ModelWriter
             Entity dependent = entities.First(e => e.Type == DependentType(relationship));
             string principalRole = PrincipalRole(relationship);
             string dependentRole = principalRole == relationship.Role1Name ? relationship.Role2Name : relationship.Role1Name;
-            string key = principalRole + "Id";
+            string key = principal.Name + "Id";
             conceptual.Add(Association(Csdl, relationship.RelationshipName, Ns, relationship, principal.Name, dependent.Name, principalRole, dependentRole, key));
             container.Add(new XElement(Csdl + "AssociationSet", new XAttribute("Name", relationship.RelationshipName), new XAttribute("Association", Ns + "." + relationship.RelationshipName),
                 new XElement(Csdl + "End", new XAttribute("Role", relationship.Role1Name), new XAttribute("EntitySet", entities.First(e => e.Type == relationship.Role1Type).Set)),
@@ -176,7 +183,7 @@ internal static class ModelWriter
     }
 
     // A relationship is a foreign key relationship: the end of multiplicity One or ZeroOrOne is the
-    // principal, and the other end holds its key in the property <principal role>Id.
+    // principal, and the other end holds its key in the property <principal type>Id.
     private static bool IsPrincipalRole1(EdmRelationshipAttribute r)
     {
         return r.Role1Multiplicity != RelationshipMultiplicity.Many && (r.Role2Multiplicity == RelationshipMultiplicity.Many || r.Role1Multiplicity == RelationshipMultiplicity.One);

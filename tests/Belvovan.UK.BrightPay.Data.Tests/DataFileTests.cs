@@ -67,6 +67,61 @@ namespace Belvovan.UK.BrightPay.Data.Tests
         }
 
         [Fact]
+        public void SubcontractorWithPayslipRateAndDepartmentIsSavedAndReopened()
+        {
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd" }, new[] { new Department { Name = "Sales" } });
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Subcontractor subcontractor = new Subcontractor { Type = SubcontractorType.SoleTrader, Name = "Sean", Surname = "Kelly", Utr = "1234567890", TaxPaymentStatus = SubcontractorTaxPaymentStatus.Net, TaxPeriodTypeId = TaxPeriodTypeId.Month };
+                entities.Subcontractors.AddObject(subcontractor);
+                subcontractor.HourlyRates.Add(new HourlyRate { Rate = 18.5m, Description = "Site work", IsAvailableToSubcontractors = true });
+                subcontractor.DepartmentAssociations.Add(new SubcontractorDepartmentAssociation { Department = entities.Departments.Single(), Weighting = 1m, IsPrimary = true });
+                subcontractor.Payslips.Add(new SubcontractorPayslip { IsOpen = true, TaxPeriodTypeId = TaxPeriodTypeId.Month, TaxPeriodNumber = 1, TaxPeriodEndDate = new DateTime(2025, 5, 5, 0, 0, 0, DateTimeKind.Utc), GrossPay = 1000m, CisDeductablePay = 1000m, CisDeduction = 200m, NetPay = 800m });
+                entities.SaveChanges();
+            }
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Subcontractor subcontractor = entities.Subcontractors.Single();
+                Assert.Equal("Sean Kelly", subcontractor.FullName);
+                Assert.Equal(18.5m, subcontractor.HourlyRates.Single().Rate);
+                Assert.True(subcontractor.HourlyRates.Single().IsCustom);
+                Assert.Equal("Sales", subcontractor.DepartmentAssociations.Single().Department.Name);
+                Assert.Equal(200m, subcontractor.GetOpenPayslip().CisDeduction);
+                Assert.Same(subcontractor, entities.SubcontractorPayslips.Single().Subcontractor);
+            }
+        }
+
+        [Fact]
+        public void PayslipIsCalculatedSavedAndReopened()
+        {
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd" }, new[] { new Employee { Name = "Ann", Surname = "Walsh" } });
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                PeriodType monthly = new PeriodType { Name = "Monthly", Basis = PeriodTypeBasis.Monthly, Length = 1 };
+                Period april = new Period { Type = monthly, Number = 1, StartDate = new DateTime(2025, 4, 6, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2025, 5, 5, 0, 0, 0, DateTimeKind.Utc) };
+                Payslip payslip = new Payslip { Employee = entities.Employees.Single(), Period = april, IsOpen = true, TaxCode = "1257L", NationalInsuranceTable = NationalInsuranceTable.A, StudentLoanPlan = StudentLoanPlan.NotApplicable, PostgraduateLoanPlan = PostgraduateLoanPlan.NotApplicable };
+                payslip.PeriodPayments.Add(new PeriodPayment { Amount = 3000m });
+                entities.Payslips.AddObject(payslip);
+                payslip.Calculate();
+                entities.SaveChanges();
+            }
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Payslip payslip = entities.Employees.Single().GetOpenPayslip();
+                Assert.Equal(3000m, payslip.GrossPay);
+                Assert.Equal(3000m - payslip.Tax - payslip.EmployeeNIContributionMinusRefund, payslip.NetPay);
+                Assert.Equal(390.20m, payslip.Tax);
+                Assert.Equal(156.16m, payslip.EmployeeNIContribution);
+                Assert.Equal("Monthly", payslip.PeriodType.Name);
+                Assert.Same(payslip, entities.PeriodPayments.Single().Payslip);
+            }
+        }
+
+        [Fact]
         public void OpeningAMissingFileFailsInsteadOfCreatingIt()
         {
             using (Entities entities = Entities.FromFile(_filePath))

@@ -1,0 +1,99 @@
+using System;
+using System.ComponentModel;
+using System.Data.Entity.Core.Objects.DataClasses;
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+
+namespace Belvovan.UK.BrightPay.Data
+{
+    /// <summary>
+    /// A value of one of the pension provider's custom fields for the payslip's auto enrolment account.
+    /// </summary>
+    [EdmEntityTypeAttribute(NamespaceName = "BrightPayModel", Name = "AeAccountFieldValue")]
+    [Serializable()]
+    [DataContractAttribute(IsReference = true)]
+    public partial class AeAccountFieldValue : EntityObject, IEntity
+    {
+        #region Primitive Properties
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = true, IsNullable = false)]
+        [DataMemberAttribute()]
+        public long Id
+        {
+            get
+            {
+                return _Id;
+            }
+            set
+            {
+                if (_Id != value)
+                {
+                    ReportPropertyChanging("Id");
+                    _Id = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("Id");
+                }
+            }
+        }
+        private long _Id;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public long? PayslipId
+        {
+            get
+            {
+                return _PayslipId;
+            }
+            set
+            {
+                if (_PayslipId != value)
+                {
+                    ReportPropertyChanging("PayslipId");
+                    _PayslipId = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("PayslipId");
+                }
+            }
+        }
+        private long? _PayslipId;
+
+        #endregion
+
+        #region Navigation Properties
+
+        [XmlIgnore]
+        [SoapIgnore]
+        [DataMemberAttribute()]
+        [EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "PayslipAeAccountFieldValue", "Payslip")]
+        public Payslip Payslip
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Payslip>("BrightPayModel.PayslipAeAccountFieldValue", "Payslip").Value;
+            }
+            set
+            {
+                ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Payslip>("BrightPayModel.PayslipAeAccountFieldValue", "Payslip").Value = value;
+            }
+        }
+
+        [BrowsableAttribute(false)]
+        [DataMemberAttribute()]
+        public EntityReference<Payslip> PayslipReference
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Payslip>("BrightPayModel.PayslipAeAccountFieldValue", "Payslip");
+            }
+            set
+            {
+                if (value != null)
+                {
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<Payslip>("BrightPayModel.PayslipAeAccountFieldValue", "Payslip", value);
+                }
+            }
+        }
+
+        #endregion
+    }
+}

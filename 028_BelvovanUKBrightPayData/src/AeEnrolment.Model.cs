@@ -1,0 +1,64 @@
+using System;
+using System.ComponentModel;
+using System.Data.Entity.Core.Objects.DataClasses;
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+
+namespace Belvovan.UK.BrightPay.Data
+{
+    /// <summary>
+    /// The auto enrolment of an employee into a qualifying pension scheme, made on a payslip.
+    /// </summary>
+    [EdmEntityTypeAttribute(NamespaceName = "BrightPayModel", Name = "AeEnrolment")]
+    [Serializable()]
+    [DataContractAttribute(IsReference = true)]
+    public partial class AeEnrolment : EntityObject, IEntity
+    {
+        #region Primitive Properties
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = true, IsNullable = false)]
+        [DataMemberAttribute()]
+        public long Id
+        {
+            get
+            {
+                return _Id;
+            }
+            set
+            {
+                if (_Id != value)
+                {
+                    ReportPropertyChanging("Id");
+                    _Id = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("Id");
+                }
+            }
+        }
+        private long _Id;
+
+        #endregion
+
+        #region Navigation Properties
+
+        [XmlIgnore]
+        [SoapIgnore]
+        [DataMemberAttribute()]
+        [EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "AeEnrolmentPayslip", "Payslip")]
+        public EntityCollection<Payslip> Payslips
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<Payslip>("BrightPayModel.AeEnrolmentPayslip", "Payslip");
+            }
+            set
+            {
+                if (value != null)
+                {
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedCollection<Payslip>("BrightPayModel.AeEnrolmentPayslip", "Payslip", value);
+                }
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,183 @@
+using System;
+using System.ComponentModel;
+using System.Data.Entity.Core.Objects.DataClasses;
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+
+namespace Belvovan.UK.BrightPay.Data
+{
+    /// <summary>
+    /// Hours worked at an hourly rate on a payslip.
+    /// </summary>
+    [EdmEntityTypeAttribute(NamespaceName = "BrightPayModel", Name = "HourlyPayment")]
+    [Serializable()]
+    [DataContractAttribute(IsReference = true)]
+    public partial class HourlyPayment : EntityObject, IEntity
+    {
+        #region Primitive Properties
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = true, IsNullable = false)]
+        [DataMemberAttribute()]
+        public long Id
+        {
+            get
+            {
+                return _Id;
+            }
+            set
+            {
+                if (_Id != value)
+                {
+                    ReportPropertyChanging("Id");
+                    _Id = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("Id");
+                }
+            }
+        }
+        private long _Id;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public long? PayslipId
+        {
+            get
+            {
+                return _PayslipId;
+            }
+            set
+            {
+                if (_PayslipId != value)
+                {
+                    ReportPropertyChanging("PayslipId");
+                    _PayslipId = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("PayslipId");
+                }
+            }
+        }
+        private long? _PayslipId;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public decimal Hours
+        {
+            get
+            {
+                return _Hours;
+            }
+            set
+            {
+                if (_Hours != value)
+                {
+                    ReportPropertyChanging("Hours");
+                    _Hours = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("Hours");
+                }
+            }
+        }
+        private decimal _Hours;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public decimal Rate
+        {
+            get
+            {
+                return _Rate;
+            }
+            set
+            {
+                if (_Rate != value)
+                {
+                    ReportPropertyChanging("Rate");
+                    _Rate = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("Rate");
+                }
+            }
+        }
+        private decimal _Rate;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public int Order
+        {
+            get
+            {
+                return _Order;
+            }
+            set
+            {
+                if (_Order != value)
+                {
+                    ReportPropertyChanging("Order");
+                    _Order = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("Order");
+                }
+            }
+        }
+        private int _Order;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public decimal Amount
+        {
+            get
+            {
+                return _Amount;
+            }
+            set
+            {
+                if (_Amount != value)
+                {
+                    ReportPropertyChanging("Amount");
+                    _Amount = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("Amount");
+                }
+            }
+        }
+        private decimal _Amount;
+
+        #endregion
+
+        #region Navigation Properties
+
+        [XmlIgnore]
+        [SoapIgnore]
+        [DataMemberAttribute()]
+        [EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "PayslipHourlyPayment", "Payslip")]
+        public Payslip Payslip
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Payslip>("BrightPayModel.PayslipHourlyPayment", "Payslip").Value;
+            }
+            set
+            {
+                ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Payslip>("BrightPayModel.PayslipHourlyPayment", "Payslip").Value = value;
+            }
+        }
+
+        [BrowsableAttribute(false)]
+        [DataMemberAttribute()]
+        public EntityReference<Payslip> PayslipReference
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Payslip>("BrightPayModel.PayslipHourlyPayment", "Payslip");
+            }
+            set
+            {
+                if (value != null)
+                {
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<Payslip>("BrightPayModel.PayslipHourlyPayment", "Payslip", value);
+                }
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using Belvovan.Utilities;
+
+namespace Belvovan.UK.BrightPay.Data
+{
+    /// <summary>
+    /// A pay statement: an employee's payslip or a subcontractor's payslip. Its items (additions,
+    /// deductions, payments) take their order and percentage bases from it, and department
+    /// association changes are announced so open views can follow them.
+    /// </summary>
+    public interface IStatement : IEntityWithContext, IEntityWithDepartmentAssociations, IEntity
+    {
+        decimal BasicPay { get; }
+        decimal GrossPay { get; }
+        decimal GrossPayForPercentageAdditions { get; }
+        decimal NetPay { get; }
+        bool IsOpen { get; }
+        int GetItemsMaxOrder(Type type);
+        void Calculate();
+
+        event EventHandler<ItemEventArgs<IDepartmentAssociation>> DepartmentAssociationAdded;
+        event EventHandler<ItemEventArgs<IDepartmentAssociation>> DepartmentAssociationRemoved;
+    }
+}

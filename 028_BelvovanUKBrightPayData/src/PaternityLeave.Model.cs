@@ -1,0 +1,99 @@
+using System;
+using System.ComponentModel;
+using System.Data.Entity.Core.Objects.DataClasses;
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+
+namespace Belvovan.UK.BrightPay.Data
+{
+    /// <summary>
+    /// A paternity leave of the employee.
+    /// </summary>
+    [EdmEntityTypeAttribute(NamespaceName = "BrightPayModel", Name = "PaternityLeave")]
+    [Serializable()]
+    [DataContractAttribute(IsReference = true)]
+    public partial class PaternityLeave : EntityObject, IEntity
+    {
+        #region Primitive Properties
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = true, IsNullable = false)]
+        [DataMemberAttribute()]
+        public long Id
+        {
+            get
+            {
+                return _Id;
+            }
+            set
+            {
+                if (_Id != value)
+                {
+                    ReportPropertyChanging("Id");
+                    _Id = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("Id");
+                }
+            }
+        }
+        private long _Id;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public long EmployeeId
+        {
+            get
+            {
+                return _EmployeeId;
+            }
+            set
+            {
+                if (_EmployeeId != value)
+                {
+                    ReportPropertyChanging("EmployeeId");
+                    _EmployeeId = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("EmployeeId");
+                }
+            }
+        }
+        private long _EmployeeId;
+
+        #endregion
+
+        #region Navigation Properties
+
+        [XmlIgnore]
+        [SoapIgnore]
+        [DataMemberAttribute()]
+        [EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "EmployeePaternityLeave", "Employee")]
+        public Employee Employee
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Employee>("BrightPayModel.EmployeePaternityLeave", "Employee").Value;
+            }
+            set
+            {
+                ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Employee>("BrightPayModel.EmployeePaternityLeave", "Employee").Value = value;
+            }
+        }
+
+        [BrowsableAttribute(false)]
+        [DataMemberAttribute()]
+        public EntityReference<Employee> EmployeeReference
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Employee>("BrightPayModel.EmployeePaternityLeave", "Employee");
+            }
+            set
+            {
+                if (value != null)
+                {
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<Employee>("BrightPayModel.EmployeePaternityLeave", "Employee", value);
+                }
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Belvovan.Utilities;
+
+namespace Belvovan.UK.BrightPay.Data
+{
+    public partial class SubcontractorPayslip : IStatement, IEntityWithDepartmentAssociations
+    {
+        public event EventHandler<ItemEventArgs<IDepartmentAssociation>> DepartmentAssociationAdded;
+
+        public event EventHandler<ItemEventArgs<IDepartmentAssociation>> DepartmentAssociationRemoved;
+
+        /// <summary>
+        /// A subcontractor's payslip is split between departments as the subcontractor is.
+        /// </summary>
+        IEnumerable<IDepartmentAssociation> IEntityWithDepartmentAssociations.DepartmentAssociations => Subcontractor?.DepartmentAssociations ?? Enumerable.Empty<IDepartmentAssociation>();
+
+        /// <summary>
+        /// The highest order of the payslip's additions or deductions of the given type (0 without
+        /// any), so a new item goes after them.
+        /// </summary>
+        public int GetItemsMaxOrder(Type type)
+        {
+            return Additions.Select(e => (IPayslipItem)e).Concat(Deductions).Where(e => type.IsInstanceOfType(e)).Select(e => e.Order).DefaultIfEmpty(0).Max();
+        }
+
+        /// <summary>
+        /// The CIS deduction rate of the subcontractor's verified status: gross 0%, net 20%,
+        /// unmatched (and not verified) 30%.
+        /// </summary>
+        private decimal CisDeductionRate
+        {
+            get
+            {
+                switch (Subcontractor.TaxPaymentStatus)
+                {
+                    case SubcontractorTaxPaymentStatus.Gross:
+                        return 0m;
+                    case SubcontractorTaxPaymentStatus.Net:
+                        return 0.2m;
+                    default:
+                        return 0.3m;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Works out the payslip: gross pay from the basic pay and additions, the CIS deduction on
+        /// the pay less materials (and less deductions taken before it), and the net pay with the
+        /// VAT and after every deduction.
+        /// </summary>
+        public void Calculate()
+        {
+            List<Addition> additions = Additions.ToList();
+            List<Deduction> deductions = Deductions.ToList();
+
+            GrossPayForPercentageAdditions = BasicPay;
+            GrossPay = BasicPay + additions.Sum(e => e.Amount);
+            CisDeductablePay = Math.Max(0m, BasicPay + additions.Where(e => e.IsCisDeductionDeducted).Sum(e => e.Amount) - CostOfMaterials - deductions.Where(e => e.IsDeductedBeforeCisDeduction).Sum(e => e.Amount));
+            CisDeduction = Math.Floor(CisDeductablePay * CisDeductionRate * 100m) / 100m;
+            NetPay = GrossPay + Vat - CisDeduction - deductions.Sum(e => e.Amount);
+        }
+    }
+}
