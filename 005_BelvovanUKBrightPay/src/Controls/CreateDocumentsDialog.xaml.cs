@@ -31,6 +31,7 @@ using Belvovan.UK.BrightPay.UI.Employees;
 using Belvovan.UK.BrightPay.UI.Payroll;
 using Belvovan.UK.Workings;
 using Belvovan.Utilities;
+using DispatcherClient = Belvovan.Utilities.DispatcherClient;
 using Belvovan.Utilities.Documents;
 using Belvovan.Windows;
 using Belvovan.Windows.Controls;

@@ -60,16 +60,16 @@ namespace Belvovan.UK.BrightPay.Controls
             ViewSource.Filter += ViewSource_Filter;
 
             CommandBindings.Add(new CommandBinding(Belvovan.Windows.Commands.Send, Send_Executed));
-            CommandBindings.Add(new CommandBinding(UI.Commands.MarkAsSent, MarkAsSent_Executed));
-            CommandBindings.Add(new CommandBinding(UI.Commands.UnmarkAsSent, UnmarkAsSent_Executed));
+            CommandBindings.Add(new CommandBinding(Commands.MarkAsSent, MarkAsSent_Executed));
+            CommandBindings.Add(new CommandBinding(Commands.UnmarkAsSent, UnmarkAsSent_Executed));
             CommandBindings.Add(new CommandBinding(Belvovan.Windows.Commands.Delete, Delete_Executed));
             CommandBindings.Add(new CommandBinding(Belvovan.Windows.Commands.Cancel, Cancel_Executed));
             CommandBindings.Add(new CommandBinding(Belvovan.Windows.Commands.Info, Info_Executed));
             CommandBindings.Add(new CommandBinding(Belvovan.Windows.Commands.Print, Print_Executed));
             CommandBindings.Add(new CommandBinding(Belvovan.Windows.Commands.ExportPdf, ExportPdf_Executed));
-            CommandBindings.Add(new CommandBinding(UI.Commands.GatewayLogs, GatewayLogs_Executed));
-            CommandBindings.Add(new CommandBinding(UI.Commands.LateReportingReason, LateReportingReason_Executed));
-            CommandBindings.Add(new CommandBinding(UI.Commands.ProcessAnswer, ProcessAnswer_Executed));
+            CommandBindings.Add(new CommandBinding(Commands.GatewayLogs, GatewayLogs_Executed));
+            CommandBindings.Add(new CommandBinding(Commands.LateReportingReason, LateReportingReason_Executed));
+            CommandBindings.Add(new CommandBinding(Commands.ProcessAnswer, ProcessAnswer_Executed));
 
             Loaded += UserControl_Loaded;
         }

@@ -16,7 +16,7 @@ using Belvovan.Utilities.Documents;
 using Belvovan.Windows;
 using Belvovan.Windows.Documents;
 using Belvovan.Windows.Validation;
-using Extensions = Belvovan.UK.BrightPay.Data.Extensions;
+using Extensions = Belvovan.Windows.Documents.PrintDocumentExtensions;
 
 namespace Belvovan.UK.BrightPay.Controls
 {

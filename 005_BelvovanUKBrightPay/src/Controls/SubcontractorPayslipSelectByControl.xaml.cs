@@ -100,7 +100,7 @@ namespace Belvovan.UK.BrightPay.Controls
                     source.Items.Add(menuItem);
                 }
             }
-            else if ((SubcontractorFilter) source.Tag == SubcontractorFilter.TradingName)
+            else if ((SubcontractorFilter) source.Tag == SubcontractorFilter.TradingNameStartsWith)
             {
                 // Trading names are grouped by upper-cased first character, so "acme" and "Apex"
                 // both fall under "A". The click handler applies the same expression, so the tag

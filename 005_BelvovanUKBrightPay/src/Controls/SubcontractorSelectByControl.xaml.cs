@@ -57,7 +57,7 @@ namespace Belvovan.UK.BrightPay.Controls
             var subcontractors = SubcontractorsViewSource.View.Cast<Selectable<Subcontractor>>().Select(e => e.Item).ToList();
             switch ((SubcontractorFilter)branch.Tag)
             {
-                case SubcontractorFilter.FromDepartment:
+                case SubcontractorFilter.Department:
                     if (subcontractors.Any(e => !e.GetLastClosedPayslipOrSubcontractor().DepartmentAssociations.Any()))
                     {
                         // A null Tag marks this entry, and the click handler uses it to select
@@ -77,7 +77,7 @@ namespace Belvovan.UK.BrightPay.Controls
                         branch.Items.Add(subMenuItem);
                     }
                     break;
-                case SubcontractorFilter.FromPaymentMethod:
+                case SubcontractorFilter.PaymentMethod:
                     var paymentMethods = subcontractors.Select(e => e.PaymentMethod).Distinct().OrderBy(e => e).ToList();
                     foreach (var paymentMethod in paymentMethods)
                     {
@@ -86,7 +86,7 @@ namespace Belvovan.UK.BrightPay.Controls
                         branch.Items.Add(subMenuItem);
                     }
                     break;
-                case SubcontractorFilter.FromTradingNameStartsWith:
+                case SubcontractorFilter.TradingNameStartsWith:
                     // Each TradingName must be non-empty, or Substring throws. Letters are
                     // upper-cased, so "acme" and "Apex" both fall under "A", and the click handler
                     // applies the same expression so headers match.

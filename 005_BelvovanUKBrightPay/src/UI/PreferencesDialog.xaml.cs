@@ -186,9 +186,9 @@ namespace Belvovan.UK.BrightPay.UI
             // stored in Settings.ProxyType.
             ProxyTypes = new Dictionary<ProxyType, string>
             {
-                {ProxyType.None, "Don't use a proxy server"},
-                {ProxyType.Ie, "Use the Internet Explorer proxy settings"},
-                {ProxyType.Manual, "Use manual proxy settings"}
+                {ProxyType.NoProxy, "Don't use a proxy server"},
+                {ProxyType.SystemProxy, "Use the Internet Explorer proxy settings"},
+                {ProxyType.ManualProxy, "Use manual proxy settings"}
             };
 
             // The dictionaries must be filled before this call because the XAML binds to them

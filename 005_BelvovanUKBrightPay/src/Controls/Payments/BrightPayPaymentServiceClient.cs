@@ -2,7 +2,7 @@ namespace Belvovan.UK.BrightPay.Controls.Payments
 {
     using System;
     using System.IO;
-    using BrightPay.Cloud.Vendor.Client;
+    using Belvovan.BrightPay.Cloud.Vendor.Client;
     using Data;
     using UK.Workings;
     using Utilities;

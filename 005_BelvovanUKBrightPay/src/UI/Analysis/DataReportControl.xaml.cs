@@ -10,6 +10,7 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Xps.Packaging;
 using Belvovan.UK.BrightPay.Controls;
+using Window = System.Windows.Window;
 using Belvovan.UK.BrightPay.Data.Reporting;
 using Belvovan.UK.BrightPay.Properties;
 using Belvovan.Utilities;

@@ -8,12 +8,12 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Interop;
 using Belvovan.UK.BrightPay.Data;
-using Belvovan.UK.BrightPay.Data.Extensions;
+using static Belvovan.UK.BrightPay.Data.Extensions;
 using Belvovan.UK.BrightPay.Data.Reporting;
 using Belvovan.UK.BrightPay.PrintDrivers;
 using Belvovan.UK.BrightPay.UI.Analysis.Extensions;
 using Belvovan.Windows;
-using Belvovan.Windows.Extensions;
+using static Belvovan.Windows.Extensions;
 
 namespace Belvovan.UK.BrightPay.UI.Analysis
 {

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Data.Objects;
-using System.Data.SqlServerCe;
+using System.Data.Entity.Core.Objects;
 using System.Linq;
 using System.Text;
 using System.Windows;

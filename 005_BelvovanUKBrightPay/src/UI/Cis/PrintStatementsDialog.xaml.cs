@@ -81,7 +81,7 @@ namespace Belvovan.UK.BrightPay.UI.Cis
             var dialog = new PrintDialog();
             // The print ticket is adjusted before the template's orientation is applied, so
             // landscape is not overwritten.
-            PrintQueueUtilities.FixPrintTicket(dialog);
+            dialog.FixPrintTicket();
             // This assumes a template is selected. A null selection would throw here.
             if (((DesignTemplate) TemplateComboBox.SelectedItem).IsPrintLandscape)
             {

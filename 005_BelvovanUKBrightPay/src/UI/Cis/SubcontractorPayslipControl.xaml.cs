@@ -11,16 +11,15 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using Belvovan.Windows;
-using Belvovan.Windows.Media;
 using Belvovan.Windows.Navigation;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.Support;
 using Belvovan.Utilities;
-using Belvovan.Windows.Xml;
 using Belvovan.Windows.Validation;
 using Belvovan.UK.BrightPay;
 using Belvovan.UK.BrightPay.UI.Payroll.Payslips;
 using Belvovan.UK.BrightPay.Controls;
+using Window = System.Windows.Window;
 
 namespace  Belvovan.UK.BrightPay.UI.Cis
 {

@@ -15,7 +15,6 @@ using Belvovan.Windows.Validation;
 using Belvovan.UK.BrightPay.Support;
 using Belvovan.UK.BrightPay.Controls;
 
-using Belvovan.UK.BrightPay.UI.UKCIS200;
 
 
 namespace Belvovan.UK.BrightPay.UI.Cis

@@ -16,7 +16,6 @@ using Belvovan.Windows;
 using Belvovan.Windows.Navigation;
 using Belvovan.Windows.Controls;
 using Belvovan.UK.BrightPay.Controls;
-using Belvovan.UK.BrightPay.UI.UKCIS200;
 
 using Window = System.Windows.Window;
 

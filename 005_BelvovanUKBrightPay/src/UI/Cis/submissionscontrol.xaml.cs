@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using Belvovan.UK.BrightPay.Controls;
+using Window = System.Windows.Window;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.Data.Documents;
 using Belvovan.Utilities.Documents;

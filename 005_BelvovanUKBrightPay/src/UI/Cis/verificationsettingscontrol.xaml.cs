@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Belvovan.UK.BrightPay.Controls;
+using UserControl = System.Windows.Controls.UserControl;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.Windows;
 

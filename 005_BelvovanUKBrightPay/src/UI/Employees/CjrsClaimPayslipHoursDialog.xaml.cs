@@ -4,6 +4,7 @@ using System.Windows.Documents;
 
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.Windows.Validation;
+using Extensions = Belvovan.Windows.Validation.Extensions;
 
 namespace Belvovan.UK.BrightPay.UI.Employees
 {

@@ -4,11 +4,8 @@ using PdfSharp.Pdf.IO;
 
 using Belvovan.BrightPay.Cloud;
 using Belvovan.UK.BrightPay.Data;
-using Belvovan.UK.BrightPay.PG;
 using Belvovan.UK.BrightPay.Support;
-using Belvovan.UK.BrightPay.UI.Properties;
 using Belvovan.UK.Workings;
-using Belvovan.UK.Workings.Countries;
 using Belvovan.Utilities;
 using Belvovan.Windows.Validation;
 

@@ -1,5 +1,4 @@
 using System.Xml;
-using Belvovan.UK.GovTalk.Hmrc;
 using Belvovan.Utilities;
 using Belvovan.Windows.Documents;
 using System.IO;

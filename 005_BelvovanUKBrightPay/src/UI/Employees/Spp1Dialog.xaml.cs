@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Data;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.Utilities;
+using DispatcherClient = Belvovan.Utilities.DispatcherClient;
 using Belvovan.Utilities.Documents;
 using Belvovan.Windows;
 using Belvovan.Windows.Documents;

@@ -4,10 +4,11 @@ using System.Windows.Data;
 
 using Belvovan.Utilities;
 using Belvovan.Windows;
-using Belvovan.Windows.Extensions;
+using static Belvovan.Windows.Extensions;
 using Belvovan.Windows.Controls;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.Controls;
+using StateTrackingUserControl = Belvovan.UK.BrightPay.Controls.StateTrackingUserControl;
 
 namespace Belvovan.UK.BrightPay.UI.Employers
 {

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Globalization;
 using System.Xml;
 using Belvovan.UK.BrightPay.Data;
-using Belvovan.UK.GovTalk.Hmrc;
 using Belvovan.Utilities;
 using Belvovan.Windows.Documents;
 using System.IO;

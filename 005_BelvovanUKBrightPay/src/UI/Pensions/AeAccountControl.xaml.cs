@@ -7,11 +7,13 @@ using System.Windows.Controls;
 using System.Windows.Input;
 
 using Belvovan.UK.BrightPay.Controls;
+using Window = System.Windows.Window;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.Properties;
 using Belvovan.Utilities;
 using Belvovan.Windows;
 using Belvovan.Windows.Controls;
+using BindingStateTrackingUserControl = Belvovan.UK.BrightPay.Controls.BindingStateTrackingUserControl;
 using Belvovan.Windows.Validation;
 
 namespace Belvovan.UK.BrightPay.UI.Pensions

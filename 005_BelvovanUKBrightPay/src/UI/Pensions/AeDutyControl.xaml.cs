@@ -3,6 +3,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Belvovan.Windows;
 using Belvovan.UK.BrightPay.Controls;
+using Window = System.Windows.Window;
+using UserControl = System.Windows.Controls.UserControl;
 using Belvovan.UK.BrightPay.Data;
 
 namespace Belvovan.UK.BrightPay.UI.Pensions;

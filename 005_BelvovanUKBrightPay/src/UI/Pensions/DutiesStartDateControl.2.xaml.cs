@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Belvovan.UK.BrightPay.Models;
 using Belvovan.UK.BrightPay.Properties;
 
 namespace Belvovan.UK.BrightPay.UI.Pensions

@@ -2,6 +2,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Belvovan.UK.BrightPay.Controls;
+using Window = System.Windows.Window;
+using UserControl = System.Windows.Controls.UserControl;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.Support;
 using Belvovan.UK.Workings;

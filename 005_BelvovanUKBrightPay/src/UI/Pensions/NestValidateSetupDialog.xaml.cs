@@ -10,7 +10,6 @@ using Belvovan.UK.BrightPay.Controls;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.Data.Nest;
 using Path = System.IO.Path;
-using MessageBoxOptions = Belvovan.Windows.MessageBoxOptions;
 
 namespace Belvovan.UK.BrightPay.UI.Pensions
 {

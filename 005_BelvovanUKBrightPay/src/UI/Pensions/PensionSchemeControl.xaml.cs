@@ -4,11 +4,13 @@ using System.Windows.Controls;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.Workings;
 using Belvovan.UK.BrightPay.Controls;
+using Window = System.Windows.Window;
 using Belvovan.UK.BrightPay.Support;
 using Belvovan.Utilities;
 using Belvovan.UK.BrightPay;
 using Belvovan.Windows;
 using Belvovan.Windows.Controls;
+using BindingStateTrackingUserControl = Belvovan.UK.BrightPay.Controls.BindingStateTrackingUserControl;
 using Microsoft.Win32;
 using NLog;
 

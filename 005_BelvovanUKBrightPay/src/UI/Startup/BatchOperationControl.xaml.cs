@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
+using Belvovan.BrightPay.Cloud.Client.Async;
 using Belvovan.BrightPay.Cloud.Wpf;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.Data.Batch;

@@ -3,9 +3,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using Belvovan.UK.BrightPay.Controls;
+using Window = System.Windows.Window;
 using Belvovan.UK.BrightPay.Data.Benefits;
 using Belvovan.Windows;
 using Belvovan.Windows.Controls;
+using BindingStateTrackingUserControl = Belvovan.UK.BrightPay.Controls.BindingStateTrackingUserControl;
 using Belvovan.Windows.Validation;
 
 // ReSharper disable once CheckNamespace

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
 using Belvovan.Windows;
-using Belvovan.BrightPay.Data;
 using Belvovan.UK.BrightPay.Controls;
 using Belvovan.Windows.Navigation;
 

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Belvovan.UK.BrightPay.Controls;
+using Window = System.Windows.Window;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.Utilities;
 using Belvovan.Windows;

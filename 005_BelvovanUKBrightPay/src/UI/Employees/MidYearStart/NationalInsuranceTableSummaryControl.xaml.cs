@@ -1,4 +1,5 @@
 using Belvovan.UK.BrightPay.Controls;
+using Window = System.Windows.Window;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.Windows;
 using System.Windows;

@@ -8,6 +8,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Belvovan.UK.BrightPay.Controls;
+using Window = System.Windows.Window;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.Support;
 using Belvovan.UK.BrightPay.UI.Payroll.Payslips.Settings;

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using Belvovan.Diagnostics;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.UI.Employees;
 

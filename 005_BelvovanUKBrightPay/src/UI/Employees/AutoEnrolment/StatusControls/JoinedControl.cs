@@ -1,4 +1,3 @@
-using Belvovan.BrightPay.Cloud.Common.Modules.AutoEnrolment;
 using Belvovan.BrightPay.Cloud.Data;
 
 namespace Belvovan.UK.BrightPay.UI.Employees.AutoEnrolment.StatusControls

@@ -1,6 +1,4 @@
-using Belvovan.BrightPay.Cloud.Common.Modules.AutoEnrolment;
 using Belvovan.BrightPay.Cloud.Data;
-using Belvovan.UK.BrightPay.Data.Countries.GB;
 
 namespace Belvovan.UK.BrightPay.UI.Employees.AutoEnrolment.StatusControls
 {

@@ -1,6 +1,4 @@
 using System.Windows.Controls;
-using Belvovan.BrightPay.Controls;
-using Belvovan.UK.BrightPay.Controls.Controls;
 
 namespace Belvovan.UK.BrightPay.UI.Employees.AutoEnrolment.StatusControls
 {

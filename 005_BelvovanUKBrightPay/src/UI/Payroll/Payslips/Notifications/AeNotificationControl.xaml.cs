@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Belvovan.Windows;
 using Belvovan.UK.BrightPay.Data;
-using MenuItem = Belvovan.UK.BrightPay.Controls.MenuItem;
 
 namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips.Notifications
 {

@@ -6,8 +6,8 @@ using System.Windows.Controls.Primitives;
 using Belvovan.Windows;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.UI.Employees.Calendar;
-using Belvovan.UK.BrightPay.UI.Forms.EmployeeDetail.Pay;
 using Belvovan.UK.GovTalk;
+using DataTransferEventArgs = System.Windows.Data.DataTransferEventArgs;
 
 namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips.Settings
 {

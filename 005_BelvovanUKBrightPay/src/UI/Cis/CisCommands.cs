@@ -1,0 +1,12 @@
+using System.Windows.Input;
+
+namespace Belvovan.UK.BrightPay.UI.Cis
+{
+    /// <summary>
+    /// Routed commands of the CIS screens.
+    /// </summary>
+    public static class CisCommands
+    {
+        public static readonly RoutedUICommand VerifySubcontractors = new RoutedUICommand("Verify Subcontractors", "VerifySubcontractors", typeof(CisCommands));
+    }
+}
