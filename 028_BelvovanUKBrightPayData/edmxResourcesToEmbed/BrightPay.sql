@@ -27,6 +27,103 @@ CREATE TABLE [Additions] (
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
     FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
 );
+CREATE TABLE [AdditionalPaternityLeaves] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [ActualBirthDate] datetime,
+    [AdditionalEarningsRecords] nvarchar,
+    [AverageWeeklyEarnings] decimal NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    [EndDate] datetime NOT NULL,
+    [ExpectedBirthDate] datetime NOT NULL,
+    [ExpectedWeekOfChildbirth] datetime NOT NULL,
+    [IsMotherDeceased] bit NOT NULL,
+    [IsStatutoryPaySettingsLocked] bit NOT NULL,
+    [IsUsingCalculatedAverageWeeklyEarnings] bit NOT NULL,
+    [LastDayOfMpp] datetime NOT NULL,
+    [MotherReturnToWorkDate] datetime,
+    [NumberOfWeeksOfMppRemaining] int NOT NULL,
+    [OverridingAverageWeeklyEarnings] decimal NOT NULL,
+    [PartnerMiddleName] nvarchar,
+    [PartnerName] nvarchar,
+    [PartnerNationalInsuranceNumber] nvarchar,
+    [PartnerSurname] nvarchar,
+    [QualifyingWeek] datetime NOT NULL,
+    [StartDate] datetime NOT NULL,
+    [StatutoryMaternityPayEndDate] datetime NOT NULL,
+    [StatutoryMaternityPayStartDate] datetime NOT NULL,
+    [StatutoryPaymentMethodId] integer NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
+    FOREIGN KEY ([StatutoryPaymentMethodId]) REFERENCES [StatutoryPaymentMethods] ([Id])
+);
+CREATE TABLE [AdditionalPaternityLeavesForAdoption] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AdditionalEarningsRecords] nvarchar,
+    [AdopterReturnToWorkDate] datetime,
+    [AverageWeeklyEarnings] decimal NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    [EndDate] datetime NOT NULL,
+    [IsAdopterDeceased] bit NOT NULL,
+    [IsStatutoryPaySettingsLocked] bit NOT NULL,
+    [IsUsingCalculatedAverageWeeklyEarnings] bit NOT NULL,
+    [LastDayOfApp] datetime NOT NULL,
+    [MatchingDate] datetime NOT NULL,
+    [MatchingWeek] datetime NOT NULL,
+    [NumberOfWeeksOfAppRemaining] int NOT NULL,
+    [OverridingAverageWeeklyEarnings] decimal NOT NULL,
+    [PartnerMiddleName] nvarchar,
+    [PartnerName] nvarchar,
+    [PartnerNationalInsuranceNumber] nvarchar,
+    [PartnerSurname] nvarchar,
+    [PlacementDate] datetime NOT NULL,
+    [StartDate] datetime NOT NULL,
+    [StatutoryAdoptionPayEndDate] datetime NOT NULL,
+    [StatutoryAdoptionPayStartDate] datetime NOT NULL,
+    [StatutoryPaymentMethodId] integer NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
+    FOREIGN KEY ([StatutoryPaymentMethodId]) REFERENCES [StatutoryPaymentMethods] ([Id])
+);
+CREATE TABLE [AdditionalStatutoryPaternityPayForAdoptionPayments] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AdditionalPaternityLeaveForAdoptionId] integer NOT NULL,
+    [Amount] decimal NOT NULL,
+    [Description] nvarchar,
+    [EndDate] datetime NOT NULL,
+    [IsAmountOverridden] bit NOT NULL,
+    [Order] int NOT NULL,
+    [PayslipId] integer,
+    [StartDate] datetime NOT NULL,
+    FOREIGN KEY ([AdditionalPaternityLeaveForAdoptionId]) REFERENCES [AdditionalPaternityLeavesForAdoption] ([Id]),
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [AdditionalStatutoryPaternityPayForAdoptionPaymentDepartmentAssociations] (
+    [AdditionalStatutoryPaternityPayForAdoptionPaymentId] integer NOT NULL,
+    [DepartmentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([AdditionalStatutoryPaternityPayForAdoptionPaymentId], [DepartmentId]),
+    FOREIGN KEY ([AdditionalStatutoryPaternityPayForAdoptionPaymentId]) REFERENCES [AdditionalStatutoryPaternityPayForAdoptionPayments] ([Id]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id])
+);
+CREATE TABLE [AdditionalStatutoryPaternityPayPayments] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AdditionalPaternityLeaveId] integer NOT NULL,
+    [Amount] decimal NOT NULL,
+    [Description] nvarchar,
+    [EndDate] datetime NOT NULL,
+    [IsAmountOverridden] bit NOT NULL,
+    [Order] int NOT NULL,
+    [PayslipId] integer,
+    [StartDate] datetime NOT NULL,
+    FOREIGN KEY ([AdditionalPaternityLeaveId]) REFERENCES [AdditionalPaternityLeaves] ([Id]),
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [AdditionalStatutoryPaternityPayPaymentDepartmentAssociations] (
+    [AdditionalStatutoryPaternityPayPaymentId] integer NOT NULL,
+    [DepartmentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([AdditionalStatutoryPaternityPayPaymentId], [DepartmentId]),
+    FOREIGN KEY ([AdditionalStatutoryPaternityPayPaymentId]) REFERENCES [AdditionalStatutoryPaternityPayPayments] ([Id]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id])
+);
 CREATE TABLE [AdditionDepartmentAssociations] (
     [AdditionId] integer NOT NULL,
     [DepartmentId] integer NOT NULL,
@@ -49,6 +146,15 @@ CREATE TABLE [AdditionTypes] (
     [IsPayeDeducted] bit NOT NULL,
     [Name] nvarchar NOT NULL,
     [RepetitionMethod] int NOT NULL
+);
+CREATE TABLE [AdoptionLeaves] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    [EndDate] datetime NOT NULL,
+    [StartDate] datetime NOT NULL,
+    [StatutoryPaymentMethodId] integer NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
+    FOREIGN KEY ([StatutoryPaymentMethodId]) REFERENCES [StatutoryPaymentMethods] ([Id])
 );
 CREATE TABLE [AeAccountFieldValues] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -107,6 +213,19 @@ CREATE TABLE [DailyRates] (
     [SubcontractorId] integer,
     FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
     FOREIGN KEY ([SubcontractorId]) REFERENCES [Subcontractors] ([Id])
+);
+CREATE TABLE [DataTypes] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Name] nvarchar NOT NULL
+);
+CREATE TABLE [Days] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Date] datetime NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    [IsKeepInTouchDay] bit NOT NULL,
+    [IsParentingLeave] bit NOT NULL,
+    [IsSspPayDay] bit NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
 );
 CREATE TABLE [Deductions] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -178,6 +297,7 @@ CREATE TABLE [Employees] (
     [FpsPaymentFrequency] nvarchar,
     [FpsPayrollId] nvarchar,
     [FpsPayrollIdChange] int NOT NULL,
+    [GenderId] integer NOT NULL,
     [Guid] nvarchar NOT NULL,
     [HourlyRate] decimal NOT NULL,
     [HoursWorkedStatus] int NOT NULL,
@@ -191,6 +311,7 @@ CREATE TABLE [Employees] (
     [IsOffPayrollWorker] bit NOT NULL,
     [IsPensionCommencementExcessLumpSum] bit NOT NULL,
     [IsPensionDeathBenefit] bit NOT NULL,
+    [IsPeriodOneBasis] bit NOT NULL,
     [IsSeriousIllHealthLumpSum] bit NOT NULL,
     [IsStandAloneLumpSum] bit NOT NULL,
     [IsStarter] bit NOT NULL,
@@ -204,7 +325,10 @@ CREATE TABLE [Employees] (
     [MiddleName] nvarchar,
     [Name] nvarchar NOT NULL,
     [NationalInsuranceAge] int NOT NULL,
+    [NationalInsuranceCircumstance] int NOT NULL,
+    [NationalInsuranceLocation] int NOT NULL,
     [NationalInsuranceNumber] nvarchar,
+    [NationalInsuranceTable] int NOT NULL,
     [Nationality] nvarchar,
     [NextReviewDate] datetime,
     [Notes] nvarchar,
@@ -462,14 +586,94 @@ CREATE TABLE [HourlyRates] (
     FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
     FOREIGN KEY ([SubcontractorId]) REFERENCES [Subcontractors] ([Id])
 );
+CREATE TABLE [MaternityLeaves] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    [EndDate] datetime NOT NULL,
+    [StartDate] datetime NOT NULL,
+    [StatutoryPaymentMethodId] integer NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
+    FOREIGN KEY ([StatutoryPaymentMethodId]) REFERENCES [StatutoryPaymentMethods] ([Id])
+);
 CREATE TABLE [Notes] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [PayslipId] integer,
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
 );
+CREATE TABLE [OrdinaryPaternityLeaves] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [ActualBirthDate] datetime,
+    [AdditionalEarningsRecords] nvarchar,
+    [AverageWeeklyEarnings] decimal NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    [EndDate] datetime NOT NULL,
+    [ExpectedBirthDate] datetime NOT NULL,
+    [ExpectedWeekOfChildbirth] datetime NOT NULL,
+    [IsStatutoryPaySettingsLocked] bit NOT NULL,
+    [IsUsingCalculatedAverageWeeklyEarnings] bit NOT NULL,
+    [OverridingAverageWeeklyEarnings] decimal NOT NULL,
+    [QualifyingWeek] datetime NOT NULL,
+    [StartDate] datetime NOT NULL,
+    [StatutoryPaymentMethodId] integer NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
+    FOREIGN KEY ([StatutoryPaymentMethodId]) REFERENCES [StatutoryPaymentMethods] ([Id])
+);
+CREATE TABLE [OrdinaryPaternityLeavesForAdoption] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AdditionalEarningsRecords] nvarchar,
+    [AverageWeeklyEarnings] decimal NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    [EndDate] datetime NOT NULL,
+    [IsStatutoryPaySettingsLocked] bit NOT NULL,
+    [IsUsingCalculatedAverageWeeklyEarnings] bit NOT NULL,
+    [MatchingDate] datetime NOT NULL,
+    [MatchingWeek] datetime NOT NULL,
+    [OverridingAverageWeeklyEarnings] decimal NOT NULL,
+    [PlacementDate] datetime NOT NULL,
+    [StartDate] datetime NOT NULL,
+    [StatutoryPaymentMethodId] integer NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
+    FOREIGN KEY ([StatutoryPaymentMethodId]) REFERENCES [StatutoryPaymentMethods] ([Id])
+);
+CREATE TABLE [OrdinaryStatutoryPaternityPayForAdoptionPayments] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
+    [Description] nvarchar,
+    [EndDate] datetime NOT NULL,
+    [IsAmountOverridden] bit NOT NULL,
+    [Order] int NOT NULL,
+    [OrdinaryPaternityLeaveForAdoptionId] integer NOT NULL,
+    [PayslipId] integer,
+    [StartDate] datetime NOT NULL,
+    FOREIGN KEY ([OrdinaryPaternityLeaveForAdoptionId]) REFERENCES [OrdinaryPaternityLeavesForAdoption] ([Id]),
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [OrdinaryStatutoryPaternityPayPayments] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
+    [Description] nvarchar,
+    [EndDate] datetime NOT NULL,
+    [IsAmountOverridden] bit NOT NULL,
+    [Order] int NOT NULL,
+    [OrdinaryPaternityLeaveId] integer NOT NULL,
+    [PayslipId] integer,
+    [StartDate] datetime NOT NULL,
+    FOREIGN KEY ([OrdinaryPaternityLeaveId]) REFERENCES [OrdinaryPaternityLeaves] ([Id]),
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [OrdinaryStatutoryPaternityPayPaymentDepartmentAssociations] (
+    [DepartmentId] integer NOT NULL,
+    [OrdinaryStatutoryPaternityPayPaymentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DepartmentId], [OrdinaryStatutoryPaternityPayPaymentId]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([OrdinaryStatutoryPaternityPayPaymentId]) REFERENCES [OrdinaryStatutoryPaternityPayPayments] ([Id])
+);
 CREATE TABLE [PastPayslips] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [EmployeeId] integer NOT NULL,
+    [NicablePay] decimal NOT NULL,
+    [PayDate] datetime NOT NULL,
     FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
 );
 CREATE TABLE [PaternityLeaves] (
@@ -547,6 +751,8 @@ CREATE TABLE [Payslips] (
     [LastUsedPayDate] datetime,
     [MinimumWageProfile] int NOT NULL,
     [NationalInsuranceAge] int NOT NULL,
+    [NationalInsuranceCircumstance] int NOT NULL,
+    [NationalInsuranceLocation] int NOT NULL,
     [NationalInsuranceTable] int NOT NULL,
     [NetPay] decimal NOT NULL,
     [NicablePay] decimal NOT NULL,
@@ -604,10 +810,57 @@ CREATE TABLE [PayslipNationalInsuranceTableSummaries] (
     [PayslipId] integer NOT NULL,
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
 );
+CREATE TABLE [PayslipReports] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Name] nvarchar NOT NULL
+);
+CREATE TABLE [PayslipReportColumns] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Category] integer NOT NULL,
+    [DataTypeId] integer NOT NULL,
+    [DefaultResultsOrderPriority] int,
+    [DefaultWidth] real NOT NULL,
+    [Expression] nvarchar,
+    [FriendlyName] nvarchar,
+    [IsAggregateGroup] bit NOT NULL,
+    [IsDepartmental] bit NOT NULL,
+    [IsIncludedByDefault] bit NOT NULL,
+    [IsReverseResultsOrderByDefault] bit NOT NULL,
+    [Name] nvarchar NOT NULL,
+    FOREIGN KEY ([DataTypeId]) REFERENCES [DataTypes] ([Id])
+);
+CREATE TABLE [PayslipReportColumnAssociations] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [IsReverseResultsOrder] bit NOT NULL,
+    [Order] int NOT NULL,
+    [PayslipReportColumnId] integer NOT NULL,
+    [PayslipReportId] integer NOT NULL,
+    [ResultsOrderPriority] int,
+    [Width] real NOT NULL,
+    FOREIGN KEY ([PayslipReportColumnId]) REFERENCES [PayslipReportColumns] ([Id]),
+    FOREIGN KEY ([PayslipReportId]) REFERENCES [PayslipReports] ([Id])
+);
+CREATE TABLE [PayslipReportEmployeeAssociations] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    [PayslipReportId] integer NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
+    FOREIGN KEY ([PayslipReportId]) REFERENCES [PayslipReports] ([Id])
+);
 CREATE TABLE [PensionSchemeDeductions] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
+    [Order] int NOT NULL,
     [PayslipId] integer,
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [PensionSchemeDeductionDepartmentAssociations] (
+    [DepartmentId] integer NOT NULL,
+    [PensionSchemeDeductionId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DepartmentId], [PensionSchemeDeductionId]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([PensionSchemeDeductionId]) REFERENCES [PensionSchemeDeductions] ([Id])
 );
 CREATE TABLE [Periods] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -634,11 +887,27 @@ CREATE TABLE [PhoneNumbers] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [EmployeeId] integer NOT NULL,
     [Number] nvarchar,
-    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
+    [PhoneNumberTypeId] integer,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
+    FOREIGN KEY ([PhoneNumberTypeId]) REFERENCES [PhoneNumberTypes] ([Id])
+);
+CREATE TABLE [PhoneNumberTypes] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Name] nvarchar NOT NULL
 );
 CREATE TABLE [Reports] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Name] nvarchar NOT NULL
+);
+CREATE TABLE [ReportColumnAssociations] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [ColumnName] nvarchar NOT NULL,
+    [IsReverseResultsOrder] bit NOT NULL,
+    [Order] int NOT NULL,
+    [ReportId] integer NOT NULL,
+    [ResultsOrderPriority] int,
+    [Width] real NOT NULL,
+    FOREIGN KEY ([ReportId]) REFERENCES [Reports] ([Id])
 );
 CREATE TABLE [ReportEmployeeAssociations] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -646,6 +915,13 @@ CREATE TABLE [ReportEmployeeAssociations] (
     [ReportId] integer NOT NULL,
     FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
     FOREIGN KEY ([ReportId]) REFERENCES [Reports] ([Id])
+);
+CREATE TABLE [ReportSubcontractorAssociations] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [ReportId] integer NOT NULL,
+    [SubcontractorId] integer NOT NULL,
+    FOREIGN KEY ([ReportId]) REFERENCES [Reports] ([Id]),
+    FOREIGN KEY ([SubcontractorId]) REFERENCES [Subcontractors] ([Id])
 );
 CREATE TABLE [SavingsSchemes] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -690,7 +966,16 @@ CREATE TABLE [SickLeaves] (
 );
 CREATE TABLE [StartingNationalInsuranceTableSummaries] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EarningsFromLelToPt] decimal NOT NULL,
+    [EarningsFromLelToSt] decimal NOT NULL,
+    [EarningsFromPtToUel] decimal NOT NULL,
+    [EarningsFromStToUst] decimal NOT NULL,
+    [EarningsToLel] decimal NOT NULL,
     [EmployeeId] integer NOT NULL,
+    [EmployeeNIContribution] decimal NOT NULL,
+    [NationalInsuranceTable] int NOT NULL,
+    [NicablePay] decimal NOT NULL,
+    [TotalNIContribution] decimal NOT NULL,
     FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
 );
 CREATE TABLE [StatutoryAdoptionPayPayments] (
@@ -720,6 +1005,10 @@ CREATE TABLE [StatutoryPaternityPayPayments] (
     [Order] int NOT NULL,
     [PayslipId] integer,
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [StatutoryPaymentMethods] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Name] nvarchar NOT NULL
 );
 CREATE TABLE [StatutorySharedParentalPayPayments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,

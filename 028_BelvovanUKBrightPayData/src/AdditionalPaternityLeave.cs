@@ -484,7 +484,7 @@ namespace Belvovan.UK.BrightPay.Data {
             get {
                 // Only the Days method shifts the start; every other method starts on the leave
                 // start date.
-                if (StatutoryPaymentMethodId != (int)Enum.StatutoryPaymentMethod.Days)
+                if (StatutoryPaymentMethodId != 1)
                     return StartDate;
 
                 // The Days method starts paying six days after the leave starts, so payslips whose
@@ -641,7 +641,7 @@ namespace Belvovan.UK.BrightPay.Data {
             // Monthly is assumed either when the employee has a monthly period type, or when no
             // period type is set and every closed payslip in the window is monthly; with no such
             // payslips at all, All() is true, so that case is treated as monthly too.
-            if ((Employee.PeriodType == null && Employee.Payslips.Where(e => !e.IsOpen && e.PayDate > date1 && e.PayDate <= date2).All(e => e.Period.Type.PeriodTypeBasisId == (long)Enum.PeriodTypeBasis.Monthly)) || (Employee.PeriodType != null && Employee.PeriodType.PeriodTypeBasisId == (long)Enum.PeriodTypeBasis.Monthly))
+            if ((Employee.PeriodType == null && Employee.Payslips.Where(e => !e.IsOpen && e.PayDate > date1 && e.PayDate <= date2).All(e => e.Period.Type.PeriodTypeBasisId == (long)PeriodTypeBasis.Monthly)) || (Employee.PeriodType != null && Employee.PeriodType.PeriodTypeBasisId == (long)PeriodTypeBasis.Monthly))
                 AverageWeeklyEarnings = (earnings / 2) * (12m / 52m);
             else
                 AverageWeeklyEarnings = earnings / 8;

@@ -4,6 +4,7 @@ namespace Belvovan.UK.BrightPay.Data
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Data;
+    using System.Data.Entity;
     using System.Data.Entity.Core.Objects.DataClasses;
     using System.Linq;
     using System.Runtime.Serialization;
@@ -609,7 +610,7 @@ namespace Belvovan.UK.BrightPay.Data
                         AdditionalPaternityLeaveForAdoption = this,
                         Payslip = payslip
                     };
-                    payment.Calculate(calculateOnlyIfRequiresUpdate: false);
+                    payment.Calculate(calculateIfInScheduledPayslip: false);
                 }
                 else if (!isRelevant && (payment != null))
                 {
@@ -617,7 +618,7 @@ namespace Belvovan.UK.BrightPay.Data
                 }
                 else if (payment != null)
                 {
-                    payment.Calculate(calculateOnlyIfRequiresUpdate: false);
+                    payment.Calculate(calculateIfInScheduledPayslip: false);
                 }
                 if (!isCalculationDisabled)
                     payslip.IsCalculationDisabled = false;

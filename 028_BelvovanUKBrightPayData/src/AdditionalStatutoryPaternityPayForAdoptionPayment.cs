@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Belvovan.Utilities;
 using Data = Belvovan.UK.BrightPay.Data;
-using Controls = Belvovan.Windows.Controls;
-using System.Windows.Controls;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;

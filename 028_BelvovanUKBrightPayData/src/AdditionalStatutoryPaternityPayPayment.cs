@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Data.Entity;
 using System.Data.Common;
 using System.Data.Entity.Core.EntityClient;
 using System.Data.Entity.Core.Objects;
@@ -9,9 +10,7 @@ using System.Data.Entity.Core.Objects.DataClasses;
 using System.Linq;
 using System.Xml.Serialization;
 using System.Runtime.Serialization;
-using Belvovan.UK.BrightPay.Data.Validation;
 using Belvovan.Utilities;
-using Belvovan.Windows.Validation;
 
 namespace Belvovan.UK.BrightPay.Data
 {

@@ -21,3 +21,11 @@ namespace Belvovan.UK.BrightPay.Data
         public bool IsUpdating { get; set; }
     }
 }
+
+namespace Belvovan.UK.BrightPay.Data
+{
+    public partial class PensionSchemeDeduction : IEntityWithDepartmentAssociations
+    {
+        System.Collections.Generic.IEnumerable<IDepartmentAssociation> IEntityWithDepartmentAssociations.DepartmentAssociations => DepartmentAssociations;
+    }
+}

@@ -72,6 +72,43 @@ namespace Belvovan.UK.BrightPay.Data
 
         IEnumerable<DailyRate> IEntityWithDailyRates.DailyRates => DailyRates;
 
+        public Gender Gender
+        {
+            get { return (Gender)GenderId; }
+            set { GenderId = (long)value; }
+        }
+
+        /// <summary>
+        /// The employee's age in whole years on the date; null without a date of birth.
+        /// </summary>
+        public int? GetAge(DateTime date)
+        {
+            if (DateOfBirth == null)
+            {
+                return null;
+            }
+
+            DateTime dateOfBirth = DateOfBirth.Value;
+            int age = date.Year - dateOfBirth.Year;
+            return date.Month < dateOfBirth.Month || (date.Month == dateOfBirth.Month && date.Day < dateOfBirth.Day) ? age - 1 : age;
+        }
+
+        public string GetHeOrShe()
+        {
+            return Gender == Gender.Female ? "she" : "he";
+        }
+
+        public string GetHisOrHer()
+        {
+            return Gender == Gender.Female ? "her" : "his";
+        }
+
+        /// <summary>
+        /// The employee's parenting leaves of every kind.
+        /// </summary>
+        public IEnumerable<IParentingLeave> IParentingLeaves => AdditionalPaternityLeaves.Cast<IParentingLeave>().Concat(AdditionalPaternityLeavesForAdoption)
+            .Concat(OrdinaryPaternityLeaves).Concat(OrdinaryPaternityLeavesForAdoption);
+
         /// <summary>
         /// An employee's settings are always open to change; a payslip's only until it is closed.
         /// </summary>

@@ -535,6 +535,7 @@ namespace Belvovan.UK.BrightPay.Data
         public Employee()
         {
             _Guid = System.Guid.NewGuid().ToString();
+            ((IHasCollectionTracking)this).InitializeCollectionTracking();
         }
 
         public void Delete()

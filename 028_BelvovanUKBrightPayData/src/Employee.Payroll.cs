@@ -451,6 +451,106 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private bool _IsOffPayrollWorker;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public long GenderId
+        {
+            get
+            {
+                return _GenderId;
+            }
+            set
+            {
+                if (_GenderId != value)
+                {
+                    ReportPropertyChanging("GenderId");
+                    _GenderId = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("GenderId");
+                }
+            }
+        }
+        private long _GenderId;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsPeriodOneBasis
+        {
+            get
+            {
+                return _IsPeriodOneBasis;
+            }
+            set
+            {
+                if (_IsPeriodOneBasis != value)
+                {
+                    ReportPropertyChanging("IsPeriodOneBasis");
+                    _IsPeriodOneBasis = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsPeriodOneBasis");
+                }
+            }
+        }
+        private bool _IsPeriodOneBasis;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public NationalInsuranceCircumstance NationalInsuranceCircumstance
+        {
+            get
+            {
+                return _NationalInsuranceCircumstance;
+            }
+            set
+            {
+                if (_NationalInsuranceCircumstance != value)
+                {
+                    ReportPropertyChanging("NationalInsuranceCircumstance");
+                    _NationalInsuranceCircumstance = (NationalInsuranceCircumstance)StructuralObject.SetValidValue((int)value);
+                    ReportPropertyChanged("NationalInsuranceCircumstance");
+                }
+            }
+        }
+        private NationalInsuranceCircumstance _NationalInsuranceCircumstance;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public NationalInsuranceLocation NationalInsuranceLocation
+        {
+            get
+            {
+                return _NationalInsuranceLocation;
+            }
+            set
+            {
+                if (_NationalInsuranceLocation != value)
+                {
+                    ReportPropertyChanging("NationalInsuranceLocation");
+                    _NationalInsuranceLocation = (NationalInsuranceLocation)StructuralObject.SetValidValue((int)value);
+                    ReportPropertyChanged("NationalInsuranceLocation");
+                }
+            }
+        }
+        private NationalInsuranceLocation _NationalInsuranceLocation;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public NationalInsuranceTable NationalInsuranceTable
+        {
+            get
+            {
+                return _NationalInsuranceTable;
+            }
+            set
+            {
+                if (_NationalInsuranceTable != value)
+                {
+                    ReportPropertyChanging("NationalInsuranceTable");
+                    _NationalInsuranceTable = (NationalInsuranceTable)StructuralObject.SetValidValue((int)value);
+                    ReportPropertyChanged("NationalInsuranceTable");
+                }
+            }
+        }
+        private NationalInsuranceTable _NationalInsuranceTable;
         #endregion
     }
 }

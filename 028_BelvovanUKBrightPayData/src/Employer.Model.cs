@@ -537,6 +537,11 @@ namespace Belvovan.UK.BrightPay.Data
             AttributesDictionary = null;
         }
 
+        /// <summary>
+        /// The employer's PAYE reference as HMRC writes it: office number, "/", reference number.
+        /// </summary>
+        public string FullPayeReference => string.IsNullOrEmpty(EmployerPayeOfficeNumber) && string.IsNullOrEmpty(EmployerPayeReferenceNumber) ? null : EmployerPayeOfficeNumber + "/" + EmployerPayeReferenceNumber;
+
         public Employer()
         {
             _Guid = System.Guid.NewGuid().ToString();

@@ -191,6 +191,78 @@ namespace Belvovan.UK.BrightPay.Data
         public ObjectSet<UsedFpsPayrollId> UsedFpsPayrollIds => _usedFpsPayrollIds ?? (_usedFpsPayrollIds = CreateObjectSet<UsedFpsPayrollId>("UsedFpsPayrollIds"));
         private ObjectSet<UsedFpsPayrollId> _usedFpsPayrollIds;
 
+        public ObjectSet<DataType> DataTypes => _dataTypes ?? (_dataTypes = CreateObjectSet<DataType>("DataTypes"));
+        private ObjectSet<DataType> _dataTypes;
+
+        public ObjectSet<PayslipReport> PayslipReports => _payslipReports ?? (_payslipReports = CreateObjectSet<PayslipReport>("PayslipReports"));
+        private ObjectSet<PayslipReport> _payslipReports;
+
+        public ObjectSet<PayslipReportColumn> PayslipReportColumns => _payslipReportColumns ?? (_payslipReportColumns = CreateObjectSet<PayslipReportColumn>("PayslipReportColumns"));
+        private ObjectSet<PayslipReportColumn> _payslipReportColumns;
+
+        public ObjectSet<PayslipReportColumnAssociation> PayslipReportColumnAssociations => _payslipReportColumnAssociations ?? (_payslipReportColumnAssociations = CreateObjectSet<PayslipReportColumnAssociation>("PayslipReportColumnAssociations"));
+        private ObjectSet<PayslipReportColumnAssociation> _payslipReportColumnAssociations;
+
+        public ObjectSet<PayslipReportEmployeeAssociation> PayslipReportEmployeeAssociations => _payslipReportEmployeeAssociations ?? (_payslipReportEmployeeAssociations = CreateObjectSet<PayslipReportEmployeeAssociation>("PayslipReportEmployeeAssociations"));
+        private ObjectSet<PayslipReportEmployeeAssociation> _payslipReportEmployeeAssociations;
+
+        public ObjectSet<PhoneNumberType> PhoneNumberTypes => _phoneNumberTypes ?? (_phoneNumberTypes = CreateObjectSet<PhoneNumberType>("PhoneNumberTypes"));
+        private ObjectSet<PhoneNumberType> _phoneNumberTypes;
+
+        public ObjectSet<ReportColumnAssociation> ReportColumnAssociations => _reportColumnAssociations ?? (_reportColumnAssociations = CreateObjectSet<ReportColumnAssociation>("ReportColumnAssociations"));
+        private ObjectSet<ReportColumnAssociation> _reportColumnAssociations;
+
+        public ObjectSet<ReportSubcontractorAssociation> ReportSubcontractorAssociations => _reportSubcontractorAssociations ?? (_reportSubcontractorAssociations = CreateObjectSet<ReportSubcontractorAssociation>("ReportSubcontractorAssociations"));
+        private ObjectSet<ReportSubcontractorAssociation> _reportSubcontractorAssociations;
+
+        public ObjectSet<PensionSchemeDeductionDepartmentAssociation> PensionSchemeDeductionDepartmentAssociations => _pensionSchemeDeductionDepartmentAssociations ?? (_pensionSchemeDeductionDepartmentAssociations = CreateObjectSet<PensionSchemeDeductionDepartmentAssociation>("PensionSchemeDeductionDepartmentAssociations"));
+        private ObjectSet<PensionSchemeDeductionDepartmentAssociation> _pensionSchemeDeductionDepartmentAssociations;
+
+        public ObjectSet<Day> Days => _days ?? (_days = CreateObjectSet<Day>("Days"));
+        private ObjectSet<Day> _days;
+
+        public ObjectSet<AdoptionLeave> AdoptionLeaves => _adoptionLeaves ?? (_adoptionLeaves = CreateObjectSet<AdoptionLeave>("AdoptionLeaves"));
+        private ObjectSet<AdoptionLeave> _adoptionLeaves;
+
+        public ObjectSet<MaternityLeave> MaternityLeaves => _maternityLeaves ?? (_maternityLeaves = CreateObjectSet<MaternityLeave>("MaternityLeaves"));
+        private ObjectSet<MaternityLeave> _maternityLeaves;
+
+        public ObjectSet<AdditionalPaternityLeave> AdditionalPaternityLeaves => _additionalPaternityLeaves ?? (_additionalPaternityLeaves = CreateObjectSet<AdditionalPaternityLeave>("AdditionalPaternityLeaves"));
+        private ObjectSet<AdditionalPaternityLeave> _additionalPaternityLeaves;
+
+        public ObjectSet<AdditionalPaternityLeaveForAdoption> AdditionalPaternityLeavesForAdoption => _additionalPaternityLeavesForAdoption ?? (_additionalPaternityLeavesForAdoption = CreateObjectSet<AdditionalPaternityLeaveForAdoption>("AdditionalPaternityLeavesForAdoption"));
+        private ObjectSet<AdditionalPaternityLeaveForAdoption> _additionalPaternityLeavesForAdoption;
+
+        public ObjectSet<OrdinaryPaternityLeave> OrdinaryPaternityLeaves => _ordinaryPaternityLeaves ?? (_ordinaryPaternityLeaves = CreateObjectSet<OrdinaryPaternityLeave>("OrdinaryPaternityLeaves"));
+        private ObjectSet<OrdinaryPaternityLeave> _ordinaryPaternityLeaves;
+
+        public ObjectSet<OrdinaryPaternityLeaveForAdoption> OrdinaryPaternityLeavesForAdoption => _ordinaryPaternityLeavesForAdoption ?? (_ordinaryPaternityLeavesForAdoption = CreateObjectSet<OrdinaryPaternityLeaveForAdoption>("OrdinaryPaternityLeavesForAdoption"));
+        private ObjectSet<OrdinaryPaternityLeaveForAdoption> _ordinaryPaternityLeavesForAdoption;
+
+        public ObjectSet<StatutoryPaymentMethod> StatutoryPaymentMethods => _statutoryPaymentMethods ?? (_statutoryPaymentMethods = CreateObjectSet<StatutoryPaymentMethod>("StatutoryPaymentMethods"));
+        private ObjectSet<StatutoryPaymentMethod> _statutoryPaymentMethods;
+
+        public ObjectSet<AdditionalStatutoryPaternityPayPayment> AdditionalStatutoryPaternityPayPayments => _additionalStatutoryPaternityPayPayments ?? (_additionalStatutoryPaternityPayPayments = CreateObjectSet<AdditionalStatutoryPaternityPayPayment>("AdditionalStatutoryPaternityPayPayments"));
+        private ObjectSet<AdditionalStatutoryPaternityPayPayment> _additionalStatutoryPaternityPayPayments;
+
+        public ObjectSet<AdditionalStatutoryPaternityPayForAdoptionPayment> AdditionalStatutoryPaternityPayForAdoptionPayments => _additionalStatutoryPaternityPayForAdoptionPayments ?? (_additionalStatutoryPaternityPayForAdoptionPayments = CreateObjectSet<AdditionalStatutoryPaternityPayForAdoptionPayment>("AdditionalStatutoryPaternityPayForAdoptionPayments"));
+        private ObjectSet<AdditionalStatutoryPaternityPayForAdoptionPayment> _additionalStatutoryPaternityPayForAdoptionPayments;
+
+        public ObjectSet<OrdinaryStatutoryPaternityPayPayment> OrdinaryStatutoryPaternityPayPayments => _ordinaryStatutoryPaternityPayPayments ?? (_ordinaryStatutoryPaternityPayPayments = CreateObjectSet<OrdinaryStatutoryPaternityPayPayment>("OrdinaryStatutoryPaternityPayPayments"));
+        private ObjectSet<OrdinaryStatutoryPaternityPayPayment> _ordinaryStatutoryPaternityPayPayments;
+
+        public ObjectSet<OrdinaryStatutoryPaternityPayForAdoptionPayment> OrdinaryStatutoryPaternityPayForAdoptionPayments => _ordinaryStatutoryPaternityPayForAdoptionPayments ?? (_ordinaryStatutoryPaternityPayForAdoptionPayments = CreateObjectSet<OrdinaryStatutoryPaternityPayForAdoptionPayment>("OrdinaryStatutoryPaternityPayForAdoptionPayments"));
+        private ObjectSet<OrdinaryStatutoryPaternityPayForAdoptionPayment> _ordinaryStatutoryPaternityPayForAdoptionPayments;
+
+        public ObjectSet<AdditionalStatutoryPaternityPayPaymentDepartmentAssociation> AdditionalStatutoryPaternityPayPaymentDepartmentAssociations => _additionalStatutoryPaternityPayPaymentDepartmentAssociations ?? (_additionalStatutoryPaternityPayPaymentDepartmentAssociations = CreateObjectSet<AdditionalStatutoryPaternityPayPaymentDepartmentAssociation>("AdditionalStatutoryPaternityPayPaymentDepartmentAssociations"));
+        private ObjectSet<AdditionalStatutoryPaternityPayPaymentDepartmentAssociation> _additionalStatutoryPaternityPayPaymentDepartmentAssociations;
+
+        public ObjectSet<AdditionalStatutoryPaternityPayForAdoptionPaymentDepartmentAssociation> AdditionalStatutoryPaternityPayForAdoptionPaymentDepartmentAssociations => _additionalStatutoryPaternityPayForAdoptionPaymentDepartmentAssociations ?? (_additionalStatutoryPaternityPayForAdoptionPaymentDepartmentAssociations = CreateObjectSet<AdditionalStatutoryPaternityPayForAdoptionPaymentDepartmentAssociation>("AdditionalStatutoryPaternityPayForAdoptionPaymentDepartmentAssociations"));
+        private ObjectSet<AdditionalStatutoryPaternityPayForAdoptionPaymentDepartmentAssociation> _additionalStatutoryPaternityPayForAdoptionPaymentDepartmentAssociations;
+
+        public ObjectSet<OrdinaryStatutoryPaternityPayPaymentDepartmentAssociation> OrdinaryStatutoryPaternityPayPaymentDepartmentAssociations => _ordinaryStatutoryPaternityPayPaymentDepartmentAssociations ?? (_ordinaryStatutoryPaternityPayPaymentDepartmentAssociations = CreateObjectSet<OrdinaryStatutoryPaternityPayPaymentDepartmentAssociation>("OrdinaryStatutoryPaternityPayPaymentDepartmentAssociations"));
+        private ObjectSet<OrdinaryStatutoryPaternityPayPaymentDepartmentAssociation> _ordinaryStatutoryPaternityPayPaymentDepartmentAssociations;
+
         #endregion
 
         /// <summary>
@@ -235,6 +307,7 @@ namespace Belvovan.UK.BrightPay.Data
         public event EventHandler<ItemEventArgs<AdditionType>> DeletedAdditionType;
         public event EventHandler<ItemEventArgs<DeductionType>> AddedDeductionType;
         public event EventHandler<ItemEventArgs<DeductionType>> DeletedDeductionType;
+        public event EventHandler<ItemEventArgs<PayslipReport>> DeletingPayslipReport;
         public event EventHandler<ItemEventArgs<GatewaySubmission>> SendingGatewaySubmission;
         public event EventHandler<FinishedSendingGatewaySubmissionEventArgs> FinishedSendingGatewaySubmission;
 
@@ -291,6 +364,7 @@ namespace Belvovan.UK.BrightPay.Data
             OnAddedOrDeleted(e, AddedDailyRate, DeletedDailyRate);
             OnAddedOrDeleted(e, AddedAdditionType, DeletedAdditionType);
             OnAddedOrDeleted(e, AddedDeductionType, DeletedDeductionType);
+            OnAddedOrDeleted(e, null, DeletingPayslipReport);
         }
 
         /// <summary>

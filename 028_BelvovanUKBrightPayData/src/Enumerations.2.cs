@@ -222,6 +222,53 @@ namespace Belvovan.UK.BrightPay.Data
 		Z = 23,
 	}
 
+	/// <summary>
+	/// The circumstance part of the National Insurance table choice, numbered as the calculators'
+	/// Constants.Nic.DiscernNationalInsuranceTable reads it. Several members carry the names other
+	/// screens give the same circumstance.
+	/// </summary>
+	[DataContract, EdmEnumType(NamespaceName = "BrightPayModel", Name = "NationalInsuranceCircumstance")]
+	public enum NationalInsuranceCircumstance
+	{
+		[EnumMember, Description("None")]
+		None = 1,
+		[EnumMember, Description("None")]
+		Normal = 1,
+		[EnumMember, Description("Not liable")]
+		NotLiable = 2,
+		[EnumMember, Description("Another job with earnings at the upper earnings limit")]
+		AnotherJobWithEarningsAtUel = 3,
+		[EnumMember, Description("Apprentice under 25")]
+		ApprenticeUnder25 = 4,
+		[EnumMember, Description("Apprentice under 25")]
+		UnderUelEarningsAndApprentice = 4,
+		[EnumMember, Description("Reduced rate married woman or widow")]
+		ReducedRateMarriedWomanOrWidow = 5,
+		[EnumMember, Description("Reduced rate married woman or widow")]
+		ReducedRateFemale = 5,
+		[EnumMember, Description("Veteran")]
+		Veteran = 6
+	}
+
+	/// <summary>
+	/// The location part of the National Insurance table choice, numbered as the calculators'
+	/// Constants.Nic.DiscernNationalInsuranceTable reads it.
+	/// </summary>
+	[DataContract, EdmEnumType(NamespaceName = "BrightPayModel", Name = "NationalInsuranceLocation")]
+	public enum NationalInsuranceLocation
+	{
+		[EnumMember, Description("None")]
+		None = 0,
+		[EnumMember, Description("England, Wales or Northern Ireland")]
+		EnglishOrWelsh = 1,
+		[EnumMember, Description("Mariner")]
+		EnglishOrWelshMariner = 2,
+		[EnumMember, Description("Freeport")]
+		EnglishOrWelshFreeportForTaxYear2022to2023 = 3,
+		[EnumMember, Description("Investment zone")]
+		EnglishInvestmentZone2022 = 4
+	}
+
 	public static class NationalInsuranceTableExtensions
 	{
 		public static Belvovan.UK.Workings.NationalInsuranceTable Convert(this NationalInsuranceTable table)

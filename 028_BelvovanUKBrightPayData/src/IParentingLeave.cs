@@ -17,10 +17,9 @@ namespace Belvovan.UK.BrightPay.Data
         DateTime EndDate { get; set; }
         long StatutoryPaymentMethodId { get; set; }
         /// <summary>
-        /// The birth (or placement) date and the first day of statutory pay are read-only and
+        /// The first day of statutory pay is read-only and
         /// derived by each kind of leave.
         /// </summary>
-        DateTime BirthDate { get; }
         DateTime StatutoryPayStartDate { get; }
         IEnumerable<Day> Days { get; }
         bool IsRelevantTo(Payslip payslip);

@@ -3,8 +3,8 @@ using System;
 namespace Belvovan.UK.BrightPay.Data
 {
     /// <summary>
-    /// What an employee and its payslips share: name, works number, the National Insurance age
-    /// band and the student loan settings. A setting changed on the employee while it has an open
+    /// What an employee and its payslips share: name, works number, the National Insurance table
+    /// and what it is discerned from, and the student loan settings. A setting changed on the employee while it has an open
     /// payslip is changed on that payslip (Employee's GetOverridingUpdateInfo).
     /// </summary>
     public interface IPayslipOrEmployee : IEntityWithContext, IEntityWithDepartmentAssociations, IEntity, IEntityWithHourlyRate, IEntityWithDailyRate
@@ -16,6 +16,9 @@ namespace Belvovan.UK.BrightPay.Data
         string WorksNumber { get; }
         bool IsOpen { get; }
         NationalInsuranceAge NationalInsuranceAge { get; set; }
+        NationalInsuranceCircumstance NationalInsuranceCircumstance { get; set; }
+        NationalInsuranceLocation NationalInsuranceLocation { get; set; }
+        NationalInsuranceTable NationalInsuranceTable { get; set; }
         StudentLoanPlan StudentLoanPlan { get; set; }
         DateTime? StudentLoanStartDate { get; set; }
         DateTime? StudentLoanStopDate { get; set; }

@@ -3,10 +3,11 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Data.Entity;
 using System.Data.Entity.Core.Objects.DataClasses;
 using System.Xml.Serialization;
 using System.Linq;
-using Belvovan.Windows;
+using System.Runtime.Serialization;
 #endregion
 #pragma warning disable 1591
 

@@ -2,12 +2,12 @@ namespace Belvovan.UK.BrightPay.Data {
 	using System;
 	using System.Collections.Generic;
 	using System.Data;
+	using System.Data.Entity;
 	using System.Linq;
 	using System.ComponentModel;
 	using System.Runtime.Serialization;
 	using System.Data.Entity.Core.Objects.DataClasses;
 	using Belvovan.Utilities;
-	using Belvovan.Windows;
 	using System.Xml.Serialization;
 
 	[Serializable]

@@ -57,6 +57,48 @@ namespace Belvovan.UK.BrightPay.Data
         }
         private long _EmployeeId;
 
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public DateTime PayDate
+        {
+            get
+            {
+                return _PayDate;
+            }
+            set
+            {
+                if (_PayDate != value)
+                {
+                    ReportPropertyChanging("PayDate");
+                    _PayDate = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("PayDate");
+                }
+            }
+        }
+        private DateTime _PayDate;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public decimal NicablePay
+        {
+            get
+            {
+                return _NicablePay;
+            }
+            set
+            {
+                if (_NicablePay != value)
+                {
+                    ReportPropertyChanging("NicablePay");
+                    _NicablePay = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("NicablePay");
+                }
+            }
+        }
+        private decimal _NicablePay;
+
         #endregion
 
         #region Navigation Properties

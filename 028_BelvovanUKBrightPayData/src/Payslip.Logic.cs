@@ -55,10 +55,26 @@ namespace Belvovan.UK.BrightPay.Data
         private bool _UseAlternateCumulativeCalculation;
 
         /// <summary>
+        /// While set, Calculate does nothing, so several items can be changed before one
+        /// calculation; not stored.
+        /// </summary>
+        [XmlIgnore]
+        public bool IsCalculationDisabled { get; set; }
+
+        /// <summary>
         /// Set when the payslip is opened or closed; not stored.
         /// </summary>
         [XmlIgnore]
         public bool IsOpenStateChanged { get; set; }
+
+        /// <summary>
+        /// Department association changes are announced from the start (DepartmentAssociationAdded,
+        /// DepartmentAssociationRemoved).
+        /// </summary>
+        public Payslip()
+        {
+            ((IHasCollectionTracking)this).InitializeCollectionTracking();
+        }
 
         /// <summary>
         /// The employee's payslip for the period before this one, if any.
@@ -189,14 +205,12 @@ namespace Belvovan.UK.BrightPay.Data
                         return Belvovan.UK.Workings.MinimumWageCategory.NotEntitled;
                 }
 
-                DateTime? dateOfBirth = Employee?.DateOfBirth;
-                if (dateOfBirth == null)
+                int? age = Employee?.GetAge(Period.EndDate);
+                if (age == null)
                 {
                     return Belvovan.UK.Workings.MinimumWageCategory.NationalLivingWage;
                 }
 
-                DateTime date = Period.EndDate;
-                int age = date.Year - dateOfBirth.Value.Year - (date.DayOfYear < dateOfBirth.Value.DayOfYear ? 1 : 0);
                 return age >= 21 ? Belvovan.UK.Workings.MinimumWageCategory.NationalLivingWage
                     : age >= 18 ? Belvovan.UK.Workings.MinimumWageCategory.NationalMinimumWage_18to20
                     : Belvovan.UK.Workings.MinimumWageCategory.NationalMinimumWage_Under18;
@@ -211,6 +225,11 @@ namespace Belvovan.UK.BrightPay.Data
         /// The director's National Insurance figures to date: the summaries of the employee's closed
         /// payslips of the year up to this one, and of this one.
         /// </summary>
+        void IStatement.Calculate()
+        {
+            Calculate();
+        }
+
         private IEnumerable<PayslipNationalInsuranceTableSummary> GetSummariesToDate()
         {
             return Employee.Payslips.Where(e => e == this || (!e.IsOpen && e.Period.EndDate <= Period.EndDate)).SelectMany(e => e.NationalInsuranceTableSummaries);
@@ -255,7 +274,8 @@ namespace Belvovan.UK.BrightPay.Data
         public IEnumerable<IPayslipItem> IPayslipItems => Additions.Cast<object>().Concat(Deductions).Concat(HourlyPayments).Concat(DailyPayments).Concat(PeriodPayments)
             .Concat(PensionSchemeDeductions).Concat(SavingsSchemeTransactions).Concat(StatutorySickPayPayments).Concat(StatutoryMaternityPayPayments)
             .Concat(StatutoryPaternityPayPayments).Concat(StatutoryPaternityPayForAdoptionPayments).Concat(StatutoryAdoptionPayPayments)
-            .Concat(StatutorySharedParentalPayPayments).OfType<IPayslipItem>();
+            .Concat(StatutorySharedParentalPayPayments).Concat(OrdinaryStatutoryPaternityPayPayments).Concat(OrdinaryStatutoryPaternityPayForAdoptionPayments)
+            .Concat(AdditionalStatutoryPaternityPayPayments).Concat(AdditionalStatutoryPaternityPayForAdoptionPayments).OfType<IPayslipItem>();
 
         /// <summary>
         /// The highest order of the payslip's items of the given type (0 without any), so a new
@@ -316,12 +336,21 @@ namespace Belvovan.UK.BrightPay.Data
         /// Insurance and loan deductions from the calculators (Belvovan.UK.Workings.Calculator) on
         /// the pay each is taken from, and the net pay after every deduction.
         /// </summary>
-        public void Calculate()
+        public void Calculate(bool calculateOnlyIfRequiresUpdate = false)
         {
+            // Nothing is worked out while calculation is held off, nor, when only a payslip that
+            // requires it is to be updated, for a payslip with no unsaved change.
+            if (IsCalculationDisabled || (calculateOnlyIfRequiresUpdate && EntityState == System.Data.Entity.EntityState.Unchanged))
+            {
+                return;
+            }
+
             List<Addition> additions = Additions.ToList();
             List<Deduction> deductions = Deductions.ToList();
             decimal statutoryPay = StatutorySickPayPayments.Sum(e => e.Amount) + StatutoryMaternityPayPayments.Sum(e => e.Amount) + StatutoryPaternityPayPayments.Sum(e => e.Amount)
-                + StatutoryPaternityPayForAdoptionPayments.Sum(e => e.Amount) + StatutoryAdoptionPayPayments.Sum(e => e.Amount) + StatutorySharedParentalPayPayments.Sum(e => e.Amount);
+                + StatutoryPaternityPayForAdoptionPayments.Sum(e => e.Amount) + StatutoryAdoptionPayPayments.Sum(e => e.Amount) + StatutorySharedParentalPayPayments.Sum(e => e.Amount)
+                + OrdinaryStatutoryPaternityPayPayments.Sum(e => e.Amount) + OrdinaryStatutoryPaternityPayForAdoptionPayments.Sum(e => e.Amount)
+                + AdditionalStatutoryPaternityPayPayments.Sum(e => e.Amount) + AdditionalStatutoryPaternityPayForAdoptionPayments.Sum(e => e.Amount);
 
             BasicPay = PeriodPayments.Sum(e => e.Amount) + HourlyPayments.Sum(e => e.Amount) + DailyPayments.Sum(e => e.Amount);
             GrossPayForPercentageAdditions = BasicPay + statutoryPay;

@@ -1094,6 +1094,46 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private DateTime? _AeDeferralDate;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public NationalInsuranceCircumstance NationalInsuranceCircumstance
+        {
+            get
+            {
+                return _NationalInsuranceCircumstance;
+            }
+            set
+            {
+                if (_NationalInsuranceCircumstance != value)
+                {
+                    ReportPropertyChanging("NationalInsuranceCircumstance");
+                    _NationalInsuranceCircumstance = (NationalInsuranceCircumstance)StructuralObject.SetValidValue((int)value);
+                    ReportPropertyChanged("NationalInsuranceCircumstance");
+                }
+            }
+        }
+        private NationalInsuranceCircumstance _NationalInsuranceCircumstance;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public NationalInsuranceLocation NationalInsuranceLocation
+        {
+            get
+            {
+                return _NationalInsuranceLocation;
+            }
+            set
+            {
+                if (_NationalInsuranceLocation != value)
+                {
+                    ReportPropertyChanging("NationalInsuranceLocation");
+                    _NationalInsuranceLocation = (NationalInsuranceLocation)StructuralObject.SetValidValue((int)value);
+                    ReportPropertyChanged("NationalInsuranceLocation");
+                }
+            }
+        }
+        private NationalInsuranceLocation _NationalInsuranceLocation;
         #endregion
     }
 }

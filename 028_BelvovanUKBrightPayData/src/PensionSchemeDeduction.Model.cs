@@ -57,6 +57,48 @@ namespace Belvovan.UK.BrightPay.Data
         }
         private long? _PayslipId;
 
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public int Order
+        {
+            get
+            {
+                return _Order;
+            }
+            set
+            {
+                if (_Order != value)
+                {
+                    ReportPropertyChanging("Order");
+                    _Order = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("Order");
+                }
+            }
+        }
+        private int _Order;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public decimal Amount
+        {
+            get
+            {
+                return _Amount;
+            }
+            set
+            {
+                if (_Amount != value)
+                {
+                    ReportPropertyChanging("Amount");
+                    _Amount = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("Amount");
+                }
+            }
+        }
+        private decimal _Amount;
+
         #endregion
 
         #region Navigation Properties
@@ -90,6 +132,26 @@ namespace Belvovan.UK.BrightPay.Data
                 if (value != null)
                 {
                     ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<Payslip>("BrightPayModel.PayslipPensionSchemeDeduction", "Payslip", value);
+                }
+            }
+        }
+
+
+        [XmlIgnore]
+        [SoapIgnore]
+        [DataMemberAttribute()]
+        [EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "PensionSchemeDeductionPensionSchemeDeductionDepartmentAssociation", "PensionSchemeDeductionDepartmentAssociation")]
+        public EntityCollection<PensionSchemeDeductionDepartmentAssociation> DepartmentAssociations
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<PensionSchemeDeductionDepartmentAssociation>("BrightPayModel.PensionSchemeDeductionPensionSchemeDeductionDepartmentAssociation", "PensionSchemeDeductionDepartmentAssociation");
+            }
+            set
+            {
+                if (value != null)
+                {
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedCollection<PensionSchemeDeductionDepartmentAssociation>("BrightPayModel.PensionSchemeDeductionPensionSchemeDeductionDepartmentAssociation", "PensionSchemeDeductionDepartmentAssociation", value);
                 }
             }
         }

@@ -60,6 +60,27 @@ namespace Belvovan.UK.BrightPay.Data
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
         [DataMemberAttribute()]
+        public long? PhoneNumberTypeId
+        {
+            get
+            {
+                return _PhoneNumberTypeId;
+            }
+            set
+            {
+                if (_PhoneNumberTypeId != value)
+                {
+                    ReportPropertyChanging("PhoneNumberTypeId");
+                    _PhoneNumberTypeId = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("PhoneNumberTypeId");
+                }
+            }
+        }
+        private long? _PhoneNumberTypeId;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
         public string Number
         {
             get
@@ -111,6 +132,40 @@ namespace Belvovan.UK.BrightPay.Data
                 if (value != null)
                 {
                     ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<Employee>("BrightPayModel.EmployeesPhoneNumbers", "Employees", value);
+                }
+            }
+        }
+
+
+        [XmlIgnore]
+        [SoapIgnore]
+        [DataMemberAttribute()]
+        [EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "PhoneNumberTypesPhoneNumbers", "PhoneNumberTypes")]
+        public PhoneNumberType PhoneNumberType
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<PhoneNumberType>("BrightPayModel.PhoneNumberTypesPhoneNumbers", "PhoneNumberTypes").Value;
+            }
+            set
+            {
+                ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<PhoneNumberType>("BrightPayModel.PhoneNumberTypesPhoneNumbers", "PhoneNumberTypes").Value = value;
+            }
+        }
+
+        [BrowsableAttribute(false)]
+        [DataMemberAttribute()]
+        public EntityReference<PhoneNumberType> PhoneNumberTypeReference
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<PhoneNumberType>("BrightPayModel.PhoneNumberTypesPhoneNumbers", "PhoneNumberTypes");
+            }
+            set
+            {
+                if (value != null)
+                {
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<PhoneNumberType>("BrightPayModel.PhoneNumberTypesPhoneNumbers", "PhoneNumberTypes", value);
                 }
             }
         }

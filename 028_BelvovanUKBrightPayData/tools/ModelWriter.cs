@@ -2,7 +2,7 @@
 // (BrightPay.sql) from the attributes of the entity types in Belvovan.UK.BrightPay.Data.dll, so
 // that they always agree with the classes the attribute-based mapping loads.
 // Build and run from 028_BelvovanUKBrightPayData after "dotnet build" (then build again, so the
-// new files are embedded, and remake 011's EngineTest.bpuk14 with Entities.CreateDataFile):
+// new files are embedded, and remake 011's EngineTest.bpuk14 with Entities.CreateDataFile: tools/EngineTestFile.cs):
 //   mcs -r:bin/Debug/EntityFramework.dll -r:System.Xml.Linq.dll -r:System.Xml.dll tools/ModelWriter.cs -out:bin/Debug/ModelWriter.exe
 //   (cd bin/Debug && mono ModelWriter.exe $PWD/Belvovan.UK.BrightPay.Data.dll ../../edmxResourcesToEmbed)
 using System;

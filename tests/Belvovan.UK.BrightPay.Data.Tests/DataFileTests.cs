@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Belvovan.UK.BrightPay.Data;
@@ -119,6 +120,55 @@ namespace Belvovan.UK.BrightPay.Data.Tests
                 Assert.Equal("Monthly", payslip.PeriodType.Name);
                 Assert.Same(payslip, entities.PeriodPayments.Single().Payslip);
             }
+        }
+
+        [Fact]
+        public void PaternityLeavePutsItsPayOnTheOpenPayslip()
+        {
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd" }, new[] { new Employee { Name = "Tom", Surname = "Hayes", StartDate = new DateTime(2020, 1, 6, 0, 0, 0, DateTimeKind.Utc) } });
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Employee employee = entities.Employees.Single();
+                Period may = new Period { Type = new PeriodType { Name = "Monthly", Basis = PeriodTypeBasis.Monthly, Length = 1 }, Number = 2, StartDate = new DateTime(2025, 5, 6, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2025, 6, 5, 0, 0, 0, DateTimeKind.Utc) };
+                entities.Payslips.AddObject(new Payslip { Employee = employee, Period = may, IsOpen = true, TaxCode = "1257L", StudentLoanPlan = StudentLoanPlan.NotApplicable, PostgraduateLoanPlan = PostgraduateLoanPlan.NotApplicable });
+                OrdinaryPaternityLeave leave = new OrdinaryPaternityLeave { ExpectedBirthDate = new DateTime(2025, 5, 10, 0, 0, 0, DateTimeKind.Utc), QualifyingWeek = new DateTime(2025, 1, 19, 0, 0, 0, DateTimeKind.Utc), StartDate = new DateTime(2025, 5, 12, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2025, 5, 25, 0, 0, 0, DateTimeKind.Utc), StatutoryPaymentMethodId = 1, IsStatutoryPaySettingsLocked = true, IsUsingCalculatedAverageWeeklyEarnings = false, OverridingAverageWeeklyEarnings = 600m };
+                employee.OrdinaryPaternityLeaves.Add(leave);
+                leave.OnChanged();
+                entities.SaveChanges();
+            }
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Payslip payslip = entities.Employees.Single().GetOpenPayslip();
+                OrdinaryStatutoryPaternityPayPayment payment = payslip.OrdinaryStatutoryPaternityPayPayments.Single();
+                Assert.Equal("Two pay weeks", payment.Description);
+                Assert.Equal(payment.Amount, payslip.GrossPay);
+                Assert.Equal(374.36m, payment.Amount);
+            }
+        }
+
+        [Fact]
+        public void MidYearStartSummaryListsTheStartingAmounts()
+        {
+            Employer employer = new Employer { Name = "Example Trading Ltd" };
+            Employee employee = new Employee { Name = "Ann", Surname = "Walsh", TaxCode = "1257L", IsPeriodOneBasis = true, StartingCumulativeTaxablePay = 12000m, StartingCumulativeTax = 1234.5m };
+            employee.StartingNationalInsuranceTableSummaries.Add(new StartingNationalInsuranceTableSummary { NationalInsuranceTable = NationalInsuranceTable.A, NicablePay = 12000m, EmployeeNIContribution = 400m, TotalNIContribution = 1000m });
+
+            string html = new Belvovan.UK.BrightPay.Data.Documents.MidYearStartSummaryDocument(employer, new List<Employee> { employee }).WithDefaultTableClasses().GetHtml();
+
+            Assert.Contains("Mid Year Start Summary", html);
+            Assert.Contains("1257L w1m1", html);
+            Assert.Contains("1,234.50", html);
+            Assert.Contains("600.00", html);
+        }
+
+        [Fact]
+        public void NationalInsuranceTableIsDiscernedFromAgeCircumstanceAndLocation()
+        {
+            Employee employee = new Employee { NationalInsuranceAge = NationalInsuranceAge.AtLeast16AndUnder21, NationalInsuranceCircumstance = NationalInsuranceCircumstance.None, NationalInsuranceLocation = NationalInsuranceLocation.EnglishOrWelshMariner };
+
+            Assert.Equal(NationalInsuranceTable.Y, employee.DiscernNationalInsuranceTable());
         }
 
         [Fact]
