@@ -777,6 +777,14 @@ namespace Belvovan.IE.BrightPay.Data
         ResponseReady = 4,
         Complete = 5,
         Rejected = 6,
-        CommunicationError = 7
+        CommunicationError = 7,
+
+        // The names the auto-enrolment dialogs read the same states by.
+        None = Idle,
+        Submitted = Sending,
+        CheckingForResponse = Polling,
+        ResponseValid = Complete,
+        ResponseInvalid = Rejected,
+        Error = CommunicationError
     }
 }

@@ -128,6 +128,7 @@ namespace Belvovan.IE.BrightPay.Data
         NotSet = 6,
     }
 
+    [DataContract][EdmEnumType(NamespaceName = "BrightPayModel", Name = "AepnField")]
     public enum AepnField
     {
         [Description("Status")]

@@ -264,27 +264,27 @@ namespace Belvovan.IE.BrightPay.Data
         /// </summary>
         [EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=true)]
         [DataMemberAttribute()]
-        public Nullable<global::System.Int64> ParentPeriodId
+        public Nullable<global::System.Int64> PeriodId
         {
             get
             {
-                return _ParentPeriodId;
+                return _PeriodId;
             }
             set
             {
-                if (_ParentPeriodId != value)
+                if (_PeriodId != value)
                 {
-                    OnParentPeriodIdChanging(value);
-                    ReportPropertyChanging("ParentPeriodId");
-                    _ParentPeriodId = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("ParentPeriodId");
-                    OnParentPeriodIdChanged();
+                    OnPeriodIdChanging(value);
+                    ReportPropertyChanging("PeriodId");
+                    _PeriodId = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("PeriodId");
+                    OnPeriodIdChanged();
                 }
             }
         }
-        private Nullable<global::System.Int64> _ParentPeriodId;
-        partial void OnParentPeriodIdChanging(Nullable<global::System.Int64> value);
-        partial void OnParentPeriodIdChanged();
+        private Nullable<global::System.Int64> _PeriodId;
+        partial void OnPeriodIdChanging(Nullable<global::System.Int64> value);
+        partial void OnPeriodIdChanged();
 
         #endregion
 

@@ -120,7 +120,7 @@ namespace Belvovan.IE.BrightPay.Data
                 }
             }
         }
-        private global::System.String _Value;
+        private global::System.String _Value = string.Empty;
         partial void OnValueChanging(global::System.String value);
         partial void OnValueChanged();
 

@@ -644,7 +644,7 @@ namespace Belvovan.IE.BrightPay.Data
             return date;
         }
 
-        private static string GetSignatureHeader(HttpMethod method, Uri uri, HttpHeaders headers, HttpContent content, X509Certificate2 certificate)
+        internal static string GetSignatureHeader(HttpMethod method, Uri uri, HttpHeaders headers, HttpContent content, X509Certificate2 certificate)
         {
             // Builds the string to sign: lowercase header names, one per line, starting with the
             // request target, such as "post /paye-employers/v1/rest/...?...". Its order must match

@@ -6,7 +6,7 @@ using System.Xml;
 namespace Belvovan.Utilities.Documents
 {
     [XmlNodeName("T")]
-    public class Table : Block, IContainer
+    public partial class Table : Block, IContainer
     {
         public List<TableColumn> Columns
             = new List<TableColumn>();

@@ -7,7 +7,7 @@ namespace Belvovan.Utilities.Documents {
 
   /// <summary>Represents a cell in a table within a flow document.</summary>
   [XmlNodeName("TC")]
-  public class TableCell: BlockContainer {
+  public partial class TableCell: BlockContainer {
 
     /// <summary>Instantiates a new instance of the <see cref="TableCell"/> class.</summary>
     public TableCell() {

@@ -5,7 +5,7 @@ namespace Belvovan.Utilities.Documents {
 
   /// <summary>Represents a column in a table within a flow document.</summary>
   [XmlNodeName("TCol")]
-  public class TableColumn: XmlSerialisable {
+  public partial class TableColumn: XmlSerialisable {
 
     /// <summary>The percentage width of the table column.</summary>
     [XmlNodeName("W")]

@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.Linq;
+using Belvovan.IE.BrightPay.Data;
+using Xunit;
+
+namespace Belvovan.IE.BrightPay.Data.Tests
+{
+    public class DataFileTests : IDisposable
+    {
+        private readonly string _filePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "." + Entities.DataFileExtension);
+
+        public void Dispose()
+        {
+            File.Delete(_filePath);
+        }
+
+        [Fact]
+        public void CreatedFileIsOpenedAnEmployeeAddedAndAPayslipCalculatedAndSaved()
+        {
+            var weekly = new PeriodType { Name = "Weekly", ShortName = "Wk", PeriodTypeBasis = PeriodTypeBasis.Weekly, Length = 1, FirstWeeklyPeriodEndDate = new DateTime(2026, 1, 2, 0, 0, 0, DateTimeKind.Utc) };
+            weekly.Periods.Add(new Period { Number = 1, StartDate = new DateTime(2025, 12, 27, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2026, 1, 2, 0, 0, 0, DateTimeKind.Utc) });
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd", EmployerRegistrationNumber = "1234567T" }, new[] { weekly }, weekly.Periods.ToList());
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Assert.Equal("Example Trading Ltd", entities.Employer.Name);
+                var employer = entities.Employer;
+                employer.IsMondayWorked = employer.IsTuesdayWorked = employer.IsWednesdayWorked = employer.IsThursdayWorked = employer.IsFridayWorked = true;
+                employer.PeriodTypeId = entities.PeriodTypes.Single().Id;
+                var employee = new Employee(entities) { Name = "Ann", Surname = "Walsh", PpsNumber = "1234567T", CalculationBasis = CalculationBasis.Cumulative, AnnualPayeCredit = 4000m, AnnualPayeCutOffPoint = 44000m };
+                entities.SaveChanges();
+
+                var payslip = employee.GetOpenPayslip();
+                Assert.NotNull(payslip);
+                payslip.PeriodPayments.Add(new PeriodPayment { Amount = 1000m, IsPayeDeducted = true, IsUscDeducted = true, IsEmployeePrsiDeducted = true, IsEmployerPrsiDeducted = true });
+                payslip.Calculate();
+                entities.SaveChanges();
+            }
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                var payslip = entities.Payslips.Single();
+                Assert.Equal(1000m, payslip.GrossPay);
+                // Weekly credit 4000/52 = 76.92 and cut-off 44000/52 = 846.15: 20% of 846.15 plus
+                // 40% of 153.85, less the credit.
+                Assert.Equal(153.85m, payslip.Paye);
+                Assert.Equal(1, payslip.InsurableWeeks);
+                Assert.True(payslip.EmployeePrsi > 0m && payslip.Usc > 0m);
+                Assert.Equal(payslip.GrossPay - payslip.Paye - payslip.Usc - payslip.EmployeePrsi, payslip.NetPay);
+            }
+        }
+
+        [Fact]
+        public void AStartDateMovedPastThePeriodMovesTheOpenPayslipToTheFirstPeriodOfTheEmployment()
+        {
+            var weekly = new PeriodType { Name = "Weekly", ShortName = "Wk", PeriodTypeBasis = PeriodTypeBasis.Weekly, Length = 1, FirstWeeklyPeriodEndDate = new DateTime(2026, 1, 2, 0, 0, 0, DateTimeKind.Utc) };
+            weekly.Periods.Add(new Period { Number = 1, StartDate = new DateTime(2025, 12, 27, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2026, 1, 2, 0, 0, 0, DateTimeKind.Utc) });
+            weekly.Periods.Add(new Period { Number = 2, StartDate = new DateTime(2026, 1, 3, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2026, 1, 9, 0, 0, 0, DateTimeKind.Utc) });
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd", EmployerRegistrationNumber = "1234567T" }, new[] { weekly }, weekly.Periods.ToList());
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                entities.Employer.PeriodTypeId = entities.PeriodTypes.Single().Id;
+                var employee = new Employee(entities) { Name = "Tom", Surname = "Hayes" };
+                entities.SaveChanges();
+                Assert.Equal(1, employee.GetOpenPayslip().Period.Number);
+
+                employee.StartDate = new DateTime(2026, 1, 5, 0, 0, 0, DateTimeKind.Utc);
+                entities.SaveChanges();
+                Assert.Equal(2, employee.GetOpenPayslip().Period.Number);
+                Assert.Equal(2, entities.Payslips.Single().Period.Number);
+            }
+        }
+    }
+}
