@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Belvovan.IE.BrightPay.Data;
+using Belvovan.IE.BrightPay.Data.Reporting;
 
 namespace Belvovan.IE.BrightPay.UI.Analysis
 {

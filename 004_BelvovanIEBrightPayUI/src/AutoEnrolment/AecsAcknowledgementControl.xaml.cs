@@ -10,6 +10,7 @@ using Belvovan.Utilities;
 using Belvovan.Utilities.Documents;
 using Belvovan.Windows;
 using Belvovan.Windows.Documents;
+using Belvovan.IE.BrightPay.UI.PayeMod;
 
 namespace Belvovan.IE.BrightPay.UI.AutoEnrolment
 {
@@ -123,7 +124,7 @@ namespace Belvovan.IE.BrightPay.UI.AutoEnrolment
 			this.FindWindow<MainWindow>().RegisterChildWindow(document.GetPrintDocument()
 				                                                          .PrintPreview(this.Dispatcher,
 				                                                                        new DocumentInfo(new Data.DocumentSettings("AECS Acknowledgement JSON"),
-				                                                                                         settingsOptions: Entities.Employer.GetClientRecipientOptions())
+				                                                                                         recipientOptions: Entities.Employer.GetClientRecipientOptions())
 				                                                                        {
 					                                                                        Title = $"{Entities.Employer.Name} - AECS Acknowledgement JSON - {period.Type.Name} {period.Number}",
 					                                                                        ExportPath = BrightPay.UI.App.GetExportPath(Entities.FilePath,

@@ -8,6 +8,7 @@ using Belvovan.IE.BrightPay.Data.Documents;
 using Belvovan.Utilities.Documents;
 using Belvovan.Windows;
 using Belvovan.Windows.Documents;
+using Belvovan.IE.BrightPay.UI.PayeMod;
 using ExecutedRoutedEventArgs = System.Windows.Input.ExecutedRoutedEventArgs;
 
 namespace Belvovan.IE.BrightPay.UI.AutoEnrolment;

@@ -19,6 +19,7 @@ using Belvovan.Utilities;
 using Belvovan.Utilities.Documents;
 using Belvovan.Windows;
 using Belvovan.Windows.Documents;
+using Belvovan.IE.BrightPay.UI.PayeMod;
 
 namespace Belvovan.IE.BrightPay.UI.AutoEnrolment;
 
@@ -323,7 +324,7 @@ public partial class AecsResponseControl
                         .GetPrintDocument()
                         .PrintPreview(Dispatcher, new DocumentInfo(
                             new DocumentSettings("AECS Response Summary"),
-                            recipients: Entities.Employer.GetClientRecipientOptions())
+                            recipientOptions: Entities.Employer.GetClientRecipientOptions())
                         {
                             Title = $"{Entities.Employer.Name} - AECS Response Summary - {period.Type.Name} {period.Number}",
                             ExportPath = App.GetExportPath(
@@ -348,7 +349,7 @@ public partial class AecsResponseControl
                             .GetPrintDocument()
                             .PrintPreview(Dispatcher, new DocumentInfo(
                                 new DocumentSettings("AECS Response JSON"),
-                                recipients: Entities.Employer.GetClientRecipientOptions())
+                                recipientOptions: Entities.Employer.GetClientRecipientOptions())
                             {
                                 Title = $"{Entities.Employer.Name} - AECS Response JSON - {period.Type.Name} {period.Number}",
                                 ExportPath = App.GetExportPath(

@@ -11,6 +11,7 @@ using Belvovan.Utilities;
 using Belvovan.Utilities.Documents;
 using Belvovan.Windows;
 using Belvovan.Windows.Documents;
+using Belvovan.IE.BrightPay.UI.PayeMod;
 
 #endregion
 

@@ -30,7 +30,7 @@ namespace Belvovan.IE.BrightPay.UI.Employees
             DataContext = employee;
 
             // If there's an open Payslip, use that, else if there's a closed Payslip, use that, else just use the Employee
-            PayslipOrEmployee = employee.GetOpenPayslip() ?? employee.GetMostRecentlyClosedPayslip() ?? employee;
+            PayslipOrEmployee = employee.GetOpenPayslip() ?? employee.GetMostRecentlyClosedPayslip() ?? (Data.IPayslipOrEmployee)employee;
 
             // Generate all our UI elements.
             InitializeComponent();

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Belvovan.IE.BrightPay.Data;
+using Belvovan.Windows.Documents;
 using Utilities = Belvovan.Utilities.Documents;
 
 namespace Belvovan.IE.BrightPay.UI.PayeMod
@@ -22,7 +23,7 @@ namespace Belvovan.IE.BrightPay.UI.PayeMod
             // built.
             _documentViewer.Document = null;
 
-            if (!(args.NewValue is Utilities.FlowDocument document))
+            if (!(args.NewValue is Utilities.Documents.FlowDocument document))
             {
                 return;
             }

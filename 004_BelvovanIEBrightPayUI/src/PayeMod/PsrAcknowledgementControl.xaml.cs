@@ -7,8 +7,6 @@ using System.Windows.Input;
 using Microsoft.Win32;
 using Belvovan.IE.BrightPay.Data;
 using Belvovan.IE.BrightPay.Data.Documents;
-using Belvovan.IE.BrightPay.Extensions;
-using Belvovan.Linq;
 using Belvovan.Utilities;
 using Belvovan.Utilities.Documents;
 using Belvovan.Windows;

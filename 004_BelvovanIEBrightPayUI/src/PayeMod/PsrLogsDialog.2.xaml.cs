@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using Belvovan.IE.BrightPay.Controls;
 using Belvovan.IE.BrightPay.Data;
-using Belvovan.Linq;
 using Belvovan.Windows.Controls;
 
 namespace Belvovan.IE.BrightPay.UI.PayeMod

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using Belvovan.IE.BrightPay.Core;
 using Belvovan.IE.BrightPay.Data;
 using Belvovan.IE.BrightPay.Data.Annotations;
 using Belvovan.Windows;

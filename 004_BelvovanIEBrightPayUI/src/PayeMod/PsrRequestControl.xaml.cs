@@ -9,8 +9,6 @@ using Microsoft.Win32;
 using Belvovan.IE.BrightPay.Controls;
 using Belvovan.IE.BrightPay.Data;
 using Belvovan.IE.BrightPay.Data.Documents;
-using Belvovan.IE.BrightPay.Extensions;
-using Belvovan.Linq;
 using Belvovan.Utilities;
 using Belvovan.Utilities.Documents;
 using Belvovan.Windows;

@@ -13,7 +13,7 @@ using System.Data.OleDb;
 using Belvovan.Utilities;
 using Belvovan.Windows;
 using Belvovan.IE.BrightPay.Data;
-using Belvovan.IE.BrightPay.UI.Common;
+using PeriodTypeBasis = Belvovan.IE.BrightPay.Data.PeriodTypeBasis;
 
 namespace Belvovan.IE.BrightPay.UI.Payroll
 {

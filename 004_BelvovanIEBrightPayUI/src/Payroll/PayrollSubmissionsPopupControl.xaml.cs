@@ -6,10 +6,10 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using Belvovan.IE.BrightPay.Controls;
+using Window = System.Windows.Window;
 using Belvovan.IE.BrightPay.Data;
 using Belvovan.IE.BrightPay.UI.PayeMod;
 using Belvovan.IE.BrightPay.UI.AutoEnrolment;
-using Belvovan.IE.BrightPay.UI.Properties;
 using Belvovan.Windows;
 
 namespace Belvovan.IE.BrightPay.UI.Payroll
@@ -200,9 +200,9 @@ namespace Belvovan.IE.BrightPay.UI.Payroll
                 return;
             }
 
-            // A boolean true parameter opens the log in CheckOutstanding mode. Any other
-            // parameter, including none from the buttons, opens it in Standard mode.
-            var window = new PsrLogsDialog(Period, args.Parameter is bool && (bool) args.Parameter ? PsrLogsDialogBehaviour.CheckOutstanding : PsrLogsDialogBehaviour.Standard);
+            // A boolean true parameter opens the log on the latest response. Any other
+            // parameter, including none from the buttons, opens it with no auto-selection.
+            var window = new PsrLogsDialog(Period, args.Parameter is bool && (bool) args.Parameter ? PsrLogsDialogBehaviour.AutoSelectLatestResponseWithRejection : PsrLogsDialogBehaviour.None);
             window.Owner = Window.GetWindow(this);
             window.ShowDialog();
         }
@@ -326,7 +326,7 @@ namespace Belvovan.IE.BrightPay.UI.Payroll
 
             // A boolean true parameter selects CheckOutstanding mode. Anything else gives Standard
             // mode.
-            var window = new AecsLogsDialog(Period, args.Parameter is bool && (bool) args.Parameter ? AecsLogsDialogBehaviour.CheckOutstanding : AecsLogsDialogBehaviour.Standard);
+            var window = new AecsLogsDialog(Period, args.Parameter is bool && (bool) args.Parameter ? AecsLogsDialogBehaviour.AutoSelectLatestResponseWithRejection : AecsLogsDialogBehaviour.None);
             window.Owner = Window.GetWindow(this);
             window.ShowDialog();
         }

@@ -13,7 +13,6 @@ using System.Data.OleDb;
 using Belvovan.Windows;
 using Belvovan.Utilities;
 using Belvovan.IE.BrightPay.Data;
-using Belvovan.IE.BrightPay.UI.Common;
 
 namespace Belvovan.IE.BrightPay.UI.Payroll
 {

@@ -83,7 +83,7 @@ namespace Belvovan.IE.BrightPay.UI.Revenue
 
                 // Adjusts the print ticket before the template's orientation is applied, so the
                 // orientation setting is not overwritten.
-                PrintQueueUtilities.FixPrintTicket(dlg);
+                dlg.FixPrintTicket();
 
                 // Throws if no template is selected; the combo box defaults to index 0 once its
                 // items are set on load.

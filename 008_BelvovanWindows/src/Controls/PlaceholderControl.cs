@@ -8,7 +8,7 @@ namespace Belvovan.Windows.Controls
     /// Holds the place (and shows its content) until the control of type ForType is created to
     /// take it.
     /// </summary>
-    public class PlaceholderControl : ContentControl
+    public class PlaceholderControl : Grid
     {
         public static readonly DependencyProperty ForTypeProperty = DependencyProperty.Register(nameof(ForType), typeof(Type), typeof(PlaceholderControl), null);
 

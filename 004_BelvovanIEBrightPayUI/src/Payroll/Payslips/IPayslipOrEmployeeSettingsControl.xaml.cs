@@ -6,8 +6,10 @@ using System.Windows.Input;
 using Belvovan.Windows;
 using Belvovan.Windows.Controls;
 using Belvovan.IE.BrightPay.Controls;
+using Window = System.Windows.Window;
 using Belvovan.IE.BrightPay.Data;
 using Belvovan.IE.Workings;
+using CalculationBasis = Belvovan.IE.BrightPay.Data.CalculationBasis;
 namespace Belvovan.IE.BrightPay.UI.Payroll.Payslips
 {
     public partial class IPayslipOrEmployeeSettingsControl : Belvovan.IE.BrightPay.Controls.UserControl

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using Belvovan.IE.BrightPay.Data;
-using Belvovan.IE.BrightPay.Utility;
 using Belvovan.IE.BrightPay.UI.PayeMod;
 
 namespace Belvovan.IE.BrightPay.UI.Payroll.Payslips
