@@ -61,7 +61,7 @@ public partial class TaxPeriodTimelineButton : TimelineButton
     {
         // The click has already toggled the button. Refreshing the multibinding makes IsChecked
         // show the source state again when navigation is refused.
-        BindingOperations.GetMultiBindingExpression(this, ToggleButton.IsCheckedProperty).UpdateTarget();
+        BindingOperations.GetMultiBindingExpression(this, ToggleButton.IsCheckedProperty)?.UpdateTarget();
         args.Navigator.Prevented -= Navigator_Prevented;
         args.Navigator.Completed -= Navigator_Completed;
     }

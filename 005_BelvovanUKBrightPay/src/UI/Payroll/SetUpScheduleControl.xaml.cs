@@ -10,6 +10,7 @@ using Belvovan.UK.Workings;
 using Belvovan.Utilities;
 using Belvovan.Windows;
 using Belvovan.Windows.Validation;
+using PeriodType = Belvovan.UK.BrightPay.Data.PeriodType;
 
 namespace Belvovan.UK.BrightPay.UI.Payroll
 {
