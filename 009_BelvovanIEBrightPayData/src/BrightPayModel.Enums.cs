@@ -16,6 +16,10 @@ namespace Belvovan.IE.BrightPay.Data
         WeekOne = 2,
         [EnumMember][Description("Emergency")]
         Emergency = 3,
+        [EnumMember][Description("Previous year")]
+        PreviousYear = 4,
+        [EnumMember][Description("Current year")]
+        CurrentYear = 5,
     }
 
     [DataContract][EdmEnumType(NamespaceName = "BrightPayModel", Name = "AscCalculationMethod")]

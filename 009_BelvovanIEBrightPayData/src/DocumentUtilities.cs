@@ -26,6 +26,18 @@ namespace Belvovan.IE.BrightPay.Data
         }
 
         /// <summary>
+        /// Puts a header before everything else in the document (block 0, which a caller can take
+        /// off again with RemoveAt(0)): the label in white on the colour, taking labelWidth of the
+        /// width, and beside it the title paragraph with the subtitle on its own line.
+        /// </summary>
+        public static void AddTitleHeader(this FlowDocument document, string label, string colour, string title, string subtitle, double labelWidth = 0.15)
+        {
+            document.Insert(0, new Table(new[] { new TableColumn(labelWidth), new TableColumn(1 - labelWidth) },
+                    new[] { new TableRow(new TableCell(new Paragraph(label).WithClass("h1").WithStyles("color:#ffffff;text-align:center;font-weight:bold;line-height:68;")).WithStyles("background-color:" + colour + ";"), new TableCell(GetTitleParagraph(title, subtitle, true, false).WithStyles("margin:0 0 0 20"))) })
+                .WithStyles("margin:0 0 40 0;"));
+        }
+
+        /// <summary>
         /// Sets the heading and text classes: "h1" (with "h1-sub"), "h2", "h3" and "lead".
         /// </summary>
         public static FlowDocument WithDefaultClasses(this FlowDocument document)

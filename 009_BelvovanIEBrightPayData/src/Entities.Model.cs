@@ -186,6 +186,18 @@ namespace Belvovan.IE.BrightPay.Data
         public Employer Employer => _employer ?? (_employer = Employers.FirstOrDefault());
 
         /// <summary>
+        /// True when two employments share a PPS number and employment id (ignoring case), which
+        /// Revenue cannot tell apart.
+        /// </summary>
+        public bool HasDuplicateEmployments()
+        {
+            return Employees.ToList()
+                .Where(e => !string.IsNullOrEmpty(e.PpsNumber))
+                .GroupBy(e => (e.PpsNumber.ToUpperInvariant(), (e.EmploymentId ?? string.Empty).ToUpperInvariant()))
+                .Any(e => e.Count() > 1);
+        }
+
+        /// <summary>
         /// Set while an import writes into the context, so change handlers that recalculate skip
         /// their work.
         /// </summary>

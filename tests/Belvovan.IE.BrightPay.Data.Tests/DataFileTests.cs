@@ -72,5 +72,31 @@ namespace Belvovan.IE.BrightPay.Data.Tests
                 Assert.Equal(2, entities.Payslips.Single().Period.Number);
             }
         }
+
+        [Fact]
+        public void ANewMonthlyPeriodTypeGetsAPeriodForEachMonthEndingOnItsRule()
+        {
+            var weekly = new PeriodType { Name = "Weekly", ShortName = "Wk", PeriodTypeBasis = PeriodTypeBasis.Weekly, Length = 1, FirstWeeklyPeriodEndDate = new DateTime(2026, 1, 2, 0, 0, 0, DateTimeKind.Utc) };
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd", EmployerRegistrationNumber = "1234567T" }, new[] { weekly });
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                // Periods end on the last Friday of each month and are paid that day.
+                new PeriodType { Name = "Monthly", ShortName = "Mth", PeriodTypeBasis = PeriodTypeBasis.Monthly, Length = 1, FirstMonthlyPeriodEndDateRule = MonthlyPeriodEndDateRule.Relative_Friday_End_0, FirstMonthlyPeriodEndDateMonth = 1, FirstMonthlyPeriodEndDateYear = 2026, PayDateOffsetRule = PayDateOffsetRule.NoOffset }
+                    .CreatePeriods(entities);
+                entities.SaveChanges();
+            }
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                var periods = entities.Periods.Where(e => e.Type.Name == "Monthly").OrderBy(e => e.Number).ToList();
+                Assert.Equal(12, periods.Count);
+                Assert.Equal(new DateTime(2025, 12, 27), periods[0].StartDate);
+                Assert.Equal(new DateTime(2026, 1, 30), periods[0].EndDate);
+                Assert.Equal(new DateTime(2026, 1, 31), periods[1].StartDate);
+                Assert.Equal(new DateTime(2026, 2, 27), periods[1].EndDate);
+                Assert.Equal(new DateTime(2026, 12, 25), periods[11].EndDate);
+            }
+        }
     }
 }

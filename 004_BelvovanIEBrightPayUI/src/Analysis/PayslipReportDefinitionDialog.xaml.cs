@@ -270,7 +270,7 @@ namespace Belvovan.IE.BrightPay.UI.Analysis
             Title = (isNewReport ? "Create New Report" : "Edit Report");
 
             // Initial period types
-            foreach (var periodType in Entities.Periods.Where(e => e.NumberOfClosedPayslips > 0).Select(e => e.Type).Distinct().OrderBy(e => e.Id))
+            foreach (var periodType in Entities.Periods.AsEnumerable().Where(e => e.NumberOfClosedPayslips > 0).Select(e => e.Type).Distinct().OrderBy(e => e.Id))
                 PeriodTypes.Add(periodType);
             // Tax periods are listed after the pay period types, with fixed ids 1, 2 and 3 that
             // PopulatePeriods and UpdateEmployeesView switch on.
@@ -347,19 +347,19 @@ namespace Belvovan.IE.BrightPay.UI.Analysis
             {
                 // Only periods with closed payslips are offered, ordered by number, so
                 // GuessPeriodNumbers picks the latest closed one.
-                foreach (var period in Entities.Periods.Where(e => e.PeriodTypeId == Report.PeriodTypeId.Value && e.NumberOfClosedPayslips > 0).OrderBy(e => e.Number))
+                foreach (var period in Entities.Periods.AsEnumerable().Where(e => e.PeriodTypeId == Report.PeriodTypeId.Value && e.NumberOfClosedPayslips > 0).OrderBy(e => e.Number))
                     Periods.Add(period);
             }
             else if (Report.RevenuePeriodTypeId.HasValue)
             {
                 if (Report.RevenuePeriodTypeId == 1)
                 {
-                    foreach (var revenueWeekNumber in Entities.Payslips.Where(e => !e.IsOpen).Select(e => e.RevenueWeekNumber).Distinct().OrderBy(e => e))
+                    foreach (var revenueWeekNumber in Entities.Payslips.Where(e => !e.IsOpen).Select(e => e.TaxWeekNumber).Distinct().OrderBy(e => e))
                         Periods.Add(Entities.RevenueWeeks.First(e => e.Number == revenueWeekNumber));
                 }
                 else if (Report.RevenuePeriodTypeId == 2)
                 {
-                    foreach (var revenueMonthNumber in Entities.Payslips.Where(e => !e.IsOpen).Select(e => e.RevenueMonthNumber).Distinct().OrderBy(e => e))
+                    foreach (var revenueMonthNumber in Entities.Payslips.Where(e => !e.IsOpen).Select(e => e.TaxMonthNumber).Distinct().OrderBy(e => e))
                         Periods.Add(Entities.RevenueMonths.First(e => e.Number == revenueMonthNumber));
                 }
                 else if (Report.RevenuePeriodTypeId == 3)
@@ -393,9 +393,9 @@ namespace Belvovan.IE.BrightPay.UI.Analysis
             else if (Report.RevenuePeriodTypeId.HasValue)
             {
                 if (Report.RevenuePeriodTypeId == 1)
-                    _employeeIdsByPeriod = Entities.Payslips.Where(e => !e.IsOpen && e.RevenueWeekNumber >= Report.FromPeriodNumber && e.RevenueWeekNumber <= Report.ToPeriodNumber).Select(e => e.Employee.Id).Distinct().ToList();
+                    _employeeIdsByPeriod = Entities.Payslips.Where(e => !e.IsOpen && e.TaxWeekNumber >= Report.FromPeriodNumber && e.TaxWeekNumber <= Report.ToPeriodNumber).Select(e => e.Employee.Id).Distinct().ToList();
                 else if (Report.RevenuePeriodTypeId == 2)
-                    _employeeIdsByPeriod = Entities.Payslips.Where(e => !e.IsOpen && e.RevenueMonthNumber >= Report.FromPeriodNumber && e.RevenueMonthNumber <= Report.ToPeriodNumber).Select(e => e.Employee.Id).Distinct().ToList();
+                    _employeeIdsByPeriod = Entities.Payslips.Where(e => !e.IsOpen && e.TaxMonthNumber >= Report.FromPeriodNumber && e.TaxMonthNumber <= Report.ToPeriodNumber).Select(e => e.Employee.Id).Distinct().ToList();
                 else if (Report.RevenuePeriodTypeId == 3)
                     _employeeIdsByPeriod = Entities.Payslips.Where(e => !e.IsOpen).Select(e => e.Employee.Id).Distinct().ToList();
             }

@@ -16,17 +16,17 @@ namespace Belvovan.IE.BrightPay.UI.AutoEnrolment
 			try
 			{
 				Payslip payslip = (Payslip)value;
-				if (payslip.AecsStatus == AecsStatus.NotSubmitted)
+				if (payslip.AecsStatus == AecsStatus.NotSent)
 				{
 					return "Not yet sent to NAERSA";
 				}
 
-				if (payslip.AecsStatus == AecsStatus.Correction)
+				if (payslip.AecsStatus == AecsStatus.CorrectionNotSent)
 				{
 					return "Correction not yet sent to NAERSA";
 				}
 
-				if (payslip.AecsStatus == AecsStatus.ReSubmitted)
+				if (payslip.AecsStatus == AecsStatus.Rejected)
 				{
 					// Only a rejection from the latest sent non-deletion schedule counts; with
 					// none, the general sent wording below is used.

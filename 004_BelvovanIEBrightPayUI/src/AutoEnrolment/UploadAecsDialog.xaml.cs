@@ -113,8 +113,8 @@ namespace Belvovan.IE.BrightPay.UI.AutoEnrolment
 				_payslipSelectionListControl.IsAutoSelect = true;
 				// Open, unenrolled and pre-paying payslips are left out, and already submitted
 				// ones only appear when a correction is forced.
-				payslips = _aecs.Period.Payslips.Where(e => !e.IsOpen && e.AeEnrolmentStatus == AeEnrolmentStatus.Enrolled && e.PrePayingPeriodNumber == null &&
-				                                            (IsForceCorrection || e.AecsStatus != AecsStatus.Submitted));
+				payslips = _aecs.Period.Payslips.Where(e => !e.IsOpen && e.AeEnrolmentStatus == AeEnrolmentStatus.Active && e.PrePayingPeriodNumber == null &&
+				                                            (IsForceCorrection || e.AecsStatus != AecsStatus.Accepted));
 			}
 
 			foreach (Payslip payslip in payslips)

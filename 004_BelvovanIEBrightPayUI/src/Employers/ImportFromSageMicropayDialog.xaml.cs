@@ -412,7 +412,7 @@ namespace Belvovan.IE.BrightPay.UI.Employers
                                     // fallback id 1 set above.
                                     if (basis == 3)
                                     {
-                                        employee.Import_IsPayeExclusionOrder = true;
+                                        employee.Import_HasPayeExclusionOrder = true;
                                     }
 
                                     // These five attributes are required. A missing one makes
@@ -586,7 +586,7 @@ namespace Belvovan.IE.BrightPay.UI.Employers
                     {
                         employee.EmailAddresses.Add(new EmailAddress
                         {
-                            EmailAddressTypeId = 1,
+                            Type = "Work",
                             Value = emailAddress,
                             IsPrimary = true
                         });
@@ -597,7 +597,7 @@ namespace Belvovan.IE.BrightPay.UI.Employers
                     {
                         employee.PhoneNumbers.Add(new PhoneNumber
                         {
-                            PhoneNumberTypeId = 1,
+                            Type = "Home",
                             Value = phoneNumber,
                             IsPrimary = true
                         });
@@ -608,7 +608,7 @@ namespace Belvovan.IE.BrightPay.UI.Employers
                     {
                         employee.PhoneNumbers.Add(new PhoneNumber
                         {
-                            PhoneNumberTypeId = 2,
+                            Type = "Mobile",
                             Value = mobilePhoneNumber,
                             IsPrimary = phoneNumber is null
                         });
@@ -704,7 +704,7 @@ namespace Belvovan.IE.BrightPay.UI.Employers
                 employee.PaymentBankSortCode = row["BANK_CODE"] as string;
                 employee.PaymentBankAccountNumber = row["AC_CODE"] as string;
                 employee.PaymentBankAccountName = row["AC_NAME"] as string;
-                employee.Import_IsExemptFromPaye = row["TAX_EXEMPT"] as string == "Y";
+                employee.Import_HasPayeExclusionOrder |= row["TAX_EXEMPT"] as string == "Y";
                 employee.Import_IsExemptFromUsc = row["USC_EXEMPT"] as string == "Y";
                 employee.AnnualPayeCredit = ReadDecimal(row, "YEARLY_TCR");
                 employee.AnnualPayeCutOffPoint = ReadDecimal(row, "TAX_CTOFF1");
@@ -755,7 +755,7 @@ namespace Belvovan.IE.BrightPay.UI.Employers
             // only after all rows are merged.
             foreach (Employee employee in employees)
             {
-                employee.OnImport();
+                employee.OnImportFromExternalSource();
             }
 
             return true;

@@ -58,9 +58,9 @@ namespace Belvovan.IE.BrightPay.UI.PayeMod
             // An accepted PSR of the same kind is reopened so its request can be viewed. If none
             // exists, a new one is built for the period.
             if (!isDeletion)
-                psr = period.Psrs.FirstOrDefault(e => e.RosStatus == RosStatus.Accepted && !e.IsDeletion) ?? Psr.CreatePsr(period);
+                psr = period.Psrs.FirstOrDefault(e => e.RosStatus == RosStatus.Completed && !e.IsDeletion) ?? Psr.CreatePsr(period);
             else
-                psr = period.Psrs.FirstOrDefault(e => e.RosStatus == RosStatus.Accepted && e.IsDeletion) ?? Psr.CreateDeletionPsr(period);
+                psr = period.Psrs.FirstOrDefault(e => e.RosStatus == RosStatus.Completed && e.IsDeletion) ?? Psr.CreateDeletionPsr(period);
 
             DataContext = new RosSubmission(SynchronizationContext.Current, psr);
 
@@ -94,7 +94,7 @@ namespace Belvovan.IE.BrightPay.UI.PayeMod
             Psr psr = (Psr)Submission.Source;
 
             // An accepted PSR skips payslip selection and opens on the request page.
-            if (psr.RosStatus == RosStatus.Accepted)
+            if (psr.RosStatus == RosStatus.Completed)
             {
                 _psrRequestControl.DataContext = psr;
                 Step = 1;
@@ -116,11 +116,11 @@ namespace Belvovan.IE.BrightPay.UI.PayeMod
                         .Where(e =>
                         {
                             // Only closed payslips that are not pre-paying qualify. Those whose
-                            // PSR is already Closed are left out unless a correction is being
+                            // PSR is already Accepted are left out unless a correction is being
                             // forced.
                             return !e.IsOpen
                                 && !e.PrePayingPeriodNumber.HasValue
-                                && (IsForceCorrection || e.PsrStatus != PsrStatus.Closed);
+                                && (IsForceCorrection || e.PsrStatus != PsrStatus.Accepted);
                         });
                 }
 
@@ -143,10 +143,10 @@ namespace Belvovan.IE.BrightPay.UI.PayeMod
             if (Submission != null && Submission.Status == RosSubmissionStatus.Sending)
                 Submission.Cancel();
 
-            // Anything other than None means the submission reached Revenue, so the edits made
+            // Anything other than NotSent means the submission reached Revenue, so the edits made
             // here must be kept. A new PSR that was never sent is thrown away along with its
             // edits.
-            if (Submission.Source.RosStatus == RosStatus.None)
+            if (Submission.Source.RosStatus == RosStatus.NotSent)
             {
                 // Abandon changes: they are only saved if the submission is accepted later
                 Entities.RevertAllChanges();
@@ -256,9 +256,9 @@ namespace Belvovan.IE.BrightPay.UI.PayeMod
             // The overlay stays up to show the status when a response is still pending, the
             // connection failed, or Revenue has recorded a status. Otherwise the user goes
             // straight back to the request page.
-            IsOverlayVisible = Submission.Status == RosSubmissionStatus.Receiving || Submission.Status == RosSubmissionStatus.RejectedConnection || Submission.Source.RosStatus != RosStatus.None;
+            IsOverlayVisible = Submission.Status == RosSubmissionStatus.Sending || Submission.Status == RosSubmissionStatus.CommunicationError || Submission.Source.RosStatus != RosStatus.NotSent;
 
-            if (Submission.Status == RosSubmissionStatus.Success)
+            if (Submission.Status == RosSubmissionStatus.Accepted)
                 NavigationCommands.NextPage.Execute(null, this);
         }
 

@@ -248,7 +248,7 @@ namespace Belvovan.IE.BrightPay.UI.Payroll
             bool isAllEmployees = (Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift)) && (Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl));
 
             // select which employee(s) to mark as done
-            var individualSelectionDialog = new GenericPayslipSelectionListDialog(Period.Payslips.Where(e => !e.IsOpen && e.AeEnrolmentStatus == AeEnrolmentStatus.Enrolled && e.AecsStatus != AecsStatus.Accepted))
+            var individualSelectionDialog = new GenericPayslipSelectionListDialog(Period.Payslips.Where(e => !e.IsOpen && e.AeEnrolmentStatus == AeEnrolmentStatus.Active && e.AecsStatus != AecsStatus.Accepted))
             {
                 Instructions = "Select the employees for whom you wish to mark the AECS as having already been submitted" + (isAllEmployees ? " FOR ALL PAY PERIODS" : null) + ".",
                 IsAutoSelectAll = false
@@ -314,7 +314,7 @@ namespace Belvovan.IE.BrightPay.UI.Payroll
             args.Handled = true;
 
             // Shows a message instead of the log dialog until the first AECS exists.
-            if (!Entities.Aecss.Any())
+            if (!Entities.Aecses.Any())
             {
                 var informationDialog = new MessageDialog { Title = "BrightPay 2026" };
                 informationDialog.Message = "AECS submission logs will be available after you have sent your first AECS.";

@@ -63,7 +63,7 @@ namespace Belvovan.IE.BrightPay.UI.Revenue
             // The first P30 alone sets the period type, and the text is its description with "ly"
             // appended. Every P30 passed in is assumed to share that type. First throws if the
             // sequence is empty, so at least one P30 is required.
-            PeriodTypeRun.Text = P30s.First().PeriodType.GetDescription() + "ly";
+            PeriodTypeRun.Text = ((P30PeriodType)P30s.First().PeriodType).GetDescription() + "ly";
 
             //Data
             EmployerNameRun.Text = Employer.Name;

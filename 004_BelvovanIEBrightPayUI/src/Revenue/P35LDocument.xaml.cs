@@ -97,7 +97,7 @@ namespace Belvovan.IE.BrightPay.UI.Revenue
 				// shown as they are.
 				AddField(tableRowGroup, "Taxable pay", "€" + (last != null ? last.CumulativePayeablePay - payslipOrEmployee.PreviousEmploymentPayeablePay : employee.StartingCumulativePayeablePay).ToString("N02"));
 				AddField(tableRowGroup, "Total tax deducted", "€" + (last != null ? last.CumulativePaye - payslipOrEmployee.PreviousEmploymentPaye : employee.StartingCumulativePaye).ToString("N02"));
-				AddField(tableRowGroup, "Exclusion order", payslipOrEmployee.IsPayeExclusionOrder ? "Yes" : "No");
+				AddField(tableRowGroup, "Exclusion order", payslipOrEmployee.HasPayeExclusionOrder ? "Yes" : "No");
 				AddField(tableRowGroup, "Total pay for USC purposes", "€" + (last != null ? last.CumulativeUscablePay - payslipOrEmployee.PreviousEmploymentUscablePay : employee.StartingCumulativeUscablePay).ToString("N02"));
 				AddField(tableRowGroup, "Total USC deducted", "€" + (last != null ? last.CumulativeUsc - payslipOrEmployee.PreviousEmploymentUsc : employee.StartingCumulativeUsc).ToString("N02"));
 				// Employee PRSI and total PRSI are not reduced by previous employment, unlike
@@ -114,7 +114,7 @@ namespace Belvovan.IE.BrightPay.UI.Revenue
 				AddField(tableRowGroup, "4th PRSI class", prsiClasses.Length > 3 ? prsiClasses[3].Name + " (" + prsiClasses[3].NumberOfWeeks + " weeks)" : "–");
 				// Medical insurance and share-based remuneration are summed over all closed
 				// payslips plus the starting amount, not taken from the last payslip.
-				AddField(tableRowGroup, "Medical insurance", "€" + (employee.StartingCumulativeMedicalInsurance + employee.GetClosedPayslips().Sum(e => e.NotionalPayOfMedicalInsuranceIncludingEmployeeContribution)).ToString("N02"));
+				AddField(tableRowGroup, "Medical insurance", "€" + (employee.StartingCumulativeMedicalInsurance + employee.GetClosedPayslips().Sum(e => e.NotionalPayOfMedicalInsurance)).ToString("N02"));
 				AddField(tableRowGroup, "Share based remuneration", "€" + (employee.StartingCumulativeShareBasedRemuneration + employee.GetClosedPayslips().Sum(e => e.ShareBasedRemuneration)).ToString("N02"));
 				// LPT uses the employee's previous-employment figure directly, not the one on the
 				// payslip-or-employee value used above.
