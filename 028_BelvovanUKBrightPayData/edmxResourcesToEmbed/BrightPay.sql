@@ -177,17 +177,43 @@ CREATE TABLE [AttachmentOrderDeductions] (
     [PayslipId] integer,
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
 );
+CREATE TABLE [Benefits] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DateSubmitted] datetime,
+    [DateUpdated] datetime,
+    [EmployeeId] integer NOT NULL,
+    [IsAmended] bit NOT NULL,
+    [Repetition] int NOT NULL,
+    [TaxAccountingMethod] int NOT NULL,
+    [Type] int NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
+);
 CREATE TABLE [BenefitPayments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Amount] decimal NOT NULL,
+    [BenefitId] integer,
     [Order] int NOT NULL,
     [PayslipId] integer,
+    FOREIGN KEY ([BenefitId]) REFERENCES [Benefits] ([Id]),
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [BenefitProperties] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [BenefitId] integer NOT NULL,
+    [BooleanValue] bit,
+    [DateValue] datetime,
+    [DecimalValue] decimal,
+    [Name] nvarchar NOT NULL,
+    [Order] int NOT NULL,
+    [StringValue] nvarchar,
+    FOREIGN KEY ([BenefitId]) REFERENCES [Benefits] ([Id])
 );
 CREATE TABLE [DailyPayments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Amount] decimal NOT NULL,
     [Days] decimal NOT NULL,
+    [IsNationalInsuranceDeducted] bit NOT NULL,
+    [IsPayeDeducted] bit NOT NULL,
     [Order] int NOT NULL,
     [PayslipId] integer,
     [Rate] decimal NOT NULL,
@@ -442,6 +468,7 @@ CREATE TABLE [Employers] (
     [AeStagingDate] datetime,
     [AnnualLeaveWeeksAllowance] decimal NOT NULL,
     [Attributes] nvarchar,
+    [BenefitTaxAccountingMethod] int NOT NULL,
     [ClientContactEmail] nvarchar,
     [ClientContactEmailAlt] nvarchar,
     [ClientContactName] nvarchar,
@@ -483,6 +510,7 @@ CREATE TABLE [Employers] (
     [IsEmploymentAllowancePromptEnabled] bit NOT NULL,
     [IsExcludeZeroAmountsInCis300] bit NOT NULL,
     [IsMinimumWageFlagEnabled] bit NOT NULL,
+    [IsSmallEmployersRelief] bit NOT NULL,
     [IsUsingAlternateSickPayScheme] bit NOT NULL,
     [IsWorksNumbersGenerated] bit NOT NULL,
     [IsZeroPayTaxRefundWithheld] bit NOT NULL,
@@ -546,8 +574,15 @@ CREATE TABLE [Employers] (
     [WorksNumberGenerationPrefix] nvarchar,
     [WorksNumberGenerationSuffix] nvarchar
 );
+CREATE TABLE [GatewayCommunicationLogs] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Date] datetime NOT NULL,
+    [Description] nvarchar,
+    [Log] nvarchar
+);
 CREATE TABLE [GatewaySubmissions] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Attributes] nvarchar,
     [DateCreated] datetime NOT NULL,
     [DateSubmitted] datetime,
     [ErrorInformation] nvarchar,
@@ -556,10 +591,26 @@ CREATE TABLE [GatewaySubmissions] (
     [Type] int NOT NULL,
     [Xml] nvarchar
 );
+CREATE TABLE [HmrcPayments] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AdditionalAmount] decimal NOT NULL,
+    [AmountPaid] decimal NOT NULL,
+    [AnnualApprenticeshipLevyAllowance] decimal NOT NULL,
+    [DeductionsFromSubcontractors] decimal NOT NULL,
+    [IsPayingApprenticeshipLevy] bit NOT NULL,
+    [OverridingPaymentAmount] decimal NOT NULL,
+    [PaymentDate] datetime,
+    [PeriodEndDate] datetime NOT NULL,
+    [PeriodType] nvarchar NOT NULL,
+    [StatutoryPayAidReceived] decimal NOT NULL,
+    [TaxRefundReceived] decimal NOT NULL
+);
 CREATE TABLE [HourlyPayments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Amount] decimal NOT NULL,
     [Hours] decimal NOT NULL,
+    [IsNationalInsuranceDeducted] bit NOT NULL,
+    [IsPayeDeducted] bit NOT NULL,
     [Order] int NOT NULL,
     [PayslipId] integer,
     [Rate] decimal NOT NULL,
@@ -594,6 +645,26 @@ CREATE TABLE [MaternityLeaves] (
     [StatutoryPaymentMethodId] integer NOT NULL,
     FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
     FOREIGN KEY ([StatutoryPaymentMethodId]) REFERENCES [StatutoryPaymentMethods] ([Id])
+);
+CREATE TABLE [NeonatalCareLeaves] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AverageWeeklyEarnings] decimal NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    [EndDate] datetime NOT NULL,
+    [IsUsingCalculatedAverageWeeklyEarnings] bit NOT NULL,
+    [OverridingAverageWeeklyEarnings] decimal NOT NULL,
+    [QualifyingWeek] datetime NOT NULL,
+    [StartDate] datetime NOT NULL,
+    [StatutoryPaymentMethodId] integer NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
+);
+CREATE TABLE [NeonatalCareLeaveBlocks] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EndDate] datetime NOT NULL,
+    [NeonatalCareLeaveId] integer NOT NULL,
+    [StartDate] datetime NOT NULL,
+    [Tier] integer NOT NULL,
+    FOREIGN KEY ([NeonatalCareLeaveId]) REFERENCES [NeonatalCareLeaves] ([Id])
 );
 CREATE TABLE [Notes] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -668,6 +739,23 @@ CREATE TABLE [OrdinaryStatutoryPaternityPayPaymentDepartmentAssociations] (
     PRIMARY KEY ([DepartmentId], [OrdinaryStatutoryPaternityPayPaymentId]),
     FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
     FOREIGN KEY ([OrdinaryStatutoryPaternityPayPaymentId]) REFERENCES [OrdinaryStatutoryPaternityPayPayments] ([Id])
+);
+CREATE TABLE [ParentalBereavementLeaves] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AverageWeeklyEarnings] decimal NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    [EndDate] datetime NOT NULL,
+    [QualifyingWeek] datetime NOT NULL,
+    [StartDate] datetime NOT NULL,
+    [StatutoryPaymentMethodId] integer NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
+);
+CREATE TABLE [ParentalBereavementLeaveBlocks] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EndDate] datetime NOT NULL,
+    [ParentalBereavementLeaveId] integer NOT NULL,
+    [StartDate] datetime NOT NULL,
+    FOREIGN KEY ([ParentalBereavementLeaveId]) REFERENCES [ParentalBereavementLeaves] ([Id])
 );
 CREATE TABLE [PastPayslips] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -847,11 +935,21 @@ CREATE TABLE [PayslipReportEmployeeAssociations] (
     FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
     FOREIGN KEY ([PayslipReportId]) REFERENCES [PayslipReports] ([Id])
 );
+CREATE TABLE [PensionSchemeContributionTypes] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Name] nvarchar NOT NULL
+);
 CREATE TABLE [PensionSchemeDeductions] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Amount] decimal NOT NULL,
+    [EmployeeAdditionalVoluntaryContributionTypeId] int,
+    [EmployeeContributionTypeId] int,
+    [EmployerContributionTypeId] int,
     [Order] int NOT NULL,
     [PayslipId] integer,
+    FOREIGN KEY ([EmployeeContributionTypeId]) REFERENCES [PensionSchemeContributionTypes] ([Id]),
+    FOREIGN KEY ([EmployeeAdditionalVoluntaryContributionTypeId]) REFERENCES [PensionSchemeContributionTypes] ([Id]),
+    FOREIGN KEY ([EmployerContributionTypeId]) REFERENCES [PensionSchemeContributionTypes] ([Id]),
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
 );
 CREATE TABLE [PensionSchemeDeductionDepartmentAssociations] (
@@ -873,6 +971,8 @@ CREATE TABLE [Periods] (
 CREATE TABLE [PeriodPayments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Amount] decimal NOT NULL,
+    [IsNationalInsuranceDeducted] bit NOT NULL,
+    [IsPayeDeducted] bit NOT NULL,
     [Order] int NOT NULL,
     [PayslipId] integer,
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
@@ -895,6 +995,32 @@ CREATE TABLE [PhoneNumberTypes] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Name] nvarchar NOT NULL
 );
+CREATE TABLE [PiecePayments] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
+    [IsNationalInsuranceDeducted] bit NOT NULL,
+    [IsPayeDeducted] bit NOT NULL,
+    [Order] int NOT NULL,
+    [PayslipId] integer,
+    [PieceRateId] integer,
+    [Rate] decimal NOT NULL,
+    [Units] decimal NOT NULL,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([PieceRateId]) REFERENCES [PieceRates] ([Id])
+);
+CREATE TABLE [PieceRates] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [DefaultRate] decimal NOT NULL,
+    [Description] nvarchar,
+    [Guid] nvarchar,
+    [ImportedId] integer,
+    [IsAvailableToEmployees] bit NOT NULL,
+    [IsAvailableToSubcontractors] bit NOT NULL,
+    [Name] nvarchar NOT NULL,
+    [OverridingPluralForm] nvarchar,
+    [OverridingSingularForm] nvarchar,
+    [OverridingTitleForm] nvarchar
+);
 CREATE TABLE [Reports] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Name] nvarchar NOT NULL
@@ -914,6 +1040,13 @@ CREATE TABLE [ReportEmployeeAssociations] (
     [EmployeeId] integer NOT NULL,
     [ReportId] integer NOT NULL,
     FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
+    FOREIGN KEY ([ReportId]) REFERENCES [Reports] ([Id])
+);
+CREATE TABLE [ReportHmrcPaymentAssociations] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [HmrcPaymentId] integer NOT NULL,
+    [ReportId] integer NOT NULL,
+    FOREIGN KEY ([HmrcPaymentId]) REFERENCES [HmrcPayments] ([Id]),
     FOREIGN KEY ([ReportId]) REFERENCES [Reports] ([Id])
 );
 CREATE TABLE [ReportSubcontractorAssociations] (
@@ -991,6 +1124,48 @@ CREATE TABLE [StatutoryMaternityPayPayments] (
     [Order] int NOT NULL,
     [PayslipId] integer,
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [StatutoryNeonatalCarePayPayments] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
+    [Description] nvarchar,
+    [EndDate] datetime NOT NULL,
+    [IsAmountOverridden] bit NOT NULL,
+    [NeonatalCareLeaveBlockId] integer NOT NULL,
+    [Order] int NOT NULL,
+    [PayslipId] integer,
+    [StartDate] datetime NOT NULL,
+    FOREIGN KEY ([NeonatalCareLeaveBlockId]) REFERENCES [NeonatalCareLeaveBlocks] ([Id]),
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [StatutoryNeonatalCarePayPaymentDepartmentAssociations] (
+    [DepartmentId] integer NOT NULL,
+    [StatutoryNeonatalCarePayPaymentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DepartmentId], [StatutoryNeonatalCarePayPaymentId]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([StatutoryNeonatalCarePayPaymentId]) REFERENCES [StatutoryNeonatalCarePayPayments] ([Id])
+);
+CREATE TABLE [StatutoryParentalBereavementPayPayments] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
+    [Description] nvarchar,
+    [EndDate] datetime NOT NULL,
+    [IsAmountOverridden] bit NOT NULL,
+    [Order] int NOT NULL,
+    [ParentalBereavementLeaveBlockId] integer NOT NULL,
+    [PayslipId] integer,
+    [StartDate] datetime NOT NULL,
+    FOREIGN KEY ([ParentalBereavementLeaveBlockId]) REFERENCES [ParentalBereavementLeaveBlocks] ([Id]),
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [StatutoryParentalBereavementPayPaymentDepartmentAssociations] (
+    [DepartmentId] integer NOT NULL,
+    [StatutoryParentalBereavementPayPaymentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DepartmentId], [StatutoryParentalBereavementPayPaymentId]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([StatutoryParentalBereavementPayPaymentId]) REFERENCES [StatutoryParentalBereavementPayPayments] ([Id])
 );
 CREATE TABLE [StatutoryPaternityPayForAdoptionPayments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,

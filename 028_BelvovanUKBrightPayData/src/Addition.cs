@@ -115,7 +115,7 @@ namespace Belvovan.UK.BrightPay.Data
         /// statement must not be null because it is read for Order. All values are set before the
         /// statement link, so those setters run while the addition is still detached.
         /// </summary>
-        public Addition(IStatement statement, AdditionType additionType, decimal? overridingAmount = null)
+        public Addition(IStatement statement, AdditionType additionType = null, decimal? overridingAmount = null)
             : this()
         {
             if (additionType != null)

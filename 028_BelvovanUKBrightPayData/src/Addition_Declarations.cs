@@ -9,8 +9,11 @@ using Belvovan.UK.Workings;
 
 namespace Belvovan.UK.BrightPay.Data
 {
-    public partial class Addition : EntityObject, IEntity
+    public partial class Addition : EntityObject, IEntity, IEntityWithAttributes
     {
+        // The attributes are those of Belvovan.Utilities.IWithAttributes (Addition.cs).
+        System.Collections.Generic.Dictionary<string, object> IEntityWithAttributes.AttributesDictionary { get => ((Belvovan.Utilities.IWithAttributes)this).AttributesDictionary; set => ((Belvovan.Utilities.IWithAttributes)this).AttributesDictionary = value; }
+
         #region Primitive Properties
     
         /// <summary>

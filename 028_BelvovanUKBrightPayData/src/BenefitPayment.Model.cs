@@ -99,6 +99,26 @@ namespace Belvovan.UK.BrightPay.Data
         }
         private decimal _Amount;
 
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public long? BenefitId
+        {
+            get
+            {
+                return _BenefitId;
+            }
+            set
+            {
+                if (_BenefitId != value)
+                {
+                    ReportPropertyChanging("BenefitId");
+                    _BenefitId = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("BenefitId");
+                }
+            }
+        }
+        private long? _BenefitId;
+
         #endregion
 
         #region Navigation Properties
@@ -132,6 +152,40 @@ namespace Belvovan.UK.BrightPay.Data
                 if (value != null)
                 {
                     ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<Payslip>("BrightPayModel.PayslipBenefitPayment", "Payslip", value);
+                }
+            }
+        }
+
+
+        [XmlIgnore]
+        [SoapIgnore]
+        [DataMemberAttribute()]
+        [EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "BenefitBenefitPayment", "Benefit")]
+        public Benefit Benefit
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Benefit>("BrightPayModel.BenefitBenefitPayment", "Benefit").Value;
+            }
+            set
+            {
+                ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Benefit>("BrightPayModel.BenefitBenefitPayment", "Benefit").Value = value;
+            }
+        }
+
+        [BrowsableAttribute(false)]
+        [DataMemberAttribute()]
+        public EntityReference<Benefit> BenefitReference
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Benefit>("BrightPayModel.BenefitBenefitPayment", "Benefit");
+            }
+            set
+            {
+                if (value != null)
+                {
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<Benefit>("BrightPayModel.BenefitBenefitPayment", "Benefit", value);
                 }
             }
         }

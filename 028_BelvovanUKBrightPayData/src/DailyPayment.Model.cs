@@ -141,6 +141,46 @@ namespace Belvovan.UK.BrightPay.Data
         }
         private decimal _Amount;
 
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsPayeDeducted
+        {
+            get
+            {
+                return _IsPayeDeducted;
+            }
+            set
+            {
+                if (_IsPayeDeducted != value)
+                {
+                    ReportPropertyChanging("IsPayeDeducted");
+                    _IsPayeDeducted = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsPayeDeducted");
+                }
+            }
+        }
+        private bool _IsPayeDeducted = true;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsNationalInsuranceDeducted
+        {
+            get
+            {
+                return _IsNationalInsuranceDeducted;
+            }
+            set
+            {
+                if (_IsNationalInsuranceDeducted != value)
+                {
+                    ReportPropertyChanging("IsNationalInsuranceDeducted");
+                    _IsNationalInsuranceDeducted = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsNationalInsuranceDeducted");
+                }
+            }
+        }
+        private bool _IsNationalInsuranceDeducted = true;
+
         #endregion
 
         #region Navigation Properties

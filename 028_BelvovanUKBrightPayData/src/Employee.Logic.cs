@@ -107,7 +107,7 @@ namespace Belvovan.UK.BrightPay.Data
         /// The employee's parenting leaves of every kind.
         /// </summary>
         public IEnumerable<IParentingLeave> IParentingLeaves => AdditionalPaternityLeaves.Cast<IParentingLeave>().Concat(AdditionalPaternityLeavesForAdoption)
-            .Concat(OrdinaryPaternityLeaves).Concat(OrdinaryPaternityLeavesForAdoption);
+            .Concat(OrdinaryPaternityLeaves).Concat(OrdinaryPaternityLeavesForAdoption).Concat(NeonatalCareLeaves).Concat(ParentalBereavementLeaves);
 
         /// <summary>
         /// An employee's settings are always open to change; a payslip's only until it is closed.

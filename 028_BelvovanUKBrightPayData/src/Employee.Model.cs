@@ -481,6 +481,66 @@ namespace Belvovan.UK.BrightPay.Data
 
         global::System.Collections.Generic.IEnumerable<IDepartmentAssociation> IEntityWithDepartmentAssociations.DepartmentAssociations => DepartmentAssociations;
 
+
+        [global::System.Xml.Serialization.XmlIgnore]
+        [global::System.Xml.Serialization.SoapIgnore]
+        [DataMemberAttribute()]
+        [EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "EmployeeBenefit", "Benefit")]
+        public EntityCollection<Benefit> Benefits
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<Benefit>("BrightPayModel.EmployeeBenefit", "Benefit");
+            }
+            set
+            {
+                if (value != null)
+                {
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedCollection<Benefit>("BrightPayModel.EmployeeBenefit", "Benefit", value);
+                }
+            }
+        }
+
+
+        [global::System.Xml.Serialization.XmlIgnore]
+        [global::System.Xml.Serialization.SoapIgnore]
+        [DataMemberAttribute()]
+        [EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "EmployeeNeonatalCareLeave", "NeonatalCareLeave")]
+        public EntityCollection<NeonatalCareLeave> NeonatalCareLeaves
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<NeonatalCareLeave>("BrightPayModel.EmployeeNeonatalCareLeave", "NeonatalCareLeave");
+            }
+            set
+            {
+                if (value != null)
+                {
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedCollection<NeonatalCareLeave>("BrightPayModel.EmployeeNeonatalCareLeave", "NeonatalCareLeave", value);
+                }
+            }
+        }
+
+
+        [global::System.Xml.Serialization.XmlIgnore]
+        [global::System.Xml.Serialization.SoapIgnore]
+        [DataMemberAttribute()]
+        [EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "EmployeeParentalBereavementLeave", "ParentalBereavementLeave")]
+        public EntityCollection<ParentalBereavementLeave> ParentalBereavementLeaves
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<ParentalBereavementLeave>("BrightPayModel.EmployeeParentalBereavementLeave", "ParentalBereavementLeave");
+            }
+            set
+            {
+                if (value != null)
+                {
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedCollection<ParentalBereavementLeave>("BrightPayModel.EmployeeParentalBereavementLeave", "ParentalBereavementLeave", value);
+                }
+            }
+        }
+
         #endregion
 
         #region Backing fields of the properties in Employee.cs

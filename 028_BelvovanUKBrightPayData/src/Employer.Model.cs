@@ -339,6 +339,46 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private string _FinalisedTo;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsSmallEmployersRelief
+        {
+            get
+            {
+                return _IsSmallEmployersRelief;
+            }
+            set
+            {
+                if (_IsSmallEmployersRelief != value)
+                {
+                    ReportPropertyChanging("IsSmallEmployersRelief");
+                    _IsSmallEmployersRelief = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsSmallEmployersRelief");
+                }
+            }
+        }
+        private bool _IsSmallEmployersRelief;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public BenefitTaxAccountingMethod BenefitTaxAccountingMethod
+        {
+            get
+            {
+                return _BenefitTaxAccountingMethod;
+            }
+            set
+            {
+                if (_BenefitTaxAccountingMethod != value)
+                {
+                    ReportPropertyChanging("BenefitTaxAccountingMethod");
+                    _BenefitTaxAccountingMethod = value;
+                    ReportPropertyChanged("BenefitTaxAccountingMethod");
+                }
+            }
+        }
+        private BenefitTaxAccountingMethod _BenefitTaxAccountingMethod = BenefitTaxAccountingMethod.P11d;
         #endregion
 
         #region Backing fields of the properties in Employer.cs, Employer.2.cs and Employer.Designer.cs

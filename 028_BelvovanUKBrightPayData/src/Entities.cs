@@ -263,6 +263,54 @@ namespace Belvovan.UK.BrightPay.Data
         public ObjectSet<OrdinaryStatutoryPaternityPayPaymentDepartmentAssociation> OrdinaryStatutoryPaternityPayPaymentDepartmentAssociations => _ordinaryStatutoryPaternityPayPaymentDepartmentAssociations ?? (_ordinaryStatutoryPaternityPayPaymentDepartmentAssociations = CreateObjectSet<OrdinaryStatutoryPaternityPayPaymentDepartmentAssociation>("OrdinaryStatutoryPaternityPayPaymentDepartmentAssociations"));
         private ObjectSet<OrdinaryStatutoryPaternityPayPaymentDepartmentAssociation> _ordinaryStatutoryPaternityPayPaymentDepartmentAssociations;
 
+        public ObjectSet<GatewayCommunicationLog> GatewayCommunicationLogs => _gatewayCommunicationLogs ?? (_gatewayCommunicationLogs = CreateObjectSet<GatewayCommunicationLog>("GatewayCommunicationLogs"));
+        private ObjectSet<GatewayCommunicationLog> _gatewayCommunicationLogs;
+
+        public ObjectSet<PensionSchemeContributionType> PensionSchemeContributionTypes => _pensionSchemeContributionTypes ?? (_pensionSchemeContributionTypes = CreateObjectSet<PensionSchemeContributionType>("PensionSchemeContributionTypes"));
+        private ObjectSet<PensionSchemeContributionType> _pensionSchemeContributionTypes;
+
+        public ObjectSet<HmrcPayment> HmrcPayments => _hmrcPayments ?? (_hmrcPayments = CreateObjectSet<HmrcPayment>("HmrcPayments"));
+        private ObjectSet<HmrcPayment> _hmrcPayments;
+
+        public ObjectSet<ReportHmrcPaymentAssociation> ReportHmrcPaymentAssociations => _reportHmrcPaymentAssociations ?? (_reportHmrcPaymentAssociations = CreateObjectSet<ReportHmrcPaymentAssociation>("ReportHmrcPaymentAssociations"));
+        private ObjectSet<ReportHmrcPaymentAssociation> _reportHmrcPaymentAssociations;
+
+        public ObjectSet<Benefit> Benefits => _benefits ?? (_benefits = CreateObjectSet<Benefit>("Benefits"));
+        private ObjectSet<Benefit> _benefits;
+
+        public ObjectSet<BenefitProperty> BenefitProperties => _benefitProperties ?? (_benefitProperties = CreateObjectSet<BenefitProperty>("BenefitProperties"));
+        private ObjectSet<BenefitProperty> _benefitProperties;
+
+        public ObjectSet<PieceRate> PieceRates => _pieceRates ?? (_pieceRates = CreateObjectSet<PieceRate>("PieceRates"));
+        private ObjectSet<PieceRate> _pieceRates;
+
+        public ObjectSet<PiecePayment> PiecePayments => _piecePayments ?? (_piecePayments = CreateObjectSet<PiecePayment>("PiecePayments"));
+        private ObjectSet<PiecePayment> _piecePayments;
+
+        public ObjectSet<NeonatalCareLeave> NeonatalCareLeaves => _neonatalCareLeaves ?? (_neonatalCareLeaves = CreateObjectSet<NeonatalCareLeave>("NeonatalCareLeaves"));
+        private ObjectSet<NeonatalCareLeave> _neonatalCareLeaves;
+
+        public ObjectSet<NeonatalCareLeaveBlock> NeonatalCareLeaveBlocks => _neonatalCareLeaveBlocks ?? (_neonatalCareLeaveBlocks = CreateObjectSet<NeonatalCareLeaveBlock>("NeonatalCareLeaveBlocks"));
+        private ObjectSet<NeonatalCareLeaveBlock> _neonatalCareLeaveBlocks;
+
+        public ObjectSet<StatutoryNeonatalCarePayPayment> StatutoryNeonatalCarePayPayments => _statutoryNeonatalCarePayPayments ?? (_statutoryNeonatalCarePayPayments = CreateObjectSet<StatutoryNeonatalCarePayPayment>("StatutoryNeonatalCarePayPayments"));
+        private ObjectSet<StatutoryNeonatalCarePayPayment> _statutoryNeonatalCarePayPayments;
+
+        public ObjectSet<StatutoryNeonatalCarePayPaymentDepartmentAssociation> StatutoryNeonatalCarePayPaymentDepartmentAssociations => _statutoryNeonatalCarePayPaymentDepartmentAssociations ?? (_statutoryNeonatalCarePayPaymentDepartmentAssociations = CreateObjectSet<StatutoryNeonatalCarePayPaymentDepartmentAssociation>("StatutoryNeonatalCarePayPaymentDepartmentAssociations"));
+        private ObjectSet<StatutoryNeonatalCarePayPaymentDepartmentAssociation> _statutoryNeonatalCarePayPaymentDepartmentAssociations;
+
+        public ObjectSet<ParentalBereavementLeave> ParentalBereavementLeaves => _parentalBereavementLeaves ?? (_parentalBereavementLeaves = CreateObjectSet<ParentalBereavementLeave>("ParentalBereavementLeaves"));
+        private ObjectSet<ParentalBereavementLeave> _parentalBereavementLeaves;
+
+        public ObjectSet<ParentalBereavementLeaveBlock> ParentalBereavementLeaveBlocks => _parentalBereavementLeaveBlocks ?? (_parentalBereavementLeaveBlocks = CreateObjectSet<ParentalBereavementLeaveBlock>("ParentalBereavementLeaveBlocks"));
+        private ObjectSet<ParentalBereavementLeaveBlock> _parentalBereavementLeaveBlocks;
+
+        public ObjectSet<StatutoryParentalBereavementPayPayment> StatutoryParentalBereavementPayPayments => _statutoryParentalBereavementPayPayments ?? (_statutoryParentalBereavementPayPayments = CreateObjectSet<StatutoryParentalBereavementPayPayment>("StatutoryParentalBereavementPayPayments"));
+        private ObjectSet<StatutoryParentalBereavementPayPayment> _statutoryParentalBereavementPayPayments;
+
+        public ObjectSet<StatutoryParentalBereavementPayPaymentDepartmentAssociation> StatutoryParentalBereavementPayPaymentDepartmentAssociations => _statutoryParentalBereavementPayPaymentDepartmentAssociations ?? (_statutoryParentalBereavementPayPaymentDepartmentAssociations = CreateObjectSet<StatutoryParentalBereavementPayPaymentDepartmentAssociation>("StatutoryParentalBereavementPayPaymentDepartmentAssociations"));
+        private ObjectSet<StatutoryParentalBereavementPayPaymentDepartmentAssociation> _statutoryParentalBereavementPayPaymentDepartmentAssociations;
+
         #endregion
 
         /// <summary>
@@ -478,6 +526,31 @@ namespace Belvovan.UK.BrightPay.Data
         {
             Dispose();
         }
+
+        #region Tax periods
+
+        /// <summary>
+        /// The tax weeks of the payroll year: seven-day weeks from its start, the 53rd holding the
+        /// last day or two of the year.
+        /// </summary>
+        public static List<TaxWeek> TaxWeeks => _taxWeeks ?? (_taxWeeks = Enumerable.Range(1, 53).Select(e => new TaxWeek(e, Constants.StartOfPayrollCalendar.AddDays(7 * (e - 1)))).ToList());
+        private static List<TaxWeek> _taxWeeks;
+
+        /// <summary>
+        /// The tax months of the payroll year, 6th to 5th.
+        /// </summary>
+        public static List<TaxMonth> TaxMonths => _taxMonths ?? (_taxMonths = Enumerable.Range(1, 12).Select(e => new TaxMonth(e, Constants.StartOfPayrollCalendar.AddMonths(e - 1))).ToList());
+        private static List<TaxMonth> _taxMonths;
+
+        /// <summary>
+        /// The latest tax month in which closed subcontractor payslips fall, or null.
+        /// </summary>
+        public TaxMonth GetLastMonthWithClosedSubcontractorPayslips()
+        {
+            return TaxMonths.LastOrDefault(e => e.HasClosedSubcontractorPayslipsOfAnyPeriodType(this));
+        }
+
+        #endregion
 
         #region Options
 

@@ -15,7 +15,7 @@ namespace Belvovan.UK.BrightPay.Data
     [EdmEntityTypeAttribute(NamespaceName = "BrightPayModel", Name = "GatewaySubmission")]
     [Serializable()]
     [DataContractAttribute(IsReference = true)]
-    public partial class GatewaySubmission : EntityObject, IEntityWithContext
+    public partial class GatewaySubmission : EntityObject, IEntityWithContext, IEntityWithAttributes
     {
         #region Primitive Properties
 
@@ -178,7 +178,33 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private DateTime? _DateSubmitted;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string Attributes
+        {
+            get
+            {
+                return _Attributes;
+            }
+            set
+            {
+                if (_Attributes != value)
+                {
+                    ReportPropertyChanging("Attributes");
+                    _Attributes = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("Attributes");
+                }
+            }
+        }
+        private string _Attributes;
         #endregion
+
+        /// <summary>
+        /// The attributes read from Attributes (EntityExtensions' GetAttributes/SetAttributes).
+        /// </summary>
+        [global::System.Xml.Serialization.XmlIgnore]
+        public System.Collections.Generic.Dictionary<string, object> AttributesDictionary { get; set; }
 
         private Message _message;
 

@@ -5,7 +5,7 @@ namespace Belvovan.UK.BrightPay.Data
     /// <summary>
     /// Additional interface for Entity classes that implement a local attributes extension instead of editing entity class.
     /// </summary>
-    public interface IEntityWithAttributes
+    public interface IEntityWithAttributes : Belvovan.Utilities.IWithAttributes
     {
         /// <summary>
         /// The serialised Attributes column data.

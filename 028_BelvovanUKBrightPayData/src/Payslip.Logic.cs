@@ -350,13 +350,14 @@ namespace Belvovan.UK.BrightPay.Data
             decimal statutoryPay = StatutorySickPayPayments.Sum(e => e.Amount) + StatutoryMaternityPayPayments.Sum(e => e.Amount) + StatutoryPaternityPayPayments.Sum(e => e.Amount)
                 + StatutoryPaternityPayForAdoptionPayments.Sum(e => e.Amount) + StatutoryAdoptionPayPayments.Sum(e => e.Amount) + StatutorySharedParentalPayPayments.Sum(e => e.Amount)
                 + OrdinaryStatutoryPaternityPayPayments.Sum(e => e.Amount) + OrdinaryStatutoryPaternityPayForAdoptionPayments.Sum(e => e.Amount)
-                + AdditionalStatutoryPaternityPayPayments.Sum(e => e.Amount) + AdditionalStatutoryPaternityPayForAdoptionPayments.Sum(e => e.Amount);
+                + AdditionalStatutoryPaternityPayPayments.Sum(e => e.Amount) + AdditionalStatutoryPaternityPayForAdoptionPayments.Sum(e => e.Amount)
+                + StatutoryNeonatalCarePayPayments.Sum(e => e.Amount) + StatutoryParentalBereavementPayPayments.Sum(e => e.Amount);
 
-            BasicPay = PeriodPayments.Sum(e => e.Amount) + HourlyPayments.Sum(e => e.Amount) + DailyPayments.Sum(e => e.Amount);
+            BasicPay = PeriodPayments.Sum(e => e.Amount) + HourlyPayments.Sum(e => e.Amount) + DailyPayments.Sum(e => e.Amount) + PiecePayments.Sum(e => e.Amount);
             GrossPayForPercentageAdditions = BasicPay + statutoryPay;
             GrossPay = GrossPayForPercentageAdditions + additions.Sum(e => e.Amount);
-            TaxablePay = BasicPay + statutoryPay + additions.Where(e => e.IsPayeDeducted).Sum(e => e.Amount) - deductions.Where(e => e.IsDeductedBeforePaye).Sum(e => e.Amount);
-            NicablePay = BasicPay + statutoryPay + additions.Where(e => e.IsNationalInsuranceDeducted).Sum(e => e.Amount) - deductions.Where(e => e.IsDeductedBeforeNationalInsurance).Sum(e => e.Amount);
+            TaxablePay = GetSumOfPayments(true, false) + statutoryPay + additions.Where(e => e.IsPayeDeducted).Sum(e => e.Amount) - deductions.Where(e => e.IsDeductedBeforePaye).Sum(e => e.Amount);
+            NicablePay = GetSumOfPayments(false, true) + statutoryPay + additions.Where(e => e.IsNationalInsuranceDeducted).Sum(e => e.Amount) - deductions.Where(e => e.IsDeductedBeforeNationalInsurance).Sum(e => e.Amount);
 
             List<Payslip> earlier = Employee.Payslips.Where(e => e != this && !e.IsOpen && e.Period != null && e.Period.EndDate < Period.EndDate).ToList();
             CumulativeTaxablePay = Employee.StartingCumulativeTaxablePay + PreviousEmploymentCumulativePay + earlier.Sum(e => e.TaxablePay) + TaxablePay;
@@ -366,6 +367,24 @@ namespace Belvovan.UK.BrightPay.Data
             CumulativeTax += Tax;
 
             NetPay = GrossPay - Tax - EmployeeNIContributionMinusRefund - StudentLoanDeduction - PostgraduateLoanDeduction - deductions.Sum(e => e.Amount);
+        }
+
+        /// <summary>
+        /// The period, hourly, daily and piece payments liable to PAYE or to National Insurance.
+        /// </summary>
+        public decimal SumOfLiablePayments => GetSumOfPayments(true, true);
+
+        /// <summary>
+        /// The payments liable to PAYE (isPaye), to National Insurance (isNationalInsurance), or,
+        /// with both, to either.
+        /// </summary>
+        private decimal GetSumOfPayments(bool isPaye, bool isNationalInsurance)
+        {
+            Func<bool, bool, bool> isLiable = (paye, nationalInsurance) => (isPaye && paye) || (isNationalInsurance && nationalInsurance);
+            return PeriodPayments.Where(e => isLiable(e.IsPayeDeducted, e.IsNationalInsuranceDeducted)).Sum(e => e.Amount)
+                + HourlyPayments.Where(e => isLiable(e.IsPayeDeducted, e.IsNationalInsuranceDeducted)).Sum(e => e.Amount)
+                + DailyPayments.Where(e => isLiable(e.IsPayeDeducted, e.IsNationalInsuranceDeducted)).Sum(e => e.Amount)
+                + PiecePayments.Where(e => isLiable(e.IsPayeDeducted, e.IsNationalInsuranceDeducted)).Sum(e => e.Amount);
         }
 
         public override string ToString()

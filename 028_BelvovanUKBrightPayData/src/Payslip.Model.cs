@@ -1,6 +1,8 @@
 using System;
+using System.ComponentModel;
 using System.Data.Entity.Core.Objects.DataClasses;
 using System.Runtime.Serialization;
+using System.Xml.Serialization;
 
 namespace Belvovan.UK.BrightPay.Data
 {
@@ -1134,6 +1136,69 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private NationalInsuranceLocation _NationalInsuranceLocation;
+        #endregion
+
+        #region Navigation Properties
+
+        [XmlIgnore]
+        [SoapIgnore]
+        [DataMemberAttribute()]
+        [EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "PayslipPiecePayment", "PiecePayment")]
+        public EntityCollection<PiecePayment> PiecePayments
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<PiecePayment>("BrightPayModel.PayslipPiecePayment", "PiecePayment");
+            }
+            set
+            {
+                if (value != null)
+                {
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedCollection<PiecePayment>("BrightPayModel.PayslipPiecePayment", "PiecePayment", value);
+                }
+            }
+        }
+
+
+        [XmlIgnore]
+        [SoapIgnore]
+        [DataMemberAttribute()]
+        [EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "PayslipStatutoryNeonatalCarePayPayment", "StatutoryNeonatalCarePayPayment")]
+        public EntityCollection<StatutoryNeonatalCarePayPayment> StatutoryNeonatalCarePayPayments
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<StatutoryNeonatalCarePayPayment>("BrightPayModel.PayslipStatutoryNeonatalCarePayPayment", "StatutoryNeonatalCarePayPayment");
+            }
+            set
+            {
+                if (value != null)
+                {
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedCollection<StatutoryNeonatalCarePayPayment>("BrightPayModel.PayslipStatutoryNeonatalCarePayPayment", "StatutoryNeonatalCarePayPayment", value);
+                }
+            }
+        }
+
+
+        [XmlIgnore]
+        [SoapIgnore]
+        [DataMemberAttribute()]
+        [EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "PayslipStatutoryParentalBereavementPayPayment", "StatutoryParentalBereavementPayPayment")]
+        public EntityCollection<StatutoryParentalBereavementPayPayment> StatutoryParentalBereavementPayPayments
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<StatutoryParentalBereavementPayPayment>("BrightPayModel.PayslipStatutoryParentalBereavementPayPayment", "StatutoryParentalBereavementPayPayment");
+            }
+            set
+            {
+                if (value != null)
+                {
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedCollection<StatutoryParentalBereavementPayPayment>("BrightPayModel.PayslipStatutoryParentalBereavementPayPayment", "StatutoryParentalBereavementPayPayment", value);
+                }
+            }
+        }
+
         #endregion
     }
 }

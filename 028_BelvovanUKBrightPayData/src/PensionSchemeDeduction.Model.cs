@@ -99,6 +99,69 @@ namespace Belvovan.UK.BrightPay.Data
         }
         private decimal _Amount;
 
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public int? EmployeeContributionTypeId
+        {
+            get
+            {
+                return _EmployeeContributionTypeId;
+            }
+            set
+            {
+                if (_EmployeeContributionTypeId != value)
+                {
+                    ReportPropertyChanging("EmployeeContributionTypeId");
+                    _EmployeeContributionTypeId = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("EmployeeContributionTypeId");
+                }
+            }
+        }
+        private int? _EmployeeContributionTypeId;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public int? EmployeeAdditionalVoluntaryContributionTypeId
+        {
+            get
+            {
+                return _EmployeeAdditionalVoluntaryContributionTypeId;
+            }
+            set
+            {
+                if (_EmployeeAdditionalVoluntaryContributionTypeId != value)
+                {
+                    ReportPropertyChanging("EmployeeAdditionalVoluntaryContributionTypeId");
+                    _EmployeeAdditionalVoluntaryContributionTypeId = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("EmployeeAdditionalVoluntaryContributionTypeId");
+                }
+            }
+        }
+        private int? _EmployeeAdditionalVoluntaryContributionTypeId;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public int? EmployerContributionTypeId
+        {
+            get
+            {
+                return _EmployerContributionTypeId;
+            }
+            set
+            {
+                if (_EmployerContributionTypeId != value)
+                {
+                    ReportPropertyChanging("EmployerContributionTypeId");
+                    _EmployerContributionTypeId = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("EmployerContributionTypeId");
+                }
+            }
+        }
+        private int? _EmployerContributionTypeId;
+
         #endregion
 
         #region Navigation Properties

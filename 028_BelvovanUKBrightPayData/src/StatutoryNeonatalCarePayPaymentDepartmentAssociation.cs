@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Data.Entity.Core.Objects.DataClasses;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
-using Belvovan.UK.BrightPay.Data.Common;
 
 namespace Belvovan.UK.BrightPay.Data
 {

@@ -13,7 +13,6 @@ namespace Belvovan.UK.BrightPay.Data
     using Belvovan.UK.BrightPay;
     using Belvovan.UK.BrightPay.Data;
     using Belvovan.UK.Workings;
-    using Belvovan.UK.Workings.Constants;
     using Belvovan.Utilities;
 
     /// <summary>
@@ -23,7 +22,7 @@ namespace Belvovan.UK.BrightPay.Data
     [EdmEntityTypeAttribute(NamespaceName="BrightPayModel", Name="StatutoryParentalBereavementPayPayment")]
     [Serializable()]
     [DataContractAttribute(IsReference=true)]
-    public class StatutoryParentalBereavementPayPayment : EntityObject, IHasCollectionTracking, IStatutoryParentingPayPayment
+    public partial class StatutoryParentalBereavementPayPayment : EntityObject, IHasCollectionTracking, IStatutoryParentingPayPayment
     {
         #region Factory Method
     

@@ -151,7 +151,7 @@ internal static class ModelWriter
             foreach (EdmRelationshipAttribute relationship in relationships.Where(r => r.IsForeignKey && DependentType(r) == entity.Type))
             {
                 Entity principal = entities.First(e => e.Type == PrincipalType(relationship));
-                columns.Add(string.Format("    FOREIGN KEY ([{0}]) REFERENCES [{1}] ([Id])", principal.Name + "Id", principal.Set));
+                columns.Add(string.Format("    FOREIGN KEY ([{0}]) REFERENCES [{1}] ([Id])", ForeignKey(relationship, principal.Name), principal.Set));
             }
             sql.AppendLine(string.Format("CREATE TABLE [{0}] (", entity.Set));
             sql.AppendLine(string.Join("," + Environment.NewLine, columns));
@@ -164,7 +164,7 @@ internal static class ModelWriter
             Entity dependent = entities.First(e => e.Type == DependentType(relationship));
             string principalRole = PrincipalRole(relationship);
             string dependentRole = principalRole == relationship.Role1Name ? relationship.Role2Name : relationship.Role1Name;
-            string key = principal.Name + "Id";
+            string key = ForeignKey(relationship, principal.Name);
             conceptual.Add(Association(Csdl, relationship.RelationshipName, Ns, relationship, principal.Name, dependent.Name, principalRole, dependentRole, key));
             container.Add(new XElement(Csdl + "AssociationSet", new XAttribute("Name", relationship.RelationshipName), new XAttribute("Association", Ns + "." + relationship.RelationshipName),
                 new XElement(Csdl + "End", new XAttribute("Role", relationship.Role1Name), new XAttribute("EntitySet", entities.First(e => e.Type == relationship.Role1Type).Set)),
@@ -183,10 +183,18 @@ internal static class ModelWriter
     }
 
     // A relationship is a foreign key relationship: the end of multiplicity One or ZeroOrOne is the
-    // principal, and the other end holds its key in the property <principal type>Id.
+    // principal, and the other end holds its key in the property <principal type>Id (or <principal role>Id).
     private static bool IsPrincipalRole1(EdmRelationshipAttribute r)
     {
         return r.Role1Multiplicity != RelationshipMultiplicity.Many && (r.Role2Multiplicity == RelationshipMultiplicity.Many || r.Role1Multiplicity == RelationshipMultiplicity.One);
+    }
+
+    // Where one type is the principal of several relationships to the same dependent type, each
+    // foreign key is named after the principal role: <principal role>Id.
+    private static string ForeignKey(EdmRelationshipAttribute r, string principalName)
+    {
+        string byRole = PrincipalRole(r) + "Id";
+        return DependentType(r).GetProperty(byRole, BindingFlags.Public | BindingFlags.Instance)?.GetCustomAttribute<EdmScalarPropertyAttribute>() != null ? byRole : principalName + "Id";
     }
 
     private static Type PrincipalType(EdmRelationshipAttribute r) => IsPrincipalRole1(r) ? r.Role1Type : r.Role2Type;

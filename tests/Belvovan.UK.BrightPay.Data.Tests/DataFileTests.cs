@@ -95,6 +95,23 @@ namespace Belvovan.UK.BrightPay.Data.Tests
         }
 
         [Fact]
+        public void LastTaxMonthWithClosedSubcontractorPayslipsIsFoundForTheCisReturn()
+        {
+            Subcontractor subcontractor = new Subcontractor { Type = SubcontractorType.SoleTrader, Name = "Sean", Surname = "Kelly", TaxPaymentStatus = SubcontractorTaxPaymentStatus.Net, TaxPeriodTypeId = TaxPeriodTypeId.Week };
+            subcontractor.Payslips.Add(new SubcontractorPayslip { IsOpen = false, TaxPeriodTypeId = TaxPeriodTypeId.Week, TaxPeriodNumber = 9, TaxPeriodEndDate = new DateTime(2025, 6, 7, 0, 0, 0, DateTimeKind.Utc) });
+            subcontractor.Payslips.Add(new SubcontractorPayslip { IsOpen = true, TaxPeriodTypeId = TaxPeriodTypeId.Week, TaxPeriodNumber = 14, TaxPeriodEndDate = new DateTime(2025, 7, 12, 0, 0, 0, DateTimeKind.Utc) });
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd" }, new[] { subcontractor });
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                TaxMonth month = entities.GetLastMonthWithClosedSubcontractorPayslips();
+                Assert.Equal(3, month.Number);
+                Assert.Equal(new DateTime(2025, 7, 5), month.EndDate);
+                Assert.Equal(new DateTime(2025, 6, 1), Entities.TaxWeeks[8].StartDate);
+            }
+        }
+
+        [Fact]
         public void PayslipIsCalculatedSavedAndReopened()
         {
             Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd" }, new[] { new Employee { Name = "Ann", Surname = "Walsh" } });
@@ -123,6 +140,109 @@ namespace Belvovan.UK.BrightPay.Data.Tests
         }
 
         [Fact]
+        public void HmrcPaymentsTotalTheMonthsClosedPayslipsAndCarryTheShortfall()
+        {
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd", AccountsOfficeReference = "123PA00012345" }, new[] { new Employee { Name = "Ann", Surname = "Walsh" } });
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Period april = new Period { Type = new PeriodType { Name = "Monthly", Basis = PeriodTypeBasis.Monthly, Length = 1 }, Number = 1, StartDate = new DateTime(2025, 4, 6, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2025, 5, 5, 0, 0, 0, DateTimeKind.Utc) };
+                Payslip payslip = new Payslip { Employee = entities.Employees.Single(), Period = april, IsOpen = true, TaxCode = "1257L", NationalInsuranceTable = NationalInsuranceTable.A, StudentLoanPlan = StudentLoanPlan.NotApplicable, PostgraduateLoanPlan = PostgraduateLoanPlan.NotApplicable };
+                payslip.PeriodPayments.Add(new PeriodPayment { Amount = 3000m });
+                payslip.StatutoryMaternityPayPayments.Add(new StatutoryMaternityPayPayment { Amount = 100m });
+                entities.Payslips.AddObject(payslip);
+                payslip.Calculate();
+                payslip.IsOpen = false;
+                payslip.PayDate = new DateTime(2025, 4, 30, 0, 0, 0, DateTimeKind.Utc);
+                HmrcPayment.CreateHmrcPayments(entities, HmrcPaymentFrequency.Month);
+                entities.SaveChanges();
+            }
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Payslip payslip = entities.Payslips.Single();
+                HmrcPayment month1 = entities.HmrcPayments.Single(e => e.PeriodEndDate == new DateTime(2025, 5, 5, 0, 0, 0, DateTimeKind.Utc));
+                Assert.Equal(12, entities.HmrcPayments.Count());
+                Assert.Equal(new DateTime(2025, 4, 6), month1.PeriodStartDate);
+                Assert.Equal(payslip.Tax, month1.NetIncomeTax);
+                Assert.Equal(92m, month1.TotalStatutoryMaternityPayRecovered);
+                Assert.True(month1.HasRecoverableAmounts());
+                decimal due = payslip.Tax + payslip.EmployeeNIContributionMinusRefund + payslip.EmployerNIContribution - 92m;
+                Assert.Equal(due, month1.AmountDue);
+                month1.AmountPaid = 100m;
+                HmrcPayment month2 = entities.HmrcPayments.Single(e => e.PeriodEndDate == new DateTime(2025, 6, 5, 0, 0, 0, DateTimeKind.Utc));
+                Assert.Equal(2, month2.MonthNumber);
+                Assert.Equal(due - 100m, month2.AmountDue);
+                month2.ResetBankPaymentDetails();
+                Assert.Equal("123PA000123452602", month2.PaymentBankReference);
+            }
+        }
+
+        [Fact]
+        public void CarBenefitKeepsItsDetailsAsPropertiesAndWorksOutItsCashEquivalent()
+        {
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd" }, new[] { new Employee { Name = "Ann", Surname = "Walsh" } });
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Benefit benefit = new Benefit { Type = BenefitType.Car, TaxAccountingMethod = BenefitTaxAccountingMethod.P11d };
+                benefit.Properties.Add(new BenefitProperty { Name = "MakeAndModel", StringValue = "Ford Focus" });
+                benefit.Properties.Add(new BenefitProperty { Name = "ListPrice", DecimalValue = 30000m });
+                benefit.Properties.Add(new BenefitProperty { Name = "Co2Emissions", StringValue = "120" });
+                benefit.Properties.Add(new BenefitProperty { Name = "DateFirstRegistered", DateValue = new DateTime(2021, 1, 1, 0, 0, 0, DateTimeKind.Utc) });
+                entities.Employees.Single().Benefits.Add(benefit);
+                entities.SaveChanges();
+            }
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Benefits.Car car = new Benefits.Car(entities.Employees.Single().Benefits.Single());
+                Assert.Equal("Ford Focus", car.MakeAndModel);
+                Assert.Equal(9000m, car.CashEquivalent);
+                car.EmployeePrivateContribution = 500m;
+                Assert.Equal(8500m, car.CashEquivalent);
+                car.OnSaving();
+                entities.SaveChanges();
+            }
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Benefit benefit = entities.Benefits.Single();
+                Assert.Equal(500m, benefit.Properties.Single(e => e.Name == "EmployeePrivateContribution").DecimalValue);
+                Assert.Equal(8500m, new Benefits.Car(benefit).CashEquivalent);
+                Assert.NotNull(benefit.DateUpdated);
+            }
+        }
+
+        [Fact]
+        public void PiecePaymentsArePaidAndPaymentsNotLiableToTaxOrInsuranceAreLeftOut()
+        {
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd" }, new[] { new Employee { Name = "Ann", Surname = "Walsh" } });
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Period april = new Period { Type = new PeriodType { Name = "Monthly", Basis = PeriodTypeBasis.Monthly, Length = 1 }, Number = 1, StartDate = new DateTime(2025, 4, 6, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2025, 5, 5, 0, 0, 0, DateTimeKind.Utc) };
+                Payslip payslip = new Payslip { Employee = entities.Employees.Single(), Period = april, IsOpen = true, TaxCode = "1257L", NationalInsuranceTable = NationalInsuranceTable.A, StudentLoanPlan = StudentLoanPlan.NotApplicable, PostgraduateLoanPlan = PostgraduateLoanPlan.NotApplicable };
+                payslip.PeriodPayments.Add(new PeriodPayment { Amount = 3000m });
+                payslip.PeriodPayments.Add(new PeriodPayment { Amount = 200m, IsPayeDeducted = false, IsNationalInsuranceDeducted = false });
+                payslip.PiecePayments.Add(new PiecePayment { PieceRate = new PieceRate { Name = "Box", DefaultRate = 2m, IsAvailableToEmployees = true }, Units = 50m, Rate = 2m, Amount = 100m, IsNationalInsuranceDeducted = false });
+                entities.Payslips.AddObject(payslip);
+                payslip.Calculate();
+                entities.SaveChanges();
+            }
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Payslip payslip = entities.Payslips.Single();
+                Assert.Equal(3300m, payslip.GrossPay);
+                Assert.Equal(3100m, payslip.TaxablePay);
+                Assert.Equal(3000m, payslip.NicablePay);
+                Assert.Equal(3100m, payslip.SumOfLiablePayments);
+                Assert.Equal("Box", payslip.PiecePayments.Single().PieceRate.Name);
+            }
+        }
+
+        [Fact]
         public void PaternityLeavePutsItsPayOnTheOpenPayslip()
         {
             Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd" }, new[] { new Employee { Name = "Tom", Surname = "Hayes", StartDate = new DateTime(2020, 1, 6, 0, 0, 0, DateTimeKind.Utc) } });
@@ -145,6 +265,33 @@ namespace Belvovan.UK.BrightPay.Data.Tests
                 Assert.Equal("Two pay weeks", payment.Description);
                 Assert.Equal(payment.Amount, payslip.GrossPay);
                 Assert.Equal(374.36m, payment.Amount);
+            }
+        }
+
+        [Fact]
+        public void NeonatalCareLeaveBlockPutsItsPayOnTheOpenPayslip()
+        {
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd" }, new[] { new Employee { Name = "Ann", Surname = "Walsh", StartDate = new DateTime(2020, 1, 6, 0, 0, 0, DateTimeKind.Utc) } });
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Employee employee = entities.Employees.Single();
+                Period may = new Period { Type = new PeriodType { Name = "Monthly", Basis = PeriodTypeBasis.Monthly, Length = 1 }, Number = 2, StartDate = new DateTime(2025, 5, 6, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2025, 6, 5, 0, 0, 0, DateTimeKind.Utc) };
+                entities.Payslips.AddObject(new Payslip { Employee = employee, Period = may, IsOpen = true, TaxCode = "1257L", StudentLoanPlan = StudentLoanPlan.NotApplicable, PostgraduateLoanPlan = PostgraduateLoanPlan.NotApplicable });
+                NeonatalCareLeave leave = new NeonatalCareLeave { StartDate = new DateTime(2025, 5, 12, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2025, 5, 25, 0, 0, 0, DateTimeKind.Utc), QualifyingWeek = new DateTime(2025, 4, 27, 0, 0, 0, DateTimeKind.Utc), StatutoryPaymentMethodId = 1, OverridingAverageWeeklyEarnings = 600m };
+                leave.Blocks.Add(new NeonatalCareLeaveBlock { Tier = 1, StartDate = leave.StartDate, EndDate = leave.EndDate });
+                employee.NeonatalCareLeaves.Add(leave);
+                leave.OnChanged();
+                entities.SaveChanges();
+            }
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Payslip payslip = entities.Employees.Single().GetOpenPayslip();
+                StatutoryNeonatalCarePayPayment payment = payslip.StatutoryNeonatalCarePayPayments.Single();
+                Assert.Equal("Two pay weeks", payment.Description);
+                Assert.Equal(374.36m, payment.Amount);
+                Assert.Equal(payment.Amount, payslip.GrossPay);
             }
         }
 

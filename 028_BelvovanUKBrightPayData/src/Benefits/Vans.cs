@@ -88,7 +88,7 @@ namespace Belvovan.UK.BrightPay.Data.Benefits
 		internal Vans(Employee employee)
 			: base(new Benefit
 			{
-				Type = BenefitType.Vans,
+				Type = BenefitType.Van,
 				TaxAccountingMethod = employee.Context.Employer.BenefitTaxAccountingMethod
 			})
 		{
