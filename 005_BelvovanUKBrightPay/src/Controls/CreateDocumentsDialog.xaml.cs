@@ -30,6 +30,7 @@ using Belvovan.UK.BrightPay.UI;
 using Belvovan.UK.BrightPay.UI.Employees;
 using Belvovan.UK.BrightPay.UI.Payroll;
 using Belvovan.UK.Workings;
+using TaxPeriod = Belvovan.UK.BrightPay.Data.TaxPeriod;
 using Belvovan.Utilities;
 using DispatcherClient = Belvovan.Utilities.DispatcherClient;
 using Belvovan.Utilities.Documents;

@@ -9,5 +9,11 @@ namespace Belvovan.UK.BrightPay.Controls
     public class UserControl : System.Windows.Controls.UserControl
     {
         public Entities Entities => this.FindWindow<Window>()?.Entities;
+
+        /// <summary>The window the element is shown in (as Window.GetWindow).</summary>
+        protected static System.Windows.Window GetWindow(System.Windows.DependencyObject dependencyObject)
+        {
+            return System.Windows.Window.GetWindow(dependencyObject);
+        }
     }
 }

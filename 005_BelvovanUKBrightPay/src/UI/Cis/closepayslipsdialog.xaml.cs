@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using Belvovan.UK.BrightPay.Controls;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.Workings;
+using TaxPeriod = Belvovan.UK.BrightPay.Data.TaxPeriod;
 using Belvovan.Utilities;
 using Belvovan.Windows;
 using Belvovan.Windows.Validation;

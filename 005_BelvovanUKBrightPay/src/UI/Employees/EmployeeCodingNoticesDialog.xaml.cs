@@ -98,11 +98,6 @@ namespace Belvovan.UK.BrightPay.UI.Employees
 
 		public CollectionViewSource NoticesViewSource { get; set; }
 		public CollectionViewSource NoticeActionsViewSource { get; set; }
-		private PasswordBox _passwordBox;
-		private TabItem _currentTabItem;
-		private ItemsControl _noticesItemsControl;
-		private TabItem _historyTabItem;
-		private ItemsControl _actionsItemsControl;
 
 		#endregion
 

@@ -4,7 +4,6 @@ using System.Xml;
 using Belvovan.Utilities;
 using Belvovan.Windows;
 using Belvovan.Windows.Documents;
-using ResourceManager = Belvovan.UK.BrightPay.Properties.Resources;
 
 namespace Belvovan.UK.BrightPay.UI.Hmrc
 {

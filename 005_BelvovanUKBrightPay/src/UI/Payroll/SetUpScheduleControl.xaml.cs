@@ -11,13 +11,13 @@ using Belvovan.Utilities;
 using Belvovan.Windows;
 using Belvovan.Windows.Validation;
 using PeriodType = Belvovan.UK.BrightPay.Data.PeriodType;
+using PeriodTypeBasis = Belvovan.UK.BrightPay.Data.PeriodTypeBasis;
 
 namespace Belvovan.UK.BrightPay.UI.Payroll
 {
     public partial class SetUpScheduleControl : Border
     {
         public static readonly DependencyProperty EndMonthProperty = DependencyProperty.Register(nameof(EndMonth), typeof(DateTime), typeof(SetUpScheduleControl));
-        private DateRangeValidationRule _firstPeriodEndDateValidationRule;
 
         public DateTime EndMonth
         {

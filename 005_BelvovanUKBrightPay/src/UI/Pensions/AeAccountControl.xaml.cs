@@ -51,11 +51,6 @@ namespace Belvovan.UK.BrightPay.UI.Pensions
 		#region Fields
 
 		bool _isManualAddOrRemove;
-		TabControl _tabControl;
-		TabItem _defaultTabItem;
-		RegexValidationRule _referenceValidationRule;
-		PasswordBox _passwordBox;
-		TabItem _addSchemeTabItem;
 
 		#endregion
 

@@ -121,7 +121,7 @@ namespace Belvovan.UK.BrightPay.UI.Pensions
             Employer.AeDuty = AeDuty.NotSet;
             Employer.AeStagingDate = null;
 
-            var x = new DutiesStartDateRequestDialog(Employer)
+            var x = new StagingDateRequestDialog(Employer)
             {
                 Owner = Window.GetWindow(this)
             };

@@ -108,8 +108,8 @@ namespace Belvovan.UK.BrightPay.UI.Pensions
 		private void UseStandardLimitsButton_Click(object sender, RoutedEventArgs args)
 		{
 			// Annual figures are used, because the band limits are held per year.
-			PensionScheme.ContributionBandLowerLimit = Constants.AutoEnrolment.QualifyingEarningsLowerLimit[PeriodType.Annual];
-			PensionScheme.ContributionBandUpperLimit = Constants.AutoEnrolment.QualifyingEarningsUpperLimit[PeriodType.Annual];
+			PensionScheme.ContributionBandLowerLimit = Constants.AutoEnrolment.QualifyingEarningsLowerLimit[Belvovan.UK.Workings.PeriodType.TwelveMonth];
+			PensionScheme.ContributionBandUpperLimit = Constants.AutoEnrolment.QualifyingEarningsUpperLimit[Belvovan.UK.Workings.PeriodType.TwelveMonth];
 
 			// Make sure the control is fully reloaded so each value is back to default etc.
 			if (PensionScheme.EntityState != EntityState.Unchanged)

@@ -44,7 +44,6 @@ namespace Belvovan.UK.BrightPay.UI.Pensions
                     typeof(StagingDateControl)
             );
 
-        private DateRangeValidationRule _stagingDateRangeValidationRule;
 
         /// <summary>
         /// Constructor for use when initialising controls in XAML.

@@ -1,0 +1,51 @@
+using System.Windows;
+using System.Windows.Controls;
+using Belvovan.UK.BrightPay.Data;
+using Belvovan.UK.BrightPay.UI.Employees.AutoEnrolment.StatusControls;
+
+namespace Belvovan.UK.BrightPay.UI.Employees.AutoEnrolment
+{
+    /// <summary>
+    /// Shows the automatic enrolment status control that fits the payslip's status (the data
+    /// context), and shows it again when the status changes.
+    /// </summary>
+    public partial class AutoEnrolmentControl : UserControl
+    {
+        public AutoEnrolmentControl()
+        {
+            InitializeComponent();
+        }
+
+        private Payslip Payslip => DataContext as Payslip;
+
+        private void UserControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs args)
+        {
+            OnPayslipAeStatusChanged();
+        }
+
+        /// <summary>
+        /// Replaces the status control with the one for the payslip's current status.
+        /// </summary>
+        public void OnPayslipAeStatusChanged()
+        {
+            StatusControl control = null;
+            switch (Payslip?.AeStatus)
+            {
+                case AeStatus.BeforeStagingDate: control = new BeforeStagingDateControl(); break;
+                case AeStatus.MustReenrol: control = new MustReenrolControl(); break;
+                case AeStatus.Enrolled: control = new EnrolledControl(); break;
+                case AeStatus.CanOptIn: control = new CanOptInControl(); break;
+                case AeStatus.OptedIn: control = new OptedInControl(); break;
+                case AeStatus.CanJoin: control = new CanJoinControl(); break;
+                case AeStatus.Joined: control = new JoinedControl(); break;
+                case AeStatus.OptedOut: control = new OptedOutControl(); break;
+                case AeStatus.Ceased: control = new CeasedControl(); break;
+                case AeStatus.UnderAge: control = new UnderAgeControl(); break;
+                case AeStatus.OverAge: control = new OverAgeControl(); break;
+            }
+
+            if (control != null) control.DataContext = Payslip;
+            _statusControlContainer.Content = control;
+        }
+    }
+}
