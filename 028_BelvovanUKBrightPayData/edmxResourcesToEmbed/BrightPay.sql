@@ -177,6 +177,21 @@ CREATE TABLE [AttachmentOrderDeductions] (
     [PayslipId] integer,
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
 );
+CREATE TABLE [BankAccounts] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AccountName] nvarchar,
+    [AccountNumber] nvarchar,
+    [BacsFileName] nvarchar,
+    [BacsFileNumber] int NOT NULL,
+    [Bank] nvarchar,
+    [BankFileTemplateName] nvarchar,
+    [Branch] nvarchar,
+    [IsPrimary] bit NOT NULL,
+    [Reference] nvarchar,
+    [SortCode] nvarchar,
+    [UserId] nvarchar,
+    [VolumeId] nvarchar
+);
 CREATE TABLE [Benefits] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [DateSubmitted] datetime,
@@ -935,6 +950,37 @@ CREATE TABLE [PayslipReportEmployeeAssociations] (
     FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
     FOREIGN KEY ([PayslipReportId]) REFERENCES [PayslipReports] ([Id])
 );
+CREATE TABLE [PensionSchemes] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AddressLine1] nvarchar,
+    [AddressLine2] nvarchar,
+    [AddressLine3] nvarchar,
+    [AddressLine4] nvarchar,
+    [ContributionBandLowerLimit] decimal NOT NULL,
+    [ContributionBandUpperLimit] decimal NOT NULL,
+    [DefaultEmployeeAdditionalVoluntaryContribution] decimal NOT NULL,
+    [DefaultEmployeeAdditionalVoluntaryContributionType] int NOT NULL,
+    [DefaultEmployeeContribution] decimal NOT NULL,
+    [DefaultEmployeeContributionType] int NOT NULL,
+    [DefaultEmployerAdditionalVoluntaryContribution] decimal NOT NULL,
+    [DefaultEmployerAdditionalVoluntaryContributionType] int NOT NULL,
+    [DefaultEmployerContribution] decimal NOT NULL,
+    [DefaultEmployerContributionType] int NOT NULL,
+    [Guid] nvarchar,
+    [ImportedId] integer,
+    [Name] nvarchar NOT NULL,
+    [PaymentBankAccountName] nvarchar,
+    [PaymentBankAccountNumber] nvarchar,
+    [PaymentBankBranch] nvarchar,
+    [PaymentBankName] nvarchar,
+    [PaymentBankReference] nvarchar,
+    [PaymentBankSortCode] nvarchar,
+    [PaymentMethod] int NOT NULL,
+    [Phone] nvarchar,
+    [PostCode] nvarchar,
+    [Reference] nvarchar,
+    [TaxReliefMethod] int NOT NULL
+);
 CREATE TABLE [PensionSchemeContributionTypes] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Name] nvarchar NOT NULL
@@ -1055,6 +1101,11 @@ CREATE TABLE [ReportSubcontractorAssociations] (
     [SubcontractorId] integer NOT NULL,
     FOREIGN KEY ([ReportId]) REFERENCES [Reports] ([Id]),
     FOREIGN KEY ([SubcontractorId]) REFERENCES [Subcontractors] ([Id])
+);
+CREATE TABLE [SavedStrings] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Key] nvarchar NOT NULL,
+    [Value] nvarchar
 );
 CREATE TABLE [SavingsSchemes] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,

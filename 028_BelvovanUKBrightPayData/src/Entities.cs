@@ -311,6 +311,15 @@ namespace Belvovan.UK.BrightPay.Data
         public ObjectSet<StatutoryParentalBereavementPayPaymentDepartmentAssociation> StatutoryParentalBereavementPayPaymentDepartmentAssociations => _statutoryParentalBereavementPayPaymentDepartmentAssociations ?? (_statutoryParentalBereavementPayPaymentDepartmentAssociations = CreateObjectSet<StatutoryParentalBereavementPayPaymentDepartmentAssociation>("StatutoryParentalBereavementPayPaymentDepartmentAssociations"));
         private ObjectSet<StatutoryParentalBereavementPayPaymentDepartmentAssociation> _statutoryParentalBereavementPayPaymentDepartmentAssociations;
 
+        public ObjectSet<SavedString> SavedStrings => _savedStrings ?? (_savedStrings = CreateObjectSet<SavedString>("SavedStrings"));
+        private ObjectSet<SavedString> _savedStrings;
+
+        public ObjectSet<BankAccount> BankAccounts => _bankAccounts ?? (_bankAccounts = CreateObjectSet<BankAccount>("BankAccounts"));
+        private ObjectSet<BankAccount> _bankAccounts;
+
+        public ObjectSet<PensionScheme> PensionSchemes => _pensionSchemes ?? (_pensionSchemes = CreateObjectSet<PensionScheme>("PensionSchemes"));
+        private ObjectSet<PensionScheme> _pensionSchemes;
+
         #endregion
 
         /// <summary>
@@ -563,9 +572,11 @@ namespace Belvovan.UK.BrightPay.Data
         /// </summary>
         public static List<KeyValuePair<RepetitionMethod, string>> RepetitionMethodBasicOptions => EnumUtilities.GetValuesAndDescriptions<RepetitionMethod>().Where(e => e.Key != RepetitionMethod.RepeatUntilDate).ToList();
 
+        public static List<KeyValuePair<Country, string>> CountryOptions => EnumUtilities.GetValuesAndDescriptions<Country>();
+
         public static List<KeyValuePair<PaymentMethod, string>> PaymentMethodOptions => EnumUtilities.GetValuesAndDescriptions<PaymentMethod>();
 
-        public static List<KeyValuePair<Belvovan.UK.Workings.NationalInsuranceTable, string>> NationalInsuranceTableOptions => EnumUtilities.GetValuesAndDescriptions<Belvovan.UK.Workings.NationalInsuranceTable>();
+        public static List<KeyValuePair<NationalInsuranceTable, string>> NationalInsuranceTableOptions => EnumUtilities.GetValuesAndDescriptions<NationalInsuranceTable>();
 
         public static List<KeyValuePair<SubcontractorTaxPaymentStatus, string>> SubcontractorTaxPaymentStatusOptions => EnumUtilities.GetValuesAndDescriptions<SubcontractorTaxPaymentStatus>();
 

@@ -296,6 +296,31 @@ namespace Belvovan.UK.BrightPay.Data.Tests
         }
 
         [Fact]
+        public void ParentalBereavementLeaveBlockPaysNinetyPercentOfEarningsBelowTheStatutoryRate()
+        {
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd" }, new[] { new Employee { Name = "Ann", Surname = "Walsh", StartDate = new DateTime(2020, 1, 6, 0, 0, 0, DateTimeKind.Utc) } });
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Employee employee = entities.Employees.Single();
+                Period may = new Period { Type = new PeriodType { Name = "Monthly", Basis = PeriodTypeBasis.Monthly, Length = 1 }, Number = 2, StartDate = new DateTime(2025, 5, 6, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2025, 6, 5, 0, 0, 0, DateTimeKind.Utc) };
+                entities.Payslips.AddObject(new Payslip { Employee = employee, Period = may, IsOpen = true, TaxCode = "1257L", StudentLoanPlan = StudentLoanPlan.NotApplicable, PostgraduateLoanPlan = PostgraduateLoanPlan.NotApplicable });
+                ParentalBereavementLeave leave = new ParentalBereavementLeave { StartDate = new DateTime(2025, 5, 12, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2025, 5, 18, 0, 0, 0, DateTimeKind.Utc), QualifyingWeek = new DateTime(2025, 4, 27, 0, 0, 0, DateTimeKind.Utc), StatutoryPaymentMethodId = 1, AverageWeeklyEarnings = 200m };
+                leave.Blocks.Add(new ParentalBereavementLeaveBlock { StartDate = leave.StartDate, EndDate = leave.EndDate });
+                employee.ParentalBereavementLeaves.Add(leave);
+                leave.OnChanged();
+                entities.SaveChanges();
+            }
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                StatutoryParentalBereavementPayPayment payment = entities.Employees.Single().GetOpenPayslip().StatutoryParentalBereavementPayPayments.Single();
+                Assert.Equal("One pay week.", payment.Description);
+                Assert.Equal(180m, payment.Amount);
+            }
+        }
+
+        [Fact]
         public void MidYearStartSummaryListsTheStartingAmounts()
         {
             Employer employer = new Employer { Name = "Example Trading Ltd" };
