@@ -13,12 +13,12 @@ namespace Belvovan.UK.BrightPay.Support
 
             // Timeline types 1 and 2 are independent; neither, one or both keys may be present,
             // and no subcontractors gives an empty dictionary.
-            if (entities.Subcontractors.Any(e => e.TaxPeriodTypeId == 1))
+            if (entities.Subcontractors.Any(e => e.TaxPeriodTypeId == TaxPeriodTypeId.Week))
             {
                 dictionary["Tax weeks"] = Entities.TaxWeeks;
             }
 
-            if (entities.Subcontractors.Any(e => e.TaxPeriodTypeId == 2))
+            if (entities.Subcontractors.Any(e => e.TaxPeriodTypeId == TaxPeriodTypeId.Month))
             {
                 dictionary["Tax months"] = Entities.TaxMonths;
             }

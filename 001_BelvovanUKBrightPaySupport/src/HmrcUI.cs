@@ -37,7 +37,7 @@ namespace Belvovan.UK.BrightPay.Support
             // start; the first matching filing is reused rather than duplicated.
             for(var monthEndDate = hmrcPayment.PeriodEndDate; monthEndDate < Constants.StartOfFollowingPayrollCalendar; monthEndDate = monthEndDate.AddMonths(1))
             {
-                var query = entities.GatewaySubmissions.Where(e => e.Type == GatewaySubmissionType.EpsMessage);
+                var query = entities.GatewaySubmissions.Where(e => e.Type == GatewaySubmissionType.Eps);
                 if (hmrcPayment.HasRecoverableAmounts())
                 {
                     // The "s" format gives a sortable ISO date, so a 30 April 2021 end matches the

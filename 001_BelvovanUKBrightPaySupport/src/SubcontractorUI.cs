@@ -20,7 +20,7 @@ namespace Belvovan.UK.BrightPay.Support {
     /// fails if any closed payslip falls outside From..ToTaxPeriodNumber, inclusive at both ends.
     /// </summary>
     public static bool SubcontractorRangeOfTaxPeriodsIsInvalid(Subcontractor subcontractor) {
-      return (subcontractor.PaymentScheduleType == SubcontractorPaymentScheduleType.CompositeTaxPeriodPayslips &&
+      return (subcontractor.PaymentScheduleType == SubcontractorPaymentScheduleType.RangeOfTaxPeriods &&
               subcontractor.Payslips.Any(e => !e.IsOpen && (e.TaxPeriodNumber < subcontractor.FromTaxPeriodNumber || e.TaxPeriodNumber > subcontractor.ToTaxPeriodNumber)));
     }
   }

@@ -5,6 +5,7 @@ using System.Linq;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.Data.Importing;
 using Belvovan.UK.Workings;
+using PeriodType = Belvovan.UK.Workings.PeriodType;
 
 namespace Belvovan.UK.BrightPay.Importing
 {
@@ -233,12 +234,12 @@ namespace Belvovan.UK.BrightPay.Importing
 						// A lower limit of exactly 6240 is replaced with the current annual
 						// qualifying earnings lower limit; any other value is kept as entered. For
 						// example, 6240 becomes the current constant, while 6000 stays 6000.
-						GetDataReaderFieldValue(reader, "ContributionBandLowerLimit", type, x => Equals(x, 6240m) ? Constants.AutoEnrolment.QualifyingEarningsLowerLimit[PeriodType.Annually] : x);
+						GetDataReaderFieldValue(reader, "ContributionBandLowerLimit", type, x => Equals(x, 6240m) ? Constants.AutoEnrolment.QualifyingEarningsLowerLimit[PeriodType.TwelveMonth] : x);
 						// An upper limit of exactly 50270 is replaced with the current annual
 						// qualifying earnings upper limit. The test uses Equals against a boxed
 						// decimal, so it only matches when the field value is a decimal; a value
 						// of another numeric type passes through unchanged.
-						GetDataReaderFieldValue(reader, "ContributionBandUpperLimit", type, x => Equals(x, 50270m) ? Constants.AutoEnrolment.QualifyingEarningsUpperLimit[PeriodType.Annually] : x);
+						GetDataReaderFieldValue(reader, "ContributionBandUpperLimit", type, x => Equals(x, 50270m) ? Constants.AutoEnrolment.QualifyingEarningsUpperLimit[PeriodType.TwelveMonth] : x);
 						GetDataReaderFieldValue(reader, "AddressLine1", type);
 						GetDataReaderFieldValue(reader, "AddressLine2", type);
 						GetDataReaderFieldValue(reader, "AddressLine3", type);
@@ -327,10 +328,10 @@ namespace Belvovan.UK.BrightPay.Importing
 						// The same override as the pension scheme band limits: only an exact 6240
 						// overriding lower limit is swapped for the current annual constant, so a
 						// scheme-specific figure is preserved.
-						GetDataReaderFieldValue(dr, "OverridingQualifyingEarningsLowerLimit", scheme, x => Equals(x, 6240m) ? Constants.AutoEnrolment.QualifyingEarningsLowerLimit[PeriodType.Annually] : x);
+						GetDataReaderFieldValue(dr, "OverridingQualifyingEarningsLowerLimit", scheme, x => Equals(x, 6240m) ? Constants.AutoEnrolment.QualifyingEarningsLowerLimit[PeriodType.TwelveMonth] : x);
 						// Only an exact 50270 overriding upper limit is swapped for the current
 						// annual constant; other overrides are kept.
-						GetDataReaderFieldValue(dr, "OverridingQualifyingEarningsUpperLimit", scheme, x => Equals(x, 50270m) ? Constants.AutoEnrolment.QualifyingEarningsUpperLimit[PeriodType.Annually] : x);
+						GetDataReaderFieldValue(dr, "OverridingQualifyingEarningsUpperLimit", scheme, x => Equals(x, 50270m) ? Constants.AutoEnrolment.QualifyingEarningsUpperLimit[PeriodType.TwelveMonth] : x);
 						GetDataReaderFieldValue(dr, "DefaultEmployeeContributionFixedAmount", scheme);
 						GetDataReaderFieldValue(dr, "DefaultEmployerContributionFixedAmount", scheme);
 						GetDataReaderFieldValue(dr, "Nest_PaymentInstructions", scheme);

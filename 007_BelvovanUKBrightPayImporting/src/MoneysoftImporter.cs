@@ -9,6 +9,7 @@ using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.Data.Importing;
 using Belvovan.UK.Workings;
 using Belvovan.Utilities;
+using NationalInsuranceTable = Belvovan.UK.BrightPay.Data.NationalInsuranceTable;
 
 namespace Belvovan.UK.BrightPay.Importing
 {
@@ -712,7 +713,7 @@ namespace Belvovan.UK.BrightPay.Importing
             }
 
             // Get unique file path to ensure there is no existing file with the same name.
-            var dataFilePath = Utilities.FileUtilities.GetSequentialPath(Path.Combine(GetOutputDirectoryPath(), $"{Utilities.FileUtilities.RemoveInvalidFilenameCharacters(employer.Name, "")}.bpuk25"), 1);
+            var dataFilePath = FileUtilities.GetSequentialPath(Path.Combine(GetOutputDirectoryPath(), $"{FileUtilities.RemoveInvalidFilenameCharacters(employer.Name, "")}.bpuk25"), 1);
 
             // Create data file.
             Entities.CreateDataFile(dataFilePath, employer, new IEnumerable[] { departments, employees, subcontractors });
@@ -761,9 +762,9 @@ namespace Belvovan.UK.BrightPay.Importing
             {
                 var employee = new Employee
                 {
-                    MinimumWageProfile = MinimumWageProfile.Over18,
-                    StudentLoanPlan = StudentLoanPlan.None,
-                    PostgraduateLoanPlan = PostgraduateLoanPlan.None,
+                    MinimumWageProfile = MinimumWageProfile.NationalMinimumWage,
+                    StudentLoanPlan = StudentLoanPlan.NotApplicable,
+                    PostgraduateLoanPlan = PostgraduateLoanPlan.NotApplicable,
                     PeriodRate = 0,
                     IsMondayWorked = true,
                     IsTuesdayWorked = true,
@@ -771,9 +772,9 @@ namespace Belvovan.UK.BrightPay.Importing
                     IsThursdayWorked = true,
                     IsFridayWorked = true,
                     LeaveYearStartDay = 1,
-                    AnnualLeaveEntitlementCalculationMethod = AnnualLeaveEntitlementCalculationMethod.BasedOnAnnualSalaryOrAnnualHours,
-                    HoursWorkedStatus = HoursWorkedStatus.VariableTypicalHoursUnknown,
-                    PaymentCalculationMethod = PaymentCalculationMethod.FixedOrVariablePayment,
+                    AnnualLeaveEntitlementCalculationMethod = AnnualLeaveEntitlementCalculationMethod.NumberOfAnnualLeaveDaysInYear,
+                    HoursWorkedStatus = HoursWorkedStatus.Other,
+                    PaymentCalculationMethod = PaymentCalculationMethod.Periodly,
                     AnnualRate = 0
                 };
 
@@ -850,7 +851,7 @@ namespace Belvovan.UK.BrightPay.Importing
 
                 if (employeeItems.ElementAt(24) == "0" || employeeItems.ElementAt(24) == "1")
                 {
-                    employee.PaymentMethod = PaymentMethod.BACS;
+                    employee.PaymentMethod = PaymentMethod.CreditTransfer;
                 }
                 else if (employeeItems.ElementAt(24) == "2")
                 {
@@ -1096,7 +1097,7 @@ namespace Belvovan.UK.BrightPay.Importing
             {
                 var subcontractor = new Subcontractor
                 {
-                    PaymentScheduleType = SubcontractorPaymentScheduleType.Monthly,
+                    PaymentScheduleType = SubcontractorPaymentScheduleType.AllTaxPeriods,
                 };
 
                 subcontractor.Name = subcontactorItems.ElementAt(2);
@@ -1144,16 +1145,16 @@ namespace Belvovan.UK.BrightPay.Importing
                 // Code "0" maps to monthly. Every other value maps to weekly.
                 if (subcontactorItems.ElementAt(23) == "0")
                 {
-                    subcontractor.TaxPeriodTypeId = TaxPeriodTypeId.OneMonth;
+                    subcontractor.TaxPeriodTypeId = TaxPeriodTypeId.Month;
                 }
                 else
                 {
-                    subcontractor.TaxPeriodTypeId = TaxPeriodTypeId.Weekly;
+                    subcontractor.TaxPeriodTypeId = TaxPeriodTypeId.Week;
                 }
 
                 if (subcontactorItems.ElementAt(24) == "0" || subcontactorItems.ElementAt(24) == "1")
                 {
-                    subcontractor.PaymentMethod = PaymentMethod.BACS;
+                    subcontractor.PaymentMethod = PaymentMethod.CreditTransfer;
 
                     subcontractor.PaymentBankName = subcontactorItems.ElementAt(26);
                     subcontractor.PaymentBankSortCode = RemoveWhitespace(subcontactorItems.ElementAt(28));
@@ -1194,7 +1195,7 @@ namespace Belvovan.UK.BrightPay.Importing
                 }
                 if (subcontactorItems.ElementAt(122) == "2")
                 {
-                    subcontractor.Type = SubcontractorType.LimitedLiabilityPartnership;
+                    subcontractor.Type = SubcontractorType.Partnership;
                     subcontractor.Crn = subcontactorItems.ElementAt(113);
                 }
                 if (subcontactorItems.ElementAt(122) == "3")

@@ -10,6 +10,7 @@ using Belvovan.UK.Workings;
 using Belvovan.Utilities;
 
 using static Belvovan.UK.Workings.Constants;
+using NationalInsuranceTable = Belvovan.UK.BrightPay.Data.NationalInsuranceTable;
 
 namespace Belvovan.UK.BrightPay.Importing
 {
@@ -288,7 +289,7 @@ namespace Belvovan.UK.BrightPay.Importing
             
             // The file name is the employer name with invalid filename characters removed.
             // GetSequentialPath is given 1 as its starting value.
-            var fileName = Path.Combine(GetOutputDirectoryPath(), $"{employer.Name.RemoveInvalidFilenameCharacters("")}.bpuk22").GetSequentialPath(1);
+            var fileName = FileUtilities.GetSequentialPath(Path.Combine(GetOutputDirectoryPath(), $"{employer.Name.RemoveInvalidFilenameCharacters("")}.bpuk22"), 1);
             
             Entities.CreateDataFile(fileName, employer, employees);
 
@@ -363,10 +364,10 @@ namespace Belvovan.UK.BrightPay.Importing
                 {
                     var employee = new Employee
                     {
-                        MinimumWageProfile = MinimumWageProfile.GeneralMinimumWage,
-                        PaymentCalculationMethod = PaymentCalculationMethod.Automatic,
+                        MinimumWageProfile = MinimumWageProfile.NationalMinimumWage,
+                        PaymentCalculationMethod = PaymentCalculationMethod.Periodly,
                         LeaveYearStartDay = 1,
-                        AnnualLeaveEntitlementCalculationMethod = AnnualLeaveEntitlementCalculationMethod.Calendar,
+                        AnnualLeaveEntitlementCalculationMethod = AnnualLeaveEntitlementCalculationMethod.NumberOfAnnualLeaveDaysInYear,
                     };
                     
 #region GetFields
@@ -450,17 +451,17 @@ namespace Belvovan.UK.BrightPay.Importing
 
                     var hoursWorkedStatus = employeeReader["strNormalHoursWorked"].ToString();
                     // Only the letters A to D map to specific statuses. Anything else, including
-                    // an empty value, becomes casual.
+                    // an empty value, becomes Other.
                     if (hoursWorkedStatus == "A")
-                        employee.HoursWorkedStatus = HoursWorkedStatus.Fixed;
+                        employee.HoursWorkedStatus = HoursWorkedStatus.LessThan16Hours;
                     else if (hoursWorkedStatus == "B")
-                        employee.HoursWorkedStatus = HoursWorkedStatus.Variable;
+                        employee.HoursWorkedStatus = HoursWorkedStatus.Between16And24Hours;
                     else if (hoursWorkedStatus == "C")
-                        employee.HoursWorkedStatus = HoursWorkedStatus.Part;
+                        employee.HoursWorkedStatus = HoursWorkedStatus.Between24And30Hours;
                     else if (hoursWorkedStatus == "D")
-                        employee.HoursWorkedStatus = HoursWorkedStatus.Director;
+                        employee.HoursWorkedStatus = HoursWorkedStatus.MoreThan30Hours;
                     else
-                        employee.HoursWorkedStatus = HoursWorkedStatus.Casual;
+                        employee.HoursWorkedStatus = HoursWorkedStatus.Other;
 
                     GetDataReaderFieldValue(employeeReader, "strPassportNo", employee, nameof(Employee.PassportNumber));
                     GetDataReaderFieldValue(employeeReader, "strStaffNo", employee, nameof(Employee.WorksNumber));
@@ -536,11 +537,11 @@ namespace Belvovan.UK.BrightPay.Importing
                     // 1 = Plan 1
                     // 2 = Plan 2
                     if (studentLoanPlanType == "1")
-                        employee.StudentLoanPlan = StudentLoanPlan.PlanOne;
+                        employee.StudentLoanPlan = StudentLoanPlan.Plan1;
                     else if (studentLoanPlanType == "2")
-                        employee.StudentLoanPlan = StudentLoanPlan.PlanTwo;
+                        employee.StudentLoanPlan = StudentLoanPlan.Plan2;
                     else
-                        employee.StudentLoanPlan = StudentLoanPlan.None;
+                        employee.StudentLoanPlan = StudentLoanPlan.NotApplicable;
                     
                     //NB: Again check for emptyDate, if so, then no stop date
                     var studentLoanStopDate = System.Convert.ToDateTime(employeeReader["dtmSloanStopDate"]);
@@ -563,7 +564,7 @@ namespace Belvovan.UK.BrightPay.Importing
                             // Every code from 3 to 9 inclusive is treated as BACS, and any value
                             // outside 1–9 falls back to cheque.
                             if ((int) v >= 3 && (int) v <= 9)
-                                return PaymentMethod.Bacs;
+                                return PaymentMethod.CreditTransfer;
 
                             return PaymentMethod.Cheque; //default Cheques
 

@@ -13,6 +13,7 @@ using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.Data.Importing;
 using Belvovan.UK.Workings;
 using Belvovan.Utilities;
+using NationalInsuranceTable = Belvovan.UK.BrightPay.Data.NationalInsuranceTable;
 
 namespace Belvovan.UK.BrightPay.Importing
 {
@@ -534,7 +535,7 @@ FROM EeDetails");
                     var subContractor = subcontractorReader["SCStatus"].ToString();
                     if (subContractor != "0")
                     {
-                        subcontractor.PaymentScheduleType = SubcontractorPaymentScheduleType.Manual;
+                        subcontractor.PaymentScheduleType = SubcontractorPaymentScheduleType.IrregularTaxPeriods;
                         GetDataReaderFieldValue(subcontractorReader, "EeID", subcontractor, "Id");
                         GetDataReaderFieldValue(subcontractorReader, "EEref", subcontractor, "WorksNumber");
                         GetDataReaderFieldValue(subcontractorReader, "Forename", subcontractor, "Name");
@@ -552,7 +553,7 @@ FROM EeDetails");
                         // the default payment method.
                         if (subcontractorReader["PayMethod"].ToString() == "1")
                         {
-                            subcontractor.PaymentMethod = PaymentMethod.BACS;
+                            subcontractor.PaymentMethod = PaymentMethod.CreditTransfer;
                         }
                         else if (subcontractorReader["PayMethod"].ToString() == "2")
                         {
@@ -572,23 +573,23 @@ FROM EeDetails");
                         // and 4 become Monthly. Any other value leaves the default.
                         if (subcontractorReader["Frequency"].ToString() == "12")
                         {
-                            subcontractor.TaxPeriodTypeId = TaxPeriodTypeId.Monthly;
+                            subcontractor.TaxPeriodTypeId = TaxPeriodTypeId.Month;
                         }
                         else if (subcontractorReader["Frequency"].ToString() == "52")
                         {
-                            subcontractor.TaxPeriodTypeId = TaxPeriodTypeId.Weekly;
+                            subcontractor.TaxPeriodTypeId = TaxPeriodTypeId.Week;
                         }
                         else if (subcontractorReader["Frequency"].ToString() == "26")
                         {
-                            subcontractor.TaxPeriodTypeId = TaxPeriodTypeId.Weekly;
+                            subcontractor.TaxPeriodTypeId = TaxPeriodTypeId.Week;
                         }
                         else if (subcontractorReader["Frequency"].ToString() == "13")
                         {
-                            subcontractor.TaxPeriodTypeId = TaxPeriodTypeId.Monthly;
+                            subcontractor.TaxPeriodTypeId = TaxPeriodTypeId.Month;
                         }
                         else if (subcontractorReader["Frequency"].ToString() == "4")
                         {
-                            subcontractor.TaxPeriodTypeId = TaxPeriodTypeId.Monthly;
+                            subcontractor.TaxPeriodTypeId = TaxPeriodTypeId.Month;
                         }
 
                         // A six-digit sort code gets dashes added. For example, "123456" becomes
@@ -642,10 +643,10 @@ FROM EeDetails");
                                            IsFridayWorked = true,
                                            IsSaturdayWorked = false,
                                            IsSundayWorked = false,
-                                           PaymentCalculationMethod = PaymentCalculationMethod.DaysWorked,
+                                           PaymentCalculationMethod = PaymentCalculationMethod.Daily,
                                            LeaveYearStartDay = 1,
                                            AnnualLeaveEntitlementCalculationMethod =
-                                               AnnualLeaveEntitlementCalculationMethod.Fixed,
+                                               AnnualLeaveEntitlementCalculationMethod.NumberOfAnnualLeaveDaysInYear,
                                        };
 
                     // Rows with SCStatus "1" are left out of the employee import.
@@ -673,7 +674,7 @@ FROM EeDetails");
 
                         if (employeeReader["PayMethod"].ToString() == "1")
                         {
-                            employee.PaymentMethod = PaymentMethod.BACS;
+                            employee.PaymentMethod = PaymentMethod.CreditTransfer;
                         }
                         else if (employeeReader["PayMethod"].ToString() == "2")
                         {
@@ -754,7 +755,7 @@ FROM EeDetails");
                                                                         out NationalInsuranceTable
                                                                                 nationalInsuranceTable)
                                                               ? nationalInsuranceTable
-                                                              : NationalInsuranceTable.NationalInsurance;
+                                                              : NationalInsuranceTable.A;
 
                         var paymentBankSortCode = employeeReader["BankCode"].ToString();
                         if (!string.IsNullOrEmpty(paymentBankSortCode))
@@ -802,15 +803,15 @@ FROM EeDetails");
                         // Any other value leaves the default.
                         if (declaration == "1")
                         {
-                            employee.StarterDeclaration = StarterDeclaration.DeclarationAOrNewStarter;
+                            employee.StarterDeclaration = StarterDeclaration.FirstJobInTaxYear;
                         }
                         else if (declaration == "2")
                         {
-                            employee.StarterDeclaration = StarterDeclaration.DeclarationBOrPreviousEmploymentWithinCurrentTaxYear;
+                            employee.StarterDeclaration = StarterDeclaration.OnlyJob;
                         }
                         else if (declaration == "3")
                         {
-                            employee.StarterDeclaration = StarterDeclaration.DeclarationCOrPreviousEmploymentSincePreviousApril;
+                            employee.StarterDeclaration = StarterDeclaration.AdditionalJob;
                         }
 
                         employees.Add(employee);
@@ -908,23 +909,23 @@ FROM EeDetails");
                             // other value leaves HoursWorkedStatus at its default.
                             if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "A")
                             {
-                                employee.HoursWorkedStatus = HoursWorkedStatus.EmployeeHasVariableWorkingPattern;
+                                employee.HoursWorkedStatus = HoursWorkedStatus.LessThan16Hours;
                             }
                             else if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "B")
                             {
-                                employee.HoursWorkedStatus = HoursWorkedStatus.EmployeeHasRegularWorkingPattern;
+                                employee.HoursWorkedStatus = HoursWorkedStatus.Between16And24Hours;
                             }
                             else if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "C")
                             {
-                                employee.HoursWorkedStatus = HoursWorkedStatus.EmployeeHasNoRegularHoursPattern;
+                                employee.HoursWorkedStatus = HoursWorkedStatus.Between24And30Hours;
                             }
                             else if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "D")
                             {
-                                employee.HoursWorkedStatus = HoursWorkedStatus.EmployeeInFullTimeEducation;
+                                employee.HoursWorkedStatus = HoursWorkedStatus.MoreThan30Hours;
                             }
                             else if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "E")
                             {
-                                employee.HoursWorkedStatus = HoursWorkedStatus.EmployeeHasNoWorkableNormalHours;
+                                employee.HoursWorkedStatus = HoursWorkedStatus.Other;
                             }
 
                             var irregularEmployment = employeeDetailReader2["Irregular_Employment_Indicator"].ToString();
@@ -1003,7 +1004,7 @@ FROM EeDetails");
                             // to convert still leaves a valid table.
                             var startingNationalInsuranceTableSummary = new StartingNationalInsuranceTableSummary
                             {
-                                NationalInsuranceTable = NationalInsuranceTable.NationalInsurance
+                                NationalInsuranceTable = NationalInsuranceTable.A
                             };
                             employee.StartingNationalInsuranceTableSummaries.Add(startingNationalInsuranceTableSummary);
 
@@ -1013,7 +1014,7 @@ FROM EeDetails");
                                 NationalInsuranceTable table;
                                 return Enum.TryParse(letter, out table)
                                 ? table
-                                : NationalInsuranceTable.NationalInsurance;
+                                : NationalInsuranceTable.A;
                             });
                             GetDataReaderFieldValue(employeeDetailReader3, "YtdTotalEarnings", startingNationalInsuranceTableSummary, "NicablePay");
                             GetDataReaderFieldValue(employeeDetailReader3, "YtdEarningsToLEL", startingNationalInsuranceTableSummary, "EarningsToLel");
@@ -1125,7 +1126,7 @@ FROM EeDetails");
                                            IsFridayWorked = true,
                                            IsSaturdayWorked = false,
                                            IsSundayWorked = false,
-                                           PaymentCalculationMethod = PaymentCalculationMethod.DaysWorked,
+                                           PaymentCalculationMethod = PaymentCalculationMethod.Daily,
                                        };
                     // Rates start at zero and are overwritten only when an FPS row is found during
                     // a year-to-date import.
@@ -1133,7 +1134,7 @@ FROM EeDetails");
                     employee.AnnualRate = 0;
                     employee.LeaveYearStartDay = 1;
                     employee.AnnualLeaveEntitlementCalculationMethod =
-                        AnnualLeaveEntitlementCalculationMethod.Fixed;
+                        AnnualLeaveEntitlementCalculationMethod.NumberOfAnnualLeaveDaysInYear;
 
                     GetDataReaderFieldValue(employeeReader, "EeID", employee, "Id");
                     GetDataReaderFieldValue(employeeReader, "EeRef", employee, "WorksNumber");
@@ -1159,7 +1160,7 @@ FROM EeDetails");
 
                     if (employeeReader["PayMethod"].ToString() == "1")
                     {
-                        employee.PaymentMethod = PaymentMethod.BACS;
+                        employee.PaymentMethod = PaymentMethod.CreditTransfer;
                     }
                     else if (employeeReader["PayMethod"].ToString() == "2")
                     {
@@ -1245,7 +1246,7 @@ FROM EeDetails");
                                                                     out NationalInsuranceTable
                                                                             nationalInsuranceTable)
                                                           ? nationalInsuranceTable
-                                                          : NationalInsuranceTable.NationalInsurance;
+                                                          : NationalInsuranceTable.A;
 
                     var paymentBankSortCode = employeeReader["BankCode"].ToString();
                     if (!string.IsNullOrEmpty(paymentBankSortCode))
@@ -1290,17 +1291,17 @@ FROM EeDetails");
 
                     if (declaration == "1")
                     {
-                        employee.StarterDeclaration = StarterDeclaration.DeclarationAOrNewStarter;
+                        employee.StarterDeclaration = StarterDeclaration.FirstJobInTaxYear;
                     }
                     else if (declaration == "2")
                     {
                         employee.StarterDeclaration =
-                            StarterDeclaration.DeclarationBOrPreviousEmploymentWithinCurrentTaxYear;
+                            StarterDeclaration.OnlyJob;
                     }
                     else if (declaration == "3")
                     {
                         employee.StarterDeclaration =
-                            StarterDeclaration.DeclarationCOrPreviousEmploymentSincePreviousApril;
+                            StarterDeclaration.AdditionalJob;
                     }
 
                     // Access yes/no values arrive as bool. Convert passes them through ChangeType
@@ -1392,23 +1393,23 @@ FROM EeDetails");
 
                             if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "A")
                             {
-                                employee.HoursWorkedStatus = HoursWorkedStatus.EmployeeHasVariableWorkingPattern;
+                                employee.HoursWorkedStatus = HoursWorkedStatus.LessThan16Hours;
                             }
                             else if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "B")
                             {
-                                employee.HoursWorkedStatus = HoursWorkedStatus.EmployeeHasRegularWorkingPattern;
+                                employee.HoursWorkedStatus = HoursWorkedStatus.Between16And24Hours;
                             }
                             else if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "C")
                             {
-                                employee.HoursWorkedStatus = HoursWorkedStatus.EmployeeHasNoRegularHoursPattern;
+                                employee.HoursWorkedStatus = HoursWorkedStatus.Between24And30Hours;
                             }
                             else if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "D")
                             {
-                                employee.HoursWorkedStatus = HoursWorkedStatus.EmployeeInFullTimeEducation;
+                                employee.HoursWorkedStatus = HoursWorkedStatus.MoreThan30Hours;
                             }
                             else if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "E")
                             {
-                                employee.HoursWorkedStatus = HoursWorkedStatus.EmployeeHasNoWorkableNormalHours;
+                                employee.HoursWorkedStatus = HoursWorkedStatus.Other;
                             }
 
                             var irregularEmployment = employeeDetailReader2["Irregular_Employment_Indicator"].ToString();
@@ -1472,7 +1473,7 @@ FROM EeDetails");
                         {
                             var startingNationalInsuranceTableSummary = new StartingNationalInsuranceTableSummary
                                                                             {
-                                                                                NationalInsuranceTable = NationalInsuranceTable.NationalInsurance
+                                                                                NationalInsuranceTable = NationalInsuranceTable.A
                                                                             };
                             employee.StartingNationalInsuranceTableSummaries.Add(
                                 startingNationalInsuranceTableSummary);
@@ -1483,7 +1484,7 @@ FROM EeDetails");
                                 NationalInsuranceTable table;
                                 return Enum.TryParse(letter, out table)
                                            ? table
-                                           : NationalInsuranceTable.NationalInsurance;
+                                           : NationalInsuranceTable.A;
                             });
                             GetDataReaderFieldValue(employeeDetailReader3, "YtdTotalEarnings",
                                                     startingNationalInsuranceTableSummary, "NicablePay");

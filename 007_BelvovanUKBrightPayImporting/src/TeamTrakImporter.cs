@@ -9,6 +9,7 @@ using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.Data.Importing;
 using Belvovan.UK.Workings;
 using Belvovan.Utilities;
+using NationalInsuranceTable = Belvovan.UK.BrightPay.Data.NationalInsuranceTable;
 
 namespace Belvovan.UK.BrightPay.Importing
 {
@@ -360,7 +361,7 @@ namespace Belvovan.UK.BrightPay.Importing
                 // before the commands below execute.
                 while (reader?.Read() == true)
                 {
-                    var employee = new Employee { IsMondayWorked = true, IsTuesdayWorked = true, IsWednesdayWorked = true, IsThursdayWorked = true, IsFridayWorked = true, IsSaturdayWorked = false, IsSundayWorked = false, PaymentCalculationMethod = PaymentCalculationMethod.PayableHours, PeriodRate = 0, AnnualRate = 0, LeaveYearStartDay = 1, AnnualLeaveEntitlementCalculationMethod = AnnualLeaveEntitlementCalculationMethod.FixedAmount};
+                    var employee = new Employee { IsMondayWorked = true, IsTuesdayWorked = true, IsWednesdayWorked = true, IsThursdayWorked = true, IsFridayWorked = true, IsSaturdayWorked = false, IsSundayWorked = false, PaymentCalculationMethod = PaymentCalculationMethod.Hourly, PeriodRate = 0, AnnualRate = 0, LeaveYearStartDay = 1, AnnualLeaveEntitlementCalculationMethod = AnnualLeaveEntitlementCalculationMethod.NumberOfAnnualLeaveDaysInYear};
                     GetDataReaderFieldValue(reader, "EmpCode", employee, "WorksNumber");
                     GetDataReaderFieldValue(reader, "EmployeeForename", employee, "Name");
                     GetDataReaderFieldValue(reader, "EmployeeForename2", employee, "MiddleName");
@@ -521,7 +522,7 @@ namespace Belvovan.UK.BrightPay.Importing
                                 employee.StudentLoanPlan = StudentLoanPlan.Plan4;
                             }
                             else
-                                employee.StudentLoanPlan = StudentLoanPlan.NoPlan;
+                                employee.StudentLoanPlan = StudentLoanPlan.NotApplicable;
                         }
 
                         GetDataReaderFieldValue(reader, "StudentLoanEndDate", employee, "StudentLoanStopDate");
@@ -535,7 +536,7 @@ namespace Belvovan.UK.BrightPay.Importing
                             // employee's existing plan untouched.
                             if (postGraduateLoan == "1")
                             {
-                                employee.PostgraduateLoanPlan = PostgraduateLoanPlan.Plan3;
+                                employee.PostgraduateLoanPlan = PostgraduateLoanPlan.Default;
                             }
 
                         }
@@ -569,14 +570,14 @@ namespace Belvovan.UK.BrightPay.Importing
                             // row exists.
                             if (starterDeclaration == "b")
                             {
-                                employee.StarterDeclaration = StarterDeclaration.P45SupplementaryDetails;
+                                employee.StarterDeclaration = StarterDeclaration.OnlyJob;
                             }
                             else if (starterDeclaration == "c")
                             {
-                                employee.StarterDeclaration = StarterDeclaration.StudentLoan;
+                                employee.StarterDeclaration = StarterDeclaration.AdditionalJob;
                             }
                             else
-                                employee.StarterDeclaration = StarterDeclaration.P45;
+                                employee.StarterDeclaration = StarterDeclaration.FirstJobInTaxYear;
                         }
                     }
                 }

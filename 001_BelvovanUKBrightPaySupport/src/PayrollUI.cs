@@ -1,0 +1,74 @@
+using System.Collections.ObjectModel;
+using System.Linq;
+using Belvovan.UK.BrightPay.Data;
+
+namespace Belvovan.UK.BrightPay.Support
+{
+    public class PayrollUI
+    {
+        /// <summary>
+        /// Refills the four lists with "name: amount" lines for the payslip: the period's figures,
+        /// and the year-to-date pay and tax of this employment, of previous employments (P45) and
+        /// of both together. Shared by the Windows and Mac screens, so the lines are plain text.
+        /// </summary>
+        public static void UpdatePayslipCalculationTotals(Payslip payslip, ObservableCollection<object> totals, ObservableCollection<object> thisEmploymentCumulativeTotals, ObservableCollection<object> previousEmploymentCumulativeTotals, ObservableCollection<object> combinedCumulativeTotals)
+        {
+            totals.Clear();
+            totals.Add(Line("Gross pay", payslip.GrossPay));
+            totals.Add(Line("Taxable pay", payslip.TaxablePay));
+            totals.Add(Line("Tax", payslip.Tax));
+            totals.Add(Line("Employee NI", payslip.EmployeeNIContribution));
+            totals.Add(Line("Student loan", payslip.StudentLoanDeduction));
+            totals.Add(Line("Postgraduate loan", payslip.PostgraduateLoanDeduction));
+            totals.Add(Line("Net pay", payslip.NetPay));
+            totals.Add(Line("Employer NI", payslip.EmployerNIContribution));
+
+            // The cumulative taxable pay and tax include the previous employments' figures; the
+            // tax to date adds this period's tax to the tax paid before it.
+            var combinedPay = payslip.CumulativeTaxablePay;
+            var combinedTax = payslip.CumulativeTax + payslip.Tax;
+
+            previousEmploymentCumulativeTotals.Clear();
+            previousEmploymentCumulativeTotals.Add(Line("Taxable pay", payslip.PreviousEmploymentCumulativePay));
+            previousEmploymentCumulativeTotals.Add(Line("Tax", payslip.PreviousEmploymentCumulativeTax));
+
+            thisEmploymentCumulativeTotals.Clear();
+            thisEmploymentCumulativeTotals.Add(Line("Taxable pay", combinedPay - payslip.PreviousEmploymentCumulativePay));
+            thisEmploymentCumulativeTotals.Add(Line("Tax", combinedTax - payslip.PreviousEmploymentCumulativeTax));
+
+            combinedCumulativeTotals.Clear();
+            combinedCumulativeTotals.Add(Line("Taxable pay", combinedPay));
+            combinedCumulativeTotals.Add(Line("Tax", combinedTax));
+        }
+
+        /// <summary>
+        /// Refills the two lists for a subcontractor payslip: its own figures, and the sums over the
+        /// subcontractor's payslips of the same tax period type up to and including this one.
+        /// </summary>
+        public static void UpdatePayslipCalculationTotals(SubcontractorPayslip payslip, ObservableCollection<object> totals, ObservableCollection<object> cumulativeTotals)
+        {
+            totals.Clear();
+            totals.Add(Line("Gross pay", payslip.GrossPay));
+            totals.Add(Line("Cost of materials", payslip.CostOfMaterials));
+            totals.Add(Line("VAT", payslip.Vat));
+            totals.Add(Line("CIS deduction", payslip.CisDeduction));
+            totals.Add(Line("Net pay", payslip.NetPay));
+
+            var toDate = payslip.Subcontractor.Payslips
+                .Where(e => e.TaxPeriodTypeId == payslip.TaxPeriodTypeId && e.TaxPeriodNumber < payslip.TaxPeriodNumber)
+                .Concat(new[] { payslip })
+                .ToList();
+
+            cumulativeTotals.Clear();
+            cumulativeTotals.Add(Line("Gross pay", toDate.Sum(e => e.GrossPay)));
+            cumulativeTotals.Add(Line("Cost of materials", toDate.Sum(e => e.CostOfMaterials)));
+            cumulativeTotals.Add(Line("CIS deduction", toDate.Sum(e => e.CisDeduction)));
+            cumulativeTotals.Add(Line("Net pay", toDate.Sum(e => e.NetPay)));
+        }
+
+        private static string Line(string name, decimal amount)
+        {
+            return string.Format("{0}: {1:N2}", name, amount);
+        }
+    }
+}
