@@ -57,6 +57,68 @@ namespace Belvovan.UK.BrightPay.Data
         }
         private long? _PayslipId;
 
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public long? EmployeeId
+        {
+            get
+            {
+                return _EmployeeId;
+            }
+            set
+            {
+                if (_EmployeeId != value)
+                {
+                    ReportPropertyChanging("EmployeeId");
+                    _EmployeeId = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("EmployeeId");
+                }
+            }
+        }
+        private long? _EmployeeId;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public AeAccountField Field
+        {
+            get
+            {
+                return _Field;
+            }
+            set
+            {
+                if (_Field != value)
+                {
+                    ReportPropertyChanging("Field");
+                    _Field = value;
+                    ReportPropertyChanged("Field");
+                }
+            }
+        }
+        private AeAccountField _Field;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string Value
+        {
+            get
+            {
+                return _Value;
+            }
+            set
+            {
+                if (_Value != value)
+                {
+                    ReportPropertyChanging("Value");
+                    _Value = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("Value");
+                }
+            }
+        }
+        private string _Value;
+
         #endregion
 
         #region Navigation Properties

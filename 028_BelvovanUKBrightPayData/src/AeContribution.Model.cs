@@ -36,6 +36,27 @@ namespace Belvovan.UK.BrightPay.Data
         }
         private long _Id;
 
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public long? AeQualifyingSchemeId
+        {
+            get
+            {
+                return _AeQualifyingSchemeId;
+            }
+            set
+            {
+                if (_AeQualifyingSchemeId != value)
+                {
+                    ReportPropertyChanging("AeQualifyingSchemeId");
+                    _AeQualifyingSchemeId = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("AeQualifyingSchemeId");
+                }
+            }
+        }
+        private long? _AeQualifyingSchemeId;
+
         #endregion
 
         #region Navigation Properties

@@ -123,8 +123,8 @@ namespace Belvovan.UK.BrightPay.Data
                 // NOTE: These will only be used for subsequent calcultions if the user used the dialogue 
                 // associated with this type of AE scheme configuration to set the limits BEFORE this event 
                 // handler is called (and sets the limits to NULL).
-                OverridingQualifyingEarningsLowerLimit = Constants.AutoEnrolment.QualifyingEarningsLowerLimit[PeriodType.Monthly];
-                OverridingQualifyingEarningsUpperLimit = Constants.AutoEnrolment.QualifyingEarningsUpperLimit[PeriodType.Monthly];
+                OverridingQualifyingEarningsLowerLimit = Constants.AutoEnrolment.QualifyingEarningsLowerLimit[Belvovan.UK.Workings.PeriodType.Month];
+                OverridingQualifyingEarningsUpperLimit = Constants.AutoEnrolment.QualifyingEarningsUpperLimit[Belvovan.UK.Workings.PeriodType.Month];
             }
         }
 
@@ -226,7 +226,7 @@ namespace Belvovan.UK.BrightPay.Data
             // Only open payslips are considered. A payslip that already holds this scheme's
             // deduction is kept even when it is no longer relevant, so that its deduction can be
             // removed. Ordering by period end date puts the earliest payslip first.
-            payslips = (payslips ?? employee.Payslips)
+            payslips = (payslips ?? employee.Payslips.ToList())
                 .Where(e => e.IsOpen && (IsAppliedTo(e) || IsRelevantTo(e)))
                 .OrderBy(e => e.Period.EndDate)
                 .ToList();

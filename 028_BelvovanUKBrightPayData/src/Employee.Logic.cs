@@ -79,6 +79,15 @@ namespace Belvovan.UK.BrightPay.Data
         }
 
         /// <summary>
+        /// The country of residence, held as its number (CountryId).
+        /// </summary>
+        public Country Country
+        {
+            get { return (Country)CountryId; }
+            set { CountryId = (int)value; }
+        }
+
+        /// <summary>
         /// The employee's age in whole years on the date; null without a date of birth.
         /// </summary>
         public int? GetAge(DateTime date)

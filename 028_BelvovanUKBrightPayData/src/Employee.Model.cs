@@ -456,6 +456,427 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private long? _PeriodTypeId;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public decimal? PeriodRate
+        {
+            get
+            {
+                return _PeriodRate;
+            }
+            set
+            {
+                if (_PeriodRate != value)
+                {
+                    ReportPropertyChanging("PeriodRate");
+                    _PeriodRate = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("PeriodRate");
+                }
+            }
+        }
+        private decimal? _PeriodRate;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public decimal? AnnualRate
+        {
+            get
+            {
+                return _AnnualRate;
+            }
+            set
+            {
+                if (_AnnualRate != value)
+                {
+                    ReportPropertyChanging("AnnualRate");
+                    _AnnualRate = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("AnnualRate");
+                }
+            }
+        }
+        private decimal? _AnnualRate;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public MaritalStatus MaritalStatus
+        {
+            get
+            {
+                return _MaritalStatus;
+            }
+            set
+            {
+                if (_MaritalStatus != value)
+                {
+                    ReportPropertyChanging("MaritalStatus");
+                    _MaritalStatus = value;
+                    ReportPropertyChanged("MaritalStatus");
+                }
+            }
+        }
+        private MaritalStatus _MaritalStatus;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public StarterDeclaration? StarterDeclaration
+        {
+            get
+            {
+                return _StarterDeclaration;
+            }
+            set
+            {
+                if (_StarterDeclaration != value)
+                {
+                    ReportPropertyChanging("StarterDeclaration");
+                    _StarterDeclaration = value;
+                    ReportPropertyChanged("StarterDeclaration");
+                }
+            }
+        }
+        private StarterDeclaration? _StarterDeclaration;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public PaymentCalculationMethod PaymentCalculationMethod
+        {
+            get
+            {
+                return _PaymentCalculationMethod;
+            }
+            set
+            {
+                if (_PaymentCalculationMethod != value)
+                {
+                    ReportPropertyChanging("PaymentCalculationMethod");
+                    _PaymentCalculationMethod = value;
+                    ReportPropertyChanged("PaymentCalculationMethod");
+                }
+            }
+        }
+        private PaymentCalculationMethod _PaymentCalculationMethod;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public int LeaveYearStartDay
+        {
+            get
+            {
+                return _LeaveYearStartDay;
+            }
+            set
+            {
+                if (_LeaveYearStartDay != value)
+                {
+                    ReportPropertyChanging("LeaveYearStartDay");
+                    _LeaveYearStartDay = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("LeaveYearStartDay");
+                }
+            }
+        }
+        private int _LeaveYearStartDay;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public AnnualLeaveEntitlementCalculationMethod AnnualLeaveEntitlementCalculationMethod
+        {
+            get
+            {
+                return _AnnualLeaveEntitlementCalculationMethod;
+            }
+            set
+            {
+                if (_AnnualLeaveEntitlementCalculationMethod != value)
+                {
+                    ReportPropertyChanging("AnnualLeaveEntitlementCalculationMethod");
+                    _AnnualLeaveEntitlementCalculationMethod = value;
+                    ReportPropertyChanged("AnnualLeaveEntitlementCalculationMethod");
+                }
+            }
+        }
+        private AnnualLeaveEntitlementCalculationMethod _AnnualLeaveEntitlementCalculationMethod;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsMondayWorked
+        {
+            get
+            {
+                return _IsMondayWorked;
+            }
+            set
+            {
+                if (_IsMondayWorked != value)
+                {
+                    ReportPropertyChanging("IsMondayWorked");
+                    _IsMondayWorked = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsMondayWorked");
+                }
+            }
+        }
+        private bool _IsMondayWorked;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsTuesdayWorked
+        {
+            get
+            {
+                return _IsTuesdayWorked;
+            }
+            set
+            {
+                if (_IsTuesdayWorked != value)
+                {
+                    ReportPropertyChanging("IsTuesdayWorked");
+                    _IsTuesdayWorked = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsTuesdayWorked");
+                }
+            }
+        }
+        private bool _IsTuesdayWorked;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsWednesdayWorked
+        {
+            get
+            {
+                return _IsWednesdayWorked;
+            }
+            set
+            {
+                if (_IsWednesdayWorked != value)
+                {
+                    ReportPropertyChanging("IsWednesdayWorked");
+                    _IsWednesdayWorked = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsWednesdayWorked");
+                }
+            }
+        }
+        private bool _IsWednesdayWorked;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsThursdayWorked
+        {
+            get
+            {
+                return _IsThursdayWorked;
+            }
+            set
+            {
+                if (_IsThursdayWorked != value)
+                {
+                    ReportPropertyChanging("IsThursdayWorked");
+                    _IsThursdayWorked = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsThursdayWorked");
+                }
+            }
+        }
+        private bool _IsThursdayWorked;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsFridayWorked
+        {
+            get
+            {
+                return _IsFridayWorked;
+            }
+            set
+            {
+                if (_IsFridayWorked != value)
+                {
+                    ReportPropertyChanging("IsFridayWorked");
+                    _IsFridayWorked = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsFridayWorked");
+                }
+            }
+        }
+        private bool _IsFridayWorked;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsSaturdayWorked
+        {
+            get
+            {
+                return _IsSaturdayWorked;
+            }
+            set
+            {
+                if (_IsSaturdayWorked != value)
+                {
+                    ReportPropertyChanging("IsSaturdayWorked");
+                    _IsSaturdayWorked = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsSaturdayWorked");
+                }
+            }
+        }
+        private bool _IsSaturdayWorked;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsSundayWorked
+        {
+            get
+            {
+                return _IsSundayWorked;
+            }
+            set
+            {
+                if (_IsSundayWorked != value)
+                {
+                    ReportPropertyChanging("IsSundayWorked");
+                    _IsSundayWorked = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsSundayWorked");
+                }
+            }
+        }
+        private bool _IsSundayWorked;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public decimal PreviousEmploymentCumulativePay
+        {
+            get
+            {
+                return _PreviousEmploymentCumulativePay;
+            }
+            set
+            {
+                if (_PreviousEmploymentCumulativePay != value)
+                {
+                    ReportPropertyChanging("PreviousEmploymentCumulativePay");
+                    _PreviousEmploymentCumulativePay = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("PreviousEmploymentCumulativePay");
+                }
+            }
+        }
+        private decimal _PreviousEmploymentCumulativePay;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public decimal PreviousEmploymentCumulativeTax
+        {
+            get
+            {
+                return _PreviousEmploymentCumulativeTax;
+            }
+            set
+            {
+                if (_PreviousEmploymentCumulativeTax != value)
+                {
+                    ReportPropertyChanging("PreviousEmploymentCumulativeTax");
+                    _PreviousEmploymentCumulativeTax = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("PreviousEmploymentCumulativeTax");
+                }
+            }
+        }
+        private decimal _PreviousEmploymentCumulativeTax;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public DateTime? ActualDirectorStartDate
+        {
+            get
+            {
+                return _ActualDirectorStartDate;
+            }
+            set
+            {
+                if (_ActualDirectorStartDate != value)
+                {
+                    ReportPropertyChanging("ActualDirectorStartDate");
+                    _ActualDirectorStartDate = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("ActualDirectorStartDate");
+                }
+            }
+        }
+        private DateTime? _ActualDirectorStartDate;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public MinimumWageProfile MinimumWageProfile
+        {
+            get
+            {
+                return _MinimumWageProfile;
+            }
+            set
+            {
+                if (_MinimumWageProfile != value)
+                {
+                    ReportPropertyChanging("MinimumWageProfile");
+                    _MinimumWageProfile = value;
+                    ReportPropertyChanged("MinimumWageProfile");
+                }
+            }
+        }
+        private MinimumWageProfile _MinimumWageProfile;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsUsingAlternateDirectorNICalculation
+        {
+            get
+            {
+                return _IsUsingAlternateDirectorNICalculation;
+            }
+            set
+            {
+                if (_IsUsingAlternateDirectorNICalculation != value)
+                {
+                    ReportPropertyChanging("IsUsingAlternateDirectorNICalculation");
+                    _IsUsingAlternateDirectorNICalculation = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsUsingAlternateDirectorNICalculation");
+                }
+            }
+        }
+        private bool _IsUsingAlternateDirectorNICalculation;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string ImportedPayslipData
+        {
+            get
+            {
+                return _ImportedPayslipData;
+            }
+            set
+            {
+                if (_ImportedPayslipData != value)
+                {
+                    ReportPropertyChanging("ImportedPayslipData");
+                    _ImportedPayslipData = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("ImportedPayslipData");
+                }
+            }
+        }
+        private string _ImportedPayslipData;
+
         #endregion
 
         #region Navigation Properties

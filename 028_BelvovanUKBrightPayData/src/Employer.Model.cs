@@ -379,6 +379,70 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private BenefitTaxAccountingMethod _BenefitTaxAccountingMethod = BenefitTaxAccountingMethod.P11d;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string CotaxReference
+        {
+            get
+            {
+                return _CotaxReference;
+            }
+            set
+            {
+                if (_CotaxReference != value)
+                {
+                    ReportPropertyChanging("CotaxReference");
+                    _CotaxReference = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("CotaxReference");
+                }
+            }
+        }
+        private string _CotaxReference;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string PayrollGivingReference
+        {
+            get
+            {
+                return _PayrollGivingReference;
+            }
+            set
+            {
+                if (_PayrollGivingReference != value)
+                {
+                    ReportPropertyChanging("PayrollGivingReference");
+                    _PayrollGivingReference = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("PayrollGivingReference");
+                }
+            }
+        }
+        private string _PayrollGivingReference;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public EmployerProfile Profile
+        {
+            get
+            {
+                return _Profile;
+            }
+            set
+            {
+                if (_Profile != value)
+                {
+                    ReportPropertyChanging("Profile");
+                    _Profile = value;
+                    ReportPropertyChanged("Profile");
+                }
+            }
+        }
+        private EmployerProfile _Profile;
+
         #endregion
 
         #region Backing fields of the properties in Employer.cs, Employer.2.cs and Employer.Designer.cs

@@ -218,6 +218,9 @@ namespace Belvovan.UK.BrightPay.Data
         public ObjectSet<PensionSchemeDeductionDepartmentAssociation> PensionSchemeDeductionDepartmentAssociations => _pensionSchemeDeductionDepartmentAssociations ?? (_pensionSchemeDeductionDepartmentAssociations = CreateObjectSet<PensionSchemeDeductionDepartmentAssociation>("PensionSchemeDeductionDepartmentAssociations"));
         private ObjectSet<PensionSchemeDeductionDepartmentAssociation> _pensionSchemeDeductionDepartmentAssociations;
 
+        public ObjectSet<AeQualifyingSchemeDeductionDepartmentAssociation> AeQualifyingSchemeDeductionDepartmentAssociations => _aeQualifyingSchemeDeductionDepartmentAssociations ?? (_aeQualifyingSchemeDeductionDepartmentAssociations = CreateObjectSet<AeQualifyingSchemeDeductionDepartmentAssociation>("AeQualifyingSchemeDeductionDepartmentAssociations"));
+        private ObjectSet<AeQualifyingSchemeDeductionDepartmentAssociation> _aeQualifyingSchemeDeductionDepartmentAssociations;
+
         public ObjectSet<Day> Days => _days ?? (_days = CreateObjectSet<Day>("Days"));
         private ObjectSet<Day> _days;
 
@@ -319,6 +322,18 @@ namespace Belvovan.UK.BrightPay.Data
 
         public ObjectSet<PensionScheme> PensionSchemes => _pensionSchemes ?? (_pensionSchemes = CreateObjectSet<PensionScheme>("PensionSchemes"));
         private ObjectSet<PensionScheme> _pensionSchemes;
+
+        public ObjectSet<AeAccount> AeAccounts => _aeAccounts ?? (_aeAccounts = CreateObjectSet<AeAccount>("AeAccounts"));
+        private ObjectSet<AeAccount> _aeAccounts;
+
+        public ObjectSet<AeQualifyingScheme> AeQualifyingSchemes => _aeQualifyingSchemes ?? (_aeQualifyingSchemes = CreateObjectSet<AeQualifyingScheme>("AeQualifyingSchemes"));
+        private ObjectSet<AeQualifyingScheme> _aeQualifyingSchemes;
+
+        public ObjectSet<NominalLedgerMapping> NominalLedgerMappings => _nominalLedgerMappings ?? (_nominalLedgerMappings = CreateObjectSet<NominalLedgerMapping>("NominalLedgerMappings"));
+        private ObjectSet<NominalLedgerMapping> _nominalLedgerMappings;
+
+        public ObjectSet<NominalLedgerItem> NominalLedgerItems => _nominalLedgerItems ?? (_nominalLedgerItems = CreateObjectSet<NominalLedgerItem>("NominalLedgerItems"));
+        private ObjectSet<NominalLedgerItem> _nominalLedgerItems;
 
         #endregion
 
@@ -455,6 +470,11 @@ namespace Belvovan.UK.BrightPay.Data
         }
 
         /// <summary>
+        /// True while RevertAllChanges detaches the added entities.
+        /// </summary>
+        public bool IsDetaching { get; private set; }
+
+        /// <summary>
         /// Drops every unsaved change: added entities are detached, deleted and modified ones are
         /// read back from the file. Changes to IIrrevertable entities stand. Entities with an
         /// OnReverting hook hear of it before and after.
@@ -467,9 +487,17 @@ namespace Belvovan.UK.BrightPay.Data
                 entity.OnReverting(this);
             }
 
-            foreach (ObjectStateEntry entry in ObjectStateManager.GetObjectStateEntries(EntityState.Added).Where(e => !e.IsRelationship && e.Entity != null && !(e.Entity is IIrrevertable)).ToList())
+            IsDetaching = true;
+            try
             {
-                Detach(entry.Entity);
+                foreach (ObjectStateEntry entry in ObjectStateManager.GetObjectStateEntries(EntityState.Added).Where(e => !e.IsRelationship && e.Entity != null && !(e.Entity is IIrrevertable)).ToList())
+                {
+                    Detach(entry.Entity);
+                }
+            }
+            finally
+            {
+                IsDetaching = false;
             }
 
             List<object> changed = ObjectStateManager.GetObjectStateEntries(EntityState.Modified | EntityState.Deleted).Where(e => !e.IsRelationship && e.Entity != null && !(e.Entity is IIrrevertable)).Select(e => e.Entity).ToList();

@@ -16,7 +16,7 @@ namespace Belvovan.UK.BrightPay.Data
 
 		AeStatus AeStatus { get; }
 		AeWorkerCategory AeWorkerCategory { get; }
-		DateTime AeAssessmentDate { get; }
+		DateTime? AeAssessmentDate { get; }
 		DateTime? AeDeferralDate { get; }
 	}
 }

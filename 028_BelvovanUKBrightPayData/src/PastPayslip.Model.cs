@@ -99,6 +99,216 @@ namespace Belvovan.UK.BrightPay.Data
         }
         private decimal _NicablePay;
 
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public decimal EmployeePensionablePay
+        {
+            get
+            {
+                return _EmployeePensionablePay;
+            }
+            set
+            {
+                if (_EmployeePensionablePay != value)
+                {
+                    ReportPropertyChanging("EmployeePensionablePay");
+                    _EmployeePensionablePay = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("EmployeePensionablePay");
+                }
+            }
+        }
+        private decimal _EmployeePensionablePay;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public decimal EmployerPensionablePay
+        {
+            get
+            {
+                return _EmployerPensionablePay;
+            }
+            set
+            {
+                if (_EmployerPensionablePay != value)
+                {
+                    ReportPropertyChanging("EmployerPensionablePay");
+                    _EmployerPensionablePay = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("EmployerPensionablePay");
+                }
+            }
+        }
+        private decimal _EmployerPensionablePay;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public decimal NumberOfHoursWorked
+        {
+            get
+            {
+                return _NumberOfHoursWorked;
+            }
+            set
+            {
+                if (_NumberOfHoursWorked != value)
+                {
+                    ReportPropertyChanging("NumberOfHoursWorked");
+                    _NumberOfHoursWorked = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("NumberOfHoursWorked");
+                }
+            }
+        }
+        private decimal _NumberOfHoursWorked;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public decimal NumberOfOvertimeHoursWorked
+        {
+            get
+            {
+                return _NumberOfOvertimeHoursWorked;
+            }
+            set
+            {
+                if (_NumberOfOvertimeHoursWorked != value)
+                {
+                    ReportPropertyChanging("NumberOfOvertimeHoursWorked");
+                    _NumberOfOvertimeHoursWorked = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("NumberOfOvertimeHoursWorked");
+                }
+            }
+        }
+        private decimal _NumberOfOvertimeHoursWorked;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public PastPayslipPeriodType PeriodType
+        {
+            get
+            {
+                return _PeriodType;
+            }
+            set
+            {
+                if (_PeriodType != value)
+                {
+                    ReportPropertyChanging("PeriodType");
+                    _PeriodType = value;
+                    ReportPropertyChanged("PeriodType");
+                }
+            }
+        }
+        private PastPayslipPeriodType _PeriodType;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public DateTime PeriodStartDate
+        {
+            get
+            {
+                return _PeriodStartDate;
+            }
+            set
+            {
+                if (_PeriodStartDate != value)
+                {
+                    ReportPropertyChanging("PeriodStartDate");
+                    _PeriodStartDate = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("PeriodStartDate");
+                }
+            }
+        }
+        private DateTime _PeriodStartDate;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public DateTime PeriodEndDate
+        {
+            get
+            {
+                return _PeriodEndDate;
+            }
+            set
+            {
+                if (_PeriodEndDate != value)
+                {
+                    ReportPropertyChanging("PeriodEndDate");
+                    _PeriodEndDate = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("PeriodEndDate");
+                }
+            }
+        }
+        private DateTime _PeriodEndDate;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public AeStatus AeStatus
+        {
+            get
+            {
+                return _AeStatus;
+            }
+            set
+            {
+                if (_AeStatus != value)
+                {
+                    ReportPropertyChanging("AeStatus");
+                    _AeStatus = value;
+                    ReportPropertyChanged("AeStatus");
+                }
+            }
+        }
+        private AeStatus _AeStatus;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public AeWorkerCategory AeWorkerCategory
+        {
+            get
+            {
+                return _AeWorkerCategory;
+            }
+            set
+            {
+                if (_AeWorkerCategory != value)
+                {
+                    ReportPropertyChanging("AeWorkerCategory");
+                    _AeWorkerCategory = value;
+                    ReportPropertyChanged("AeWorkerCategory");
+                }
+            }
+        }
+        private AeWorkerCategory _AeWorkerCategory;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public DateTime? AeDeferralDate
+        {
+            get
+            {
+                return _AeDeferralDate;
+            }
+            set
+            {
+                if (_AeDeferralDate != value)
+                {
+                    ReportPropertyChanging("AeDeferralDate");
+                    _AeDeferralDate = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("AeDeferralDate");
+                }
+            }
+        }
+        private DateTime? _AeDeferralDate;
+
         #endregion
 
         #region Navigation Properties

@@ -278,6 +278,11 @@ namespace Belvovan.UK.BrightPay.Data
             .Concat(AdditionalStatutoryPaternityPayPayments).Concat(AdditionalStatutoryPaternityPayForAdoptionPayments).OfType<IPayslipItem>();
 
         /// <summary>
+        /// The payslip's additions and deductions, in which a new item takes its order.
+        /// </summary>
+        public IEnumerable<IStatementItem> AdditionsAndDeductions => Additions.Cast<IStatementItem>().Concat(Deductions);
+
+        /// <summary>
         /// The highest order of the payslip's items of the given type (0 without any), so a new
         /// item goes after them.
         /// </summary>
@@ -356,7 +361,15 @@ namespace Belvovan.UK.BrightPay.Data
             BasicPay = PeriodPayments.Sum(e => e.Amount) + HourlyPayments.Sum(e => e.Amount) + DailyPayments.Sum(e => e.Amount) + PiecePayments.Sum(e => e.Amount);
             GrossPayForPercentageAdditions = BasicPay + statutoryPay;
             GrossPay = GrossPayForPercentageAdditions + additions.Sum(e => e.Amount);
-            TaxablePay = GetSumOfPayments(true, false) + statutoryPay + additions.Where(e => e.IsPayeDeducted).Sum(e => e.Amount) - deductions.Where(e => e.IsDeductedBeforePaye).Sum(e => e.Amount);
+
+            // Auto enrolment contributions are taken on the gross pay; under a net pay arrangement the employee's
+            // share comes off before tax.
+            List<AeQualifyingSchemeDeduction> aeDeductions = AeQualifyingSchemeDeductions.ToList();
+            aeDeductions.ForEach(e => e.Calculate());
+            decimal aeEmployeeContributions = aeDeductions.Sum(e => e.EmployeeContributionAmount + e.EmployeeAdditionalVoluntaryContributionAmount);
+            decimal aeNetPayArrangementContributions = aeDeductions.Where(e => e.TaxReliefMethod == TaxReliefMethod.NetPayArrangement).Sum(e => e.EmployeeContributionAmount + e.EmployeeAdditionalVoluntaryContributionAmount);
+
+            TaxablePay = GetSumOfPayments(true, false) + statutoryPay + additions.Where(e => e.IsPayeDeducted).Sum(e => e.Amount) - deductions.Where(e => e.IsDeductedBeforePaye).Sum(e => e.Amount) - aeNetPayArrangementContributions;
             NicablePay = GetSumOfPayments(false, true) + statutoryPay + additions.Where(e => e.IsNationalInsuranceDeducted).Sum(e => e.Amount) - deductions.Where(e => e.IsDeductedBeforeNationalInsurance).Sum(e => e.Amount);
 
             List<Payslip> earlier = Employee.Payslips.Where(e => e != this && !e.IsOpen && e.Period != null && e.Period.EndDate < Period.EndDate).ToList();
@@ -366,7 +379,7 @@ namespace Belvovan.UK.BrightPay.Data
             Belvovan.UK.Workings.Calculator.Calculate(this);
             CumulativeTax += Tax;
 
-            NetPay = GrossPay - Tax - EmployeeNIContributionMinusRefund - StudentLoanDeduction - PostgraduateLoanDeduction - deductions.Sum(e => e.Amount);
+            NetPay = GrossPay - Tax - EmployeeNIContributionMinusRefund - StudentLoanDeduction - PostgraduateLoanDeduction - deductions.Sum(e => e.Amount) - aeEmployeeContributions;
         }
 
         /// <summary>

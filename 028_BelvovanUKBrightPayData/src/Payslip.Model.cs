@@ -1057,9 +1057,9 @@ namespace Belvovan.UK.BrightPay.Data
         }
         private AeWorkerCategory _AeWorkerCategory;
 
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
         [DataMemberAttribute()]
-        public DateTime AeAssessmentDate
+        public DateTime? AeAssessmentDate
         {
             get
             {
@@ -1075,7 +1075,7 @@ namespace Belvovan.UK.BrightPay.Data
                 }
             }
         }
-        private DateTime _AeAssessmentDate;
+        private DateTime? _AeAssessmentDate;
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
         [DataMemberAttribute()]

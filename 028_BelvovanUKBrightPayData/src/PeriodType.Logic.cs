@@ -30,6 +30,14 @@ namespace Belvovan.UK.BrightPay.Data
         }
 
         /// <summary>
+        /// Where the calculators' tables are read with a pay frequency of the file.
+        /// </summary>
+        public static implicit operator Belvovan.UK.Workings.PeriodType(PeriodType periodType)
+        {
+            return periodType.ToWorkingsPeriodType();
+        }
+
+        /// <summary>
         /// The period of this pay frequency that holds the date, if any.
         /// </summary>
         public Period GetPeriodOfDate(DateTime date)

@@ -80,6 +80,25 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
 
+        [XmlIgnore]
+        [SoapIgnore]
+        [DataMemberAttribute()]
+        [EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "ReportReportColumnAssociation", "ReportColumnAssociation")]
+        public EntityCollection<ReportColumnAssociation> ColumnAssociations
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<ReportColumnAssociation>("BrightPayModel.ReportReportColumnAssociation", "ReportColumnAssociation");
+            }
+            set
+            {
+                if (value != null)
+                {
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedCollection<ReportColumnAssociation>("BrightPayModel.ReportReportColumnAssociation", "ReportColumnAssociation", value);
+                }
+            }
+        }
+
         #endregion
     }
 }

@@ -919,6 +919,27 @@ namespace Belvovan.UK.BrightPay.Data
         }
         private bool _HasClosedPayslips;
 
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string ImportedPayslipData
+        {
+            get
+            {
+                return _ImportedPayslipData;
+            }
+            set
+            {
+                if (_ImportedPayslipData != value)
+                {
+                    ReportPropertyChanging("ImportedPayslipData");
+                    _ImportedPayslipData = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("ImportedPayslipData");
+                }
+            }
+        }
+        private string _ImportedPayslipData;
+
         #endregion
 
         #region Navigation Properties

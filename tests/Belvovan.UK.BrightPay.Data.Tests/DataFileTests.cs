@@ -243,6 +243,61 @@ namespace Belvovan.UK.BrightPay.Data.Tests
         }
 
         [Fact]
+        public void AutoEnrolmentDeductionTakesTheSchemesRatesOnQualifyingEarningsBeforeTaxUnderANetPayArrangement()
+        {
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd" }, new[] { new Employee { Name = "Ann", Surname = "Walsh" } });
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                AeAccount account = new AeAccount { Type = AeAccountType.NestAe, Reference = "EMP123" };
+                AeQualifyingScheme scheme = new AeQualifyingScheme { Name = "Staff" };
+                account.Schemes.Add(scheme);
+                entities.AeAccounts.AddObject(account);
+                Period april = new Period { Type = new PeriodType { Name = "Monthly", Basis = PeriodTypeBasis.Monthly, Length = 1 }, Number = 1, StartDate = new DateTime(2025, 4, 6, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2025, 5, 5, 0, 0, 0, DateTimeKind.Utc) };
+                Payslip payslip = new Payslip { Employee = entities.Employees.Single(), Period = april, IsOpen = true, TaxCode = "1257L", NationalInsuranceTable = NationalInsuranceTable.A, StudentLoanPlan = StudentLoanPlan.NotApplicable, PostgraduateLoanPlan = PostgraduateLoanPlan.NotApplicable };
+                payslip.PeriodPayments.Add(new PeriodPayment { Amount = 3000m });
+                entities.Payslips.AddObject(payslip);
+                new AeQualifyingSchemeDeduction(scheme, TaxReliefMethod.NetPayArrangement, payslip);
+                payslip.Calculate();
+                entities.SaveChanges();
+            }
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Payslip payslip = entities.Payslips.Single();
+                AeQualifyingSchemeDeduction deduction = payslip.AeQualifyingSchemeDeductions.Single();
+                Assert.Equal("Staff (NEST)", deduction.Scheme.Description);
+                Assert.Equal(2480m, deduction.QualifyingEarnings);
+                Assert.Equal(124m, deduction.EmployeeContributionAmount);
+                Assert.Equal(74.40m, deduction.EmployerContributionAmount);
+                Assert.Equal(2876m, payslip.TaxablePay);
+                Assert.Equal(3000m - payslip.Tax - payslip.EmployeeNIContributionMinusRefund - 124m, payslip.NetPay);
+            }
+        }
+
+        [Fact]
+        public void AutoEnrolmentPreviewAssessesAnEligibleJobholderAndWorksOutTheMinimumContributions()
+        {
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd", AeStagingDate = new DateTime(2025, 4, 6, 0, 0, 0, DateTimeKind.Utc) },
+                new[] { new Employee { Name = "Ann", Surname = "Walsh", DateOfBirth = new DateTime(1990, 1, 1) } });
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Employee employee = entities.Employees.Single();
+                Period april = new Period { Type = new PeriodType { Name = "Monthly", Basis = PeriodTypeBasis.Monthly, Length = 1 }, Number = 1, StartDate = new DateTime(2025, 4, 6, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2025, 5, 5, 0, 0, 0, DateTimeKind.Utc) };
+                employee.Payslips.Add(new Payslip { Period = april, IsOpen = true, EmployeePensionablePay = 3000m });
+
+                AeAssessment assessment = AeAssessment.GetAssessmentPreview(employee);
+
+                Assert.Equal("Eligible jobholder", assessment.Status);
+                Assert.Equal(36000m, assessment.AnnualPensionablePay);
+                Assert.Equal(2480m, assessment.PeriodQualifyingEarnings);
+                Assert.Equal(124m, assessment.EmployeeContributionAmount);
+                Assert.Equal(74.40m, assessment.EmployerContributionAmount);
+            }
+        }
+
+        [Fact]
         public void PaternityLeavePutsItsPayOnTheOpenPayslip()
         {
             Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd" }, new[] { new Employee { Name = "Tom", Surname = "Hayes", StartDate = new DateTime(2020, 1, 6, 0, 0, 0, DateTimeKind.Utc) } });

@@ -1,0 +1,115 @@
+using System;
+using System.Linq;
+using Belvovan.UK.Workings;
+
+namespace Belvovan.UK.BrightPay.Data
+{
+    /// <summary>
+    /// An employee's auto enrolment contributions to a qualifying scheme on one payslip: the employee's and employer's
+    /// contributions (a percentage of the qualifying earnings or a fixed amount) and any additional voluntary contributions.
+    /// </summary>
+    public partial class AeQualifyingSchemeDeduction : IEntityWithDepartmentAssociations
+    {
+        public AeQualifyingSchemeDeduction()
+        {
+        }
+
+        /// <summary>
+        /// A deduction for the scheme on the payslip, its contributions set from the scheme's contribution level.
+        /// </summary>
+        public AeQualifyingSchemeDeduction(AeQualifyingScheme scheme, TaxReliefMethod taxReliefMethod, Payslip payslip)
+        {
+            Scheme = scheme;
+            TaxReliefMethod = taxReliefMethod;
+            EmployeeAdditionalVoluntaryContributionType = ContributionType.Amount;
+            EmployerAdditionalVoluntaryContributionType = ContributionType.Amount;
+            Payslip = payslip;
+
+            if (scheme.AeContributionLevel == AeContributionLevel.FixedAmountCustom)
+            {
+                UseFixedAmounts();
+            }
+            else
+            {
+                ApplyMinimumContributionRates();
+            }
+        }
+
+        System.Collections.Generic.IEnumerable<IDepartmentAssociation> IEntityWithDepartmentAssociations.DepartmentAssociations => DepartmentAssociations;
+
+        /// <summary>
+        /// The scheme's default fixed amounts (nothing where it has none).
+        /// </summary>
+        public void UseFixedAmounts()
+        {
+            EmployeeContributionType = ContributionType.Amount;
+            EmployeeContribution = Scheme.DefaultEmployeeContributionFixedAmount ?? decimal.Zero;
+            EmployerContributionType = ContributionType.Amount;
+            EmployerContribution = Scheme.DefaultEmployerContributionFixedAmount ?? decimal.Zero;
+        }
+
+        /// <summary>
+        /// Percentages of the qualifying earnings no lower than the scheme's rates for the payslip's period: a fixed amount
+        /// or a lower percentage is replaced by the rate, a higher percentage stands.
+        /// </summary>
+        public void ApplyMinimumContributionRates()
+        {
+            DateTime date = Payslip?.Period?.EndDate ?? DateTime.Today;
+
+            decimal employeeRate = Scheme.GetEmployeeContributionRate(date);
+            if (EmployeeContributionType != ContributionType.Percentage || EmployeeContribution < employeeRate)
+            {
+                EmployeeContributionType = ContributionType.Percentage;
+                EmployeeContribution = employeeRate;
+            }
+
+            decimal employerRate = Scheme.GetEmployerContributionRate(date);
+            if (EmployerContributionType != ContributionType.Percentage || EmployerContribution < employerRate)
+            {
+                EmployerContributionType = ContributionType.Percentage;
+                EmployerContribution = employerRate;
+            }
+        }
+
+        /// <summary>
+        /// Works out the qualifying earnings from the payslip's gross pay (the standard band, or the scheme's own
+        /// limits for custom earnings) and the contribution amounts on them.
+        /// </summary>
+        public void Calculate()
+        {
+            if (Payslip == null || Scheme == null)
+            {
+                return;
+            }
+
+            var periodType = Payslip.Period.Type.ToWorkingsPeriodType();
+            decimal lowerLimit = Scheme.AeEarningsBasis == AeEarningsBasis.QualifyingEarnings || Scheme.OverridingQualifyingEarningsLowerLimit == null
+                ? Constants.AutoEnrolment.QualifyingEarningsLowerLimit[periodType]
+                : Scheme.OverridingQualifyingEarningsLowerLimit.Value;
+            decimal upperLimit = Scheme.AeEarningsBasis == AeEarningsBasis.QualifyingEarnings || Scheme.OverridingQualifyingEarningsUpperLimit == null
+                ? Constants.AutoEnrolment.QualifyingEarningsUpperLimit[periodType]
+                : Scheme.OverridingQualifyingEarningsUpperLimit.Value;
+
+            QualifyingEarnings = Math.Max(decimal.Zero, Math.Min(Payslip.GrossPay, upperLimit) - lowerLimit);
+            EmployerQualifyingEarnings = QualifyingEarnings;
+
+            EmployeeContributionAmount = GetAmount(EmployeeContributionType, EmployeeContribution, QualifyingEarnings);
+            EmployerContributionAmount = GetAmount(EmployerContributionType, EmployerContribution, EmployerQualifyingEarnings);
+            EmployeeAdditionalVoluntaryContributionAmount = IsAdditionalVoluntaryContributionEnabled ? GetAmount(EmployeeAdditionalVoluntaryContributionType, EmployeeAdditionalVoluntaryContribution, QualifyingEarnings) : decimal.Zero;
+            EmployerAdditionalVoluntaryContributionAmount = IsAdditionalVoluntaryContributionEnabled ? GetAmount(EmployerAdditionalVoluntaryContributionType, EmployerAdditionalVoluntaryContribution, EmployerQualifyingEarnings) : decimal.Zero;
+        }
+
+        private static decimal GetAmount(ContributionType type, decimal contribution, decimal earnings)
+        {
+            return type == ContributionType.Percentage ? Math.Round(earnings * contribution / 100M, 2, MidpointRounding.AwayFromZero) : contribution;
+        }
+
+        public void DeleteDepartmentAssociations(Entities context)
+        {
+            foreach (var departmentAssociation in DepartmentAssociations.ToList())
+            {
+                context.DeleteObject(departmentAssociation);
+            }
+        }
+    }
+}
