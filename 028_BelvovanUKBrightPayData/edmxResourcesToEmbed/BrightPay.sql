@@ -137,6 +137,7 @@ CREATE TABLE [AdditionTypes] (
     [Amount] decimal NOT NULL,
     [CalculationMethod] int NOT NULL,
     [Guid] nvarchar NOT NULL,
+    [ImportedId] integer,
     [IsCisDeductionDeducted] bit NOT NULL,
     [IsContributesToMinimumWageGross] bit NOT NULL,
     [IsEmployeePensionDeducted] bit NOT NULL,
@@ -262,6 +263,34 @@ CREATE TABLE [AeQualifyingSchemeDeductionDepartmentAssociations] (
     PRIMARY KEY ([AeQualifyingSchemeDeductionId], [DepartmentId]),
     FOREIGN KEY ([AeQualifyingSchemeDeductionId]) REFERENCES [AeQualifyingSchemeDeductions] ([Id]),
     FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id])
+);
+CREATE TABLE [AttachmentOrders] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [CumulativeAmount] decimal NOT NULL,
+    [DateMade] datetime,
+    [DateReceived] datetime,
+    [Description] nvarchar,
+    [EmployeeId] integer NOT NULL,
+    [EndDate] datetime,
+    [IsComplete] bit NOT NULL,
+    [IsTotalAmountApplicable] bit NOT NULL,
+    [Notes] nvarchar,
+    [Reference] nvarchar,
+    [StartDate] datetime,
+    [StartingCumulativeAmount] decimal NOT NULL,
+    [StartingDailyAmount] decimal NOT NULL,
+    [StartingEarningsShortfall] decimal NOT NULL,
+    [StartingIsFixedAmount] bit NOT NULL,
+    [StartingIsLiableToAdminCharge] bit NOT NULL,
+    [StartingIsPercentageProtectedEarnings] bit NOT NULL,
+    [StartingIsPriority] bit NOT NULL,
+    [StartingIsStandalone] bit NOT NULL,
+    [StartingPeriodAmount] decimal NOT NULL,
+    [StartingProtectedEarnings] decimal NOT NULL,
+    [StartingShortfall] decimal NOT NULL,
+    [TotalAmount] decimal NOT NULL,
+    [Type] int NOT NULL,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
 );
 CREATE TABLE [AttachmentOrderDeductions] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -394,6 +423,7 @@ CREATE TABLE [DeductionTypes] (
     [Amount] decimal NOT NULL,
     [CalculationMethod] int NOT NULL,
     [Guid] nvarchar NOT NULL,
+    [ImportedId] integer,
     [IsDeductedBeforeCisDeduction] bit NOT NULL,
     [IsDeductedBeforeEmployeePension] bit NOT NULL,
     [IsDeductedBeforeEmployerPension] bit NOT NULL,
@@ -406,6 +436,28 @@ CREATE TABLE [Departments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [ImportedId] integer,
     [Name] nvarchar NOT NULL
+);
+CREATE TABLE [EmailAddresses] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EmployeeId] integer,
+    [IsPrimary] bit NOT NULL,
+    [SubcontractorId] integer,
+    [Type] nvarchar,
+    [Value] nvarchar,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
+    FOREIGN KEY ([SubcontractorId]) REFERENCES [Subcontractors] ([Id])
+);
+CREATE TABLE [EmergencyContacts] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Address] nvarchar,
+    [EmployeeId] integer NOT NULL,
+    [IsPrimary] bit NOT NULL,
+    [MobileNumber] nvarchar,
+    [Name] nvarchar,
+    [Notes] nvarchar,
+    [PhoneNumber] nvarchar,
+    [Relationship] nvarchar,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
 );
 CREATE TABLE [Employees] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1196,11 +1248,15 @@ CREATE TABLE [PeriodTypes] (
 );
 CREATE TABLE [PhoneNumbers] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-    [EmployeeId] integer NOT NULL,
-    [Number] nvarchar,
+    [EmployeeId] integer,
+    [IsPrimary] bit NOT NULL,
     [PhoneNumberTypeId] integer,
+    [SubcontractorId] integer,
+    [Type] nvarchar,
+    [Value] nvarchar,
     FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
-    FOREIGN KEY ([PhoneNumberTypeId]) REFERENCES [PhoneNumberTypes] ([Id])
+    FOREIGN KEY ([PhoneNumberTypeId]) REFERENCES [PhoneNumberTypes] ([Id]),
+    FOREIGN KEY ([SubcontractorId]) REFERENCES [Subcontractors] ([Id])
 );
 CREATE TABLE [PhoneNumberTypes] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1278,6 +1334,7 @@ CREATE TABLE [SavingsSchemes] (
     [DefaultEmployeeContributionType] int NOT NULL,
     [DefaultEmployerContribution] decimal,
     [DefaultEmployerContributionType] int NOT NULL,
+    [ImportedId] integer,
     [Name] nvarchar NOT NULL
 );
 CREATE TABLE [SavingsSchemeTransactions] (
@@ -1307,6 +1364,64 @@ CREATE TABLE [SavingsSchemeTransactionDepartmentAssociations] (
     PRIMARY KEY ([DepartmentId], [SavingsSchemeTransactionId]),
     FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
     FOREIGN KEY ([SavingsSchemeTransactionId]) REFERENCES [SavingsSchemeTransactions] ([Id])
+);
+CREATE TABLE [SharedParentalLeaves] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [ActualBirthDate] datetime,
+    [AverageWeeklyEarnings] decimal NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    [ExpectedBirthDate] datetime NOT NULL,
+    [ExpectedWeekOfChildbirth] datetime NOT NULL,
+    [IsBindingNoticeHeld] bit NOT NULL,
+    [IsMother] bit NOT NULL,
+    [IsUsingCalculatedAverageWeeklyEarnings] bit NOT NULL,
+    [MotherDeathDate] datetime,
+    [MotherReturnToWorkDate] datetime,
+    [OverridingAverageWeeklyEarnings] decimal,
+    [PartnerMiddleName] nvarchar,
+    [PartnerName] nvarchar,
+    [PartnerNationalInsuranceNumber] nvarchar,
+    [PartnerSurname] nvarchar,
+    [StatutoryMaternityPayEndDate] datetime,
+    [StatutoryMaternityPayStartDate] datetime,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
+);
+CREATE TABLE [SharedParentalLeaveBlocks] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EndDate] datetime NOT NULL,
+    [IsPartner] bit NOT NULL,
+    [SharedParentalLeaveId] integer NOT NULL,
+    [StartDate] datetime NOT NULL,
+    FOREIGN KEY ([SharedParentalLeaveId]) REFERENCES [SharedParentalLeaves] ([Id])
+);
+CREATE TABLE [SharedParentalLeavesForAdoption] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AdopterDeathDate] datetime,
+    [AdopterReturnToWorkDate] datetime,
+    [AverageWeeklyEarnings] decimal NOT NULL,
+    [EmployeeId] integer NOT NULL,
+    [IsAdopter] bit NOT NULL,
+    [IsBindingNoticeHeld] bit NOT NULL,
+    [IsUsingCalculatedAverageWeeklyEarnings] bit NOT NULL,
+    [MatchingDate] datetime NOT NULL,
+    [MatchingWeek] datetime NOT NULL,
+    [OverridingAverageWeeklyEarnings] decimal,
+    [PartnerMiddleName] nvarchar,
+    [PartnerName] nvarchar,
+    [PartnerNationalInsuranceNumber] nvarchar,
+    [PartnerSurname] nvarchar,
+    [PlacementDate] datetime,
+    [StatutoryAdoptionPayEndDate] datetime,
+    [StatutoryAdoptionPayStartDate] datetime,
+    FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
+);
+CREATE TABLE [SharedParentalLeaveForAdoptionBlocks] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [EndDate] datetime NOT NULL,
+    [IsPartner] bit NOT NULL,
+    [SharedParentalLeaveForAdoptionId] integer NOT NULL,
+    [StartDate] datetime NOT NULL,
+    FOREIGN KEY ([SharedParentalLeaveForAdoptionId]) REFERENCES [SharedParentalLeavesForAdoption] ([Id])
 );
 CREATE TABLE [SickLeaves] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,

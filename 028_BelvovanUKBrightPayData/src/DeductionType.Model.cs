@@ -37,6 +37,26 @@ namespace Belvovan.UK.BrightPay.Data
         }
         private long _Id;
 
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public long? ImportedId
+        {
+            get
+            {
+                return _ImportedId;
+            }
+            set
+            {
+                if (_ImportedId != value)
+                {
+                    ReportPropertyChanging("ImportedId");
+                    _ImportedId = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("ImportedId");
+                }
+            }
+        }
+        private long? _ImportedId;
+
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
         [DataMemberAttribute()]

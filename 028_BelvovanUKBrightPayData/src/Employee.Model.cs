@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Data.Entity.Core.Objects.DataClasses;
 using System.Runtime.Serialization;
 using Belvovan.BrightPay.Cloud.Client.Models;
@@ -1044,17 +1045,51 @@ namespace Belvovan.UK.BrightPay.Data
 
         void IEmployee.UpdatePhoneNumber(string value)
         {
-            throw new NotSupportedException("Phone numbers are not in this build of the data model.");
+            UpdatePhoneNumber("Home", value);
         }
 
         void IEmployee.UpdateMobileNumber(string value)
         {
-            throw new NotSupportedException("Phone numbers are not in this build of the data model.");
+            UpdatePhoneNumber("Personal mobile", value);
+        }
+
+        /// <summary>
+        /// The number of the type (the primary first) takes the value; else an empty number of any type is taken over, else one is added.
+        /// </summary>
+        private void UpdatePhoneNumber(string type, string value)
+        {
+            var target = PhoneNumbers.OrderByDescending(e => e.IsPrimary).FirstOrDefault(e => e.Type == type) ??
+                         PhoneNumbers.OrderByDescending(e => e.IsPrimary).FirstOrDefault(e => string.IsNullOrEmpty(e.Value));
+            if (target != null)
+            {
+                target.Type = type;
+            }
+
+            target ??= new PhoneNumber { Type = type, Employee = this };
+            target.Value = value;
         }
 
         void IEmployee.UpdateEmergencyContact(string name, string relationship, string phone, string mobile, string address, string notes)
         {
-            throw new NotSupportedException("Emergency contacts are not in this build of the data model.");
+            var target = EmergencyContacts.OrderByDescending(e => e.IsPrimary).FirstOrDefault();
+            // All fields empty removes the contact.
+            if (string.IsNullOrEmpty(name) && string.IsNullOrEmpty(relationship) && string.IsNullOrEmpty(phone) &&
+                string.IsNullOrEmpty(mobile) && string.IsNullOrEmpty(address) && string.IsNullOrEmpty(notes))
+            {
+                if (target != null)
+                {
+                    Context.DeleteObject(target);
+                }
+                return;
+            }
+
+            target ??= new EmergencyContact { Employee = this };
+            target.Name = name;
+            target.Relationship = relationship;
+            target.PhoneNumber = phone;
+            target.MobileNumber = mobile;
+            target.Address = address;
+            target.Notes = notes;
         }
 
         IDay IEmployee.GetDay(DateTime date)

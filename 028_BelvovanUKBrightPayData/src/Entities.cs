@@ -139,6 +139,20 @@ namespace Belvovan.UK.BrightPay.Data
 
         public ObjectSet<PhoneNumber> PhoneNumbers => _phoneNumbers ?? (_phoneNumbers = CreateObjectSet<PhoneNumber>("PhoneNumbers"));
         private ObjectSet<PhoneNumber> _phoneNumbers;
+        public ObjectSet<EmailAddress> EmailAddresses => _emailAddresses ?? (_emailAddresses = CreateObjectSet<EmailAddress>("EmailAddresses"));
+        private ObjectSet<EmailAddress> _emailAddresses;
+        public ObjectSet<EmergencyContact> EmergencyContacts => _emergencyContacts ?? (_emergencyContacts = CreateObjectSet<EmergencyContact>("EmergencyContacts"));
+        private ObjectSet<EmergencyContact> _emergencyContacts;
+        public ObjectSet<AttachmentOrder> AttachmentOrders => _attachmentOrders ?? (_attachmentOrders = CreateObjectSet<AttachmentOrder>("AttachmentOrders"));
+        private ObjectSet<AttachmentOrder> _attachmentOrders;
+        public ObjectSet<SharedParentalLeaveForAdoption> SharedParentalLeavesForAdoption => _sharedParentalLeavesForAdoption ?? (_sharedParentalLeavesForAdoption = CreateObjectSet<SharedParentalLeaveForAdoption>("SharedParentalLeavesForAdoption"));
+        private ObjectSet<SharedParentalLeaveForAdoption> _sharedParentalLeavesForAdoption;
+        public ObjectSet<SharedParentalLeaveForAdoptionBlock> SharedParentalLeaveForAdoptionBlocks => _sharedParentalLeaveForAdoptionBlocks ?? (_sharedParentalLeaveForAdoptionBlocks = CreateObjectSet<SharedParentalLeaveForAdoptionBlock>("SharedParentalLeaveForAdoptionBlocks"));
+        private ObjectSet<SharedParentalLeaveForAdoptionBlock> _sharedParentalLeaveForAdoptionBlocks;
+        public ObjectSet<SharedParentalLeave> SharedParentalLeaves => _sharedParentalLeaves ?? (_sharedParentalLeaves = CreateObjectSet<SharedParentalLeave>("SharedParentalLeaves"));
+        private ObjectSet<SharedParentalLeave> _sharedParentalLeaves;
+        public ObjectSet<SharedParentalLeaveBlock> SharedParentalLeaveBlocks => _sharedParentalLeaveBlocks ?? (_sharedParentalLeaveBlocks = CreateObjectSet<SharedParentalLeaveBlock>("SharedParentalLeaveBlocks"));
+        private ObjectSet<SharedParentalLeaveBlock> _sharedParentalLeaveBlocks;
 
         public ObjectSet<Report> Reports => _reports ?? (_reports = CreateObjectSet<Report>("Reports"));
         private ObjectSet<Report> _reports;

@@ -7,7 +7,7 @@ using System.Xml.Serialization;
 namespace Belvovan.UK.BrightPay.Data
 {
     /// <summary>
-    /// A phone number of the employee.
+    /// A phone number of the employee or the subcontractor.
     /// </summary>
     [EdmEntityTypeAttribute(NamespaceName = "BrightPayModel", Name = "PhoneNumber")]
     [Serializable()]
@@ -37,9 +37,9 @@ namespace Belvovan.UK.BrightPay.Data
         private long _Id;
 
 
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
         [DataMemberAttribute()]
-        public long EmployeeId
+        public long? EmployeeId
         {
             get
             {
@@ -55,7 +55,7 @@ namespace Belvovan.UK.BrightPay.Data
                 }
             }
         }
-        private long _EmployeeId;
+        private long? _EmployeeId;
 
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
@@ -81,23 +81,84 @@ namespace Belvovan.UK.BrightPay.Data
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
         [DataMemberAttribute()]
-        public string Number
+        public string Value
         {
             get
             {
-                return _Number;
+                return _Value;
             }
             set
             {
-                if (_Number != value)
+                if (_Value != value)
                 {
-                    ReportPropertyChanging("Number");
-                    _Number = StructuralObject.SetValidValue(value, true);
-                    ReportPropertyChanged("Number");
+                    ReportPropertyChanging("Value");
+                    _Value = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("Value");
                 }
             }
         }
-        private string _Number;
+        private string _Value;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public long? SubcontractorId
+        {
+            get
+            {
+                return _SubcontractorId;
+            }
+            set
+            {
+                if (_SubcontractorId != value)
+                {
+                    ReportPropertyChanging("SubcontractorId");
+                    _SubcontractorId = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("SubcontractorId");
+                }
+            }
+        }
+        private long? _SubcontractorId;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string Type
+        {
+            get
+            {
+                return _Type;
+            }
+            set
+            {
+                if (_Type != value)
+                {
+                    ReportPropertyChanging("Type");
+                    _Type = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("Type");
+                }
+            }
+        }
+        private string _Type;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsPrimary
+        {
+            get
+            {
+                return _IsPrimary;
+            }
+            set
+            {
+                if (_IsPrimary != value)
+                {
+                    ReportPropertyChanging("IsPrimary");
+                    _IsPrimary = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsPrimary");
+                }
+            }
+        }
+        private bool _IsPrimary;
 
         #endregion
 
@@ -166,6 +227,39 @@ namespace Belvovan.UK.BrightPay.Data
                 if (value != null)
                 {
                     ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<PhoneNumberType>("BrightPayModel.PhoneNumberTypesPhoneNumbers", "PhoneNumberTypes", value);
+                }
+            }
+        }
+
+        [XmlIgnore]
+        [SoapIgnore]
+        [DataMemberAttribute()]
+        [EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "SubcontractorsPhoneNumbers", "Subcontractors")]
+        public Subcontractor Subcontractor
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Subcontractor>("BrightPayModel.SubcontractorsPhoneNumbers", "Subcontractors").Value;
+            }
+            set
+            {
+                ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Subcontractor>("BrightPayModel.SubcontractorsPhoneNumbers", "Subcontractors").Value = value;
+            }
+        }
+
+        [BrowsableAttribute(false)]
+        [DataMemberAttribute()]
+        public EntityReference<Subcontractor> SubcontractorReference
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<Subcontractor>("BrightPayModel.SubcontractorsPhoneNumbers", "Subcontractors");
+            }
+            set
+            {
+                if (value != null)
+                {
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedReference<Subcontractor>("BrightPayModel.SubcontractorsPhoneNumbers", "Subcontractors", value);
                 }
             }
         }
