@@ -4,7 +4,7 @@ using System.Data.SQLite;
 using System.Linq;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.Data.Importing;
-using Belvovan.UK.Workings;
+using Constants = Belvovan.UK.Workings.Constants;
 using Belvovan.Utilities;
 
 namespace Belvovan.UK.BrightPay.Importing

@@ -134,7 +134,7 @@ namespace Belvovan.UK.BrightPay.Importing
 				SELECT * FROM Benefits
 				WHERE
 					([Repetition] != {(int)PayItemRepetition.OneTime})
-					OR ([Type] = {(int)BenefitType.CarFuel} AND [Id] IN (SELECT BenefitId FROM BenefitProperties WHERE [Name] = 'ToDate' AND ([DateValue] IS NULL OR [DateValue] >= '{Constants.StartOfPayrollCalendar:yyyy-MM-dd}')))
+					OR ([Type] = {(int)BenefitType.Car} AND [Id] IN (SELECT BenefitId FROM BenefitProperties WHERE [Name] = 'ToDate' AND ([DateValue] IS NULL OR [DateValue] >= '{Constants.StartOfPayrollCalendar:yyyy-MM-dd}')))
 			";
 			using (SQLiteDataReader dr = command.ExecuteReader())
 			{

@@ -1,4 +1,4 @@
-namespace Belvovan.UK.BrightPay.Data
+namespace Belvovan.UK.BrightPay.Importing
 {
 	using System;
 	using System.Collections.Generic;
@@ -8,6 +8,7 @@ namespace Belvovan.UK.BrightPay.Data
 	using System.IO;
 	using System.Linq;
 	using System.Threading;
+	using Belvovan.UK.BrightPay.Data;
 	using Belvovan.Utilities;
 	using File = System.IO.File;
 
@@ -32,7 +33,7 @@ namespace Belvovan.UK.BrightPay.Data
 		/// Import always overwrites this value based on how many files are given.
 		/// </summary>
 		private volatile int _sleepBetweenSteps = 38;
-		private readonly string _importToPath;
+		private string _importToPath;
 		private BackgroundWorker _worker;
 		private const int CurrentDatabaseVersion = 39;
 
@@ -337,55 +338,55 @@ namespace Belvovan.UK.BrightPay.Data
 			{
 				return null;
 			}
-			this.ImportEmployer(sqliteConnection, importEmployer);
+			ImportEmployer(sqliteConnection, importEmployer);
 
 			// Import departments
 			if (!this.NextStep("Importing departments..."))
 			{
 				return null;
 			}
-			this.ImportDepartments(sqliteConnection, importDepartments);
+			ImportDepartments(sqliteConnection, importDepartments);
 
 			// Import transaction types
 			if (!this.NextStep("Importing addition types..."))
 			{
 				return null;
 			}
-			this.ImportAdditionTypes(sqliteConnection, importAdditionTypes);
+			ImportAdditionTypes(sqliteConnection, importAdditionTypes);
 			if (!this.NextStep("Importing deduction types..."))
 			{
 				return null;
 			}
-			this.ImportDeductionTypes(sqliteConnection, importDeductionTypes);
+			ImportDeductionTypes(sqliteConnection, importDeductionTypes);
 			if (!this.NextStep("Importing hourly rates..."))
 			{
 				return null;
 			}
-			this.ImportHourlyRates(sqliteConnection, importHourlyRates);
+			ImportHourlyRates(sqliteConnection, importHourlyRates);
 			if (!this.NextStep("Importing daily rates..."))
 			{
 				return null;
 			}
-			this.ImportDailyRates(sqliteConnection, importDailyRates);
+			ImportDailyRates(sqliteConnection, importDailyRates);
 			if (!this.NextStep("Importing piece rates..."))
 			{
 				return null;
 			}
-			this.ImportPieceRates(sqliteConnection, importPieceRates);
+			ImportPieceRates(sqliteConnection, importPieceRates);
 
 			// Import bank accounts
 			if (!this.NextStep("Importing bank accounts..."))
 			{
 				return null;
 			}
-			this.ImportBankAccounts(sqliteConnection, importBankAccounts);
+			ImportBankAccounts(sqliteConnection, importBankAccounts);
 
 			// Import pension schemes
 			if (!this.NextStep("Importing pension schemes..."))
 			{
 				return null;
 			}
-			this.ImportPensionSchemes(sqliteConnection, importPensionSchemes);
+			ImportPensionSchemes(sqliteConnection, importPensionSchemes);
 
 
 			// Import auto enrolment accounts
@@ -393,7 +394,7 @@ namespace Belvovan.UK.BrightPay.Data
 			{
 				return null;
 			}
-			this.ImportAeAccounts(sqliteConnection, importAeAccounts);
+			ImportAeAccounts(sqliteConnection, importAeAccounts);
 
 			// Import auto enrolment qualifying schemes
 			if (!this.NextStep("Importing auto enrolment qualifying schemes..."))
@@ -401,22 +402,22 @@ namespace Belvovan.UK.BrightPay.Data
 				return null;
 			}
 			// Receives importAeAccounts, so it must run after ImportAeAccounts.
-			this.ImportAeQualifyingSchemes(sqliteConnection, importAeAccounts, importAeQualifyingSchemes);
+			ImportAeQualifyingSchemes(sqliteConnection, importAeAccounts, importAeQualifyingSchemes);
 
 			// Import savings schemes
 			if (!this.NextStep("Importing savings schemes..."))
 			{
 				return null;
 			}
-			this.ImportSavingsSchemes(sqliteConnection, importSavingsSchemes);
+			ImportSavingsSchemes(sqliteConnection, importSavingsSchemes);
 
 			// Import nominal ledger mappings
 			if (!this.NextStep("Importing journals..."))
 			{
 				return null;
 			}
-			this.ImportNominalLedgerMappings(sqliteConnection, importNominalLedgerMappings);
-			this.ImportNominalLedgerItems(sqliteConnection, importNominalLedgerMappings);
+			ImportNominalLedgerMappings(sqliteConnection, importNominalLedgerMappings);
+			ImportNominalLedgerItems(sqliteConnection, importNominalLedgerMappings);
 
 			// Import employees
 			if (!this.NextStep("Importing employees..."))
@@ -426,14 +427,14 @@ namespace Belvovan.UK.BrightPay.Data
 			// Receives the imported departments and fills payslipRecords. Every payment step below
 			// relies on both, so it must come after the department import and before the payment
 			// steps.
-			this.ImportEmployees(sqliteConnection, importEmployees, payslipRecords, importDepartments);
+			ImportEmployees(sqliteConnection, importEmployees, payslipRecords, importDepartments, importHourlyRates, importDailyRates);
 
 			// Import subcontractors
 			if (!this.NextStep("Importing subcontractors..."))
 			{
 				return null;
 			}
-			this.ImportSubcontractors(sqliteConnection, importSubcontractors, subcontractorPayslipRecords, importDepartments);
+			ImportSubcontractors(sqliteConnection, importSubcontractors, subcontractorPayslipRecords, importDepartments);
 
 			// Load up all payments history
 			if (!this.NextStep("Importing period payments..."))
@@ -442,53 +443,53 @@ namespace Belvovan.UK.BrightPay.Data
 			}
 			// Each payment step merges into the same payslip record and repeatable-item
 			// dictionaries. All of them must finish before the repeatable items are written out.
-			this.ImportPeriodPayments(sqliteConnection, payslipRecords, employeeRepeatableItems, subcontractorPayslipRecords, subcontractorRepeatableItems);
+			ImportPeriodPayments(sqliteConnection, payslipRecords, employeeRepeatableItems, subcontractorPayslipRecords, subcontractorRepeatableItems);
 			if (!this.NextStep("Importing daily payments..."))
 			{
 				return null;
 			}
-			this.ImportDailyPayments(sqliteConnection, payslipRecords, employeeRepeatableItems, subcontractorPayslipRecords, subcontractorRepeatableItems);
+			ImportDailyPayments(sqliteConnection, payslipRecords, employeeRepeatableItems, subcontractorPayslipRecords, subcontractorRepeatableItems);
 			if (!this.NextStep("Importing hourly payments..."))
 			{
 				return null;
 			}
-			this.ImportHourlyPayments(sqliteConnection, payslipRecords, employeeRepeatableItems, subcontractorPayslipRecords, subcontractorRepeatableItems);
+			ImportHourlyPayments(sqliteConnection, payslipRecords, employeeRepeatableItems, subcontractorPayslipRecords, subcontractorRepeatableItems);
 			if (!this.NextStep("Importing piece payments..."))
 			{
 				return null;
 			}
-			this.ImportPiecePayments(sqliteConnection, payslipRecords, employeeRepeatableItems, subcontractorPayslipRecords, subcontractorRepeatableItems);
+			ImportPiecePayments(sqliteConnection, payslipRecords, employeeRepeatableItems, subcontractorPayslipRecords, subcontractorRepeatableItems);
 
 			if (!this.NextStep("Importing additions.."))
 			{
 				return null;
 			}
-			this.ImportAdditions(sqliteConnection, payslipRecords, employeeRepeatableItems, subcontractorPayslipRecords, subcontractorRepeatableItems);
+			ImportAdditions(sqliteConnection, payslipRecords, employeeRepeatableItems, subcontractorPayslipRecords, subcontractorRepeatableItems);
 			if (!this.NextStep("Importing deductions..."))
 			{
 				return null;
 			}
-			this.ImportDeductions(sqliteConnection, payslipRecords, employeeRepeatableItems, subcontractorPayslipRecords, subcontractorRepeatableItems);
+			ImportDeductions(sqliteConnection, payslipRecords, employeeRepeatableItems, subcontractorPayslipRecords, subcontractorRepeatableItems);
 			if (!this.NextStep("Importing pension scheme deductions..."))
 			{
 				return null;
 			}
-			this.ImportPensionSchemeDeductions(sqliteConnection, payslipRecords, employeeRepeatableItems);
+			ImportPensionSchemeDeductions(sqliteConnection, payslipRecords, employeeRepeatableItems);
 			if (!this.NextStep("Importing auto enrolment qualifying scheme deductions..."))
 			{
 				return null;
 			}
-			this.ImportAeQualifyingSchemeDeductions(sqliteConnection, payslipRecords, employeeRepeatableItems);
+			ImportAeQualifyingSchemeDeductions(sqliteConnection, payslipRecords, employeeRepeatableItems);
 			if (!this.NextStep("Importing savings scheme transactions..."))
 			{
 				return null;
 			}
-			this.ImportSavingsSchemeTransactions(sqliteConnection, payslipRecords, employeeRepeatableItems);
+			ImportSavingsSchemeTransactions(sqliteConnection, payslipRecords, employeeRepeatableItems);
 			if (!this.NextStep("Importing payslip notes..."))
 			{
 				return null;
 			}
-			this.ImportNotes(sqliteConnection, payslipRecords, employeeRepeatableItems);
+			ImportNotes(sqliteConnection, payslipRecords, employeeRepeatableItems);
 
 			// Deal with repeatable items
 			if (!this.NextStep("Importing payslip settings ..."))
@@ -497,61 +498,61 @@ namespace Belvovan.UK.BrightPay.Data
 			}
 			// Runs only after every payment, deduction, scheme and note step has added its items
 			// for each payslip.
-			this.WriteEmployeeRepeatableItems(importEmployees, payslipRecords, employeeRepeatableItems);
+			WriteEmployeeRepeatableItems(importEmployees, payslipRecords, employeeRepeatableItems);
 			if (!this.NextStep("Importing subcontractor payment settings ..."))
 			{
 				return null;
 			}
-			this.WriteSubcontractorRepeatableItems(importSubcontractors, subcontractorPayslipRecords, subcontractorRepeatableItems);
+			WriteSubcontractorRepeatableItems(importSubcontractors, subcontractorPayslipRecords, subcontractorRepeatableItems);
 
 			// Import email addresses
 			if (!this.NextStep("Importing email addresses..."))
 			{
 				return null;
 			}
-			this.ImportEmailAddressses(sqliteConnection, importEmployees, importSubcontractors);
+			ImportEmailAddressses(sqliteConnection, importEmployees, importSubcontractors);
 
 			// Import phone numbers
 			if (!this.NextStep("Importing phone numbers..."))
 			{
 				return null;
 			}
-			this.ImportPhoneNumbers(sqliteConnection, importEmployees, importSubcontractors);
+			ImportPhoneNumbers(sqliteConnection, importEmployees, importSubcontractors);
 
 			// Import emergency contacts
 			if (!this.NextStep("Importing emergency contacts..."))
 			{
 				return null;
 			}
-			this.ImportEmergencyContacts(sqliteConnection, importEmployees);
+			ImportEmergencyContacts(sqliteConnection, importEmployees);
 
 			// Import company cars
 			if (!this.NextStep("Importing cars..."))
 			{
 				return null;
 			}
-			this.ImportCars(sqliteConnection, importEmployees);
+			ImportBenefits(sqliteConnection, importEmployees);
 
 			// Import attachment orders
 			if (!this.NextStep("Importing attachment orders..."))
 			{
 				return null;
 			}
-			this.ImportAttachmentOrders(sqliteConnection, importEmployees);
+			ImportAttachmentOrders(sqliteConnection, importEmployees);
 
 			// Import sick leaves
 			if (!this.NextStep("Importing sick leaves..."))
 			{
 				return null;
 			}
-			this.ImportSickLeaves(sqliteConnection, importEmployees);
+			ImportSickLeaves(sqliteConnection, importEmployees);
 
 			// Import maternity leaves
 			if (!this.NextStep("Importing maternity leaves..."))
 			{
 				return null;
 			}
-			this.ImportMaternityLeaves(sqliteConnection, importEmployees);
+			ImportMaternityLeaves(sqliteConnection, importEmployees);
 
 			// Import paternity leaves
 			if (!this.NextStep("Importing paternity leaves..."))
@@ -586,14 +587,14 @@ namespace Belvovan.UK.BrightPay.Data
 			{
 				return null;
 			}
-			this.ImportSharedParentalLeavesForAdoption(sqliteConnection, importEmployees);
+			ImportSharedParentalLeavesForAdoption(sqliteConnection, importEmployees);
 
 			// Import calendar events
 			if (!this.NextStep("Importing calendar events..."))
 			{
 				return null;
 			}
-			this.ImportDays(sqliteConnection, importEmployees);
+			ImportDays(sqliteConnection, importEmployees);
 
 			// Import AE details
 			if (!this.NextStep("Importing automatic enrolment settings..."))
@@ -601,39 +602,39 @@ namespace Belvovan.UK.BrightPay.Data
 				return null;
 			}
 			// Needs importAeQualifyingSchemes, which is filled earlier.
-			this.ImportAeEnrolments(sqliteConnection, importEmployees, importAeQualifyingSchemes);
-			this.ImportAeAccountFieldValues(sqliteConnection, importEmployees);
+			ImportAeEnrolments(sqliteConnection, importEmployees, importAeQualifyingSchemes);
+			ImportAeAccountFieldValues(sqliteConnection, importEmployees);
 
 			// Import past payslips
 			if (!this.NextStep("Importing payments history..."))
 			{
 				return null;
 			}
-			this.ImportPastPayslips(sqliteConnection, importEmployees);
+			ImportPastPayslips(sqliteConnection, importEmployees);
 
 			// Import reports
 			if (!this.NextStep("Importing reports..."))
 			{
 				return null;
 			}
-			this.ImportReports(sqliteConnection, importReports);
+			ImportReports(sqliteConnection, importReports);
 			// Column associations are attached to the reports loaded by the line above, so this
 			// must follow it.
-			this.ImportReportColumnAssociations(sqliteConnection, importReports);
+			ImportReportColumnAssociations(sqliteConnection, importReports);
 
 			// Import the HMRC payment schedule
 			if (!this.NextStep("Importing HMRC payment schdeule..."))
 			{
 				return null;
 			}
-			this.ImportHmrcPayments(sqliteConnection, importHmrcPayments);
+			ImportHmrcPayments(sqliteConnection, importHmrcPayments);
 
 			// Import caches
 			if (!this.NextStep("Importing caches..."))
 			{
 				return null;
 			}
-			this.ImportSavedStrings(sqliteConnection, importSavedStrings);
+			ImportSavedStrings(sqliteConnection, importSavedStrings);
 
 			if (!this.NextStep("Upgrading data..."))
 			{
@@ -661,7 +662,8 @@ namespace Belvovan.UK.BrightPay.Data
 			Entities.CreateDataFile(newFilePath, importEmployer, importDepartments.Cast<object>().Concat(importHourlyRates).Concat(importDailyRates).Concat(importPieceRates)
 				.Concat(importAdditionTypes).Concat(importDeductionTypes).Concat(importPensionSchemes).Concat(importAeAccounts)
 				.Concat(importAeQualifyingSchemes).Concat(importSavingsSchemes).Concat(importBankAccounts).Concat(importNominalLedgerMappings)
-				.Concat(importEmployees).Concat(importSubcontractors).Concat(importReports).Concat(importHmrcPayments).Concat(importSavedStrings).ToList(),
+				.Concat(importEmployees).Concat(importSubcontractors).Concat(importReports).Concat(importHmrcPayments).Concat(importSavedStrings).ToList());
+			using (var createdEntities = Entities.FromFile(newFilePath)) new Action<Entities>(
 				context =>
 				{
 					// Runs against the newly created file, after the imported records have their
@@ -737,7 +739,7 @@ namespace Belvovan.UK.BrightPay.Data
 					// Stores the rewritten column names. Without this call, reports would still
 					// reference the source file's ids.
 					context.SaveChanges();
-				}, true);
+				})(createdEntities);
 
 			// Returns the new path, the employer name and the PAYE reference as "office/number".
 			// The caller turns these into a FileImported event.
@@ -759,7 +761,7 @@ namespace Belvovan.UK.BrightPay.Data
 			// The info string goes out as UserState. ProgressChanged then takes its string branch,
 			// which updates only AdditionalInformation and leaves Message showing the current file
 			// name.
-			this._worker.ReportProgress(this.GetPercentage(this._totalNumberOfSteps, ++this._currentStep), info);
+			this._worker.ReportProgress(GetPercentage(this._totalNumberOfSteps, ++this._currentStep), info);
 			return true;
 		}
 

@@ -6,12 +6,11 @@ using System.Data.SQLite;
 using System.Linq;
 using System.Reflection;
 using Belvovan.BrightPay.Cloud.Common;
-using Belvovan.BrightPay.Cloud.Data.Models;
+using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.Data.Helpers;
 using Belvovan.UK.Workings;
-using Belvovan.UK.Workings.Extensions;
 
-namespace Belvovan.UK.BrightPay.Data
+namespace Belvovan.UK.BrightPay.Importing
 {
 	public partial class BrightPayImporter : INotifyPropertyChanging, INotifyPropertyChanged
 	{
