@@ -853,7 +853,7 @@ namespace Belvovan.IE.BrightContracts.Data
             while (match.Success)
             {
                 content = this.ProcessConditionStartMatch(content, match.Index);
-                startIndex = match.Index + 1;
+                startIndex = Math.Min(match.Index + 1, content.Length);
                 match = regex.Match(content, startIndex);
             }
             if (string.IsNullOrEmpty(content.Trim()))

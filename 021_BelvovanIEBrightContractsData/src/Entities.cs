@@ -10,7 +10,9 @@ using System.Data.SQLite;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
+using System.Xml;
 using Belvovan.Utilities;
 
 namespace Belvovan.IE.BrightContracts.Data
@@ -25,6 +27,7 @@ namespace Belvovan.IE.BrightContracts.Data
         public const string DataFileExtension = "bcie";
 
         private const string ProviderInvariantName = "System.Data.SQLite";
+        private const string ResourcesPrefix = "Belvovan.IE.BrightContracts.Data.Resources.";
 
         private readonly SynchronizationContext _synchronizationContext;
         private bool _isShutdown;
@@ -281,7 +284,8 @@ namespace Belvovan.IE.BrightContracts.Data
 
         /// <summary>
         /// Creates a new data file: the tables with their first rows (lookups, settings, handbook and
-        /// privacy policy), then the employer and every item of the given collections.
+        /// privacy policy), the section definitions and JLC agreements, then the employer and every
+        /// item of the given collections.
         /// </summary>
         public static void CreateDataFile(string filePath, Employer employer, params IEnumerable[] collections)
         {
@@ -297,31 +301,47 @@ namespace Belvovan.IE.BrightContracts.Data
                 connection.Open();
                 foreach (string script in new[] { "BrightContracts.sql", "BrightContracts.Data.sql" })
                 {
-                    using (Stream stream = typeof(Entities).Assembly.GetManifestResourceStream(script))
-                    using (StreamReader reader = new StreamReader(stream))
                     using (SQLiteCommand command = connection.CreateCommand())
                     {
-                        command.CommandText = reader.ReadToEnd();
+                        command.CommandText = ReadResource(script);
                         command.ExecuteNonQuery();
                     }
                 }
             }
 
-            // A new file holds no section definitions until the first ones are downloaded; an
-            // empty one lets that first update be prepared (Employer.Prepare...DefinitionUpdate).
+            // A new file starts with the section definitions shipped in this assembly: the employer
+            // holds the handbook's and the privacy policy's, and the contracts' is the first
+            // definition row, dated as a downloaded one is, by the first timestamp in its text.
             if (employer.HandbookSectionsDefinition == null)
             {
-                employer.HandbookSectionsDefinition = "<HandbookSections />";
+                employer.HandbookSectionsDefinition = ReadResource(ResourcesPrefix + "HandbookSectionsDefinition.xml");
             }
 
             if (employer.PrivacyPolicySectionsDefinition == null)
             {
-                employer.PrivacyPolicySectionsDefinition = "<PrivacyPolicySections />";
+                employer.PrivacyPolicySectionsDefinition = ReadResource(ResourcesPrefix + "PrivacyPolicySectionsDefinition.xml");
             }
 
             using (Entities entities = FromFile(filePath))
             {
                 entities.Employers.AddObject(employer);
+
+                string contractSectionsDefinition = ReadResource(ResourcesPrefix + "ContractSectionsDefinition.xml");
+                entities.ContractSectionsDefinitions.AddObject(new ContractSectionsDefinition
+                    {
+                        Date = DateTime.ParseExact(Regex.Match(contractSectionsDefinition, @"\d\d\d\d\-\d\d\-\d\dT\d\d\:\d\d\:\d\d").Value, "yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture),
+                        Content = contractSectionsDefinition
+                    });
+
+                // The JLC agreements of the shipped definition, by its Ids and types; the main window
+                // fills in the rest of their details from it whenever the file is opened.
+                var jlcAgreementsDefinition = new XmlDocument();
+                jlcAgreementsDefinition.LoadXml(ReadResource(ResourcesPrefix + "JlcAgreementsDefinition.xml"));
+                var jlcAgreementTypes = jlcAgreementsDefinition.DocumentElement.SelectNodes("JlcAgreementType").Cast<XmlElement>().ToDictionary(e => e.GetAttribute("Id"), e => new JlcAgreementType { AdminId = int.Parse(e.GetAttribute("Id")), Name = e.GetAttribute("Name"), ShortName = e.GetAttribute("ShortName") });
+                foreach (XmlElement agreementElement in jlcAgreementsDefinition.DocumentElement.SelectNodes("JlcAgreement"))
+                {
+                    entities.JlcAgreements.AddObject(new JlcAgreement { AdminId = int.Parse(agreementElement.GetAttribute("Id")), EmploymentArea = agreementElement.GetAttribute("EmploymentArea"), Type = jlcAgreementTypes[agreementElement.GetAttribute("Type")] });
+                }
 
                 foreach (IEnumerable collection in (collections ?? new IEnumerable[0]).Where(e => e != null))
                 {
@@ -335,6 +355,21 @@ namespace Belvovan.IE.BrightContracts.Data
                 }
 
                 entities.SaveChanges();
+
+                // The handbook and the privacy policy get the sections their definitions include by
+                // default; the optional ones are offered when each is set up.
+                entities.Handbook.Populate(new int[0]);
+                entities.PrivacyPolicy.Populate(new int[0]);
+                entities.SaveChanges();
+            }
+        }
+
+        private static string ReadResource(string name)
+        {
+            using (Stream stream = typeof(Entities).Assembly.GetManifestResourceStream(name))
+            using (StreamReader reader = new StreamReader(stream))
+            {
+                return reader.ReadToEnd();
             }
         }
 

@@ -3089,7 +3089,7 @@ namespace Belvovan.UK.BrightContracts.Data {
 			Regex startMatch = new Regex(@"\{\{if\:");
 			Match match;
 			int index;
-			for (index = 0; (match = startMatch.Match(content, index)).Success; index = match.Index + 1) {
+			for (index = 0; (match = startMatch.Match(content, index)).Success; index = Math.Min(match.Index + 1, content.Length)) {
 				content = ProcessConditionStartMatch(content, match.Index);
 			}
 			if (string.IsNullOrEmpty(content.Trim())) {

@@ -10,6 +10,7 @@ using System.Data.SQLite;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Belvovan.Utilities;
 
@@ -23,6 +24,7 @@ namespace Belvovan.UK.BrightContracts.Data
     public partial class Entities : ObjectContext
     {
         private const string ProviderInvariantName = "System.Data.SQLite";
+        private const string ResourcesPrefix = "Belvovan.UK.BrightContracts.Data.Resources.";
 
         private readonly SynchronizationContext _synchronizationContext;
         private bool _isShutdown;
@@ -276,7 +278,8 @@ namespace Belvovan.UK.BrightContracts.Data
 
         /// <summary>
         /// Creates a new data file: the tables with their first rows (lookups, settings, handbook and
-        /// privacy policy), then the employer and every item of the given collections.
+        /// privacy policy), the section definitions, then the employer and every item of the given
+        /// collections.
         /// </summary>
         public static void CreateDataFile(string filePath, Employer employer, params IEnumerable[] collections)
         {
@@ -292,31 +295,37 @@ namespace Belvovan.UK.BrightContracts.Data
                 connection.Open();
                 foreach (string script in new[] { "BrightContractsModel.sql", "BrightContractsModel.Data.sql" })
                 {
-                    using (Stream stream = typeof(Entities).Assembly.GetManifestResourceStream(script))
-                    using (StreamReader reader = new StreamReader(stream))
                     using (SQLiteCommand command = connection.CreateCommand())
                     {
-                        command.CommandText = reader.ReadToEnd();
+                        command.CommandText = ReadResource(script);
                         command.ExecuteNonQuery();
                     }
                 }
             }
 
-            // A new file holds no section definitions until the first ones are downloaded; an
-            // empty one lets that first update be prepared (Employer.Prepare...DefinitionUpdate).
+            // A new file starts with the section definitions shipped in this assembly: the employer
+            // holds the handbook's and the privacy policy's, and the contracts' is the first
+            // definition row, dated as a downloaded one is, by the first timestamp in its text.
             if (employer.HandbookSectionsDefinition == null)
             {
-                employer.HandbookSectionsDefinition = "<HandbookSections />";
+                employer.HandbookSectionsDefinition = ReadResource(ResourcesPrefix + "HandbookSectionsDefinition.xml");
             }
 
             if (employer.PrivacyPolicySectionsDefinition == null)
             {
-                employer.PrivacyPolicySectionsDefinition = "<PrivacyPolicySections />";
+                employer.PrivacyPolicySectionsDefinition = ReadResource(ResourcesPrefix + "PrivacyPolicySectionsDefinition.xml");
             }
 
             using (Entities entities = FromFile(filePath))
             {
                 entities.Employers.AddObject(employer);
+
+                string contractSectionsDefinition = ReadResource(ResourcesPrefix + "ContractSectionsDefinition.xml");
+                entities.ContractSectionsDefinitions.AddObject(new ContractSectionsDefinition
+                    {
+                        Date = DateTime.ParseExact(Regex.Match(contractSectionsDefinition, @"\d\d\d\d\-\d\d\-\d\dT\d\d\:\d\d\:\d\d").Value, "yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture),
+                        Content = contractSectionsDefinition
+                    });
 
                 foreach (IEnumerable collection in (collections ?? new IEnumerable[0]).Where(e => e != null))
                 {
@@ -330,6 +339,21 @@ namespace Belvovan.UK.BrightContracts.Data
                 }
 
                 entities.SaveChanges();
+
+                // The handbook and the privacy policy get the sections their definitions include by
+                // default; the optional ones are offered when each is set up.
+                entities.Handbook.Populate(new int[0]);
+                entities.PrivacyPolicy.Populate(new int[0]);
+                entities.SaveChanges();
+            }
+        }
+
+        private static string ReadResource(string name)
+        {
+            using (Stream stream = typeof(Entities).Assembly.GetManifestResourceStream(name))
+            using (StreamReader reader = new StreamReader(stream))
+            {
+                return reader.ReadToEnd();
             }
         }
 
