@@ -19,7 +19,7 @@ namespace Belvovan.IE.BrightContracts.UI
     /// <summary>
     /// The Bright Contracts application: opens the data file named on the command line (or chosen
     /// by the user) in the main window, and holds the licence, the employee ordering and the
-    /// temporary files made while it runs. Command line: [data file].
+    /// temporary files made while it runs. Command line: [data file or BrightPay file to import].
     /// </summary>
     public partial class App : ILicensedApplication
     {
@@ -182,7 +182,7 @@ namespace Belvovan.IE.BrightContracts.UI
 
             if (filePath == null)
             {
-                var dialog = new OpenFileDialog { Filter = "Bright Contracts Files (*.bcie)|*.bcie|All Files (*.*)|*.*", CheckFileExists = true };
+                var dialog = new OpenFileDialog { Filter = "Bright Contracts Files (*.bcie)|*.bcie|BrightPay Files (*.bpie*)|*.bpie*|All Files (*.*)|*.*", CheckFileExists = true };
                 if (dialog.ShowDialog() != true)
                 {
                     Shutdown();
@@ -192,9 +192,29 @@ namespace Belvovan.IE.BrightContracts.UI
                 filePath = dialog.FileName;
             }
 
+            OpenFile(filePath);
+        }
+
+        /// <summary>
+        /// Opens a data file in a new main window, which replaces the one open before. A BrightPay
+        /// payroll file is first imported into a new data file beside it, which is then opened.
+        /// </summary>
+        public void OpenFile(string filePath)
+        {
+            if (!string.Equals(Path.GetExtension(filePath), "." + Entities.DataFileExtension, StringComparison.OrdinalIgnoreCase))
+            {
+                var importer = new BrightPayImporter(Path.GetDirectoryName(filePath));
+                importer.FileImported += (s, a) => Dispatcher.BeginInvoke((Action) (() => OpenFile(a.FilePath)));
+                importer.Failed += (s, a) => new MessageDialog { Title = "Bright Contracts", Message = a.Error.Message, Owner = MainWindow }.ShowDialog();
+                importer.Import(new[] { filePath });
+                return;
+            }
+
+            var previousWindow = MainWindow;
             var mainWindow = new MainWindow(Entities.FromFile(filePath), filePath);
             MainWindow = mainWindow;
             mainWindow.Show();
+            previousWindow?.Close();
         }
 
         private void Application_Exit(object sender, ExitEventArgs args)

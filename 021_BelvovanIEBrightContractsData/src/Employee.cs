@@ -528,6 +528,37 @@ namespace Belvovan.IE.BrightContracts.Data
         }
 
         /// <summary>
+        /// Deletes the employee with their contracts, phone numbers and e-mail addresses.
+        /// </summary>
+        public void Delete(Entities context)
+        {
+            // The employee and their current contract refer to each other: the reference is cleared
+            // and saved first (with any other pending change), so that the deletes can be ordered.
+            if (CurrentContract != null)
+            {
+                CurrentContract = null;
+                context.SaveChanges();
+            }
+
+            foreach (Contract contract in Contracts.ToList())
+            {
+                contract.Delete();
+            }
+
+            foreach (PhoneNumber phoneNumber in PhoneNumbers.ToList())
+            {
+                context.DeleteObject(phoneNumber);
+            }
+
+            foreach (EmailAddress emailAddress in EmailAddresses.ToList())
+            {
+                context.DeleteObject(emailAddress);
+            }
+
+            context.DeleteObject(this);
+        }
+
+        /// <summary>
         /// An employee is flagged without a current contract or with a contract about to expire.
         /// </summary>
         public void UpdateIsFlagged()

@@ -581,6 +581,42 @@ namespace Belvovan.UK.BrightContracts.Data
         }
 
         /// <summary>
+        /// Deletes the employee with their contracts, phone numbers, e-mail addresses and notes.
+        /// </summary>
+        public void Delete(Entities context)
+        {
+            // The employee and their current contract refer to each other: the reference is cleared
+            // and saved first (with any other pending change), so that the deletes can be ordered.
+            if (CurrentContract != null)
+            {
+                CurrentContract = null;
+                context.SaveChanges();
+            }
+
+            foreach (Contract contract in Contracts.ToList())
+            {
+                contract.Delete();
+            }
+
+            foreach (PhoneNumber phoneNumber in PhoneNumbers.ToList())
+            {
+                context.DeleteObject(phoneNumber);
+            }
+
+            foreach (EmailAddress emailAddress in EmailAddresses.ToList())
+            {
+                context.DeleteObject(emailAddress);
+            }
+
+            foreach (Note note in Notes.ToList())
+            {
+                context.DeleteObject(note);
+            }
+
+            context.DeleteObject(this);
+        }
+
+        /// <summary>
         /// An employee is flagged without a current contract or with a contract about to expire.
         /// </summary>
         public void UpdateIsFlagged()
