@@ -84,7 +84,7 @@ public class AepnUpdateFieldActionPreview : INotifyPropertyChanged {
         // recalculation below.
         this.Payslip.IsCalculationDisabled = true;
         string oldValue, newValue;
-        if (this.Field == AepnField.Status) {
+        if (this.Field == AepnField.EnrolmentStatus) {
             oldValue = this.Payslip.AeEnrolmentStatus.GetDescription();
             newValue = this.Aepn.AepnResult.EnrolmentStatus.GetDescription();
             this.Payslip.AeEnrolmentStatus = this.Aepn.AepnResult.EnrolmentStatus;

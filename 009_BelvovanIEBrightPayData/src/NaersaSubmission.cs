@@ -21,7 +21,8 @@ namespace Belvovan.IE.BrightPay.Data
     /// Drives one contribution submission with NAERSA, the way RosSubmission drives one with
     /// Revenue: the upload (unless it was acknowledged before), then status checks until the file is
     /// processed, then the error details that give the outcome. Every request is signed with the
-    /// certificate, as Revenue's are.
+    /// certificate, as Revenue's are. A download (AEPNs) has no upload and no error details: its
+    /// request is sent as the status request, again while it has batches left.
     /// </summary>
     public class NaersaSubmission : INotifyPropertyChanging, INotifyPropertyChanged
     {
@@ -161,9 +162,12 @@ namespace Belvovan.IE.BrightPay.Data
                         }
                     }
 
-                    if (!await Send(_createUploadRequest()))
-                        return;
-                    IsWaitingForResponse = true;
+                    if (_createUploadRequest != null)
+                    {
+                        if (!await Send(_createUploadRequest()))
+                            return;
+                        IsWaitingForResponse = true;
+                    }
                 }
 
                 var stopwatch = Stopwatch.StartNew();
@@ -186,7 +190,7 @@ namespace Belvovan.IE.BrightPay.Data
                     pollTimeSpan = pollTimeSpan + PollIncrementTimeSpan > MaxPollTimeSpan ? MaxPollTimeSpan : pollTimeSpan + PollIncrementTimeSpan;
                 }
 
-                if (await Send(_createErrorsRequest()))
+                if (_createErrorsRequest == null || await Send(_createErrorsRequest()))
                     IsWaitingForResponse = false;
             }
             finally

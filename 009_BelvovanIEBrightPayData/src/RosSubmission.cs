@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -48,6 +49,11 @@ namespace Belvovan.IE.BrightPay.Data
         /// shifting in ConvertDateForEnvironment and DeconvertDateForEnvironment.
         /// </summary>
         public static RosEnvironment Environment { get; set; } = RosEnvironment.Live;
+
+        /// <summary>
+        /// The REST base from the "Ros.Url" setting, used instead of the environment's when set.
+        /// </summary>
+        public static string Url { get; set; } = ConfigurationManager.AppSettings["Ros.Url"];
 
         #endregion Static members
 
@@ -164,7 +170,7 @@ namespace Belvovan.IE.BrightPay.Data
 
         #region Other properties
 
-        private static string BaseUrl => Environments[Environment];
+        private static string BaseUrl => Url ?? Environments[Environment];
 
         public IRosSubmissionSource Source { get; }
 
@@ -327,10 +333,19 @@ namespace Belvovan.IE.BrightPay.Data
                 // Host, X-Date and Digest must be present before GetSignatureHeader runs, because
                 // it reads them back from the headers to build the signed string.
                 requestMessage.Headers.TryAddWithoutValidation("Host", uri.Host);
-                // The time is converted to the "GMT Standard Time" zone but then formatted with
-                // "R", which labels any value as GMT. Outside winter this writes local UK time
-                // with a GMT suffix.
-                requestMessage.Headers.TryAddWithoutValidation("X-Date", TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, TimeZoneInfo.FindSystemTimeZoneById("GMT Standard Time")).ToString("R"));
+                // The time is converted to the "GMT Standard Time" zone (Europe/London where
+                // Windows names are unknown) but then formatted with "R", which labels any value
+                // as GMT. Outside winter this writes local UK time with a GMT suffix.
+                TimeZoneInfo ukTimeZone;
+                try
+                {
+                    ukTimeZone = TimeZoneInfo.FindSystemTimeZoneById("GMT Standard Time");
+                }
+                catch (TimeZoneNotFoundException)
+                {
+                    ukTimeZone = TimeZoneInfo.FindSystemTimeZoneById("Europe/London");
+                }
+                requestMessage.Headers.TryAddWithoutValidation("X-Date", TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, ukTimeZone).ToString("R"));
 
                 if (contentBytes != null)
                 {

@@ -7,7 +7,9 @@
 //        acknowledges the file;
 //   GET  contributions/checkstatus/...   "In-Progress" on the first check of a submission, then its
 //        outcome ("Success", "Partial success with errors", "Error");
-//   GET  contributions/errordetails/...  the file and line errors found on upload.
+//   GET  contributions/errordetails/...  the file and line errors found on upload;
+//   GET  aepn/downloadpayrollaepn/{employerReg}?batchNumber=  the auto-enrolment pre-notifications (AEPNs)
+//        issued to the employer (IssueAepn), 50 a batch, each stamped with its first download time.
 // A request it cannot take gets a 4xx reply with "errors" [{code, message}].
 namespace NaersaService
 {
@@ -43,6 +45,11 @@ namespace NaersaService
         /// Uploaded submissions by "taxYear/employerReg/payrollRunReference/submissionID".
         /// </summary>
         private readonly Dictionary<string, Submission> _submissions = new Dictionary<string, Submission>();
+
+        /// <summary>
+        /// The AEPNs issued, by employer registration number.
+        /// </summary>
+        private readonly Dictionary<string, List<JObject>> _aepns = new Dictionary<string, List<JObject>>();
 
         public string Url { get; private set; }
 
@@ -124,8 +131,43 @@ namespace NaersaService
             }
         }
 
+        /// <summary>
+        /// Issues an AEPN to enrol an employee of the employer from today, numbered after the employee's earlier
+        /// ones, for the employer to download.
+        /// </summary>
+        public void IssueAepn(string employerReg, string ppsn, string employmentId, string firstName, string familyName, decimal employerContributionRate, decimal employeeContributionRate)
+        {
+            lock (_aepns)
+            {
+                if (!_aepns.TryGetValue(employerReg, out var aepns))
+                {
+                    _aepns[employerReg] = aepns = new List<JObject>();
+                }
+
+                aepns.Add(new JObject
+                {
+                    ["employeePPSN"] = ppsn,
+                    ["employmentID"] = employmentId,
+                    ["employeeFirstName"] = firstName,
+                    ["employeeFamilyName"] = familyName,
+                    ["aepnNumber"] = aepns.Count(e => (string)e["employeePPSN"] == ppsn && (string)e["employmentID"] == employmentId) + 1,
+                    ["aepnIssueDate"] = DateTime.UtcNow.ToString("yyyy-MM-dd"),
+                    ["aepnEnrolmentDate"] = DateTime.UtcNow.ToString("yyyy-MM-dd"),
+                    ["enrolmentStatus"] = "Active",
+                    ["erContributionRate"] = employerContributionRate,
+                    ["eeContributionRate"] = employeeContributionRate
+                });
+            }
+        }
+
         private JObject Answer(HttpListenerRequest request, byte[] body, out int statusCode)
         {
+            var aepnMatch = Regex.Match(request.Url.AbsolutePath, "^/payrollapi/v1/aepn/downloadpayrollaepn/([^/]+)$");
+            if (aepnMatch.Success)
+            {
+                return DownloadAepns(request, body, Uri.UnescapeDataString(aepnMatch.Groups[1].Value), out statusCode);
+            }
+
             var match = Regex.Match(request.Url.AbsolutePath, "^/payrollapi/v1/contributions/(updatecontributions|checkstatus|errordetails)/([0-9]{4})/([^/]+)/([^/]+)/([^/]+)$");
             if (!match.Success)
             {
@@ -224,13 +266,42 @@ namespace NaersaService
             });
         }
 
+        private JObject DownloadAepns(HttpListenerRequest request, byte[] body, string employerReg, out int statusCode)
+        {
+            const int BatchSize = 50;
+            string signatureError = CheckSignature(request, body);
+            if (signatureError != null || !Regex.IsMatch(employerReg, PpsnPattern))
+            {
+                statusCode = signatureError != null ? 401 : 400;
+                return Errors(signatureError != null ? "UNAUTHORISED" : "INVALID_EMPLOYER_REG", signatureError ?? "The employer registration number is not valid.");
+            }
+
+            lock (_aepns)
+            {
+                _aepns.TryGetValue(employerReg, out var aepns);
+                int batchNumber = int.Parse(request.QueryString["batchNumber"] ?? "1");
+                int maxBatchNumber = ((aepns?.Count ?? 0) + BatchSize - 1) / BatchSize;
+                if (batchNumber < 1 || batchNumber > maxBatchNumber)
+                {
+                    statusCode = 404;
+                    return Errors("NO_DATA_FOUND", maxBatchNumber == 0 ? "No AEPNs have been issued to the employer." : "There is no such batch.");
+                }
+
+                var batch = aepns.Skip((batchNumber - 1) * BatchSize).Take(BatchSize).ToList();
+                batch.Where(e => e["aepnDownloadDateTime"] == null).ToList().ForEach(e => e["aepnDownloadDateTime"] = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss"));
+                statusCode = 200;
+                var inputFields = new JObject { ["employerReg"] = employerReg, ["softwareUsed"] = request.QueryString["softwareUsed"], ["softwareVersion"] = request.QueryString["softwareVersion"] };
+                return Reply(inputFields, new JObject { ["requestType"] = "DownloadAepn", ["totalCount"] = aepns.Count, ["batchNumber"] = batchNumber, ["maxBatchNumber"] = maxBatchNumber, ["aepnResponseBody"] = new JObject { ["aepnDataset"] = new JArray(batch.Select(e => e.DeepClone())) } });
+            }
+        }
+
         /// <summary>
         /// Checks the Digest (Base64 SHA-512 of the body) and the Signature header: keyId holds the
         /// certificate, headers names the signed headers in order, and signature is the RSA-SHA512
         /// (PKCS#1) signature of the lines "name: value" ("(request-target): method path?query").
         /// Returns what is wrong, or null.
         /// </summary>
-        private static string CheckSignature(HttpListenerRequest request, byte[] body)
+        public static string CheckSignature(HttpListenerRequest request, byte[] body)
         {
             if (body.Length > 0)
             {
