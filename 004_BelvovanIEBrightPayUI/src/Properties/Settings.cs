@@ -188,6 +188,17 @@ namespace Belvovan.IE.BrightPay.Properties
         }
 
         /// <summary>
+        /// Records a certificate, in place of one with the same thumbprint, and saves the settings.
+        /// </summary>
+        public void AddCertificate(Certificate certificate)
+        {
+            var certificates = GetCertificates().Where(e => !string.Equals(e.Thumbprint, certificate.Thumbprint, StringComparison.OrdinalIgnoreCase)).ToList();
+            certificates.Add(certificate);
+            Certificates = JsonConvert.SerializeObject(certificates.Select(e => e.ToDictionary()));
+            Save();
+        }
+
+        /// <summary>
         /// The certificate and password to sign a submission with: the preferred certificate,
         /// else the only or default one, else the one the user picks; its password is asked for
         /// when not remembered. Null when there is none or the user cancels; with no certificate
