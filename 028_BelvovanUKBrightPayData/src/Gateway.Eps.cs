@@ -1,0 +1,236 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Security.Cryptography.Xml;
+using System.Text;
+using System.Xml;
+using System.Xml.Linq;
+using Belvovan.UK.Workings;
+using Belvovan.Utilities;
+
+namespace Belvovan.UK.BrightPay.Data
+{
+    public static partial class Gateway
+    {
+        /// <summary>
+        /// The Employer Payment Summary (EPS) of the tax year: what the employer recovers from the
+        /// tax authority (statutory pay, its NIC compensation, CIS deductions suffered), the
+        /// apprenticeship levy due, the periods with no payments or of inactivity, the bank account
+        /// for repayments and whether it is the year's final submission.
+        /// </summary>
+        public static class Eps
+        {
+            private const string EnvelopeNamespace = "http://www.govtalk.gov.uk/CM/envelope";
+
+            private const string EpsNamespace = "http://www.govtalk.gov.uk/taxation/PAYE/RTI/EmployerPaymentSummary/25-26/1";
+
+            /// <summary>
+            /// Makes the EPS as a submission of the file, ready to send. Sections are left out where
+            /// their payment is null, their dates are DateTimeUtilities.UtcMinValue, the employment
+            /// allowance answer is null, the sector is None or the bank account is null. The
+            /// submission keeps the period end dates of the two payments in its attributes
+            /// (HmrcPeriodEndDate, ApprenticeshipLevyHmrcPeriodEndDate), where HmrcUI looks for an
+            /// EPS already made for a month.
+            /// </summary>
+            public static GatewaySubmission Create(Entities entities, HmrcPayment recoverableAmountsPayment, HmrcPayment apprenticeshipLevyPayment, DateTime noPaymentFromDate, DateTime noPaymentToDate, DateTime inactivityFromDate, DateTime inactivityToDate, bool? isClaimingEmploymentAllowance, StateAidSector stateAidSector, BankAccount bankAccount, bool isFinalSubmission)
+            {
+                Employer employer = entities.Employer;
+                XNamespace ir = EpsNamespace;
+
+                XElement eps = new XElement(ir + "EmployerPaymentSummary",
+                    new XElement(ir + "EmpRefs",
+                        new XElement(ir + "OfficeNo", employer.EmployerPayeOfficeNumber),
+                        new XElement(ir + "PayeRef", employer.EmployerPayeReferenceNumber),
+                        new XElement(ir + "AORef", employer.AccountsOfficeReference),
+                        string.IsNullOrEmpty(employer.CotaxReference) ? null : new XElement(ir + "COTAXRef", employer.CotaxReference)),
+                    FromTo(ir + "NoPaymentDates", noPaymentFromDate, noPaymentToDate),
+                    FromTo(ir + "PeriodOfInactivity", inactivityFromDate, inactivityToDate),
+                    isClaimingEmploymentAllowance == null ? null : new XElement(ir + "EmpAllceInd", isClaimingEmploymentAllowance.Value ? "yes" : "no"),
+                    stateAidSector == StateAidSector.None ? null : new XElement(ir + "DeMinimisStateAid", new XElement(ir + StateAidElementName(stateAidSector), "yes")));
+
+                if (recoverableAmountsPayment != null)
+                {
+                    HmrcPayment[] yearToDate = GetYearToDate(entities, recoverableAmountsPayment);
+                    eps.Add(new XElement(ir + "RecoverableAmountsYTD",
+                        new XElement(ir + "TaxMonth", recoverableAmountsPayment.MonthNumber),
+                        Amount(ir + "SMPRecovered", yearToDate.Sum(e => e.TotalStatutoryMaternityPayRecovered)),
+                        Amount(ir + "SPPRecovered", yearToDate.Sum(e => e.TotalStatutoryPaternityPayRecovered)),
+                        Amount(ir + "SAPRecovered", yearToDate.Sum(e => e.TotalStatutoryAdoptionPayRecovered)),
+                        Amount(ir + "ShPPRecovered", yearToDate.Sum(e => e.TotalStatutorySharedParentalPayRecovered)),
+                        Amount(ir + "SPBPRecovered", yearToDate.Sum(e => e.TotalStatutoryParentalBereavementPayRecovered)),
+                        Amount(ir + "SNCPRecovered", yearToDate.Sum(e => e.TotalStatutoryNeonatalCarePayRecovered)),
+                        Amount(ir + "NICCompensationOnSMP", yearToDate.Sum(e => e.TotalStatutoryMaternityPayNicCompensation)),
+                        Amount(ir + "NICCompensationOnSPP", yearToDate.Sum(e => e.TotalStatutoryPaternityPayNicCompensation)),
+                        Amount(ir + "NICCompensationOnSAP", yearToDate.Sum(e => e.TotalStatutoryAdoptionPayNicCompensation)),
+                        Amount(ir + "NICCompensationOnShPP", yearToDate.Sum(e => e.TotalStatutorySharedParentalPayNicCompensation)),
+                        Amount(ir + "NICCompensationOnSPBP", yearToDate.Sum(e => e.TotalStatutoryParentalBereavementPayNicCompensation)),
+                        Amount(ir + "NICCompensationOnSNCP", yearToDate.Sum(e => e.TotalStatutoryNeonatalCarePayNicCompensation)),
+                        Amount(ir + "CISDeductionsSuffered", yearToDate.Sum(e => e.DeductionsFromSubcontractors))));
+                }
+
+                if (apprenticeshipLevyPayment != null)
+                {
+                    eps.Add(new XElement(ir + "ApprenticeshipLevy",
+                        Amount(ir + "LevyDueYTD", GetYearToDate(entities, apprenticeshipLevyPayment).Sum(e => e.TotalApprenticeshipLevy)),
+                        new XElement(ir + "TaxMonth", apprenticeshipLevyPayment.MonthNumber),
+                        Amount(ir + "AnnualAllce", apprenticeshipLevyPayment.AnnualApprenticeshipLevyAllowance)));
+                }
+
+                if (bankAccount != null)
+                {
+                    eps.Add(new XElement(ir + "Account",
+                        new XElement(ir + "AccountHoldersName", bankAccount.AccountName),
+                        new XElement(ir + "AccountNo", bankAccount.AccountNumber),
+                        new XElement(ir + "SortCode", (bankAccount.SortCode ?? string.Empty).Replace("-", string.Empty).Replace(" ", string.Empty)),
+                        string.IsNullOrEmpty(bankAccount.Reference) ? null : new XElement(ir + "BuildSocRef", bankAccount.Reference)));
+                }
+
+                eps.Add(new XElement(ir + "RelatedTaxYear", string.Format("{0:yy}-{1:yy}", Constants.StartOfPayrollCalendar, Constants.StartOfFollowingPayrollCalendar)));
+
+                if (isFinalSubmission)
+                {
+                    eps.Add(new XElement(ir + "FinalSubmission", new XElement(ir + "ForYear", "yes")));
+                }
+
+                GatewaySubmission submission = new GatewaySubmission { Type = GatewaySubmissionType.Eps, Xml = GetXml(employer, eps) };
+
+                if (recoverableAmountsPayment != null)
+                {
+                    submission.SetAttribute("HmrcPeriodEndDate", recoverableAmountsPayment.PeriodEndDate);
+                }
+
+                if (apprenticeshipLevyPayment != null)
+                {
+                    submission.SetAttribute("ApprenticeshipLevyHmrcPeriodEndDate", apprenticeshipLevyPayment.PeriodEndDate);
+                }
+
+                entities.GatewaySubmissions.AddObject(submission);
+                return submission;
+            }
+
+            /// <summary>
+            /// The figures are to date: the payments of the year up to and including this one.
+            /// </summary>
+            private static HmrcPayment[] GetYearToDate(Entities entities, HmrcPayment payment)
+            {
+                DateTime endDate = payment.PeriodEndDate;
+                return entities.HmrcPayments.Where(e => e.PeriodEndDate <= endDate).ToArray();
+            }
+
+            private static XElement FromTo(XName name, DateTime fromDate, DateTime toDate)
+            {
+                if (fromDate == DateTimeUtilities.UtcMinValue || toDate == DateTimeUtilities.UtcMinValue)
+                {
+                    return null;
+                }
+
+                return new XElement(name, new XElement(name.Namespace + "From", fromDate.ToString("yyyy-MM-dd")), new XElement(name.Namespace + "To", toDate.ToString("yyyy-MM-dd")));
+            }
+
+            private static XElement Amount(XName name, decimal amount)
+            {
+                return new XElement(name, amount.ToString("F2", CultureInfo.InvariantCulture));
+            }
+
+            private static string StateAidElementName(StateAidSector sector)
+            {
+                switch (sector)
+                {
+                    case StateAidSector.Agriculture:
+                        return "AgriState";
+                    case StateAidSector.FisheriesAndAquaculture:
+                        return "FisheriesState";
+                    case StateAidSector.RoadTransport:
+                        return "RoadTransState";
+                    default:
+                        return "IndustrialState";
+                }
+            }
+
+            /// <summary>
+            /// The GovTalk envelope around the EPS, with its IRmark: the Body in canonical XML
+            /// without the IRmark, hashed with SHA-1 and written in base64. GatewaySubmission.Send
+            /// fills in the sender ID and password.
+            /// </summary>
+            private static string GetXml(Employer employer, XElement eps)
+            {
+                XNamespace gt = EnvelopeNamespace;
+                XNamespace ir = EpsNamespace;
+
+                XElement irHeader = new XElement(ir + "IRheader",
+                    new XElement(ir + "Keys", TaxOfficeKeys(ir, employer)),
+                    new XElement(ir + "PeriodEnd", Constants.StartOfFollowingPayrollCalendar.AddDays(-1).ToString("yyyy-MM-dd")),
+                    new XElement(ir + "DefaultCurrency", "GBP"),
+                    new XElement(ir + "Sender", "Employer"));
+
+                XDocument envelope = new XDocument(new XDeclaration("1.0", "utf-8", null),
+                    new XElement(gt + "GovTalkMessage",
+                        new XElement(gt + "EnvelopeVersion", "2.0"),
+                        new XElement(gt + "Header",
+                            new XElement(gt + "MessageDetails",
+                                new XElement(gt + "Class", "HMRC-PAYE-RTI-EPS"),
+                                new XElement(gt + "Qualifier", "request"),
+                                new XElement(gt + "Function", "submit"),
+                                new XElement(gt + "CorrelationID"),
+                                new XElement(gt + "Transformation", "XML")),
+                            new XElement(gt + "SenderDetails",
+                                new XElement(gt + "IDAuthentication",
+                                    new XElement(gt + "SenderID"),
+                                    new XElement(gt + "Authentication",
+                                        new XElement(gt + "Method", "clear"),
+                                        new XElement(gt + "Role", "principal"),
+                                        new XElement(gt + "Value"))))),
+                        new XElement(gt + "GovTalkDetails",
+                            new XElement(gt + "Keys", TaxOfficeKeys(gt, employer)),
+                            new XElement(gt + "TargetDetails", new XElement(gt + "Organisation", "IR")),
+                            new XElement(gt + "ChannelRouting",
+                                new XElement(gt + "Channel",
+                                    new XElement(gt + "URI", "0000"),
+                                    new XElement(gt + "Product", "BrightPay"),
+                                    new XElement(gt + "Version", typeof(Gateway).Assembly.GetName().Version.ToString(2))))),
+                        new XElement(gt + "Body", new XElement(ir + "IRenvelope", irHeader, eps))));
+
+                XmlDocument document = new XmlDocument();
+                using (XmlReader reader = envelope.CreateReader())
+                {
+                    document.Load(reader);
+                }
+
+                XmlNamespaceManager namespaceManager = new XmlNamespaceManager(document.NameTable);
+                namespaceManager.AddNamespace("gt", EnvelopeNamespace);
+                namespaceManager.AddNamespace("ir", EpsNamespace);
+                XmlNode body = document.SelectSingleNode("/gt:GovTalkMessage/gt:Body", namespaceManager);
+
+                XmlDocument bodyDocument = new XmlDocument();
+                bodyDocument.LoadXml(body.OuterXml);
+                XmlDsigC14NTransform transform = new XmlDsigC14NTransform();
+                transform.LoadInput(bodyDocument);
+                string irmark;
+                using (StreamReader streamReader = new StreamReader((Stream)transform.GetOutput(typeof(Stream))))
+                using (SHA1 sha1 = new SHA1CryptoServiceProvider())
+                {
+                    irmark = Convert.ToBase64String(sha1.ComputeHash(Encoding.UTF8.GetBytes(streamReader.ReadToEnd())));
+                }
+
+                XmlElement irmarkElement = document.CreateElement("IRmark", EpsNamespace);
+                irmarkElement.SetAttribute("Type", "generic");
+                irmarkElement.InnerText = irmark;
+                XmlNode sender = body.SelectSingleNode("ir:IRenvelope/ir:IRheader/ir:Sender", namespaceManager);
+                sender.ParentNode.InsertBefore(irmarkElement, sender);
+
+                return document.OuterXml;
+            }
+
+            private static XElement[] TaxOfficeKeys(XNamespace ns, Employer employer)
+            {
+                return new[]
+                {
+                    new XElement(ns + "Key", new XAttribute("Type", "TaxOfficeNumber"), employer.EmployerPayeOfficeNumber),
+                    new XElement(ns + "Key", new XAttribute("Type", "TaxOfficeReference"), employer.EmployerPayeReferenceNumber)
+                };
+            }
+        }
+    }
+}
