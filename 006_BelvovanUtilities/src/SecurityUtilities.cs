@@ -34,6 +34,22 @@ namespace Belvovan.Utilities
 		}
 
 		/// <summary>
+		/// A hash of the password in the form Verify checks: a new random salt and 10000 iterations.
+		/// </summary>
+		public static string Hash(string password)
+		{
+			var bytes = new byte[36];
+			using (var random = RandomNumberGenerator.Create()) random.GetBytes(bytes, 0, 16);
+			var salt = new byte[16];
+			Array.Copy(bytes, 0, salt, 0, 16);
+			using (var pbkdf2 = new Rfc2898DeriveBytes(password, salt, 10000))
+			{
+				Array.Copy(pbkdf2.GetBytes(20), 0, bytes, 16, 20);
+			}
+			return HashPrefix + "10000$" + Convert.ToBase64String(bytes);
+		}
+
+		/// <summary>
 		/// Checks a password against a hash of the form "$MYHASH$V1$iterations$base64", where the
 		/// base64 holds a 16-byte salt and then the PBKDF2 (HMAC-SHA1) key of 20 bytes. A hash in
 		/// any other form never verifies.

@@ -12,8 +12,10 @@ namespace Belvovan.IE.BrightPay.Data
     {
         /// <summary>
         /// Makes the payslips match the employment: an open payslip whose period lies wholly
-        /// outside the employment is deleted, and when the employee has no open payslip one is
-        /// opened in the next period of the employee's period type after the last finalised one,
+        /// outside the employment, or is not of the employee's current period type (the type, or
+        /// for a year split between types the first part not yet finalised to its end), is deleted,
+        /// and when the employee has no open payslip one is
+        /// opened in the next period of that period type after the last finalised one,
         /// provided the employee is employed in it, with the settings of the previous payslip (or, for
         /// a first payslip, the employee's settings and departments). Calculates the open payslip
         /// afterwards.
@@ -25,16 +27,19 @@ namespace Belvovan.IE.BrightPay.Data
                 return;
             }
 
-            foreach (var payslip in Payslips.Where(e => e.IsOpen && !IsEmployedIn(e.Period)).ToList())
+            var periodType = PeriodType ?? PeriodTypeAssociations.OrderBy(e => e.Order)
+                .FirstOrDefault(e => !Payslips.Any(f => !f.IsOpen && f.Period.Type == e.PeriodType && f.Period.Number == e.ToNumber))?.PeriodType;
+
+            foreach (var payslip in Payslips.Where(e => e.IsOpen && (!IsEmployedIn(e.Period) || e.Period.Type != periodType)).ToList())
             {
                 Context.DeleteObject(payslip);
             }
 
             var openPayslip = GetOpenPayslip();
-            if (openPayslip == null && PeriodType != null)
+            if (openPayslip == null && periodType != null)
             {
                 var lastClosedPayslip = GetMostRecentlyClosedPayslip();
-                var period = PeriodType.Periods
+                var period = periodType.Periods
                     .Where(e => (lastClosedPayslip == null || e.EndDate > lastClosedPayslip.Period.EndDate) && IsEmployedIn(e))
                     .OrderBy(e => e.EndDate).FirstOrDefault();
                 if (period != null && (lastClosedPayslip == null || LeaveDate == null || LeaveDate > lastClosedPayslip.Period.EndDate))

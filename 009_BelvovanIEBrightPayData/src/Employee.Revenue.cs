@@ -110,38 +110,59 @@ namespace Belvovan.IE.BrightPay.Data
         }
 
         /// <summary>
-        /// The pay, tax, USC and PRSI of this employment up to the leave date, written for ROS.
+        /// The pay, tax, USC and PRSI of this employment up to the leave date, written for ROS in the
+        /// layout of the P35 file: the employer and a P45 holding the employment's elements.
         /// </summary>
         public void SaveP45RosXmlFile(string path)
         {
-            var employer = Context.Employer;
-            var last = GetClosedPayslips().LastOrDefault();
-
-            string Amount(decimal value) => value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
-
             new XDocument(
                 new XElement("P45File",
                     new XAttribute("taxYear", Constants.StartOfPayrollCalendar.Year),
-                    new XAttribute("employerRegistrationNumber", employer.EmployerRegistrationNumber ?? string.Empty),
-                    new XAttribute("employerName", employer.Name ?? string.Empty),
-                    new XElement("P45",
-                        new XAttribute("ppsNumber", PpsNumber ?? string.Empty),
-                        new XAttribute("employmentId", EmploymentId ?? string.Empty),
-                        new XAttribute("surname", Surname ?? string.Empty),
-                        new XAttribute("firstName", Name ?? string.Empty),
-                        new XAttribute("address", FullAddress ?? string.Empty),
-                        StartDate.HasValue ? new XAttribute("commencementDate", StartDate.Value.ToString("yyyy-MM-dd")) : null,
-                        new XAttribute("cessationDate", LeaveDate.Value.ToString("yyyy-MM-dd")),
-                        new XAttribute("basis", CalculationBasis),
-                        new XAttribute("pay", Amount(last != null ? last.CumulativePayeablePay - last.PreviousEmploymentPayeablePay : 0m)),
-                        new XAttribute("tax", Amount(last != null ? last.CumulativePaye - last.PreviousEmploymentPaye : 0m)),
-                        new XAttribute("uscPay", Amount(last != null ? last.CumulativeUscablePay - last.PreviousEmploymentUscablePay : 0m)),
-                        new XAttribute("usc", Amount(last != null ? last.CumulativeUsc - last.PreviousEmploymentUsc : 0m)),
-                        new XAttribute("employeePrsi", Amount(last?.CumulativeEmployeePrsi ?? 0m)),
-                        new XAttribute("totalPrsi", Amount(last != null ? last.CumulativeEmployeePrsi + last.CumulativeEmployerPrsi : 0m)),
-                        new XAttribute("lpt", Amount(last != null ? last.CumulativeLpt - PreviousEmploymentLpt : 0m)),
-                        GetPrsiClasses().Select(e => new XElement("PrsiClass", new XAttribute("class", e.Name), new XAttribute("weeks", e.NumberOfWeeks))))))
+                    Context.Employer.GetRosEmployerElement(),
+                    new XElement("P45", GetRosEmploymentElements())))
                 .Save(path);
+        }
+
+        /// <summary>
+        /// The employment's figures for the year as a ROS P35L (or P45) holds them: Employee (name,
+        /// address, date of birth, PPS and works number), Employment (start and end dates), PRSI
+        /// (employee and total PRSI, insurable weeks and the weeks of each class), TaxDetails (basis
+        /// 1 cumulative, 2 week 1, 3 exclusion order; pay, tax, pay for USC and USC of this
+        /// employment), LPTDetails and BenefitInKind (medical insurance). Amounts are in cent,
+        /// dates dd/MM/yyyy.
+        /// </summary>
+        internal IEnumerable<XElement> GetRosEmploymentElements()
+        {
+            var p60 = GetP60();
+            var closedPayslips = GetClosedPayslips();
+            string Date(DateTime? value) => value?.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+
+            yield return new XElement("Employee",
+                Employer.RosAttribute("firstName", Name),
+                Employer.RosAttribute("surname", Surname),
+                Employer.RosAttribute("address1", AddressLine1),
+                Employer.RosAttribute("address2", AddressLine2),
+                Employer.RosAttribute("address3", AddressLine3),
+                Employer.RosAttribute("dob", Date(DateOfBirth)),
+                Employer.RosAttribute("ppsn", PpsNumber),
+                Employer.RosAttribute("works", WorksNumber));
+            yield return new XElement("Employment",
+                Employer.RosAttribute("start", Date(StartDate)),
+                Employer.RosAttribute("end", Date(LeaveDate)));
+            yield return new XElement("PRSI",
+                new XAttribute("employee", Employer.ToCent(p60.EmployeePrsi)),
+                new XAttribute("total", Employer.ToCent(p60.TotalPrsi)),
+                new XAttribute("weeks", p60.InsurableWeeks),
+                GetPrsiClasses().Select(e => new XElement("PRSIClass", new XAttribute("class", e.Name.Replace('O', '0')), new XAttribute("weeks", e.NumberOfWeeks))));
+            yield return new XElement("TaxDetails",
+                new XAttribute("basis", HasPayeExclusionOrder ? 3 : CalculationBasis == CalculationBasis.Cumulative ? 1 : CalculationBasis == CalculationBasis.WeekOne ? 2 : 0),
+                new XAttribute("pay", Employer.ToCent(p60.Pay)),
+                new XAttribute("tax", Employer.ToCent(p60.Tax)),
+                new XAttribute("grossPay", Employer.ToCent(p60.UscablePay)),
+                new XAttribute("usc", Employer.ToCent(p60.Usc)),
+                new XAttribute("ib", 0));
+            yield return new XElement("LPTDetails", new XAttribute("amount", Employer.ToCent(p60.Lpt)));
+            yield return new XElement("BenefitInKind", new XAttribute("medicalinsurance", Employer.ToCent(closedPayslips.Sum(e => e.NotionalPayOfMedicalInsurance))));
         }
 
         /// <summary>

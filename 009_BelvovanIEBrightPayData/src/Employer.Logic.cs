@@ -16,11 +16,13 @@ namespace Belvovan.IE.BrightPay.Data
 
         /// <summary>
         /// A new employer has its own Guid, and its payslip descriptions, templates and summary columns
-        /// start empty (the file's columns for them take no nulls).
+        /// start empty (the file's columns for them take no nulls). Its file has no password: the hash
+        /// of the empty password ("$_$" and the Guid, as Entities.IsPasswordProtected checks it).
         /// </summary>
         public Employer()
         {
             Guid = System.Guid.NewGuid().ToString();
+            EncryptedPassword = SecurityUtilities.Hash("$_$" + Guid);
             CloudPayslipAvailabilityTime = PeriodPaymentDescriptionOnPayslip = DailyPaymentDescriptionOnPayslip = HourlyPaymentDescriptionOnPayslip = string.Empty;
             PiecePaymentDescriptionOnPayslip = AdditionDescriptionOnPayslip = DeductionDescriptionOnPayslip = string.Empty;
             PayslipPrintTemplate = PayslipEmailTemplate = PayslipExportTemplate = PayslipExportFileName = PeriodSummaryColumns = string.Empty;

@@ -148,8 +148,10 @@ namespace Belvovan.IE.BrightPay.Data
         }
 
         /// <summary>
-        /// Writes the year-end return for ROS: the declaration (P35), one P35L record per employee
-        /// paid in the year, and the P35LF totals. An amended return says so in its header.
+        /// Writes the year-end return for ROS: the employer, the declaration (P35), one P35L record per
+        /// employee paid in the year (the Employee, Employment, PRSI, TaxDetails, LPTDetails and
+        /// BenefitInKind elements, amounts in cent, dates as dd/MM/yyyy) and the P35LF totals. An
+        /// amended return says so on the P35.
         /// </summary>
         public void SaveP35RosXmlFile(Entities context, string path, bool isAmended)
         {
@@ -157,51 +159,61 @@ namespace Belvovan.IE.BrightPay.Data
             var employees = context.Employees.ToList().Where(e => e.GetClosedPayslips().Any()).ToList();
             var p35Lf = GetP35Lf(context, employees);
 
-            string Amount(decimal value) => value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
-
             new XDocument(
                 new XElement("P35File",
                     new XAttribute("taxYear", Constants.StartOfPayrollCalendar.Year),
-                    new XAttribute("employerRegistrationNumber", EmployerRegistrationNumber ?? string.Empty),
-                    new XAttribute("employerName", Name ?? string.Empty),
-                    new XAttribute("isAmended", isAmended),
+                    GetRosEmployerElement(),
                     new XElement("P35",
-                        new XAttribute("paye", Amount(declaration.Paye)),
-                        new XAttribute("prsi", Amount(declaration.Prsi)),
-                        new XAttribute("usc", Amount(declaration.Usc)),
-                        new XAttribute("lpt", Amount(declaration.Lpt)),
-                        new XAttribute("totalLiable", Amount(declaration.TotalLiable)),
-                        new XAttribute("totalPaid", Amount(declaration.TotalPaid)),
-                        new XAttribute("refund", Amount(declaration.Refund)),
-                        new XAttribute("due", Amount(declaration.Due))),
-                    employees.Select(employee =>
-                    {
-                        var last = employee.GetClosedPayslips().Last();
-                        return new XElement("P35L",
-                            new XAttribute("ppsNumber", employee.PpsNumber ?? string.Empty),
-                            new XAttribute("employmentId", employee.EmploymentId ?? string.Empty),
-                            new XAttribute("surname", employee.Surname ?? string.Empty),
-                            new XAttribute("firstName", employee.Name ?? string.Empty),
-                            employee.LeaveDate.HasValue ? new XAttribute("cessationDate", employee.LeaveDate.Value.ToString("yyyy-MM-dd")) : null,
-                            new XAttribute("pay", Amount(last.CumulativePayeablePay - last.PreviousEmploymentPayeablePay)),
-                            new XAttribute("tax", Amount(last.CumulativePaye - last.PreviousEmploymentPaye)),
-                            new XAttribute("uscPay", Amount(last.CumulativeUscablePay - last.PreviousEmploymentUscablePay)),
-                            new XAttribute("usc", Amount(last.CumulativeUsc - last.PreviousEmploymentUsc)),
-                            new XAttribute("employeePrsi", Amount(last.CumulativeEmployeePrsi)),
-                            new XAttribute("totalPrsi", Amount(last.CumulativeEmployeePrsi + last.CumulativeEmployerPrsi)),
-                            new XAttribute("lpt", Amount(last.CumulativeLpt - employee.PreviousEmploymentLpt)),
-                            employee.GetPrsiClasses().Select(e => new XElement("PrsiClass", new XAttribute("class", e.Name), new XAttribute("weeks", e.NumberOfWeeks))));
-                    }),
+                        new XAttribute("amended", isAmended ? 1 : 0),
+                        new XAttribute("tax", ToCent(declaration.Paye)),
+                        new XAttribute("prsi", ToCent(declaration.Prsi)),
+                        new XAttribute("usc", ToCent(declaration.Usc)),
+                        new XAttribute("lpt", ToCent(declaration.Lpt)),
+                        new XAttribute("liability", ToCent(declaration.TotalLiable)),
+                        new XAttribute("paid", ToCent(declaration.TotalPaid)),
+                        new XAttribute("refund", ToCent(declaration.Refund)),
+                        new XAttribute("due", ToCent(declaration.Due))),
+                    employees.Select(e => new XElement("P35L", e.GetRosEmploymentElements())),
                     new XElement("P35LF",
-                        new XAttribute("taxableBenefits", Amount(p35Lf.TaxableBenefits)),
-                        new XAttribute("medicalInsurance", Amount(p35Lf.MedicalBenefits)),
-                        new XAttribute("shareBasedRemuneration", Amount(p35Lf.ShareBasedRemuneration)),
-                        new XAttribute("rbs", Amount(p35Lf.Rbs)),
-                        new XAttribute("employerRbs", Amount(p35Lf.EmployerRbs)),
-                        new XAttribute("prsa", Amount(p35Lf.Prsa)),
-                        new XAttribute("employerPrsa", Amount(p35Lf.EmployerPrsa)),
-                        new XAttribute("rac", Amount(p35Lf.Rac)))))
+                        new XAttribute("taxableBenefits", ToCent(p35Lf.TaxableBenefits)),
+                        new XAttribute("medicalInsurance", ToCent(p35Lf.MedicalBenefits)),
+                        new XAttribute("shareBasedRemuneration", ToCent(p35Lf.ShareBasedRemuneration)),
+                        new XAttribute("rbs", ToCent(p35Lf.Rbs)),
+                        new XAttribute("employerRbs", ToCent(p35Lf.EmployerRbs)),
+                        new XAttribute("prsa", ToCent(p35Lf.Prsa)),
+                        new XAttribute("employerPrsa", ToCent(p35Lf.EmployerPrsa)),
+                        new XAttribute("rac", ToCent(p35Lf.Rac)))))
                 .Save(path);
+        }
+
+        /// <summary>
+        /// The employer of a ROS P35 or P45 file: name, registration number, trade name, address
+        /// lines and the Revenue contact (those not set are left out).
+        /// </summary>
+        internal XElement GetRosEmployerElement()
+        {
+            return new XElement("Employer",
+                new XAttribute("name", Name ?? string.Empty),
+                new XAttribute("number", EmployerRegistrationNumber ?? string.Empty),
+                RosAttribute("tradename", TradeName),
+                RosAttribute("address1", AddressLine1),
+                RosAttribute("address2", AddressLine2),
+                RosAttribute("address3", AddressLine3),
+                RosAttribute("phone", RevenueContactPhoneNumber),
+                RosAttribute("contact", RevenueContactName));
+        }
+
+        internal static XAttribute RosAttribute(string name, string value)
+        {
+            return string.IsNullOrEmpty(value) ? null : new XAttribute(name, value);
+        }
+
+        /// <summary>
+        /// An amount as ROS files hold it: whole cent, e.g. 123.45 as "12345".
+        /// </summary>
+        internal static string ToCent(decimal value)
+        {
+            return decimal.Round(value * 100m, 0, MidpointRounding.AwayFromZero).ToString("0", System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }

@@ -414,11 +414,15 @@ namespace Belvovan.IE.BrightPay.Data
 
             SQLiteConnection.CreateFile(filePath);
 
-            string schema;
-            using (Stream stream = typeof(Entities).Assembly.GetManifestResourceStream("BrightPay.sql"))
-            using (StreamReader reader = new StreamReader(stream))
+            // The schema, then the rows the code reads by name or fixed id (BrightPay.Data.sql).
+            string schema = string.Empty;
+            foreach (string name in new[] { "BrightPay.sql", "BrightPay.Data.sql" })
             {
-                schema = reader.ReadToEnd();
+                using (Stream stream = typeof(Entities).Assembly.GetManifestResourceStream(name))
+                using (StreamReader reader = new StreamReader(stream))
+                {
+                    schema += reader.ReadToEnd();
+                }
             }
 
             using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + FormatAsSQLiteDataSource(filePath)))
@@ -433,7 +437,17 @@ namespace Belvovan.IE.BrightPay.Data
 
             using (Entities entities = FromFile(filePath))
             {
+                // The employer is not in the file until the save below: the employees added with
+                // it read it from here.
+                entities._employer = employer;
                 entities.Employers.AddObject(employer);
+
+                // The seeded period types that have a schedule get the periods of the year, so the
+                // employees added below get their first payslips.
+                foreach (PeriodType periodType in entities.PeriodTypes.ToList().Where(e => e.FirstWeeklyPeriodEndDate != null || e.FirstMonthlyPeriodEndDateRule != null))
+                {
+                    periodType.CreatePeriods(entities);
+                }
 
                 foreach (IEnumerable collection in (collections ?? new IEnumerable[0]).Where(e => e != null))
                 {

@@ -96,7 +96,7 @@ namespace Belvovan.IE.BrightPay.Data
         /// </summary>
         public decimal TotalRemoteWorkingAllowance => RemoteWorkingAllowanceBenefits.Sum(e => e.RemoteWorkingAllowance.TaxableValue + e.RemoteWorkingAllowance.NonTaxableValue);
 
-        public string EmployeePrsiSubclassDisplayName => EmployeePrsiSubclass?.Name ?? EmployeePrsiSubclassName;
+        public string EmployeePrsiSubclassDisplayName => EmployeePrsiSubclass?.FullName ?? EmployeePrsiSubclassName;
 
         /// <summary>
         /// Hours paid on the payslip's hourly payments, and those of them at overtime.

@@ -36,7 +36,7 @@ namespace Belvovan.IE.BrightPay.Data.Tests
 
             using (Entities entities = Entities.FromFile(_filePath))
             {
-                entities.Employer.PeriodTypeId = entities.PeriodTypes.Single().Id;
+                entities.Employer.PeriodTypeId = weekly.Id;
                 var employee = new Employee(entities) { Name = "Ann", Surname = "Walsh", PpsNumber = "1234567T", EmploymentId = "1" };
                 new Aepn { Employee = employee, Number = 1, IssueDate = new DateTime(2025, 12, 1, 0, 0, 0, DateTimeKind.Utc), ResponseJson = JsonConvert.SerializeObject(new AepnResultData { EmployeePpsNumber = "1234567T", EmploymentId = "1", AepnNumber = 1, DownloadDateTime = new DateTime(2025, 12, 1, 9, 30, 0) }) };
                 entities.SaveChanges();
@@ -51,7 +51,7 @@ namespace Belvovan.IE.BrightPay.Data.Tests
                 payslip.IsOpen = false;
                 entities.SaveChanges();
 
-                var period = entities.Periods.Single();
+                var period = entities.Periods.Single(e => e.PeriodTypeId == weekly.Id);
                 var aecs = Aecs.CreateAecs(period);
                 var submission = new NaersaSubmission(new SynchronizationContext(), () => new UploadAecsRequest(entities, aecs), () => new GetAecsStatusRequest(entities, aecs), () => new GetAecsErrorsRequest(entities, aecs))
                 {

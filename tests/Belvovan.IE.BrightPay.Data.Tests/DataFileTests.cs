@@ -18,17 +18,15 @@ namespace Belvovan.IE.BrightPay.Data.Tests
         [Fact]
         public void CreatedFileIsOpenedAnEmployeeAddedAndAPayslipCalculatedAndSaved()
         {
-            var weekly = new PeriodType { Name = "Weekly", ShortName = "Wk", PeriodTypeBasis = PeriodTypeBasis.Weekly, Length = 1, FirstWeeklyPeriodEndDate = new DateTime(2026, 1, 2, 0, 0, 0, DateTimeKind.Utc) };
-            weekly.Periods.Add(new Period { Number = 1, StartDate = new DateTime(2025, 12, 27, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2026, 1, 2, 0, 0, 0, DateTimeKind.Utc) });
-            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd", EmployerRegistrationNumber = "1234567T" }, new[] { weekly }, weekly.Periods.ToList());
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd", EmployerRegistrationNumber = "1234567T" });
 
             using (Entities entities = Entities.FromFile(_filePath))
             {
                 Assert.Equal("Example Trading Ltd", entities.Employer.Name);
                 var employer = entities.Employer;
                 employer.IsMondayWorked = employer.IsTuesdayWorked = employer.IsWednesdayWorked = employer.IsThursdayWorked = employer.IsFridayWorked = true;
-                employer.PeriodTypeId = entities.PeriodTypes.Single().Id;
-                var employee = new Employee(entities) { Name = "Ann", Surname = "Walsh", PpsNumber = "1234567T", CalculationBasis = CalculationBasis.Cumulative, AnnualPayeCredit = 4000m, AnnualPayeCutOffPoint = 44000m };
+                employer.PeriodTypeId = PeriodTypeId.Week;
+                var employee = new Employee(entities) { Name = "Ann", Surname = "Walsh", PpsNumber = "1234567T", CalculationBasis = CalculationBasis.Cumulative, AnnualPayeCredit = 4000m, AnnualPayeCutOffPoint = 44000m, AnnualUscCutOffPoint1 = 12012m, AnnualUscCutOffPoint2 = 28700m, AnnualUscCutOffPoint3 = 70044m };
                 entities.SaveChanges();
 
                 var payslip = employee.GetOpenPayslip();
@@ -46,7 +44,12 @@ namespace Belvovan.IE.BrightPay.Data.Tests
                 // 40% of 153.85, less the credit.
                 Assert.Equal(153.85m, payslip.Paye);
                 Assert.Equal(1, payslip.InsurableWeeks);
-                Assert.True(payslip.EmployeePrsi > 0m && payslip.Usc > 0m);
+                // USC on the weekly cut-offs 231.00, 551.92 and 1,347.00: 0.5% of 231.00, 2% of
+                // 320.92 and 3% of 448.08. Class A1 PRSI: 4.2% employee, 11.25% employer.
+                Assert.Equal(21.02m, payslip.Usc);
+                Assert.Equal("A1", payslip.EmployeePrsiSubclassDisplayName);
+                Assert.Equal(42.00m, payslip.EmployeePrsi);
+                Assert.Equal(112.50m, payslip.EmployerPrsi);
                 Assert.Equal(payslip.GrossPay - payslip.Paye - payslip.Usc - payslip.EmployeePrsi, payslip.NetPay);
             }
         }
@@ -61,7 +64,7 @@ namespace Belvovan.IE.BrightPay.Data.Tests
 
             using (Entities entities = Entities.FromFile(_filePath))
             {
-                entities.Employer.PeriodTypeId = entities.PeriodTypes.Single().Id;
+                entities.Employer.PeriodTypeId = weekly.Id;
                 var employee = new Employee(entities) { Name = "Tom", Surname = "Hayes" };
                 entities.SaveChanges();
                 Assert.Equal(1, employee.GetOpenPayslip().Period.Number);
@@ -89,7 +92,7 @@ namespace Belvovan.IE.BrightPay.Data.Tests
 
             using (Entities entities = Entities.FromFile(_filePath))
             {
-                var periods = entities.Periods.Where(e => e.Type.Name == "Monthly").OrderBy(e => e.Number).ToList();
+                var periods = entities.Periods.Where(e => e.Type.FirstMonthlyPeriodEndDateRule == MonthlyPeriodEndDateRule.Relative_Friday_End_0).OrderBy(e => e.Number).ToList();
                 Assert.Equal(12, periods.Count);
                 Assert.Equal(new DateTime(2025, 12, 27), periods[0].StartDate);
                 Assert.Equal(new DateTime(2026, 1, 30), periods[0].EndDate);

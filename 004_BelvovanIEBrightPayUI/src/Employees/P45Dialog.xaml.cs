@@ -157,7 +157,7 @@ namespace Belvovan.IE.BrightPay.UI.Employees
             Belvovan.Windows.Controls.FlowDocumentViewerWindow flowWindow = new Belvovan.Windows.Controls.FlowDocumentViewerWindow(Settings.Default){
                 Title = string.Format("P45 - {0} {1}", Employee.Name, Employee.Surname),
                 PageSetupHeader = "P45",
-                FlowDocument = new P45Part3Document(Employee),
+                FlowDocument = new P45Document(Employee),
                 ExportPath = App.GetExportPath(),
             };
 

@@ -118,6 +118,22 @@ namespace Belvovan.IE.BrightPay.Properties
             set { this["RecentEmailRecipients"] = value; }
         }
 
+        /// <summary>Whether the attachment password last used is kept for the next e-mail.</summary>
+        [UserScopedSetting, DefaultSettingValue("True")]
+        public bool EmailIsPasswordRemembered
+        {
+            get { return (bool) this["EmailIsPasswordRemembered"]; }
+            set { this["EmailIsPasswordRemembered"] = value; }
+        }
+
+        /// <summary>The text added below the body of every e-mail.</summary>
+        [UserScopedSetting, DefaultSettingValue("")]
+        public string EmailSignature
+        {
+            get { return (string) this["EmailSignature"]; }
+            set { this["EmailSignature"] = value; }
+        }
+
         /// <summary>
         /// The certificates as a JSON list of <see cref="Certificate.ToDictionary"/> entries.
         /// </summary>

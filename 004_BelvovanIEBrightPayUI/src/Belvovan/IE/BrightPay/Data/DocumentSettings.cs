@@ -68,7 +68,7 @@ public class DocumentSettings : IPersistableDocumentSettings
         set { _stored.Password = value; }
     }
 
-    public bool IsPasswordRemembered => true;
+    public bool IsPasswordRemembered => Settings.Default.EmailIsPasswordRemembered;
 
     /// <summary>The domain the dispatcher sends the e-mails from.</summary>
     public string EmailDomain => ConfigurationManager.AppSettings["Dispatcher.Domain"];
@@ -77,7 +77,7 @@ public class DocumentSettings : IPersistableDocumentSettings
 
     public string EmailDefaultBody => "Please find attached your " + Name + ".";
 
-    public string EmailSignature => null;
+    public string EmailSignature => Settings.Default.EmailSignature;
 
     private static List<RecentEmailRecipient> RecentEmailRecipients
     {
