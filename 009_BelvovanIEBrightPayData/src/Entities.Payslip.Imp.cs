@@ -227,9 +227,10 @@ namespace Belvovan.IE.BrightPay.Data
         private void OnPayDateChanged()
         {
             // An entity in the Added state is skipped, so a new payslip keeps whatever P30Week it
-            // was given until it has been saved and its pay date is set again. Skipping it also
-            // avoids a query through Context while the entity is still being built.
-            if (EntityState == EntityState.Added)
+            // was given until it has been saved and its pay date is set again. Skipping it (and a
+            // detached one, such as a payslip being read from the file) also avoids a query
+            // through Context while the entity is still being built.
+            if (EntityState == EntityState.Added || EntityState == EntityState.Detached)
                 return;
 
             if (PayDate != null)
