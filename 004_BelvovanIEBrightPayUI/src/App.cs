@@ -2,10 +2,14 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Configuration;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows;
 using System.Windows.Data;
+using System.Windows.Markup;
 using Microsoft.Win32;
 using Belvovan.IE.BrightPay.Data;
 using Belvovan.IE.BrightPay.Properties;
@@ -13,21 +17,94 @@ using Belvovan.IE.BrightPay.UI.Employers;
 using Belvovan.Utilities;
 using Belvovan.Utilities.Licensing;
 using Belvovan.Windows;
+using Belvovan.Windows.Licensing;
 
 namespace Belvovan.IE.BrightPay.UI
 {
     /// <summary>
     /// The IE payroll program: its folders, the employee ordering the lists share, the licence
-    /// limit on employees, and opening and creating employer files.
+    /// limit on employees, and opening and creating employer files. Command line: [employer file].
     /// </summary>
-    public partial class App : Application
+    public partial class App : Application, ILicensedApplication
     {
         public const string Title = "BrightPay 2026";
 
+        public static CultureInfo CultureInfo { get; } = new CultureInfo("en-IE");
+
         /// <summary>
-        /// The licence in force; with none, employer files are not opened and employees not added.
+        /// Trial is where every installation starts and lasts 60 days; a Standard licence is
+        /// registered to one employer, a Bureau licence to the employers it holds slots for.
         /// </summary>
-        public Licence Licence { get; set; }
+        private static readonly List<LicenceType> LicenceTypes = new List<LicenceType>
+            {
+                new LicenceType("Trial") { IsDefault = true, Ticks = TimeSpan.FromDays(60).Ticks },
+                new LicenceType("Standard", true, null, true, null) { ItemDescription = "Employee" },
+                new LicenceType("Bureau", true, null, false, null) { ItemDescription = "Employer" }
+            };
+
+        private Licence _licence;
+
+        /// <summary>
+        /// The licence in force, read from the user's settings at start (the trial when none has
+        /// been activated); an expired one opens no employer file and adds no employee.
+        /// </summary>
+        public Licence Licence => _licence ?? (_licence = this.ReadLicenceString(LicenceTypes));
+
+        public string LicenceString
+        {
+            get { return Settings.Default.LicenceString; }
+            set { Settings.Default.LicenceString = value; Settings.Default.Save(); }
+        }
+
+        public DateTime FirstRunDateTime
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(Settings.Default.FirstRunDateTime))
+                {
+                    Settings.Default.FirstRunDateTime = DateTime.UtcNow.ToString("o", CultureInfo.InvariantCulture);
+                    Settings.Default.Save();
+                }
+
+                return DateTime.Parse(Settings.Default.FirstRunDateTime, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
+            }
+        }
+
+        public string ActivationUrl => ConfigurationManager.AppSettings["Licence.Url"];
+
+        public int ProductId => int.Parse(ConfigurationManager.AppSettings["Licence.ProductId"] ?? "0", CultureInfo.InvariantCulture);
+
+        /// <summary>
+        /// Opens the employer file named on the command line; without one, the recently opened
+        /// employers, or (with none yet) the file the user picks, or else the new employer window.
+        /// </summary>
+        private void Application_Startup(object sender, StartupEventArgs args)
+        {
+            Thread.CurrentThread.CurrentCulture = CultureInfo;
+            Thread.CurrentThread.CurrentUICulture = CultureInfo;
+            FrameworkElement.LanguageProperty.OverrideMetadata(typeof(FrameworkElement), new FrameworkPropertyMetadata(XmlLanguage.GetLanguage(CultureInfo.IetfLanguageTag)));
+
+            string filePath = args.Args.FirstOrDefault();
+            if (filePath == null && Settings.Default.RecentlyOpenedFiles?.Count > 0)
+            {
+                new MainWindow().Show();
+                return;
+            }
+
+            if (filePath == null)
+            {
+                var dialog = new OpenFileDialog { Title = Title, Filter = string.Format("BrightPay Employer Files (*.{0})|*.{0}", Entities.DataFileExtension), InitialDirectory = GetDataPath(), CheckFileExists = true };
+                if (dialog.ShowDialog() != true)
+                {
+                    new ImportFromSageMicropayDialog().Show();
+                    return;
+                }
+
+                filePath = dialog.FileName;
+            }
+
+            OpenEmployer(filePath, null);
+        }
 
         #region Folders
 
@@ -236,12 +313,26 @@ namespace Belvovan.IE.BrightPay.UI
 
             Entities.CreateDataFile(dialog.FileName, employer, departments, employees);
 
-            OpenEmployer(dialog.FileName, null,
-                notExists => { },
+            OpenEmployer(dialog.FileName, null);
+        }
+
+        /// <summary>
+        /// Opens an employer file, asking for its password when it has one, and tells the user
+        /// why when it cannot be opened.
+        /// </summary>
+        private void OpenEmployer(string filePath, string password)
+        {
+            OpenEmployer(filePath, password,
+                notExists => new MessageDialog { Title = Title, Message = "The employer file could not be found.", AdditionalInformation = notExists }.ShowDialog(),
                 null,
-                wrongPassword => { },
-                (filePath, reason) => new MessageDialog { Title = Title, Message = "Your licence restricts you from opening this employer file.", AdditionalInformation = reason }.ShowDialog(),
-                versionError => { },
+                wrongPassword =>
+                {
+                    var dialog = new PasswordPromptDialog { Title = Title, Message = password == null ? "Please enter the password of this employer file." : "The password is incorrect. Please try again." };
+                    if (dialog.ShowDialog() == true)
+                        OpenEmployer(filePath, dialog.ResponsePassword ?? string.Empty);
+                },
+                (path, reason) => new MessageDialog { Title = Title, Message = "Your licence restricts you from opening this employer file.", AdditionalInformation = reason }.ShowDialog(),
+                versionError => new MessageDialog { Title = Title, Message = "The file is no longer supported.", AdditionalInformation = versionError }.ShowDialog(),
                 fileError => new MessageDialog { Title = Title, Message = "The employer file could not be opened.", AdditionalInformation = fileError }.ShowDialog(),
                 "Opening");
         }

@@ -19,7 +19,8 @@ namespace Belvovan.IE.BrightPay.UI
 {
     /// <summary>
     /// The program's window. Without an employer file it lists the recently opened files; with
-    /// one it holds the file's Entities and hosts its screens in <see cref="MainControl"/>. The
+    /// one it holds the file's Entities and hosts its screens (UI.MainControl) in
+    /// <see cref="MainControl"/>. The
     /// file is marked in use (a ".lock" file beside it) while it is open, and the document
     /// windows opened from it close with it.
     /// </summary>
@@ -62,6 +63,7 @@ namespace Belvovan.IE.BrightPay.UI
             else
             {
                 File.WriteAllText(GetLockFilePath(filePath), GetUserDescription());
+                MainControl.Content = new UI.MainControl();
             }
 
             Content = MainControl;

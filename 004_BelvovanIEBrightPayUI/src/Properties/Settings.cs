@@ -35,6 +35,22 @@ namespace Belvovan.IE.BrightPay.Properties
             set { this["ExportPath"] = value; }
         }
 
+        /// <summary>The licence (Belvovan.Utilities.Licensing.Licence), as its string.</summary>
+        [UserScopedSetting, DefaultSettingValue("")]
+        public string LicenceString
+        {
+            get { return (string) this["LicenceString"]; }
+            set { this["LicenceString"] = value; }
+        }
+
+        /// <summary>When the program first ran (round-trip UTC), where the trial starts.</summary>
+        [UserScopedSetting, DefaultSettingValue("")]
+        public string FirstRunDateTime
+        {
+            get { return (string) this["FirstRunDateTime"]; }
+            set { this["FirstRunDateTime"] = value; }
+        }
+
         [UserScopedSetting, DefaultSettingValue("Surname")]
         public EmployeeOrderingMethod EmployeeOrderingMethod
         {
