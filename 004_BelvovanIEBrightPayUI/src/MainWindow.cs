@@ -68,6 +68,9 @@ namespace Belvovan.IE.BrightPay.UI
 
             Content = MainControl;
             Closed += MainWindow_Closed;
+
+            // Run by the submission dialogs when no ROS certificate is set up.
+            CommandBindings.Add(new System.Windows.Input.CommandBinding(Commands.Certificates, (s, a) => new CertificateHandshakeDialog { Owner = this }.ShowDialog()));
         }
 
         private void MainWindow_Closed(object sender, EventArgs args)
