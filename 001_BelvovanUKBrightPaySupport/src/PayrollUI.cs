@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Belvovan.UK.BrightPay.Data;
@@ -64,6 +65,35 @@ namespace Belvovan.UK.BrightPay.Support
             cumulativeTotals.Add(Line("Cost of materials", toDate.Sum(e => e.CostOfMaterials)));
             cumulativeTotals.Add(Line("CIS deduction", toDate.Sum(e => e.CisDeduction)));
             cumulativeTotals.Add(Line("Net pay", toDate.Sum(e => e.NetPay)));
+        }
+
+        /// <summary>
+        /// The employer's hourly rates (those of no employee or subcontractor) a subcontractor's
+        /// payslip can use.
+        /// </summary>
+        public static IEnumerable<HourlyRate> StandardHourlyRates(SubcontractorPayslip payslip)
+        {
+            return payslip.Context.HourlyRates.Where(e => e.EmployeeId == null && e.SubcontractorId == null && e.IsAvailableToSubcontractors).OrderBy(e => e.Description).ToList();
+        }
+
+        /// <summary>
+        /// The subcontractor's own hourly rates.
+        /// </summary>
+        public static IEnumerable<HourlyRate> AdditionalHourlyRates(Subcontractor subcontractor, Entities entities)
+        {
+            long id = subcontractor.Id;
+            return entities.HourlyRates.Where(e => e.SubcontractorId == id).OrderBy(e => e.Description).ToList();
+        }
+
+        public static IEnumerable<DailyRate> StandardDailyRates(SubcontractorPayslip payslip)
+        {
+            return payslip.Context.DailyRates.Where(e => e.EmployeeId == null && e.SubcontractorId == null && e.IsAvailableToSubcontractors).OrderBy(e => e.Description).ToList();
+        }
+
+        public static IEnumerable<DailyRate> AdditionalDailyRates(Subcontractor subcontractor, Entities entities)
+        {
+            long id = subcontractor.Id;
+            return entities.DailyRates.Where(e => e.SubcontractorId == id).OrderBy(e => e.Description).ToList();
         }
 
         private static string Line(string name, decimal amount)

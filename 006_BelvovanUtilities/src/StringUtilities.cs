@@ -58,6 +58,14 @@ namespace Belvovan.Utilities
 			return isCountIncluded ? count + " " + words : words;
 		}
 
+		/// <summary>
+		/// string.Format with the invariant culture.
+		/// </summary>
+		public static string FormatInvariant(this string format, params object[] args)
+		{
+			return string.Format(System.Globalization.CultureInfo.InvariantCulture, format, args);
+		}
+
 		public static string SubstringBefore(this string s, string value, StringComparison comparison = StringComparison.CurrentCulture)
 		{
 			if (s == null) return null;

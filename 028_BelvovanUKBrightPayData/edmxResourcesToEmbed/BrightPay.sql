@@ -138,6 +138,7 @@ CREATE TABLE [AdditionTypes] (
     [CalculationMethod] int NOT NULL,
     [Guid] nvarchar NOT NULL,
     [ImportedId] integer,
+    [IsAvailableToSubcontractors] bit NOT NULL,
     [IsCisDeductionDeducted] bit NOT NULL,
     [IsContributesToMinimumWageGross] bit NOT NULL,
     [IsEmployeePensionDeducted] bit NOT NULL,
@@ -346,13 +347,30 @@ CREATE TABLE [BenefitProperties] (
 CREATE TABLE [DailyPayments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Amount] decimal NOT NULL,
+    [CustomDescription] nvarchar,
+    [CustomIsOvertime] bit,
+    [CustomRate] decimal,
+    [DailyRateId] integer,
     [Days] decimal NOT NULL,
     [IsNationalInsuranceDeducted] bit NOT NULL,
     [IsPayeDeducted] bit NOT NULL,
+    [IsUsingStandardRate] bit NOT NULL,
+    [Multiplier] decimal NOT NULL,
     [Order] int NOT NULL,
     [PayslipId] integer,
     [Rate] decimal NOT NULL,
-    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+    [SubcontractorPayslipId] integer,
+    FOREIGN KEY ([DailyRateId]) REFERENCES [DailyRates] ([Id]),
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
+);
+CREATE TABLE [DailyPaymentDepartmentAssociations] (
+    [DailyPaymentId] integer NOT NULL,
+    [DepartmentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DailyPaymentId], [DepartmentId]),
+    FOREIGN KEY ([DailyPaymentId]) REFERENCES [DailyPayments] ([Id]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id])
 );
 CREATE TABLE [DailyRates] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -424,6 +442,7 @@ CREATE TABLE [DeductionTypes] (
     [CalculationMethod] int NOT NULL,
     [Guid] nvarchar NOT NULL,
     [ImportedId] integer,
+    [IsAvailableToSubcontractors] bit NOT NULL,
     [IsDeductedBeforeCisDeduction] bit NOT NULL,
     [IsDeductedBeforeEmployeePension] bit NOT NULL,
     [IsDeductedBeforeEmployerPension] bit NOT NULL,
@@ -674,6 +693,7 @@ CREATE TABLE [Employers] (
     [CloudYearEndStatementAvailabilityDay] int NOT NULL,
     [CloudYearEndStatementAvailabilityTime] nvarchar NOT NULL,
     [CotaxReference] nvarchar,
+    [Crn] nvarchar,
     [DailyPaymentDescriptionOnPayslip] nvarchar NOT NULL,
     [DeductionDescriptionOnPayslip] nvarchar NOT NULL,
     [EmployerPayeOfficeNumber] nvarchar,
@@ -689,10 +709,12 @@ CREATE TABLE [Employers] (
     [IsEmploymentAllowancePromptEnabled] bit NOT NULL,
     [IsExcludeZeroAmountsInCis300] bit NOT NULL,
     [IsMinimumWageFlagEnabled] bit NOT NULL,
+    [IsRandomlyGenerated] bit NOT NULL,
     [IsSmallEmployersRelief] bit NOT NULL,
     [IsUsingAlternateSickPayScheme] bit NOT NULL,
     [IsWorksNumbersGenerated] bit NOT NULL,
     [IsZeroPayTaxRefundWithheld] bit NOT NULL,
+    [Logo] blob,
     [MinimumWageProfile] int NOT NULL,
     [Name] nvarchar NOT NULL,
     [NumberOfAnnualLeaveDaysInYear] decimal NOT NULL,
@@ -719,6 +741,7 @@ CREATE TABLE [Employers] (
     [P60PrintTemplate] nvarchar NOT NULL,
     [P6OrP6BCodingNoticeSkipToSequenceNumber] integer NOT NULL,
     [P9CodingNoticeSkipToSequenceNumber] integer NOT NULL,
+    [Password] nvarchar,
     [PayrollGivingReference] nvarchar,
     [PayslipEmailBody] nvarchar,
     [PayslipEmailCc] nvarchar,
@@ -731,6 +754,7 @@ CREATE TABLE [Employers] (
     [PayslipIsIgnoringZeroAmounts] bit NOT NULL,
     [PayslipIsIgnoringZeroPayslips] bit NOT NULL,
     [PayslipIsNotesIncluded] bit NOT NULL,
+    [PayslipIsPasswordProtected] bit NOT NULL,
     [PayslipIsPayDateIncluded] bit NOT NULL,
     [PayslipPrintTemplate] nvarchar NOT NULL,
     [PeriodPaymentDescriptionOnPayslip] nvarchar NOT NULL,
@@ -741,10 +765,12 @@ CREATE TABLE [Employers] (
     [Profile] int NOT NULL,
     [SL1CodingNoticeSkipToSequenceNumber] integer NOT NULL,
     [SL2CodingNoticeSkipToSequenceNumber] integer NOT NULL,
+    [SubcontractorP60ExportFileName] nvarchar,
     [SubcontractorPaymentMethod] int NOT NULL,
     [SubcontractorPayslipEmailBody] nvarchar,
     [SubcontractorPayslipEmailSubject] nvarchar,
     [SubcontractorPayslipEmailTemplate] nvarchar NOT NULL,
+    [SubcontractorPayslipExportFileName] nvarchar,
     [SubcontractorPayslipExportTemplate] nvarchar NOT NULL,
     [SubcontractorPayslipPrintTemplate] nvarchar NOT NULL,
     [SubcontractorTaxPeriodTypeId] int NOT NULL,
@@ -761,12 +787,21 @@ CREATE TABLE [GatewayCommunicationLogs] (
     [Description] nvarchar,
     [Log] nvarchar
 );
+CREATE TABLE [GatewayMessages] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Date] datetime NOT NULL,
+    [GatewaySubmissionId] integer NOT NULL,
+    [Name] nvarchar NOT NULL,
+    [Xml] nvarchar,
+    FOREIGN KEY ([GatewaySubmissionId]) REFERENCES [GatewaySubmissions] ([Id])
+);
 CREATE TABLE [GatewaySubmissions] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Attributes] nvarchar,
     [DateCreated] datetime NOT NULL,
     [DateSubmitted] datetime,
     [ErrorInformation] nvarchar,
+    [LateReportingReason] int NOT NULL,
     [ResponseContent] nvarchar,
     [Status] int NOT NULL,
     [Type] int NOT NULL,
@@ -789,13 +824,30 @@ CREATE TABLE [HmrcPayments] (
 CREATE TABLE [HourlyPayments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Amount] decimal NOT NULL,
+    [CustomDescription] nvarchar,
+    [CustomIsOvertime] bit,
+    [CustomRate] decimal,
+    [HourlyRateId] integer,
     [Hours] decimal NOT NULL,
     [IsNationalInsuranceDeducted] bit NOT NULL,
     [IsPayeDeducted] bit NOT NULL,
+    [IsUsingStandardRate] bit NOT NULL,
+    [Multiplier] decimal NOT NULL,
     [Order] int NOT NULL,
     [PayslipId] integer,
     [Rate] decimal NOT NULL,
-    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+    [SubcontractorPayslipId] integer,
+    FOREIGN KEY ([HourlyRateId]) REFERENCES [HourlyRates] ([Id]),
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
+);
+CREATE TABLE [HourlyPaymentDepartmentAssociations] (
+    [DepartmentId] integer NOT NULL,
+    [HourlyPaymentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DepartmentId], [HourlyPaymentId]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([HourlyPaymentId]) REFERENCES [HourlyPayments] ([Id])
 );
 CREATE TABLE [HourlyRates] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1210,10 +1262,12 @@ CREATE TABLE [PensionSchemeDeductions] (
     [EmployerContributionTypeId] int,
     [Order] int NOT NULL,
     [PayslipId] integer,
+    [PensionSchemeId] integer,
     FOREIGN KEY ([EmployeeContributionTypeId]) REFERENCES [PensionSchemeContributionTypes] ([Id]),
     FOREIGN KEY ([EmployeeAdditionalVoluntaryContributionTypeId]) REFERENCES [PensionSchemeContributionTypes] ([Id]),
     FOREIGN KEY ([EmployerContributionTypeId]) REFERENCES [PensionSchemeContributionTypes] ([Id]),
-    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([PensionSchemeId]) REFERENCES [PensionSchemes] ([Id])
 );
 CREATE TABLE [PensionSchemeDeductionDepartmentAssociations] (
     [DepartmentId] integer NOT NULL,
@@ -1238,7 +1292,11 @@ CREATE TABLE [PeriodPayments] (
     [IsPayeDeducted] bit NOT NULL,
     [Order] int NOT NULL,
     [PayslipId] integer,
-    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+    [ReverseCalculationTarget] int NOT NULL,
+    [SubcontractorPayslipId] integer,
+    [TargetAmount] decimal,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
 );
 CREATE TABLE [PeriodTypes] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1271,9 +1329,11 @@ CREATE TABLE [PiecePayments] (
     [PayslipId] integer,
     [PieceRateId] integer,
     [Rate] decimal NOT NULL,
+    [SubcontractorPayslipId] integer,
     [Units] decimal NOT NULL,
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
-    FOREIGN KEY ([PieceRateId]) REFERENCES [PieceRates] ([Id])
+    FOREIGN KEY ([PieceRateId]) REFERENCES [PieceRates] ([Id]),
+    FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
 );
 CREATE TABLE [PieceRates] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1290,7 +1350,8 @@ CREATE TABLE [PieceRates] (
 );
 CREATE TABLE [Reports] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-    [Name] nvarchar NOT NULL
+    [Name] nvarchar NOT NULL,
+    [ShowResultsFor] int NOT NULL
 );
 CREATE TABLE [ReportColumnAssociations] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1426,6 +1487,7 @@ CREATE TABLE [SharedParentalLeaveForAdoptionBlocks] (
 CREATE TABLE [SickLeaves] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [EmployeeId] integer NOT NULL,
+    [IsNotEntitledToSsp] bit NOT NULL,
     FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
 );
 CREATE TABLE [StartingNationalInsuranceTableSummaries] (
@@ -1526,9 +1588,12 @@ CREATE TABLE [StatutorySharedParentalPayPayments] (
 CREATE TABLE [StatutorySickPayPayments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Amount] decimal NOT NULL,
+    [IsAmountOverridden] bit NOT NULL,
     [Order] int NOT NULL,
     [PayslipId] integer,
-    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+    [SickLeaveId] integer,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([SickLeaveId]) REFERENCES [SickLeaves] ([Id])
 );
 CREATE TABLE [Subcontractors] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,

@@ -19,5 +19,14 @@ namespace Belvovan.UK.BrightPay.Data
         [EnumMember]
         [Description("P11D (after year end)")]
         P11d = 2, // P11D methodType
+        [EnumMember]
+        [Description("Accumulated daily")]
+        AccumulatedDaily = 3,
+        [EnumMember]
+        [Description("Cash basis")]
+        CashBasis = 4,
+        [EnumMember]
+        [Description("Excluding benefits transferred")]
+        ExcludingBenefitsTransferred = 5
     }
 }

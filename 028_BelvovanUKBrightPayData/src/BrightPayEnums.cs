@@ -222,7 +222,15 @@ namespace Belvovan.UK.BrightPay.Data
 		/// </summary>
 		[EnumMember]
 		[Description("Cost to employer")]
-		CostToEmployer = 2
+		CostToEmployer = 2,
+
+		/// <summary>
+		/// The net pay of the statement, whether a payslip or a subcontractor's payslip (the one
+		/// target offered where there is no payslip).
+		/// </summary>
+		[EnumMember]
+		[Description("Net pay (all payees)")]
+		AllEmployees = 3
 	}
 
 	/// <summary>

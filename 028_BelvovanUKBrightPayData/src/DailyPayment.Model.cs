@@ -73,6 +73,7 @@ namespace Belvovan.UK.BrightPay.Data
                     ReportPropertyChanging("Days");
                     _Days = StructuralObject.SetValidValue(value);
                     ReportPropertyChanged("Days");
+                    OnValueChanged();
                 }
             }
         }

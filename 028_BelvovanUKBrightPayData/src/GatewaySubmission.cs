@@ -247,11 +247,13 @@ namespace Belvovan.UK.BrightPay.Data
             _message = Message.Read(document.OuterXml);
             _message.DataTransferred += (sender, args) =>
             {
+                OnDataTransferred(args);
                 if (args.IsSend && args.Message != _message && Status != GatewaySubmissionStatus.Polling)
                 {
                     Status = GatewaySubmissionStatus.Polling;
                 }
             };
+            _message.Paused += (sender, args) => OnPaused();
             _message.Error += (sender, args) =>
             {
                 ErrorInformation = args.Information ?? args.Exception?.Message ?? args.ErrorType?.ToString();

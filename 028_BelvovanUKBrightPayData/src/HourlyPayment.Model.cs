@@ -73,6 +73,7 @@ namespace Belvovan.UK.BrightPay.Data
                     ReportPropertyChanging("Hours");
                     _Hours = StructuralObject.SetValidValue(value);
                     ReportPropertyChanged("Hours");
+                    OnValueChanged();
                 }
             }
         }

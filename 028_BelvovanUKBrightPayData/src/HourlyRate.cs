@@ -2,7 +2,8 @@ namespace Belvovan.UK.BrightPay.Data
 {
     /// <summary>
     /// A standard rate belongs to the employer (no employee or subcontractor) and can be chosen on any
-    /// payslip; a custom rate belongs to one employee or subcontractor.
+    /// payslip; a custom rate belongs to one employee or subcontractor, or is made for one payment
+    /// only.
     /// </summary>
     public partial class HourlyRate : IRate, IIsAvailableToPayees, IPayeeItem, IEntity
     {
@@ -13,7 +14,17 @@ namespace Belvovan.UK.BrightPay.Data
 
         public bool IsStandard => !EmployeeId.HasValue && !SubcontractorId.HasValue;
 
-        public bool IsCustom => !IsStandard;
+        /// <summary>
+        /// A rate of one employee or subcontractor, or a one-off rate the rate dialog marks custom:
+        /// a payment takes its figures as its own custom rate.
+        /// </summary>
+        public bool IsCustom
+        {
+            get { return _isCustom || !IsStandard; }
+            set { _isCustom = value; }
+        }
+
+        private bool _isCustom;
 
         public override string ToString()
         {

@@ -94,6 +94,7 @@ namespace Belvovan.UK.BrightPay.Data
                     ReportPropertyChanging("Amount");
                     _Amount = StructuralObject.SetValidValue(value);
                     ReportPropertyChanged("Amount");
+                    OnChanged();
                 }
             }
         }

@@ -17,12 +17,12 @@ namespace Belvovan.UK.BrightPay.Data
         IEnumerable<IDepartmentAssociation> IEntityWithDepartmentAssociations.DepartmentAssociations => Subcontractor?.DepartmentAssociations ?? Enumerable.Empty<IDepartmentAssociation>();
 
         /// <summary>
-        /// The highest order of the payslip's additions or deductions of the given type (0 without
-        /// any), so a new item goes after them.
+        /// The highest order of the payslip's items of the given type (0 without any), so a new item
+        /// goes after them.
         /// </summary>
         public int GetItemsMaxOrder(Type type)
         {
-            return Additions.Select(e => (IPayslipItem)e).Concat(Deductions).Where(e => type.IsInstanceOfType(e)).Select(e => e.Order).DefaultIfEmpty(0).Max();
+            return ISubcontractorPayslipItems.Where(e => type.IsInstanceOfType(e)).Select(e => e.Order).DefaultIfEmpty(0).Max();
         }
 
         /// <summary>
@@ -46,12 +46,19 @@ namespace Belvovan.UK.BrightPay.Data
         }
 
         /// <summary>
-        /// Works out the payslip: gross pay from the basic pay and additions, the CIS deduction on
-        /// the pay less materials (and less deductions taken before it), and the net pay with the
-        /// VAT and after every deduction.
+        /// Works out the payslip: the basic pay from its payments, gross pay with the additions, the
+        /// CIS deduction on the pay less materials (and less deductions taken before it), and the net
+        /// pay with the VAT and after every deduction. Nothing is worked out while calculation is
+        /// held off.
         /// </summary>
         public void Calculate()
         {
+            if (IsCalculationDisabled)
+            {
+                return;
+            }
+
+            BasicPay = PeriodPayments.Sum(e => e.Amount) + HourlyPayments.Sum(e => e.Amount) + DailyPayments.Sum(e => e.Amount) + PiecePayments.Sum(e => e.Amount);
             List<Addition> additions = Additions.ToList();
             List<Deduction> deductions = Deductions.ToList();
 
@@ -60,6 +67,7 @@ namespace Belvovan.UK.BrightPay.Data
             CisDeductablePay = Math.Max(0m, BasicPay + additions.Where(e => e.IsCisDeductionDeducted).Sum(e => e.Amount) - CostOfMaterials - deductions.Where(e => e.IsDeductedBeforeCisDeduction).Sum(e => e.Amount));
             CisDeduction = Math.Floor(CisDeductablePay * CisDeductionRate * 100m) / 100m;
             NetPay = GrossPay + Vat - CisDeduction - deductions.Sum(e => e.Amount);
+            OnCalculated();
         }
     }
 }

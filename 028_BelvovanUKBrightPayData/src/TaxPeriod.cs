@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace Belvovan.UK.BrightPay.Data
@@ -22,6 +23,16 @@ namespace Belvovan.UK.BrightPay.Data
             DateTime startDate = StartDate;
             DateTime endDate = EndDate;
             return context.SubcontractorPayslips.Any(e => !e.IsOpen && e.TaxPeriodEndDate >= startDate && e.TaxPeriodEndDate <= endDate);
+        }
+
+        /// <summary>
+        /// The closed subcontractor payslips of this tax period (of its type: week or month).
+        /// </summary>
+        public IEnumerable<SubcontractorPayslip> GetClosedSubcontractorPayslips(Entities context)
+        {
+            TaxPeriodTypeId typeId = Type.Id;
+            int number = Number;
+            return context.SubcontractorPayslips.Where(e => !e.IsOpen && e.TaxPeriodTypeId == typeId && e.TaxPeriodNumber == number).ToList();
         }
 
         public override string ToString()

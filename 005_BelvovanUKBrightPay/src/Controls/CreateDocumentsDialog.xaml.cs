@@ -102,7 +102,7 @@ namespace Belvovan.UK.BrightPay.Controls
 				: Document.ToString().Pluralise(true)) + (ParentEntity is Employee ? " - " + ((Employee)ParentEntity).Name + " " + ((Employee)ParentEntity).Surname
 				: ParentEntity is Period ? string.Format(" - {0} Ending {1:d MMMM yyyy}", ((Period)ParentEntity).Type.Name, ((Period)ParentEntity).EndDate)
 				: ParentEntity is Subcontractor ? " - " + ((Subcontractor)ParentEntity).Name
-				: ParentEntity is TaxPeriod ? string.Format(" - {0} Ending {1:d MMMM yyyy}", ((TaxPeriod)ParentEntity).Name, ((TaxPeriod)ParentEntity).EndDate) : null);
+				: ParentEntity is TaxPeriod ? string.Format(" - {0} Ending {1:d MMMM yyyy}", ((TaxPeriod)ParentEntity).Type.Name, ((TaxPeriod)ParentEntity).EndDate) : null);
 
 			/* Create selection list control. */
 			if (Target == CreateDocumentsDialogTarget.Employee && Document == CreateDocumentsDialogDocument.Payslip)

@@ -162,7 +162,7 @@ namespace Belvovan.UK.BrightPay.Controls
 
             // Pre-send checks run only for Pending submissions. Any other status goes straight to
             // Send.
-            if (submission.Status == GatewaySubmissionStatus.Pending)
+            if (submission.Status == GatewaySubmissionStatus.ReadyToSend)
             {
                 Dictionary<string, object> submissionCheckResult = Support.GatewaySubmissionUI.SubmissionPreSend(Entities, submission);
 
@@ -205,7 +205,7 @@ namespace Belvovan.UK.BrightPay.Controls
 
                 // Asked only when a late reason applies and none is set. Declining cancels the
                 // send.
-                if (GatewaySubmissionControl.IsLateReportingReasonApplicable && submission.LateReportingReason == LateReportingReason.Empty)
+                if (GatewaySubmissionControl.IsLateReportingReasonApplicable && submission.LateReportingReason == LateReportingReason.NotApplicable)
                 {
                     YesNoDialog dialog = new YesNoDialog
                     {
@@ -223,7 +223,7 @@ namespace Belvovan.UK.BrightPay.Controls
 
                 // An EXB dated before the start of the following payroll calendar gets a warning.
                 // The user may still send it.
-                if (submission.Type == GatewaySubmissionType.ExpensesAndBenefits &&
+                if (submission.Type == GatewaySubmissionType.Exb &&
                     DateTimeUtilities.UtcToday < UK.Workings.Constants.StartOfFollowingPayrollCalendar)
                 {
                     YesNoDialog dialog = new YesNoDialog
@@ -255,7 +255,7 @@ namespace Belvovan.UK.BrightPay.Controls
 
             // A CIS verification request must really be sent, because its response is needed.
             // Marking it as sent is always refused.
-            if (submission.Type == GatewaySubmissionType.CisVerificationRequest)
+            if (submission.Type == GatewaySubmissionType.CisReq)
             {
                 MessageDialog messageDialog = new MessageDialog
                 {
@@ -295,7 +295,7 @@ namespace Belvovan.UK.BrightPay.Controls
 
             // Only a Sent submission can be unmarked. Any other status is ignored without a
             // message.
-            if (submission == null || submission.Status != GatewaySubmissionStatus.Sent)
+            if (submission == null || submission.Status != GatewaySubmissionStatus.Accepted)
             {
                 return;
             }
@@ -616,7 +616,7 @@ namespace Belvovan.UK.BrightPay.Controls
             }
 
             // A sent submission can never be deleted.
-            if (submission.Status == GatewaySubmissionStatus.Sent)
+            if (submission.Status == GatewaySubmissionStatus.Accepted)
             {
                 MessageDialog messageDialog = new MessageDialog
                 {
@@ -631,7 +631,7 @@ namespace Belvovan.UK.BrightPay.Controls
             }
 
             // An FPS is never deleted here. The user is offered navigation to Payroll instead.
-            if (submission.Type == GatewaySubmissionType.FullPaymentSubmission)
+            if (submission.Type == GatewaySubmissionType.Fps)
             {
                 YesNoDialog errorDialog = new YesNoDialog
                 {
@@ -689,7 +689,7 @@ namespace Belvovan.UK.BrightPay.Controls
             // logs means it was marked as sent manually.
             if (!submission.Messages.Any())
             {
-                if (submission.Status == GatewaySubmissionStatus.Sent)
+                if (submission.Status == GatewaySubmissionStatus.Accepted)
                 {
                     MessageDialog errorDialog = new MessageDialog
                     {

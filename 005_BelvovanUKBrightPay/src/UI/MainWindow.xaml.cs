@@ -355,7 +355,7 @@ namespace Belvovan.UK.BrightPay.UI
         }
         // Pending submissions are looked for both in the store and in the context's local set, so
         // ones not yet saved also raise the warning.
-        if (!this._isClosingWithoutWarnings && Settings.Default.IsUnsentRtiSubmissionsWarningEnabled && (this.Entities.GatewaySubmissions.Any<GatewaySubmission>((Expression<Func<GatewaySubmission, bool>>) (e => e.Status == GatewaySubmissionStatus.Pending)) || ((IEnumerable<GatewaySubmission>) this.Entities.Local<GatewaySubmission>()).Any<GatewaySubmission>((Func<GatewaySubmission, bool>) (e => e.Status == GatewaySubmissionStatus.Pending))))
+        if (!this._isClosingWithoutWarnings && Settings.Default.IsUnsentRtiSubmissionsWarningEnabled && (this.Entities.GatewaySubmissions.Any<GatewaySubmission>((Expression<Func<GatewaySubmission, bool>>) (e => e.Status == GatewaySubmissionStatus.ReadyToSend)) || ((IEnumerable<GatewaySubmission>) this.Entities.Local<GatewaySubmission>()).Any<GatewaySubmission>((Func<GatewaySubmission, bool>) (e => e.Status == GatewaySubmissionStatus.ReadyToSend))))
         {
           YesNoCancelDialog yesNoCancelDialog = new YesNoCancelDialog();
           yesNoCancelDialog.Title = "BrightPay 2025/26";
@@ -618,7 +618,7 @@ namespace Belvovan.UK.BrightPay.UI
             this.Entities.Employer.P45IsPart1AIncluded ? new Tuple<string, Dictionary<string, object>>("UK-" + template + "-P45-Part1A", e) : (Tuple<string, Dictionary<string, object>>) null,
             this.Entities.Employer.P45IsPart2Included ? new Tuple<string, Dictionary<string, object>>("UK-" + template + "-P45-Part2", e) : (Tuple<string, Dictionary<string, object>>) null,
             this.Entities.Employer.P45IsPart3Included ? new Tuple<string, Dictionary<string, object>>("UK-" + template + "-P45-Part3", e) : (Tuple<string, Dictionary<string, object>>) null
-          }))).ToArray<Tuple<string, Dictionary<string, object>>>()
+          })).ToArray<Tuple<string, Dictionary<string, object>>>())
         });
         window.Closed += (EventHandler) ((s, a) => window.Dispatcher.InvokeShutdown());
         window.Show();

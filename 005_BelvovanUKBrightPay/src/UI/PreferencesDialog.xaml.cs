@@ -142,26 +142,26 @@ namespace Belvovan.UK.BrightPay.UI
             // labels shown.
             EmployeeNameDisplayStyles = new Dictionary<EmployeeNameDisplayStyle, string>
             {
-                {EmployeeNameDisplayStyle.FirstSurname, "<Name> <Surname>"},
-                {EmployeeNameDisplayStyle.InitialSurname, "<Initial> <Surname>"},
-                {EmployeeNameDisplayStyle.FirstMiddleSurname, "<Name> <Middle Name> <Surname>"},
-                {EmployeeNameDisplayStyle.FirstMiddleInitialSurname, "<Name> <Middle Initial> <Surname>"},
-                {EmployeeNameDisplayStyle.InitialMiddleInitialSurname, "<Initial> <Middle Initial> <Surname>"},
-                {EmployeeNameDisplayStyle.SurnameFirst, "<Surname>, <Name>"},
-                {EmployeeNameDisplayStyle.SurnameInitial, "<Surname>, <Initial>"},
-                {EmployeeNameDisplayStyle.SurnameFirstMiddle, "<Surname>, <Name> <Middle Name>"},
-                {EmployeeNameDisplayStyle.SurnameFirstMiddleInitial, "<Surname>, <Name> <Middle Initial>"},
-                {EmployeeNameDisplayStyle.SurnameInitialMiddleInitial, "<Surname>, <Initial> <Middle Initial>"},
+                {EmployeeNameDisplayStyle.FirstLast, "<Name> <Surname>"},
+                {EmployeeNameDisplayStyle.FirstInitialLast, "<Initial> <Surname>"},
+                {EmployeeNameDisplayStyle.FirstMiddleLast, "<Name> <Middle Name> <Surname>"},
+                {EmployeeNameDisplayStyle.FirstMiddleInitialLast, "<Name> <Middle Initial> <Surname>"},
+                {EmployeeNameDisplayStyle.FirstInitialMiddleInitialLast, "<Initial> <Middle Initial> <Surname>"},
+                {EmployeeNameDisplayStyle.LastFirst, "<Surname>, <Name>"},
+                {EmployeeNameDisplayStyle.LastFirstInitial, "<Surname>, <Initial>"},
+                {EmployeeNameDisplayStyle.LastFirstMiddle, "<Surname>, <Name> <Middle Name>"},
+                {EmployeeNameDisplayStyle.LastFirstMiddleInitial, "<Surname>, <Name> <Middle Initial>"},
+                {EmployeeNameDisplayStyle.LastFirstInitialMiddleInitial, "<Surname>, <Initial> <Middle Initial>"},
                 {EmployeeNameDisplayStyle.First, "<Name>"},
-                {EmployeeNameDisplayStyle.Surname, "<Surname>"},
+                {EmployeeNameDisplayStyle.Last, "<Surname>"},
                 {EmployeeNameDisplayStyle.WorksNumber, "<Works Number>"},
                 {EmployeeNameDisplayStyle.NationalInsuranceNumber, "<National Insurance Number>"}
             };
 
             EmployeeOrderingMethods = new Dictionary<EmployeeOrderingMethod, string>
             {
-                {EmployeeOrderingMethod.FirstSurname, "Name"},
-                {EmployeeOrderingMethod.SurnameFirst, "Surname"},
+                {EmployeeOrderingMethod.Name, "Name"},
+                {EmployeeOrderingMethod.Surname, "Surname"},
                 {EmployeeOrderingMethod.WorksNumber, "Works Number"},
                 {EmployeeOrderingMethod.NationalInsuranceNumber, "National Insurance Number"}
             };
@@ -169,16 +169,16 @@ namespace Belvovan.UK.BrightPay.UI
             SubcontractorNameDisplayStyles = new Dictionary<SubcontractorNameDisplayStyle, string>
             {
                 {SubcontractorNameDisplayStyle.TradingName, "Trading Name"},
-                {SubcontractorNameDisplayStyle.UniqueTaxpayerReference, "UTR"},
-                {SubcontractorNameDisplayStyle.NationalInsuranceNumberOrCompanyRegistrationNumber, "NINO / CRN"},
+                {SubcontractorNameDisplayStyle.Utr, "UTR"},
+                {SubcontractorNameDisplayStyle.NinoOrCrn, "NINO / CRN"},
                 {SubcontractorNameDisplayStyle.WorksNumber, "Works Number"}
             };
 
             SubcontractorOrderingMethods = new Dictionary<SubcontractorOrderingMethod, string>
             {
                 {SubcontractorOrderingMethod.TradingName, "Trading Name"},
-                {SubcontractorOrderingMethod.UniqueTaxpayerReference, "UTR"}, 
-                {SubcontractorOrderingMethod.NationalInsuranceNumberOrCompanyRegistrationNumber, "NINO / CRN"}, 
+                {SubcontractorOrderingMethod.Utr, "UTR"}, 
+                {SubcontractorOrderingMethod.NinoOrCrn, "NINO / CRN"}, 
                 {SubcontractorOrderingMethod.WorksNumber, "Works Number"}
             };
 

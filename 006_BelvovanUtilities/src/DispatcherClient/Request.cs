@@ -30,7 +30,7 @@ namespace Belvovan.Utilities.DispatcherClient
 			Url = url;
 		}
 
-		public void Send()
+		public virtual void Send()
 		{
 			Exception error = null;
 			try

@@ -278,8 +278,8 @@ namespace Belvovan.UK.BrightPay.UI.Analysis {
         public FixedDocument ExportFixedDocument(string subtitle = null) {
             // Page size and margins come from user print settings, converted to device-independent
             // pixels.
-            Size pageSize = new Size(MeasurementUnitUtilities.ConvertToPixels(Settings.Default.PrintPageWidth), MeasurementUnitUtilities.ConvertToPixels(Settings.Default.PrintPageHeight));
-            Thickness pageMargin = new Thickness(MeasurementUnitUtilities.ConvertToPixels(Settings.Default.PrintLeftMargin), MeasurementUnitUtilities.ConvertToPixels(Settings.Default.PrintTopMargin), MeasurementUnitUtilities.ConvertToPixels(Settings.Default.PrintRightMargin), MeasurementUnitUtilities.ConvertToPixels(Settings.Default.PrintBottomMargin));
+            Size pageSize = new Size(MeasurementUnitUtilities.ConvertToPixels(Settings.Default.PrintPageWidth, 96, MeasurementUnit.Inch), MeasurementUnitUtilities.ConvertToPixels(Settings.Default.PrintPageHeight, 96, MeasurementUnit.Inch));
+            Thickness pageMargin = new Thickness(MeasurementUnitUtilities.ConvertToPixels(Settings.Default.PrintLeftMargin, 96, MeasurementUnit.Inch), MeasurementUnitUtilities.ConvertToPixels(Settings.Default.PrintTopMargin, 96, MeasurementUnit.Inch), MeasurementUnitUtilities.ConvertToPixels(Settings.Default.PrintRightMargin, 96, MeasurementUnit.Inch), MeasurementUnitUtilities.ConvertToPixels(Settings.Default.PrintBottomMargin, 96, MeasurementUnit.Inch));
 
             var scaleFactor = Settings.Default.PrintIsAutoScale ? 0 : Settings.Default.PrintScale;
             #region - FixedDocument Code -

@@ -187,7 +187,7 @@ namespace Belvovan.UK.BrightPay.UI.Analysis
                     string.Format(
                         format,
                         columnDefinitions,
-                        Report.ShowResultsFor == ReportShowResultsFor.Detail ? ", ConverterParameter=''" : null,
+                        Report.ShowResultsFor == ReportShowResultsFor.Items ? ", ConverterParameter=''" : null,
                         columnTextBlocks));
 
             dataTemplate.ReportSectionTitleRecordDataTemplate =
@@ -196,7 +196,7 @@ namespace Belvovan.UK.BrightPay.UI.Analysis
                     string.Format(
                         format,
                         columnDefinitions,
-                        Report.ShowResultsFor == ReportShowResultsFor.Detail ? ", ConverterParameter=''" : null,
+                        Report.ShowResultsFor == ReportShowResultsFor.Items ? ", ConverterParameter=''" : null,
                         "<TextBlock Grid.ColumnSpan=\"" + (Report.ColumnAssociations.Count + 2) + "\" Style=\"{StaticResource ReportSectionTitleTextBlock}\"><Run Text=\"{Binding Path=Title, Mode=OneTime}\" /> <Run Text=\"{Binding Path=Subtitle, Mode=OneTime}\" Style=\"{StaticResource ThinRun}\" /></TextBlock>"));
 
             // The generic record template is looked up once and then kept across refreshes.
@@ -216,9 +216,9 @@ namespace Belvovan.UK.BrightPay.UI.Analysis
         {
             switch (type)
             {
-                case ReportColumnDataType.Currency:
-                case ReportColumnDataType.Numeric:
-                case ReportColumnDataType.WholeNumber:
+                case ReportColumnDataType.Decimal:
+                case ReportColumnDataType.Double:
+                case ReportColumnDataType.Int32:
                     return _numericStyle ?? (_numericStyle = (Style)FindResource("ReportHeaderNumericTextBlock"));
                 case ReportColumnDataType.Boolean:
                     return _booleanStyle ?? (_booleanStyle = (Style)FindResource("ReportHeaderBooleanTextBlock"));

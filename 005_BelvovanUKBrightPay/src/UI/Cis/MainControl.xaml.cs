@@ -87,9 +87,9 @@ namespace Belvovan.UK.BrightPay.UI.Cis
 			var subcontractor = args.Parameter as Data.Subcontractor;
 
 			// With subcontractor Id 5 this gives
-			// "Cis/Submissions/New[Type=Verification&Subcontractor=5]". Without a subcontractor
+			// "Cis/Submissions/New[Type=CisReq&Subcontractor=5]". Without a subcontractor
 			// the null adds nothing, so all subcontractors are verified.
-			navigator.Navigate(Dispatcher, $"Cis/Submissions/New[Type={Data.GatewaySubmissionType.Verification}{(subcontractor != null ? $"&Subcontractor={subcontractor.Id}" : null)}]");
+			navigator.Navigate(Dispatcher, $"Cis/Submissions/New[Type={Data.GatewaySubmissionType.CisReq}{(subcontractor != null ? $"&Subcontractor={subcontractor.Id}" : null)}]");
 		}
 		
 		private void VerifySubcontractors_CanExecuted(object sender, CanExecuteRoutedEventArgs args)

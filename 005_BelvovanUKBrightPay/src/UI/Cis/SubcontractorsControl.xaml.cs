@@ -324,8 +324,8 @@ namespace Belvovan.UK.BrightPay.UI.Cis
 
 		void SubcontractorCommand_CanExecute(object sender, CanExecuteRoutedEventArgs args)
 			{
-			// Enabled only when the detail view's state is neither NoChange nor Default.
-			args.CanExecute = SubcontractorControl != null && SubcontractorControl.DataContextState != DataContextState.NoChange && SubcontractorControl.DataContextState != DataContextState.Default;
+			// Enabled only when the detail view's state is neither Opened nor NotApplicable.
+			args.CanExecute = SubcontractorControl != null && SubcontractorControl.DataContextState != DataContextState.Opened && SubcontractorControl.DataContextState != DataContextState.NotApplicable;
 			}
 
 		#endregion

@@ -134,7 +134,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees
         private void OkButton_Click(object sender, RoutedEventArgs args)
         {
             // Open the P60s in a new document viewer window
-            this.FindWindow<MainWindow>().ShowP60DocumentViewerWindow("P60 End of Year Certificates", TemplateName, GetSelectedEmployees().Select(e => e.GetP60Dictionary()).ToArray());
+            this.FindWindow<MainWindow>().ShowP60DocumentViewerWindow("P60 End of Year Certificates", TemplateName, null, GetSelectedEmployees().Select(e => e.GetP60Dictionary()).ToArray());
             
             // Close the dialog
             this.DialogResult = true;

@@ -95,7 +95,7 @@ namespace Belvovan.UK.BrightPay.UI.Hmrc
 				TableRowGroup paymenttableBody = new TableRowGroup();
 				paymentTable.RowGroups.Add(paymenttableBody);
 
-				IQueryable<Payslip> payslips = payment.GetRelevantPayslips();
+				IEnumerable<Payslip> payslips = payment.GetRelevantPayslips();
 				// Rewind the shared week cursor so the first row can be the week that straddles
 				// the previous period end. The cursor carries over from the last payment, so
 				// without this a payment whose weeks start earlier than the cursor would lose its

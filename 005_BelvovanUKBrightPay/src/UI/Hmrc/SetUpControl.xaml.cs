@@ -67,7 +67,7 @@ namespace Belvovan.UK.BrightPay.UI.Hmrc
                     Mouse.OverrideCursor = Cursors.Wait;
                 }), DispatcherPriority.Background);
 
-                HmrcPayment.CreateHmrcPayments(Entities, (isMonthly ? HmrcPaymentFrequency.Monthly : HmrcPaymentFrequency.Quarterly));
+                HmrcPayment.CreateHmrcPayments(Entities, (isMonthly ? HmrcPaymentFrequency.Month : HmrcPaymentFrequency.Quarter));
                 ((ObjectContext)entities).SaveChanges();
 
                 // Raised on the UI thread, and only after SaveChanges has returned.

@@ -9,14 +9,14 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips
     public partial class HourlyRateDialog : Window
     {
         public static readonly DependencyProperty UsageProperty = DependencyProperty.Register("Usage", typeof(RateUsage),
-            typeof(HourlyRateDialog), new PropertyMetadata(RateUsage.Custom));
+            typeof(HourlyRateDialog), new PropertyMetadata(RateUsage.None));
         public RateUsage Usage
         {
             get => (RateUsage)GetValue(UsageProperty);
             set => SetValue(UsageProperty, value);
         }
 
-        public Employee Employee { get; set; }
+        public IPayee Payee { get; set; }
 
         /// <summary>
         /// DataContext must be an HourlyRate before Save runs, or this cast throws.
@@ -25,9 +25,9 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips
 
         #region constructors
 
-        public HourlyRateDialog(Employee employee)
+        public HourlyRateDialog(IPayee payee)
         {
-            Employee = employee;
+            Payee = payee;
             // Component loading is serialised through the shared load lock.
             lock (Belvovan.Windows.Locks.LoadComponentLock)
             {
@@ -41,7 +41,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips
         {
             // Description may be empty only for one-off (Custom) rates; the binding is refreshed
             // after the rule changes.
-            _descriptionTextBoxValidationRule.IsNullOrEmptyAllowed = Usage == RateUsage.Custom;
+            _descriptionTextBoxValidationRule.IsNullOrEmptyAllowed = Usage == RateUsage.None;
             _descriptionTextBox.GetBindingExpression(TextBox.TextProperty).UpdateTarget();
         }
 
@@ -50,13 +50,14 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips
             // Invalid input keeps the dialog open.
             if (!this.Validate(false)) { return; }
             // A shared rate sets neither the one-off flag nor the employee.
-            if (Usage == RateUsage.Custom)
+            if (Usage == RateUsage.None)
             {
                 HourlyRate.IsCustom = true;
             }
-            else if (Usage == RateUsage.Permanent)
+            else if (Usage == RateUsage.Payee)
             {
-                HourlyRate.Employee = Employee;
+                HourlyRate.Employee = Payee as Employee;
+                HourlyRate.Subcontractor = Payee as Subcontractor;
             }
             DialogResult = true;
             Close();

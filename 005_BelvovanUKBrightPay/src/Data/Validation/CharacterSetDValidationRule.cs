@@ -1,7 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
 using System.Windows.Controls;
-using Belvovan.UK.BrightPay.Data.Properties;
 using Belvovan.Windows.Validation;
 
 namespace Belvovan.UK.BrightPay.Data.Validation

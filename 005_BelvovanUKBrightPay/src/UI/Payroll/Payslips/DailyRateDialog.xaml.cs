@@ -2,10 +2,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
-using Belvovan.UK.ValdeRia.Data;
+using Belvovan.UK.BrightPay.Data;
 using Belvovan.Windows.Validation;
 
-namespace Belvovan.UK.ValdeRia.Controls
+namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips
 {
   /// <summary>
   /// Interaction logic for DailyRateDialog.xaml
@@ -13,7 +13,7 @@ namespace Belvovan.UK.ValdeRia.Controls
   public partial class DailyRateDialog : Window
   {
     public static readonly DependencyProperty UsageProperty =
-      DependencyProperty.Register(nameof(Usage), typeof(RateUsage), typeof(DailyRateDialog), new PropertyMetadata(RateUsage.AllPayees));
+      DependencyProperty.Register(nameof(Usage), typeof(RateUsage), typeof(DailyRateDialog), new PropertyMetadata(RateUsage.None));
 
     public RateUsage Usage
     {
@@ -36,9 +36,9 @@ namespace Belvovan.UK.ValdeRia.Controls
 
     private void UsageTextBox_SourceUpdated(object sender, DataTransferEventArgs args)
     {
-      // The description may be left empty only when the rate is for all payees. The box is then
+      // The description may be left empty only for a custom rate. The box is then
       // re-read from its source so it follows the changed rule.
-      _descriptionTextBoxValidationRule.IsNullOrEmptyAllowed = Usage == RateUsage.AllPayees;
+      _descriptionTextBoxValidationRule.IsNullOrEmptyAllowed = Usage == RateUsage.None;
       _descriptionTextBox.GetBindingExpression(TextBox.TextProperty).UpdateTarget();
     }
 
@@ -50,10 +50,11 @@ namespace Belvovan.UK.ValdeRia.Controls
         return;
       }
 
-      // Usage sets the rate's scope. AllPayees marks it custom, Payee ties it to this one payee,
-      // and PayeeType withdraws it from the other kind of payee. A payee that is neither Employee
+      // Usage sets the rate's scope. None marks it custom (for this payment only), Payee ties it
+      // to this one payee, and Employer keeps it for the employer but withdraws it from the other
+      // kind of payee. A payee that is neither Employee
       // nor Subcontractor leaves the rate unchanged, yet it is still saved.
-      if (Usage == RateUsage.AllPayees)
+      if (Usage == RateUsage.None)
       {
         DailyRate.IsCustom = true;
       }
@@ -68,7 +69,7 @@ namespace Belvovan.UK.ValdeRia.Controls
           DailyRate.Subcontractor = (Subcontractor)Payee;
         }
       }
-      else if (Usage == RateUsage.PayeeType)
+      else if (Usage == RateUsage.Employer)
       {
         if (Payee is Employee)
         {
