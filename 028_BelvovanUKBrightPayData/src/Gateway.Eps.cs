@@ -1,11 +1,5 @@
 using System;
-using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Security.Cryptography.Xml;
-using System.Text;
-using System.Xml;
 using System.Xml.Linq;
 using Belvovan.UK.Workings;
 using Belvovan.Utilities;
@@ -22,9 +16,7 @@ namespace Belvovan.UK.BrightPay.Data
         /// </summary>
         public static class Eps
         {
-            private const string EnvelopeNamespace = "http://www.govtalk.gov.uk/CM/envelope";
-
-            private const string EpsNamespace = "http://www.govtalk.gov.uk/taxation/PAYE/RTI/EmployerPaymentSummary/25-26/1";
+            private static readonly XNamespace Ns = "http://www.govtalk.gov.uk/taxation/PAYE/RTI/EmployerPaymentSummary/25-26/1";
 
             /// <summary>
             /// Makes the EPS as a submission of the file, ready to send. Sections are left out where
@@ -37,7 +29,7 @@ namespace Belvovan.UK.BrightPay.Data
             public static GatewaySubmission Create(Entities entities, HmrcPayment recoverableAmountsPayment, HmrcPayment apprenticeshipLevyPayment, DateTime noPaymentFromDate, DateTime noPaymentToDate, DateTime inactivityFromDate, DateTime inactivityToDate, bool? isClaimingEmploymentAllowance, StateAidSector stateAidSector, BankAccount bankAccount, bool isFinalSubmission)
             {
                 Employer employer = entities.Employer;
-                XNamespace ir = EpsNamespace;
+                XNamespace ir = Ns;
 
                 XElement eps = new XElement(ir + "EmployerPaymentSummary",
                     new XElement(ir + "EmpRefs",
@@ -94,7 +86,8 @@ namespace Belvovan.UK.BrightPay.Data
                     eps.Add(new XElement(ir + "FinalSubmission", new XElement(ir + "ForYear", "yes")));
                 }
 
-                GatewaySubmission submission = new GatewaySubmission { Type = GatewaySubmissionType.Eps, Xml = GetXml(employer, eps) };
+                // The header's period end is the end of the tax year.
+                GatewaySubmission submission = Add(entities, GatewaySubmissionType.Eps, "HMRC-PAYE-RTI-EPS", Ns, Constants.StartOfFollowingPayrollCalendar.AddDays(-1), eps);
 
                 if (recoverableAmountsPayment != null)
                 {
@@ -106,7 +99,6 @@ namespace Belvovan.UK.BrightPay.Data
                     submission.SetAttribute("ApprenticeshipLevyHmrcPeriodEndDate", apprenticeshipLevyPayment.PeriodEndDate);
                 }
 
-                entities.GatewaySubmissions.AddObject(submission);
                 return submission;
             }
 
@@ -131,7 +123,7 @@ namespace Belvovan.UK.BrightPay.Data
 
             private static XElement Amount(XName name, decimal amount)
             {
-                return new XElement(name, amount.ToString("F2", CultureInfo.InvariantCulture));
+                return new XElement(name, Gateway.Amount(amount));
             }
 
             private static string StateAidElementName(StateAidSector sector)
@@ -147,89 +139,6 @@ namespace Belvovan.UK.BrightPay.Data
                     default:
                         return "IndustrialState";
                 }
-            }
-
-            /// <summary>
-            /// The GovTalk envelope around the EPS, with its IRmark: the Body in canonical XML
-            /// without the IRmark, hashed with SHA-1 and written in base64. GatewaySubmission.Send
-            /// fills in the sender ID and password.
-            /// </summary>
-            private static string GetXml(Employer employer, XElement eps)
-            {
-                XNamespace gt = EnvelopeNamespace;
-                XNamespace ir = EpsNamespace;
-
-                XElement irHeader = new XElement(ir + "IRheader",
-                    new XElement(ir + "Keys", TaxOfficeKeys(ir, employer)),
-                    new XElement(ir + "PeriodEnd", Constants.StartOfFollowingPayrollCalendar.AddDays(-1).ToString("yyyy-MM-dd")),
-                    new XElement(ir + "DefaultCurrency", "GBP"),
-                    new XElement(ir + "Sender", "Employer"));
-
-                XDocument envelope = new XDocument(new XDeclaration("1.0", "utf-8", null),
-                    new XElement(gt + "GovTalkMessage",
-                        new XElement(gt + "EnvelopeVersion", "2.0"),
-                        new XElement(gt + "Header",
-                            new XElement(gt + "MessageDetails",
-                                new XElement(gt + "Class", "HMRC-PAYE-RTI-EPS"),
-                                new XElement(gt + "Qualifier", "request"),
-                                new XElement(gt + "Function", "submit"),
-                                new XElement(gt + "CorrelationID"),
-                                new XElement(gt + "Transformation", "XML")),
-                            new XElement(gt + "SenderDetails",
-                                new XElement(gt + "IDAuthentication",
-                                    new XElement(gt + "SenderID"),
-                                    new XElement(gt + "Authentication",
-                                        new XElement(gt + "Method", "clear"),
-                                        new XElement(gt + "Role", "principal"),
-                                        new XElement(gt + "Value"))))),
-                        new XElement(gt + "GovTalkDetails",
-                            new XElement(gt + "Keys", TaxOfficeKeys(gt, employer)),
-                            new XElement(gt + "TargetDetails", new XElement(gt + "Organisation", "IR")),
-                            new XElement(gt + "ChannelRouting",
-                                new XElement(gt + "Channel",
-                                    new XElement(gt + "URI", "0000"),
-                                    new XElement(gt + "Product", "BrightPay"),
-                                    new XElement(gt + "Version", typeof(Gateway).Assembly.GetName().Version.ToString(2))))),
-                        new XElement(gt + "Body", new XElement(ir + "IRenvelope", irHeader, eps))));
-
-                XmlDocument document = new XmlDocument();
-                using (XmlReader reader = envelope.CreateReader())
-                {
-                    document.Load(reader);
-                }
-
-                XmlNamespaceManager namespaceManager = new XmlNamespaceManager(document.NameTable);
-                namespaceManager.AddNamespace("gt", EnvelopeNamespace);
-                namespaceManager.AddNamespace("ir", EpsNamespace);
-                XmlNode body = document.SelectSingleNode("/gt:GovTalkMessage/gt:Body", namespaceManager);
-
-                XmlDocument bodyDocument = new XmlDocument();
-                bodyDocument.LoadXml(body.OuterXml);
-                XmlDsigC14NTransform transform = new XmlDsigC14NTransform();
-                transform.LoadInput(bodyDocument);
-                string irmark;
-                using (StreamReader streamReader = new StreamReader((Stream)transform.GetOutput(typeof(Stream))))
-                using (SHA1 sha1 = new SHA1CryptoServiceProvider())
-                {
-                    irmark = Convert.ToBase64String(sha1.ComputeHash(Encoding.UTF8.GetBytes(streamReader.ReadToEnd())));
-                }
-
-                XmlElement irmarkElement = document.CreateElement("IRmark", EpsNamespace);
-                irmarkElement.SetAttribute("Type", "generic");
-                irmarkElement.InnerText = irmark;
-                XmlNode sender = body.SelectSingleNode("ir:IRenvelope/ir:IRheader/ir:Sender", namespaceManager);
-                sender.ParentNode.InsertBefore(irmarkElement, sender);
-
-                return document.OuterXml;
-            }
-
-            private static XElement[] TaxOfficeKeys(XNamespace ns, Employer employer)
-            {
-                return new[]
-                {
-                    new XElement(ns + "Key", new XAttribute("Type", "TaxOfficeNumber"), employer.EmployerPayeOfficeNumber),
-                    new XElement(ns + "Key", new XAttribute("Type", "TaxOfficeReference"), employer.EmployerPayeReferenceNumber)
-                };
             }
         }
     }
