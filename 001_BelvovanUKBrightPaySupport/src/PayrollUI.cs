@@ -96,6 +96,16 @@ namespace Belvovan.UK.BrightPay.Support
             return entities.DailyRates.Where(e => e.SubcontractorId == id).OrderBy(e => e.Description).ToList();
         }
 
+        /// <summary>
+        /// The months a monthly pay frequency's first period can end in: the month before the tax
+        /// year and each month of it.
+        /// </summary>
+        public static List<System.DateTime> GetMonthOptions()
+        {
+            System.DateTime first = Belvovan.UK.Workings.Constants.StartOfPayrollCalendar;
+            return Enumerable.Range(-1, 13).Select(e => Belvovan.Utilities.DateTimeUtilities.Utc(first.Year, first.Month, 1).AddMonths(e)).ToList();
+        }
+
         private static string Line(string name, decimal amount)
         {
             return string.Format("{0}: {1:N2}", name, amount);

@@ -702,6 +702,7 @@ CREATE TABLE [Employers] (
     [EncryptedClientPassword] nvarchar,
     [FinalisedTo] nvarchar,
     [Guid] nvarchar NOT NULL,
+    [HmrcCisPassword] nvarchar,
     [HmrcPassword] nvarchar,
     [HmrcSenderId] nvarchar,
     [HourlyPaymentDescriptionOnPayslip] nvarchar NOT NULL,
@@ -1163,6 +1164,7 @@ CREATE TABLE [Payslips] (
 CREATE TABLE [PayslipDepartmentAssociations] (
     [DepartmentId] integer NOT NULL,
     [PayslipId] integer NOT NULL,
+    [IsPrimary] bit NOT NULL,
     [Weighting] decimal NOT NULL,
     PRIMARY KEY ([DepartmentId], [PayslipId]),
     FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
@@ -1184,7 +1186,20 @@ CREATE TABLE [PayslipNationalInsuranceTableSummaries] (
 );
 CREATE TABLE [PayslipReports] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-    [Name] nvarchar NOT NULL
+    [FromPeriodNumber] int,
+    [IsSaved] bit NOT NULL,
+    [Name] nvarchar NOT NULL,
+    [PeriodTypeId] integer,
+    [ShowAverageResultsForAllPeriods] bit NOT NULL,
+    [ShowAverageResultsForEachPeriod] bit NOT NULL,
+    [ShowIndividualResultsForEachPeriod] bit NOT NULL,
+    [ShowMaximumResultsForAllPeriods] bit NOT NULL,
+    [ShowMaximumResultsForEachPeriod] bit NOT NULL,
+    [ShowMinimumResultsForAllPeriods] bit NOT NULL,
+    [ShowMinimumResultsForEachPeriod] bit NOT NULL,
+    [ShowSumResultsForAllPeriods] bit NOT NULL,
+    [ShowSumResultsForEachPeriod] bit NOT NULL,
+    [ToPeriodNumber] int
 );
 CREATE TABLE [PayslipReportColumns] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1281,6 +1296,7 @@ CREATE TABLE [Periods] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [EndDate] datetime NOT NULL,
     [Number] int NOT NULL,
+    [NumberOfClosedPayslips] int NOT NULL,
     [PeriodTypeId] integer NOT NULL,
     [StartDate] datetime NOT NULL,
     FOREIGN KEY ([PeriodTypeId]) REFERENCES [PeriodTypes] ([Id])
@@ -1300,8 +1316,14 @@ CREATE TABLE [PeriodPayments] (
 );
 CREATE TABLE [PeriodTypes] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [FirstMonthlyPeriodEndDateMonth] int NOT NULL,
+    [FirstMonthlyPeriodEndDateRule] int,
+    [FirstMonthlyPeriodEndDateYear] int NOT NULL,
+    [FirstWeeklyPeriodEndDate] datetime,
     [Length] int NOT NULL,
     [Name] nvarchar NOT NULL,
+    [PayDateOffsetNumber] int NOT NULL,
+    [PayDateOffsetRule] int NOT NULL,
     [PeriodTypeBasisId] integer NOT NULL
 );
 CREATE TABLE [PhoneNumbers] (

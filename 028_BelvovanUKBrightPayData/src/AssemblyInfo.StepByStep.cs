@@ -198,7 +198,7 @@ namespace Belvovan.UK.BrightPay.Data
         }
     }
 
-    public class OrderInstruction
+    public partial class OrderInstruction
     {
         public bool IsReverse { get; set; }
         public bool IsNumberString { get; set; }

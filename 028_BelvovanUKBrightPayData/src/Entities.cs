@@ -628,7 +628,10 @@ namespace Belvovan.UK.BrightPay.Data
 
         public static List<KeyValuePair<MinimumWageProfile, string>> MinimumWageProfileOptions => EnumUtilities.GetValuesAndDescriptions<MinimumWageProfile>();
 
-        public static List<KeyValuePair<PayDateOffsetRule, string>> PayDateOffsetRuleOptions => EnumUtilities.GetValuesAndDescriptions<PayDateOffsetRule>();
+        public static List<PayDateOffsetRuleOption> PayDateOffsetRuleOptions => EnumUtilities.GetValuesAndDescriptions<PayDateOffsetRule>()
+            .Select(e => new PayDateOffsetRuleOption { Key = e.Key, Value = e.Value, Group = (int)e.Key < 10 ? "Period end date" : (int)e.Key < 100 ? "Week day" : (int)e.Key < 200 ? "Day of the month" : "Day of the following month" }).ToList();
+
+        public static List<KeyValuePair<MonthlyPeriodEndDateRule, string>> MonthlyPeriodEndDateRuleOptions => EnumUtilities.GetValuesAndDescriptions<MonthlyPeriodEndDateRule>();
 
         public static List<KeyValuePair<TaxReliefMethod, string>> TaxReliefMethodOptions => EnumUtilities.GetValuesAndDescriptions<TaxReliefMethod>();
 

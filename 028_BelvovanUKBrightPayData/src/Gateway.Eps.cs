@@ -142,4 +142,17 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
     }
+
+    public partial class HmrcPayment
+    {
+        /// <summary>
+        /// Whether the apprenticeship levy of the period has gone to HMRC in an accepted EPS, so its
+        /// settings can no longer change.
+        /// </summary>
+        public bool IsApprenticeshipLevyLocked()
+        {
+            string attribute = "\"ApprenticeshipLevyHmrcPeriodEndDate\":" + PeriodEndDate.ToString("s");
+            return Context.GatewaySubmissions.Any(e => e.Type == GatewaySubmissionType.Eps && e.Status == GatewaySubmissionStatus.Accepted && e.Attributes.Contains(attribute));
+        }
+    }
 }

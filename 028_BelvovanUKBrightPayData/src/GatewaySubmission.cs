@@ -221,7 +221,8 @@ namespace Belvovan.UK.BrightPay.Data
 
         /// <summary>
         /// Sends the XML to the gateway (the GovTalk.Url setting) on a thread of its own, with the
-        /// sender ID and password of the context's employer. The context raises
+        /// sender ID and password of the context's employer (its CIS password for a CIS submission, where it
+        /// has one). The context raises
         /// SendingGatewaySubmission before and FinishedSendingGatewaySubmission after; Status,
         /// DateSubmitted, ResponseContent and ErrorInformation change as the exchange goes.
         /// </summary>
@@ -241,7 +242,7 @@ namespace Belvovan.UK.BrightPay.Data
             if (employer != null)
             {
                 SetElementText(document, "SenderID", employer.HmrcSenderId);
-                SetElementText(document, "Value", employer.HmrcPassword);
+                SetElementText(document, "Value", IsCisSubmission() && !string.IsNullOrEmpty(employer.HmrcCisPassword) ? employer.HmrcCisPassword : employer.HmrcPassword);
             }
 
             _message = Message.Read(document.OuterXml);

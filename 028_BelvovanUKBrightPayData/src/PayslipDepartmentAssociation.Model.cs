@@ -80,6 +80,27 @@ namespace Belvovan.UK.BrightPay.Data
         }
         private decimal _Weighting;
 
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsPrimary
+        {
+            get
+            {
+                return _IsPrimary;
+            }
+            set
+            {
+                if (_IsPrimary != value)
+                {
+                    ReportPropertyChanging("IsPrimary");
+                    _IsPrimary = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsPrimary");
+                }
+            }
+        }
+        private bool _IsPrimary;
+
         #endregion
 
         #region Navigation Properties

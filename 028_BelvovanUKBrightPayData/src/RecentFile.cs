@@ -8,7 +8,7 @@ namespace Belvovan.UK.BrightPay.Data
     /// One entry in the recent employer files list. Every property setter raises PropertyChanging
     /// before the store and PropertyChanged after it.
     /// </summary>
-    public class RecentFile : INotifyPropertyChanging, INotifyPropertyChanged
+    public partial class RecentFile : INotifyPropertyChanging, INotifyPropertyChanged
     {
         private const char StringDelimiter = '|';
 
@@ -20,6 +20,7 @@ namespace Belvovan.UK.BrightPay.Data
 
         public event PropertyChangedEventHandler PropertyChanged;
 
+        [Description("File")]
         public string FilePath
         {
             get
@@ -35,6 +36,7 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
 
+        [Description("Employer")]
         public string EmployerName
         {
             get
@@ -73,22 +75,33 @@ namespace Belvovan.UK.BrightPay.Data
         }
 
         /// <summary>
-        /// FromString reverses this format. Neither field may contain '|', or the split misreads
+        /// FromString reverses this format. No field may contain '|', or the split misreads
         /// them.
         /// </summary>
         public override string ToString()
         {
-            return FilePath + StringDelimiter + EmployerName;
+            return string.Join(StringDelimiter.ToString(), FilePath, EmployerName, EmployerReference, LastOpenedDate.ToString("s"), CloudId, ClientLabelColour, ClientManager, ClientStatus);
         }
 
         public static RecentFile FromString(string s)
         {
-            // Only the first two pieces are used. With fewer than two, indexing throws and null is
-            // returned.
+            // With fewer than two pieces, indexing throws and null is returned; the pieces after
+            // the employer name are read where they are present (a list written with two only).
             var split = s.Split(StringDelimiter);
             try
             {
-                return new RecentFile(split[0], split[1]);
+                var recentFile = new RecentFile(split[0], split[1]);
+                if (split.Length >= 8)
+                {
+                    recentFile.EmployerReference = split[2];
+                    recentFile.LastOpenedDate = DateTime.Parse(split[3], System.Globalization.CultureInfo.InvariantCulture);
+                    recentFile.CloudId = split[4].Length == 0 ? null : split[4];
+                    recentFile.ClientLabelColour = split[5].Length == 0 ? null : split[5];
+                    recentFile.ClientManager = split[6];
+                    recentFile.ClientStatus = split[7];
+                }
+
+                return recentFile;
             }
             catch
             {
@@ -97,8 +110,9 @@ namespace Belvovan.UK.BrightPay.Data
         }
 
         /// <summary>
-        /// Reads the employer name from the first Employers row of the file's SQLite database. Any
-        /// failure, including an empty table where GetString throws, returns null.
+        /// Reads the employer's name, PAYE reference, cloud link and client details from the first
+        /// Employers row of the file's SQLite database, opened now. Any failure, including an
+        /// empty table where GetString throws, returns null.
         /// </summary>
         public static RecentFile FromFilePath(string filePath)
         {
@@ -109,11 +123,19 @@ namespace Belvovan.UK.BrightPay.Data
                 {
                     connection.Open();
                     var command = connection.CreateCommand();
-                    command.CommandText = "SELECT [Name] FROM Employers";
+                    command.CommandText = "SELECT [Name], [EmployerPayeOfficeNumber], [EmployerPayeReferenceNumber], [CloudId], [ClientLabelColour], [ClientManager], [ClientStatus] FROM Employers";
                     using (var reader = command.ExecuteReader())
                     {
                         reader.Read();
-                        r = new RecentFile(filePath, reader.GetString(0));
+                        r = new RecentFile(filePath, reader.GetString(0))
+                        {
+                            EmployerReference = reader.IsDBNull(1) && reader.IsDBNull(2) ? null : reader[1] + "/" + reader[2],
+                            LastOpenedDate = DateTime.Now,
+                            CloudId = reader[3] as string,
+                            ClientLabelColour = reader[4] as string,
+                            ClientManager = reader[5] as string,
+                            ClientStatus = reader[6] as string
+                        };
                         reader.Close();
                     }
                 }

@@ -8,7 +8,7 @@ namespace Belvovan.UK.BrightPay.Data
     /// A tax week or tax month of the payroll year (CIS payments and returns run on these).
     /// EndDate is inclusive: the last day in the period.
     /// </summary>
-    public abstract class TaxPeriod
+    public abstract partial class TaxPeriod
     {
         public TaxPeriodType Type { get; protected set; }
         public int Number { get; protected set; }

@@ -26,23 +26,19 @@ namespace Belvovan.UK.BrightPay.Support.Tests
         }
 
         /// <summary>
-        /// Sends the file's submission as the program does, with the GovTalk.Url setting pointing at
-        /// the stand-in: in an application domain whose configuration file says so.
+        /// Sends the file's submission as the program does, and waits for the gateway's answer.
         /// </summary>
-        public class Sender : MarshalByRefObject
+        public static GatewaySubmissionStatus Send(string filePath)
         {
-            public GatewaySubmissionStatus Send(string filePath)
+            using (Entities entities = Entities.FromFile(filePath))
             {
-                using (Entities entities = Entities.FromFile(filePath))
-                {
-                    GatewaySubmission submission = entities.GatewaySubmissions.Single();
-                    var finished = new ManualResetEventSlim();
-                    entities.FinishedSendingGatewaySubmission += (s, a) => finished.Set();
-                    submission.Send();
-                    finished.Wait(30000);
-                    entities.SaveChanges();
-                    return submission.Status;
-                }
+                GatewaySubmission submission = entities.GatewaySubmissions.Single();
+                var finished = new ManualResetEventSlim();
+                entities.FinishedSendingGatewaySubmission += (s, a) => finished.Set();
+                submission.Send();
+                finished.Wait(30000);
+                entities.SaveChanges();
+                return submission.Status;
             }
         }
 
@@ -73,19 +69,7 @@ namespace Belvovan.UK.BrightPay.Support.Tests
                 entities.SaveChanges();
             }
 
-            string configurationFile = Path.ChangeExtension(_filePath, ".config");
-            File.WriteAllText(configurationFile, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile).Replace("http://127.0.0.1:8731/submission", _gateway.SubmissionUrl));
-            AppDomain domain = AppDomain.CreateDomain("Send", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = configurationFile });
-            try
-            {
-                var sender = (Sender)domain.CreateInstanceAndUnwrap(typeof(Sender).Assembly.FullName, typeof(Sender).FullName);
-                Assert.Equal(GatewaySubmissionStatus.Accepted, sender.Send(_filePath));
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-                File.Delete(configurationFile);
-            }
+            Assert.Equal(GatewaySubmissionStatus.Accepted, GatewayDomain.Run(_gateway.SubmissionUrl, typeof(EpsTests), nameof(Send), _filePath));
 
             using (Entities entities = Entities.FromFile(_filePath))
             {

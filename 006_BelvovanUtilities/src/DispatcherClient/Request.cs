@@ -10,8 +10,9 @@ namespace Belvovan.Utilities.DispatcherClient
 {
 	/// <summary>
 	/// Sends email parts to the dispatch service: one HTTP POST of the parts as JSON to the URL.
-	/// Send blocks until the service answers, then raises exactly one of Sent (a 2xx answer) or
-	/// Error (any other answer, or no answer).
+	/// Send raises Sending as the post goes, blocks until the service answers, then raises exactly
+	/// one of Sent (a 2xx answer) or Error (any other answer, or no answer). A request cancelled
+	/// before it is sent sends nothing; one cancelled while sending is aborted.
 	/// </summary>
 	public class Request
 	{
@@ -20,6 +21,8 @@ namespace Belvovan.Utilities.DispatcherClient
 		public string UserAgent { get; set; }
 
 		public List<EmailPart> Parts { get; } = new List<EmailPart>();
+
+		public event EventHandler Sending;
 
 		public event EventHandler Sent;
 
@@ -30,8 +33,23 @@ namespace Belvovan.Utilities.DispatcherClient
 			Url = url;
 		}
 
+		private bool _isCancelled;
+
+		private HttpWebRequest _webRequest;
+
+		public void Cancel()
+		{
+			_isCancelled = true;
+			_webRequest?.Abort();
+		}
+
 		public virtual void Send()
 		{
+			if (_isCancelled)
+			{
+				return;
+			}
+
 			Exception error = null;
 			try
 			{
@@ -65,11 +83,12 @@ namespace Belvovan.Utilities.DispatcherClient
 				});
 				var bytes = Encoding.UTF8.GetBytes(body);
 
-				var request = (HttpWebRequest) WebRequest.Create(Url);
+				var request = _webRequest = (HttpWebRequest) WebRequest.Create(Url);
 				request.Method = "POST";
 				request.ContentType = "application/json; charset=utf-8";
 				request.ContentLength = bytes.Length;
 				if (!string.IsNullOrEmpty(UserAgent)) request.UserAgent = UserAgent;
+				Sending?.Invoke(this, EventArgs.Empty);
 				using (var stream = request.GetRequestStream())
 				{
 					stream.Write(bytes, 0, bytes.Length);

@@ -7,6 +7,7 @@ namespace Belvovan.UK.BrightPay.Data.Batch
     {
         Ready,
         Executing,
-        Complete
+        Complete,
+        Cancelled
     }
 }

@@ -8,6 +8,7 @@ using System.Windows.Controls;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.Properties;
 using Belvovan.Windows;
+using Belvovan.Windows.Documents;
 using Belvovan.Windows.Validation;
 
 namespace Belvovan.UK.BrightPay.UI.Cis

@@ -63,8 +63,8 @@ namespace Belvovan.UK.BrightPay.UI.Cis
 
             // DataContext must be a Subcontractor; the cast throws for any other type. The status
             // is set only when it is still None, so a status already chosen is kept.
-            if (Subcontractor.TaxPaymentStatus == SubcontractorTaxPaymentStatus.None)
-                Subcontractor.TaxPaymentStatus = SubcontractorTaxPaymentStatus.PaymentMade;
+            if (Subcontractor.TaxPaymentStatus == SubcontractorTaxPaymentStatus.NotVerified)
+                Subcontractor.TaxPaymentStatus = SubcontractorTaxPaymentStatus.Net;
 
             // The tracking ancestor is told to re-read its data context so it picks up the changed
             // status. Without such an ancestor nothing is notified.
@@ -80,7 +80,7 @@ namespace Belvovan.UK.BrightPay.UI.Cis
 
             // Cancelling resets the status to None unconditionally, including any status that was
             // set before manual entry began.
-            Subcontractor.TaxPaymentStatus = SubcontractorTaxPaymentStatus.None;
+            Subcontractor.TaxPaymentStatus = SubcontractorTaxPaymentStatus.NotVerified;
 
             this.FindAncestor<BindingStateTrackingUserControl>()?.OnDataContextChanged();
         }

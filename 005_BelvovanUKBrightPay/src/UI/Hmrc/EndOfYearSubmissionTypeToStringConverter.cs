@@ -30,23 +30,23 @@ namespace Belvovan.UK.BrightPay.UI.Hmrc
             {
                 returnValue = "P35 and P14s";
             }
-            else if (submissionType == EndOfYearSubmissionType.AmendmentP35AndP14s)
+            else if (submissionType == EndOfYearSubmissionType.AmendedP35AndP14s)
             {
                 returnValue = "Amended P35 and P14s";
             }
-            else if (submissionType == EndOfYearSubmissionType.P35)
+            else if (submissionType == EndOfYearSubmissionType.P35Only)
             {
                 returnValue = "P35";
             }
-            else if (submissionType == EndOfYearSubmissionType.AmendmentP35)
+            else if (submissionType == EndOfYearSubmissionType.AmendedP35Only)
             {
                 returnValue = "Amended P35";
             }
-            else if (submissionType == EndOfYearSubmissionType.P14s)
+            else if (submissionType == EndOfYearSubmissionType.P14Only)
             {
                 returnValue = "P14s";
             }
-            else if (submissionType == EndOfYearSubmissionType.AmendmentP14s)
+            else if (submissionType == EndOfYearSubmissionType.AmendedP14Only)
             {
                 returnValue = "Amended P14s";
             }

@@ -402,7 +402,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
                     Period.FinalisationActivity += Period_FinalisationActivity;
                 });
 
-                period.ClosePayslips(payslips, suggestedPayDate, isReset ? ClosePayslipsAction.Reset : isFastForward ? ClosePayslipsAction.FastForward : ClosePayslipsAction.Finalise);
+                period.ClosePayslips(payslips, suggestedPayDate, isReset ? ClosePayslipsAction.ResetSchedule : isFastForward ? ClosePayslipsAction.FastForward : ClosePayslipsAction.Normal);
                 
                 entities.SaveChanges();
 

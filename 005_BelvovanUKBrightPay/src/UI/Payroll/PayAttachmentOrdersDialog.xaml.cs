@@ -83,7 +83,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
         private void Print_CanExecute(object sender, CanExecuteRoutedEventArgs args)
         {
             // Printing is allowed only when a visible list box exists and has a selected item.
-            args.CanExecute = this.FindDescendant<ListBox>(e => e.IsVisible).IsNotNull() && this.FindDescendant<ListBox>(e => e.IsVisible).SelectedIndex > -1;
+            args.CanExecute = this.FindDescendant<ListBox>(e => e.IsVisible) != null && this.FindDescendant<ListBox>(e => e.IsVisible).SelectedIndex > -1;
         }
 
         private void Export_Executed(object sender, ExecutedRoutedEventArgs args)
@@ -94,7 +94,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
         private void Export_CanExecute(object sender, CanExecuteRoutedEventArgs args)
         {
             // Uses the same rule as printing, so export is available only with a selection.
-            args.CanExecute = this.FindDescendant<ListBox>(e => e.IsVisible).IsNotNull() && this.FindDescendant<ListBox>(e => e.IsVisible).SelectedIndex > -1;
+            args.CanExecute = this.FindDescendant<ListBox>(e => e.IsVisible) != null && this.FindDescendant<ListBox>(e => e.IsVisible).SelectedIndex > -1;
         }
 
         #endregion

@@ -68,9 +68,9 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
             }
 
             PayDateOffsetRule payDateOffsetRule = ((PayDateOffsetRuleOption)args.Item).Key;
-            // For any basis other than Standard, this hides rules whose enum member name contains
+            // For any basis other than Monthly, this hides rules whose enum member name contains
             // "Month". Renaming PayDateOffsetRule members changes which rules are offered.
-            args.Accepted = periodType.Basis == PeriodTypeBasis.Standard || !payDateOffsetRule.ToString().Contains("Month");
+            args.Accepted = periodType.Basis == PeriodTypeBasis.Monthly || !payDateOffsetRule.ToString().Contains("Month");
         }
 
         private void Border_Loaded(object sender, RoutedEventArgs args)

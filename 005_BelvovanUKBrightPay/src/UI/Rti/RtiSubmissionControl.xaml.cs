@@ -79,13 +79,13 @@ namespace Belvovan.UK.BrightPay.UI.Rti
         /// <summary>
         /// Gets the RTI submission for this control.
         /// </summary>
-        public RtiSubmission Submission
+        public GatewaySubmission Submission
         {
             get
             {
-                // Null whenever the data context is anything other than an RtiSubmission, so every
+                // Null whenever the data context is anything other than a GatewaySubmission, so every
                 // handler checks for null before using it.
-                return this.DataContext as RtiSubmission;
+                return this.DataContext as GatewaySubmission;
             }
         }
 
@@ -123,7 +123,7 @@ namespace Belvovan.UK.BrightPay.UI.Rti
             _isAfterSending = false;
 
             // Clear any existing handlers
-            RtiSubmission oldSubmission = args.OldValue as RtiSubmission;
+            GatewaySubmission oldSubmission = args.OldValue as GatewaySubmission;
             if (oldSubmission != null)
             {
                 // Unsubscribing stops the old submission's XML changes from clearing this
@@ -212,10 +212,10 @@ namespace Belvovan.UK.BrightPay.UI.Rti
         /// </summary>
         public void RefreshCancelMessage()
         {
-            // A cancel message appears only for status id 1, and only the latest message by Date
+            // A cancel message appears only for a submission ready to send again, and only the latest message by Date
             // decides it. Name matching is case-sensitive substring matching, checked in order: a
             // name containing both "Shutdown" and "Timeout" gets the shutdown text.
-            if (this.Submission != null && this.Submission.RtiSubmissionStatusId == 1)
+            if (this.Submission != null && this.Submission.Status == GatewaySubmissionStatus.ReadyToSend)
             {
                 // With no messages, FirstOrDefault gives null and the message is cleared.
                 GatewayMessage msg = this.Submission.Messages.OrderByDescending(e => e.Date).FirstOrDefault();
@@ -264,13 +264,13 @@ namespace Belvovan.UK.BrightPay.UI.Rti
 
             // Determine if this submission has been cancelled, and refresh the cancel message
             RefreshCancelMessage();
-            // Only after a send, for status id 4, does a "Submission Error" message whose XML
+            // Only after a send, for a rejected submission, does a "Submission Error" message whose XML
             // contains "<Number>1046</Number>" prompt about the Sender ID and password.
             if (_isAfterSending)
             {
                 if (this.Submission != null)
                 {
-                    if (this.Submission.RtiSubmissionStatusId == 4)
+                    if (this.Submission.Status == GatewaySubmissionStatus.Rejected)
                     {
                         if (this.Submission.Messages.Any(e => e.Name == "Submission Error" && e.Xml.IndexOf("<Number>1046</Number>") > -1))
                         {

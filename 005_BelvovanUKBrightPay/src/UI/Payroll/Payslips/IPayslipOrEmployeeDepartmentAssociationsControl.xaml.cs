@@ -135,7 +135,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips
 
             // Sorted by department name only on load; associations added later are appended at the
             // end.
-            foreach (IDepartmentAssociation departmentAssociation in PayslipOrEmployee.IDepartmentAssociations.OrderBy(e => e.Department.Name))
+            foreach (IDepartmentAssociation departmentAssociation in PayslipOrEmployee.DepartmentAssociations.OrderBy(e => e.Department.Name))
             {
                 // Every association must also implement IPayslipOrEmployeeDepartmentAssociation,
                 // or this cast throws.
@@ -145,9 +145,9 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips
             UpdateHeaderVisibility();
         }
 
-        private void Payslip_DepartmentAssociationAdded(object sender, ItemEventArgs<PayslipDepartmentAssociation> args)
+        private void Payslip_DepartmentAssociationAdded(object sender, ItemEventArgs<IDepartmentAssociation> args)
         {
-            DepartmentAssociations.Add(args.Item);
+            DepartmentAssociations.Add((IPayslipOrEmployeeDepartmentAssociation)args.Item);
 
             UpdateHeaderVisibility();
 
@@ -160,9 +160,9 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips
             }
         }
 
-        private void Payslip_DepartmentAssociationRemoved(object sender, ItemEventArgs<PayslipDepartmentAssociation> args)
+        private void Payslip_DepartmentAssociationRemoved(object sender, ItemEventArgs<IDepartmentAssociation> args)
         {
-            DepartmentAssociations.Remove(args.Item);
+            DepartmentAssociations.Remove((IPayslipOrEmployeeDepartmentAssociation)args.Item);
 
             UpdateHeaderVisibility();
 
@@ -180,7 +180,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips
             }
         }
 
-        private void Employee_ItemAdded(object sender, ItemEventArgs<IEmployeeItem> args)
+        private void Employee_ItemAdded(object sender, ItemEventArgs<IPayeeItem> args)
         {
             // The employee raises these events for every kind of employee item, so anything that
             // is not a department association is ignored.
@@ -200,7 +200,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips
             }
         }
 
-        private void Employee_ItemRemoved(object sender, ItemEventArgs<IEmployeeItem> args)
+        private void Employee_ItemRemoved(object sender, ItemEventArgs<IPayeeItem> args)
         {
             if (!(args.Item is EmployeeDepartmentAssociation))
             {
