@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Belvovan.BrightPay.Cloud.Client.Models;
+using Belvovan.BrightPay.Cloud.Common.Services;
 using Belvovan.BrightPay.Cloud.Data;
 
 namespace Belvovan.BrightPay.Cloud.Client.Async
@@ -23,9 +24,18 @@ namespace Belvovan.BrightPay.Cloud.Client.Async
         /// </summary>
         readonly Dictionary<string, Backup> _downloadedBackups = new Dictionary<string, Backup>();
 
+        public event EventHandler SigningIn;
+        public event EventHandler SignedIn;
+        public event EventHandler<SignInFailedEventArgs> SignInFailed;
         public event EventHandler RetrievingEmployers;
         public event EventHandler RetrievedEmployers;
         public event EventHandler<CloudClientErrorEventArgs> RetrieveEmployersFailed;
+        public event EventHandler<CloudClientEventArgs> ConnectingEmployer;
+        public event EventHandler<ConnectedEmployerEventArgs> ConnectedEmployer;
+        public event EventHandler<ConnectEmployerFailedEventArgs> ConnectEmployerFailed;
+        public event EventHandler<CloudClientEventArgs> ValidatingEmployer;
+        public event EventHandler<ValidateEmployerEventArgs> ValidatedEmployer;
+        public event EventHandler<ValidateEmployerFailedEventArgs> ValidateEmployerFailed;
         public event EventHandler<CloudClientEventArgs> SynchronisingEmployer;
         public event EventHandler<CloudClientEventArgs> SynchronisedEmployer;
         public event EventHandler<SynchroniseFailedEventArgs> SynchroniseFailed;
@@ -48,6 +58,29 @@ namespace Belvovan.BrightPay.Cloud.Client.Async
         public bool IsSignedIn
         {
             get { return CloudApplicationInfo.Exists; }
+        }
+
+        /// <summary>
+        /// Signs in with the user's BrightPay Connect email address and password; the service's
+        /// access key is stored for the later calls.
+        /// </summary>
+        public void SignIn(string username, string password)
+        {
+            Raise(SigningIn);
+            Run(() =>
+            {
+                ClientConnectOutput output = CloudService.Connect(new ClientConnectInput { Username = username, Password = password });
+                if (output.Result == CloudResult.Success)
+                    Raise(SignedIn);
+                else
+                    Raise(SignInFailed, new SignInFailedEventArgs(output));
+            },
+            failed =>
+            {
+                var output = new ClientConnectOutput();
+                output.CopyPropertiesFrom(failed);
+                Raise(SignInFailed, new SignInFailedEventArgs(output));
+            });
         }
 
         #region Employers
@@ -91,6 +124,57 @@ namespace Belvovan.BrightPay.Cloud.Client.Async
         {
             lock (_sync)
                 return _employers.Any(e => e.CloudId == cloudId && predicate(e));
+        }
+
+        /// <summary>
+        /// Links the employer's file to the chosen employer of the account or, when none is
+        /// chosen, to a new one.
+        /// </summary>
+        public void ConnectEmployer(string identity, IContext context, CloudEmployer employer)
+        {
+            IEmployerUK uk = context.Employer as IEmployerUK;
+            IEmployerIE ie = context.Employer as IEmployerIE;
+            var input = new ClientConnectToPayrollInput
+            {
+                PayrollName = employer != null ? employer.Name : context.Employer.Name,
+                PayeOfficeNumber = uk?.EmployerPayeOfficeNumber,
+                PayeReference = uk?.EmployerPayeReferenceNumber,
+                EmployerRegistrationNumber = ie?.EmployerRegistrationNumber,
+                DbPath = context.FilePath,
+                CreateIfNotExist = employer == null,
+                JurisdictionCode = CloudContext.JurisdictionCode
+            };
+            Raise(ConnectingEmployer, new CloudClientEventArgs(identity));
+            Run(() =>
+            {
+                ClientConnectToPayrollOutput output = CloudService.ConnectPayroll(input);
+                if (output.Result == CloudResult.Success)
+                    Raise(ConnectedEmployer, new ConnectedEmployerEventArgs(output.CloudPayrollID, identity));
+                else
+                    Raise(ConnectEmployerFailed, new ConnectEmployerFailedEventArgs(output.Result == CloudResult.SubscriptionError, output, identity));
+            },
+            failed => Raise(ConnectEmployerFailed, new ConnectEmployerFailedEventArgs(false, failed, identity)));
+        }
+
+        /// <summary>
+        /// Checks that the employer's file is still linked, on this computer, to its cloud employer.
+        /// A link the service no longer knows is reset.
+        /// </summary>
+        public void ValidateEmployer(string identity, IContext context)
+        {
+            var employer = new CloudEmployer { CloudId = context.Employer.CloudId, Name = context.Employer.Name, State = CloudEmployerState.Validating };
+            var input = new ClientValidatePayrollConnectionInput { CloudPayrollID = employer.CloudId, DbPath = context.FilePath };
+            Raise(ValidatingEmployer, new CloudClientEventArgs(identity));
+            Run(() =>
+            {
+                ValidatePayrollConnectionOutput output = CloudService.ValidatePayrollConnection(input);
+                employer.State = output.Result == CloudResult.Success ? CloudEmployerState.Connected : CloudEmployerState.Error;
+                if (output.Result == CloudResult.Success)
+                    Raise(ValidatedEmployer, new ValidateEmployerEventArgs(identity, employer));
+                else
+                    Raise(ValidateEmployerFailed, new ValidateEmployerFailedEventArgs(output, identity, output.Result == CloudResult.CloudIdentifierMismatch));
+            },
+            failed => Raise(ValidateEmployerFailed, new ValidateEmployerFailedEventArgs(failed, identity, false)));
         }
 
         #endregion
@@ -203,8 +287,10 @@ namespace Belvovan.BrightPay.Cloud.Client.Async
         }
 
         /// <summary>
-        /// Records the times of the backup downloaded under this identity as the employer's last
-        /// upload, since the restored file is the cloud's version.
+        /// Called once the backup downloaded under this identity is written to its file: records
+        /// that file's time as the employer's last uploaded file, since the restored file is the
+        /// cloud's version (copies of the file keep its time), and the backup's date as the last
+        /// upload.
         /// </summary>
         public void SetFileTimeForRestoredBackup(CloudEmployer employer, string identity)
         {
@@ -219,7 +305,7 @@ namespace Belvovan.BrightPay.Cloud.Client.Async
             var status = CloudService.GetPayrollStatusRecord(employer.CloudId);
             if (status == null)
                 return;
-            status.LastUploadFileTimestamp = backup.Date;
+            status.LastUploadFileTimestamp = DateTimeService.CurrentTimeUTC;
             status.LastUploadTimestamp = backup.Date;
             CloudService.UpdatePayrollStatusRecord(status);
         }

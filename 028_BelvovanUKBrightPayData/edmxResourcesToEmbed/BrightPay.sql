@@ -383,9 +383,14 @@ CREATE TABLE [Days] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Date] datetime NOT NULL,
     [EmployeeId] integer NOT NULL,
+    [IsHolidayLeave] bit NOT NULL,
     [IsKeepInTouchDay] bit NOT NULL,
     [IsParentingLeave] bit NOT NULL,
+    [IsSick] bit NOT NULL,
     [IsSspPayDay] bit NOT NULL,
+    [IsUnpaidLeave] bit NOT NULL,
+    [Notes] nvarchar,
+    [NumberOfDays] decimal NOT NULL,
     FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
 );
 CREATE TABLE [Deductions] (

@@ -8,12 +8,12 @@ namespace Belvovan.UK.BrightPay.Data
 {
     /// <summary>
     /// A day of the employee's calendar: what the employee did or was owed on it (annual leave, sickness,
-    /// keep-in-touch days during a parenting leave).
+    /// keep-in-touch days during a parenting leave), as the cloud's leave requests set it (IDay).
     /// </summary>
     [EdmEntityTypeAttribute(NamespaceName = "BrightPayModel", Name = "Day")]
     [Serializable()]
     [DataContractAttribute(IsReference = true)]
-    public partial class Day : EntityObject, IEntity
+    public partial class Day : EntityObject, IEntity, Belvovan.BrightPay.Cloud.Data.IDay
     {
         #region Primitive Properties
 
@@ -141,6 +141,106 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private bool _IsParentingLeave;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsHolidayLeave
+        {
+            get
+            {
+                return _IsHolidayLeave;
+            }
+            set
+            {
+                if (_IsHolidayLeave != value)
+                {
+                    ReportPropertyChanging("IsHolidayLeave");
+                    _IsHolidayLeave = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsHolidayLeave");
+                }
+            }
+        }
+        private bool _IsHolidayLeave;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsUnpaidLeave
+        {
+            get
+            {
+                return _IsUnpaidLeave;
+            }
+            set
+            {
+                if (_IsUnpaidLeave != value)
+                {
+                    ReportPropertyChanging("IsUnpaidLeave");
+                    _IsUnpaidLeave = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsUnpaidLeave");
+                }
+            }
+        }
+        private bool _IsUnpaidLeave;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsSick
+        {
+            get
+            {
+                return _IsSick;
+            }
+            set
+            {
+                if (_IsSick != value)
+                {
+                    ReportPropertyChanging("IsSick");
+                    _IsSick = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsSick");
+                }
+            }
+        }
+        private bool _IsSick;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public decimal NumberOfDays
+        {
+            get
+            {
+                return _NumberOfDays;
+            }
+            set
+            {
+                if (_NumberOfDays != value)
+                {
+                    ReportPropertyChanging("NumberOfDays");
+                    _NumberOfDays = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("NumberOfDays");
+                }
+            }
+        }
+        private decimal _NumberOfDays;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string Notes
+        {
+            get
+            {
+                return _Notes;
+            }
+            set
+            {
+                if (_Notes != value)
+                {
+                    ReportPropertyChanging("Notes");
+                    _Notes = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("Notes");
+                }
+            }
+        }
+        private string _Notes;
 
         #endregion
 

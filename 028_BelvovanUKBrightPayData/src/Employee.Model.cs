@@ -1092,19 +1092,9 @@ namespace Belvovan.UK.BrightPay.Data
             target.Notes = notes;
         }
 
-        IDay IEmployee.GetDay(DateTime date)
-        {
-            throw new NotSupportedException("Days are not in this build of the data model.");
-        }
-
         void IEmployee.RandomisePassword()
         {
             DocumentPassword = System.Guid.NewGuid().ToString("N").Substring(0, 8);
-        }
-
-        void IEmployee.ProcessPadRequest(ClientPadRequestModel padRequest, ClientPadRequestEmployee padEmployee)
-        {
-            throw new NotSupportedException("Payslips are not in this build of the data model.");
         }
 
         #endregion

@@ -193,6 +193,14 @@ namespace Belvovan.BrightPay.Cloud.Client
         ClientQueryAvailableEmployerSlotsOutput QueryAvailableEmployerSlots();
 
         ClientRequestPayrollEditSessionNotificationOutput RequestPayrollEditSessionNotification(ClientRequestPayrollEditSessionNotificationInput input);
+
+        ClientOpenPayrollEditSessionOutput OpenPayrollEditSession(ClientOpenPayrollEditSessionInput input);
+
+        ClientUpdatePayrollEditSessionOutput UpdatePayrollEditSession(ClientUpdatePayrollEditSessionInput input);
+
+        ClientValidatePayrollEditSessionOutput ValidatePayrollEditSession(ClientValidatePayrollEditSessionInput input);
+
+        ClientClosePayrollEditSessionOutput ClosePayrollEditSession(ClientClosePayrollEditSessionInput input);
 	}
 
     /// <summary>

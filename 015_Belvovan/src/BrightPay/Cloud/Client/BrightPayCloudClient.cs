@@ -174,13 +174,16 @@ namespace Belvovan.BrightPay.Cloud.Client
             {
                 var result = this.ProcessRequest(input);
 
-                // An OK response with a zero or unknown ContentLength leaves the output as
-                // default(T), which is null, and that null is returned to the caller.
+                // An OK response with no body is a success with nothing more to report.
                 if (result.Response.StatusCode == HttpStatusCode.OK)
                 {
                     if (result.Response.ContentLength > 0)
                     {
                         output = this.UnpackObjectFromResponse<T>(result.Response);
+                    }
+                    else
+                    {
+                        output = new T() { Result = CloudResult.Success };
                     }
                 }
                 else
@@ -950,6 +953,82 @@ namespace Belvovan.BrightPay.Cloud.Client
             };
 
             output = this.ProcessRequestWithOutput<ClientRequestPayrollEditSessionNotificationOutput>(processInput);
+
+            return output;
+        }
+
+        /// <summary>
+        /// Open an edit session on the payroll, unless another user holds one and it is not forced
+        /// </summary>
+        public ClientOpenPayrollEditSessionOutput OpenPayrollEditSession(ClientOpenPayrollEditSessionInput input)
+        {
+            ClientOpenPayrollEditSessionOutput output = null;
+
+            var processInput = new ProcessRequestInput()
+            {
+                ClientAction = "open-payroll-edit-session",
+                Payload = input,
+                TimeoutSeconds = 60
+            };
+
+            output = this.ProcessRequestWithOutput<ClientOpenPayrollEditSessionOutput>(processInput);
+
+            return output;
+        }
+
+        /// <summary>
+        /// Keep the edit session alive, learning whether it was closed and who is waiting for it
+        /// </summary>
+        public ClientUpdatePayrollEditSessionOutput UpdatePayrollEditSession(ClientUpdatePayrollEditSessionInput input)
+        {
+            ClientUpdatePayrollEditSessionOutput output = null;
+
+            var processInput = new ProcessRequestInput()
+            {
+                ClientAction = "update-payroll-edit-session",
+                Payload = input,
+                TimeoutSeconds = 60
+            };
+
+            output = this.ProcessRequestWithOutput<ClientUpdatePayrollEditSessionOutput>(processInput);
+
+            return output;
+        }
+
+        /// <summary>
+        /// Check that the edit session is still the one open on the payroll
+        /// </summary>
+        public ClientValidatePayrollEditSessionOutput ValidatePayrollEditSession(ClientValidatePayrollEditSessionInput input)
+        {
+            ClientValidatePayrollEditSessionOutput output = null;
+
+            var processInput = new ProcessRequestInput()
+            {
+                ClientAction = "validate-payroll-edit-session",
+                Payload = input,
+                TimeoutSeconds = 60
+            };
+
+            output = this.ProcessRequestWithOutput<ClientValidatePayrollEditSessionOutput>(processInput);
+
+            return output;
+        }
+
+        /// <summary>
+        /// Close the edit session, so that another user may open one
+        /// </summary>
+        public ClientClosePayrollEditSessionOutput ClosePayrollEditSession(ClientClosePayrollEditSessionInput input)
+        {
+            ClientClosePayrollEditSessionOutput output = null;
+
+            var processInput = new ProcessRequestInput()
+            {
+                ClientAction = "close-payroll-edit-session",
+                Payload = input,
+                TimeoutSeconds = 60
+            };
+
+            output = this.ProcessRequestWithOutput<ClientClosePayrollEditSessionOutput>(processInput);
 
             return output;
         }

@@ -283,6 +283,125 @@ namespace Belvovan.BrightPay.Cloud.Client
             return output;
         }
 
+        /// <summary>
+        /// The session opened is kept in the session file (EditSessionData), which the later session
+        /// calls and the automatic synchronisation read.
+        /// </summary>
+        public static ClientOpenPayrollEditSessionOutput OpenPayrollEditSession(ClientOpenPayrollEditSessionInput input)
+        {
+            ClientOpenPayrollEditSessionOutput output = null;
+            try
+            {
+                CloudApplicationInfo appInfo = CloudApplicationInfo.Load();
+                if (appInfo == null)
+                    return new ClientOpenPayrollEditSessionOutput { Result = CloudResult.ApplicationNotRegistered };
+                CloudClientConfiguration config = GetConfigurationFromCloudInfo(appInfo, CloudPayrollInfo.Load(input.CloudPayrollID));
+                IBrightPayCloudClient client = CloudClientFactory.CreateClient(config);
+                output = client.OpenPayrollEditSession(input);
+                if (output.Result == CloudResult.Success)
+                {
+                    EditSessionData.SaveEditSession(new EditSessionData
+                    {
+                        SessionID = output.CurrentSessionInfo.SessionID,
+                        CloudPayrollID = input.CloudPayrollID,
+                        StartTime = DateTimeService.CurrentTimeUTC,
+                        LastModifiedTime = DateTimeService.NullDate,
+                        VersionID = output.CurrentVersionInfo?.VersionID,
+                        State = PayrollEditSessionStateEnum.Valid
+                    });
+                }
+            }
+            catch (Exception ex)
+            {
+                output = HandleException<ClientOpenPayrollEditSessionOutput>(ex, input.CloudPayrollID, input, "Error calling CloudService.OpenPayrollEditSession");
+            }
+            return output;
+        }
+
+        /// <summary>
+        /// A session another user has closed (by opening their own) is marked so in the session file,
+        /// with that user's session, and automatic synchronisation stops.
+        /// </summary>
+        public static ClientUpdatePayrollEditSessionOutput UpdatePayrollEditSession(ClientUpdatePayrollEditSessionInput input)
+        {
+            ClientUpdatePayrollEditSessionOutput output = null;
+            try
+            {
+                CloudApplicationInfo appInfo = CloudApplicationInfo.Load();
+                if (appInfo == null)
+                    return new ClientUpdatePayrollEditSessionOutput { Result = CloudResult.ApplicationNotRegistered };
+                CloudClientConfiguration config = GetConfigurationFromCloudInfo(appInfo, CloudPayrollInfo.Load(input.CloudPayrollID));
+                IBrightPayCloudClient client = CloudClientFactory.CreateClient(config);
+                output = client.UpdatePayrollEditSession(input);
+                if (output.Result == CloudResult.PayrollEditSessionClosed)
+                {
+                    MarkEditSessionClosed(input.CloudPayrollID, output.CurrentSessionInfo);
+                }
+            }
+            catch (Exception ex)
+            {
+                output = HandleException<ClientUpdatePayrollEditSessionOutput>(ex, input.CloudPayrollID, input, "Error calling CloudService.UpdatePayrollEditSession");
+            }
+            return output;
+        }
+
+        public static ClientValidatePayrollEditSessionOutput ValidatePayrollEditSession(ClientValidatePayrollEditSessionInput input)
+        {
+            ClientValidatePayrollEditSessionOutput output = null;
+            try
+            {
+                CloudApplicationInfo appInfo = CloudApplicationInfo.Load();
+                if (appInfo == null)
+                    return new ClientValidatePayrollEditSessionOutput { Result = CloudResult.ApplicationNotRegistered };
+                CloudClientConfiguration config = GetConfigurationFromCloudInfo(appInfo, CloudPayrollInfo.Load(input.CloudPayrollID));
+                IBrightPayCloudClient client = CloudClientFactory.CreateClient(config);
+                output = client.ValidatePayrollEditSession(input);
+            }
+            catch (Exception ex)
+            {
+                output = HandleException<ClientValidatePayrollEditSessionOutput>(ex, input.CloudPayrollID, input, "Error calling CloudService.ValidatePayrollEditSession");
+            }
+            return output;
+        }
+
+        /// <summary>
+        /// The session file goes with the session, except where another user closed the session
+        /// meanwhile: it then stays, marked closed, so that the next open tells of it.
+        /// </summary>
+        public static ClientClosePayrollEditSessionOutput ClosePayrollEditSession(ClientClosePayrollEditSessionInput input)
+        {
+            ClientClosePayrollEditSessionOutput output = null;
+            try
+            {
+                CloudApplicationInfo appInfo = CloudApplicationInfo.Load();
+                if (appInfo == null)
+                    return new ClientClosePayrollEditSessionOutput { Result = CloudResult.ApplicationNotRegistered };
+                CloudClientConfiguration config = GetConfigurationFromCloudInfo(appInfo, CloudPayrollInfo.Load(input.CloudPayrollID));
+                IBrightPayCloudClient client = CloudClientFactory.CreateClient(config);
+                output = client.ClosePayrollEditSession(input);
+            }
+            catch (Exception ex)
+            {
+                output = HandleException<ClientClosePayrollEditSessionOutput>(ex, input.CloudPayrollID, input, "Error calling CloudService.ClosePayrollEditSession");
+            }
+            if (output.Result == CloudResult.PayrollEditSessionClosed)
+                MarkEditSessionClosed(input.CloudPayrollID, output.CurrentSessionInfo);
+            else
+                EditSessionData.DeleteEditSession(input.CloudPayrollID);
+            return output;
+        }
+
+        private static void MarkEditSessionClosed(string sCloudPayrollID, PayrollEditSessionInfo otherSessionInfo)
+        {
+            EditSessionData session = EditSessionData.LoadEditSession(sCloudPayrollID);
+            if (session != null)
+            {
+                session.State = PayrollEditSessionStateEnum.SessionForciblyClosed;
+                session.OtherSessionInfo = otherSessionInfo;
+                EditSessionData.SaveEditSession(session);
+            }
+        }
+
         public static ClientDownloadPayrollOutput DownloadPayroll(ClientDownloadPayrollInput input)
         {
             ClientDownloadPayrollOutput output = null;

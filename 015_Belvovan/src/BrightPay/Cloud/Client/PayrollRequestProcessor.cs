@@ -418,7 +418,7 @@ namespace Belvovan.BrightPay.Cloud.Client
     private bool ReadyToUpload()
     {
       PayrollStatus status = CloudDBContext.GetPayrollStatus(cloudPayrollInfo.CloudPayrollID);
-      DateTime fileDate = FileService.GetLastModifiedUtc(cloudPayrollInfo.CloudPayrollID);
+      DateTime fileDate = FileService.GetLastModifiedUtc(cloudPayrollInfo.DbPath);
       DateTime statusDate = status.LastUploadFileTimestamp;
       // Uploads only when the file changed after the last recorded upload and the upload period
       // has passed since then. For example, with a 15 minute period and a recorded upload at

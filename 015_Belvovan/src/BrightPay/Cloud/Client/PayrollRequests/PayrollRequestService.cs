@@ -259,7 +259,7 @@ namespace Belvovan.BrightPay.Cloud.Client.PayrollRequests
             {
                 iDownloadLoopCount++;
                 processor = new PayrollRequestProcessor();
-				processor.SetProperties (cloudPayrollInfo, bIsRunningInBrightPay: true);
+				processor.SetProperties (cloudPayrollInfo);
 
 				// Retrieve the sequence number for the most recently downloaded request
 				long sequence = GetCurrentPendingRequestSequence (cloudPayrollInfo.CloudPayrollID);
@@ -332,7 +332,7 @@ namespace Belvovan.BrightPay.Cloud.Client.PayrollRequests
             if (payrollInfo != null)
             {
                 PayrollRequestProcessor processor = new PayrollRequestProcessor();
-				processor.SetProperties (payrollInfo, bIsRunningInBrightPay: true);
+				processor.SetProperties (payrollInfo);
 
 				// The requests are removed from the queue before they are processed, so if
 				// processing throws they are not queued again.
