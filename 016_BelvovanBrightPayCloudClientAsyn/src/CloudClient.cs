@@ -118,6 +118,18 @@ namespace Belvovan.BrightPay.Cloud.Client.Async
         }
 
         /// <summary>
+        /// The employers of the signed in account, as last retrieved.
+        /// </summary>
+        public List<CloudEmployer> Employers
+        {
+            get
+            {
+                lock (_sync)
+                    return _employers.ToList();
+            }
+        }
+
+        /// <summary>
         /// Whether the last retrieved employers hold this cloud id with an employer matching the predicate.
         /// </summary>
         public bool HasEmployer(string cloudId, Func<CloudEmployer, bool> predicate)
