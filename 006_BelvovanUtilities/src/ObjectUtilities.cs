@@ -8,6 +8,14 @@ namespace Belvovan.Utilities
 	/// </summary>
 	public static class ObjectUtilities
 	{
+		/// <summary>
+		/// The object itself when it passes the test, otherwise null.
+		/// </summary>
+		public static T UseIf<T>(this T obj, Func<T, bool> predicate) where T : class
+		{
+			return obj != null && predicate(obj) ? obj : null;
+		}
+
 		public static bool IsEqual(object a, object b)
 		{
 			if (a == null || b == null) return a == null && b == null;

@@ -20,5 +20,13 @@ namespace Belvovan.Utilities
         {
             return FileUtilities.RemoveInvalidFilenameCharacters(filename, replacement);
         }
+
+        /// <summary>
+        /// Reads a date (and time) written in the invariant culture, taken as UTC; false when the text is none.
+        /// </summary>
+        public static bool TryUtcParse(this string s, out System.DateTime result)
+        {
+            return System.DateTime.TryParse(s, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AdjustToUniversal | System.Globalization.DateTimeStyles.AssumeUniversal, out result);
+        }
     }
 }

@@ -180,8 +180,24 @@ CREATE TABLE [AeAccountFieldValues] (
 );
 CREATE TABLE [AeContributions] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AeContributionsSubmissionId] integer,
     [AeQualifyingSchemeId] integer,
+    [IsCisError] bit NOT NULL,
+    [SubmissionDate] datetime,
+    [SubmissionStatus] int NOT NULL,
+    FOREIGN KEY ([AeContributionsSubmissionId]) REFERENCES [AeContributionsSubmissions] ([Id]),
     FOREIGN KEY ([AeQualifyingSchemeId]) REFERENCES [AeQualifyingSchemes] ([Id])
+);
+CREATE TABLE [AeContributionsSubmissions] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AeAccountId] integer NOT NULL,
+    [Attributes] nvarchar,
+    [PeriodId] integer,
+    [Status] int NOT NULL,
+    [TaxPeriodNumber] int,
+    [TaxPeriodTypeId] int,
+    FOREIGN KEY ([AeAccountId]) REFERENCES [AeAccounts] ([Id]),
+    FOREIGN KEY ([PeriodId]) REFERENCES [Periods] ([Id])
 );
 CREATE TABLE [AeEnrolments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -263,6 +279,23 @@ CREATE TABLE [AeQualifyingSchemeDeductionDepartmentAssociations] (
     PRIMARY KEY ([AeQualifyingSchemeDeductionId], [DepartmentId]),
     FOREIGN KEY ([AeQualifyingSchemeDeductionId]) REFERENCES [AeQualifyingSchemeDeductions] ([Id]),
     FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id])
+);
+CREATE TABLE [AeWebServiceMessages] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AeWebServiceThreadId] integer NOT NULL,
+    [Attributes] nvarchar,
+    [Content] nvarchar,
+    [Date] datetime NOT NULL,
+    FOREIGN KEY ([AeWebServiceThreadId]) REFERENCES [AeWebServiceThreads] ([Id])
+);
+CREATE TABLE [AeWebServiceThreads] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AeAccountId] integer,
+    [AeContributionsSubmissionId] integer,
+    [IsComplete] bit NOT NULL,
+    [Type] int NOT NULL,
+    FOREIGN KEY ([AeAccountId]) REFERENCES [AeAccounts] ([Id]),
+    FOREIGN KEY ([AeContributionsSubmissionId]) REFERENCES [AeContributionsSubmissions] ([Id])
 );
 CREATE TABLE [AttachmentOrders] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -481,6 +514,7 @@ CREATE TABLE [Employees] (
     [EmploymentArrangements] nvarchar,
     [FlexibleDrawdownNonTaxablePayment] decimal NOT NULL,
     [FlexibleDrawdownTaxablePayment] decimal NOT NULL,
+    [ForeignCountry] nvarchar,
     [FpsPaymentFrequency] nvarchar,
     [FpsPayrollId] nvarchar,
     [FpsPayrollIdChange] int NOT NULL,
@@ -489,6 +523,7 @@ CREATE TABLE [Employees] (
     [HourlyRate] decimal NOT NULL,
     [HoursWorkedStatus] int NOT NULL,
     [ImportedPayslipData] nvarchar,
+    [IsDeceased] bit NOT NULL,
     [IsDirectorDuringYear] bit NOT NULL,
     [IsFlexibleDrawdown] bit NOT NULL,
     [IsFlexiblyAccessingPensionRights] bit NOT NULL,

@@ -248,6 +248,44 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
 
+        [XmlIgnore]
+        [SoapIgnore]
+        [DataMemberAttribute()]
+        [EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "AeAccountAeContributionsSubmission", "AeContributionsSubmission")]
+        public EntityCollection<AeContributionsSubmission> ContributionsSubmissions
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<AeContributionsSubmission>("BrightPayModel.AeAccountAeContributionsSubmission", "AeContributionsSubmission");
+            }
+            set
+            {
+                if (value != null)
+                {
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedCollection<AeContributionsSubmission>("BrightPayModel.AeAccountAeContributionsSubmission", "AeContributionsSubmission", value);
+                }
+            }
+        }
+
+        [XmlIgnore]
+        [SoapIgnore]
+        [DataMemberAttribute()]
+        [EdmRelationshipNavigationPropertyAttribute("BrightPayModel", "AeAccountAeWebServiceThread", "AeWebServiceThread")]
+        public EntityCollection<AeWebServiceThread> WebServiceThreads
+        {
+            get
+            {
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<AeWebServiceThread>("BrightPayModel.AeAccountAeWebServiceThread", "AeWebServiceThread");
+            }
+            set
+            {
+                if (value != null)
+                {
+                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedCollection<AeWebServiceThread>("BrightPayModel.AeAccountAeWebServiceThread", "AeWebServiceThread", value);
+                }
+            }
+        }
+
         #endregion
     }
 }

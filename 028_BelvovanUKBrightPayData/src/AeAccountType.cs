@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 namespace Belvovan.UK.BrightPay.Data
 {
     /// <summary>
-    /// The auto enrolment pension provider an account is held with (the members callers name).
+    /// The auto enrolment pension provider an account is held with (the members callers name, and one for each provider whose file or web service the code writes).
     /// </summary>
     [EdmEnumType(NamespaceName = "BrightPayModel", Name = "AeAccountType")]
     [DataContract]
@@ -18,6 +18,38 @@ namespace Belvovan.UK.BrightPay.Data
         [EnumMember]
         [Description("Smart Pension")]
         AeEmployment = 1,
+
+        [EnumMember]
+        [Description("NOW: Pensions")]
+        NowPensions = 2,
+
+        [EnumMember]
+        [Description("The People's Pension")]
+        PeoplesPension = 3,
+
+        [EnumMember]
+        [Description("Legal & General")]
+        LegalAndGeneral = 4,
+
+        [EnumMember]
+        [Description("Royal London")]
+        RoyalLondon = 5,
+
+        [EnumMember]
+        [Description("Options")]
+        Options = 6,
+
+        [EnumMember]
+        [Description("Penfold")]
+        Penfold = 7,
+
+        [EnumMember]
+        [Description("Salvus")]
+        Salvus = 8,
+
+        [EnumMember]
+        [Description("Aviva")]
+        Aviva = 9,
     }
 
     /// <summary>

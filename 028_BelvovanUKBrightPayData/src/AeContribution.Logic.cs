@@ -14,5 +14,20 @@ namespace Belvovan.UK.BrightPay.Data
 
             context.DeleteObject(this);
         }
+
+        public Employee Employee => System.Linq.Enumerable.FirstOrDefault(Payslips)?.Employee;
+
+        public void MarkSubmissionAsSent()
+        {
+            SubmissionStatus = AeSubmissionStatus.Sent;
+            SubmissionDate = System.DateTime.Today;
+            IsCisError = false;
+        }
+
+        public void UnmarkSubmissionAsSent()
+        {
+            SubmissionStatus = AeSubmissionStatus.NotSent;
+            SubmissionDate = null;
+        }
     }
 }

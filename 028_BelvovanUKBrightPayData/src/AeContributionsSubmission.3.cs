@@ -255,7 +255,7 @@ namespace Belvovan.UK.BrightPay.Data
             // Every template other than Assessment uses the secure upload layout.
             switch (settings.Template)
             {
-                case Salvus.SalvusContributionsSubmissionSettings.SalvusTemplate.Assessment:
+                case Salvus.SalvusCsvTemplate.Assessment:
                     WriteSalvusCsvHeaderRecordAssessment(sb);
                     foreach (var payslip in payslips)
                     {

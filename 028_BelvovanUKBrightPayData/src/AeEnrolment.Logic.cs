@@ -14,5 +14,38 @@ namespace Belvovan.UK.BrightPay.Data
 
             context.DeleteObject(this);
         }
+
+        /// <summary>
+        /// The date the worker became a member of the scheme: enrolled, opted in or joined.
+        /// </summary>
+        public System.DateTime? MembershipDate => EnrolmentDate ?? OptInDate ?? JoinDate;
+
+        /// <summary>
+        /// The status the enrolment gave before any opt-out: Enrolled, OptedIn or Joined.
+        /// </summary>
+        public AeStatus? GetOriginalAeStatus()
+        {
+            return EnrolmentDate != null ? AeStatus.Enrolled : OptInDate != null ? AeStatus.OptedIn : JoinDate != null ? (AeStatus?)AeStatus.Joined : null;
+        }
+
+        /// <summary>
+        /// The first closed payslip made under the enrolment that carries a contribution to its scheme.
+        /// </summary>
+        public Payslip GetFirstMembershipPayslip()
+        {
+            return System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OrderBy(Payslips, e => e.Period.EndDate), e => !e.IsOpen && System.Linq.Enumerable.Any(e.AeQualifyingSchemeDeductions, f => f.Scheme == Scheme));
+        }
+
+        public void MarkSubmissionAsSent()
+        {
+            SubmissionStatus = AeSubmissionStatus.Sent;
+            SubmissionDate = System.DateTime.Today;
+        }
+
+        public void UnmarkSubmissionAsSent()
+        {
+            SubmissionStatus = AeSubmissionStatus.NotSent;
+            SubmissionDate = null;
+        }
     }
 }

@@ -99,6 +99,32 @@ namespace Belvovan.UK.BrightPay.Data
             EmployerAdditionalVoluntaryContributionAmount = IsAdditionalVoluntaryContributionEnabled ? GetAmount(EmployerAdditionalVoluntaryContributionType, EmployerAdditionalVoluntaryContribution, EmployerQualifyingEarnings) : decimal.Zero;
         }
 
+        // The totals add the additional voluntary contributions to the regular ones.
+
+        public decimal TotalEmployeeContributionAmount => EmployeeContributionAmount + EmployeeAdditionalVoluntaryContributionAmount;
+
+        public decimal TotalEmployerContributionAmount => EmployerContributionAmount + EmployerAdditionalVoluntaryContributionAmount;
+
+        public decimal TotalContributionAmount => TotalEmployeeContributionAmount + TotalEmployerContributionAmount;
+
+        /// <summary>
+        /// The employee's contribution as a percentage of the qualifying earnings (0 without earnings).
+        /// </summary>
+        public decimal GetActualEmployeeContributionPercentage()
+        {
+            return QualifyingEarnings == decimal.Zero ? decimal.Zero : EmployeeContributionAmount * 100M / QualifyingEarnings;
+        }
+
+        /// <summary>
+        /// The employer's contribution, with its additional voluntary contribution when asked, as a percentage of the
+        /// employer's qualifying earnings (0 without earnings).
+        /// </summary>
+        public decimal GetActualEmployerContributionPercentage(bool isAdditionalVoluntaryContributionIncluded = false)
+        {
+            decimal amount = isAdditionalVoluntaryContributionIncluded ? TotalEmployerContributionAmount : EmployerContributionAmount;
+            return EmployerQualifyingEarnings == decimal.Zero ? decimal.Zero : amount * 100M / EmployerQualifyingEarnings;
+        }
+
         private static decimal GetAmount(ContributionType type, decimal contribution, decimal earnings)
         {
             return type == ContributionType.Percentage ? Math.Round(earnings * contribution / 100M, 2, MidpointRounding.AwayFromZero) : contribution;

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;
+using System.Threading.Tasks;
 
 namespace Belvovan.UK.BrightPay.Data
 {
@@ -34,7 +35,7 @@ namespace Belvovan.UK.BrightPay.Data
         /// Executes the job to send an event web service request.
         /// </summary>
         /// <param name="context">The job execution context.</param>
-        public void Execute(IJobExecutionContext context)
+        public Task Execute(IJobExecutionContext context)
         {
             // The handler reads this field to find the scheduler entry to clear, so it must be set
             // before the request is sent.
@@ -56,6 +57,7 @@ namespace Belvovan.UK.BrightPay.Data
                 // Unsubscribe to response/error events
                 request.ResponseReceived -= Request_ResponseReceived;
             }
+            return Task.CompletedTask;
         }
 
         /// <summary>

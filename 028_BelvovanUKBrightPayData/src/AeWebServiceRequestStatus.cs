@@ -6,12 +6,15 @@ namespace Belvovan.UK.BrightPay.Data
     /// </summary>
     public enum AeWebServiceRequestStatus
     {
-        Idle = 0,
-        Sending = 1,
-        Failure = 2,
-        Unauthorised = 3,
+        Unknown = 0,
+        Sent = 1,
+        Failed = 2,
+        Unauthorized = 3,
         Polling = 4,
         Rejected = 5,
         Accepted = 6,
+        Acknowledged = 7,
+        Success = 8,
+        Exception = 9,
     }
 }

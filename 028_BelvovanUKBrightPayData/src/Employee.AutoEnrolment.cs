@@ -70,5 +70,47 @@ namespace Belvovan.UK.BrightPay.Data
                 }
             }
         }
+
+        // The country of an address outside the UK, and whether the employee has died: the pension providers' files report both.
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string ForeignCountry
+        {
+            get
+            {
+                return _ForeignCountry;
+            }
+            set
+            {
+                if (_ForeignCountry != value)
+                {
+                    ReportPropertyChanging("ForeignCountry");
+                    _ForeignCountry = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("ForeignCountry");
+                }
+            }
+        }
+        private string _ForeignCountry;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsDeceased
+        {
+            get
+            {
+                return _IsDeceased;
+            }
+            set
+            {
+                if (_IsDeceased != value)
+                {
+                    ReportPropertyChanging("IsDeceased");
+                    _IsDeceased = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsDeceased");
+                }
+            }
+        }
+        private bool _IsDeceased;
     }
 }

@@ -7,12 +7,14 @@ namespace Belvovan.UK.BrightPay.Data
     /// A tax week or tax month of the payroll year (CIS payments and returns run on these).
     /// EndDate is inclusive: the last day in the period.
     /// </summary>
-    public abstract class TaxPeriod
+    public abstract class TaxPeriod : IPeriod
     {
         public TaxPeriodType Type { get; protected set; }
         public int Number { get; protected set; }
         public DateTime StartDate { get; protected set; }
         public DateTime EndDate { get; protected set; }
+
+        IPeriodType IPeriod.Type => Type;
 
         /// <summary>
         /// Whether closed subcontractor payslips, weekly or monthly, fall in the period.
@@ -33,7 +35,7 @@ namespace Belvovan.UK.BrightPay.Data
     /// <summary>
     /// Holds a tax period type's id and name.
     /// </summary>
-    public class TaxPeriodType
+    public class TaxPeriodType : IPeriodType
     {
         public TaxPeriodTypeId Id { get; set; }
         public string Name { get; set; }

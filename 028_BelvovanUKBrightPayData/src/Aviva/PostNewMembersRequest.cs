@@ -89,7 +89,7 @@ namespace Belvovan.UK.BrightPay.Data.Aviva
     { }
 
     public PostNewMembersRequest(AeAccount account, IEnumerable<AeEnrolment> enrolments)
-      : base(account, AvivaMessageType.NewMembers, "https://www2.wsg.qs.aviva.co.uk/sper/wsg/v1/pensionBusinessProcesses/newMembers")
+      : base(account, AvivaMessageType.NewMembers, BaseUrl + "/pensionBusinessProcesses/newMembers")
     {
       // Set before the body is built, so the getter uses this list and never parses Content.
       Enrolments = enrolments.ToList();

@@ -23,6 +23,13 @@ namespace Belvovan.UK.BrightPay.Data.Nest
         /// Local entity is not stored remotely - delete from local store
         /// </summary>
         DeleteLocal,
-
+        /// <summary>
+        /// The name the setup screen gives CreateLocalFromRemote: the remote group is made in the local store
+        /// </summary>
+        RemoteUpdateLocal = CreateLocalFromRemote,
+        /// <summary>
+        /// The name the setup screen gives DeleteLocal: the local group is deleted
+        /// </summary>
+        LocalDeleteGroup = DeleteLocal,
     }
 }

@@ -22,6 +22,11 @@ namespace Belvovan.UK.BrightPay.Data.Tpr
         public static string ApiKey { get; set; }
 
         /// <summary>
+        ///   The staging date lookup by PAYE reference (setting "Tpr.Url"); the PAYE district and code follow it.
+        /// </summary>
+        public static string Url { get; set; } = System.Configuration.ConfigurationManager.AppSettings["Tpr.Url"] ?? "https://api.thepensionsregulator.gov.uk/stagingdate/payereference";
+
+        /// <summary>
         ///   Occurs when the request errors.
         /// </summary>
         public event EventHandler<ItemEventArgs<string>> Error;
@@ -81,14 +86,14 @@ namespace Belvovan.UK.BrightPay.Data.Tpr
                 // Use TLS1.2
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
-                var url = string.Format("https://api.thepensionsregulator.gov.uk/stagingdate/payereference/{0}/{1}", PayeDistrict, PayeCode);
+                var url = string.Format("{0}/{1}/{2}", Url, PayeDistrict, PayeCode);
 
                 // Create the web request
                 var webRequest = (HttpWebRequest) WebRequest.Create(url);
                 webRequest.Method = "GET";
                 // The host header must match the host in the address built above; change both
                 // together.
-                webRequest.Host = "api.thepensionsregulator.gov.uk";
+                webRequest.Host = new Uri(url).Authority;
 
                 webRequest.Headers["Ocp-Apim-Subscription-Key"] = ApiKey;
 
@@ -98,10 +103,10 @@ namespace Belvovan.UK.BrightPay.Data.Tpr
                 {
                     switch (WebRequestSettings.ProxyType)
                     {
-                        case ProxyType.Default:
+                        case ProxyType.NoProxy:
                             webRequest.Proxy = null;
                             break;
-                        case ProxyType.Manual:
+                        case ProxyType.ManualProxy:
                             try
                             {
                                 webRequest.Proxy = new WebProxy(WebRequestSettings.ProxyAddress, WebRequestSettings.ProxyPort.Value);

@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using Belvovan.Utilities;
+
+namespace Belvovan.UK.BrightPay.Data.ScottishWidows
+{
+    /// <summary>
+    /// The CSV template a contributions submission is made with, kept in the submission's attributes.
+    /// </summary>
+    public class ScottishWidowsContributionsSubmissionSettings
+    {
+        public ScottishWidowsContributionsSubmissionSettings(AeContributionsSubmission submission)
+        {
+            Template = (ScottishWidowsCsvTemplate)System.Convert.ToInt32(submission.GetAttribute("Template") ?? 0);
+        }
+
+        public ScottishWidowsCsvTemplate Template { get; set; }
+
+        public void Apply(AeContributionsSubmission submission)
+        {
+            submission.SetAttributes(new Dictionary<string, object> { { "Template", Template } });
+        }
+    }
+}
