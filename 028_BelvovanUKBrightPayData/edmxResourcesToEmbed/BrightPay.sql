@@ -669,6 +669,7 @@ CREATE TABLE [Employers] (
     [AeDuty] int NOT NULL,
     [AeIsCanOptInLetterFlagEnabled] bit NOT NULL,
     [AeIsEnrolmentLetterFlagEnabled] bit NOT NULL,
+    [AeIsExempt] bit NOT NULL,
     [AeIsPostponementLetterFlagEnabled] bit NOT NULL,
     [AeLetterDateDisplay] int NOT NULL,
     [AeLetterEmployerLogoDisplay] int,

@@ -77,12 +77,12 @@ namespace Belvovan.UK.BrightPay.Data
         }
 
         /// <summary>
-        /// Stops waiting for the provider: the latest enrolment exchange (or, when all, every one) is closed and its
+        /// Stops waiting for the provider: the latest enrolment exchange (the last made) (or, when all, every one) is closed and its
         /// enrolments can be sent again.
         /// </summary>
         public void ResetEnrolmentRequest(bool all)
         {
-            foreach (AeWebServiceThread thread in WebServiceThreads.Where(e => e.Type == AeWebServiceThreadType.EnrolmentSubmission).OrderByDescending(e => e.Id).Take(all ? int.MaxValue : 1).ToList())
+            foreach (AeWebServiceThread thread in WebServiceThreads.Where(e => e.Type == AeWebServiceThreadType.EnrolmentSubmission).Reverse().Take(all ? int.MaxValue : 1).ToList())
             {
                 thread.Reset();
             }

@@ -146,7 +146,7 @@ namespace Belvovan.UK.BrightPay.Data
         /// </summary>
         public void ResetContributionsRequest(bool complete)
         {
-            foreach (AeWebServiceThread thread in WebServiceThreads.OrderByDescending(e => e.Id).Take(complete ? int.MaxValue : 1).ToList())
+            foreach (AeWebServiceThread thread in WebServiceThreads.Reverse().Take(complete ? int.MaxValue : 1).ToList())
             {
                 thread.Reset();
             }

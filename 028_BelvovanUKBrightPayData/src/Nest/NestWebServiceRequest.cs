@@ -34,7 +34,7 @@ namespace Belvovan.UK.BrightPay.Data.Nest
         /// </summary>
         public static GetCurrentSetupDetailsRequest GetCurrentSetupDetailsRequest(AeAccount account)
         {
-            return account.WebServiceThreads.Where(e => e.Type == AeWebServiceThreadType.GetCurrentSetupDetails).OrderByDescending(e => e.Id).Select(e => e.StartRequest).OfType<GetCurrentSetupDetailsRequest>().FirstOrDefault();
+            return account.WebServiceThreads.Where(e => e.Type == AeWebServiceThreadType.GetCurrentSetupDetails).Select(e => e.StartRequest).OfType<GetCurrentSetupDetailsRequest>().LastOrDefault();
         }
 
         /// <summary>
