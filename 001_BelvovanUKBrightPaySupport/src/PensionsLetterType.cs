@@ -8,6 +8,7 @@ namespace Belvovan.UK.BrightPay.Support {
     AeEnrolledLetter,
     AeCanEnrolLetter,
     AePostponedLetter,
-    AeRateIncreaseLetter
+    AeRateIncreaseLetter,
+    RightToOptInOrJoin
   }
 }
