@@ -19,7 +19,8 @@ namespace Belvovan.IE.BrightPay.UI
 {
     /// <summary>
     /// The program's window. Without an employer file it lists the recently opened files; with
-    /// one it holds the file's Entities and hosts its screens in <see cref="MainControl"/>. The
+    /// one it holds the file's Entities and hosts its screens (UI.MainControl) in
+    /// <see cref="MainControl"/>. The
     /// file is marked in use (a ".lock" file beside it) while it is open, and the document
     /// windows opened from it close with it.
     /// </summary>
@@ -62,10 +63,14 @@ namespace Belvovan.IE.BrightPay.UI
             else
             {
                 File.WriteAllText(GetLockFilePath(filePath), GetUserDescription());
+                MainControl.Content = new UI.MainControl();
             }
 
             Content = MainControl;
             Closed += MainWindow_Closed;
+
+            // Run by the submission dialogs when no ROS certificate is set up.
+            CommandBindings.Add(new System.Windows.Input.CommandBinding(Commands.Certificates, (s, a) => new CertificateHandshakeDialog { Owner = this }.ShowDialog()));
         }
 
         private void MainWindow_Closed(object sender, EventArgs args)
