@@ -36,6 +36,14 @@ namespace Belvovan.UK.BrightPay.Data
             return System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OrderBy(Payslips, e => e.Period.EndDate), e => !e.IsOpen && System.Linq.Enumerable.Any(e.AeQualifyingSchemeDeductions, f => f.Scheme == Scheme));
         }
 
+        // The contributions on the payslips made under the enrolment.
+
+        public decimal EmployeeContributionAmount => System.Linq.Enumerable.Sum(Payslips, e => System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where(e.AeQualifyingSchemeDeductions, f => f.Scheme == Scheme), f => f.TotalEmployeeContributionAmount));
+
+        public decimal EmployerContributionAmount => System.Linq.Enumerable.Sum(Payslips, e => System.Linq.Enumerable.Sum(System.Linq.Enumerable.Where(e.AeQualifyingSchemeDeductions, f => f.Scheme == Scheme), f => f.TotalEmployerContributionAmount));
+
+        public decimal TotalContributionAmount => EmployeeContributionAmount + EmployerContributionAmount;
+
         public void MarkSubmissionAsSent()
         {
             SubmissionStatus = AeSubmissionStatus.Sent;
