@@ -138,6 +138,7 @@ CREATE TABLE [AdditionTypes] (
     [CalculationMethod] int NOT NULL,
     [Guid] nvarchar NOT NULL,
     [ImportedId] integer,
+    [IsAvailableToSubcontractors] bit NOT NULL,
     [IsCisDeductionDeducted] bit NOT NULL,
     [IsContributesToMinimumWageGross] bit NOT NULL,
     [IsEmployeePensionDeducted] bit NOT NULL,
@@ -180,8 +181,24 @@ CREATE TABLE [AeAccountFieldValues] (
 );
 CREATE TABLE [AeContributions] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AeContributionsSubmissionId] integer,
     [AeQualifyingSchemeId] integer,
+    [IsCisError] bit NOT NULL,
+    [SubmissionDate] datetime,
+    [SubmissionStatus] int NOT NULL,
+    FOREIGN KEY ([AeContributionsSubmissionId]) REFERENCES [AeContributionsSubmissions] ([Id]),
     FOREIGN KEY ([AeQualifyingSchemeId]) REFERENCES [AeQualifyingSchemes] ([Id])
+);
+CREATE TABLE [AeContributionsSubmissions] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AeAccountId] integer NOT NULL,
+    [Attributes] nvarchar,
+    [PeriodId] integer,
+    [Status] int NOT NULL,
+    [TaxPeriodNumber] int,
+    [TaxPeriodTypeId] int,
+    FOREIGN KEY ([AeAccountId]) REFERENCES [AeAccounts] ([Id]),
+    FOREIGN KEY ([PeriodId]) REFERENCES [Periods] ([Id])
 );
 CREATE TABLE [AeEnrolments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -263,6 +280,23 @@ CREATE TABLE [AeQualifyingSchemeDeductionDepartmentAssociations] (
     PRIMARY KEY ([AeQualifyingSchemeDeductionId], [DepartmentId]),
     FOREIGN KEY ([AeQualifyingSchemeDeductionId]) REFERENCES [AeQualifyingSchemeDeductions] ([Id]),
     FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id])
+);
+CREATE TABLE [AeWebServiceMessages] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AeWebServiceThreadId] integer NOT NULL,
+    [Attributes] nvarchar,
+    [Content] nvarchar,
+    [Date] datetime NOT NULL,
+    FOREIGN KEY ([AeWebServiceThreadId]) REFERENCES [AeWebServiceThreads] ([Id])
+);
+CREATE TABLE [AeWebServiceThreads] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AeAccountId] integer,
+    [AeContributionsSubmissionId] integer,
+    [IsComplete] bit NOT NULL,
+    [Type] int NOT NULL,
+    FOREIGN KEY ([AeAccountId]) REFERENCES [AeAccounts] ([Id]),
+    FOREIGN KEY ([AeContributionsSubmissionId]) REFERENCES [AeContributionsSubmissions] ([Id])
 );
 CREATE TABLE [AttachmentOrders] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -346,13 +380,30 @@ CREATE TABLE [BenefitProperties] (
 CREATE TABLE [DailyPayments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Amount] decimal NOT NULL,
+    [CustomDescription] nvarchar,
+    [CustomIsOvertime] bit,
+    [CustomRate] decimal,
+    [DailyRateId] integer,
     [Days] decimal NOT NULL,
     [IsNationalInsuranceDeducted] bit NOT NULL,
     [IsPayeDeducted] bit NOT NULL,
+    [IsUsingStandardRate] bit NOT NULL,
+    [Multiplier] decimal NOT NULL,
     [Order] int NOT NULL,
     [PayslipId] integer,
     [Rate] decimal NOT NULL,
-    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+    [SubcontractorPayslipId] integer,
+    FOREIGN KEY ([DailyRateId]) REFERENCES [DailyRates] ([Id]),
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
+);
+CREATE TABLE [DailyPaymentDepartmentAssociations] (
+    [DailyPaymentId] integer NOT NULL,
+    [DepartmentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DailyPaymentId], [DepartmentId]),
+    FOREIGN KEY ([DailyPaymentId]) REFERENCES [DailyPayments] ([Id]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id])
 );
 CREATE TABLE [DailyRates] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -429,6 +480,7 @@ CREATE TABLE [DeductionTypes] (
     [CalculationMethod] int NOT NULL,
     [Guid] nvarchar NOT NULL,
     [ImportedId] integer,
+    [IsAvailableToSubcontractors] bit NOT NULL,
     [IsDeductedBeforeCisDeduction] bit NOT NULL,
     [IsDeductedBeforeEmployeePension] bit NOT NULL,
     [IsDeductedBeforeEmployerPension] bit NOT NULL,
@@ -486,6 +538,7 @@ CREATE TABLE [Employees] (
     [EmploymentArrangements] nvarchar,
     [FlexibleDrawdownNonTaxablePayment] decimal NOT NULL,
     [FlexibleDrawdownTaxablePayment] decimal NOT NULL,
+    [ForeignCountry] nvarchar,
     [FpsPaymentFrequency] nvarchar,
     [FpsPayrollId] nvarchar,
     [FpsPayrollIdChange] int NOT NULL,
@@ -494,6 +547,7 @@ CREATE TABLE [Employees] (
     [HourlyRate] decimal NOT NULL,
     [HoursWorkedStatus] int NOT NULL,
     [ImportedPayslipData] nvarchar,
+    [IsDeceased] bit NOT NULL,
     [IsDirectorDuringYear] bit NOT NULL,
     [IsFlexibleDrawdown] bit NOT NULL,
     [IsFlexiblyAccessingPensionRights] bit NOT NULL,
@@ -639,6 +693,7 @@ CREATE TABLE [Employers] (
     [AeDuty] int NOT NULL,
     [AeIsCanOptInLetterFlagEnabled] bit NOT NULL,
     [AeIsEnrolmentLetterFlagEnabled] bit NOT NULL,
+    [AeIsExempt] bit NOT NULL,
     [AeIsPostponementLetterFlagEnabled] bit NOT NULL,
     [AeLetterDateDisplay] int NOT NULL,
     [AeLetterEmployerLogoDisplay] int,
@@ -679,6 +734,7 @@ CREATE TABLE [Employers] (
     [CloudYearEndStatementAvailabilityDay] int NOT NULL,
     [CloudYearEndStatementAvailabilityTime] nvarchar NOT NULL,
     [CotaxReference] nvarchar,
+    [Crn] nvarchar,
     [DailyPaymentDescriptionOnPayslip] nvarchar NOT NULL,
     [DeductionDescriptionOnPayslip] nvarchar NOT NULL,
     [EmployerPayeOfficeNumber] nvarchar,
@@ -694,10 +750,12 @@ CREATE TABLE [Employers] (
     [IsEmploymentAllowancePromptEnabled] bit NOT NULL,
     [IsExcludeZeroAmountsInCis300] bit NOT NULL,
     [IsMinimumWageFlagEnabled] bit NOT NULL,
+    [IsRandomlyGenerated] bit NOT NULL,
     [IsSmallEmployersRelief] bit NOT NULL,
     [IsUsingAlternateSickPayScheme] bit NOT NULL,
     [IsWorksNumbersGenerated] bit NOT NULL,
     [IsZeroPayTaxRefundWithheld] bit NOT NULL,
+    [Logo] blob,
     [MinimumWageProfile] int NOT NULL,
     [Name] nvarchar NOT NULL,
     [NumberOfAnnualLeaveDaysInYear] decimal NOT NULL,
@@ -724,6 +782,7 @@ CREATE TABLE [Employers] (
     [P60PrintTemplate] nvarchar NOT NULL,
     [P6OrP6BCodingNoticeSkipToSequenceNumber] integer NOT NULL,
     [P9CodingNoticeSkipToSequenceNumber] integer NOT NULL,
+    [Password] nvarchar,
     [PayrollGivingReference] nvarchar,
     [PayslipEmailBody] nvarchar,
     [PayslipEmailCc] nvarchar,
@@ -736,6 +795,7 @@ CREATE TABLE [Employers] (
     [PayslipIsIgnoringZeroAmounts] bit NOT NULL,
     [PayslipIsIgnoringZeroPayslips] bit NOT NULL,
     [PayslipIsNotesIncluded] bit NOT NULL,
+    [PayslipIsPasswordProtected] bit NOT NULL,
     [PayslipIsPayDateIncluded] bit NOT NULL,
     [PayslipPrintTemplate] nvarchar NOT NULL,
     [PeriodPaymentDescriptionOnPayslip] nvarchar NOT NULL,
@@ -746,10 +806,12 @@ CREATE TABLE [Employers] (
     [Profile] int NOT NULL,
     [SL1CodingNoticeSkipToSequenceNumber] integer NOT NULL,
     [SL2CodingNoticeSkipToSequenceNumber] integer NOT NULL,
+    [SubcontractorP60ExportFileName] nvarchar,
     [SubcontractorPaymentMethod] int NOT NULL,
     [SubcontractorPayslipEmailBody] nvarchar,
     [SubcontractorPayslipEmailSubject] nvarchar,
     [SubcontractorPayslipEmailTemplate] nvarchar NOT NULL,
+    [SubcontractorPayslipExportFileName] nvarchar,
     [SubcontractorPayslipExportTemplate] nvarchar NOT NULL,
     [SubcontractorPayslipPrintTemplate] nvarchar NOT NULL,
     [SubcontractorTaxPeriodTypeId] int NOT NULL,
@@ -766,12 +828,21 @@ CREATE TABLE [GatewayCommunicationLogs] (
     [Description] nvarchar,
     [Log] nvarchar
 );
+CREATE TABLE [GatewayMessages] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Date] datetime NOT NULL,
+    [GatewaySubmissionId] integer NOT NULL,
+    [Name] nvarchar NOT NULL,
+    [Xml] nvarchar,
+    FOREIGN KEY ([GatewaySubmissionId]) REFERENCES [GatewaySubmissions] ([Id])
+);
 CREATE TABLE [GatewaySubmissions] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Attributes] nvarchar,
     [DateCreated] datetime NOT NULL,
     [DateSubmitted] datetime,
     [ErrorInformation] nvarchar,
+    [LateReportingReason] int NOT NULL,
     [ResponseContent] nvarchar,
     [Status] int NOT NULL,
     [Type] int NOT NULL,
@@ -794,13 +865,30 @@ CREATE TABLE [HmrcPayments] (
 CREATE TABLE [HourlyPayments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Amount] decimal NOT NULL,
+    [CustomDescription] nvarchar,
+    [CustomIsOvertime] bit,
+    [CustomRate] decimal,
+    [HourlyRateId] integer,
     [Hours] decimal NOT NULL,
     [IsNationalInsuranceDeducted] bit NOT NULL,
     [IsPayeDeducted] bit NOT NULL,
+    [IsUsingStandardRate] bit NOT NULL,
+    [Multiplier] decimal NOT NULL,
     [Order] int NOT NULL,
     [PayslipId] integer,
     [Rate] decimal NOT NULL,
-    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+    [SubcontractorPayslipId] integer,
+    FOREIGN KEY ([HourlyRateId]) REFERENCES [HourlyRates] ([Id]),
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
+);
+CREATE TABLE [HourlyPaymentDepartmentAssociations] (
+    [DepartmentId] integer NOT NULL,
+    [HourlyPaymentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DepartmentId], [HourlyPaymentId]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([HourlyPaymentId]) REFERENCES [HourlyPayments] ([Id])
 );
 CREATE TABLE [HourlyRates] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1215,10 +1303,12 @@ CREATE TABLE [PensionSchemeDeductions] (
     [EmployerContributionTypeId] int,
     [Order] int NOT NULL,
     [PayslipId] integer,
+    [PensionSchemeId] integer,
     FOREIGN KEY ([EmployeeContributionTypeId]) REFERENCES [PensionSchemeContributionTypes] ([Id]),
     FOREIGN KEY ([EmployeeAdditionalVoluntaryContributionTypeId]) REFERENCES [PensionSchemeContributionTypes] ([Id]),
     FOREIGN KEY ([EmployerContributionTypeId]) REFERENCES [PensionSchemeContributionTypes] ([Id]),
-    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([PensionSchemeId]) REFERENCES [PensionSchemes] ([Id])
 );
 CREATE TABLE [PensionSchemeDeductionDepartmentAssociations] (
     [DepartmentId] integer NOT NULL,
@@ -1243,7 +1333,11 @@ CREATE TABLE [PeriodPayments] (
     [IsPayeDeducted] bit NOT NULL,
     [Order] int NOT NULL,
     [PayslipId] integer,
-    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+    [ReverseCalculationTarget] int NOT NULL,
+    [SubcontractorPayslipId] integer,
+    [TargetAmount] decimal,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
 );
 CREATE TABLE [PeriodTypes] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1276,9 +1370,11 @@ CREATE TABLE [PiecePayments] (
     [PayslipId] integer,
     [PieceRateId] integer,
     [Rate] decimal NOT NULL,
+    [SubcontractorPayslipId] integer,
     [Units] decimal NOT NULL,
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
-    FOREIGN KEY ([PieceRateId]) REFERENCES [PieceRates] ([Id])
+    FOREIGN KEY ([PieceRateId]) REFERENCES [PieceRates] ([Id]),
+    FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
 );
 CREATE TABLE [PieceRates] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1295,7 +1391,8 @@ CREATE TABLE [PieceRates] (
 );
 CREATE TABLE [Reports] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-    [Name] nvarchar NOT NULL
+    [Name] nvarchar NOT NULL,
+    [ShowResultsFor] int NOT NULL
 );
 CREATE TABLE [ReportColumnAssociations] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1431,6 +1528,7 @@ CREATE TABLE [SharedParentalLeaveForAdoptionBlocks] (
 CREATE TABLE [SickLeaves] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [EmployeeId] integer NOT NULL,
+    [IsNotEntitledToSsp] bit NOT NULL,
     FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id])
 );
 CREATE TABLE [StartingNationalInsuranceTableSummaries] (
@@ -1531,9 +1629,12 @@ CREATE TABLE [StatutorySharedParentalPayPayments] (
 CREATE TABLE [StatutorySickPayPayments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Amount] decimal NOT NULL,
+    [IsAmountOverridden] bit NOT NULL,
     [Order] int NOT NULL,
     [PayslipId] integer,
-    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+    [SickLeaveId] integer,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([SickLeaveId]) REFERENCES [SickLeaves] ([Id])
 );
 CREATE TABLE [Subcontractors] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,

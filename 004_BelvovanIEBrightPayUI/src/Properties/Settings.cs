@@ -35,6 +35,22 @@ namespace Belvovan.IE.BrightPay.Properties
             set { this["ExportPath"] = value; }
         }
 
+        /// <summary>The licence (Belvovan.Utilities.Licensing.Licence), as its string.</summary>
+        [UserScopedSetting, DefaultSettingValue("")]
+        public string LicenceString
+        {
+            get { return (string) this["LicenceString"]; }
+            set { this["LicenceString"] = value; }
+        }
+
+        /// <summary>When the program first ran (round-trip UTC), where the trial starts.</summary>
+        [UserScopedSetting, DefaultSettingValue("")]
+        public string FirstRunDateTime
+        {
+            get { return (string) this["FirstRunDateTime"]; }
+            set { this["FirstRunDateTime"] = value; }
+        }
+
         [UserScopedSetting, DefaultSettingValue("Surname")]
         public EmployeeOrderingMethod EmployeeOrderingMethod
         {
@@ -118,6 +134,22 @@ namespace Belvovan.IE.BrightPay.Properties
             set { this["RecentEmailRecipients"] = value; }
         }
 
+        /// <summary>Whether the attachment password last used is kept for the next e-mail.</summary>
+        [UserScopedSetting, DefaultSettingValue("True")]
+        public bool EmailIsPasswordRemembered
+        {
+            get { return (bool) this["EmailIsPasswordRemembered"]; }
+            set { this["EmailIsPasswordRemembered"] = value; }
+        }
+
+        /// <summary>The text added below the body of every e-mail.</summary>
+        [UserScopedSetting, DefaultSettingValue("")]
+        public string EmailSignature
+        {
+            get { return (string) this["EmailSignature"]; }
+            set { this["EmailSignature"] = value; }
+        }
+
         /// <summary>
         /// The certificates as a JSON list of <see cref="Certificate.ToDictionary"/> entries.
         /// </summary>
@@ -185,6 +217,17 @@ namespace Belvovan.IE.BrightPay.Properties
                     .ToDictionary(f => f.Name, f => f.Value.ToObject(typeof(Certificate).GetProperty(f.Name).PropertyType))))
                 .Where(e => e != null)
                 .ToList();
+        }
+
+        /// <summary>
+        /// Records a certificate, in place of one with the same thumbprint, and saves the settings.
+        /// </summary>
+        public void AddCertificate(Certificate certificate)
+        {
+            var certificates = GetCertificates().Where(e => !string.Equals(e.Thumbprint, certificate.Thumbprint, StringComparison.OrdinalIgnoreCase)).ToList();
+            certificates.Add(certificate);
+            Certificates = JsonConvert.SerializeObject(certificates.Select(e => e.ToDictionary()));
+            Save();
         }
 
         /// <summary>
