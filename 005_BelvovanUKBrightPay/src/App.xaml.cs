@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Configuration;
+using System.Data.Entity;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
@@ -12,12 +13,15 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Markup;
+using System.Windows.Threading;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using NLog;
 using NLog.Config;
 using NLog.Targets;
+using Belvovan.BrightPay.Cloud.Client;
 using Belvovan.BrightPay.Cloud.Client.Async;
+using Belvovan.BrightPay.Cloud.Data;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.Properties;
 using Belvovan.UK.BrightPay.UI;
@@ -243,6 +247,45 @@ namespace Belvovan.UK.BrightPay
         public CloudClient CloudClient => _cloudClient ?? (_cloudClient = new CloudClient());
 
         public string CloudDialogTitle => "BrightPay Connect";
+
+        /// <summary>
+        /// BrightPay Connect for the UK tax year: the employee requests service polls the payrolls
+        /// linked to the open employers, and the employers of the signed in account are retrieved
+        /// for the link reminder.
+        /// </summary>
+        private void StartCloud()
+        {
+            // The data files are object contexts, which do not load the Entity Framework settings
+            // app.config names (CloudDbConfiguration); they are loaded before the first opens, so
+            // that the cloud database has them too.
+            DbConfiguration.LoadConfiguration(typeof(App).Assembly);
+            CloudContext.JurisdictionCode = "UK";
+            CloudContext.YearEnding = Belvovan.UK.Workings.Constants.StartOfFollowingPayrollCalendar.Year;
+            // Asked from the service's thread; the wait is bounded, as the program's exit waits for that thread.
+            CloudService.GetOpenPayrollsCallback = () => Dispatcher.Invoke(() => Windows.OfType<MainWindow>().Where(e => e.Entities != null).Select(e => (IContext)e.Entities).ToList(), DispatcherPriority.Normal, CancellationToken.None, TimeSpan.FromSeconds(5)) ?? new List<IContext>();
+            CloudService.StartServices();
+            CloudClient.ValidatedEmployer += (s, a) => OnValidatedEmployer(a.Identity);
+            CloudClient.ValidateEmployerFailed += (s, a) => OnValidatedEmployer(a.Identity);
+            if (CloudClient.IsSignedIn)
+                CloudClient.RetrieveEmployers();
+        }
+
+        /// <summary>
+        /// Once an employer window has opened its file, the file's link to BrightPay Connect is
+        /// checked; the window then reminds of a link due for the tax year and opens its edit session.
+        /// </summary>
+        private void MainWindow_Opened(object sender, EventArgs args)
+        {
+            var window = (MainWindow)sender;
+            if (CloudClient.IsSignedIn && !string.IsNullOrEmpty(window.Entities.Employer.CloudId))
+                CloudClient.ValidateEmployer(window.Entities.FilePath, window.Entities);
+        }
+
+        private void OnValidatedEmployer(string filePath)
+        {
+            IWindowWithCloudContext window = Windows.OfType<MainWindow>().FirstOrDefault(e => e.Entities?.FilePath == filePath);
+            window?.OnValidatedConnectEmployer();
+        }
 
         /// <summary>
         /// Saves the downloaded backup as the employer's file, where the user chooses, and opens it.
@@ -538,6 +581,7 @@ namespace Belvovan.UK.BrightPay
             }
 
             var mainWindow = new MainWindow(filePath);
+            mainWindow.Opened += MainWindow_Opened;
             QuitIfLastWindow(mainWindow);
             mainWindow.Show();
             AddRecentFile(filePath);
@@ -565,6 +609,7 @@ namespace Belvovan.UK.BrightPay
             configuration.AddRule(NLog.LogLevel.Trace, NLog.LogLevel.Fatal, new FileTarget("file") { FileName = Path.Combine(LogFolder, "BrightPay.log") });
             LogManager.Configuration = configuration;
             UpdateEffectiveLogLevel();
+            StartCloud();
 
             string filePath = args.Args.FirstOrDefault();
             if (filePath == null)
@@ -586,6 +631,7 @@ namespace Belvovan.UK.BrightPay
 
         private void Application_Exit(object sender, ExitEventArgs args)
         {
+            CloudService.StopServices();
             LogManager.Shutdown();
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Data.Entity;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -25,6 +26,8 @@ namespace Belvovan.BrightPay.Cloud.Client.Tests
 
         static CloudStandIn()
         {
+            // As the program's start: the Entity Framework settings of the app.config, before any data file opens.
+            DbConfiguration.LoadConfiguration(typeof(CloudStandIn).Assembly);
             CloudFolder.Init();
             Service.AddUser(Anne, AnnePassword, "Anne Smith");
             Service.AddUser(Ben, BenPassword, "Ben Jones");
@@ -32,6 +35,9 @@ namespace Belvovan.BrightPay.Cloud.Client.Tests
             XmlService.SaveObject(new HostProperties { HostName = Service.Host, HostActions = { new HostAction { ActionName = "ClientMethod", ActionResource = "api/client" } } }, "cloud-host-tests.xml", false);
             typeof(BrightPayCloudClient).GetField("_hostProperties", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
+
+        /// <summary>The folder of the tests' data files.</summary>
+        public static string Folder => Directory.CreateDirectory(CloudFolder.Path).FullName;
 
         /// <summary>Signs in through the client, as the link dialog does; null on success.</summary>
         public static SignInFailedEventArgs SignIn(CloudClient client, string username, string password)

@@ -209,6 +209,7 @@ namespace Belvovan.UK.BrightPay.UI
           foreach (UIElement element in ((IEnumerable<LoadingControl>) ((Panel) this.placeholderControl).Children.OfType<LoadingControl>()).ToList<LoadingControl>())
             ((Panel) this.placeholderControl).Children.Remove(element);
         }
+        this.Opened?.Invoke((object) this, EventArgs.Empty);
       });
       dispatcherTimer.Start();
     }
