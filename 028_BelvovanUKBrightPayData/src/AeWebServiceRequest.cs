@@ -79,7 +79,8 @@ namespace Belvovan.UK.BrightPay.Data
             }
 
             _scheduler.Context.Put(JobKey.Name, this);
-            _scheduler.ScheduleJob(JobBuilder.Create<AeSendWebServiceRequestJob>().WithIdentity(JobKey).Build(), TriggerBuilder.Create().StartNow().Build()).GetAwaiter().GetResult();
+            // A request sent again (a poll) may find its last job not yet cleared from the scheduler: it is replaced.
+            _scheduler.ScheduleJob(JobBuilder.Create<AeSendWebServiceRequestJob>().WithIdentity(JobKey).Build(), new[] { TriggerBuilder.Create().StartNow().Build() }, true).GetAwaiter().GetResult();
         }
 
         protected virtual void InitialiseAttributes()
