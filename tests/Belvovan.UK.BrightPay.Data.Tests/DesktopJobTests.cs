@@ -159,18 +159,12 @@ namespace Belvovan.UK.BrightPay.Data.Tests
             {
                 gateway.Start(0);
                 File.WriteAllText(configPath, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile).Replace("http://127.0.0.1:8731/submission", gateway.SubmissionUrl));
+                // The domain is not unloaded: the web requests leave timers of their connections in it.
                 AppDomain domain = AppDomain.CreateDomain("Sending", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = configPath });
-                try
-                {
-                    SubmissionSender sender = (SubmissionSender)domain.CreateInstanceAndUnwrap(typeof(SubmissionSender).Assembly.FullName, typeof(SubmissionSender).FullName);
-                    sender.Send(_filePath, cis300Id);
-                    sender.Send(_filePath, cisReqId);
-                }
-                finally
-                {
-                    AppDomain.Unload(domain);
-                    File.Delete(configPath);
-                }
+                SubmissionSender sender = (SubmissionSender)domain.CreateInstanceAndUnwrap(typeof(SubmissionSender).Assembly.FullName, typeof(SubmissionSender).FullName);
+                sender.Send(_filePath, cis300Id);
+                sender.Send(_filePath, cisReqId);
+                File.Delete(configPath);
             }
 
             using (Entities entities = Entities.FromFile(_filePath))
