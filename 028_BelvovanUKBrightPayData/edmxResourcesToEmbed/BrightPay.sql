@@ -1111,6 +1111,7 @@ CREATE TABLE [Payslips] (
 CREATE TABLE [PayslipDepartmentAssociations] (
     [DepartmentId] integer NOT NULL,
     [PayslipId] integer NOT NULL,
+    [IsPrimary] bit NOT NULL,
     [Weighting] decimal NOT NULL,
     PRIMARY KEY ([DepartmentId], [PayslipId]),
     FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),

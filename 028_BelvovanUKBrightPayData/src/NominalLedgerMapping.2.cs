@@ -19,12 +19,13 @@ namespace Belvovan.UK.BrightPay.Data
     public partial class NominalLedgerMapping : EntityObject, IHasCollectionTracking, INotifyAfterAdded, INotifyAfterDeleted, IWithAttributes, IWithAttributesProtected, IWithIrrevertableProperties
     {
         /// <summary>
-        /// A null collection or entry is silently ignored.
+        /// A null collection or entry is silently ignored. Returns the entry.
         /// </summary>
-        private static void AddEntry(ICollection<JournalEntry> entries, JournalEntry entry)
+        private static JournalEntry AddEntry(ICollection<JournalEntry> entries, JournalEntry entry)
         {
-            if (entries == null || entry == null) return;
+            if (entries == null || entry == null) return entry;
             entries.Add(entry);
+            return entry;
         }
 
         private NominalLedgerItem GetBasicNominalLedgerItem(NominalLedgerItemType type)

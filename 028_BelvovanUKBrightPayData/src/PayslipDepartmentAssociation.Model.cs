@@ -12,7 +12,7 @@ namespace Belvovan.UK.BrightPay.Data
     [EdmEntityTypeAttribute(NamespaceName = "BrightPayModel", Name = "PayslipDepartmentAssociation")]
     [Serializable()]
     [DataContractAttribute(IsReference = true)]
-    public partial class PayslipDepartmentAssociation : EntityObject, IDepartmentAssociation, IEntity
+    public partial class PayslipDepartmentAssociation : EntityObject, IDepartmentAssociation, IPrimaryableItem, IEntity
     {
         #region Primitive Properties
 
@@ -79,6 +79,27 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private decimal _Weighting;
+
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsPrimary
+        {
+            get
+            {
+                return _IsPrimary;
+            }
+            set
+            {
+                if (_IsPrimary != value)
+                {
+                    ReportPropertyChanging("IsPrimary");
+                    _IsPrimary = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsPrimary");
+                }
+            }
+        }
+        private bool _IsPrimary;
 
         #endregion
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Configuration;
 using System.Net;
 using Belvovan.Utilities;
 using Belvovan.Utilities.WebServiceConsumer;
@@ -18,8 +19,9 @@ namespace Belvovan.UK.BrightPay.Data.KashFlow
       : base(client)
     {
       string method = "POST";
-      // Both branches give the same address, so the test setting has no effect on the endpoint.
-      base.RootUrl = Client.Mapping.UseTestWebServiceIfAvailable ? "https://securedwebapp.com/api/service.asmx" : "https://securedwebapp.com/api/service.asmx";
+      // The "KashFlow.Url" app setting names the service; without it, both branches give the same
+      // address, so the test setting has no effect on the endpoint.
+      base.RootUrl = ConfigurationManager.AppSettings["KashFlow.Url"] ?? (Client.Mapping.UseTestWebServiceIfAvailable ? "https://securedwebapp.com/api/service.asmx" : "https://securedwebapp.com/api/service.asmx");
 
       InitialiseAttributes(method, RootUrl);
     }

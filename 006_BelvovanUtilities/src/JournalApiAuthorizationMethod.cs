@@ -1,4 +1,4 @@
-namespace Belvovan.IE.BrightPay.Data
+namespace Belvovan.Utilities
 {
     public enum JournalApiAuthorizationMethod
     {
