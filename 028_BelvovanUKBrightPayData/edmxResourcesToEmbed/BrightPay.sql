@@ -294,6 +294,7 @@ CREATE TABLE [AttachmentOrders] (
 );
 CREATE TABLE [AttachmentOrderDeductions] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
     [PayslipId] integer,
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
 );
@@ -347,12 +348,21 @@ CREATE TABLE [DailyPayments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Amount] decimal NOT NULL,
     [Days] decimal NOT NULL,
+    [Description] nvarchar,
     [IsNationalInsuranceDeducted] bit NOT NULL,
     [IsPayeDeducted] bit NOT NULL,
     [Order] int NOT NULL,
     [PayslipId] integer,
     [Rate] decimal NOT NULL,
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [DailyPaymentDepartmentAssociations] (
+    [DailyPaymentId] integer NOT NULL,
+    [DepartmentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DailyPaymentId], [DepartmentId]),
+    FOREIGN KEY ([DailyPaymentId]) REFERENCES [DailyPayments] ([Id]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id])
 );
 CREATE TABLE [DailyRates] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -789,6 +799,7 @@ CREATE TABLE [HmrcPayments] (
 CREATE TABLE [HourlyPayments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Amount] decimal NOT NULL,
+    [Description] nvarchar,
     [Hours] decimal NOT NULL,
     [IsNationalInsuranceDeducted] bit NOT NULL,
     [IsPayeDeducted] bit NOT NULL,
@@ -796,6 +807,14 @@ CREATE TABLE [HourlyPayments] (
     [PayslipId] integer,
     [Rate] decimal NOT NULL,
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [HourlyPaymentDepartmentAssociations] (
+    [DepartmentId] integer NOT NULL,
+    [HourlyPaymentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DepartmentId], [HourlyPaymentId]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([HourlyPaymentId]) REFERENCES [HourlyPayments] ([Id])
 );
 CREATE TABLE [HourlyRates] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1208,13 +1227,16 @@ CREATE TABLE [PensionSchemeDeductions] (
     [Amount] decimal NOT NULL,
     [EmployeeAdditionalVoluntaryContributionTypeId] int,
     [EmployeeContributionTypeId] int,
+    [EmployerContributionAmount] decimal NOT NULL,
     [EmployerContributionTypeId] int,
     [Order] int NOT NULL,
     [PayslipId] integer,
+    [PensionSchemeId] integer,
     FOREIGN KEY ([EmployeeContributionTypeId]) REFERENCES [PensionSchemeContributionTypes] ([Id]),
     FOREIGN KEY ([EmployeeAdditionalVoluntaryContributionTypeId]) REFERENCES [PensionSchemeContributionTypes] ([Id]),
     FOREIGN KEY ([EmployerContributionTypeId]) REFERENCES [PensionSchemeContributionTypes] ([Id]),
-    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([PensionSchemeId]) REFERENCES [PensionSchemes] ([Id])
 );
 CREATE TABLE [PensionSchemeDeductionDepartmentAssociations] (
     [DepartmentId] integer NOT NULL,
@@ -1240,6 +1262,14 @@ CREATE TABLE [PeriodPayments] (
     [Order] int NOT NULL,
     [PayslipId] integer,
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+);
+CREATE TABLE [PeriodPaymentDepartmentAssociations] (
+    [DepartmentId] integer NOT NULL,
+    [PeriodPaymentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DepartmentId], [PeriodPaymentId]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([PeriodPaymentId]) REFERENCES [PeriodPayments] ([Id])
 );
 CREATE TABLE [PeriodTypes] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1275,6 +1305,14 @@ CREATE TABLE [PiecePayments] (
     [Units] decimal NOT NULL,
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
     FOREIGN KEY ([PieceRateId]) REFERENCES [PieceRates] ([Id])
+);
+CREATE TABLE [PiecePaymentDepartmentAssociations] (
+    [DepartmentId] integer NOT NULL,
+    [PiecePaymentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DepartmentId], [PiecePaymentId]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([PiecePaymentId]) REFERENCES [PiecePayments] ([Id])
 );
 CREATE TABLE [PieceRates] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,

@@ -352,21 +352,18 @@ namespace Belvovan.UK.BrightPay.Data
 
             List<Addition> additions = Additions.ToList();
             List<Deduction> deductions = Deductions.ToList();
-            decimal statutoryPay = StatutorySickPayPayments.Sum(e => e.Amount) + StatutoryMaternityPayPayments.Sum(e => e.Amount) + StatutoryPaternityPayPayments.Sum(e => e.Amount)
-                + StatutoryPaternityPayForAdoptionPayments.Sum(e => e.Amount) + StatutoryAdoptionPayPayments.Sum(e => e.Amount) + StatutorySharedParentalPayPayments.Sum(e => e.Amount)
-                + OrdinaryStatutoryPaternityPayPayments.Sum(e => e.Amount) + OrdinaryStatutoryPaternityPayForAdoptionPayments.Sum(e => e.Amount)
-                + AdditionalStatutoryPaternityPayPayments.Sum(e => e.Amount) + AdditionalStatutoryPaternityPayForAdoptionPayments.Sum(e => e.Amount)
-                + StatutoryNeonatalCarePayPayments.Sum(e => e.Amount) + StatutoryParentalBereavementPayPayments.Sum(e => e.Amount);
+            decimal statutoryPay = SumOfStatutoryPay;
 
             BasicPay = PeriodPayments.Sum(e => e.Amount) + HourlyPayments.Sum(e => e.Amount) + DailyPayments.Sum(e => e.Amount) + PiecePayments.Sum(e => e.Amount);
             GrossPayForPercentageAdditions = BasicPay + statutoryPay;
-            GrossPay = GrossPayForPercentageAdditions + additions.Sum(e => e.Amount);
+            // Additions liable to neither PAYE nor NI are not gross pay, and deductions taken before
+            // either come off it.
+            GrossPay = GrossPayForPercentageAdditions + additions.Sum(e => e.Amount) - SumOfNonLiableAdditions - SumOfBeforeLiabilityDeductions;
 
             // Auto enrolment contributions are taken on the gross pay; under a net pay arrangement the employee's
             // share comes off before tax.
             List<AeQualifyingSchemeDeduction> aeDeductions = AeQualifyingSchemeDeductions.ToList();
             aeDeductions.ForEach(e => e.Calculate());
-            decimal aeEmployeeContributions = aeDeductions.Sum(e => e.EmployeeContributionAmount + e.EmployeeAdditionalVoluntaryContributionAmount);
             decimal aeNetPayArrangementContributions = aeDeductions.Where(e => e.TaxReliefMethod == TaxReliefMethod.NetPayArrangement).Sum(e => e.EmployeeContributionAmount + e.EmployeeAdditionalVoluntaryContributionAmount);
 
             TaxablePay = GetSumOfPayments(true, false) + statutoryPay + additions.Where(e => e.IsPayeDeducted).Sum(e => e.Amount) - deductions.Where(e => e.IsDeductedBeforePaye).Sum(e => e.Amount) - aeNetPayArrangementContributions;
@@ -378,8 +375,9 @@ namespace Belvovan.UK.BrightPay.Data
 
             Belvovan.UK.Workings.Calculator.Calculate(this);
             CumulativeTax += Tax;
+            EmployeeNIContributionMinusRefund = EmployeeNIContribution - EmployeeNIRefund;
 
-            NetPay = GrossPay - Tax - EmployeeNIContributionMinusRefund - StudentLoanDeduction - PostgraduateLoanDeduction - deductions.Sum(e => e.Amount) - aeEmployeeContributions;
+            NetPay = GrossPay + SumOfNonLiableAdditions - Tax - EmployeeNIContributionMinusRefund - StudentLoanDeduction - PostgraduateLoanDeduction - SumOfAfterLiabilityDeductions;
         }
 
         /// <summary>
