@@ -1373,6 +1373,7 @@ CREATE TABLE [SavingsSchemes] (
     [DefaultEmployeeContributionType] int NOT NULL,
     [DefaultEmployerContribution] decimal,
     [DefaultEmployerContributionType] int NOT NULL,
+    [Guid] nvarchar NOT NULL,
     [ImportedId] integer,
     [Name] nvarchar NOT NULL
 );
