@@ -23,11 +23,10 @@ namespace Belvovan.IE.BrightPay.Data.Tests
             _service.Start(0);
             RosSubmission.Url = _service.BaseUrl;
 
-            var weekly = new PeriodType { Name = "Weekly", ShortName = "Wk", PeriodTypeBasis = PeriodTypeBasis.Weekly, Length = 1, FirstWeeklyPeriodEndDate = new DateTime(2026, 1, 2, 0, 0, 0, DateTimeKind.Utc) };
-            weekly.Periods.Add(new Period { Number = 1, StartDate = new DateTime(2025, 12, 27, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2026, 1, 2, 0, 0, 0, DateTimeKind.Utc) });
-            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd", EmployerRegistrationNumber = "1234567T", IsMondayWorked = true, IsTuesdayWorked = true }, new[] { weekly }, weekly.Periods.ToList());
+            // A new file's weekly pay frequency: week 1 runs from 27 December to 2 January.
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd", EmployerRegistrationNumber = "1234567T", IsMondayWorked = true, IsTuesdayWorked = true });
             _entities = Entities.FromFile(_filePath);
-            _entities.Employer.PeriodTypeId = _entities.PeriodTypes.Single().Id;
+            _entities.Employer.PeriodTypeId = PeriodTypeId.Week;
         }
 
         public void Dispose()
@@ -52,7 +51,7 @@ namespace Belvovan.IE.BrightPay.Data.Tests
             var ann = new Employee(_entities) { Name = "Ann", Surname = "Walsh", PpsNumber = "1234567T", EmploymentId = "1" };
             var tom = new Employee(_entities) { Name = "Tom", Surname = "Hayes", PpsNumber = "7654321G", EmploymentId = "1" };
             _entities.SaveChanges();
-            var period = _entities.Periods.Single();
+            var period = _entities.Periods.Single(e => e.PeriodTypeId == PeriodTypeId.Week && e.Number == 1);
 
             // The dialog looks the year's RPNs up, then creates them for the period's employees that have none.
             Assert.Equal(RosSubmissionStatus.Accepted, Send(new RpnLookup(_entities, period)).Status);
@@ -85,7 +84,7 @@ namespace Belvovan.IE.BrightPay.Data.Tests
         {
             var ann = PaidEmployee("Ann", "1234567T");
             var tom = PaidEmployee("Tom", "7654321A");
-            var period = _entities.Periods.Single();
+            var period = _entities.Periods.Single(e => e.PeriodTypeId == PeriodTypeId.Week && e.Number == 1);
 
             var psr = SendPsr(period);
 
@@ -110,7 +109,7 @@ namespace Belvovan.IE.BrightPay.Data.Tests
         {
             PaidEmployee("Ann", "1234567T");
             PaidEmployee("Tom", "7654321G");
-            var psr = SendPsr(_entities.Periods.Single());
+            var psr = SendPsr(_entities.Periods.Single(e => e.PeriodTypeId == PeriodTypeId.Week && e.Number == 1));
             var lookup = new ReturnLookup(_entities, new DateTime(2026, 1, 1), new DateTime(2026, 1, 31));
 
             Assert.Equal(RosSubmissionStatus.Accepted, Send(lookup).Status);
