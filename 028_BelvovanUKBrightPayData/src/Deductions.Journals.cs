@@ -13,10 +13,6 @@ namespace Belvovan.UK.BrightPay.Data
     /// </summary>
     public partial class AeQualifyingSchemeDeduction : IStatementItemWithDepartmentAssociations
     {
-        public decimal TotalEmployerContributionAmount => EmployerContributionAmount + EmployerAdditionalVoluntaryContributionAmount;
-
-        public decimal TotalContributionAmount => EmployeeContributionAmount + EmployeeAdditionalVoluntaryContributionAmount + TotalEmployerContributionAmount;
-
         public IStatement Statement => Payslip;
 
         public bool IsChanged()
@@ -43,26 +39,6 @@ namespace Belvovan.UK.BrightPay.Data
     /// </summary>
     public partial class PensionSchemeDeduction : IStatementItemWithDepartmentAssociations
     {
-        [EdmScalarProperty(EntityKeyProperty = false, IsNullable = true)]
-        [DataMember]
-        public long? PensionSchemeId
-        {
-            get
-            {
-                return _PensionSchemeId;
-            }
-            set
-            {
-                if (_PensionSchemeId != value)
-                {
-                    ReportPropertyChanging("PensionSchemeId");
-                    _PensionSchemeId = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("PensionSchemeId");
-                }
-            }
-        }
-        private long? _PensionSchemeId;
-
         [EdmScalarProperty(EntityKeyProperty = false, IsNullable = false)]
         [DataMember]
         public decimal EmployerContributionAmount
@@ -82,22 +58,6 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private decimal _EmployerContributionAmount;
-
-        [XmlIgnore]
-        [SoapIgnore]
-        [DataMember]
-        [EdmRelationshipNavigationProperty("BrightPayModel", "PensionSchemePensionSchemeDeduction", "PensionScheme")]
-        public PensionScheme PensionScheme
-        {
-            get
-            {
-                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<PensionScheme>("BrightPayModel.PensionSchemePensionSchemeDeduction", "PensionScheme").Value;
-            }
-            set
-            {
-                ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<PensionScheme>("BrightPayModel.PensionSchemePensionSchemeDeduction", "PensionScheme").Value = value;
-            }
-        }
 
         public decimal TotalEmployerContributionAmount => EmployerContributionAmount;
 

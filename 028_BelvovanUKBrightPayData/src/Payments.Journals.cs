@@ -41,18 +41,6 @@ namespace Belvovan.UK.BrightPay.Data
 
         IEnumerable<IDepartmentAssociation> IEntityWithDepartmentAssociations.DepartmentAssociations => DepartmentAssociations;
 
-        public IStatement Statement => Payslip;
-
-        public bool IsChanged()
-        {
-            return EntityState != EntityState.Unchanged;
-        }
-
-        public void OnChanged()
-        {
-            Payslip?.Calculate();
-        }
-
         /// <summary>
         /// Replaces the current split with copies of the payslip's department weightings.
         /// </summary>
@@ -103,18 +91,6 @@ namespace Belvovan.UK.BrightPay.Data
 
         IEnumerable<IDepartmentAssociation> IEntityWithDepartmentAssociations.DepartmentAssociations => DepartmentAssociations;
 
-        public IStatement Statement => Payslip;
-
-        public bool IsChanged()
-        {
-            return EntityState != EntityState.Unchanged;
-        }
-
-        public void OnChanged()
-        {
-            Payslip?.Calculate();
-        }
-
         /// <summary>
         /// Replaces the current split with copies of the payslip's department weightings.
         /// </summary>
@@ -132,78 +108,11 @@ namespace Belvovan.UK.BrightPay.Data
         }
     }
 
-    public partial class HourlyPaymentDepartmentAssociation
-    {
-        public IEntityWithDepartmentAssociations Entity => HourlyPayment;
-
-        public bool IsUpdating { get; set; }
-    }
-
     /// <summary>
-    /// A hourly payment is split over departments like the payslip's other items.
+    /// Hourly and daily payments are split over departments like the payslip's other items.
     /// </summary>
     public partial class HourlyPayment : IStatementItemWithDepartmentAssociations
     {
-
-        /// <summary>
-        /// The description the payment is shown and journalled under.
-        /// </summary>
-        [EdmScalarProperty(EntityKeyProperty = false, IsNullable = true)]
-        [DataMember]
-        public string Description
-        {
-            get
-            {
-                return _Description;
-            }
-            set
-            {
-                if (_Description != value)
-                {
-                    ReportPropertyChanging("Description");
-                    _Description = StructuralObject.SetValidValue(value, true);
-                    ReportPropertyChanged("Description");
-                }
-            }
-        }
-        private string _Description;
-
-        [XmlIgnore]
-        [SoapIgnore]
-        [DataMember]
-        [EdmRelationshipNavigationProperty("BrightPayModel", "HourlyPaymentHourlyPaymentDepartmentAssociation", "HourlyPaymentDepartmentAssociation")]
-        public EntityCollection<HourlyPaymentDepartmentAssociation> DepartmentAssociations
-        {
-            get
-            {
-                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<HourlyPaymentDepartmentAssociation>("BrightPayModel.HourlyPaymentHourlyPaymentDepartmentAssociation", "HourlyPaymentDepartmentAssociation");
-            }
-            set
-            {
-                if (value != null)
-                {
-                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedCollection<HourlyPaymentDepartmentAssociation>("BrightPayModel.HourlyPaymentHourlyPaymentDepartmentAssociation", "HourlyPaymentDepartmentAssociation", value);
-                }
-            }
-        }
-
-        IEnumerable<IDepartmentAssociation> IEntityWithDepartmentAssociations.DepartmentAssociations => DepartmentAssociations;
-
-        public IStatement Statement => Payslip;
-
-        public bool IsChanged()
-        {
-            return EntityState != EntityState.Unchanged;
-        }
-
-        public void OnChanged()
-        {
-            Payslip?.Calculate();
-        }
-
-        /// <summary>
-        /// Replaces the current split with copies of the payslip's department weightings.
-        /// </summary>
         public void CopyStatementDepartmentAssociations()
         {
             DeleteDepartmentAssociations(Statement.Context);
@@ -218,78 +127,8 @@ namespace Belvovan.UK.BrightPay.Data
         }
     }
 
-    public partial class DailyPaymentDepartmentAssociation
-    {
-        public IEntityWithDepartmentAssociations Entity => DailyPayment;
-
-        public bool IsUpdating { get; set; }
-    }
-
-    /// <summary>
-    /// A daily payment is split over departments like the payslip's other items.
-    /// </summary>
     public partial class DailyPayment : IStatementItemWithDepartmentAssociations
     {
-
-        /// <summary>
-        /// The description the payment is shown and journalled under.
-        /// </summary>
-        [EdmScalarProperty(EntityKeyProperty = false, IsNullable = true)]
-        [DataMember]
-        public string Description
-        {
-            get
-            {
-                return _Description;
-            }
-            set
-            {
-                if (_Description != value)
-                {
-                    ReportPropertyChanging("Description");
-                    _Description = StructuralObject.SetValidValue(value, true);
-                    ReportPropertyChanged("Description");
-                }
-            }
-        }
-        private string _Description;
-
-        [XmlIgnore]
-        [SoapIgnore]
-        [DataMember]
-        [EdmRelationshipNavigationProperty("BrightPayModel", "DailyPaymentDailyPaymentDepartmentAssociation", "DailyPaymentDepartmentAssociation")]
-        public EntityCollection<DailyPaymentDepartmentAssociation> DepartmentAssociations
-        {
-            get
-            {
-                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<DailyPaymentDepartmentAssociation>("BrightPayModel.DailyPaymentDailyPaymentDepartmentAssociation", "DailyPaymentDepartmentAssociation");
-            }
-            set
-            {
-                if (value != null)
-                {
-                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedCollection<DailyPaymentDepartmentAssociation>("BrightPayModel.DailyPaymentDailyPaymentDepartmentAssociation", "DailyPaymentDepartmentAssociation", value);
-                }
-            }
-        }
-
-        IEnumerable<IDepartmentAssociation> IEntityWithDepartmentAssociations.DepartmentAssociations => DepartmentAssociations;
-
-        public IStatement Statement => Payslip;
-
-        public bool IsChanged()
-        {
-            return EntityState != EntityState.Unchanged;
-        }
-
-        public void OnChanged()
-        {
-            Payslip?.Calculate();
-        }
-
-        /// <summary>
-        /// Replaces the current split with copies of the payslip's department weightings.
-        /// </summary>
         public void CopyStatementDepartmentAssociations()
         {
             DeleteDepartmentAssociations(Statement.Context);
@@ -311,11 +150,5 @@ namespace Belvovan.UK.BrightPay.Data
 
         public ObjectSet<PiecePaymentDepartmentAssociation> PiecePaymentDepartmentAssociations => _piecePaymentDepartmentAssociations ?? (_piecePaymentDepartmentAssociations = CreateObjectSet<PiecePaymentDepartmentAssociation>("PiecePaymentDepartmentAssociations"));
         private ObjectSet<PiecePaymentDepartmentAssociation> _piecePaymentDepartmentAssociations;
-
-        public ObjectSet<HourlyPaymentDepartmentAssociation> HourlyPaymentDepartmentAssociations => _hourlyPaymentDepartmentAssociations ?? (_hourlyPaymentDepartmentAssociations = CreateObjectSet<HourlyPaymentDepartmentAssociation>("HourlyPaymentDepartmentAssociations"));
-        private ObjectSet<HourlyPaymentDepartmentAssociation> _hourlyPaymentDepartmentAssociations;
-
-        public ObjectSet<DailyPaymentDepartmentAssociation> DailyPaymentDepartmentAssociations => _dailyPaymentDepartmentAssociations ?? (_dailyPaymentDepartmentAssociations = CreateObjectSet<DailyPaymentDepartmentAssociation>("DailyPaymentDepartmentAssociations"));
-        private ObjectSet<DailyPaymentDepartmentAssociation> _dailyPaymentDepartmentAssociations;
     }
 }

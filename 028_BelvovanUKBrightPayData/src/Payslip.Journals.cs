@@ -31,10 +31,5 @@ namespace Belvovan.UK.BrightPay.Data
         public decimal TotalEmployerPension => AeQualifyingSchemeDeductions.Sum(e => e.TotalEmployerContributionAmount) + PensionSchemeDeductions.Sum(e => e.TotalEmployerContributionAmount);
 
         public decimal TotalPension => TotalEmployeePension + TotalEmployerPension;
-
-        /// <summary>
-        /// Take-home pay.
-        /// </summary>
-        public decimal Pay => NetPay;
     }
 }

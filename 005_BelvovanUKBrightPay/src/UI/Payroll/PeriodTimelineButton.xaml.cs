@@ -7,6 +7,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Documents;
 using Belvovan.BrightPay.Cloud.Data;
+using IPeriod = Belvovan.BrightPay.Cloud.Data.IPeriod;
 using Belvovan.BrightPay.Cloud.Wpf;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.Utilities;
