@@ -145,13 +145,14 @@ namespace Belvovan.UK.BrightPay.Importing
 					Employees.PeriodRate,
 					COALESCE(Payslips.DailyRate, Employees.DailyRate) DailyRate,
 					COALESCE(Payslips.HourlyRate, Employees.HourlyRate) HourlyRate,
-					Employees.PaymentMethod,
-					Employees.PaymentBankName,
-					Employees.PaymentBankBranch,
-					Employees.PaymentBankSortCode,
-					Employees.PaymentBankAccountName,
-					Employees.PaymentBankAccountNumber,
-					Employees.PaymentBankReference,
+					COALESCE(Payslips.PaymentMethod, Employees.PaymentMethod) PaymentMethod,
+					COALESCE(Payslips.PaymentBankName, Employees.PaymentBankName) PaymentBankName,
+					COALESCE(Payslips.PaymentBankBranch, Employees.PaymentBankBranch) PaymentBankBranch,
+					COALESCE(Payslips.PaymentBankSortCode, Employees.PaymentBankSortCode) PaymentBankSortCode,
+					COALESCE(Payslips.PaymentBankAccountName, Employees.PaymentBankAccountName) PaymentBankAccountName,
+					COALESCE(Payslips.PaymentBankAccountNumber, Employees.PaymentBankAccountNumber) PaymentBankAccountNumber,
+					COALESCE(Payslips.PaymentBankReference, Employees.PaymentBankReference) PaymentBankReference,
+					COALESCE(Payslips.PaymentBankBacsHash, Employees.PaymentBankBacsHash) PaymentBankBacsHash,
 					COALESCE(Payslips.IsExcludedFromFpsIfZeroPay, Employees.IsExcludedFromFpsIfZeroPay) IsExcludedFromFpsIfZeroPay,
 					COALESCE(Payslips.HoursWorkedStatus, Employees.HoursWorkedStatus) HoursWorkedStatus,
 					COALESCE(Payslips.IsIrregularPaymentPattern, Employees.IsIrregularPaymentPattern) IsIrregularPaymentPattern,
@@ -309,6 +310,7 @@ namespace Belvovan.UK.BrightPay.Importing
 					GetDataReaderFieldValue(dataReader, "PaymentBankAccountName", employee);
 					GetDataReaderFieldValue(dataReader, "PaymentBankAccountNumber", employee);
 					GetDataReaderFieldValue(dataReader, "PaymentBankReference", employee);
+					GetDataReaderFieldValue(dataReader, "PaymentBankBacsHash", employee);
 					GetDataReaderFieldValue(dataReader, "IsExcludedFromFpsIfZeroPay", employee);
 					GetDataReaderFieldValue(dataReader, "HoursWorkedStatus", employee);
 					GetDataReaderFieldValue(dataReader, "IsIrregularPaymentPattern", employee);
@@ -355,7 +357,7 @@ namespace Belvovan.UK.BrightPay.Importing
 							IsZeroPayTaxRefundWithheld = (long)dataReader["IsZeroPayTaxRefundWithheld"] == 1,
 							IsUsingAlternateSickPayScheme = (long)dataReader["IsUsingAlternateSickPayScheme"] == 1,
 							AeStatus = dataReader["AeStatus"] is DBNull ? (AeStatus?)null : (AeStatus)(long)dataReader["AeStatus"],
-							AeWorkerCategory = dataReader["AeWorkerCategory"] is DBNull ? (AeWorkerCategory?)null : (AeWorkerCategory)(long)dataReader["AeWorkerCategory"],
+							AeWorkerCategory = dataReader["AeWorkerCategory"] is DBNull ? (AeWorkerCategory?)null : (AeWorkerCategory)System.Convert.ToInt64(dataReader["AeWorkerCategory"]),
 							AeEnrolmentId = dataReader["AeEnrolmentId"] is DBNull ? null : (long?)dataReader["AeEnrolmentId"],
 						};
 

@@ -64,13 +64,14 @@ namespace Belvovan.UK.BrightPay.Importing
 					1 PaymentScheduleType,
 					1 FromTaxPeriodNumber,
 					CASE COALESCE(Payslips.TaxPeriodTypeId, Subcontractors.TaxPeriodTypeId) WHEN 1 THEN 52 ELSE 12 END ToTaxPeriodNumber,
-					Subcontractors.PaymentMethod,
-					Subcontractors.PaymentBankName,
-					Subcontractors.PaymentBankBranch,
-					Subcontractors.PaymentBankSortCode,
-					Subcontractors.PaymentBankAccountName,
-					Subcontractors.PaymentBankAccountNumber,
-					Subcontractors.PaymentBankReference,
+					COALESCE(Payslips.PaymentMethod, Subcontractors.PaymentMethod) PaymentMethod,
+					COALESCE(Payslips.PaymentBankName, Subcontractors.PaymentBankName) PaymentBankName,
+					COALESCE(Payslips.PaymentBankBranch, Subcontractors.PaymentBankBranch) PaymentBankBranch,
+					COALESCE(Payslips.PaymentBankSortCode, Subcontractors.PaymentBankSortCode) PaymentBankSortCode,
+					COALESCE(Payslips.PaymentBankAccountName, Subcontractors.PaymentBankAccountName) PaymentBankAccountName,
+					COALESCE(Payslips.PaymentBankAccountNumber, Subcontractors.PaymentBankAccountNumber) PaymentBankAccountNumber,
+					COALESCE(Payslips.PaymentBankReference, Subcontractors.PaymentBankReference) PaymentBankReference,
+					COALESCE(Payslips.PaymentBankBacsHash, Subcontractors.PaymentBankBacsHash) PaymentBankBacsHash,
 					Subcontractors.DocumentPassword,
 					Subcontractors.Notes,
 					Subcontractors.CloudIsSelfServiceEnabled,
@@ -139,6 +140,7 @@ namespace Belvovan.UK.BrightPay.Importing
 						GetDataReaderFieldValue( reader, "PaymentBankAccountName", subcontractor );
 						GetDataReaderFieldValue( reader, "PaymentBankAccountNumber", subcontractor );
 						GetDataReaderFieldValue( reader, "PaymentBankReference", subcontractor );
+						GetDataReaderFieldValue( reader, "PaymentBankBacsHash", subcontractor );
 						GetDataReaderFieldValue( reader, "DocumentPassword", subcontractor );
 						GetDataReaderFieldValue( reader, "Notes", subcontractor );
 						GetDataReaderFieldValue( reader, "CloudIsSelfServiceEnabled", subcontractor );
@@ -152,8 +154,8 @@ namespace Belvovan.UK.BrightPay.Importing
 						{
 							var payslipRecord = new SubcontractorPayslipRecord( (long) reader["PayslipId"], (DateTime) reader["PeriodEndDate"] )
 							{
-								IsCostOfMaterialsAddedToBasicPay = (int) reader["IsCostOfMaterialsAddedToBasicPay"] == 1,
-								IsVatAddedToBasicPay = (int) reader["IsVatAddedToBasicPay"] == 1
+								IsCostOfMaterialsAddedToBasicPay = System.Convert.ToInt32( reader["IsCostOfMaterialsAddedToBasicPay"] ) == 1,
+								IsVatAddedToBasicPay = System.Convert.ToInt32( reader["IsVatAddedToBasicPay"] ) == 1
 							};
 
 							// The map is keyed by subcontractor id, not payslip id. Later steps

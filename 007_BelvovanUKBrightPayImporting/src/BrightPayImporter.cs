@@ -53,6 +53,7 @@ namespace Belvovan.UK.BrightPay.Importing
                 GetDataReaderFieldValue(sqliteDataReader, "Utr", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "CotaxReference", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "BacsServiceUserNumber", employer);
+                GetDataReaderFieldValue(sqliteDataReader, "IsBacsSubReferenceGenerated", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "IsZeroPayTaxRefundWithheld", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "IsSmallEmployersRelief", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "PayrollGivingReference", employer);
@@ -99,9 +100,7 @@ namespace Belvovan.UK.BrightPay.Importing
                 GetDataReaderFieldValue(sqliteDataReader, "WorksNumberGenerationSuffix", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "AeStagingDate", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "AeReenrolmentDate", employer);
-                // A stored DateTime.MinValue means no date and is imported as null. The cast
-                // assumes the column value is a DateTime.
-                GetDataReaderFieldValue(sqliteDataReader, "AeDuty", employer, value => ((DateTime) value) == DateTime.MinValue ? null : value);
+                GetDataReaderFieldValue(sqliteDataReader, "AeDuty", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "AeMostRecentRegistrationDate", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "AeLetterSalutation", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "AeLetterSignatory", employer);
@@ -138,16 +137,10 @@ namespace Belvovan.UK.BrightPay.Importing
                 GetDataReaderFieldValue(sqliteDataReader, "CloudPayslipAvailabilityTime", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "CloudYearEndStatementAvailability", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "CloudYearEndStatementAvailabilityDay", employer);
-                // The source holds a time of day as a TimeSpan, but the target keeps it on a
-                // DateTime dated 1 January of year 1. Only hours, minutes, seconds and
-                // milliseconds are kept, so any whole-day part of the TimeSpan is dropped. For
-                // example, 09:30:00 becomes 0001-01-01 09:30:00.
-                GetDataReaderFieldValue(sqliteDataReader, "CloudYearEndStatementAvailabilityTime", employer, value => new DateTime(1, 1, 1, ((TimeSpan) value).Hours, ((TimeSpan) value).Minutes, ((TimeSpan) value).Seconds, ((TimeSpan) value).Milliseconds));
+                GetDataReaderFieldValue(sqliteDataReader, "CloudYearEndStatementAvailabilityTime", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "CloudBenefitsStatementAvailability", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "CloudBenefitsStatementAvailabilityDay", employer);
-                // This uses the same TimeSpan-to-DateTime conversion as the year-end statement
-                // time.
-                GetDataReaderFieldValue(sqliteDataReader, "CloudBenefitsStatementAvailabilityTime", employer, value => new DateTime(1, 1, 1, ((TimeSpan) value).Hours, ((TimeSpan) value).Minutes, ((TimeSpan) value).Seconds, ((TimeSpan) value).Milliseconds));
+                GetDataReaderFieldValue(sqliteDataReader, "CloudBenefitsStatementAvailabilityTime", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "P6OrP6BCodingNoticeSkipToSequenceNumber", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "P9CodingNoticeSkipToSequenceNumber", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "SL1CodingNoticeSkipToSequenceNumber", employer);
@@ -181,6 +174,7 @@ namespace Belvovan.UK.BrightPay.Importing
                 GetDataReaderFieldValue(sqliteDataReader, "PayslipIsEmployeeLeaveDateIncluded", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "PayslipIsAnnualLeaveTakenIncluded", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "PayslipIsAnnualLeaveRemainingIncluded", employer);
+                GetDataReaderFieldValue(sqliteDataReader, "PayslipIsAnnualLeaveDaysRemainingIncluded", employer, "PayslipIsAnnualLeaveRemainingIncluded");
                 GetDataReaderFieldValue(sqliteDataReader, "PayslipIsAnnualLeaveBookedIncluded", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "PayslipIsNotionalPayIncluded", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "PayslipIsBenefitDescriptionIncluded", employer);
@@ -190,6 +184,7 @@ namespace Belvovan.UK.BrightPay.Importing
                 GetDataReaderFieldValue(sqliteDataReader, "PayslipIsEmployerYtdPensionIncluded", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "PayslipIsYtdStatutoryPayIncluded", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "PayslipIsNetPayIncluded", employer);
+                GetDataReaderFieldValue(sqliteDataReader, "PayslipIsPayDetailsIncluded", employer, "PayslipIsPaymentMethodIncluded");
                 GetDataReaderFieldValue(sqliteDataReader, "PayslipIsPayDateIncluded", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "PayslipIsNotesIncluded", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "PayslipIsBrightPayLogoIncluded", employer);
@@ -256,6 +251,7 @@ namespace Belvovan.UK.BrightPay.Importing
                 GetDataReaderFieldValue(sqliteDataReader, "UseTwoPenceCoins", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "UseOnePenceCoins", employer);
                 GetDataReaderFieldValue(sqliteDataReader, "PeriodSummaryColumns", employer);
+                employer.OnImportFromBrightPayPreviousYear();
 
                 // Builds an alternation of every two-digit year pair from the start year down to
                 // 13-14. The start year is "2024/25".Substring(2, 2), which is 24. The result is

@@ -72,21 +72,6 @@ namespace Belvovan.UK.BrightPay.Data
 
         IEnumerable<DailyRate> IEntityWithDailyRates.DailyRates => DailyRates;
 
-        public Gender Gender
-        {
-            get { return (Gender)GenderId; }
-            set { GenderId = (long)value; }
-        }
-
-        /// <summary>
-        /// The country of residence, held as its number (CountryId).
-        /// </summary>
-        public Country Country
-        {
-            get { return (Country)CountryId; }
-            set { CountryId = (int)value; }
-        }
-
         /// <summary>
         /// The employee's age in whole years on the date; null without a date of birth.
         /// </summary>

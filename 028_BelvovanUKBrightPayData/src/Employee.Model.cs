@@ -60,26 +60,6 @@ namespace Belvovan.UK.BrightPay.Data
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
         [DataMemberAttribute()]
-        public string WorksNumber
-        {
-            get
-            {
-                return _WorksNumber;
-            }
-            set
-            {
-                if (_WorksNumber != value)
-                {
-                    ReportPropertyChanging("WorksNumber");
-                    _WorksNumber = StructuralObject.SetValidValue(value, true);
-                    ReportPropertyChanged("WorksNumber");
-                }
-            }
-        }
-        private string _WorksNumber;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
-        [DataMemberAttribute()]
         public string Title
         {
             get
@@ -97,86 +77,6 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private string _Title;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
-        [DataMemberAttribute()]
-        public string Name
-        {
-            get
-            {
-                return _Name;
-            }
-            set
-            {
-                if (_Name != value)
-                {
-                    ReportPropertyChanging("Name");
-                    _Name = StructuralObject.SetValidValue(value, false);
-                    ReportPropertyChanged("Name");
-                }
-            }
-        }
-        private string _Name;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
-        [DataMemberAttribute()]
-        public string MiddleName
-        {
-            get
-            {
-                return _MiddleName;
-            }
-            set
-            {
-                if (_MiddleName != value)
-                {
-                    ReportPropertyChanging("MiddleName");
-                    _MiddleName = StructuralObject.SetValidValue(value, true);
-                    ReportPropertyChanged("MiddleName");
-                }
-            }
-        }
-        private string _MiddleName;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
-        [DataMemberAttribute()]
-        public string Surname
-        {
-            get
-            {
-                return _Surname;
-            }
-            set
-            {
-                if (_Surname != value)
-                {
-                    ReportPropertyChanging("Surname");
-                    _Surname = StructuralObject.SetValidValue(value, false);
-                    ReportPropertyChanged("Surname");
-                }
-            }
-        }
-        private string _Surname;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
-        [DataMemberAttribute()]
-        public string NationalInsuranceNumber
-        {
-            get
-            {
-                return _NationalInsuranceNumber;
-            }
-            set
-            {
-                if (_NationalInsuranceNumber != value)
-                {
-                    ReportPropertyChanging("NationalInsuranceNumber");
-                    _NationalInsuranceNumber = StructuralObject.SetValidValue(value, true);
-                    ReportPropertyChanged("NationalInsuranceNumber");
-                }
-            }
-        }
-        private string _NationalInsuranceNumber;
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
         [DataMemberAttribute()]
@@ -338,25 +238,14 @@ namespace Belvovan.UK.BrightPay.Data
         }
         private string _PostCode;
 
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
-        [DataMemberAttribute()]
+        /// <summary>
+        /// The country of residence as its number (the data file holds Country).
+        /// </summary>
         public int CountryId
         {
-            get
-            {
-                return _CountryId;
-            }
-            set
-            {
-                if (_CountryId != value)
-                {
-                    ReportPropertyChanging("CountryId");
-                    _CountryId = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("CountryId");
-                }
-            }
+            get { return (int)Country; }
+            set { Country = (Country)value; }
         }
-        private int _CountryId;
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
         [DataMemberAttribute()]
@@ -377,26 +266,6 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private string _Nationality;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
-        [DataMemberAttribute()]
-        public string PassportNumber
-        {
-            get
-            {
-                return _PassportNumber;
-            }
-            set
-            {
-                if (_PassportNumber != value)
-                {
-                    ReportPropertyChanging("PassportNumber");
-                    _PassportNumber = StructuralObject.SetValidValue(value, true);
-                    ReportPropertyChanged("PassportNumber");
-                }
-            }
-        }
-        private string _PassportNumber;
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
         [DataMemberAttribute()]

@@ -452,25 +452,14 @@ namespace Belvovan.UK.BrightPay.Data
         }
         private bool _IsOffPayrollWorker;
 
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
-        [DataMemberAttribute()]
+        /// <summary>
+        /// The gender as its number (the data file holds Gender).
+        /// </summary>
         public long GenderId
         {
-            get
-            {
-                return _GenderId;
-            }
-            set
-            {
-                if (_GenderId != value)
-                {
-                    ReportPropertyChanging("GenderId");
-                    _GenderId = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("GenderId");
-                }
-            }
+            get { return (long)Gender; }
+            set { Gender = (Gender)value; }
         }
-        private long _GenderId;
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
         [DataMemberAttribute()]

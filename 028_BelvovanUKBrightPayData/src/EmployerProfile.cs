@@ -19,5 +19,9 @@ namespace Belvovan.UK.BrightPay.Data
         [EnumMember] PayrollProof = 6,
         [EnumMember] PayrollProofYearToDate = 7,
         [EnumMember] ClosedViaRolsRtiFile = 8,
+        [EnumMember] Basic = 9,
+        [EnumMember] Complete = 10,
+        [EnumMember] UkPayrollStart = 11,
+        [EnumMember] UkPayroll = 12,
     }
 }

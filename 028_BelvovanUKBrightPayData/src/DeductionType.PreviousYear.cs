@@ -1,0 +1,49 @@
+using System;
+using System.Data.Entity.Core.Objects.DataClasses;
+using System.Runtime.Serialization;
+
+namespace Belvovan.UK.BrightPay.Data
+{
+    public partial class DeductionType
+    {
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsAvailableToEmployees
+        {
+            get
+            {
+                return _IsAvailableToEmployees;
+            }
+            set
+            {
+                if (_IsAvailableToEmployees != value)
+                {
+                    ReportPropertyChanging("IsAvailableToEmployees");
+                    _IsAvailableToEmployees = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsAvailableToEmployees");
+                }
+            }
+        }
+        private bool _IsAvailableToEmployees;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsAvailableToSubcontractors
+        {
+            get
+            {
+                return _IsAvailableToSubcontractors;
+            }
+            set
+            {
+                if (_IsAvailableToSubcontractors != value)
+                {
+                    ReportPropertyChanging("IsAvailableToSubcontractors");
+                    _IsAvailableToSubcontractors = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsAvailableToSubcontractors");
+                }
+            }
+        }
+        private bool _IsAvailableToSubcontractors;
+    }
+}

@@ -1,0 +1,309 @@
+using System;
+using System.Data.Entity.Core.Objects.DataClasses;
+using System.Runtime.Serialization;
+
+namespace Belvovan.UK.BrightPay.Data
+{
+    public partial class HourlyPayment
+    {
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsZeroisedWhenRepeated
+        {
+            get
+            {
+                return _IsZeroisedWhenRepeated;
+            }
+            set
+            {
+                if (_IsZeroisedWhenRepeated != value)
+                {
+                    ReportPropertyChanging("IsZeroisedWhenRepeated");
+                    _IsZeroisedWhenRepeated = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsZeroisedWhenRepeated");
+                }
+            }
+        }
+        private bool _IsZeroisedWhenRepeated;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsUsingStandardRate
+        {
+            get
+            {
+                return _IsUsingStandardRate;
+            }
+            set
+            {
+                if (_IsUsingStandardRate != value)
+                {
+                    ReportPropertyChanging("IsUsingStandardRate");
+                    _IsUsingStandardRate = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsUsingStandardRate");
+                }
+            }
+        }
+        private bool _IsUsingStandardRate;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsEmployeePensionDeducted
+        {
+            get
+            {
+                return _IsEmployeePensionDeducted;
+            }
+            set
+            {
+                if (_IsEmployeePensionDeducted != value)
+                {
+                    ReportPropertyChanging("IsEmployeePensionDeducted");
+                    _IsEmployeePensionDeducted = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsEmployeePensionDeducted");
+                }
+            }
+        }
+        private bool _IsEmployeePensionDeducted;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsEmployerPensionDeducted
+        {
+            get
+            {
+                return _IsEmployerPensionDeducted;
+            }
+            set
+            {
+                if (_IsEmployerPensionDeducted != value)
+                {
+                    ReportPropertyChanging("IsEmployerPensionDeducted");
+                    _IsEmployerPensionDeducted = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsEmployerPensionDeducted");
+                }
+            }
+        }
+        private bool _IsEmployerPensionDeducted;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsVisibleOnPayslip
+        {
+            get
+            {
+                return _IsVisibleOnPayslip;
+            }
+            set
+            {
+                if (_IsVisibleOnPayslip != value)
+                {
+                    ReportPropertyChanging("IsVisibleOnPayslip");
+                    _IsVisibleOnPayslip = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsVisibleOnPayslip");
+                }
+            }
+        }
+        private bool _IsVisibleOnPayslip;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsAccrueAnnualLeave
+        {
+            get
+            {
+                return _IsAccrueAnnualLeave;
+            }
+            set
+            {
+                if (_IsAccrueAnnualLeave != value)
+                {
+                    ReportPropertyChanging("IsAccrueAnnualLeave");
+                    _IsAccrueAnnualLeave = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsAccrueAnnualLeave");
+                }
+            }
+        }
+        private bool _IsAccrueAnnualLeave;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsContributesToMinimumWageGross
+        {
+            get
+            {
+                return _IsContributesToMinimumWageGross;
+            }
+            set
+            {
+                if (_IsContributesToMinimumWageGross != value)
+                {
+                    ReportPropertyChanging("IsContributesToMinimumWageGross");
+                    _IsContributesToMinimumWageGross = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsContributesToMinimumWageGross");
+                }
+            }
+        }
+        private bool _IsContributesToMinimumWageGross;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsCisDeductionDeducted
+        {
+            get
+            {
+                return _IsCisDeductionDeducted;
+            }
+            set
+            {
+                if (_IsCisDeductionDeducted != value)
+                {
+                    ReportPropertyChanging("IsCisDeductionDeducted");
+                    _IsCisDeductionDeducted = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsCisDeductionDeducted");
+                }
+            }
+        }
+        private bool _IsCisDeductionDeducted;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public long? HourlyRateId
+        {
+            get
+            {
+                return _HourlyRateId;
+            }
+            set
+            {
+                if (_HourlyRateId != value)
+                {
+                    ReportPropertyChanging("HourlyRateId");
+                    _HourlyRateId = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("HourlyRateId");
+                }
+            }
+        }
+        private long? _HourlyRateId;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public long? SubcontractorPayslipId
+        {
+            get
+            {
+                return _SubcontractorPayslipId;
+            }
+            set
+            {
+                if (_SubcontractorPayslipId != value)
+                {
+                    ReportPropertyChanging("SubcontractorPayslipId");
+                    _SubcontractorPayslipId = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("SubcontractorPayslipId");
+                }
+            }
+        }
+        private long? _SubcontractorPayslipId;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public decimal Multiplier
+        {
+            get
+            {
+                return _Multiplier;
+            }
+            set
+            {
+                if (_Multiplier != value)
+                {
+                    ReportPropertyChanging("Multiplier");
+                    _Multiplier = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("Multiplier");
+                }
+            }
+        }
+        private decimal _Multiplier;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public decimal? CustomRate
+        {
+            get
+            {
+                return _CustomRate;
+            }
+            set
+            {
+                if (_CustomRate != value)
+                {
+                    ReportPropertyChanging("CustomRate");
+                    _CustomRate = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("CustomRate");
+                }
+            }
+        }
+        private decimal? _CustomRate;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string CustomDescription
+        {
+            get
+            {
+                return _CustomDescription;
+            }
+            set
+            {
+                if (_CustomDescription != value)
+                {
+                    ReportPropertyChanging("CustomDescription");
+                    _CustomDescription = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("CustomDescription");
+                }
+            }
+        }
+        private string _CustomDescription;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public string DescriptionOnPayslip
+        {
+            get
+            {
+                return _DescriptionOnPayslip;
+            }
+            set
+            {
+                if (_DescriptionOnPayslip != value)
+                {
+                    ReportPropertyChanging("DescriptionOnPayslip");
+                    _DescriptionOnPayslip = StructuralObject.SetValidValue(value, true);
+                    ReportPropertyChanged("DescriptionOnPayslip");
+                }
+            }
+        }
+        private string _DescriptionOnPayslip;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public bool? CustomIsOvertime
+        {
+            get
+            {
+                return _CustomIsOvertime;
+            }
+            set
+            {
+                if (_CustomIsOvertime != value)
+                {
+                    ReportPropertyChanging("CustomIsOvertime");
+                    _CustomIsOvertime = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("CustomIsOvertime");
+                }
+            }
+        }
+        private bool? _CustomIsOvertime;
+    }
+}
