@@ -654,19 +654,19 @@ namespace Belvovan.UK.BrightPay.Data
 						GetDataReaderFieldValue(dataReader, "forename", employee, "EncryptedName", (value) =>
 							{
 								return value != null 
-									? System.Convert.ToBase64String(Encoding.UTF8.GetBytes(SecurityUtilities.Xor(value.ToString(), "FORENAME_XOR_KEY_PLACEHOLDER", 252)))
+									? System.Convert.ToBase64String(Encoding.UTF8.GetBytes(SecurityUtilities.Xor(value.ToString(), "FORENAME_KEY_PLACEHOLDER", 252)))
 									: (object)null;
 							});
 						GetDataReaderFieldValue(dataReader, "forename2", employee, "EncryptedMiddleName", (value) =>
 							{
 								return value != null
-									? System.Convert.ToBase64String(Encoding.UTF8.GetBytes(SecurityUtilities.Xor(value.ToString(), "MIDDLE_NAME_XOR_KEY_PLACEHOLDER", 1215)))
+									? System.Convert.ToBase64String(Encoding.UTF8.GetBytes(SecurityUtilities.Xor(value.ToString(), "MIDDLE_NAME_KEY_PLACEHOLDER", 1215)))
 									: (object)null;
 							});
 						GetDataReaderFieldValue(dataReader, "surname", employee, "EncryptedSurname", (value) =>
 							{
 								return value != null
-									? System.Convert.ToBase64String(Encoding.UTF8.GetBytes(SecurityUtilities.Xor(value.ToString(), "SURNAME_XOR_KEY_PLACEHOLDER", 34)))
+									? System.Convert.ToBase64String(Encoding.UTF8.GetBytes(SecurityUtilities.Xor(value.ToString(), "SURNAME_KEY_PLACEHOLDER", 34)))
 									: (object)null;
 							});
 						GetDataReaderFieldValue(dataReader, "address1", employee, "AddressLine1");
@@ -681,7 +681,7 @@ namespace Belvovan.UK.BrightPay.Data
 						GetDataReaderFieldValue(dataReader, "nino", employee, "EncryptedNationalInsuranceNumber", (value) =>
 							{
 								return value != null ? 
-									System.Convert.ToBase64String(Encoding.UTF8.GetBytes(SecurityUtilities.Xor(value.ToString(), "NINO_XOR_KEY_PLACEHOLDER", 991))) :
+									System.Convert.ToBase64String(Encoding.UTF8.GetBytes(SecurityUtilities.Xor(value.ToString(), "NINO_KEY_PLACEHOLDER", 991))) :
 									(object)null;
 							});
 						GetDataReaderFieldValue(dataReader, "CountryiD", employee, "Country", (v) => { return (Country)(long)v; });
@@ -725,7 +725,7 @@ namespace Belvovan.UK.BrightPay.Data
 						GetDataReaderFieldValue(dataReader, "passportnumber", employee, "EncryptedPassportNumber", (value) =>
 							{
 								return value != null
-									? System.Convert.ToBase64String(Encoding.UTF8.GetBytes(SecurityUtilities.Xor(value.ToString(), "PASSPORT_XOR_KEY_PLACEHOLDER", 19)))
+									? System.Convert.ToBase64String(Encoding.UTF8.GetBytes(SecurityUtilities.Xor(value.ToString(), "PASSPORT_KEY_PLACEHOLDER", 19)))
 									: (object)null;
 							});
 						GetDataReaderFieldValue(dataReader, "irregularemploymentindicator", employee, "IsIrregularPaymentPattern");

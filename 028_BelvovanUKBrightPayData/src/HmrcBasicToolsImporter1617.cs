@@ -8,8 +8,6 @@ namespace Belvovan.UK.BrightPay.Data
     using System.Reflection;
     using System.Text;
 
-    using Cloud.Data;
-
     using Belvovan.Utilities;
     using Belvovan.UK.Workings;
 
