@@ -27,8 +27,21 @@ namespace Belvovan.UK.BrightPay.Data
 				var niLetters = Child(employment, "NIlettersAndValues");
 				var taxCode = Child(payment, "TaxCode");
 
+				var name = Child(details, "Name");
+				var forenames = name?.Elements().Where(e => e.Name.LocalName == "Fore").Select(e => e.Value).ToList();
+				var address = Child(details, "Address");
+				var lines = address?.Elements().Where(e => e.Name.LocalName == "Line").Select(e => e.Value).ToList();
+
 				var fpsEmployee = new FpsEmployee
 				{
+					Title = Value(name, "Ttl"),
+					Name = forenames?.FirstOrDefault(),
+					MiddleName = forenames?.Skip(1).FirstOrDefault(),
+					Surname = Value(name, "Sur"),
+					Gender = Value(details, "Gender") == "F" ? Gender.Female : Gender.Male,
+					AddressLines = lines ?? new List<string>(),
+					PostCode = Value(address, "UKPostcode"),
+					PayFrequency = Value(payment, "PayFreq"),
 					Nino = Value(details, "NINO"),
 					PayId = Value(employment, "PayId"),
 					TaxablePay = Decimal(figures, "TaxablePay"),
@@ -90,6 +103,14 @@ namespace Belvovan.UK.BrightPay.Data
 
 		public class FpsEmployee
 		{
+			public string Title;
+			public string Name;
+			public string MiddleName;
+			public string Surname;
+			public Gender Gender;
+			public List<string> AddressLines;
+			public string PostCode;
+			public string PayFrequency;
 			public string Nino;
 			public DateTime? BirthDate;
 			public string PayId;
@@ -115,6 +136,96 @@ namespace Belvovan.UK.BrightPay.Data
 			public decimal SHPPYTD;
 			public decimal SNCPYTD;
 			public decimal SPBPYTD;
+
+			public override string ToString()
+			{
+				return $"{Name} {Surname} ({Nino})";
+			}
+
+			/// <summary>
+			/// Adds the employees to the data file with their details and year-to-date figures. One with no name, or whose
+			/// National Insurance number an employee of the file already has, is not imported.
+			/// </summary>
+			public static void Import(Entities entities, List<FpsEmployee> fpsEmployees, out int importCount, out int selectedCount)
+			{
+				selectedCount = fpsEmployees.Count;
+				importCount = 0;
+				var niNumbers = entities.Employees.ToList().Select(e => e.NationalInsuranceNumber).Where(e => e != null).ToList();
+				foreach (var fpsEmployee in fpsEmployees)
+				{
+					if (string.IsNullOrEmpty(fpsEmployee.Name) || string.IsNullOrEmpty(fpsEmployee.Surname) || niNumbers.Contains(fpsEmployee.Nino))
+					{
+						continue;
+					}
+
+					var employee = fpsEmployee.ToEmployee(true);
+					entities.Employees.AddObject(employee);
+					niNumbers.Add(employee.NationalInsuranceNumber);
+					importCount++;
+				}
+
+				entities.SaveChanges();
+			}
+
+			/// <summary>
+			/// The employee with the details the FPS gives, and its year-to-date figures as the starting figures if asked.
+			/// </summary>
+			public Employee ToEmployee(bool isYearToDateIncluded)
+			{
+				var employee = new Employee
+				{
+					Title = Title,
+					Name = Name,
+					MiddleName = MiddleName,
+					Surname = Surname,
+					Gender = Gender,
+					DateOfBirth = BirthDate,
+					AddressLine1 = AddressLines.ElementAtOrDefault(0),
+					AddressLine2 = AddressLines.ElementAtOrDefault(1),
+					AddressLine3 = AddressLines.ElementAtOrDefault(2),
+					AddressLine4 = AddressLines.ElementAtOrDefault(3),
+					PostCode = PostCode,
+					NationalInsuranceNumber = Nino,
+					FpsPayrollId = PayId,
+					PeriodTypeId = PeriodTypeIds.TryGetValue(PayFrequency ?? "", out var periodTypeId) ? periodTypeId : (long?)null,
+					IsPeriodOneBasis = IsWeek1,
+					TaxCode = TaxCode,
+					NationalInsuranceTable = NiLetter
+				};
+				if (isYearToDateIncluded)
+				{
+					employee.StartingCumulativeGrossPay = TaxablePay;
+					employee.StartingCumulativeTaxablePay = TaxablePay;
+					employee.StartingCumulativeTax = Tax;
+					employee.StartingCumulativeStudentLoanDeduction = StudentLoan;
+					employee.StartingCumulativePostgraduateLoanDeduction = PostgraduateLoan;
+					employee.StartingCumulativeEmployeePension = EePension;
+					employee.StartingCumulativeStatutoryMaternityPay = SMPYTD;
+					employee.StartingCumulativeStatutoryAdoptionPay = SAPYTD;
+					employee.StartingCumulativeStatutoryPaternityPay = SPPYTD;
+					employee.StartingCumulativeStatutorySharedParentalPay = SHPPYTD;
+					employee.StartingCumulativeStatutoryParentalBereavementPay = SPBPYTD;
+					employee.StartingCumulativeStatutoryNeonatalCarePay = SNCPYTD;
+					employee.StartingNationalInsuranceTableSummaries.Add(new StartingNationalInsuranceTableSummary
+					{
+						NationalInsuranceTable = NiLetter,
+						NicablePay = GrossEarningsNIC,
+						EarningsToLel = AtLELYTD,
+						EarningsFromLelToPt = LELtoPTYTD,
+						EarningsFromPtToUel = PTtoUELYTD,
+						TotalNIContribution = TotalNicYtd + EeNicYtd,
+						EmployeeNIContribution = EeNicYtd
+					});
+				}
+
+				employee.OnImportFromExternalSource();
+				return employee;
+			}
+
+			/// <summary>
+			/// The period types of the FPS pay frequencies (W1 weekly ... MA annually).
+			/// </summary>
+			private static readonly Dictionary<string, long> PeriodTypeIds = new Dictionary<string, long> { { "W1", 1 }, { "W2", 2 }, { "W4", 3 }, { "M1", 5 }, { "M3", 7 }, { "MA", 20 } };
 		}
 	}
 }

@@ -345,7 +345,7 @@ namespace Belvovan.UK.BrightPay.Importing
             _worker.RunWorkerAsync();
         }
 
-        public void Cancel()
+        public bool Cancel()
         {
             // CancelAsync only sets CancellationPending. The loop and NextStep check for it
             // between steps, so the employer being imported at that moment may still finish.
@@ -353,8 +353,12 @@ namespace Belvovan.UK.BrightPay.Importing
                 _worker.IsBusy)
             {
                 _worker.CancelAsync();
+                return true;
             }
+            return false;
         }
+
+        void IImporter.Cancel() => Cancel();
 
 
         private void GetPayItems(string payrollItems)

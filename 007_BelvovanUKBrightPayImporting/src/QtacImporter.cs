@@ -19,7 +19,7 @@ namespace Belvovan.UK.BrightPay.Importing
     /// one data file per selected company. The work runs on a BackgroundWorker that reports
     /// progress and can be cancelled.
     /// </summary>
-    public class QtacImporter : IImporter
+    public partial class QtacImporter : IImporter
     {
         public string ProductName => "Qtac";
         public Func<string> GetOutputDirectoryPath { get; set; }
@@ -243,14 +243,20 @@ namespace Belvovan.UK.BrightPay.Importing
         }
 
         /// <summary>
-        /// This only requests cancellation. The worker notices it at the next step check or after
-        /// the current employer finishes.
+        /// This only requests cancellation, and returns false when no import is running. The worker
+        /// notices it at the next step check or after the current employer finishes.
         /// </summary>
-        public void Cancel()
+        public bool Cancel()
         {
             if (_worker != null && _worker.IsBusy)
+            {
                 _worker.CancelAsync();
+                return true;
+            }
+            return false;
         }
+
+        void IImporter.Cancel() => Cancel();
         
         /// <summary>
         /// This builds one employer and its employees and writes them to a new data file. It
