@@ -144,7 +144,7 @@ namespace Belvovan.UK.BrightPay.Data
             };
             var employees = fpsEmployees.Select(e => e.ToEmployee(_importYearToDateTotals)).ToList();
 
-            string dataFilePath = FileUtilities.GetSequentialPath(Path.Combine(_importToPath, $"{FileUtilities.RemoveInvalidFilenameCharacters(employer.Name, "")}.{Entities.DataFileExtension}"), 1);
+            string dataFilePath = FileUtilities.GetSequentialPath(Path.Combine(_importToPath, $"{FileUtilities.RemoveInvalidFilenameCharacters(employer.Name, "")}.bpuk25"), 1);
             Entities.CreateDataFile(dataFilePath, employer, employees);
             return new BrightPayImportEventArgs(dataFilePath, employer.Name, employer.EmployerPayeOfficeNumber + "/" + employer.EmployerPayeReferenceNumber);
         }

@@ -61,6 +61,7 @@ namespace Belvovan.UK.BrightPay.Importing.Tests
 
             Assert.True(done.WaitOne(TimeSpan.FromMinutes(2)));
             Assert.Null(failure);
+            Assert.Equal(Path.Combine(_folder, "Example Trading Ltd.bpuk25"), imported.FilePath);
             using (Entities entities = Entities.FromFile(imported.FilePath))
             {
                 Assert.Equal("Example Trading Ltd", entities.Employer.Name);

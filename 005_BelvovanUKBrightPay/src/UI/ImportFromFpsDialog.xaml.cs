@@ -1,6 +1,6 @@
 namespace Belvovan.UK.BrightPay.UI
 {
-   using Belvovan.UK.BrightPay.Data.FpsReader;
+   using static Belvovan.UK.BrightPay.Data.FpsReader;
    using Belvovan.Utilities;
    using Belvovan.Windows;
    using System.Collections.Generic;

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using Belvovan.UK.BrightPay.Data;
+using Belvovan.UK.BrightPay.Importing;
 using Belvovan.Windows;
 
 namespace Belvovan.UK.BrightPay.UI.Employers
@@ -29,10 +30,10 @@ namespace Belvovan.UK.BrightPay.UI.Employers
             _filePaths = filePaths.ToArray();
 
             // Handlers are attached before the import starts so that no event is missed.
-            var importer = new MoneysoftImporter(App.GetDataPath());
-            importer.FileImported += Importer_FileImported;
-            importer.Cancelled += Importer_Cancelled;
-            importer.Failed += Importer_Failed;
+            var importer = new MoneysoftImporter { GetOutputDirectoryPath = App.GetDataPath, GetInputFilePaths = request => _filePaths, IsImportYearToDateAmounts = () => false, OnProgress = progress => { } };
+            importer.OnFileImported = Importer_FileImported;
+            importer.OnCancelled = Importer_Cancelled;
+            importer.OnFailed = Importer_Failed;
             DataContext = importer;
 
             InitializeComponent();
@@ -53,7 +54,7 @@ namespace Belvovan.UK.BrightPay.UI.Employers
                 return;
             }
 
-            Importer.Import(_filePaths);
+            Importer.Import();
         }
 
         /// <summary>
@@ -81,19 +82,19 @@ namespace Belvovan.UK.BrightPay.UI.Employers
         /// <summary>
         /// Add the file to the recently viewed files list
         /// </summary>
-        void Importer_FileImported(object sender, BrightPayImportEventArgs args)
+        void Importer_FileImported(string filePath)
         {
             // Update the recent files list, could have been executed on background thread, so use the dispatcher
             Dispatcher.Invoke(() =>
             {
-                ((App)Application.Current).AddRecentFile(args.FilePath);
+                ((App)Application.Current).AddRecentFile(filePath);
             });
         }
 
         /// <summary>
         /// User cancelled an import - close the dialog
         /// </summary>
-        void Importer_Cancelled(object sender, EventArgs args)
+        void Importer_Cancelled()
         {
             // Worker could have been cancelled on background thread, so use the dispatcher
             Dispatcher.Invoke(() =>
@@ -108,7 +109,7 @@ namespace Belvovan.UK.BrightPay.UI.Employers
         /// <summary>
         /// An error occurred during the import
         /// </summary>
-        void Importer_Failed(object sender, RunWorkerCompletedEventArgs args)
+        void Importer_Failed(string message)
         {
             // Worker could have failed on background thread, so use the dispatcher
             Dispatcher.Invoke(() =>
@@ -118,7 +119,7 @@ namespace Belvovan.UK.BrightPay.UI.Employers
                 var msg = new MessageDialog
                 {
                     Title = "Import",
-                    Message = args.Error.Message,
+                    Message = message,
                     Owner = this
                 };
 
@@ -139,9 +140,9 @@ namespace Belvovan.UK.BrightPay.UI.Employers
                 return;
 
             // Unsubscribing stops a still-running importer from calling back into a closed window.
-            importer.FileImported -= Importer_FileImported;
-            importer.Cancelled -= Importer_Cancelled;
-            importer.Failed -= Importer_Failed;
+            importer.OnFileImported = null;
+            importer.OnCancelled = null;
+            importer.OnFailed = null;
 
             DataContext = null;
         }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Belvovan.UK.BrightPay.Data;
+using Belvovan.UK.BrightPay.Importing;
 using Belvovan.Utilities;
 using Belvovan.Windows;
 
@@ -63,12 +64,19 @@ namespace Belvovan.UK.BrightPay.UI.Employers
       }
 
       var importer = new QtacImporter(_filePath, App.GetDataPath(), _importYearToDateTotals);
-      importer.FileImported += Importer_FileImported;
-      importer.Cancelled += Importer_Cancelled;
-      importer.Failed += Importer_Failed;
+      importer.OnProgress = progress => { };
+      importer.OnFileImported = Importer_FileImported;
+      importer.OnCancelled = Importer_Cancelled;
+      importer.OnFailed = Importer_Failed;
       DataContext = importer;
 
       Importer.GetEmployers();
+
+      // A database that cannot be opened has been reported, and the dialog closed, by Importer_Failed.
+      if (Importer == null)
+      {
+        return;
+      }
 
       // With exactly one importable employer the selection step is skipped and that employer is
       // imported straight away.
@@ -99,9 +107,9 @@ namespace Belvovan.UK.BrightPay.UI.Employers
       }
 
       // Unsubscribing keeps late events from the importer from reaching a closed window.
-      importer.FileImported -= Importer_FileImported;
-      importer.Cancelled -= Importer_Cancelled;
-      importer.Failed -= Importer_Failed;
+      importer.OnFileImported = null;
+      importer.OnCancelled = null;
+      importer.OnFailed = null;
       DataContext = null;
     }
 
@@ -176,15 +184,15 @@ namespace Belvovan.UK.BrightPay.UI.Employers
       Close();
     }
 
-    private void Importer_FileImported(object sender, BrightPayImportEventArgs args)
+    private void Importer_FileImported(string filePath)
     {
       // Importer events are raised from a worker, so the recent-file update is marshalled onto the
       // UI thread.
       Dispatcher.Invoke(new Action(() =>
-        ((App) Application.Current).AddRecentFile(args.FilePath)));
+        ((App) Application.Current).AddRecentFile(filePath)));
     }
 
-    private void Importer_Cancelled(object sender, EventArgs args)
+    private void Importer_Cancelled()
     {
       Dispatcher.Invoke(new Action(() =>
       {
@@ -193,11 +201,11 @@ namespace Belvovan.UK.BrightPay.UI.Employers
       }));
     }
 
-    private void Importer_Failed(object sender, System.ComponentModel.RunWorkerCompletedEventArgs args)
+    private void Importer_Failed(string message)
     {
       Dispatcher.Invoke(new Action(() =>
       {
-        var dialog = new MessageDialog { Title = "Import", Message = args.Error.Message, Owner = this };
+        var dialog = new MessageDialog { Title = "Import", Message = message, Owner = this };
         dialog.ShowDialog();
         Close();
       }));
