@@ -189,8 +189,24 @@ CREATE TABLE [AeAccountFieldValues] (
 );
 CREATE TABLE [AeContributions] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AeContributionsSubmissionId] integer,
     [AeQualifyingSchemeId] integer,
+    [IsCisError] bit NOT NULL,
+    [SubmissionDate] datetime,
+    [SubmissionStatus] int NOT NULL,
+    FOREIGN KEY ([AeContributionsSubmissionId]) REFERENCES [AeContributionsSubmissions] ([Id]),
     FOREIGN KEY ([AeQualifyingSchemeId]) REFERENCES [AeQualifyingSchemes] ([Id])
+);
+CREATE TABLE [AeContributionsSubmissions] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AeAccountId] integer NOT NULL,
+    [Attributes] nvarchar,
+    [PeriodId] integer,
+    [Status] int NOT NULL,
+    [TaxPeriodNumber] int,
+    [TaxPeriodTypeId] int,
+    FOREIGN KEY ([AeAccountId]) REFERENCES [AeAccounts] ([Id]),
+    FOREIGN KEY ([PeriodId]) REFERENCES [Periods] ([Id])
 );
 CREATE TABLE [AeEnrolments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -272,6 +288,23 @@ CREATE TABLE [AeQualifyingSchemeDeductionDepartmentAssociations] (
     PRIMARY KEY ([AeQualifyingSchemeDeductionId], [DepartmentId]),
     FOREIGN KEY ([AeQualifyingSchemeDeductionId]) REFERENCES [AeQualifyingSchemeDeductions] ([Id]),
     FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id])
+);
+CREATE TABLE [AeWebServiceMessages] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AeWebServiceThreadId] integer NOT NULL,
+    [Attributes] nvarchar,
+    [Content] nvarchar,
+    [Date] datetime NOT NULL,
+    FOREIGN KEY ([AeWebServiceThreadId]) REFERENCES [AeWebServiceThreads] ([Id])
+);
+CREATE TABLE [AeWebServiceThreads] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [AeAccountId] integer,
+    [AeContributionsSubmissionId] integer,
+    [IsComplete] bit NOT NULL,
+    [Type] int NOT NULL,
+    FOREIGN KEY ([AeAccountId]) REFERENCES [AeAccounts] ([Id]),
+    FOREIGN KEY ([AeContributionsSubmissionId]) REFERENCES [AeContributionsSubmissions] ([Id])
 );
 CREATE TABLE [AttachmentOrders] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -387,7 +420,17 @@ CREATE TABLE [DailyPayments] (
     [PayslipId] integer,
     [Rate] decimal NOT NULL,
     [SubcontractorPayslipId] integer,
-    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+    FOREIGN KEY ([DailyRateId]) REFERENCES [DailyRates] ([Id]),
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
+);
+CREATE TABLE [DailyPaymentDepartmentAssociations] (
+    [DailyPaymentId] integer NOT NULL,
+    [DepartmentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DailyPaymentId], [DepartmentId]),
+    FOREIGN KEY ([DailyPaymentId]) REFERENCES [DailyPayments] ([Id]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id])
 );
 CREATE TABLE [DailyRates] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -717,6 +760,7 @@ CREATE TABLE [Employers] (
     [AeDuty] int NOT NULL,
     [AeIsCanOptInLetterFlagEnabled] bit NOT NULL,
     [AeIsEnrolmentLetterFlagEnabled] bit NOT NULL,
+    [AeIsExempt] bit NOT NULL,
     [AeIsPostponementLetterFlagEnabled] bit NOT NULL,
     [AeLetterDateDisplay] int NOT NULL,
     [AeLetterEmployerLogoDisplay] int,
@@ -837,6 +881,7 @@ CREATE TABLE [Employers] (
     [P60PrintTemplate] nvarchar NOT NULL,
     [P6OrP6BCodingNoticeSkipToSequenceNumber] integer NOT NULL,
     [P9CodingNoticeSkipToSequenceNumber] integer NOT NULL,
+    [Password] nvarchar,
     [PaymentCalculationMethod] int NOT NULL,
     [PaymentMethod] int NOT NULL,
     [PayrollGivingReference] nvarchar,
@@ -942,12 +987,21 @@ CREATE TABLE [GatewayCommunicationLogs] (
     [Description] nvarchar,
     [Log] nvarchar
 );
+CREATE TABLE [GatewayMessages] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Date] datetime NOT NULL,
+    [GatewaySubmissionId] integer NOT NULL,
+    [Name] nvarchar NOT NULL,
+    [Xml] nvarchar,
+    FOREIGN KEY ([GatewaySubmissionId]) REFERENCES [GatewaySubmissions] ([Id])
+);
 CREATE TABLE [GatewaySubmissions] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Attributes] nvarchar,
     [DateCreated] datetime NOT NULL,
     [DateSubmitted] datetime,
     [ErrorInformation] nvarchar,
+    [LateReportingReason] int NOT NULL,
     [ResponseContent] nvarchar,
     [Status] int NOT NULL,
     [Type] int NOT NULL,
@@ -991,7 +1045,17 @@ CREATE TABLE [HourlyPayments] (
     [PayslipId] integer,
     [Rate] decimal NOT NULL,
     [SubcontractorPayslipId] integer,
-    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+    FOREIGN KEY ([HourlyRateId]) REFERENCES [HourlyRates] ([Id]),
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
+);
+CREATE TABLE [HourlyPaymentDepartmentAssociations] (
+    [DepartmentId] integer NOT NULL,
+    [HourlyPaymentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DepartmentId], [HourlyPaymentId]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([HourlyPaymentId]) REFERENCES [HourlyPayments] ([Id])
 );
 CREATE TABLE [HourlyRates] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1480,14 +1544,15 @@ CREATE TABLE [PensionSchemeDeductions] (
     [IsAdditionalVoluntaryContributionRepeated] bit NOT NULL,
     [Order] int NOT NULL,
     [PayslipId] integer,
-    [PensionSchemeId] integer NOT NULL,
+    [PensionSchemeId] integer,
     [RepeatToDate] datetime,
     [RepetitionMethod] int,
     [TaxReliefMethod] int NOT NULL,
     FOREIGN KEY ([EmployeeContributionTypeId]) REFERENCES [PensionSchemeContributionTypes] ([Id]),
     FOREIGN KEY ([EmployeeAdditionalVoluntaryContributionTypeId]) REFERENCES [PensionSchemeContributionTypes] ([Id]),
     FOREIGN KEY ([EmployerContributionTypeId]) REFERENCES [PensionSchemeContributionTypes] ([Id]),
-    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([PensionSchemeId]) REFERENCES [PensionSchemes] ([Id])
 );
 CREATE TABLE [PensionSchemeDeductionDepartmentAssociations] (
     [DepartmentId] integer NOT NULL,
@@ -1523,7 +1588,8 @@ CREATE TABLE [PeriodPayments] (
     [ReverseCalculationTarget] int NOT NULL,
     [SubcontractorPayslipId] integer,
     [TargetAmount] decimal,
-    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
 );
 CREATE TABLE [PeriodTypes] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1566,7 +1632,8 @@ CREATE TABLE [PiecePayments] (
     [SubcontractorPayslipId] integer,
     [Units] decimal NOT NULL,
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
-    FOREIGN KEY ([PieceRateId]) REFERENCES [PieceRates] ([Id])
+    FOREIGN KEY ([PieceRateId]) REFERENCES [PieceRates] ([Id]),
+    FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
 );
 CREATE TABLE [PieceRates] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1850,9 +1917,12 @@ CREATE TABLE [StatutorySharedParentalPayPayments] (
 CREATE TABLE [StatutorySickPayPayments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Amount] decimal NOT NULL,
+    [IsAmountOverridden] bit NOT NULL,
     [Order] int NOT NULL,
     [PayslipId] integer,
-    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id])
+    [SickLeaveId] integer,
+    FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
+    FOREIGN KEY ([SickLeaveId]) REFERENCES [SickLeaves] ([Id])
 );
 CREATE TABLE [Subcontractors] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,

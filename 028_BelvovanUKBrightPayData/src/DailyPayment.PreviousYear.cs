@@ -48,26 +48,6 @@ namespace Belvovan.UK.BrightPay.Data
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
         [DataMemberAttribute()]
-        public bool IsUsingStandardRate
-        {
-            get
-            {
-                return _IsUsingStandardRate;
-            }
-            set
-            {
-                if (_IsUsingStandardRate != value)
-                {
-                    ReportPropertyChanging("IsUsingStandardRate");
-                    _IsUsingStandardRate = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("IsUsingStandardRate");
-                }
-            }
-        }
-        private bool _IsUsingStandardRate;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
-        [DataMemberAttribute()]
         public bool IsEmployeePensionDeducted
         {
             get
@@ -168,106 +148,6 @@ namespace Belvovan.UK.BrightPay.Data
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
         [DataMemberAttribute()]
-        public long? DailyRateId
-        {
-            get
-            {
-                return _DailyRateId;
-            }
-            set
-            {
-                if (_DailyRateId != value)
-                {
-                    ReportPropertyChanging("DailyRateId");
-                    _DailyRateId = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("DailyRateId");
-                }
-            }
-        }
-        private long? _DailyRateId;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
-        [DataMemberAttribute()]
-        public long? SubcontractorPayslipId
-        {
-            get
-            {
-                return _SubcontractorPayslipId;
-            }
-            set
-            {
-                if (_SubcontractorPayslipId != value)
-                {
-                    ReportPropertyChanging("SubcontractorPayslipId");
-                    _SubcontractorPayslipId = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("SubcontractorPayslipId");
-                }
-            }
-        }
-        private long? _SubcontractorPayslipId;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
-        [DataMemberAttribute()]
-        public decimal Multiplier
-        {
-            get
-            {
-                return _Multiplier;
-            }
-            set
-            {
-                if (_Multiplier != value)
-                {
-                    ReportPropertyChanging("Multiplier");
-                    _Multiplier = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("Multiplier");
-                }
-            }
-        }
-        private decimal _Multiplier;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
-        [DataMemberAttribute()]
-        public decimal? CustomRate
-        {
-            get
-            {
-                return _CustomRate;
-            }
-            set
-            {
-                if (_CustomRate != value)
-                {
-                    ReportPropertyChanging("CustomRate");
-                    _CustomRate = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("CustomRate");
-                }
-            }
-        }
-        private decimal? _CustomRate;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
-        [DataMemberAttribute()]
-        public string CustomDescription
-        {
-            get
-            {
-                return _CustomDescription;
-            }
-            set
-            {
-                if (_CustomDescription != value)
-                {
-                    ReportPropertyChanging("CustomDescription");
-                    _CustomDescription = StructuralObject.SetValidValue(value, true);
-                    ReportPropertyChanged("CustomDescription");
-                }
-            }
-        }
-        private string _CustomDescription;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
-        [DataMemberAttribute()]
         public string DescriptionOnPayslip
         {
             get
@@ -285,25 +165,5 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private string _DescriptionOnPayslip;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
-        [DataMemberAttribute()]
-        public bool? CustomIsOvertime
-        {
-            get
-            {
-                return _CustomIsOvertime;
-            }
-            set
-            {
-                if (_CustomIsOvertime != value)
-                {
-                    ReportPropertyChanging("CustomIsOvertime");
-                    _CustomIsOvertime = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("CustomIsOvertime");
-                }
-            }
-        }
-        private bool? _CustomIsOvertime;
     }
 }

@@ -25,25 +25,5 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private bool _IsAvailableToEmployees;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
-        [DataMemberAttribute()]
-        public bool IsAvailableToSubcontractors
-        {
-            get
-            {
-                return _IsAvailableToSubcontractors;
-            }
-            set
-            {
-                if (_IsAvailableToSubcontractors != value)
-                {
-                    ReportPropertyChanging("IsAvailableToSubcontractors");
-                    _IsAvailableToSubcontractors = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("IsAvailableToSubcontractors");
-                }
-            }
-        }
-        private bool _IsAvailableToSubcontractors;
     }
 }

@@ -128,26 +128,6 @@ namespace Belvovan.UK.BrightPay.Data
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
         [DataMemberAttribute()]
-        public string ForeignCountry
-        {
-            get
-            {
-                return _ForeignCountry;
-            }
-            set
-            {
-                if (_ForeignCountry != value)
-                {
-                    ReportPropertyChanging("ForeignCountry");
-                    _ForeignCountry = StructuralObject.SetValidValue(value, true);
-                    ReportPropertyChanged("ForeignCountry");
-                }
-            }
-        }
-        private string _ForeignCountry;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
-        [DataMemberAttribute()]
         public byte[] Image
         {
             get
@@ -245,26 +225,6 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private bool _IsAeNejLetterSent;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
-        [DataMemberAttribute()]
-        public bool IsDeceased
-        {
-            get
-            {
-                return _IsDeceased;
-            }
-            set
-            {
-                if (_IsDeceased != value)
-                {
-                    ReportPropertyChanging("IsDeceased");
-                    _IsDeceased = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("IsDeceased");
-                }
-            }
-        }
-        private bool _IsDeceased;
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
         [DataMemberAttribute()]

@@ -128,26 +128,6 @@ namespace Belvovan.UK.BrightPay.Data
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
         [DataMemberAttribute()]
-        public string Crn
-        {
-            get
-            {
-                return _Crn;
-            }
-            set
-            {
-                if (_Crn != value)
-                {
-                    ReportPropertyChanging("Crn");
-                    _Crn = StructuralObject.SetValidValue(value, true);
-                    ReportPropertyChanged("Crn");
-                }
-            }
-        }
-        private string _Crn;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
-        [DataMemberAttribute()]
         public string BacsServiceUserNumber
         {
             get
@@ -368,26 +348,6 @@ namespace Belvovan.UK.BrightPay.Data
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
         [DataMemberAttribute()]
-        public string SubcontractorPayslipExportFileName
-        {
-            get
-            {
-                return _SubcontractorPayslipExportFileName;
-            }
-            set
-            {
-                if (_SubcontractorPayslipExportFileName != value)
-                {
-                    ReportPropertyChanging("SubcontractorPayslipExportFileName");
-                    _SubcontractorPayslipExportFileName = StructuralObject.SetValidValue(value, true);
-                    ReportPropertyChanged("SubcontractorPayslipExportFileName");
-                }
-            }
-        }
-        private string _SubcontractorPayslipExportFileName;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
-        [DataMemberAttribute()]
         public string SubcontractorP60EmailSubject
         {
             get
@@ -425,26 +385,6 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private string _SubcontractorP60EmailBody;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
-        [DataMemberAttribute()]
-        public string SubcontractorP60ExportFileName
-        {
-            get
-            {
-                return _SubcontractorP60ExportFileName;
-            }
-            set
-            {
-                if (_SubcontractorP60ExportFileName != value)
-                {
-                    ReportPropertyChanging("SubcontractorP60ExportFileName");
-                    _SubcontractorP60ExportFileName = StructuralObject.SetValidValue(value, true);
-                    ReportPropertyChanged("SubcontractorP60ExportFileName");
-                }
-            }
-        }
-        private string _SubcontractorP60ExportFileName;
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
         [DataMemberAttribute()]
@@ -645,26 +585,6 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private string _PeriodSummaryColumns;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
-        [DataMemberAttribute()]
-        public bool IsRandomlyGenerated
-        {
-            get
-            {
-                return _IsRandomlyGenerated;
-            }
-            set
-            {
-                if (_IsRandomlyGenerated != value)
-                {
-                    ReportPropertyChanging("IsRandomlyGenerated");
-                    _IsRandomlyGenerated = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("IsRandomlyGenerated");
-                }
-            }
-        }
-        private bool _IsRandomlyGenerated;
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
         [DataMemberAttribute()]
@@ -1468,26 +1388,6 @@ namespace Belvovan.UK.BrightPay.Data
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
         [DataMemberAttribute()]
-        public bool PayslipIsPasswordProtected
-        {
-            get
-            {
-                return _PayslipIsPasswordProtected;
-            }
-            set
-            {
-                if (_PayslipIsPasswordProtected != value)
-                {
-                    ReportPropertyChanging("PayslipIsPasswordProtected");
-                    _PayslipIsPasswordProtected = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("PayslipIsPasswordProtected");
-                }
-            }
-        }
-        private bool _PayslipIsPasswordProtected;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
-        [DataMemberAttribute()]
         public bool UseOneHundredPoundNotes
         {
             get
@@ -1765,26 +1665,6 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private Country _Country;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
-        [DataMemberAttribute()]
-        public byte[] Logo
-        {
-            get
-            {
-                return _Logo;
-            }
-            set
-            {
-                if (_Logo != value)
-                {
-                    ReportPropertyChanging("Logo");
-                    _Logo = StructuralObject.SetValidValue(value, true);
-                    ReportPropertyChanged("Logo");
-                }
-            }
-        }
-        private byte[] _Logo;
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
         [DataMemberAttribute()]

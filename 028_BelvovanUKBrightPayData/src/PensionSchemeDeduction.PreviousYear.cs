@@ -8,26 +8,6 @@ namespace Belvovan.UK.BrightPay.Data
     {
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
         [DataMemberAttribute()]
-        public long PensionSchemeId
-        {
-            get
-            {
-                return _PensionSchemeId;
-            }
-            set
-            {
-                if (_PensionSchemeId != value)
-                {
-                    ReportPropertyChanging("PensionSchemeId");
-                    _PensionSchemeId = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("PensionSchemeId");
-                }
-            }
-        }
-        private long _PensionSchemeId;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
-        [DataMemberAttribute()]
         public ContributionType EmployeeContributionType
         {
             get

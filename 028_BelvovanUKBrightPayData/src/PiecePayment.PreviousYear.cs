@@ -145,25 +145,5 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private string _DescriptionOnPayslip;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
-        [DataMemberAttribute()]
-        public long? SubcontractorPayslipId
-        {
-            get
-            {
-                return _SubcontractorPayslipId;
-            }
-            set
-            {
-                if (_SubcontractorPayslipId != value)
-                {
-                    ReportPropertyChanging("SubcontractorPayslipId");
-                    _SubcontractorPayslipId = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("SubcontractorPayslipId");
-                }
-            }
-        }
-        private long? _SubcontractorPayslipId;
     }
 }

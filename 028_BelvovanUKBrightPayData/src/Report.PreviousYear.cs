@@ -68,26 +68,6 @@ namespace Belvovan.UK.BrightPay.Data
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
         [DataMemberAttribute()]
-        public ReportShowResultsFor ShowResultsFor
-        {
-            get
-            {
-                return _ShowResultsFor;
-            }
-            set
-            {
-                if (_ShowResultsFor != value)
-                {
-                    ReportPropertyChanging("ShowResultsFor");
-                    _ShowResultsFor = value;
-                    ReportPropertyChanged("ShowResultsFor");
-                }
-            }
-        }
-        private ReportShowResultsFor _ShowResultsFor;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
-        [DataMemberAttribute()]
         public bool ShowDepartments
         {
             get

@@ -88,26 +88,6 @@ namespace Belvovan.UK.BrightPay.Data
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
         [DataMemberAttribute()]
-        public bool IsNotEntitledToSsp
-        {
-            get
-            {
-                return _IsNotEntitledToSsp;
-            }
-            set
-            {
-                if (_IsNotEntitledToSsp != value)
-                {
-                    ReportPropertyChanging("IsNotEntitledToSsp");
-                    _IsNotEntitledToSsp = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("IsNotEntitledToSsp");
-                }
-            }
-        }
-        private bool _IsNotEntitledToSsp;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
-        [DataMemberAttribute()]
         public decimal AverageWeeklyEarnings
         {
             get

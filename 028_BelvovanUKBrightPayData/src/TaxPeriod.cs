@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace Belvovan.UK.BrightPay.Data
@@ -7,12 +8,14 @@ namespace Belvovan.UK.BrightPay.Data
     /// A tax week or tax month of the payroll year (CIS payments and returns run on these).
     /// EndDate is inclusive: the last day in the period.
     /// </summary>
-    public abstract class TaxPeriod
+    public abstract class TaxPeriod : IPeriod
     {
         public TaxPeriodType Type { get; protected set; }
         public int Number { get; protected set; }
         public DateTime StartDate { get; protected set; }
         public DateTime EndDate { get; protected set; }
+
+        IPeriodType IPeriod.Type => Type;
 
         /// <summary>
         /// Whether closed subcontractor payslips, weekly or monthly, fall in the period.
@@ -24,6 +27,16 @@ namespace Belvovan.UK.BrightPay.Data
             return context.SubcontractorPayslips.Any(e => !e.IsOpen && e.TaxPeriodEndDate >= startDate && e.TaxPeriodEndDate <= endDate);
         }
 
+        /// <summary>
+        /// The closed subcontractor payslips of this tax period (of its type: week or month).
+        /// </summary>
+        public IEnumerable<SubcontractorPayslip> GetClosedSubcontractorPayslips(Entities context)
+        {
+            TaxPeriodTypeId typeId = Type.Id;
+            int number = Number;
+            return context.SubcontractorPayslips.Where(e => !e.IsOpen && e.TaxPeriodTypeId == typeId && e.TaxPeriodNumber == number).ToList();
+        }
+
         public override string ToString()
         {
             return string.Format("{0} {1} ({2:d MMM} to {3:d MMM})", Type.Name, Number, StartDate, EndDate);
@@ -33,7 +46,7 @@ namespace Belvovan.UK.BrightPay.Data
     /// <summary>
     /// Holds a tax period type's id and name.
     /// </summary>
-    public class TaxPeriodType
+    public class TaxPeriodType : IPeriodType
     {
         public TaxPeriodTypeId Id { get; set; }
         public string Name { get; set; }
