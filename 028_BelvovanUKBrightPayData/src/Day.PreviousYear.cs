@@ -28,46 +28,6 @@ namespace Belvovan.UK.BrightPay.Data
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
         [DataMemberAttribute()]
-        public bool IsHolidayLeave
-        {
-            get
-            {
-                return _IsHolidayLeave;
-            }
-            set
-            {
-                if (_IsHolidayLeave != value)
-                {
-                    ReportPropertyChanging("IsHolidayLeave");
-                    _IsHolidayLeave = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("IsHolidayLeave");
-                }
-            }
-        }
-        private bool _IsHolidayLeave;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
-        [DataMemberAttribute()]
-        public bool IsUnpaidLeave
-        {
-            get
-            {
-                return _IsUnpaidLeave;
-            }
-            set
-            {
-                if (_IsUnpaidLeave != value)
-                {
-                    ReportPropertyChanging("IsUnpaidLeave");
-                    _IsUnpaidLeave = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("IsUnpaidLeave");
-                }
-            }
-        }
-        private bool _IsUnpaidLeave;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
-        [DataMemberAttribute()]
         public bool IsAbsent
         {
             get
@@ -105,26 +65,6 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private bool _IsStrike;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
-        [DataMemberAttribute()]
-        public bool IsSick
-        {
-            get
-            {
-                return _IsSick;
-            }
-            set
-            {
-                if (_IsSick != value)
-                {
-                    ReportPropertyChanging("IsSick");
-                    _IsSick = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("IsSick");
-                }
-            }
-        }
-        private bool _IsSick;
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
         [DataMemberAttribute()]
@@ -188,26 +128,6 @@ namespace Belvovan.UK.BrightPay.Data
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
         [DataMemberAttribute()]
-        public decimal NumberOfDays
-        {
-            get
-            {
-                return _NumberOfDays;
-            }
-            set
-            {
-                if (_NumberOfDays != value)
-                {
-                    ReportPropertyChanging("NumberOfDays");
-                    _NumberOfDays = StructuralObject.SetValidValue(value);
-                    ReportPropertyChanged("NumberOfDays");
-                }
-            }
-        }
-        private decimal _NumberOfDays;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
-        [DataMemberAttribute()]
         public decimal NumberOfHours
         {
             get
@@ -225,25 +145,5 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private decimal _NumberOfHours;
-
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
-        [DataMemberAttribute()]
-        public string Notes
-        {
-            get
-            {
-                return _Notes;
-            }
-            set
-            {
-                if (_Notes != value)
-                {
-                    ReportPropertyChanging("Notes");
-                    _Notes = StructuralObject.SetValidValue(value, true);
-                    ReportPropertyChanged("Notes");
-                }
-            }
-        }
-        private string _Notes;
     }
 }
