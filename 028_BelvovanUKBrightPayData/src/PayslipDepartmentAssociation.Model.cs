@@ -12,7 +12,7 @@ namespace Belvovan.UK.BrightPay.Data
     [EdmEntityTypeAttribute(NamespaceName = "BrightPayModel", Name = "PayslipDepartmentAssociation")]
     [Serializable()]
     [DataContractAttribute(IsReference = true)]
-    public partial class PayslipDepartmentAssociation : EntityObject, IDepartmentAssociation, IEntity
+    public partial class PayslipDepartmentAssociation : EntityObject, IDepartmentAssociation, IPrimaryableItem, IEntity
     {
         #region Primitive Properties
 

@@ -189,6 +189,33 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
 
+        /// <summary>
+        /// What the attachment orders of the given payslips require to be paid over: for each
+        /// deduction, the employee, the order (its type and reference), the amount and any shortfall.
+        /// </summary>
+        public DataSet GetAttachmentOrdersRequirementsSummary(IEnumerable<Payslip> payslips)
+        {
+            Entities context = Entities.GetContext(this);
+            DataTable table = new DataTable("Attachment orders");
+            table.Columns.Add("Employee", typeof(string));
+            table.Columns.Add("Order", typeof(string));
+            table.Columns.Add("Reference", typeof(string));
+            table.Columns.Add("Amount", typeof(decimal)).ExtendedProperties["StringFormat"] = "N2";
+            table.Columns.Add("Shortfall", typeof(decimal)).ExtendedProperties["StringFormat"] = "N2";
+            foreach (Payslip payslip in payslips)
+            {
+                foreach (AttachmentOrderDeduction deduction in payslip.AttachmentOrderDeductions)
+                {
+                    AttachmentOrder order = context.AttachmentOrders.FirstOrDefault(e => e.Id == deduction.AttachmentOrderId);
+                    table.Rows.Add(payslip.Employee.FullName, order?.Type.GetDescription(), order?.Reference, deduction.PeriodAmount, deduction.Shortfall);
+                }
+            }
+
+            DataSet dataSet = new DataSet();
+            dataSet.Tables.Add(table);
+            return dataSet;
+        }
+
         private void OnFinalisationActivity(string message, int progressPercent)
         {
             FinalisationActivity?.Invoke(this, new ItemEventArgs<OperationActivity>(new OperationActivity(message, progressPercent)));
@@ -204,6 +231,17 @@ namespace Belvovan.UK.BrightPay.Data
         public bool IsFastForwardable()
         {
             return PreviouslyFinalisedToDate != null && PreviouslyFinalisedToDate >= Period.EndDate;
+        }
+    }
+
+    public partial class Employee
+    {
+        /// <summary>
+        /// The employee's calendar days that fall in the period.
+        /// </summary>
+        public IEnumerable<Day> GetDays(Period period)
+        {
+            return Days.Where(e => e.Date >= period.StartDate && e.Date <= period.EndDate);
         }
     }
 }
