@@ -8,6 +8,22 @@ namespace Belvovan.Utilities
 	/// </summary>
 	public static class ObjectUtilities
 	{
+		/// <summary>
+		/// The value, or the fallback when it is null (e.g. a dash for a missing figure).
+		/// </summary>
+		public static object IfNull(this object value, object fallback)
+		{
+			return value ?? fallback;
+		}
+
+		/// <summary>
+		/// The value formatted by the selector, or the fallback when it is null.
+		/// </summary>
+		public static object IfNull(this object value, Func<object, object> selector, object fallback)
+		{
+			return value == null ? fallback : selector(value);
+		}
+
 		public static bool IsEqual(object a, object b)
 		{
 			if (a == null || b == null) return a == null && b == null;

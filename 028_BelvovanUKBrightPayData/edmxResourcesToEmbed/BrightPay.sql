@@ -499,6 +499,7 @@ CREATE TABLE [Employees] (
     [IsMondayWorked] bit NOT NULL,
     [IsNonIndividual] bit NOT NULL,
     [IsOffPayrollWorker] bit NOT NULL,
+    [IsP11DWithheld] bit NOT NULL,
     [IsPensionCommencementExcessLumpSum] bit NOT NULL,
     [IsPensionDeathBenefit] bit NOT NULL,
     [IsPeriodOneBasis] bit NOT NULL,

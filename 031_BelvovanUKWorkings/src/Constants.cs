@@ -564,6 +564,47 @@ namespace Belvovan.UK.Workings
         }
 
         /// <summary>
+        /// minimum wage constants of the tax year
+        /// </summary>
+        public static class MinimumWage
+        {
+            /// <summary>
+            /// the hourly rates from 1 April 2025 (the living wages as set in October 2024); no
+            /// rate applies to a worker not entitled to one
+            /// </summary>
+            public static readonly Dictionary<MinimumWageCategory, decimal?> HourlyRates = new Dictionary<MinimumWageCategory, decimal?>
+            {
+                { MinimumWageCategory.NationalLivingWage, 12.21M },
+                { MinimumWageCategory.NationalMinimumWage_21to22, 12.21M },
+                { MinimumWageCategory.NationalMinimumWage_18to20, 10.00M },
+                { MinimumWageCategory.NationalMinimumWage_Under18, 7.55M },
+                { MinimumWageCategory.NationalMinimumWage_Apprentice, 7.55M },
+                { MinimumWageCategory.UkLivingWage, 12.60M },
+                { MinimumWageCategory.LondonLivingWage, 13.85M },
+                { MinimumWageCategory.NotEntitled, null }
+            };
+        }
+
+        /// <summary>
+        /// benefits in kind
+        /// </summary>
+        public static class Benefits
+        {
+            /// <summary>
+            /// the official rate of interest for beneficial loans and expensive accommodation
+            /// </summary>
+            public static readonly decimal OfficialRateOfInterest = 0.0375M;
+            /// <summary>
+            /// loans are not taxed while all of them together stay at or below this
+            /// </summary>
+            public static readonly decimal LoanExemptionThreshold = 10000M;
+            /// <summary>
+            /// accommodation costing more than this carries the additional charge on the excess
+            /// </summary>
+            public static readonly decimal AccommodationCostThreshold = 75000M;
+        }
+
+        /// <summary>
         /// coronavirus job retention scheme constants
         /// </summary>
         public static class Cjrs

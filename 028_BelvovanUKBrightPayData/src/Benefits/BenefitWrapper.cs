@@ -32,6 +32,46 @@ namespace Belvovan.UK.BrightPay.Data.Benefits
         public abstract bool IsPayrollable { get; }
 
         /// <summary>
+        /// The benefit's cash equivalent for the year (car and van fuel included), 0 when not yet
+        /// worked out.
+        /// </summary>
+        public abstract decimal GetCashEquivalent();
+
+        /// <summary>
+        /// The wrapper of the benefit's type; mobile phones are held as home telephones.
+        /// </summary>
+        public static BenefitWrapper Create(Benefit benefit)
+        {
+            switch (benefit.Type)
+            {
+                case BenefitType.AssetsTransferred: return new AssetsTransferred(benefit);
+                case BenefitType.PaymentsOnBehalf: return new PaymentsOnBehalf(benefit);
+                case BenefitType.UnborneTax: return new UnborneTax(benefit);
+                case BenefitType.Vouchers: return new Vouchers(benefit);
+                case BenefitType.Accommodation: return new Accommodation(benefit);
+                case BenefitType.MileageAllowance: return new MileageAllowance(benefit);
+                case BenefitType.Car: return new Car(benefit);
+                case BenefitType.Van: return new Vans(benefit);
+                case BenefitType.Loan: return new Loan(benefit);
+                case BenefitType.Medical: return new Medical(benefit);
+                case BenefitType.QualifyingRelocationExpenses: return new QualifyingRelocationExpenses(benefit);
+                case BenefitType.Services: return new Services(benefit);
+                case BenefitType.AssetsAtEmployeeDisposal: return new AssetsAtEmployeeDisposal(benefit);
+                case BenefitType.OtherItemsClass1A: return new OtherClass1AItems(benefit);
+                case BenefitType.OtherItemsNonClass1A: return new OtherNonClass1AItems(benefit);
+                case BenefitType.DirectorsTax: return new DirectorTax(benefit);
+                case BenefitType.TravellingAndSubsistence: return new TravellingAndSubsistence(benefit);
+                case BenefitType.Entertainment: return new Entertainment(benefit);
+                case BenefitType.NonQualifyingRelocationExpenses: return new NonQualifyingRelocationExpenses(benefit);
+                case BenefitType.OtherExpenses: return new OtherExpenses(benefit);
+                case BenefitType.BusinessTravelAllowance: return new BusinessTravelAllowance(benefit);
+                case BenefitType.HomeTelephone:
+                case BenefitType.MobilePhone: return new HomeTelephone(benefit);
+                default: throw new ArgumentOutOfRangeException(nameof(benefit), benefit.Type, null);
+            }
+        }
+
+        /// <summary>
         /// A heading and a message when the details cannot be saved, or null when they can.
         /// </summary>
         public virtual Tuple<string, string> GetValidationMessage()
@@ -138,6 +178,47 @@ namespace Belvovan.UK.BrightPay.Data.Benefits
         protected void SetPropertyValue(string name, bool value)
         {
             (GetProperty(name) ?? AddProperty(name)).BooleanValue = value;
+        }
+
+        /// <summary>
+        /// Stores a detail through its field and the benefit's property, raising the change events;
+        /// a figure or date also raises them for the cash equivalent worked out from it.
+        /// </summary>
+        protected void SetValue(string name, ref string field, string value)
+        {
+            if (field == value)
+            {
+                return;
+            }
+            OnPropertyChanging(name);
+            SetPropertyValue(name, field = value);
+            OnPropertyChanged(name);
+        }
+
+        protected void SetValue(string name, ref decimal? field, decimal? value)
+        {
+            if (field == value)
+            {
+                return;
+            }
+            OnPropertyChanging(name);
+            OnPropertyChanging("CashEquivalent");
+            SetPropertyValue(name, field = value);
+            OnPropertyChanged(name);
+            OnPropertyChanged("CashEquivalent");
+        }
+
+        protected void SetValue(string name, ref DateTime? field, DateTime? value)
+        {
+            if (field == value)
+            {
+                return;
+            }
+            OnPropertyChanging(name);
+            OnPropertyChanging("CashEquivalent");
+            SetPropertyValue(name, field = value);
+            OnPropertyChanged(name);
+            OnPropertyChanged("CashEquivalent");
         }
 
         #endregion

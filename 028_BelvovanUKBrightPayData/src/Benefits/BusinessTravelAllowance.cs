@@ -84,6 +84,11 @@ namespace Belvovan.UK.BrightPay.Data.Benefits
 
         public override bool IsPayrollable => true;
 
+        public override decimal GetCashEquivalent()
+        {
+            return CashEquivalent ?? 0m;
+        }
+
 
         #endregion
 

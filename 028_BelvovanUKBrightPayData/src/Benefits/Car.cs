@@ -710,6 +710,11 @@ namespace Belvovan.UK.BrightPay.Data.Benefits
 			_cashEquivalentOfFuel = ce;
 		}
 
+		public override decimal GetCashEquivalent()
+		{
+			return (CashEquivalent ?? 0m) + (CashEquivalentOfFuel ?? 0m);
+		}
+
 		/// <summary>
 		/// Returns a heading and a detail message when the details cannot be saved, or null when
 		/// they can. A CO2 figure from 1 to 50 requires a whole-number zero-emissions mileage.

@@ -82,6 +82,11 @@ namespace Belvovan.UK.BrightPay.Data.Benefits
 			}
 		}
 
+		public override decimal GetCashEquivalent()
+		{
+			return (CashEquivalent ?? 0m) + (CashEquivalentOfFuel ?? 0m);
+		}
+
 		/// <summary>
 		/// Reads employee.Context.Employer, so employee and its context must not be null.
 		/// </summary>

@@ -39,9 +39,8 @@ namespace Belvovan.UK.BrightPay.Data.Documents
             // keep-with-next holds the period heading on the same page as the table below it.
             this.WithDefaultTableClasses().SetClasses(
                 new Class<Paragraph>(
-                    qualityName: "h2",
-                    style: "font-size:20;font-weight:normal;keep-with-next:true",
-                    includeAncestorsClasses: true
+                    name: "h2",
+                    declarations: "font-size:20;font-weight:normal;keep-with-next:true"
                 )
             );
         }

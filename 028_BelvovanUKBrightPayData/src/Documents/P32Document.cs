@@ -23,18 +23,18 @@ namespace Belvovan.UK.BrightPay.Data.Documents
             // The h2 class sets break-page-before:true, so every period section after the first
             // starts on a new page.
             this.WithDefaultClasses().SetClasses(
-                new Class<Paragraph>(qualityName: "h1", style: "margin:0;break-page-before:false;line-height:40;", includeAncestorsClasses: true),
-                new Class<Paragraph>(qualityName: "h2", style: "break-page-before:true;", includeAncestorsClasses: true),
-                new Class<Paragraph>(qualityName: "h3", style: "font-style:italic;", includeAncestorsClasses: true),
-                new Class<Table>(qualityName: "wks", style: "margin:0 0 25 0;padding:0;"),
-                new Class<TableCell>(qualityName: "wks-th", style: "padding:5 0;border-width:1 0 1 0;border-color:#cccccc;font-weight:bold;"),
-                new Class<TableCell>(qualityName: "wks-td", style: "padding:5 0;border-width:0 0 1 0;border-color:#cccccc;"),
-                new Class<TableCell>(qualityName: "mth-l-th", style: "border-width:1 0 0 0;border-color:#cccccc;padding:10 10 0 0;"),
-                new Class<TableCell>(qualityName: "mth-r-th", style: "border-width:1 0 0 0;border-color:#cccccc;padding:10 0 1 0;text-align:right;"),
-                new Class<TableCell>(qualityName: "mth-l", style: "padding:0 10 0 0;"),
-                new Class<TableCell>(qualityName: "mth-r", style: "text-align:right;padding:1 0 1 0;"),
-                new Class<TableCell>(qualityName: "mth-l-tf", style: "font-weight:bold;padding:1 10 10 0;"),
-                new Class<TableCell>(qualityName: "mth-r-tf", style: "font-weight:bold;text-align:right;padding:1 0 10 0;")
+                new Class<Paragraph>(name: "h1", declarations: "margin:0;break-page-before:false;line-height:40;"),
+                new Class<Paragraph>(name: "h2", declarations: "break-page-before:true;"),
+                new Class<Paragraph>(name: "h3", declarations: "font-style:italic;"),
+                new Class<Table>(name: "wks", declarations: "margin:0 0 25 0;padding:0;"),
+                new Class<TableCell>(name: "wks-th", declarations: "padding:5 0;border-width:1 0 1 0;border-color:#cccccc;font-weight:bold;"),
+                new Class<TableCell>(name: "wks-td", declarations: "padding:5 0;border-width:0 0 1 0;border-color:#cccccc;"),
+                new Class<TableCell>(name: "mth-l-th", declarations: "border-width:1 0 0 0;border-color:#cccccc;padding:10 10 0 0;"),
+                new Class<TableCell>(name: "mth-r-th", declarations: "border-width:1 0 0 0;border-color:#cccccc;padding:10 0 1 0;text-align:right;"),
+                new Class<TableCell>(name: "mth-l", declarations: "padding:0 10 0 0;"),
+                new Class<TableCell>(name: "mth-r", declarations: "text-align:right;padding:1 0 1 0;"),
+                new Class<TableCell>(name: "mth-l-tf", declarations: "font-weight:bold;padding:1 10 10 0;"),
+                new Class<TableCell>(name: "mth-r-tf", declarations: "font-weight:bold;text-align:right;padding:1 0 10 0;")
             );
         }
 
