@@ -23,11 +23,10 @@ namespace Belvovan.IE.BrightPay.Data.Tests
             _service.Start(0);
             NaersaSubmission.BaseUrl = _service.BaseUrl;
 
-            var weekly = new PeriodType { Name = "Weekly", ShortName = "Wk", PeriodTypeBasis = PeriodTypeBasis.Weekly, Length = 1, FirstWeeklyPeriodEndDate = new DateTime(2026, 1, 2, 0, 0, 0, DateTimeKind.Utc) };
-            weekly.Periods.Add(new Period { Number = 1, StartDate = new DateTime(2025, 12, 27, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2026, 1, 2, 0, 0, 0, DateTimeKind.Utc) });
-            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd", EmployerRegistrationNumber = "1234567T", IsMondayWorked = true, IsTuesdayWorked = true }, new[] { weekly }, weekly.Periods.ToList());
+            // A new file's weekly pay frequency: week 1 runs from 27 December to 2 January.
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd", EmployerRegistrationNumber = "1234567T", IsMondayWorked = true, IsTuesdayWorked = true });
             _entities = Entities.FromFile(_filePath);
-            _entities.Employer.PeriodTypeId = _entities.PeriodTypes.Single().Id;
+            _entities.Employer.PeriodTypeId = PeriodTypeId.Week;
             _employee = new Employee(_entities) { Name = "Ann", Surname = "Walsh", PpsNumber = "1234567T", EmploymentId = "1" };
             _entities.SaveChanges();
         }
@@ -43,7 +42,7 @@ namespace Belvovan.IE.BrightPay.Data.Tests
         public void TheEmployersAepnsAreRetrievedAndTheOpenPayslipTakesTheirContributionRates()
         {
             _service.IssueAepn("1234567T", "1234567T", "1", "Ann", "Walsh", 1.5m, 1.5m);
-            var period = _entities.Periods.Single();
+            var period = _entities.Periods.Single(e => e.PeriodTypeId == PeriodTypeId.Week && e.Number == 1);
 
             Assert.Equal(NaersaSubmissionStatus.Complete, Download(period).Status);
 
@@ -67,7 +66,7 @@ namespace Belvovan.IE.BrightPay.Data.Tests
                 _service.IssueAepn("1234567T", "1234567T", "1", "Ann", "Walsh", 1.5m, 1.5m);
             }
 
-            Assert.Equal(NaersaSubmissionStatus.Complete, Download(_entities.Periods.Single()).Status);
+            Assert.Equal(NaersaSubmissionStatus.Complete, Download(_entities.Periods.Single(e => e.PeriodTypeId == PeriodTypeId.Week && e.Number == 1)).Status);
             Assert.Equal(Enumerable.Range(1, 51), _employee.Aepns.Select(e => e.Number).OrderBy(e => e));
         }
 
