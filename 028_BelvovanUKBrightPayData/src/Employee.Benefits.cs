@@ -1,6 +1,8 @@
 using System.Data.Entity.Core.Objects.DataClasses;
 using System.Linq;
 using System.Runtime.Serialization;
+using Belvovan.Utilities;
+using Belvovan.UK.Workings;
 
 namespace Belvovan.UK.BrightPay.Data
 {
@@ -28,6 +30,25 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private bool _IsP11DWithheld;
+
+        /// <summary>
+        /// Whether the employee was a director at some time in the tax year, as the P11D asks.
+        /// </summary>
+        public bool ActualIsDirectorDuringYear => IsDirectorDuringYear || (ActualDirectorStartDate.HasValue && ActualDirectorStartDate.Value < Constants.StartOfFollowingPayrollCalendar);
+
+        public string GenderName => GenderId == 0 ? null : Gender.GetDescription();
+
+        /// <summary>
+        /// The department the employee was last paid under (the most weighted of the latest
+        /// payslip that names one), else the employee's primary department.
+        /// </summary>
+        public string GetMostRecentPrimaryDepartmentName()
+        {
+            Payslip payslip = Payslips.Where(e => e.DepartmentAssociations.Any()).OrderByDescending(e => e.Period.EndDate).FirstOrDefault();
+            return payslip != null
+                ? payslip.DepartmentAssociations.OrderByDescending(e => e.Weighting).First().Department?.Name
+                : DepartmentAssociations.FirstOrDefault(e => e.IsPrimary)?.Department?.Name;
+        }
     }
 
     public partial class Benefit

@@ -23,7 +23,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees
       AddHeader(employee);
 
       // Add the benefits
-      IEnumerable<Benefit> benefits = employee.Benefits.Where(e => e.TaxAccountingMethod == BenefitTaxAccountingMethod.P11D);
+      IEnumerable<Benefit> benefits = employee.Benefits.Where(e => e.TaxAccountingMethod == BenefitTaxAccountingMethod.P11d);
 
       // Add assets transferred (class 1A)
       foreach (Benefit benefit in benefits.Where(e => e.Type == BenefitType.AssetsTransferred))
@@ -264,7 +264,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees
       // Add services (class 1A)
       foreach (Benefit benefit in benefits.Where(e => e.Type == BenefitType.Services))
       {
-        Services services = new Services(benefit);
+        Data.Benefits.Services services = new Data.Benefits.Services(benefit);
 
         AddBenefit(
           "K",

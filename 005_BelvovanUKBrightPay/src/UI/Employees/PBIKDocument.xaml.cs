@@ -30,7 +30,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees
 
 	        // Only benefits reported through the form are listed. Benefits taxed any other way
 	        // never get a section, even if they have payments.
-	        var benefits = employee.Benefits.Where(e => e.TaxAccountingMethod == BenefitTaxAccountingMethod.BikForm)
+	        var benefits = employee.Benefits.Where(e => e.TaxAccountingMethod == BenefitTaxAccountingMethod.Paye)
 	                               .ToList();
 
             // Each loop adds one section per matching benefit. Two benefits of the same type
@@ -215,7 +215,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees
 
             foreach (var item in benefits.Where(e => e.Type == BenefitType.Services))
             {
-                var x = new Services(item);
+                var x = new Data.Benefits.Services(item);
                 AddBenefit(item, "K", "Services supplied", new Dictionary<string, object>
 			    {
                     {"Description\r\n ", "Services supplied"},
@@ -237,7 +237,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees
 			    });
             }
 
-            foreach (var item in benefits.Where(e => e.Type == BenefitType.OtherClass1AItems))
+            foreach (var item in benefits.Where(e => e.Type == BenefitType.OtherItemsClass1A))
             {
                 var x = new OtherClass1AItems(item);
                 AddBenefit(item, "M", "Other items", new Dictionary<string, object>
@@ -251,7 +251,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees
 
             // Class 1A and non-Class 1A other items share letter M and the same layout. Only the
             // IsClass1A flag on the cash equivalent differs.
-            foreach (var item in benefits.Where(e => e.Type == BenefitType.OtherNonClass1AItems))
+            foreach (var item in benefits.Where(e => e.Type == BenefitType.OtherItemsNonClass1A))
             {
                 var x = new OtherNonClass1AItems(item);
                 AddBenefit(item, "M", "Other items", new Dictionary<string, object>
@@ -263,7 +263,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees
 			    });
             }
 
-            foreach (var item in benefits.Where(e => e.Type == BenefitType.DirectorTax))
+            foreach (var item in benefits.Where(e => e.Type == BenefitType.DirectorsTax))
             {
                 var x = new DirectorTax(item);
                 AddBenefit(item, "M", "Other items", new Dictionary<string, object>
@@ -417,7 +417,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees
             // prints as "£0.00".
             if (benefit != null)
             {
-                var value = benefit.Payments.Where(e => !e.Payslip.IsOpen).Sum(e => e.CashEquivalent);
+                var value = benefit.Payments.Where(e => !e.Payslip.IsOpen).Sum(e => e.Amount);
 			    var label = new Paragraph {Style = (Style)FindResource("BenefitRightAlignedLabelParagraph")};
                 // The total's label and value are added to the document, not to the section. They
                 // follow the section and do not take its style.
