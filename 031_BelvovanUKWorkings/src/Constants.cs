@@ -617,6 +617,24 @@ namespace Belvovan.UK.Workings
             /// employer NICs no longer claimable from 1 August 2020
             /// </summary>
             public static readonly DateTime NoNicPhaseStartDate = DateTimeUtilities.Utc(2020, 8, 1);
+            /// <summary>
+            /// the most that can be claimed for an employee's furlough pay in a month
+            /// </summary>
+            public static readonly decimal MonthlyCap = 2500M;
+
+            /// <summary>
+            /// the cap for the days from fromDate to toDate inclusive, each day a share of its
+            /// month's cap
+            /// </summary>
+            public static decimal GetCap(DateTime fromDate, DateTime toDate)
+            {
+                var cap = 0M;
+                for (var date = fromDate.Date; date <= toDate.Date; date = date.AddDays(1))
+                {
+                    cap += MonthlyCap / DateTime.DaysInMonth(date.Year, date.Month);
+                }
+                return cap.RoundToNearestPenny();
+            }
         }
     }
 }

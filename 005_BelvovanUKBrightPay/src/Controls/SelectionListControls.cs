@@ -76,7 +76,7 @@ namespace Belvovan.UK.BrightPay.Controls
         }
 
         /// <summary>Its source is an ObservableCollection of Selectable items.</summary>
-        public CollectionViewSource ViewSource { get; }
+        public CollectionViewSource ViewSource { get; private set; }
 
         protected SelectionListControl()
         {
@@ -107,6 +107,17 @@ namespace Belvovan.UK.BrightPay.Controls
             panel.Children.Add(header);
             panel.Children.Add(new ScrollViewer { Content = _itemsControl, VerticalScrollBarVisibility = ScrollBarVisibility.Auto });
             Content = panel;
+        }
+
+        /// <summary>
+        /// Lists the items of the caller's view source (also an ObservableCollection of Selectable
+        /// items, sorted and filtered by the caller) in place of its own.
+        /// </summary>
+        public void UseCollecionViewSource(CollectionViewSource viewSource)
+        {
+            ViewSource = viewSource;
+            _itemsControl.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("View") { Source = viewSource });
+            OnSelectionChanged();
         }
 
         private static DataTemplate CreateDefaultDataTemplate()
