@@ -659,6 +659,17 @@ CREATE TABLE [Employees] (
     [WorksNumber] nvarchar,
     FOREIGN KEY ([PeriodTypeId]) REFERENCES [PeriodTypes] ([Id])
 );
+CREATE TABLE [EmployeeCodingNoticeActions] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [ActionDate] datetime NOT NULL,
+    [Description] nvarchar,
+    [EmployeeName] nvarchar,
+    [IsIgnored] bit NOT NULL,
+    [IssueDate] datetime NOT NULL,
+    [NationalInsuranceNumber] nvarchar,
+    [SequenceNumber] integer NOT NULL,
+    [Type] int NOT NULL
+);
 CREATE TABLE [EmployeeDepartmentAssociations] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [DepartmentId] integer NOT NULL,
@@ -756,6 +767,7 @@ CREATE TABLE [Employers] (
     [Name] nvarchar NOT NULL,
     [NumberOfAnnualLeaveDaysInYear] decimal NOT NULL,
     [NumberOfHoursInDay] decimal NOT NULL,
+    [NumberOfOpenCodingNotices] int NOT NULL,
     [P11DEmailBody] nvarchar,
     [P11DEmailSubject] nvarchar,
     [P11DExportFileName] nvarchar NOT NULL,

@@ -451,6 +451,7 @@ namespace Belvovan.UK.BrightPay.Data
             OnAddedOrDeleted(e, AddedAdditionType, DeletedAdditionType);
             OnAddedOrDeleted(e, AddedDeductionType, DeletedDeductionType);
             OnAddedOrDeleted(e, null, DeletingPayslipReport);
+            OnAddedOrDeleted(e, AddedEmployeeCodingNoticeAction, DeletedEmployeeCodingNoticeAction);
         }
 
         /// <summary>
