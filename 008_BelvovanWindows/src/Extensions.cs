@@ -59,6 +59,15 @@ namespace Belvovan.Windows
             return navigator?.Navigator;
         }
 
+        /// <summary>
+        /// The first T that follows the element among its logical parent's children.
+        /// </summary>
+        public static T GetNextSibling<T>(this DependencyObject dependencyObject) where T : class
+        {
+            DependencyObject parent = LogicalTreeHelper.GetParent(dependencyObject);
+            return parent == null ? null : LogicalTreeHelper.GetChildren(parent).Cast<object>().SkipWhile(e => e != dependencyObject).Skip(1).OfType<T>().FirstOrDefault();
+        }
+
         public static IEnumerable<T> FindChildren<T>(this DependencyObject dependencyObject) where T : class
         {
             return LogicalTreeHelper.GetChildren(dependencyObject).OfType<T>().ToList();

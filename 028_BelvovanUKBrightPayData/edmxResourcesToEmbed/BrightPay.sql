@@ -1110,6 +1110,8 @@ CREATE TABLE [PaternityLeavesForAdoption] (
 CREATE TABLE [Payslips] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [AdditionalPreviousTax] decimal NOT NULL,
+    [AdjustedEmployeeNIContribution] decimal,
+    [AdjustedNationalInsuranceTable] int,
     [AeAssessmentDate] datetime,
     [AeContributionId] integer,
     [AeDeferralDate] datetime,
@@ -1267,6 +1269,12 @@ CREATE TABLE [PayslipReportEmployeeAssociations] (
     [PayslipReportId] integer NOT NULL,
     FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
     FOREIGN KEY ([PayslipReportId]) REFERENCES [PayslipReports] ([Id])
+);
+CREATE TABLE [PayslipStateChanges] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Date] datetime NOT NULL,
+    [PayslipId] integer NOT NULL,
+    [Type] int NOT NULL
 );
 CREATE TABLE [PensionSchemes] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,

@@ -25,5 +25,7 @@ namespace Belvovan.UK.BrightPay.Data
         PostgraduateLoanPlan PostgraduateLoanPlan { get; set; }
         DateTime? PostgraduateLoanStartDate { get; set; }
         DateTime? PostgraduateLoanStopDate { get; set; }
+        decimal PreviousEmploymentCumulativePay { get; set; }
+        decimal PreviousEmploymentCumulativeTax { get; set; }
     }
 }

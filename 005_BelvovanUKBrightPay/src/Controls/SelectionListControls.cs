@@ -136,6 +136,11 @@ namespace Belvovan.UK.BrightPay.Controls
             return IsAutoSelect;
         }
 
+        public void Add(T item, bool isSelected)
+        {
+            AddRange(new[] { new Selectable<T>(item, isSelected) }, true);
+        }
+
         public void AddRange(IEnumerable<T> items, bool disableAutoScroll = false)
         {
             AddRange(items, (IEnumerable<T>) null, disableAutoScroll);

@@ -21,9 +21,29 @@ namespace Belvovan.Utilities.DispatcherClient
 
 		public List<EmailPart> Parts { get; } = new List<EmailPart>();
 
+		/// <summary>
+		/// Raised when the parts go to the service; from then on the request can no longer be
+		/// cancelled.
+		/// </summary>
+		public event EventHandler Sending;
+
 		public event EventHandler Sent;
 
 		public event EventHandler<ErrorEventArgs> Error;
+
+		private volatile bool _isCancelled;
+
+		private volatile HttpWebRequest _request;
+
+		/// <summary>
+		/// Stops a request not yet sent, or drops the answer of one being sent: neither Sent nor
+		/// Error is raised.
+		/// </summary>
+		public void Cancel()
+		{
+			_isCancelled = true;
+			_request?.Abort();
+		}
 
 		public Request(string url)
 		{
@@ -65,11 +85,16 @@ namespace Belvovan.Utilities.DispatcherClient
 				});
 				var bytes = Encoding.UTF8.GetBytes(body);
 
-				var request = (HttpWebRequest) WebRequest.Create(Url);
+				if (_isCancelled)
+				{
+					return;
+				}
+				var request = _request = (HttpWebRequest) WebRequest.Create(Url);
 				request.Method = "POST";
 				request.ContentType = "application/json; charset=utf-8";
 				request.ContentLength = bytes.Length;
 				if (!string.IsNullOrEmpty(UserAgent)) request.UserAgent = UserAgent;
+				Sending?.Invoke(this, EventArgs.Empty);
 				using (var stream = request.GetRequestStream())
 				{
 					stream.Write(bytes, 0, bytes.Length);
@@ -82,6 +107,11 @@ namespace Belvovan.Utilities.DispatcherClient
 			catch (Exception ex)
 			{
 				error = ex;
+			}
+
+			if (_isCancelled)
+			{
+				return;
 			}
 
 			if (error == null)

@@ -193,15 +193,15 @@ namespace Belvovan.UK.BrightPay.UI.Employees
             // unchecked.
             if (age != null)
             {
-                if (PayslipOrEmployee.NationalInsuranceAge != NationalInsuranceAge.Apprentice && age < 16)
+                if (PayslipOrEmployee.NationalInsuranceAge != NationalInsuranceAge.Under16 && age < 16)
                 {
                     // The suggested table combines the correct age band with the current
                     // circumstance and location.
-                    var t = Constants.Nic.DiscernNationalInsuranceTable((int)NationalInsuranceAge.Apprentice, (int)PayslipOrEmployee.NationalInsuranceCircumstance, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
+                    var t = Constants.Nic.DiscernNationalInsuranceTable((int)NationalInsuranceAge.Under16, (int)PayslipOrEmployee.NationalInsuranceCircumstance, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
                     MessageDialog messageDialog = new MessageDialog
                     {
                         Title = "BrightPay 2025/26",
-                        Message = "According to " + employee.HisOrHer + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is under 16 years old" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.HeOrShe + " should be in National Insurance table " + t + "."
+                        Message = "According to " + employee.GetHisOrHer() + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is under 16 years old" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.GetHeOrShe() + " should be in National Insurance table " + t + "."
                         ,
                         AdditionalInformation = "Please correct the selection (or if need be, cancel and correct the employee’s date of birth) before continuing.",
                         Owner = this
@@ -213,13 +213,13 @@ namespace Belvovan.UK.BrightPay.UI.Employees
                 }
 
                 // The under-21 band covers ages 16 to 20; age 21 falls to the next check.
-                if (PayslipOrEmployee.NationalInsuranceAge != NationalInsuranceAge.Under21 && age >= 16 && age < 21)
+                if (PayslipOrEmployee.NationalInsuranceAge != NationalInsuranceAge.AtLeast16AndUnder21 && age >= 16 && age < 21)
                 {
-                    var t = Constants.Nic.DiscernNationalInsuranceTable((int)NationalInsuranceAge.Under21, (int)PayslipOrEmployee.NationalInsuranceCircumstance, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
+                    var t = Constants.Nic.DiscernNationalInsuranceTable((int)NationalInsuranceAge.AtLeast16AndUnder21, (int)PayslipOrEmployee.NationalInsuranceCircumstance, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
                     MessageDialog messageDialog = new MessageDialog
                     {
                         Title = "BrightPay 2025/26",
-                        Message = "According to " + employee.HisOrHer + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is between 16 and 21 years old" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.HeOrShe + " should be in National Insurance table " + t + "."
+                        Message = "According to " + employee.GetHisOrHer() + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is between 16 and 21 years old" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.GetHeOrShe() + " should be in National Insurance table " + t + "."
                         ,
                         AdditionalInformation = "Please correct the selection (or if need be, cancel and correct the employee’s date of birth) before continuing.",
                         Owner = this
@@ -234,13 +234,13 @@ namespace Belvovan.UK.BrightPay.UI.Employees
 
                 // From 21, the Normal band applies only while the pay date is before
                 // RetirementDate.
-                if (PayslipOrEmployee.NationalInsuranceAge != NationalInsuranceAge.Normal && age >= 21 && finalPayDate < retirementDate)
+                if (PayslipOrEmployee.NationalInsuranceAge != NationalInsuranceAge.AtLeast21AndUnderStatePensionAge && age >= 21 && finalPayDate < retirementDate)
                 {
-                    var t = Constants.Nic.DiscernNationalInsuranceTable((int)NationalInsuranceAge.Normal, (int)PayslipOrEmployee.NationalInsuranceCircumstance, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
+                    var t = Constants.Nic.DiscernNationalInsuranceTable((int)NationalInsuranceAge.AtLeast21AndUnderStatePensionAge, (int)PayslipOrEmployee.NationalInsuranceCircumstance, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
                     MessageDialog messageDialog = new MessageDialog
                     {
                         Title = "BrightPay 2025/26",
-                        Message = "According to " + employee.HisOrHer + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is between 21 years old and State Pension age" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.HeOrShe + " should be in National Insurance table " + t + "."
+                        Message = "According to " + employee.GetHisOrHer() + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is between 21 years old and State Pension age" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.GetHeOrShe() + " should be in National Insurance table " + t + "."
                         ,
                         AdditionalInformation = "Please correct the selection (or if need be, cancel and correct the employee’s date of birth) before continuing.",
                         Owner = this
@@ -253,13 +253,13 @@ namespace Belvovan.UK.BrightPay.UI.Employees
 
                 // State Pension age is judged by comparing the pay date with RetirementDate, not
                 // by the age number.
-                if (PayslipOrEmployee.NationalInsuranceAge != NationalInsuranceAge.StatePensionAge && finalPayDate >= retirementDate)
+                if (PayslipOrEmployee.NationalInsuranceAge != NationalInsuranceAge.AtLeastStatePensionAge && finalPayDate >= retirementDate)
                 {
-                    var t = Constants.Nic.DiscernNationalInsuranceTable((int)NationalInsuranceAge.StatePensionAge, (int)PayslipOrEmployee.NationalInsuranceCircumstance, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
+                    var t = Constants.Nic.DiscernNationalInsuranceTable((int)NationalInsuranceAge.AtLeastStatePensionAge, (int)PayslipOrEmployee.NationalInsuranceCircumstance, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
                     MessageDialog messageDialog = new MessageDialog
                     {
                         Title = "BrightPay 2025/26",
-                        Message = "According to " + employee.HisOrHer + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is at or over State Pension age" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.HeOrShe + " should be in National Insurance table " + t + "."
+                        Message = "According to " + employee.GetHisOrHer() + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is at or over State Pension age" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.GetHeOrShe() + " should be in National Insurance table " + t + "."
                         ,
                         AdditionalInformation = "Please correct the selection (or if need be, cancel and correct the employee’s date of birth) before continuing.",
                         Owner = this
@@ -278,7 +278,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees
                     MessageDialog messageDialog = new MessageDialog
                     {
                         Title = "BrightPay 2025/26",
-                        Message = "According to " + employee.HisOrHer + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is over 25 years old" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.HeOrShe + " should be in National Insurance table " + t + "."
+                        Message = "According to " + employee.GetHisOrHer() + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is over 25 years old" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.GetHeOrShe() + " should be in National Insurance table " + t + "."
                         ,
                         AdditionalInformation = "Please correct the selection (or if need be, cancel and correct the employee’s date of birth) before continuing.",
                         Owner = this
@@ -297,7 +297,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees
                     MessageDialog messageDialog = new MessageDialog
                     {
                         Title = "BrightPay 2025/26",
-                        Message = string.Format("{0}'s date of birth ({1}) is after {2:dd/MM/yyyy} and so {3} should be in National Insurance table {4}.", employee.FullName, employee.DateOfBirth?.ToString("dd/MM/yyyy"), Constants.Nic.ReduceRateFemaleMaxDateOfBirth, employee.HeOrShe, t)
+                        Message = string.Format("{0}'s date of birth ({1}) is after {2:dd/MM/yyyy} and so {3} should be in National Insurance table {4}.", employee.FullName, employee.DateOfBirth?.ToString("dd/MM/yyyy"), Constants.Nic.ReduceRateFemaleMaxDateOfBirth, employee.GetHeOrShe(), t)
                         ,
                         AdditionalInformation = "Please correct the selection (or if need be, cancel and correct the employee’s date of birth) before continuing.",
                         Owner = this

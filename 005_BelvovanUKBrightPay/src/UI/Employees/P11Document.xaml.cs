@@ -133,7 +133,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees
 			    }
 			    AddCell(nicTableRow, payslip.EarningsToLel);
 			    AddCell(nicTableRow, payslip.EarningsFromLelToPt);
-			    AddCell(nicTableRow, (payslip.EarningsFromPtToSt + payslip.EarningsFromStToUel));
+			    AddCell(nicTableRow, payslip.EarningsFromPtToUel);
 			    // Both branches add exactly two cells, the combined contribution and the employee
 			    // contribution, to keep the eight NI columns aligned.
 			    if (payslip.AdjustedEmployeeNIContribution != null && payslip.AdjustedEmployeeNIContribution.Value != payslip.EmployeeNIContribution)
@@ -255,7 +255,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees
 			    // with no decimals. For example, 123.99 prints as 123.
 			    AddCell(nicTableRow, (int)Math.Floor(nicTableSummary.EarningsToLel));
 			    AddCell(nicTableRow, (int)Math.Floor(nicTableSummary.EarningsFromLelToPt));
-			    AddCell(nicTableRow, (int)Math.Floor(nicTableSummary.EarningsFromPtToSt + nicTableSummary.EarningsFromStToUel));
+			    AddCell(nicTableRow, (int)Math.Floor(nicTableSummary.EarningsFromPtToUel));
 			    AddCell(nicTableRow, (nicTableSummary.EmployeeContribution + nicTableSummary.EmployerContribution));
 			    AddCell(nicTableRow, nicTableSummary.EmployeeContribution);
 		    }
