@@ -1834,6 +1834,7 @@ CREATE TABLE [SickLeaves] (
     [AverageWeeklyEarnings] decimal NOT NULL,
     [EmployeeId] integer NOT NULL,
     [EndDate] datetime,
+    [IsCoronavirusRelated] bit NOT NULL,
     [IsNotEntitledToSsp] bit NOT NULL,
     [IsOverridingAverageWeeklyEarnings] bit NOT NULL,
     [StartDate] datetime NOT NULL,

@@ -605,6 +605,25 @@ namespace Belvovan.UK.Workings
         }
 
         /// <summary>
+        /// coronavirus statutory sick pay rebate scheme constants
+        /// </summary>
+        public static class Cssprs
+        {
+            /// <summary>
+            /// the periods (first and last day) whose coronavirus SSP can be claimed back
+            /// </summary>
+            public static readonly DateTime[][] SchemePeriods =
+            {
+                new[] { DateTimeUtilities.Utc(2020, 3, 13), DateTimeUtilities.Utc(2021, 9, 30) },
+                new[] { DateTimeUtilities.Utc(2021, 12, 21), DateTimeUtilities.Utc(2022, 3, 17) }
+            };
+            /// <summary>
+            /// the days of coronavirus sickness an employee's SSP can be claimed back for
+            /// </summary>
+            public static readonly int MaximumDays = 14;
+        }
+
+        /// <summary>
         /// coronavirus job retention scheme constants
         /// </summary>
         public static class Cjrs

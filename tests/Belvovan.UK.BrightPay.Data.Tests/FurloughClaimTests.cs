@@ -89,5 +89,34 @@ namespace Belvovan.UK.BrightPay.Data.Tests
                 Assert.Contains("1,935.48", new CjrsClaimReportDocument(entities, claim, employees).GetXml());
             }
         }
+    
+
+        [Fact]
+        public void CoronavirusSspClaimTakesTheCoveredSickDaysOfThePaymentUpToTheFirstFourteen()
+        {
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd" }, new[] { new Employee { Name = "Ann", Surname = "Walsh" } });
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Employee ann = entities.Employees.Single();
+                ann.SickLeaves.Add(new SickLeave { StartDate = new DateTime(2020, 4, 1, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2020, 4, 21, 0, 0, 0, DateTimeKind.Utc), IsCoronavirusRelated = true });
+                Period april = new Period { Type = new PeriodType { Name = "Monthly", Basis = PeriodTypeBasis.Monthly, Length = 1 }, Number = 1, StartDate = new DateTime(2020, 4, 6, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2020, 5, 5, 0, 0, 0, DateTimeKind.Utc) };
+                Payslip payslip = new Payslip { Employee = ann, Period = april, IsOpen = false, PayDate = new DateTime(2020, 4, 30, 0, 0, 0, DateTimeKind.Utc), TaxCode = "1257L", NationalInsuranceTable = NationalInsuranceTable.A, StudentLoanPlan = StudentLoanPlan.NotApplicable, PostgraduateLoanPlan = PostgraduateLoanPlan.NotApplicable };
+                payslip.StatutorySickPayPayments.Add(new StatutorySickPayPayment { Amount = 200m });
+                entities.Payslips.AddObject(payslip);
+                entities.SaveChanges();
+            }
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                // 16 sick days in the period (6 to 21 April); 5 covered days before it leave 9 of the 14.
+                var claim = new CssprsEmployeeClaim(entities.Employees.Single());
+                claim.Calculate(new DateTime(2020, 4, 1, 0, 0, 0, DateTimeKind.Utc), new DateTime(2020, 4, 30, 0, 0, 0, DateTimeKind.Utc));
+                Assert.Equal(112.50m, claim.TotalClaim);
+                entities.SickLeaves.Single().IsCoronavirusRelated = false;
+                claim.Calculate(new DateTime(2020, 4, 1, 0, 0, 0, DateTimeKind.Utc), new DateTime(2020, 4, 30, 0, 0, 0, DateTimeKind.Utc));
+                Assert.False(claim.HasClaim);
+            }
+        }
     }
 }
