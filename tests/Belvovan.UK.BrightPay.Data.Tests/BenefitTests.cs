@@ -32,7 +32,7 @@ namespace Belvovan.UK.BrightPay.Data.Tests
 
             using (Entities entities = Entities.FromFile(_filePath))
             {
-                Employee ann = entities.Employees.Single(e => e.Name == "Ann");
+                Employee ann = entities.Employees.ToList().Single(e => e.Name == "Ann");
                 ann.Benefits.Add(NewBenefit(BenefitType.Loan,
                     new BenefitProperty { Name = "BalanceAtStartOfYear", DecimalValue = 20000m },
                     new BenefitProperty { Name = "BalanceAtEndOfYear", DecimalValue = 14000m },
@@ -40,13 +40,13 @@ namespace Belvovan.UK.BrightPay.Data.Tests
                     new BenefitProperty { Name = "TotalInterest", DecimalValue = 100m }));
                 ann.Benefits.Add(NewBenefit(BenefitType.Medical, new BenefitProperty { Name = "Value", DecimalValue = 1200m }, new BenefitProperty { Name = "EmployeeContribution", DecimalValue = 200m }));
                 ann.Benefits.Add(NewBenefit(BenefitType.Vouchers, new BenefitProperty { Name = "Value", DecimalValue = 500m }));
-                entities.Employees.Single(e => e.Name == "Tom").Benefits.Add(NewBenefit(BenefitType.Medical, new BenefitProperty { Name = "Value", DecimalValue = 300m }));
+                entities.Employees.ToList().Single(e => e.Name == "Tom").Benefits.Add(NewBenefit(BenefitType.Medical, new BenefitProperty { Name = "Value", DecimalValue = 300m }));
                 entities.SaveChanges();
             }
 
             using (Entities entities = Entities.FromFile(_filePath))
             {
-                Employee ann = entities.Employees.Single(e => e.Name == "Ann");
+                Employee ann = entities.Employees.ToList().Single(e => e.Name == "Ann");
                 // 17,000 average balance x 3.75% for 12 complete tax months, less 100 interest paid: 537.50, rounded down.
                 Loan loan = new Loan(ann.Benefits.Single(e => e.Type == BenefitType.Loan));
                 Assert.Equal(537m, loan.CashEquivalent);

@@ -81,11 +81,11 @@ namespace Belvovan.UK.BrightPay.Data.Tests
 
             using (Entities entities = Entities.FromFile(_filePath))
             {
-                Employee ann = entities.Employees.Single(e => e.Name == "Ann");
+                Employee ann = entities.Employees.ToList().Single(e => e.Name == "Ann");
                 Assert.Equal("1100L", ann.TaxCode);
                 Assert.True(ann.IsPeriodOneBasis);
                 Assert.Equal(4000m, ann.PreviousEmploymentCumulativePay);
-                Assert.Equal(StudentLoanPlan.Plan2, entities.Employees.Single(e => e.Name == "Tom").StudentLoanPlan);
+                Assert.Equal(StudentLoanPlan.Plan2, entities.Employees.ToList().Single(e => e.Name == "Tom").StudentLoanPlan);
                 Assert.Equal(new[] { "P6 1 applied", "P6B 2 ignored", "SL1 1 applied" },
                     entities.EmployeeCodingNoticeActions.ToList().OrderBy(e => e.Type).ThenBy(e => e.SequenceNumber).Select(e => e.Type + " " + e.SequenceNumber + (e.IsIgnored ? " ignored" : " applied")));
 

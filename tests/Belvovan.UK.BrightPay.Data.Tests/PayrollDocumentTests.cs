@@ -36,8 +36,8 @@ namespace Belvovan.UK.BrightPay.Data.Tests
                 Period april = new Period { Type = new PeriodType { Name = "Monthly", Basis = PeriodTypeBasis.Monthly, Length = 1 }, Number = 1, StartDate = new DateTime(2025, 4, 6, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2025, 5, 5, 0, 0, 0, DateTimeKind.Utc) };
                 // Ann (35) at 11.50 an hour is under the national living wage (12.21); Tom (19) at
                 // 10.50 is above the 18-20 rate (10.00).
-                entities.Payslips.AddObject(NewPayslip(entities.Employees.Single(e => e.Name == "Ann"), april, 100m, 11.50m));
-                entities.Payslips.AddObject(NewPayslip(entities.Employees.Single(e => e.Name == "Tom"), april, 80m, 10.50m));
+                entities.Payslips.AddObject(NewPayslip(entities.Employees.ToList().Single(e => e.Name == "Ann"), april, 100m, 11.50m));
+                entities.Payslips.AddObject(NewPayslip(entities.Employees.ToList().Single(e => e.Name == "Tom"), april, 80m, 10.50m));
                 foreach (Payslip payslip in entities.Local<Payslip>().ToList())
                 {
                     payslip.Calculate();
