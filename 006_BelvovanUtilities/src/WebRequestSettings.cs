@@ -11,5 +11,21 @@ namespace Belvovan.Utilities
 		public static string ProxyAddress { get; set; }
 
 		public static int? ProxyPort { get; set; }
+
+		/// <summary>
+		/// Sends the request through the user's proxy: none, the one given (address and port), or
+		/// the system's.
+		/// </summary>
+		public static void SetUserProxySettings(System.Net.HttpWebRequest webRequest)
+		{
+			if (ProxyType == ProxyType.NoProxy)
+			{
+				webRequest.Proxy = null;
+			}
+			else if (ProxyType == ProxyType.ManualProxy && ProxyPort.HasValue && !string.IsNullOrWhiteSpace(ProxyAddress))
+			{
+				webRequest.Proxy = new System.Net.WebProxy(ProxyAddress, ProxyPort.Value);
+			}
+		}
 	}
 }

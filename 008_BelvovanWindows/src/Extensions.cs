@@ -178,6 +178,17 @@ namespace Belvovan.Windows
             return MeasurementUnitUtilities.ConvertToPixels(value, dpi, unit);
         }
 
+        /// <summary>
+        /// Puts the element above its siblings in its panel (a higher Panel.ZIndex than theirs).
+        /// </summary>
+        public static void BringToFront(this FrameworkElement element)
+        {
+            if (element.Parent is Panel panel)
+            {
+                Panel.SetZIndex(element, panel.Children.OfType<UIElement>().Where(e => e != element).Select(Panel.GetZIndex).DefaultIfEmpty(0).Max() + 1);
+            }
+        }
+
         private static DependencyObject GetParent(DependencyObject dependencyObject)
         {
             return GetVisualParent(dependencyObject) ?? LogicalTreeHelper.GetParent(dependencyObject);

@@ -817,6 +817,11 @@ CREATE TABLE [Employers] (
     [WorksNumberGenerationPrefix] nvarchar,
     [WorksNumberGenerationSuffix] nvarchar
 );
+CREATE TABLE [EmployerCalendarNotes] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Content] nvarchar,
+    [Date] datetime NOT NULL
+);
 CREATE TABLE [GatewayCommunicationLogs] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Date] datetime NOT NULL,
@@ -856,6 +861,10 @@ CREATE TABLE [HmrcPayments] (
     [PeriodType] nvarchar NOT NULL,
     [StatutoryPayAidReceived] decimal NOT NULL,
     [TaxRefundReceived] decimal NOT NULL
+);
+CREATE TABLE [HolidayFunds] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Name] nvarchar
 );
 CREATE TABLE [HourlyPayments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,

@@ -34,6 +34,54 @@ namespace Belvovan.UK.BrightPay.Data
 		UserDefinedLeave8,
 		UserDefinedLeave9,
 		[Description("Other")]
-		Other
+		Other,
+		[Description("P45")]
+		P45,
+		[Description("P45 and P46")]
+		P45P46,
+		[Description("P46")]
+		P46,
+		[Description("P46 (expat)")]
+		P46Expat,
+		[Description("P50")]
+		P50,
+		[Description("starter checklist")]
+		Starters,
+		[Description("leaver's P45")]
+		Leavers,
+		[Description("P60")]
+		P60,
+		[Description("P11D")]
+		P11D,
+		[Description("P32")]
+		P32,
+		[Description("EPS")]
+		Eps,
+		[Description("FPS")]
+		Fps,
+		[Description("CIS return")]
+		Cis,
+		[Description("Pension")]
+		Pension,
+		[Description("Auto enrolment")]
+		AutoEnrolment,
+		[Description("Year end")]
+		YearEnd,
+		[Description("Induction")]
+		Induction,
+		[Description("Office")]
+		Office,
+		[Description("Conference")]
+		Conference,
+		[Description("Meeting")]
+		Meeting,
+		[Description("Pay date")]
+		Payroll,
+		[Description("Handover")]
+		Handover,
+		[Description("Submission")]
+		Submission,
+		[Description("Review")]
+		Review
 	}
 }

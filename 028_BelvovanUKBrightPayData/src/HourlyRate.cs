@@ -1,3 +1,5 @@
+using System.Linq;
+
 namespace Belvovan.UK.BrightPay.Data
 {
     /// <summary>
@@ -25,6 +27,20 @@ namespace Belvovan.UK.BrightPay.Data
         }
 
         private bool _isCustom;
+
+        /// <summary>
+        /// Whether a payment of the file is at this rate (a rate in use is not deleted).
+        /// </summary>
+        public bool IsInUse(Entities context)
+        {
+            long id = Id;
+            return context.HourlyPayments.Any(e => e.HourlyRateId == id);
+        }
+
+        public void Delete(Entities context)
+        {
+            context.DeleteObject(this);
+        }
 
         public override string ToString()
         {

@@ -76,59 +76,59 @@ namespace Belvovan.UK.BrightPay.Converters
             {
                 // A type is skipped when none of its events are present, so a count of zero never
                 // produces a line.
-                if (events.Any(e => e.Type == EmployerEventType.Reminders))
+                if (events.Any(e => e.Type == EmployerEventType.Reminder))
                 {
-                    value += Environment.NewLine + StringUtilities.Quantify("reminder", events.Count(e => e.Type == EmployerEventType.Reminders), true);
+                    value += Environment.NewLine + StringUtilities.Quantify("reminder", events.Count(e => e.Type == EmployerEventType.Reminder), true);
                 }
             }
 
             if (isMonthsDependent)
             {
-                if (events.Any(e => e.Type == EmployerEventType.Birthdays))
+                if (events.Any(e => e.Type == EmployerEventType.Birthday))
                 {
-                    value += Environment.NewLine + StringUtilities.Quantify("birthday", events.Count(e => e.Type == EmployerEventType.Birthdays), true);
+                    value += Environment.NewLine + StringUtilities.Quantify("birthday", events.Count(e => e.Type == EmployerEventType.Birthday), true);
                 }
             }
 
             if (isWeeksDependent)
             {
-                if (events.Any(e => e.Type == EmployerEventType.Annual))
+                if (events.Any(e => e.Type == EmployerEventType.AnnualLeave))
                 {
                     // The quantified noun is followed by a fixed suffix, as in "3 employees on
                     // sick leave".
-                    value += Environment.NewLine + StringUtilities.Quantify("employee", events.Count(e => e.Type == EmployerEventType.Annual), true) + " on annual leave";
+                    value += Environment.NewLine + StringUtilities.Quantify("employee", events.Count(e => e.Type == EmployerEventType.AnnualLeave), true) + " on annual leave";
                 }
             }
 
             if (isDaysDependent)
             {
-                if (events.Any(e => e.Type == EmployerEventType.Unpaid))
+                if (events.Any(e => e.Type == EmployerEventType.UnpaidLeave))
                 {
-                    value += Environment.NewLine + StringUtilities.Quantify("employee", events.Count(e => e.Type == EmployerEventType.Unpaid), true) + " on unpaid leave";
+                    value += Environment.NewLine + StringUtilities.Quantify("employee", events.Count(e => e.Type == EmployerEventType.UnpaidLeave), true) + " on unpaid leave";
                 }
             }
 
             if (isEmployerRiskAssessmentDependent)
             {
-                if (events.Any(e => e.Type == EmployerEventType.Absent))
+                if (events.Any(e => e.Type == EmployerEventType.Absence))
                 {
-                    value += Environment.NewLine + StringUtilities.Quantify("employee", events.Count(e => e.Type == EmployerEventType.Absent), true) + " absent";
+                    value += Environment.NewLine + StringUtilities.Quantify("employee", events.Count(e => e.Type == EmployerEventType.Absence), true) + " absent";
                 }
             }
 
             if (isEmployerPerformanceAssessmentDependent)
             {
-                if (events.Any(e => e.Type == EmployerEventType.Strike))
+                if (events.Any(e => e.Type == EmployerEventType.OnStrike))
                 {
-                    value += Environment.NewLine + StringUtilities.Quantify("employee", events.Count(e => e.Type == EmployerEventType.Strike), true) + " on strike";
+                    value += Environment.NewLine + StringUtilities.Quantify("employee", events.Count(e => e.Type == EmployerEventType.OnStrike), true) + " on strike";
                 }
             }
 
             if (isEmployeeRiskAssessmentDependent)
             {
-                if (events.Any(e => e.Type == EmployerEventType.Sick))
+                if (events.Any(e => e.Type == EmployerEventType.SickLeave))
                 {
-                    value += Environment.NewLine + StringUtilities.Quantify("employee", events.Count(e => e.Type == EmployerEventType.Sick), true) + " on sick leave";
+                    value += Environment.NewLine + StringUtilities.Quantify("employee", events.Count(e => e.Type == EmployerEventType.SickLeave), true) + " on sick leave";
                 }
             }
 
@@ -184,17 +184,17 @@ namespace Belvovan.UK.BrightPay.Converters
 
             if (isEmployeePerformanceAssessmentDependent)
             {
-                if (events.Any(e => e.Type == EmployerEventType.Parenting))
+                if (events.Any(e => e.Type == EmployerEventType.ParentingLeave))
                 {
-                    value += Environment.NewLine + StringUtilities.Quantify("employee", events.Count(e => e.Type == EmployerEventType.Parenting), true) + " on parenting leave";
+                    value += Environment.NewLine + StringUtilities.Quantify("employee", events.Count(e => e.Type == EmployerEventType.ParentingLeave), true) + " on parenting leave";
                 }
             }
 
             if (isOtherEventsDependent)
             {
-                if (events.Any(e => e.Type == EmployerEventType.Events))
+                if (events.Any(e => e.Type == EmployerEventType.Other))
                 {
-                    value += Environment.NewLine + StringUtilities.Quantify("other", events.Count(e => e.Type == EmployerEventType.Events), true);
+                    value += Environment.NewLine + StringUtilities.Quantify("other", events.Count(e => e.Type == EmployerEventType.Other), true);
                 }
             }
 

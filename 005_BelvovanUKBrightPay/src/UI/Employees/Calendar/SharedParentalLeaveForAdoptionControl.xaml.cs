@@ -116,7 +116,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees.Calendar
             };
         }
 
-        private void IParentingLeaveWithBlocks_BlockAdded(object sender, ItemEventArgs<IParentingLeaveBlock> args)
+        private void IParentingLeaveWithBlocks_BlockAdded(object sender, ItemEventArgs<SharedParentalLeaveForAdoptionBlock> args)
         {
             // Invoke runs synchronously on the UI thread, where the bound Blocks collection must
             // be changed.
@@ -132,7 +132,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees.Calendar
             });
         }
 
-        private void IParentingLeaveWithBlocks_BlockRemoved(object sender, ItemEventArgs<IParentingLeaveBlock> args)
+        private void IParentingLeaveWithBlocks_BlockRemoved(object sender, ItemEventArgs<SharedParentalLeaveForAdoptionBlock> args)
         {
             Dispatcher.Invoke(() =>
             {

@@ -99,7 +99,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees.Calendar
             block.SharedParentalLeave = ParentingLeave;            
         }
 
-        private void IParentingLeaveWithBlocks_BlockAdded(object sender, ItemEventArgs<IParentingLeaveBlock> args)
+        private void IParentingLeaveWithBlocks_BlockAdded(object sender, ItemEventArgs<SharedParentalLeaveBlock> args)
         {
             // The bound collection must change on the UI thread. Invoke runs synchronously, so the
             // code raising the event waits until the list is updated.
@@ -113,7 +113,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees.Calendar
             }));
         }
 
-        private void IParentingLeaveWithBlocks_BlockRemoved(object sender, ItemEventArgs<IParentingLeaveBlock> args)
+        private void IParentingLeaveWithBlocks_BlockRemoved(object sender, ItemEventArgs<SharedParentalLeaveBlock> args)
         {
             Dispatcher.Invoke(new Action(() =>
             {
