@@ -155,12 +155,11 @@ namespace Belvovan.UK.BrightPay.Data
         /// </summary>
         public EmployerEventType? GetEmployerEventType()
         {
-            if (IsParentingLeave)
-            {
-                return EmployerEventType.ParentingLeave;
-            }
-
-            return null;
+            return IsHolidayLeave ? EmployerEventType.AnnualLeave
+                : IsUnpaidLeave ? EmployerEventType.UnpaidLeave
+                : IsSick ? EmployerEventType.SickLeave
+                : IsParentingLeave ? EmployerEventType.ParentingLeave
+                : (EmployerEventType?)null;
         }
 
         /// <summary>
@@ -168,7 +167,7 @@ namespace Belvovan.UK.BrightPay.Data
         /// </summary>
         public string GetPartOfDay()
         {
-            return null;
+            return NumberOfDays > decimal.Zero && NumberOfDays < decimal.One ? NumberOfDays.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + " day" : null;
         }
     }
 

@@ -7,7 +7,7 @@ namespace Belvovan.UK.BrightPay.Data.Tests
 {
     /// <summary>
     /// The employer's calendar (the month view of 005's EmployerCalendarControl): a month of days
-    /// with the employees' leave and birthdays, the user's notes and the pay dates of the payslips.
+    /// with the employees' leave (annual leave for half a day, parenting leave) and birthdays, the user's notes and the pay dates of the payslips.
     /// </summary>
     public class CalendarTests : IDisposable
     {
@@ -32,7 +32,8 @@ namespace Belvovan.UK.BrightPay.Data.Tests
             using (Entities entities = Entities.FromFile(_filePath))
             {
                 Employee tom = entities.Employees.Single(e => e.Name == "Tom");
-                tom.Days.Add(new Day { Date = Date(5, 12), IsParentingLeave = true });
+                tom.Days.Add(new Day { Date = Date(5, 12), IsHolidayLeave = true, NumberOfDays = 0.5m });
+                tom.Days.Add(new Day { Date = Date(5, 13), IsParentingLeave = true });
                 Period period = new Period { Type = new PeriodType { Name = "Month", Basis = PeriodTypeBasis.Monthly, Length = 1 }, Number = 2, StartDate = Date(5, 6), EndDate = Date(6, 5) };
                 entities.Payslips.AddObject(new Payslip { Employee = tom, Period = period, PayDate = Date(5, 30), TaxCode = "1257L" });
                 entities.EmployerCalendarNotes.AddObject(new EmployerCalendarNote { Date = Date(5, 20), Content = "Send P11D reminders" });
@@ -44,11 +45,13 @@ namespace Belvovan.UK.BrightPay.Data.Tests
                 Assert.Equal(35, month.Days.Count);
                 Assert.Equal(Date(4, 28), month.Days.First().Date);
                 Assert.Equal(Date(6, 1), month.Days.Last().Date);
-                Assert.Equal(new[] { "ParentingLeave:Tom Byrne" }, Events(month, 12));
+                Assert.Equal(new[] { "AnnualLeave:Tom Byrne" }, Events(month, 12));
+                Assert.Equal("0.5 day", month.Days.Single(e => e.Date == Date(5, 12)).Events.Single().Subtitle);
+                Assert.Equal(new[] { "ParentingLeave:Tom Byrne" }, Events(month, 13));
                 Assert.Equal(new[] { "Birthday:Ann Walsh" }, Events(month, 14));
                 Assert.Equal(new[] { "Reminder:Send P11D reminders" }, Events(month, 20));
                 Assert.Equal(new[] { "Payroll:Month 2" }, Events(month, 30));
-                Assert.Empty(month.Days.Where(e => e.Date.Month == 5 && new[] { 12, 14, 20, 30 }.All(f => f != e.Date.Day)).SelectMany(e => e.Events));
+                Assert.Empty(month.Days.Where(e => e.Date.Month == 5 && new[] { 12, 13, 14, 20, 30 }.All(f => f != e.Date.Day)).SelectMany(e => e.Events));
 
                 // A note added from the calendar shows once the days are refreshed, on the same day objects.
                 EmployerDay day = entities.Employer.GetDay(entities, Date(5, 12));
@@ -56,7 +59,7 @@ namespace Belvovan.UK.BrightPay.Data.Tests
                 entities.SaveChanges();
                 entities.Employer.RefreshDays(entities);
                 Assert.Same(day, month.Days.Single(e => e.Date == Date(5, 12)));
-                Assert.Equal(new[] { "Reminder:Cover for Tom", "ParentingLeave:Tom Byrne" }, Events(month, 12));
+                Assert.Equal(new[] { "Reminder:Cover for Tom", "AnnualLeave:Tom Byrne" }, Events(month, 12));
                 Assert.NotNull(day.Events.First().Id);
             }
         }
