@@ -31,7 +31,7 @@ namespace Belvovan.UK.BrightPay.Data.Tests
 
             using (Entities entities = Entities.FromFile(_filePath))
             {
-                Employee tom = entities.Employees.Single(e => e.Name == "Tom");
+                Employee tom = entities.Employees.ToList().Single(e => e.Name == "Tom");
                 tom.Days.Add(new Day { Date = Date(5, 12), IsHolidayLeave = true, NumberOfDays = 0.5m });
                 tom.Days.Add(new Day { Date = Date(5, 13), IsParentingLeave = true });
                 Period period = new Period { Type = new PeriodType { Name = "Month", Basis = PeriodTypeBasis.Monthly, Length = 1 }, Number = 2, StartDate = Date(5, 6), EndDate = Date(6, 5) };
