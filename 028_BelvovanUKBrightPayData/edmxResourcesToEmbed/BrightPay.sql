@@ -2003,6 +2003,7 @@ CREATE TABLE [SubcontractorPayslips] (
     [IsVatAddedToBasicPay] bit NOT NULL,
     [IsVatRegistered] bit NOT NULL,
     [NetPay] decimal NOT NULL,
+    [OverridingPaymentAmount] decimal NOT NULL,
     [PayDate] datetime,
     [PaymentBankAccountName] nvarchar,
     [PaymentBankAccountNumber] nvarchar,
@@ -2024,7 +2025,9 @@ CREATE TABLE [SubcontractorPayslipDepartmentAssociations] (
     [DepartmentId] integer NOT NULL,
     [IsPrimary] bit NOT NULL,
     [SubcontractorPayslipId] integer NOT NULL,
-    [Weighting] decimal NOT NULL
+    [Weighting] decimal NOT NULL,
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
 );
 CREATE TABLE [UsedFpsPayrollIds] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,

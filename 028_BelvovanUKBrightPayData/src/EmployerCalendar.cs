@@ -157,6 +157,8 @@ namespace Belvovan.UK.BrightPay.Data
         {
             return IsHolidayLeave ? EmployerEventType.AnnualLeave
                 : IsUnpaidLeave ? EmployerEventType.UnpaidLeave
+                : IsAbsent ? EmployerEventType.Absence
+                : IsStrike ? EmployerEventType.OnStrike
                 : IsSick ? EmployerEventType.SickLeave
                 : IsParentingLeave ? EmployerEventType.ParentingLeave
                 : (EmployerEventType?)null;
@@ -174,11 +176,13 @@ namespace Belvovan.UK.BrightPay.Data
     public static class EmployerEventTypeExtensions
     {
         /// <summary>
-        /// The description of the kind of event.
+        /// The description of the kind of event; a user-defined leave is described as the employer
+        /// named it.
         /// </summary>
         public static string GetDescription(this EmployerEventType type, Entities context)
         {
-            return type.GetDescription();
+            string userDefined = type >= EmployerEventType.UserDefinedLeave1 && type <= EmployerEventType.UserDefinedLeave9 ? (string)typeof(Employer).GetProperty(type + "Description").GetValue(context.Employer) : null;
+            return userDefined ?? type.GetDescription();
         }
     }
 }

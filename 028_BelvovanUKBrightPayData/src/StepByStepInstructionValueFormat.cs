@@ -10,6 +10,8 @@ namespace Belvovan.UK.BrightPay.Data
         N02,
         Monetary,
         Percentage,
-        Date
+        Date,
+        NumberDecimal3DecimalPlaces,
+        Percent2DecimalPlaces
     }
 }

@@ -40,6 +40,14 @@ namespace Belvovan.UK.BrightPay.Data {
 					return (((decimal)_value) * 100).ToString("#,0.##") + "%";
 				}
 
+				if (ValueFormat == StepByStepInstructionValueFormat.NumberDecimal3DecimalPlaces && _value is decimal) {
+					return ((decimal)_value).ToString("N03");
+				}
+
+				if (ValueFormat == StepByStepInstructionValueFormat.Percent2DecimalPlaces && _value is decimal) {
+					return (((decimal)_value) * 100).ToString("N02") + "%";
+				}
+
 				if (ValueFormat == StepByStepInstructionValueFormat.Date && _value is DateTime) {
 					// Dates render like "05 April, 2013".
 					return ((DateTime)_value).ToString("dd MMMM, yyyy");

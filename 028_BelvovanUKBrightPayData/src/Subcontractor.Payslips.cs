@@ -83,7 +83,7 @@ namespace Belvovan.UK.BrightPay.Data
 
         /// <summary>
         /// The payslip of the tax period: the one the subcontractor already has, else a new open one
-        /// with the subcontractor's rates, VAT registration and payment details.
+        /// with the subcontractor's rates, VAT registration, payment details and departments.
         /// </summary>
         public SubcontractorPayslip CreatePayslip(TaxPeriod taxPeriod)
         {
@@ -111,6 +111,11 @@ namespace Belvovan.UK.BrightPay.Data
                 PaymentBankReference = PaymentBankReference,
                 PaymentBankBacsHash = PaymentBankBacsHash
             };
+            foreach (SubcontractorDepartmentAssociation association in DepartmentAssociations)
+            {
+                payslip.DepartmentAssociations.Add(new SubcontractorPayslipDepartmentAssociation { Department = association.Department, Weighting = association.Weighting, IsPrimary = association.IsPrimary });
+            }
+
             Payslips.Add(payslip);
             return payslip;
         }
@@ -223,6 +228,8 @@ namespace Belvovan.UK.BrightPay.Data
             {
                 items.AssociationChanged += Items_AssociationChanged;
             }
+
+            DepartmentAssociations.AssociationChanged += DepartmentAssociations_AssociationChanged;
         }
 
         private void Items_AssociationChanged(object sender, CollectionChangeEventArgs e)

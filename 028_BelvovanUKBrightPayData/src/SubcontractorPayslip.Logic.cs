@@ -11,10 +11,7 @@ namespace Belvovan.UK.BrightPay.Data
 
         public event EventHandler<ItemEventArgs<IDepartmentAssociation>> DepartmentAssociationRemoved;
 
-        /// <summary>
-        /// A subcontractor's payslip is split between departments as the subcontractor is.
-        /// </summary>
-        IEnumerable<IDepartmentAssociation> IEntityWithDepartmentAssociations.DepartmentAssociations => Subcontractor?.DepartmentAssociations ?? Enumerable.Empty<IDepartmentAssociation>();
+        IEnumerable<IDepartmentAssociation> IEntityWithDepartmentAssociations.DepartmentAssociations => DepartmentAssociations;
 
         /// <summary>
         /// The highest order of the payslip's items of the given type (0 without any), so a new item
