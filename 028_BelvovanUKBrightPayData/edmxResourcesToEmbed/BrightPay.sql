@@ -336,6 +336,7 @@ CREATE TABLE [AttachmentOrders] (
 );
 CREATE TABLE [AttachmentOrderDeductions] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
     [AttachmentOrderId] integer,
     [DailyAmount] decimal NOT NULL,
     [EarningsShortfall] decimal NOT NULL,
@@ -1444,6 +1445,7 @@ CREATE TABLE [Payslips] (
 CREATE TABLE [PayslipDepartmentAssociations] (
     [DepartmentId] integer NOT NULL,
     [PayslipId] integer NOT NULL,
+    [IsPrimary] bit NOT NULL,
     [Weighting] decimal NOT NULL,
     PRIMARY KEY ([DepartmentId], [PayslipId]),
     FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
@@ -1547,6 +1549,7 @@ CREATE TABLE [PensionSchemeDeductions] (
     [EmployerAdditionalVoluntaryContribution] decimal NOT NULL,
     [EmployerAdditionalVoluntaryContributionType] int NOT NULL,
     [EmployerContribution] decimal NOT NULL,
+    [EmployerContributionAmount] decimal NOT NULL,
     [EmployerContributionType] int NOT NULL,
     [EmployerContributionTypeId] int,
     [IsAdditionalVoluntaryContributionEnabled] bit NOT NULL,
@@ -1600,6 +1603,14 @@ CREATE TABLE [PeriodPayments] (
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
     FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
 );
+CREATE TABLE [PeriodPaymentDepartmentAssociations] (
+    [DepartmentId] integer NOT NULL,
+    [PeriodPaymentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DepartmentId], [PeriodPaymentId]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([PeriodPaymentId]) REFERENCES [PeriodPayments] ([Id])
+);
 CREATE TABLE [PeriodTypes] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Length] int NOT NULL,
@@ -1643,6 +1654,14 @@ CREATE TABLE [PiecePayments] (
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
     FOREIGN KEY ([PieceRateId]) REFERENCES [PieceRates] ([Id]),
     FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
+);
+CREATE TABLE [PiecePaymentDepartmentAssociations] (
+    [DepartmentId] integer NOT NULL,
+    [PiecePaymentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DepartmentId], [PiecePaymentId]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([PiecePaymentId]) REFERENCES [PiecePayments] ([Id])
 );
 CREATE TABLE [PieceRates] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
