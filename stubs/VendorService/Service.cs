@@ -1,5 +1,5 @@
-// Stands in for the vendor's service (018 VendorServiceClient and its journal client, which 028's
-// JournalService uses) over HTTP on 127.0.0.1, answering JSON wrapped as {"Content": ...} or, for a
+// Stands in for the vendor's service (018 VendorServiceClient, its journal client, which 028's
+// JournalService uses, and its payment client, which 005's CreatePaymentsDialog uses) over HTTP on 127.0.0.1, answering JSON wrapped as {"Content": ...} or, for a
 // refused request, {"Fault": {"Title", "Status"}}:
 //   POST /api/v1.0/token/token                    an access token, when the Authorization header is the
 //        lowercase hex HMAC-SHA256 of "Application,Version,Timestamp" (from the body) under the secret;
@@ -13,7 +13,17 @@
 //   GET  /api/v1.0/journals/{vendor}/accounts/{company}  the company's accounts [{Name, Id, NominalCode}];
 //   POST /api/v1.0/journals/{vendor}/journalentries/{company}  keeps the journal {Header{Date,
 //        CurrencyCode}, Content[lines]} when every line names an account of the company and the debits
-//        equal the credits, and answers its number (201); 400 with the reason otherwise.
+//        equal the credits, and answers its number (201); 400 with the reason otherwise;
+//   the same vendor token and sign-in under /api/v1.0/payments/{vendor}/, and with a signed-in VendorToken
+//   and the bp-application-name and bp-employer-identifier headers:
+//   POST /api/v1.0/payments/{vendor}/customers  the payers {Success, Customers [{ID, Name}]};
+//   POST /api/v1.0/payments/{vendor}/accounts   the accounts of the CustomerID {Success, Accounts [{ID, Name}]};
+//   POST /api/v1.0/payments/{vendor}/payments   keeps the batch when the payer and account are known, the
+//        PaymentDate (yyyy-MM-dd) is not past, and each payment has a 6-digit sort code, an 8-digit account
+//        number, a name, an amount above nothing and an ApplicationReference not sent before: {Success,
+//        Reference}; otherwise {Success: false, ErrorMessage} with the first fault.
+// It is also the identity provider the payment client signs in with (client credentials, any client):
+//   GET /.well-known/openid-configuration (and its jwks), POST /connect/token  an access token for the above.
 namespace VendorService
 {
     using System;
@@ -70,6 +80,30 @@ namespace VendorService
         /// </summary>
         public string ClientRedirectUrlFormat { get; set; } = "https://payroll.example/external-api-redirect/{0}";
 
+        public class Customer
+        {
+            public string Id;
+            public string Name;
+            public Dictionary<string, string> Accounts = new Dictionary<string, string>();
+        }
+
+        public class PaymentBatch
+        {
+            public string Vendor;
+            public string Reference;
+            public JObject Request;
+        }
+
+        public List<Customer> Customers { get; } = new List<Customer>
+        {
+            new Customer { Id = "C-100", Name = "Example Trading Ltd", Accounts = { ["A-110"] = "Wages account" } }
+        };
+
+        /// <summary>
+        /// The payment batches accepted, in order.
+        /// </summary>
+        public List<PaymentBatch> PaymentBatches { get; } = new List<PaymentBatch>();
+
         public List<Company> Companies { get; } = new List<Company>
         {
             new Company
@@ -92,22 +126,40 @@ namespace VendorService
         public string BaseUrl { get; private set; }
 
         /// <summary>
+        /// The identity provider's address (the "vendor_identity_provider" setting): a second port when
+        /// one is given, else the base URL.
+        /// </summary>
+        public string IdentityProviderUrl { get; private set; }
+
+        /// <summary>
         /// Listens on 127.0.0.1 at the given port, or at a free one when port is 0.
         /// </summary>
-        public void Start(int port)
+        public void Start(int port, int identityProviderPort = -1)
         {
             if (port == 0)
             {
-                var tcpListener = new TcpListener(IPAddress.Loopback, 0);
-                tcpListener.Start();
-                port = ((IPEndPoint)tcpListener.LocalEndpoint).Port;
-                tcpListener.Stop();
+                port = FreePort();
             }
 
             BaseUrl = "http://127.0.0.1:" + port;
             _listener.Prefixes.Add(BaseUrl + "/");
+            IdentityProviderUrl = BaseUrl + "/";
+            if (identityProviderPort >= 0)
+            {
+                IdentityProviderUrl = "http://127.0.0.1:" + (identityProviderPort == 0 ? FreePort() : identityProviderPort) + "/";
+                _listener.Prefixes.Add(IdentityProviderUrl);
+            }
             _listener.Start();
             new Thread(Listen) { IsBackground = true }.Start();
+        }
+
+        private static int FreePort()
+        {
+            var tcpListener = new TcpListener(IPAddress.Loopback, 0);
+            tcpListener.Start();
+            int port = ((IPEndPoint)tcpListener.LocalEndpoint).Port;
+            tcpListener.Stop();
+            return port;
         }
 
         public void Stop()
@@ -175,6 +227,32 @@ namespace VendorService
                 return;
             }
 
+            string authority = request.Url.GetLeftPart(UriPartial.Authority);
+            if (path == "/.well-known/openid-configuration")
+            {
+                Reply(response, 200, new JObject { ["issuer"] = authority, ["token_endpoint"] = authority + "/connect/token", ["jwks_uri"] = authority + "/.well-known/openid-configuration/jwks" });
+                return;
+            }
+
+            if (path == "/.well-known/openid-configuration/jwks")
+            {
+                Reply(response, 200, new JObject { ["keys"] = new JArray() });
+                return;
+            }
+
+            if (request.HttpMethod == "POST" && path == "/connect/token")
+            {
+                if (!body.Split('&').Contains("grant_type=client_credentials"))
+                {
+                    Reply(response, 400, new JObject { ["error"] = "unsupported_grant_type" });
+                    return;
+                }
+                string issuedToken = Guid.NewGuid().ToString("N");
+                _accessTokens.Add(issuedToken);
+                Reply(response, 200, new JObject { ["access_token"] = issuedToken, ["token_type"] = "Bearer", ["expires_in"] = 3600 });
+                return;
+            }
+
             string authorization = request.Headers["Authorization"] ?? string.Empty;
             if (!authorization.StartsWith("Bearer ") || !_accessTokens.Contains(authorization.Substring(7)))
             {
@@ -182,7 +260,7 @@ namespace VendorService
                 return;
             }
 
-            Match match = Regex.Match(path, "^/api/v1.0/journals/([^/]+)/(token/new|auth/redirect|auth/revoke|companies|accounts/([^/]+)|journalentries/([^/]+))$");
+            Match match = Regex.Match(path, "^/api/v1.0/(?:journals|payments)/([^/]+)/(token/new|auth/redirect|auth/revoke|companies|accounts/([^/]+)|journalentries/([^/]+)|customers|accounts|payments)$");
             if (!match.Success)
             {
                 Reply(response, 404, Fault("No such resource: " + path, 404));
@@ -232,6 +310,12 @@ namespace VendorService
                 return;
             }
 
+            if (path.StartsWith("/api/v1.0/payments/"))
+            {
+                Reply(response, 200, new JObject { ["Content"] = Pay(vendor, action, request, JObject.Parse(body)) });
+                return;
+            }
+
             if (action == "companies")
             {
                 Reply(response, 200, new JObject { ["Content"] = new JArray(Companies.Select(e => new JObject { ["StringValue"] = e.Id, ["Title"] = e.Name })) });
@@ -275,6 +359,56 @@ namespace VendorService
                 Lines = lines
             });
             Reply(response, 201, new JObject { ["Content"] = new JObject { ["Id"] = Journals.Count } });
+        }
+
+        /// <summary>
+        /// The answer to a payment action: what the client reads, or Success false with the fault.
+        /// </summary>
+        private JObject Pay(string vendor, string action, HttpListenerRequest request, JObject content)
+        {
+            if (string.IsNullOrEmpty(request.Headers["bp-application-name"]) || string.IsNullOrEmpty(request.Headers["bp-employer-identifier"]))
+            {
+                return Refuse("The request does not name the application and the employer.");
+            }
+
+            if (action == "customers")
+            {
+                return new JObject { ["Success"] = true, ["Customers"] = new JArray(Customers.Select(e => new JObject { ["ID"] = e.Id, ["Name"] = e.Name })) };
+            }
+
+            Customer customer = Customers.FirstOrDefault(e => e.Id == content.Value<string>("CustomerID"));
+            if (customer == null)
+            {
+                return Refuse("No such payer: " + content.Value<string>("CustomerID"));
+            }
+
+            if (action == "accounts")
+            {
+                return new JObject { ["Success"] = true, ["Accounts"] = new JArray(customer.Accounts.Select(e => new JObject { ["ID"] = e.Key, ["Name"] = e.Value })) };
+            }
+
+            List<JObject> payments = content["Payments"]?.Children<JObject>().ToList() ?? new List<JObject>();
+            JObject fault = payments.FirstOrDefault(e => !Regex.IsMatch(e.Value<string>("SortCode") ?? string.Empty, "^[0-9]{6}$") || !Regex.IsMatch(e.Value<string>("AccountNumber") ?? string.Empty, "^[0-9]{8}$")
+                || string.IsNullOrWhiteSpace(e.Value<string>("Name")) || e.Value<decimal>("Amount") <= 0m
+                || PaymentBatches.Any(f => f.Request["Payments"].Any(g => g.Value<string>("ApplicationReference") == e.Value<string>("ApplicationReference"))));
+            string refusal = !customer.Accounts.ContainsKey(content.Value<string>("AccountID") ?? string.Empty) ? "No such account of the payer: " + content.Value<string>("AccountID")
+                : !DateTime.TryParseExact(content.Value<string>("PaymentDate"), "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out DateTime paymentDate) || paymentDate < DateTime.UtcNow.Date ? "The payment date is not valid: " + content.Value<string>("PaymentDate")
+                : payments.Count == 0 ? "The batch has no payments."
+                : fault != null ? string.Format("The payment to {0} ({1}) is not valid or was sent before.", fault.Value<string>("Name"), fault.Value<string>("ApplicationReference"))
+                : null;
+            if (refusal != null)
+            {
+                return Refuse(refusal);
+            }
+
+            var batch = new PaymentBatch { Vendor = vendor, Reference = "PB-" + (PaymentBatches.Count + 1).ToString("D6"), Request = content };
+            PaymentBatches.Add(batch);
+            return new JObject { ["Success"] = true, ["Reference"] = batch.Reference };
+        }
+
+        private static JObject Refuse(string message)
+        {
+            return new JObject { ["Success"] = false, ["ErrorMessage"] = message };
         }
 
         private static JObject Fault(string title, int status)
