@@ -336,6 +336,7 @@ CREATE TABLE [AttachmentOrders] (
 );
 CREATE TABLE [AttachmentOrderDeductions] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Amount] decimal NOT NULL,
     [AttachmentOrderId] integer,
     [DailyAmount] decimal NOT NULL,
     [EarningsShortfall] decimal NOT NULL,
@@ -994,6 +995,11 @@ CREATE TABLE [Employers] (
     [WorksNumberGenerationPrefix] nvarchar,
     [WorksNumberGenerationSuffix] nvarchar
 );
+CREATE TABLE [EmployerCalendarNotes] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Content] nvarchar,
+    [Date] datetime NOT NULL
+);
 CREATE TABLE [GatewayCommunicationLogs] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Date] datetime NOT NULL,
@@ -1033,6 +1039,10 @@ CREATE TABLE [HmrcPayments] (
     [PeriodType] nvarchar NOT NULL,
     [StatutoryPayAidReceived] decimal NOT NULL,
     [TaxRefundReceived] decimal NOT NULL
+);
+CREATE TABLE [HolidayFunds] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Name] nvarchar
 );
 CREATE TABLE [HourlyPayments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1450,6 +1460,7 @@ CREATE TABLE [Payslips] (
 CREATE TABLE [PayslipDepartmentAssociations] (
     [DepartmentId] integer NOT NULL,
     [PayslipId] integer NOT NULL,
+    [IsPrimary] bit NOT NULL,
     [Weighting] decimal NOT NULL,
     PRIMARY KEY ([DepartmentId], [PayslipId]),
     FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
@@ -1559,6 +1570,7 @@ CREATE TABLE [PensionSchemeDeductions] (
     [EmployerAdditionalVoluntaryContribution] decimal NOT NULL,
     [EmployerAdditionalVoluntaryContributionType] int NOT NULL,
     [EmployerContribution] decimal NOT NULL,
+    [EmployerContributionAmount] decimal NOT NULL,
     [EmployerContributionType] int NOT NULL,
     [EmployerContributionTypeId] int,
     [IsAdditionalVoluntaryContributionEnabled] bit NOT NULL,
@@ -1612,6 +1624,14 @@ CREATE TABLE [PeriodPayments] (
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
     FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
 );
+CREATE TABLE [PeriodPaymentDepartmentAssociations] (
+    [DepartmentId] integer NOT NULL,
+    [PeriodPaymentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DepartmentId], [PeriodPaymentId]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([PeriodPaymentId]) REFERENCES [PeriodPayments] ([Id])
+);
 CREATE TABLE [PeriodTypes] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Length] int NOT NULL,
@@ -1655,6 +1675,14 @@ CREATE TABLE [PiecePayments] (
     FOREIGN KEY ([PayslipId]) REFERENCES [Payslips] ([Id]),
     FOREIGN KEY ([PieceRateId]) REFERENCES [PieceRates] ([Id]),
     FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
+);
+CREATE TABLE [PiecePaymentDepartmentAssociations] (
+    [DepartmentId] integer NOT NULL,
+    [PiecePaymentId] integer NOT NULL,
+    [Weighting] decimal NOT NULL,
+    PRIMARY KEY ([DepartmentId], [PiecePaymentId]),
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([PiecePaymentId]) REFERENCES [PiecePayments] ([Id])
 );
 CREATE TABLE [PieceRates] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -2016,6 +2044,7 @@ CREATE TABLE [SubcontractorPayslips] (
     [IsVatAddedToBasicPay] bit NOT NULL,
     [IsVatRegistered] bit NOT NULL,
     [NetPay] decimal NOT NULL,
+    [OverridingPaymentAmount] decimal NOT NULL,
     [PayDate] datetime,
     [PaymentBankAccountName] nvarchar,
     [PaymentBankAccountNumber] nvarchar,
@@ -2037,7 +2066,9 @@ CREATE TABLE [SubcontractorPayslipDepartmentAssociations] (
     [DepartmentId] integer NOT NULL,
     [IsPrimary] bit NOT NULL,
     [SubcontractorPayslipId] integer NOT NULL,
-    [Weighting] decimal NOT NULL
+    [Weighting] decimal NOT NULL,
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
 );
 CREATE TABLE [UsedFpsPayrollIds] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
