@@ -59,6 +59,15 @@ namespace Belvovan.Windows
             return navigator?.Navigator;
         }
 
+        /// <summary>
+        /// The first T that follows the element among its logical parent's children.
+        /// </summary>
+        public static T GetNextSibling<T>(this DependencyObject dependencyObject) where T : class
+        {
+            DependencyObject parent = LogicalTreeHelper.GetParent(dependencyObject);
+            return parent == null ? null : LogicalTreeHelper.GetChildren(parent).Cast<object>().SkipWhile(e => e != dependencyObject).Skip(1).OfType<T>().FirstOrDefault();
+        }
+
         public static IEnumerable<T> FindChildren<T>(this DependencyObject dependencyObject) where T : class
         {
             return LogicalTreeHelper.GetChildren(dependencyObject).OfType<T>().ToList();
@@ -176,6 +185,17 @@ namespace Belvovan.Windows
         public static double ConvertToPixels(this double value, double dpi = 96, MeasurementUnit unit = MeasurementUnit.Inch)
         {
             return MeasurementUnitUtilities.ConvertToPixels(value, dpi, unit);
+        }
+
+        /// <summary>
+        /// Puts the element above its siblings in its panel (a higher Panel.ZIndex than theirs).
+        /// </summary>
+        public static void BringToFront(this FrameworkElement element)
+        {
+            if (element.Parent is Panel panel)
+            {
+                Panel.SetZIndex(element, panel.Children.OfType<UIElement>().Where(e => e != element).Select(Panel.GetZIndex).DefaultIfEmpty(0).Max() + 1);
+            }
         }
 
         private static DependencyObject GetParent(DependencyObject dependencyObject)

@@ -616,6 +616,7 @@ CREATE TABLE [Employees] (
     [IsMondayWorked] bit NOT NULL,
     [IsNonIndividual] bit NOT NULL,
     [IsOffPayrollWorker] bit NOT NULL,
+    [IsP11DWithheld] bit NOT NULL,
     [IsPensionCommencementExcessLumpSum] bit NOT NULL,
     [IsPensionDeathBenefit] bit NOT NULL,
     [IsPeriodOneBasis] bit NOT NULL,
@@ -730,6 +731,17 @@ CREATE TABLE [Employees] (
     [TupeStartDate] datetime,
     [WorkplacePostcode] nvarchar,
     FOREIGN KEY ([PeriodTypeId]) REFERENCES [PeriodTypes] ([Id])
+);
+CREATE TABLE [EmployeeCodingNoticeActions] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [ActionDate] datetime NOT NULL,
+    [Description] nvarchar,
+    [EmployeeName] nvarchar,
+    [IsIgnored] bit NOT NULL,
+    [IssueDate] datetime NOT NULL,
+    [NationalInsuranceNumber] nvarchar,
+    [SequenceNumber] integer NOT NULL,
+    [Type] int NOT NULL
 );
 CREATE TABLE [EmployeeDepartmentAssociations] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -861,6 +873,7 @@ CREATE TABLE [Employers] (
     [Name] nvarchar NOT NULL,
     [NumberOfAnnualLeaveDaysInYear] decimal NOT NULL,
     [NumberOfHoursInDay] decimal NOT NULL,
+    [NumberOfOpenCodingNotices] int NOT NULL,
     [P11DEmailBody] nvarchar,
     [P11DEmailSubject] nvarchar,
     [P11DExportFileName] nvarchar NOT NULL,
@@ -983,6 +996,11 @@ CREATE TABLE [Employers] (
     [WorksNumberGenerationPrefix] nvarchar,
     [WorksNumberGenerationSuffix] nvarchar
 );
+CREATE TABLE [EmployerCalendarNotes] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Content] nvarchar,
+    [Date] datetime NOT NULL
+);
 CREATE TABLE [GatewayCommunicationLogs] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [Date] datetime NOT NULL,
@@ -1022,6 +1040,10 @@ CREATE TABLE [HmrcPayments] (
     [PeriodType] nvarchar NOT NULL,
     [StatutoryPayAidReceived] decimal NOT NULL,
     [TaxRefundReceived] decimal NOT NULL
+);
+CREATE TABLE [HolidayFunds] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Name] nvarchar
 );
 CREATE TABLE [HourlyPayments] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1309,6 +1331,8 @@ CREATE TABLE [PaternityLeavesForAdoption] (
 CREATE TABLE [Payslips] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [AdditionalPreviousTax] decimal NOT NULL,
+    [AdjustedEmployeeNIContribution] decimal,
+    [AdjustedNationalInsuranceTable] int,
     [AeAssessmentDate] datetime,
     [AeContributionId] integer,
     [AeDeferralDate] datetime,
@@ -1506,6 +1530,12 @@ CREATE TABLE [PayslipReportEmployeeAssociations] (
     [PayslipReportId] integer NOT NULL,
     FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
     FOREIGN KEY ([PayslipReportId]) REFERENCES [PayslipReports] ([Id])
+);
+CREATE TABLE [PayslipStateChanges] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Date] datetime NOT NULL,
+    [PayslipId] integer NOT NULL,
+    [Type] int NOT NULL
 );
 CREATE TABLE [PensionSchemes] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1853,6 +1883,7 @@ CREATE TABLE [SickLeaves] (
     [AverageWeeklyEarnings] decimal NOT NULL,
     [EmployeeId] integer NOT NULL,
     [EndDate] datetime,
+    [IsCoronavirusRelated] bit NOT NULL,
     [IsNotEntitledToSsp] bit NOT NULL,
     [IsOverridingAverageWeeklyEarnings] bit NOT NULL,
     [StartDate] datetime NOT NULL,
@@ -2034,6 +2065,7 @@ CREATE TABLE [SubcontractorPayslips] (
     [IsVatAddedToBasicPay] bit NOT NULL,
     [IsVatRegistered] bit NOT NULL,
     [NetPay] decimal NOT NULL,
+    [OverridingPaymentAmount] decimal NOT NULL,
     [PayDate] datetime,
     [PaymentBankAccountName] nvarchar,
     [PaymentBankAccountNumber] nvarchar,
@@ -2055,7 +2087,9 @@ CREATE TABLE [SubcontractorPayslipDepartmentAssociations] (
     [DepartmentId] integer NOT NULL,
     [IsPrimary] bit NOT NULL,
     [SubcontractorPayslipId] integer NOT NULL,
-    [Weighting] decimal NOT NULL
+    [Weighting] decimal NOT NULL,
+    FOREIGN KEY ([DepartmentId]) REFERENCES [Departments] ([Id]),
+    FOREIGN KEY ([SubcontractorPayslipId]) REFERENCES [SubcontractorPayslips] ([Id])
 );
 CREATE TABLE [UsedFpsPayrollIds] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,

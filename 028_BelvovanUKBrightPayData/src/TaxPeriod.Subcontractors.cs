@@ -41,47 +41,6 @@ namespace Belvovan.UK.BrightPay.Data
     }
 
     /// <summary>
-    /// A subcontractor's payslip of a tax period that has not been made yet: open, with nothing
-    /// paid.
-    /// </summary>
-    public class SubcontractorPayslipDelegate : ISubcontractorPayslipDelegate
-    {
-        public SubcontractorPayslipDelegate(Subcontractor subcontractor, TaxPeriod taxPeriod)
-        {
-            Subcontractor = subcontractor;
-            TaxPeriod = taxPeriod;
-        }
-
-        public Subcontractor Subcontractor { get; }
-
-        public TaxPeriod TaxPeriod { get; }
-
-        public decimal GrossPay => decimal.Zero;
-
-        public decimal CostOfMaterials => decimal.Zero;
-
-        public decimal Vat => decimal.Zero;
-
-        public decimal CisDeductablePay => decimal.Zero;
-
-        public decimal CisDeduction => decimal.Zero;
-
-        public decimal NetPay => decimal.Zero;
-
-        public bool IsOpen => true;
-
-        public SubcontractorPayslip CreatePayslip()
-        {
-            return Subcontractor.CreatePayslip(TaxPeriod);
-        }
-
-        public override string ToString()
-        {
-            return string.Format("{0} {1:d}", Subcontractor, TaxPeriod.EndDate);
-        }
-    }
-
-    /// <summary>
     /// Which items of a subcontractor payslip Zeroise sets to nothing, and which of those it
     /// removes instead.
     /// </summary>

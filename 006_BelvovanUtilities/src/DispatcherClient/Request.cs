@@ -10,9 +10,8 @@ namespace Belvovan.Utilities.DispatcherClient
 {
 	/// <summary>
 	/// Sends email parts to the dispatch service: one HTTP POST of the parts as JSON to the URL.
-	/// Send raises Sending as the post goes, blocks until the service answers, then raises exactly
-	/// one of Sent (a 2xx answer) or Error (any other answer, or no answer). A request cancelled
-	/// before it is sent sends nothing; one cancelled while sending is aborted.
+	/// Send blocks until the service answers, then raises exactly one of Sent (a 2xx answer) or
+	/// Error (any other answer, or no answer).
 	/// </summary>
 	public class Request
 	{
@@ -22,34 +21,37 @@ namespace Belvovan.Utilities.DispatcherClient
 
 		public List<EmailPart> Parts { get; } = new List<EmailPart>();
 
+		/// <summary>
+		/// Raised when the parts go to the service; from then on the request can no longer be
+		/// cancelled.
+		/// </summary>
 		public event EventHandler Sending;
 
 		public event EventHandler Sent;
 
 		public event EventHandler<ErrorEventArgs> Error;
 
+		private volatile bool _isCancelled;
+
+		private volatile HttpWebRequest _request;
+
+		/// <summary>
+		/// Stops a request not yet sent, or drops the answer of one being sent: neither Sent nor
+		/// Error is raised.
+		/// </summary>
+		public void Cancel()
+		{
+			_isCancelled = true;
+			_request?.Abort();
+		}
+
 		public Request(string url)
 		{
 			Url = url;
 		}
 
-		private bool _isCancelled;
-
-		private HttpWebRequest _webRequest;
-
-		public void Cancel()
-		{
-			_isCancelled = true;
-			_webRequest?.Abort();
-		}
-
 		public virtual void Send()
 		{
-			if (_isCancelled)
-			{
-				return;
-			}
-
 			Exception error = null;
 			try
 			{
@@ -83,7 +85,11 @@ namespace Belvovan.Utilities.DispatcherClient
 				});
 				var bytes = Encoding.UTF8.GetBytes(body);
 
-				var request = _webRequest = (HttpWebRequest) WebRequest.Create(Url);
+				if (_isCancelled)
+				{
+					return;
+				}
+				var request = _request = (HttpWebRequest) WebRequest.Create(Url);
 				request.Method = "POST";
 				request.ContentType = "application/json; charset=utf-8";
 				request.ContentLength = bytes.Length;
@@ -101,6 +107,11 @@ namespace Belvovan.Utilities.DispatcherClient
 			catch (Exception ex)
 			{
 				error = ex;
+			}
+
+			if (_isCancelled)
+			{
+				return;
 			}
 
 			if (error == null)
