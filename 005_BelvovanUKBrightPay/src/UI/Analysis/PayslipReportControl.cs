@@ -10,8 +10,6 @@ using System.Windows.Interop;
 using Belvovan.UK.BrightPay.Data;
 using static Belvovan.UK.BrightPay.Data.Extensions;
 using Belvovan.UK.BrightPay.Data.Reporting;
-using Belvovan.UK.BrightPay.PrintDrivers;
-using Belvovan.UK.BrightPay.UI.Analysis.Extensions;
 using Belvovan.Windows;
 using static Belvovan.Windows.Extensions;
 
@@ -97,7 +95,7 @@ namespace Belvovan.UK.BrightPay.UI.Analysis
         {
             // Lock the window before the thread starts so no further header menu clicks can queue
             // another save and rebuild while this one runs.
-            this.FindWindow<MainWindow>().IsInterfaceLocked = true;
+            this.FindWindow<MainWindow>().IsBusy = true;
             this.IsLoadingReport = true;
 
             // Read Entities and Report here on the UI thread before the worker starts, so the
@@ -120,7 +118,7 @@ namespace Belvovan.UK.BrightPay.UI.Analysis
                 {
                     RenderOnScreen();
                     this.IsLoadingReport = false;
-                    this.FindWindow<MainWindow>().IsInterfaceLocked = false;
+                    this.FindWindow<MainWindow>().IsBusy = false;
                 }), System.Windows.Threading.DispatcherPriority.Background);
             })).Start();
         }
@@ -130,7 +128,7 @@ namespace Belvovan.UK.BrightPay.UI.Analysis
         /// </summary>
         /// <param name="columnId">The Id of the <see cref="PayslipReportColumn"/> being sorted.</param>
         /// <param name="orderDirection">The direction to sort the data - ascending or descending.</param>
-        public void SetOrderColumn(int columnId, OrderDirection orderDirection)
+        public void SetOrderColumn(long columnId, OrderDirection orderDirection)
         {
             PayslipReportColumnAssociation columnAssociation =
                 Report.ColumnAssociations.FirstOrDefault(e => e.PayslipReportColumnId == columnId);
@@ -157,7 +155,7 @@ namespace Belvovan.UK.BrightPay.UI.Analysis
         /// Removes the specified column from the report and rebuilds it.
         /// </summary>
         /// <param name="columnId">The Id of the <see cref="PayslipReportColumn"/> being removed.</param>
-        public void RemoveColumn(int columnId)
+        public void RemoveColumn(long columnId)
         {
             PayslipReportColumnAssociation columnAssociation =
                 Report.ColumnAssociations.FirstOrDefault(e => e.PayslipReportColumnId == columnId);
