@@ -40,6 +40,12 @@ namespace Belvovan.UK.BrightPay.Data
             set { EncryptedWorksNumber = Encode(value, "WORKS_NUMBER_KEY_PLACEHOLDER", 19); }
         }
 
+        /// <summary>
+        /// The works number for sorting: a number padded with zeros to six digits, so that 9 comes
+        /// before 10; any other works number as it is.
+        /// </summary>
+        public string SortableWorksNumber => int.TryParse(WorksNumber, out _) ? WorksNumber.PadLeft(6, '0') : WorksNumber;
+
         public string PassportNumber
         {
             get { return Decode(EncryptedPassportNumber, "PASSPORT_KEY_PLACEHOLDER", 19); }

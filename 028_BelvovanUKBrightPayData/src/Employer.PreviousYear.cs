@@ -584,7 +584,8 @@ namespace Belvovan.UK.BrightPay.Data
                 }
             }
         }
-        private string _PeriodSummaryColumns;
+        // A new file selects the columns the payroll period summary prints (Payslip.GetColumns names).
+        private string _PeriodSummaryColumns = "GrossPay;Tax;EmployeeNIContributionMinusRefund;EmployerNIContribution;NetPay;Pay;CostToEmployer";
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
         [DataMemberAttribute()]

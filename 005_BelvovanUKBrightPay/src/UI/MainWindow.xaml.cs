@@ -657,6 +657,47 @@ namespace Belvovan.UK.BrightPay.UI
       thread.Start();
     }
 
+    public void ShowP35DocumentViewerWindow(string title, string template, object p35, object[] p14s)
+    {
+      this.ShowFormDocumentViewerWindow(title, "P35", () => new P35Document(p35, p14s, template));
+    }
+
+    public void ShowP14DocumentViewerWindow(string title, string template, object[] p14s)
+    {
+      this.ShowFormDocumentViewerWindow(title, "P14", () => new P14Document(p14s, template));
+    }
+
+    public void ShowP46DocumentViewerWindow(string title, string template, object p46, bool isPage1Included, bool isPage2Included)
+    {
+      this.ShowFormDocumentViewerWindow(title, "P46", () => new P46Document(p46, template, isPage1Included, isPage2Included));
+    }
+
+    /// <summary>
+    /// Shows a form made by the builder given in a viewer of its own thread, as the P45 and P60 are
+    /// shown; documentName names its document settings and export folder.
+    /// </summary>
+    private void ShowFormDocumentViewerWindow(string title, string documentName, Func<AsyncronousFixedDocumentBuilder> createDocument)
+    {
+      Thread thread = new Thread((ThreadStart) (() =>
+      {
+        FixedDocumentViewerWindow window = new FixedDocumentViewerWindow(createDocument(), new DocumentInfo((IPersistableDocumentSettings) new Belvovan.UK.BrightPay.Data.DocumentSettings(documentName, true), this.Entities.Employer.GetClientRecipientOptions())
+        {
+          Title = title,
+          ExportPath = App.GetExportPath(this.Entities.FilePath, documentName)
+        });
+        window.Closed += (EventHandler) ((s, a) => window.Dispatcher.InvokeShutdown());
+        window.Show();
+        this._childWindows.Add((Window) window);
+        Dispatcher.Run();
+        this._childWindows.Remove((Window) window);
+      }));
+      thread.CurrentCulture = App.CultureInfo;
+      thread.CurrentUICulture = App.CultureInfo;
+      thread.SetApartmentState(ApartmentState.STA);
+      thread.IsBackground = true;
+      thread.Start();
+    }
+
     public void ShowP11DDocumentViewerWindow(List<Employee> employees)
     {
       this.Dispatcher.Invoke((Action) (() => Mouse.OverrideCursor = Cursors.Wait));

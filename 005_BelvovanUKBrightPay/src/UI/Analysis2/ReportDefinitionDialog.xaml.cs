@@ -320,7 +320,7 @@ namespace Belvovan.UK.BrightPay.UI.Analysis2
                     new FilterableColumn("Payslip.EmployeeNIContribution", "Employee NI Contribution", DataType.Currency),
                     new FilterableColumn("Payslip.EmployerNIContribution", "Employer NI Contribution", DataType.Currency),
                     new FilterableColumn("Payslip.StudentLoanDeduction", "StudentLoanDeduction", DataType.Currency),
-                    new FilterableReferenceColumn("Payslip.EmployeeId", "Employee", "Employees", "Id", new string[] { "Name", "Surname", "WorksNumber" }, "EmployeeToStringConverter", false)
+                    new FilterableReferenceColumn("Payslip.EmployeeId", "Employee", "Employees", "Id", new string[] { "Name", "MiddleName", "Surname", "Title", "WorksNumber", "NationalInsuranceNumber" }, "EmployeeToStringConverter", false)
                 };
         }
 

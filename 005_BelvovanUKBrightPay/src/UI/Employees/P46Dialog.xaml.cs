@@ -8,6 +8,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees {
     using Belvovan.UK.BrightPay.Data;
     using Belvovan.UK.GovTalk;
     using Belvovan.UK.GovTalk.UI;
+    using Belvovan.UK.Workings;
     using Belvovan.Windows;
     using Belvovan.Windows.Validation;
     
@@ -89,10 +90,10 @@ namespace Belvovan.UK.BrightPay.UI.Employees {
                     this.Dispatcher.Invoke(new Action(() => {
                         var employer = this.Entities.Employer;
                         string senderType = a.SenderType.ToString();
-                        // First throws if no sender type row has the submitted name, so the stored
-                        // names must match every sender type the control can report.
-                        employer.HmrcSenderType = this.Entities.HmrcSenderTypes.First(e => (e.Name == senderType));
-                        employer.HmrcUserId = a.SenderId;
+                        // The stored sender type takes the member of the same name as the one the
+                        // control reports (both enums name the same sender types).
+                        employer.HmrcSenderType = (HmrcSenderType)Enum.Parse(typeof(HmrcSenderType), senderType);
+                        employer.HmrcSenderId = a.SenderId;
                         employer.HmrcPassword = a.Password;
                     }));
                 });

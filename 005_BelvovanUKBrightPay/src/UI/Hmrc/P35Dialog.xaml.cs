@@ -117,9 +117,9 @@ namespace Belvovan.UK.BrightPay.UI.Hmrc
 			// cached for the dialog's lifetime and is not refreshed after sends, since only flags
 			// on these same objects change.
 			_p14Employees = Entities.Employees.ToList().Where(e => e.IsP14Applicable()).ToList();
-			// Any closed payslip on NI table 4, 5 or 9 makes the contracted-out number mandatory;
+			// Any closed payslip on a contracted-out NI table (D, E or L) makes the contracted-out number mandatory;
 			// CanSendP35 enforces this before a P35 is sent.
-			Employer.IsEmployerContractedOutNumberRequired = Entities.Payslips.Any(e => !e.IsOpen && (e.NationalInsuranceTableId == 4 || e.NationalInsuranceTableId == 5 || e.NationalInsuranceTableId == 9));
+			Employer.IsEmployerContractedOutNumberRequired = Entities.Payslips.Any(e => !e.IsOpen && (e.NationalInsuranceTable == NationalInsuranceTable.D || e.NationalInsuranceTable == NationalInsuranceTable.E || e.NationalInsuranceTable == NationalInsuranceTable.L));
 
 			SetPermissions();
 
@@ -128,9 +128,9 @@ namespace Belvovan.UK.BrightPay.UI.Hmrc
 			GovTalkSubmissionControl.CredentialsChanged += (s, a) =>
 				Dispatcher.Invoke(() =>
 				{
-					// First throws if no sender type has a name matching the enum value's text.
-					Entities.Employer.HmrcSenderType = Entities.HmrcSenderTypes.First(e => e.Name == a.SenderType.ToString());
-					Entities.Employer.HmrcUserId = a.SenderId;
+					// The stored sender type is the member named as the control's sender type.
+					Entities.Employer.HmrcSenderType = (HmrcSenderType) Enum.Parse(typeof(HmrcSenderType), a.SenderType.ToString());
+					Entities.Employer.HmrcSenderId = a.SenderId;
 					Entities.Employer.HmrcPassword = a.Password;
 				});
 
@@ -167,22 +167,22 @@ namespace Belvovan.UK.BrightPay.UI.Hmrc
 					// Any submission that carries the P35 marks the employer's P35 as sent, which
 					// SetPermissions below reads to switch the dialog from original to amended
 					// options.
-					if (SubmissionType == EndOfYearSubmissionType.P35AndP14 || SubmissionType == EndOfYearSubmissionType.AmendedP35 || SubmissionType == EndOfYearSubmissionType.P35Part || SubmissionType == EndOfYearSubmissionType.AmendedP35AndP14)
+					if (SubmissionType == EndOfYearSubmissionType.P35AndP14s || SubmissionType == EndOfYearSubmissionType.AmendedP35Only || SubmissionType == EndOfYearSubmissionType.P35Only || SubmissionType == EndOfYearSubmissionType.AmendedP35AndP14s)
 						Employer.OnP35Sent();
 
 					// Full P35-with-P14 and amended P35 submissions cover every P14-applicable
 					// employee, while the part submissions mark only the employees left selected
 					// in the send list.
-					if (SubmissionType == EndOfYearSubmissionType.P35AndP14 || SubmissionType == EndOfYearSubmissionType.AmendedP35)
+					if (SubmissionType == EndOfYearSubmissionType.P35AndP14s || SubmissionType == EndOfYearSubmissionType.AmendedP35Only)
 						foreach (var employee in _p14Employees)
 							employee.OnP14Sent();
-					else if (SubmissionType == EndOfYearSubmissionType.P14Part || SubmissionType == EndOfYearSubmissionType.P14AmendedPart)
+					else if (SubmissionType == EndOfYearSubmissionType.P14Only || SubmissionType == EndOfYearSubmissionType.AmendedP14Only)
 						foreach (var employee in SendListBox.SelectedItems.Cast<Employee>())
 							employee.OnP14Sent();
 
 					// Only an original P14 part records an employer-level part-sent flag; an
 					// amended part changes nothing on the employer.
-					if (SubmissionType == EndOfYearSubmissionType.P14Part)
+					if (SubmissionType == EndOfYearSubmissionType.P14Only)
 						Employer.OnP14PartSent();
 
 					// Save before SetPermissions so the sent flags it reads are persisted in the
@@ -247,9 +247,9 @@ namespace Belvovan.UK.BrightPay.UI.Hmrc
 
 			SubmissionType = (EndOfYearSubmissionType) args.Parameter;
 
-			if (((EndOfYearSubmissionType) args.Parameter) == EndOfYearSubmissionType.P35AndP14 && CanSendP35())
+			if (((EndOfYearSubmissionType) args.Parameter) == EndOfYearSubmissionType.P35AndP14s && CanSendP35())
 				PrepareToSend();
-			else if (((EndOfYearSubmissionType) args.Parameter) == EndOfYearSubmissionType.P35Part && CanSendP35())
+			else if (((EndOfYearSubmissionType) args.Parameter) == EndOfYearSubmissionType.P35Only && CanSendP35())
 			{
 				// The P35 part is refused until every P14-applicable employee has a P14 issued;
 				// for example, 3 issued out of 5 blocks it.
@@ -261,7 +261,7 @@ namespace Belvovan.UK.BrightPay.UI.Hmrc
 
 				PrepareToSend();
 			}
-			else if (((EndOfYearSubmissionType) args.Parameter) == EndOfYearSubmissionType.P14Part)
+			else if (((EndOfYearSubmissionType) args.Parameter) == EndOfYearSubmissionType.P14Only)
 			{
 				State = P35DialogState.SelectingEmployeesToSend;
 
@@ -273,15 +273,15 @@ namespace Belvovan.UK.BrightPay.UI.Hmrc
 				SendListBox.ItemsSource = collectionViewSource.View;
 				SendListBox.SelectAll();
 			}
-			else if (((EndOfYearSubmissionType) args.Parameter) == EndOfYearSubmissionType.AmendedP35 && CanSendP35())
+			else if (((EndOfYearSubmissionType) args.Parameter) == EndOfYearSubmissionType.AmendedP35Only && CanSendP35())
 				PrepareToSend();
-			else if (((EndOfYearSubmissionType) args.Parameter) == EndOfYearSubmissionType.AmendedP35AndP14 && CanSendP35())
+			else if (((EndOfYearSubmissionType) args.Parameter) == EndOfYearSubmissionType.AmendedP35AndP14s && CanSendP35())
 			{
 				PrepareToSend();
 			}
 			// This branch is not part of the else-if chain above, but it tests a different value,
 			// so at most one branch runs for any parameter.
-			if (((EndOfYearSubmissionType) args.Parameter) == EndOfYearSubmissionType.P14AmendedPart)
+			if (((EndOfYearSubmissionType) args.Parameter) == EndOfYearSubmissionType.AmendedP14Only)
 			{
 				State = P35DialogState.SelectingEmployeesToSend;
 
@@ -302,11 +302,11 @@ namespace Belvovan.UK.BrightPay.UI.Hmrc
 			if (args.Parameter == null || !(args.Parameter is EndOfYearSubmissionType))
 				return;
 
-			if (((EndOfYearSubmissionType) args.Parameter) == EndOfYearSubmissionType.P35AndP14)
+			if (((EndOfYearSubmissionType) args.Parameter) == EndOfYearSubmissionType.P35AndP14s)
 				this.FindWindow<MainWindow>().ShowP35DocumentViewerWindow("P35 Employer Annual Return", "BrightPay", Entities.Employer.GetP35(Entities), _p14Employees.Select(e => (object) e.GetP14(true)).ToArray());
-			else if (((EndOfYearSubmissionType) args.Parameter) == EndOfYearSubmissionType.P35Part)
+			else if (((EndOfYearSubmissionType) args.Parameter) == EndOfYearSubmissionType.P35Only)
 				this.FindWindow<MainWindow>().ShowP35DocumentViewerWindow("P35 Employer Annual Return", "BrightPay", Entities.Employer.GetP35(Entities), null);
-			else if (((EndOfYearSubmissionType) args.Parameter) == EndOfYearSubmissionType.P14Part)
+			else if (((EndOfYearSubmissionType) args.Parameter) == EndOfYearSubmissionType.P14Only)
 			{
 				this.FindWindow<MainWindow>().ShowP14DocumentViewerWindow("P14 End of Year Summaries", "BrightPay", PrintListBox.SelectedItems.Cast<Employee>().Select(e => (object) e.GetP14(false)).ToArray());
 			}
@@ -332,7 +332,7 @@ namespace Belvovan.UK.BrightPay.UI.Hmrc
 			// Only the two part submissions pass the selected employees; every other type passes
 			// null.
 			if (SubmissionType != null)
-				GovTalkSubmissionControl.Message = Entities.Employer.CreateEndOfYearMessage(Entities, SubmissionType.Value, SubmissionType == EndOfYearSubmissionType.P14Part || SubmissionType == EndOfYearSubmissionType.P14AmendedPart ? SendListBox.SelectedItems.Cast<Employee>() : null);
+				GovTalkSubmissionControl.Message = Entities.Employer.CreateEndOfYearMessage(Entities, SubmissionType.Value, SubmissionType == EndOfYearSubmissionType.P14Only || SubmissionType == EndOfYearSubmissionType.AmendedP14Only ? SendListBox.SelectedItems.Cast<Employee>() : null);
 
 			State = P35DialogState.Sending;
 		}
@@ -365,7 +365,7 @@ namespace Belvovan.UK.BrightPay.UI.Hmrc
 		{
 			// Cancelling a part submission returns to employee selection with the previous choices
 			// kept; cancelling any other submission returns to the normal view.
-			State = SubmissionType != EndOfYearSubmissionType.P14Part && SubmissionType != EndOfYearSubmissionType.P14AmendedPart ? P35DialogState.Normal : P35DialogState.SelectingEmployeesToSend;
+			State = SubmissionType != EndOfYearSubmissionType.P14Only && SubmissionType != EndOfYearSubmissionType.AmendedP14Only ? P35DialogState.Normal : P35DialogState.SelectingEmployeesToSend;
 			GovTalkSubmissionControl.Message = null;
 		}
 

@@ -52,7 +52,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
                     case EmployeeOrderingMethod.WorksNumber:
                         rows = Payslips.OrderBy(e => e.Employee.SortableWorksNumber).ThenBy(e => e.Employee.Name);
                         break;
-                    case EmployeeOrderingMethod.NINumber:
+                    case EmployeeOrderingMethod.NationalInsuranceNumber:
                         rows = Payslips.OrderBy(e => e.Employee.NationalInsuranceNumber).ThenBy(e => e.Employee.Surname);
                         break;
                 }
