@@ -59,6 +59,14 @@ namespace Belvovan.Windows
             return navigator?.Navigator;
         }
 
+        /// <summary>
+        /// The navigator of the nearest visual ancestor that is an <see cref="INavigator"/>; null when there is none.
+        /// </summary>
+        public static Navigator FindVisualNavigator(this DependencyObject dependencyObject)
+        {
+            return (dependencyObject as INavigator ?? dependencyObject.FindVisualAncestor<INavigator>())?.Navigator;
+        }
+
         public static IEnumerable<T> FindChildren<T>(this DependencyObject dependencyObject) where T : class
         {
             return LogicalTreeHelper.GetChildren(dependencyObject).OfType<T>().ToList();

@@ -44,15 +44,18 @@ namespace Belvovan.UK.BrightPay.Data
 
         public decimal TotalContributionAmount => EmployeeContributionAmount + EmployerContributionAmount;
 
+        // An enrolment marked as sent is told apart from one still to be sent (pending), which the enrolments screen
+        // offers to mark, and only one so marked can be unmarked.
+
         public void MarkSubmissionAsSent()
         {
-            SubmissionStatus = AeSubmissionStatus.Sent;
+            SubmissionStatus = AeSubmissionStatus.ManuallySent;
             SubmissionDate = System.DateTime.Today;
         }
 
         public void UnmarkSubmissionAsSent()
         {
-            SubmissionStatus = AeSubmissionStatus.NotSent;
+            SubmissionStatus = AeSubmissionStatus.Pending;
             SubmissionDate = null;
         }
     }

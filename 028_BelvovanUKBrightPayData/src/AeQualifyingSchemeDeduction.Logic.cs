@@ -125,6 +125,61 @@ namespace Belvovan.UK.BrightPay.Data
             return EmployerQualifyingEarnings == decimal.Zero ? decimal.Zero : amount * 100M / EmployerQualifyingEarnings;
         }
 
+        // The fixes a payslip offers when the contributions fall below the scheme's minimum for the period: the
+        // minimum rates, a higher employer rate, or an additional voluntary contribution making up the shortfall.
+
+        public void TopUpContributionRates()
+        {
+            ApplyMinimumContributionRates();
+            Payslip?.Calculate();
+        }
+
+        /// <summary>
+        /// The employer pays what the employee's contribution leaves short of the scheme's total minimum rate.
+        /// </summary>
+        public void TopUpEmployerContributionRate()
+        {
+            DateTime date = Payslip?.Period?.EndDate ?? DateTime.Today;
+            decimal rate = Scheme.GetEmployeeContributionRate(date) + Scheme.GetEmployerContributionRate(date) - GetActualEmployeeContributionPercentage();
+            if (EmployerContributionType != ContributionType.Percentage || EmployerContribution < rate)
+            {
+                EmployerContributionType = ContributionType.Percentage;
+                EmployerContribution = Math.Ceiling(Math.Max(rate, Scheme.GetEmployerContributionRate(date)) * 100M) / 100M;
+            }
+
+            Payslip?.Calculate();
+        }
+
+        /// <summary>
+        /// An additional voluntary contribution of the employer or the employee of the amount by which the
+        /// contributions fall short of the scheme's total minimum rate on the qualifying earnings.
+        /// </summary>
+        public void TopUpAvc(bool isEmployer)
+        {
+            DateTime date = Payslip?.Period?.EndDate ?? DateTime.Today;
+            decimal shortfall = GetAmount(ContributionType.Percentage, Scheme.GetEmployeeContributionRate(date) + Scheme.GetEmployerContributionRate(date), QualifyingEarnings) - TotalContributionAmount;
+            if (shortfall <= decimal.Zero)
+            {
+                return;
+            }
+
+            // The contribution becomes an amount: the one taken so far and the shortfall.
+            if (isEmployer)
+            {
+                EmployerAdditionalVoluntaryContributionType = ContributionType.Amount;
+                EmployerAdditionalVoluntaryContribution = EmployerAdditionalVoluntaryContributionAmount + shortfall;
+            }
+            else
+            {
+                EmployeeAdditionalVoluntaryContributionType = ContributionType.Amount;
+                EmployeeAdditionalVoluntaryContribution = EmployeeAdditionalVoluntaryContributionAmount + shortfall;
+            }
+
+            IsAdditionalVoluntaryContributionEnabled = true;
+
+            Payslip?.Calculate();
+        }
+
         private static decimal GetAmount(ContributionType type, decimal contribution, decimal earnings)
         {
             return type == ContributionType.Percentage ? Math.Round(earnings * contribution / 100M, 2, MidpointRounding.AwayFromZero) : contribution;

@@ -79,7 +79,22 @@ namespace Belvovan.UK.BrightPay.Data
             }
 
             _scheduler.Context.Put(JobKey.Name, this);
-            _scheduler.ScheduleJob(JobBuilder.Create<AeSendWebServiceRequestJob>().WithIdentity(JobKey).Build(), TriggerBuilder.Create().StartNow().Build()).GetAwaiter().GetResult();
+            // A request sent again (a poll) replaces its earlier job, which may not yet be cleared away.
+            _scheduler.ScheduleJob(JobBuilder.Create<AeSendWebServiceRequestJob>().WithIdentity(JobKey).Build(), new[] { TriggerBuilder.Create().StartNow().Build() }, true).GetAwaiter().GetResult();
+        }
+
+        /// <summary>
+        /// Whether the provider can be asked again for the answer of the request (a provider whose web service the
+        /// project names no such call for cannot).
+        /// </summary>
+        public virtual bool IsPollable => false;
+
+        /// <summary>
+        /// Asks the provider again for the answer of the request.
+        /// </summary>
+        public virtual void Poll()
+        {
+            throw new NotSupportedException();
         }
 
         protected virtual void InitialiseAttributes()

@@ -5,7 +5,7 @@ namespace Belvovan.UK.BrightPay.Data
         /// <summary>
         /// The request that started the exchange, while it is in memory.
         /// </summary>
-        internal AeWebServiceRequest StartRequest { get; set; }
+        public AeWebServiceRequest StartRequest { get; internal set; }
 
         /// <summary>
         /// Stops waiting for the provider: the exchange is complete, and the records its first request sent can be

@@ -22,5 +22,8 @@ namespace Belvovan.UK.BrightPay.Data
         [EnumMember]
         [Description("Entitled Worker")]
         EntitledWorker = 3,
+        [EnumMember]
+        [Description("Non-Enrolled Worker")]
+        NonEnrolled = 4,
     }
 }

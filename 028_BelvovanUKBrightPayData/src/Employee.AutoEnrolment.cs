@@ -112,5 +112,48 @@ namespace Belvovan.UK.BrightPay.Data
             }
         }
         private bool _IsDeceased;
+
+        // Whether the employee has been given the letter on the right to opt in or join (the non-eligible jobholder
+        // letter), and from when it is offered on self service.
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsAeNejLetterSent
+        {
+            get
+            {
+                return _IsAeNejLetterSent;
+            }
+            set
+            {
+                if (_IsAeNejLetterSent != value)
+                {
+                    ReportPropertyChanging("IsAeNejLetterSent");
+                    _IsAeNejLetterSent = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsAeNejLetterSent");
+                }
+            }
+        }
+        private bool _IsAeNejLetterSent;
+
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
+        [DataMemberAttribute()]
+        public DateTime? CloudAeNejLetterAvailabilityDate
+        {
+            get
+            {
+                return _CloudAeNejLetterAvailabilityDate;
+            }
+            set
+            {
+                if (_CloudAeNejLetterAvailabilityDate != value)
+                {
+                    ReportPropertyChanging("CloudAeNejLetterAvailabilityDate");
+                    _CloudAeNejLetterAvailabilityDate = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("CloudAeNejLetterAvailabilityDate");
+                }
+            }
+        }
+        private DateTime? _CloudAeNejLetterAvailabilityDate;
     }
 }

@@ -630,7 +630,7 @@ namespace Belvovan.UK.BrightPay.Data
 
         public static List<KeyValuePair<PayDateOffsetRule, string>> PayDateOffsetRuleOptions => EnumUtilities.GetValuesAndDescriptions<PayDateOffsetRule>();
 
-        public static List<KeyValuePair<TaxReliefMethod, string>> TaxReliefMethodOptions => EnumUtilities.GetValuesAndDescriptions<TaxReliefMethod>();
+        public static List<TaxReliefMethodOption> TaxReliefMethodOptions => TaxReliefMethodOption.GetOptions();
 
         #endregion
 

@@ -50,7 +50,13 @@ namespace Belvovan.UK.BrightPay.Data
 		UnderAge,
 
 		[EnumMember, Description("Over age")]
-		OverAge
+		OverAge,
+
+		[EnumMember, Description("Exempt")]
+		Exempt,
+
+		[EnumMember, Description("Not assessed")]
+		Ignored
 	}
 
 	[DataContract, EdmEnumType(NamespaceName = "BrightPayModel", Name = "AnnualLeaveEntitlementCalculationMethod")]

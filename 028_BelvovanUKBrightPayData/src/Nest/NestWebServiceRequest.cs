@@ -57,7 +57,9 @@ namespace Belvovan.UK.BrightPay.Data.Nest
         /// <summary>
         /// Asks again for the answer of an acknowledged request.
         /// </summary>
-        public void Poll()
+        public override bool IsPollable => true;
+
+        public override void Poll()
         {
             SendAsync();
         }

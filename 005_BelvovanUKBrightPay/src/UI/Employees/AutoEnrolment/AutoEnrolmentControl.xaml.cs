@@ -32,6 +32,10 @@ namespace Belvovan.UK.BrightPay.UI.Employees.AutoEnrolment
             switch (Payslip?.AeStatus)
             {
                 case AeStatus.BeforeStagingDate: control = new BeforeStagingDateControl(); break;
+                case AeStatus.MustEnrol:
+                case AeStatus.Postponed: control = new MustExemptControl(); break;
+                case AeStatus.Exempt: control = new ExemptControl(); break;
+                case AeStatus.Ignored: control = new IgnoredControl(); break;
                 case AeStatus.MustReenrol: control = new MustReenrolControl(); break;
                 case AeStatus.Enrolled: control = new EnrolledControl(); break;
                 case AeStatus.CanOptIn: control = new CanOptInControl(); break;

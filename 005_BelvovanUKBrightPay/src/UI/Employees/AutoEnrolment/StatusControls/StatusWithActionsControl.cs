@@ -93,6 +93,30 @@ namespace Belvovan.UK.BrightPay.UI.Employees.AutoEnrolment.StatusControls
             return candidates.Where(e => employees.Contains(e.Employee)).ToList();
         }
 
+        /// <summary>Whether the letters can be e-mailed: at least one of the employees has an e-mail address.</summary>
+        protected bool IsEmailActionAllowed(List<Payslip> payslips)
+        {
+            if (payslips.Any(e => !string.IsNullOrWhiteSpace(e.Employee.PrimaryEmailAddressValue)))
+                return true;
+            new Belvovan.Windows.MessageDialog { Title = "BrightPay 2025/26", Message = payslips.Count == 1 ? $"An email address has not been entered for {payslips[0].Employee.FullName}." : "None of the selected employees has an email address.", Owner = System.Windows.Window.GetWindow(this) }.ShowDialog();
+            return false;
+        }
+
+        /// <summary>
+        /// Whether the letters can be offered on self service: the employer is synchronised to BrightPay Connect and
+        /// at least one of the employees uses self service.
+        /// </summary>
+        protected bool IsSelfServiceActionAllowed(List<Payslip> payslips)
+        {
+            string message = string.IsNullOrEmpty(Entities.Employer.CloudId) ? $"'{Entities.Employer.Name}' is not synchronised to BrightPay Connect."
+                : !payslips.Any(e => e.Employee.CloudIsSelfServiceEnabled) ? (payslips.Count == 1 ? $"{payslips[0].Employee.FullName} does not have access to Self Service." : "None of the selected employees has access to Self Service.")
+                : null;
+            if (message == null)
+                return true;
+            new Belvovan.Windows.MessageDialog { Title = "BrightPay 2025/26", Message = message, Owner = System.Windows.Window.GetWindow(this) }.ShowDialog();
+            return false;
+        }
+
         /// <summary>The payslips of this period with this payslip's status (this one first).</summary>
         private IEnumerable<Payslip> GetBatchCandidates(Func<Payslip, bool> predicate)
         {

@@ -243,13 +243,13 @@ namespace Belvovan.UK.BrightPay.UI.Employees.AutoEnrolment.StatusControls
             if (Payslip.AeWorkerCategory == AeWorkerCategory.EntitledWorker)
             {
                 categories.Add(OverridingAeWorkerCategory = new KeyValuePair<AeWorkerCategory, string>(AeWorkerCategory.EntitledWorker, "Join as entitled worker (as assessed by BrightPay)"));
-                categories.Add(new KeyValuePair<AeWorkerCategory, string>(AeWorkerCategory.NonEligibleJobHolder, "Opt-in as non-eligible jobholder (if employee's earnings would usually qualify)"));
-                categories.Add(new KeyValuePair<AeWorkerCategory, string>(AeWorkerCategory.EligibleJobHolder, "Enrol as eligible jobholder (if employee's earnings would usually qualify)"));
+                categories.Add(new KeyValuePair<AeWorkerCategory, string>(AeWorkerCategory.NonEligibleJobholder, "Opt-in as non-eligible jobholder (if employee's earnings would usually qualify)"));
+                categories.Add(new KeyValuePair<AeWorkerCategory, string>(AeWorkerCategory.EligibleJobholder, "Enrol as eligible jobholder (if employee's earnings would usually qualify)"));
             }
-            else if (Payslip.AeWorkerCategory == AeWorkerCategory.NonEligibleJobHolder)
+            else if (Payslip.AeWorkerCategory == AeWorkerCategory.NonEligibleJobholder)
             {
-                categories.Add(OverridingAeWorkerCategory = new KeyValuePair<AeWorkerCategory, string>(AeWorkerCategory.NonEligibleJobHolder, "Opt-in to scheme as non-eligible jobholder (as assessed by BrightPay)"));
-                categories.Add(new KeyValuePair<AeWorkerCategory, string>(AeWorkerCategory.EligibleJobHolder, "Enrol in scheme as eligible jobholder (if employee's earnings would usually qualify)"));
+                categories.Add(OverridingAeWorkerCategory = new KeyValuePair<AeWorkerCategory, string>(AeWorkerCategory.NonEligibleJobholder, "Opt-in to scheme as non-eligible jobholder (as assessed by BrightPay)"));
+                categories.Add(new KeyValuePair<AeWorkerCategory, string>(AeWorkerCategory.EligibleJobholder, "Enrol in scheme as eligible jobholder (if employee's earnings would usually qualify)"));
             }
             else
             {
@@ -258,7 +258,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees.AutoEnrolment.StatusControls
 
             // Relief at source is the default only when the employee has a National Insurance
             // number.
-            TaxReliefMethod = Payslip.Employee.NationalInsuranceNumber == null ? TaxReliefMethod.ByEmployer : TaxReliefMethod.AtSource;
+            TaxReliefMethod = Payslip.Employee.NationalInsuranceNumber == null ? TaxReliefMethod.None : TaxReliefMethod.ReliefAtSource;
 
             MembershipDate = Payslip.AeDetermineAssessmentDate(IsSwitching);
         }
@@ -298,26 +298,26 @@ namespace Belvovan.UK.BrightPay.UI.Employees.AutoEnrolment.StatusControls
             Boolean updated = false;
 
             // Moves TaxReliefMethod onto a method the scheme's account allows. For example, if the
-            // method is AtSource and the account allows only net pay, it becomes
-            // NetPayArrangement. If the account allows neither, it falls back to ByEmployer.
+            // method is ReliefAtSource and the account allows only net pay, it becomes
+            // NetPayArrangement. If the account allows neither, it falls back to None.
             // Schemes without an account leave the method as it is.
             if (Scheme is AeQualifyingScheme scheme && scheme.Account != null)
             {
-                if (TaxReliefMethod != TaxReliefMethod.ByEmployer && !scheme.Account.IsTaxReliefAtSourceAllowed && !scheme.Account.IsNetPayArrangementAllowed)
+                if (TaxReliefMethod != TaxReliefMethod.None && !scheme.Account.IsTaxReliefAtSourceAllowed && !scheme.Account.IsNetPayArrangementAllowed)
                 {
-                    TaxReliefMethod = TaxReliefMethod.ByEmployer;
+                    TaxReliefMethod = TaxReliefMethod.None;
 
                     updated = true;
                 }
-                else if (TaxReliefMethod == TaxReliefMethod.AtSource && (!scheme.Account.IsTaxReliefAtSourceAllowed || scheme.Account.DefaulTaxReliefMethod == TaxReliefMethod.NetPayArrangement))
+                else if (TaxReliefMethod == TaxReliefMethod.ReliefAtSource && (!scheme.Account.IsTaxReliefAtSourceAllowed || scheme.Account.DefaulTaxReliefMethod == TaxReliefMethod.NetPayArrangement))
                 {
                     TaxReliefMethod = TaxReliefMethod.NetPayArrangement;
 
                     updated = true;
                 }
-                else if (TaxReliefMethod == TaxReliefMethod.NetPayArrangement && (!scheme.Account.IsNetPayArrangementAllowed || scheme.Account.DefaulTaxReliefMethod == TaxReliefMethod.AtSource))
+                else if (TaxReliefMethod == TaxReliefMethod.NetPayArrangement && (!scheme.Account.IsNetPayArrangementAllowed || scheme.Account.DefaulTaxReliefMethod == TaxReliefMethod.ReliefAtSource))
                 {
-                    TaxReliefMethod = TaxReliefMethod.AtSource;
+                    TaxReliefMethod = TaxReliefMethod.ReliefAtSource;
 
                     updated = true;
                 }
@@ -378,7 +378,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees.AutoEnrolment.StatusControls
 
             // In a batch that is switching, only employees enrolled in the same scheme as this
             // payslip can be selected. The button text follows this payslip's pending status.
-            var payslips = GetPayslips(isBatch, "Select the employees to be " + (IsSwitching ? "switched to" : "enrolled in") + " " + GetSchemeDescription() + ".", (IsSwitching ? "Switch" : Payslip.AeStatus == AeStatus.PendingEnrolment ? "Enrol" : Payslip.AeStatus == AeStatus.PendingOptIn ? "Opt In" : Payslip.AeStatus == AeStatus.PendingCeaseToEnrol ? "Re-enrol" : "Join") + " Selected Employees",
+            var payslips = GetPayslips(isBatch, "Select the employees to be " + (IsSwitching ? "switched to" : "enrolled in") + " " + GetSchemeDescription() + ".", (IsSwitching ? "Switch" : Payslip.AeStatus == AeStatus.MustEnrol ? "Enrol" : Payslip.AeStatus == AeStatus.CanOptIn ? "Opt In" : Payslip.AeStatus == AeStatus.MustReenrol ? "Re-enrol" : "Join") + " Selected Employees",
                 true, IsSwitching ? (Func<Payslip, bool>)(e => e.AeEnrolment != null &&
                                                                e.AeEnrolment.Scheme == Payslip.AeEnrolment.Scheme) : null);
 
@@ -388,12 +388,12 @@ namespace Belvovan.UK.BrightPay.UI.Employees.AutoEnrolment.StatusControls
                 AeQualifyingScheme scheme = Scheme as AeQualifyingScheme;
 
                 // Any selection that is not a qualifying scheme, such as AlreadyEnrolledOption,
-                // enrols with ByEmployer relief and a null scheme.
-                TaxReliefMethod taxReliefMethod = scheme != null ? TaxReliefMethod : TaxReliefMethod.ByEmployer;
+                // enrols with no relief (None) and a null scheme.
+                TaxReliefMethod taxReliefMethod = scheme != null ? TaxReliefMethod : TaxReliefMethod.None;
 
                 // Only the first employee without a National Insurance number is named. Answering
                 // no cancels the whole batch.
-                if (taxReliefMethod == TaxReliefMethod.AtSource && payslips.Any(e => e.Employee.NationalInsuranceNumber == null))
+                if (taxReliefMethod == TaxReliefMethod.ReliefAtSource && payslips.Any(e => e.Employee.NationalInsuranceNumber == null))
                 {
                     var dialog = new Windows.YesNoDialog { Title = "BrightPay 2025/26", Message = string.Format("{0} does not have a National Insurance number and so should not be entitled to tax relief at source.", payslips.First(e => e.Employee.NationalInsuranceNumber == null).Employee.FullName),
                                                             AdditionalInformation = "Do you want to continue?" };
@@ -457,7 +457,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees.AutoEnrolment.StatusControls
                 return;
             }
 
-            if (((TaxReliefMethodOption)args.Item).Key == TaxReliefMethod.AtSource)
+            if (((TaxReliefMethodOption)args.Item).Key == TaxReliefMethod.ReliefAtSource)
             {
                 args.Accepted = scheme.Account.IsTaxReliefAtSourceAllowed;
             }
