@@ -79,7 +79,7 @@ namespace Belvovan.UK.BrightPay.Data
             }
 
             _scheduler.Context.Put(JobKey.Name, this);
-            // A request sent again (a poll) replaces its earlier job, which may not yet be cleared away.
+            // A request sent again (a poll) may find its last job not yet cleared from the scheduler: it is replaced.
             _scheduler.ScheduleJob(JobBuilder.Create<AeSendWebServiceRequestJob>().WithIdentity(JobKey).Build(), new[] { TriggerBuilder.Create().StartNow().Build() }, true).GetAwaiter().GetResult();
         }
 
