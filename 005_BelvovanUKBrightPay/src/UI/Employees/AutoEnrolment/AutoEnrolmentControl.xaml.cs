@@ -20,7 +20,18 @@ namespace Belvovan.UK.BrightPay.UI.Employees.AutoEnrolment
 
         private void UserControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs args)
         {
+            if (args.OldValue is Payslip oldPayslip)
+                oldPayslip.PropertyChanged -= Payslip_PropertyChanged;
+            if (args.NewValue is Payslip newPayslip)
+                newPayslip.PropertyChanged += Payslip_PropertyChanged;
             OnPayslipAeStatusChanged();
+        }
+
+        /// <summary>An action on the payslip that changes its status brings the control for the new one.</summary>
+        private void Payslip_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs args)
+        {
+            if (args.PropertyName == nameof(Payslip.AeStatus))
+                Dispatcher.BeginInvoke(new System.Action(OnPayslipAeStatusChanged));
         }
 
         /// <summary>
