@@ -310,9 +310,9 @@ namespace Belvovan.UK.BrightPay.Data
         private decimal _DefaultEmployerAdditionalVoluntaryContribution;
 
 
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
         [DataMemberAttribute()]
-        public decimal ContributionBandLowerLimit
+        public decimal? ContributionBandLowerLimit
         {
             get
             {
@@ -328,12 +328,12 @@ namespace Belvovan.UK.BrightPay.Data
                 }
             }
         }
-        private decimal _ContributionBandLowerLimit;
+        private decimal? _ContributionBandLowerLimit;
 
 
-        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
         [DataMemberAttribute()]
-        public decimal ContributionBandUpperLimit
+        public decimal? ContributionBandUpperLimit
         {
             get
             {
@@ -349,7 +349,7 @@ namespace Belvovan.UK.BrightPay.Data
                 }
             }
         }
-        private decimal _ContributionBandUpperLimit;
+        private decimal? _ContributionBandUpperLimit;
 
 
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
