@@ -9,6 +9,22 @@ namespace Belvovan.Utilities
 	public static class ObjectUtilities
 	{
 		/// <summary>
+		/// The value, or the fallback when it is null (e.g. a dash for a missing figure).
+		/// </summary>
+		public static object IfNull(this object value, object fallback)
+		{
+			return value ?? fallback;
+		}
+
+		/// <summary>
+		/// The value formatted by the selector, or the fallback when it is null.
+		/// </summary>
+		public static object IfNull(this object value, Func<object, object> selector, object fallback)
+		{
+			return value == null ? fallback : selector(value);
+		}
+
+		/// <summary>
 		/// The object itself when it passes the test, otherwise null.
 		/// </summary>
 		public static T UseIf<T>(this T obj, Func<T, bool> predicate) where T : class

@@ -616,6 +616,7 @@ CREATE TABLE [Employees] (
     [IsMondayWorked] bit NOT NULL,
     [IsNonIndividual] bit NOT NULL,
     [IsOffPayrollWorker] bit NOT NULL,
+    [IsP11DWithheld] bit NOT NULL,
     [IsPensionCommencementExcessLumpSum] bit NOT NULL,
     [IsPensionDeathBenefit] bit NOT NULL,
     [IsPeriodOneBasis] bit NOT NULL,
@@ -730,6 +731,17 @@ CREATE TABLE [Employees] (
     [TupeStartDate] datetime,
     [WorkplacePostcode] nvarchar,
     FOREIGN KEY ([PeriodTypeId]) REFERENCES [PeriodTypes] ([Id])
+);
+CREATE TABLE [EmployeeCodingNoticeActions] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [ActionDate] datetime NOT NULL,
+    [Description] nvarchar,
+    [EmployeeName] nvarchar,
+    [IsIgnored] bit NOT NULL,
+    [IssueDate] datetime NOT NULL,
+    [NationalInsuranceNumber] nvarchar,
+    [SequenceNumber] integer NOT NULL,
+    [Type] int NOT NULL
 );
 CREATE TABLE [EmployeeDepartmentAssociations] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -860,6 +872,7 @@ CREATE TABLE [Employers] (
     [Name] nvarchar NOT NULL,
     [NumberOfAnnualLeaveDaysInYear] decimal NOT NULL,
     [NumberOfHoursInDay] decimal NOT NULL,
+    [NumberOfOpenCodingNotices] int NOT NULL,
     [P11DEmailBody] nvarchar,
     [P11DEmailSubject] nvarchar,
     [P11DExportFileName] nvarchar NOT NULL,
@@ -1317,6 +1330,8 @@ CREATE TABLE [PaternityLeavesForAdoption] (
 CREATE TABLE [Payslips] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [AdditionalPreviousTax] decimal NOT NULL,
+    [AdjustedEmployeeNIContribution] decimal,
+    [AdjustedNationalInsuranceTable] int,
     [AeAssessmentDate] datetime,
     [AeContributionId] integer,
     [AeDeferralDate] datetime,
@@ -1501,6 +1516,12 @@ CREATE TABLE [PayslipReportEmployeeAssociations] (
     [PayslipReportId] integer NOT NULL,
     FOREIGN KEY ([EmployeeId]) REFERENCES [Employees] ([Id]),
     FOREIGN KEY ([PayslipReportId]) REFERENCES [PayslipReports] ([Id])
+);
+CREATE TABLE [PayslipStateChanges] (
+    [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [Date] datetime NOT NULL,
+    [PayslipId] integer NOT NULL,
+    [Type] int NOT NULL
 );
 CREATE TABLE [PensionSchemes] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1841,6 +1862,7 @@ CREATE TABLE [SickLeaves] (
     [AverageWeeklyEarnings] decimal NOT NULL,
     [EmployeeId] integer NOT NULL,
     [EndDate] datetime,
+    [IsCoronavirusRelated] bit NOT NULL,
     [IsNotEntitledToSsp] bit NOT NULL,
     [IsOverridingAverageWeeklyEarnings] bit NOT NULL,
     [StartDate] datetime NOT NULL,

@@ -564,6 +564,66 @@ namespace Belvovan.UK.Workings
         }
 
         /// <summary>
+        /// minimum wage constants of the tax year
+        /// </summary>
+        public static class MinimumWage
+        {
+            /// <summary>
+            /// the hourly rates from 1 April 2025 (the living wages as set in October 2024); no
+            /// rate applies to a worker not entitled to one
+            /// </summary>
+            public static readonly Dictionary<MinimumWageCategory, decimal?> HourlyRates = new Dictionary<MinimumWageCategory, decimal?>
+            {
+                { MinimumWageCategory.NationalLivingWage, 12.21M },
+                { MinimumWageCategory.NationalMinimumWage_21to22, 12.21M },
+                { MinimumWageCategory.NationalMinimumWage_18to20, 10.00M },
+                { MinimumWageCategory.NationalMinimumWage_Under18, 7.55M },
+                { MinimumWageCategory.NationalMinimumWage_Apprentice, 7.55M },
+                { MinimumWageCategory.UkLivingWage, 12.60M },
+                { MinimumWageCategory.LondonLivingWage, 13.85M },
+                { MinimumWageCategory.NotEntitled, null }
+            };
+        }
+
+        /// <summary>
+        /// benefits in kind
+        /// </summary>
+        public static class Benefits
+        {
+            /// <summary>
+            /// the official rate of interest for beneficial loans and expensive accommodation
+            /// </summary>
+            public static readonly decimal OfficialRateOfInterest = 0.0375M;
+            /// <summary>
+            /// loans are not taxed while all of them together stay at or below this
+            /// </summary>
+            public static readonly decimal LoanExemptionThreshold = 10000M;
+            /// <summary>
+            /// accommodation costing more than this carries the additional charge on the excess
+            /// </summary>
+            public static readonly decimal AccommodationCostThreshold = 75000M;
+        }
+
+        /// <summary>
+        /// coronavirus statutory sick pay rebate scheme constants
+        /// </summary>
+        public static class Cssprs
+        {
+            /// <summary>
+            /// the periods (first and last day) whose coronavirus SSP can be claimed back
+            /// </summary>
+            public static readonly DateTime[][] SchemePeriods =
+            {
+                new[] { DateTimeUtilities.Utc(2020, 3, 13), DateTimeUtilities.Utc(2021, 9, 30) },
+                new[] { DateTimeUtilities.Utc(2021, 12, 21), DateTimeUtilities.Utc(2022, 3, 17) }
+            };
+            /// <summary>
+            /// the days of coronavirus sickness an employee's SSP can be claimed back for
+            /// </summary>
+            public static readonly int MaximumDays = 14;
+        }
+
+        /// <summary>
         /// coronavirus job retention scheme constants
         /// </summary>
         public static class Cjrs
@@ -576,6 +636,24 @@ namespace Belvovan.UK.Workings
             /// employer NICs no longer claimable from 1 August 2020
             /// </summary>
             public static readonly DateTime NoNicPhaseStartDate = DateTimeUtilities.Utc(2020, 8, 1);
+            /// <summary>
+            /// the most that can be claimed for an employee's furlough pay in a month
+            /// </summary>
+            public static readonly decimal MonthlyCap = 2500M;
+
+            /// <summary>
+            /// the cap for the days from fromDate to toDate inclusive, each day a share of its
+            /// month's cap
+            /// </summary>
+            public static decimal GetCap(DateTime fromDate, DateTime toDate)
+            {
+                var cap = 0M;
+                for (var date = fromDate.Date; date <= toDate.Date; date = date.AddDays(1))
+                {
+                    cap += MonthlyCap / DateTime.DaysInMonth(date.Year, date.Month);
+                }
+                return cap.RoundToNearestPenny();
+            }
         }
     }
 }

@@ -76,7 +76,7 @@ namespace Belvovan.UK.BrightPay.Controls
         }
 
         /// <summary>Its source is an ObservableCollection of Selectable items.</summary>
-        public CollectionViewSource ViewSource { get; }
+        public CollectionViewSource ViewSource { get; private set; }
 
         protected SelectionListControl()
         {
@@ -109,6 +109,17 @@ namespace Belvovan.UK.BrightPay.Controls
             Content = panel;
         }
 
+        /// <summary>
+        /// Lists the items of the caller's view source (also an ObservableCollection of Selectable
+        /// items, sorted and filtered by the caller) in place of its own.
+        /// </summary>
+        public void UseCollecionViewSource(CollectionViewSource viewSource)
+        {
+            ViewSource = viewSource;
+            _itemsControl.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("View") { Source = viewSource });
+            OnSelectionChanged();
+        }
+
         private static DataTemplate CreateDefaultDataTemplate()
         {
             var checkBox = new FrameworkElementFactory(typeof(CheckBox));
@@ -123,6 +134,11 @@ namespace Belvovan.UK.BrightPay.Controls
         protected virtual bool IsAutoSelected(T item)
         {
             return IsAutoSelect;
+        }
+
+        public void Add(T item, bool isSelected)
+        {
+            AddRange(new[] { new Selectable<T>(item, isSelected) }, true);
         }
 
         public void AddRange(IEnumerable<T> items, bool disableAutoScroll = false)
