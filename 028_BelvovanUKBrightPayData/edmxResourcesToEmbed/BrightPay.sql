@@ -830,6 +830,7 @@ CREATE TABLE [Employers] (
     [EncryptedPassword] nvarchar,
     [FinalisedTo] nvarchar,
     [Guid] nvarchar NOT NULL,
+    [HmrcCisPassword] nvarchar,
     [HmrcCisSenderId] nvarchar,
     [HmrcCisSenderType] int NOT NULL,
     [HmrcContactEmail] nvarchar,
@@ -1482,7 +1483,20 @@ CREATE TABLE [PayslipNationalInsuranceTableSummaries] (
 );
 CREATE TABLE [PayslipReports] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
-    [Name] nvarchar NOT NULL
+    [FromPeriodNumber] int,
+    [IsSaved] bit NOT NULL,
+    [Name] nvarchar NOT NULL,
+    [PeriodTypeId] integer,
+    [ShowAverageResultsForAllPeriods] bit NOT NULL,
+    [ShowAverageResultsForEachPeriod] bit NOT NULL,
+    [ShowIndividualResultsForEachPeriod] bit NOT NULL,
+    [ShowMaximumResultsForAllPeriods] bit NOT NULL,
+    [ShowMaximumResultsForEachPeriod] bit NOT NULL,
+    [ShowMinimumResultsForAllPeriods] bit NOT NULL,
+    [ShowMinimumResultsForEachPeriod] bit NOT NULL,
+    [ShowSumResultsForAllPeriods] bit NOT NULL,
+    [ShowSumResultsForEachPeriod] bit NOT NULL,
+    [ToPeriodNumber] int
 );
 CREATE TABLE [PayslipReportColumns] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
@@ -1599,6 +1613,7 @@ CREATE TABLE [Periods] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
     [EndDate] datetime NOT NULL,
     [Number] int NOT NULL,
+    [NumberOfClosedPayslips] int NOT NULL,
     [PeriodTypeId] integer NOT NULL,
     [StartDate] datetime NOT NULL,
     FOREIGN KEY ([PeriodTypeId]) REFERENCES [PeriodTypes] ([Id])
@@ -1634,8 +1649,14 @@ CREATE TABLE [PeriodPaymentDepartmentAssociations] (
 );
 CREATE TABLE [PeriodTypes] (
     [Id] integer PRIMARY KEY AUTOINCREMENT NOT NULL,
+    [FirstMonthlyPeriodEndDateMonth] int NOT NULL,
+    [FirstMonthlyPeriodEndDateRule] int,
+    [FirstMonthlyPeriodEndDateYear] int NOT NULL,
+    [FirstWeeklyPeriodEndDate] datetime,
     [Length] int NOT NULL,
     [Name] nvarchar NOT NULL,
+    [PayDateOffsetNumber] int NOT NULL,
+    [PayDateOffsetRule] int NOT NULL,
     [PeriodTypeBasisId] integer NOT NULL
 );
 CREATE TABLE [PhoneNumbers] (

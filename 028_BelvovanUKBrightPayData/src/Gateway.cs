@@ -17,7 +17,7 @@ namespace Belvovan.UK.BrightPay.Data
     /// references, the body in the return's schema, and the body's IRmark. The sender ID and password
     /// are put in when the submission is sent.
     /// </summary>
-    public static class Gateway
+    public static partial class Gateway
     {
         private static readonly XNamespace Envelope = "http://www.govtalk.gov.uk/CM/envelope";
 
