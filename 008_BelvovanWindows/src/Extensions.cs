@@ -60,6 +60,14 @@ namespace Belvovan.Windows
         }
 
         /// <summary>
+        /// The navigator of the nearest visual ancestor that is an <see cref="INavigator"/>; null when there is none.
+        /// </summary>
+        public static Navigator FindVisualNavigator(this DependencyObject dependencyObject)
+        {
+            return (dependencyObject as INavigator ?? dependencyObject.FindVisualAncestor<INavigator>())?.Navigator;
+        }
+
+        /// <summary>
         /// The first T that follows the element among its logical parent's children.
         /// </summary>
         public static T GetNextSibling<T>(this DependencyObject dependencyObject) where T : class

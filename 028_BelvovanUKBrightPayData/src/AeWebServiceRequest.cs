@@ -83,6 +83,20 @@ namespace Belvovan.UK.BrightPay.Data
             _scheduler.ScheduleJob(JobBuilder.Create<AeSendWebServiceRequestJob>().WithIdentity(JobKey).Build(), new[] { TriggerBuilder.Create().StartNow().Build() }, true).GetAwaiter().GetResult();
         }
 
+        /// <summary>
+        /// Whether the provider can be asked again for the answer of the request (a provider whose web service the
+        /// project names no such call for cannot).
+        /// </summary>
+        public virtual bool IsPollable => false;
+
+        /// <summary>
+        /// Asks the provider again for the answer of the request.
+        /// </summary>
+        public virtual void Poll()
+        {
+            throw new NotSupportedException();
+        }
+
         protected virtual void InitialiseAttributes()
         {
         }

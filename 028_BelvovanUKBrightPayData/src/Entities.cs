@@ -634,7 +634,7 @@ namespace Belvovan.UK.BrightPay.Data
 
         public static List<KeyValuePair<MonthlyPeriodEndDateRule, string>> MonthlyPeriodEndDateRuleOptions => EnumUtilities.GetValuesAndDescriptions<MonthlyPeriodEndDateRule>();
 
-        public static List<KeyValuePair<TaxReliefMethod, string>> TaxReliefMethodOptions => EnumUtilities.GetValuesAndDescriptions<TaxReliefMethod>();
+        public static List<TaxReliefMethodOption> TaxReliefMethodOptions => TaxReliefMethodOption.GetOptions();
 
         #endregion
 

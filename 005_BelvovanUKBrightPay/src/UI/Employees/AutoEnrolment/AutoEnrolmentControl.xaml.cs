@@ -20,7 +20,18 @@ namespace Belvovan.UK.BrightPay.UI.Employees.AutoEnrolment
 
         private void UserControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs args)
         {
+            if (args.OldValue is Payslip oldPayslip)
+                oldPayslip.PropertyChanged -= Payslip_PropertyChanged;
+            if (args.NewValue is Payslip newPayslip)
+                newPayslip.PropertyChanged += Payslip_PropertyChanged;
             OnPayslipAeStatusChanged();
+        }
+
+        /// <summary>An action on the payslip that changes its status brings the control for the new one.</summary>
+        private void Payslip_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs args)
+        {
+            if (args.PropertyName == nameof(Payslip.AeStatus))
+                Dispatcher.BeginInvoke(new System.Action(OnPayslipAeStatusChanged));
         }
 
         /// <summary>
@@ -32,6 +43,10 @@ namespace Belvovan.UK.BrightPay.UI.Employees.AutoEnrolment
             switch (Payslip?.AeStatus)
             {
                 case AeStatus.BeforeStagingDate: control = new BeforeStagingDateControl(); break;
+                case AeStatus.MustEnrol:
+                case AeStatus.Postponed: control = new MustExemptControl(); break;
+                case AeStatus.Exempt: control = new ExemptControl(); break;
+                case AeStatus.Ignored: control = new IgnoredControl(); break;
                 case AeStatus.MustReenrol: control = new MustReenrolControl(); break;
                 case AeStatus.Enrolled: control = new EnrolledControl(); break;
                 case AeStatus.CanOptIn: control = new CanOptInControl(); break;
