@@ -1,20 +1,12 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Belvovan.IE.BrightPay.Data;
-using Belvovan.IE.BrightPay.UI.Analysis;
-using Belvovan.IE.BrightPay.UI.Employees;
-using Belvovan.IE.BrightPay.UI.Revenue;
-using Belvovan.Utilities.Documents;
-using Belvovan.Windows;
-using Belvovan.Windows.Controls;
 
 namespace Belvovan.IE.BrightPay.UI
 {
     /// <summary>
-    /// The screens of an open employer file, one shown at a time: the employees (and their P45),
-    /// the payroll of the open period (its RPN and submission popups, the payslips' RPN and PSR
-    /// status, finalising), the revenue returns (P30, P35, P60) and the payslip reports.
+    /// The screens of an open employer file, one shown at a time: the employees, and the payroll
+    /// of the open period (its RPN and submission popups, the payslips' RPN and PSR status).
     /// </summary>
     public partial class MainControl : Belvovan.IE.BrightPay.Controls.UserControl
     {
@@ -44,72 +36,8 @@ namespace Belvovan.IE.BrightPay.UI
 
         private void SectionButton_Click(object sender, RoutedEventArgs args)
         {
-            foreach (var section in new UIElement[] { EmployeesSection, PayrollSection, RevenueSection, AnalysisSection })
+            foreach (var section in new UIElement[] { EmployeesSection, PayrollSection })
                 section.Visibility = section == ((FrameworkElement)sender).Tag ? Visibility.Visible : Visibility.Collapsed;
-        }
-
-        private void P45Button_Click(object sender, RoutedEventArgs args)
-        {
-            if (EmployeesListBox.SelectedItem is Employee employee)
-                new P45Dialog { DataContext = employee, Owner = Window.GetWindow(this) }.ShowDialog();
-        }
-
-        /// <summary>
-        /// Finalises the open payslips of the period, paid on its pay date, and shows the next.
-        /// </summary>
-        private void FinaliseButton_Click(object sender, RoutedEventArgs args)
-        {
-            var payslips = (List<Payslip>)PayslipsListView.ItemsSource;
-            if (payslips == null || !payslips.Any())
-                return;
-
-            var period = payslips[0].Period;
-            var dialog = new YesNoDialog { Title = App.Title, Message = string.Format("Finalise the payslips of {0} {1}?", period.Type.Name.ToLower(), period.Number), AdditionalInformation = string.Format("They will be paid on {0:d MMMM yyyy}; the next period's payslips are then opened.", period.GetEstimatedPayDate()), Owner = Window.GetWindow(this) };
-            if (dialog.ShowDialog() != true)
-                return;
-
-            period.ClosePayslips(payslips, period.GetEstimatedPayDate(), ClosePayslipsAction.Normal);
-            Refresh();
-        }
-
-        private void P30Button_Click(object sender, RoutedEventArgs args)
-        {
-            var p30s = Entities.P30s.ToList().OrderBy(e => e.PeriodStartDate).ToList();
-            if (!p30s.Any())
-            {
-                new MessageDialog { Title = App.Title, Message = "There are no P30 returns yet.", AdditionalInformation = "The P30s are made when the first payslips are finalised.", Owner = Window.GetWindow(this) }.ShowDialog();
-                return;
-            }
-
-            var window = new FlowDocumentViewerWindow(Properties.Settings.Default) { Title = "P30", PageSetupHeader = "P30", FlowDocument = new P30Document(Entities.Employer, p30s), ExportPath = App.GetExportPath(Entities.FilePath, "P30s") };
-            this.FindWindow<MainWindow>().RegisterChildWindow(window);
-            window.Show();
-        }
-
-        private void P35Button_Click(object sender, RoutedEventArgs args)
-        {
-            new P35Dialog { DataContext = Entities.Employer, Owner = Window.GetWindow(this) }.ShowDialog();
-        }
-
-        private void P60Button_Click(object sender, RoutedEventArgs args)
-        {
-            new PrintP60sDialog { Owner = Window.GetWindow(this) }.ShowDialog();
-        }
-
-        /// <summary>
-        /// Defines a new payslip report (the employees' surnames first) and shows it.
-        /// </summary>
-        private void NewReportButton_Click(object sender, RoutedEventArgs args)
-        {
-            if (!Entities.Payslips.Any(e => !e.IsOpen))
-            {
-                new MessageDialog { Title = App.Title, Message = "There are no finalised payslips to report on.", Owner = Window.GetWindow(this) }.ShowDialog();
-                return;
-            }
-
-            var report = new PayslipReport(Entities, "Payslip Report", new Dictionary<EmployeeOrderingMethod, bool> { [EmployeeOrderingMethod.Surname] = true });
-            if (new PayslipReportDefinitionDialog(Entities, report, true) { Owner = Window.GetWindow(this) }.ShowDialog() == true)
-                ReportHost.Content = new PayslipReportControl { DataContext = report };
         }
     }
 }
