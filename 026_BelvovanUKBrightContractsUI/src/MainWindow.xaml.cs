@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using System.Windows.Input;
 using Belvovan.UK.BrightContracts.Data;
 using Belvovan.Utilities;
-using Belvovan.Windows;
 using Belvovan.Windows.Navigation;
 
 namespace Belvovan.UK.BrightContracts.UI
@@ -13,8 +11,8 @@ namespace Belvovan.UK.BrightContracts.UI
     /// <summary>
     /// The main window of an open data file: the employer's summary, the employees, the handbook and
     /// the privacy policy, reached by navigation paths ("Summary", "Employees/Employee/Employee[Id=n]",
-    /// "Handbook/Section[Id=n]", "PrivacyPolicy"), the employee and contract commands, and the
-    /// windows opened from the screens, closed with it.
+    /// "Handbook/Section[Id=n]", "PrivacyPolicy"), and the windows opened from the screens, closed
+    /// with it.
     /// </summary>
     internal partial class MainWindow : Belvovan.UK.BrightContracts.Controls.Window, INavigator, INavigationPathHandler
     {
@@ -87,49 +85,6 @@ namespace Belvovan.UK.BrightContracts.UI
                 };
 
             _childWindows.Add(window);
-        }
-
-        private void NewEmployee_Executed(object sender, ExecutedRoutedEventArgs args)
-        {
-            var employee = new Employee { Name = "New", Surname = "Employee", GenderId = GenderId.PreferNot };
-            Entities.Employees.AddObject(employee);
-            employee.UpdateIsFlagged();
-            Entities.SaveChanges();
-
-            Navigator.Navigate(Dispatcher, string.Format("Employees/Employee/Employee[Id={0}]", employee.Id));
-        }
-
-        private void DeleteEmployee_Executed(object sender, ExecutedRoutedEventArgs args)
-        {
-            var employee = args.Parameter as Employee;
-            if (employee == null) return;
-
-            var dialog = new YesNoDialog { Title = "Bright Contracts", Message = string.Format("Are you sure you want to delete {0} {1}?", employee.Name, employee.Surname), AdditionalInformation = "Their contracts and notes will be deleted too.", Owner = this };
-            if (dialog.ShowDialog() != true) return;
-
-            employee.Delete(Entities);
-            Entities.SaveChanges();
-        }
-
-        private void NewContract_Executed(object sender, ExecutedRoutedEventArgs args)
-        {
-            var employee = args.Parameter as Employee;
-            if (employee == null) return;
-
-            // Made from the newest contract sections definition, with the employee's and the
-            // employer's details; it becomes current once signed.
-            var contract = new Contract(Entities, employee);
-            contract.Populate();
-            Entities.SaveChanges();
-        }
-
-        private void SignContract_Executed(object sender, ExecutedRoutedEventArgs args)
-        {
-            var contract = args.Parameter as Contract;
-            if (contract == null || contract.DateOfSignature.HasValue) return;
-
-            contract.DateOfSignature = DateTime.Now;
-            Entities.SaveChanges();
         }
 
         private void Entities_CreatedTemporaryFile(object sender, ItemEventArgs<string> args)

@@ -39,12 +39,6 @@ namespace Belvovan.UK.BrightContracts.UI.EmployeesAndContracts
                 employees.Add(employee);
 
             Entities.AddedEmployee += (s, a) => employees.Add(a.Item);
-            // A deleted employee leaves the context once the deletion is saved.
-            Entities.ObjectStateManager.ObjectStateManagerChanged += (s, a) =>
-                {
-                    if (a.Action == System.ComponentModel.CollectionChangeAction.Remove && a.Element is Employee employee)
-                        employees.Remove(employee);
-                };
         }
 
         private void EmployeesListBox_SelectionChanged(object sender, SelectionChangedEventArgs args)
