@@ -1,7 +1,8 @@
 // Starts the BrightPay Connect stand-in (see Service.cs) on 127.0.0.1:
 // "CloudService.exe [port] [email:password[:display name] ...]" (port 8088, the one 005's cloud-host.xml
-// names, when none is given). Each email:password is a user of the one account it holds. It prints
-// the host for the HostName of the cloud host-properties file and runs until it is stopped.
+// names, when none is given). Each email:password is a user of the one account it holds; its subscription
+// is unpaid, with no space for an employer, so linking one is refused. It prints the host for the HostName
+// of the cloud host-properties file and runs until it is stopped.
 namespace CloudService
 {
     using System;

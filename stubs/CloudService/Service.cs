@@ -5,7 +5,8 @@
 // "bp-key-id" (a user's password for "setup-client-connection", else an access key it issued), and
 // refuses with 401 and "bp-cloud-result" otherwise. Bodies both ways are CompressionService packs of the
 // Client... models. It keeps one account in memory: its users, payrolls, their versions (the data files
-// uploaded), edit sessions and employee requests. The file upload is "request-payroll-db-upload", a
+// uploaded), edit sessions and employee requests. Each linked employer takes a space of the account's paid
+// subscription; it holds none (unpaid) until a test adds some (AddEmployerSpaces), and unlinks on disconnect. The file upload is "request-payroll-db-upload", a
 // PUT of the gzipped file encrypted with the key it gave (Content-MD5 checked) to the URL it gave,
 // then "confirm-payroll-db-upload".
 namespace CloudService
@@ -41,6 +42,7 @@ namespace CloudService
             public readonly List<ClientPayrollVersionItem> Versions = new List<ClientPayrollVersionItem>();
             public readonly List<ClientPayrollRequestItem> Requests = new List<ClientPayrollRequestItem>();
             public PayrollEditSessionInfo Session;
+            public bool Linked;
             public readonly List<PayrollEditSessionWaitingUserInfo> WaitingUsers = new List<PayrollEditSessionWaitingUserInfo>();
         }
 
@@ -63,6 +65,7 @@ namespace CloudService
         /// <summary>A session taken over by another, by its id: the session that took it over.</summary>
         private readonly Dictionary<string, PayrollEditSessionInfo> _closedSessions = new Dictionary<string, PayrollEditSessionInfo>();
         private long _requestSequence;
+        private int _employerSpaces;
 
         public string Url { get; private set; }
 
@@ -73,6 +76,15 @@ namespace CloudService
         {
             lock (_sync)
                 _users[name] = new User { Name = name, Password = password, DisplayName = displayName };
+        }
+
+        /// <summary>
+        /// Adds spaces for linked employers to the account's subscription, which starts with none; only tests call it.
+        /// </summary>
+        public void AddEmployerSpaces(int count)
+        {
+            lock (_sync)
+                _employerSpaces += count;
         }
 
         /// <summary>
@@ -292,9 +304,10 @@ namespace CloudService
             switch (action)
             {
                 case "validate-payroll-connection":
-                    Reply(context.Response, new ValidatePayrollConnectionOutput { Result = CloudResult.Success, CloudPayrollID = payroll.Details.CloudID, LastSyncTime = latest?.Timestamp ?? DateTimeService.NullDate });
+                    Reply(context.Response, new ValidatePayrollConnectionOutput { Result = payroll.Linked ? CloudResult.Success : CloudResult.PayrollNotConnected, CloudPayrollID = payroll.Details.CloudID, LastSyncTime = latest?.Timestamp ?? DateTimeService.NullDate });
                     return;
                 case "disconnect-payroll":
+                    payroll.Linked = false;
                     Reply(context.Response, new ClientDisconnectPayrollOutput { Result = CloudResult.Success });
                     return;
                 case "request-payroll-db-upload":
@@ -384,7 +397,8 @@ namespace CloudService
 
         /// <summary>
         /// The payroll of the same PAYE reference (or registration number, or else name) in the account, for the
-        /// tax year of the request; a new one when there is none and the input asks for it.
+        /// tax year of the request; a new one when there is none and the input asks for it. An employer not linked
+        /// yet needs a free space of the subscription.
         /// </summary>
         private void ConnectToPayroll(HttpListenerContext context, ClientConnectToPayrollInput input)
         {
@@ -395,18 +409,25 @@ namespace CloudService
                 : (Func<ClientGetPayrollDetailsOutput, bool>)(e => e.PayrollName == input.PayrollName);
             Payroll payroll = _payrolls.Values.FirstOrDefault(e => e.Details.ClientApplication == input.JurisdictionCode && matches(e.Details));
             bool existing = payroll != null;
+            if (!existing && !input.CreateIfNotExist)
+            {
+                Reply(context.Response, new ClientConnectToPayrollOutput { Result = CloudResult.PayrollDoesNotExist, Message = "There is no employer " + input.PayrollName + " in your BrightPay Connect account." });
+                return;
+            }
+
+            if (payroll?.Linked != true && _payrolls.Values.Count(e => e.Linked) >= _employerSpaces)
+            {
+                Reply(context.Response, new ClientConnectToPayrollOutput { Result = CloudResult.SubscriptionError, Message = "Your BrightPay Connect subscription has no space for another employer." });
+                return;
+            }
+
             if (!existing)
             {
-                if (!input.CreateIfNotExist)
-                {
-                    Reply(context.Response, new ClientConnectToPayrollOutput { Result = CloudResult.PayrollDoesNotExist, Message = "There is no employer " + input.PayrollName + " in your BrightPay Connect account." });
-                    return;
-                }
-
                 payroll = new Payroll { Details = new ClientGetPayrollDetailsOutput { CloudID = Guid.NewGuid().ToString(), ClientApplication = input.JurisdictionCode, PayeOfficeNumber = input.PayeOfficeNumber, PayeReferenceNumber = input.PayeReference, EmployerRegistrationNumber = input.EmployerRegistrationNumber } };
                 _payrolls[payroll.Details.CloudID] = payroll;
             }
 
+            payroll.Linked = true;
             payroll.Details.PayrollName = input.PayrollName;
             payroll.Details.Year = Math.Max(payroll.Details.Year, yearEnding);
             Reply(context.Response, new ClientConnectToPayrollOutput { Result = CloudResult.Success, CloudPayrollID = payroll.Details.CloudID, ExistingPayroll = existing });

@@ -66,6 +66,23 @@ namespace Belvovan.BrightPay.Cloud.Client.Tests
         }
 
         [Fact]
+        public void LinkingAnEmployerIsRefusedAsNoSpacesWhenTheSubscriptionHasNoFreeSpace()
+        {
+            var client = new CloudClient();
+            Entities entities = NewDataFile("Unpaid Ltd", "UP45678");
+            Assert.Null(CloudStandIn.SignIn(client, CloudStandIn.Anne, CloudStandIn.AnnePassword));
+            ConnectEmployerFailedEventArgs failure = null;
+            var done = new ManualResetEventSlim();
+            client.ConnectedEmployer += (sender, args) => done.Set();
+            client.ConnectEmployerFailed += (sender, args) => { failure = args; done.Set(); };
+            client.ConnectEmployer("link", entities, null);
+            Assert.True(done.Wait(TimeSpan.FromSeconds(30)));
+            entities.Shutdown();
+
+            Assert.True(failure.IsNoSpaces);
+        }
+
+        [Fact]
         public void TheLatestBackupOfALinkedEmployerIsRestoredToANewFileThatOpens_AndIsNotDueForUploadAgain()
         {
             var client = new CloudClient();

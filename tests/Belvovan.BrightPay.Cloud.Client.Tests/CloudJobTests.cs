@@ -51,9 +51,11 @@ namespace Belvovan.BrightPay.Cloud.Client.Tests
             return failure;
         }
 
-        /// <summary>Links the context's employer to a new cloud employer, as the link dialog does.</summary>
+        /// <summary>Links the context's employer to a new cloud employer, as the link dialog does, after the
+        /// account's subscription is given a space for it.</summary>
         public static string Link(CloudClient client, IContext context)
         {
+            Service.AddEmployerSpaces(1);
             string cloudId = null;
             var done = new ManualResetEventSlim();
             client.ConnectedEmployer += (sender, args) => { cloudId = args.CloudId; done.Set(); };
