@@ -41,6 +41,17 @@ namespace Belvovan.UK.BrightPay.UI.Employees
     public partial class NationalInsuranceTableDialog
     {
         /// <summary>
+        /// The name of the employee whose table is chosen, shown at the top of the dialog.
+        /// </summary>
+        public static readonly DependencyProperty EntityNameProperty = DependencyProperty.Register("EntityName", typeof(string), typeof(NationalInsuranceTableDialog));
+
+        public string EntityName
+        {
+            get { return (string)GetValue(EntityNameProperty); }
+            set { SetValue(EntityNameProperty, value); }
+        }
+
+        /// <summary>
         /// These six flags are set only by UpdateIsEnabled, from the current selections, and are
         /// read by the dialog's bindings.
         /// </summary>
