@@ -186,9 +186,6 @@ namespace Belvovan.UK.BrightPay.Data
                 case AeAccountType.RoyalLondon:
                     WriteRoyalLondonCsv(sb, this, payslips);
                     break;
-                case AeAccountType.Salvus:
-                    WriteSalvusCsv(sb, this, payslips, new Salvus.SalvusContributionsSubmissionSettings(this));
-                    break;
                 default:
                     throw new NotSupportedException($"{Account.Name} takes no contributions file.");
             }
@@ -220,14 +217,15 @@ namespace Belvovan.UK.BrightPay.Data
             WriteNestCsvTrailerRecord(sb, payslips);
         }
 
-        // Both Salvus templates take the PAPDIS layout that the secure upload writer uses.
+        // The project holds no Salvus column layout: CreateCsvFile takes Salvus as a provider with no contributions
+        // file, so nothing calls WriteSalvusCsv and its records are not written.
 
-        private static void WriteSalvusCsvHeaderRecordAssessment(StringBuilder sb) => WritePenfoldCsvHeaderRecordSecureUpload(sb);
+        private static void WriteSalvusCsvHeaderRecordAssessment(StringBuilder sb) => throw new NotSupportedException("Salvus takes no contributions file.");
 
-        private static void WriteSalvusCsvDetailsRecordAssessment(StringBuilder sb, AeContributionsSubmission submission, Payslip payslip) => WritePenfoldCsvDetailsRecordSecureUpload(sb, submission, payslip);
+        private static void WriteSalvusCsvDetailsRecordAssessment(StringBuilder sb, AeContributionsSubmission submission, Payslip payslip) => throw new NotSupportedException("Salvus takes no contributions file.");
 
-        private static void WriteSalvusCsvHeaderRecordSecureUpload(StringBuilder sb) => WritePenfoldCsvHeaderRecordSecureUpload(sb);
+        private static void WriteSalvusCsvHeaderRecordSecureUpload(StringBuilder sb) => throw new NotSupportedException("Salvus takes no contributions file.");
 
-        private static void WriteSalvusCsvDetailsRecordSecureUpload(StringBuilder sb, AeContributionsSubmission submission, Payslip payslip) => WritePenfoldCsvDetailsRecordSecureUpload(sb, submission, payslip);
+        private static void WriteSalvusCsvDetailsRecordSecureUpload(StringBuilder sb, AeContributionsSubmission submission, Payslip payslip) => throw new NotSupportedException("Salvus takes no contributions file.");
     }
 }
