@@ -160,7 +160,7 @@ namespace Belvovan.UK.BrightPay.Controls
                 return;
             }
 
-            // Pre-send checks run only for Pending submissions. Any other status goes straight to
+            // Pre-send checks run only for ReadyToSend submissions. Any other status goes straight to
             // Send.
             if (submission.Status == GatewaySubmissionStatus.ReadyToSend)
             {
@@ -293,7 +293,7 @@ namespace Belvovan.UK.BrightPay.Controls
         {
             GatewaySubmission submission = args.Parameter as GatewaySubmission ?? GatewaySubmissionControl.DataContext as GatewaySubmission;
 
-            // Only a Sent submission can be unmarked. Any other status is ignored without a
+            // Only an Accepted submission can be unmarked. Any other status is ignored without a
             // message.
             if (submission == null || submission.Status != GatewaySubmissionStatus.Accepted)
             {
@@ -615,7 +615,7 @@ namespace Belvovan.UK.BrightPay.Controls
                 return;
             }
 
-            // A sent submission can never be deleted.
+            // An Accepted submission can never be deleted.
             if (submission.Status == GatewaySubmissionStatus.Accepted)
             {
                 MessageDialog messageDialog = new MessageDialog
@@ -685,7 +685,7 @@ namespace Belvovan.UK.BrightPay.Controls
                 return;
             }
 
-            // When there are no logs, the message depends on status. A Sent submission without
+            // When there are no logs, the message depends on status. An Accepted submission without
             // logs means it was marked as sent manually.
             if (!submission.Messages.Any())
             {

@@ -91,8 +91,8 @@ namespace Belvovan.UK.BrightPay.Data.Tpr
                 // Create the web request
                 var webRequest = (HttpWebRequest) WebRequest.Create(url);
                 webRequest.Method = "GET";
-                // The host header must match the host in the address built above; change both
-                // together.
+                // The host header must match the host in the address built above, so it is taken
+                // from that address.
                 webRequest.Host = new Uri(url).Authority;
 
                 webRequest.Headers["Ocp-Apim-Subscription-Key"] = ApiKey;

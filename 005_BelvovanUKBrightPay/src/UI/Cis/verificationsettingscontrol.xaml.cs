@@ -62,7 +62,7 @@ namespace Belvovan.UK.BrightPay.UI.Cis
             IsEnteringVerificationDetailsManually = true;
 
             // DataContext must be a Subcontractor; the cast throws for any other type. The status
-            // is set only when it is still None, so a status already chosen is kept.
+            // is set only when it is still NotVerified, so a status already chosen is kept.
             if (Subcontractor.TaxPaymentStatus == SubcontractorTaxPaymentStatus.NotVerified)
                 Subcontractor.TaxPaymentStatus = SubcontractorTaxPaymentStatus.Net;
 
@@ -78,7 +78,7 @@ namespace Belvovan.UK.BrightPay.UI.Cis
         {
             IsEnteringVerificationDetailsManually = false;
 
-            // Cancelling resets the status to None unconditionally, including any status that was
+            // Cancelling resets the status to NotVerified unconditionally, including any status that was
             // set before manual entry began.
             Subcontractor.TaxPaymentStatus = SubcontractorTaxPaymentStatus.NotVerified;
 
