@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using Belvovan.UK.BrightPay.Data.Reporting;
+using Belvovan.UK.BrightPay.Support.Tests;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using StubGateway = GovTalkGateway.Gateway;
@@ -120,21 +121,18 @@ namespace Belvovan.UK.BrightPay.Data.Tests
         }
 
         /// <summary>
-        /// Sends a submission of the file as the program does, in an application domain of its own
-        /// whose GovTalk.Url setting names the gateway stand-in, and saves what came back.
+        /// Sends a submission of the file as the program does, and saves what came back; run through
+        /// GatewayDomain, whose GovTalk.Url setting names the gateway stand-in.
         /// </summary>
-        public class SubmissionSender : MarshalByRefObject
+        public static void Send(string filePath, long submissionId)
         {
-            public void Send(string filePath, long submissionId)
+            using (Entities entities = Entities.FromFile(filePath))
+            using (ManualResetEventSlim finished = new ManualResetEventSlim())
             {
-                using (Entities entities = Entities.FromFile(filePath))
-                using (ManualResetEventSlim finished = new ManualResetEventSlim())
-                {
-                    entities.FinishedSendingGatewaySubmission += (s, a) => finished.Set();
-                    entities.GatewaySubmissions.Single(e => e.Id == submissionId).Send();
-                    finished.Wait(TimeSpan.FromSeconds(60));
-                    entities.SaveChanges();
-                }
+                entities.FinishedSendingGatewaySubmission += (s, a) => finished.Set();
+                entities.GatewaySubmissions.Single(e => e.Id == submissionId).Send();
+                finished.Wait(TimeSpan.FromSeconds(60));
+                entities.SaveChanges();
             }
         }
 
@@ -154,17 +152,11 @@ namespace Belvovan.UK.BrightPay.Data.Tests
                 cisReqId = cisReq.Id;
             }
 
-            string configPath = Path.GetTempFileName();
             using (StubGateway gateway = new StubGateway())
             {
                 gateway.Start(0);
-                File.WriteAllText(configPath, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile).Replace("http://127.0.0.1:8731/submission", gateway.SubmissionUrl));
-                // The domain is not unloaded: the web requests leave timers of their connections in it.
-                AppDomain domain = AppDomain.CreateDomain("Sending", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = configPath });
-                SubmissionSender sender = (SubmissionSender)domain.CreateInstanceAndUnwrap(typeof(SubmissionSender).Assembly.FullName, typeof(SubmissionSender).FullName);
-                sender.Send(_filePath, cis300Id);
-                sender.Send(_filePath, cisReqId);
-                File.Delete(configPath);
+                GatewayDomain.Run(gateway.SubmissionUrl, typeof(DesktopJobTests), nameof(Send), _filePath, cis300Id);
+                GatewayDomain.Run(gateway.SubmissionUrl, typeof(DesktopJobTests), nameof(Send), _filePath, cisReqId);
             }
 
             using (Entities entities = Entities.FromFile(_filePath))

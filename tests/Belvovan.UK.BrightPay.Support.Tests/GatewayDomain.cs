@@ -6,7 +6,9 @@ namespace Belvovan.UK.BrightPay.Support.Tests
 {
     /// <summary>
     /// Runs a static method of the tests in an application domain whose configuration file points
-    /// the GovTalk.Url setting at the gateway stand-in, as the program's own setting would.
+    /// the GovTalk.Url setting at the gateway stand-in, as the program's own setting would. The domain
+    /// is not unloaded: the web requests leave timers of their connections in it. The UK data tests
+    /// build this file too.
     /// </summary>
     public class GatewayDomain : MarshalByRefObject
     {
@@ -22,7 +24,6 @@ namespace Belvovan.UK.BrightPay.Support.Tests
             }
             finally
             {
-                AppDomain.Unload(domain);
                 File.Delete(configurationFile);
             }
         }
