@@ -326,9 +326,9 @@ namespace Belvovan.IE.BrightPay.Data
         /// </summary>
         private void OnPsrStatusChanged()
         {
-            // New payslips are skipped, as in OnPayDateChanged. Their status is not pushed to
-            // pre-paid payslips while the payslip is in the Added state.
-            if (EntityState == EntityState.Added)
+            // New and detached payslips are skipped, as in OnPayDateChanged. Their status is not
+            // pushed to pre-paid payslips while the payslip is in the Added or Detached state.
+            if (EntityState == EntityState.Added || EntityState == EntityState.Detached)
                 return;
 
             foreach (var payslip in GetPrePaidPayslips())
@@ -382,9 +382,9 @@ namespace Belvovan.IE.BrightPay.Data
         /// </summary>
         private void OnAecsStatusChanged()
         {
-            // New payslips are skipped, so the status is copied to pre-paid payslips only once
-            // this payslip is tracked in a state other than Added.
-            if (EntityState == EntityState.Added)
+            // New and detached payslips are skipped, so the status is copied to pre-paid payslips
+            // only once this payslip is tracked in a state other than Added.
+            if (EntityState == EntityState.Added || EntityState == EntityState.Detached)
                 return;
 
             foreach (var payslip in GetPrePaidPayslips())

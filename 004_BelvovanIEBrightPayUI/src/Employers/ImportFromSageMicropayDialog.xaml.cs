@@ -391,17 +391,18 @@ namespace Belvovan.IE.BrightPay.UI.Employers
                                     // int.Parse throws and the whole import ends in the caller's
                                     // unknown-error message.
                                     int basis = int.Parse(xmlElementChild.GetAttribute("basis"));
-                                    // Return basis 1 maps to id 2 and basis 2 maps to id 3. Every
-                                    // other value, including 3, falls back to id 1.
+                                    // Return basis 1 maps to id 1 and basis 2 maps to id 2
+                                    // (CalculationBasisId.Cumulative and WeekOne). Every other
+                                    // value, including 3, falls back to id 1.
                                     if (basis == 1)
                                     {
                                         // Cumulative.
-                                        employee.CalculationBasisId = 2;
+                                        employee.CalculationBasisId = 1;
                                     }
                                     else if (basis == 2)
                                     {
                                         // Week1/Month1.
-                                        employee.CalculationBasisId = 3;
+                                        employee.CalculationBasisId = 2;
                                     }
                                     else
                                     {
