@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
 using Belvovan.BrightPay.Cloud.Client;
 using Belvovan.BrightPay.Cloud.Client.Async;
 using Belvovan.BrightPay.Cloud.Client.Models;
+using Belvovan.BrightPay.Cloud.Client.PayrollRequests;
 using Belvovan.BrightPay.Cloud.Data;
 
 namespace Belvovan.BrightPay.Cloud.Wpf
@@ -15,7 +17,8 @@ namespace Belvovan.BrightPay.Cloud.Wpf
     /// Keeps this computer's edit session on an employer file linked to BrightPay Connect, with the
     /// service's edit-session actions (CloudService keeps the session in the session file the cloud
     /// client reads, EditSessionData). Opening tells of another user's open session, which the user
-    /// may take over, and of this computer's last session where another user took it over; while
+    /// may take over, of this computer's last session where another user took it over, and of a
+    /// newer version in BrightPay Connect than the file on this computer; while
     /// open, the session is updated every minute, which tells of another user taking it over and of
     /// users waiting for it; closing ends it.
     /// </summary>
@@ -88,6 +91,23 @@ namespace Belvovan.BrightPay.Cloud.Wpf
             _cloudId = cloudId;
             _waitingUsers.Clear();
             _timer.Start();
+            CheckVersion(cloudId);
+        }
+
+        /// <summary>
+        /// Where BrightPay Connect holds a version uploaded after this computer's last upload (or
+        /// restore), the user chooses between it and the file on this computer.
+        /// </summary>
+        private void CheckVersion(string cloudId)
+        {
+            ClientGetPayrollVersionsOutput versions = CloudService.GetPayrollVersions(new ClientGetPayrollVersionsInput { CloudPayrollID = cloudId, LastVersionOnly = true });
+            ClientPayrollVersionItem version = versions.Result == CloudResult.Success ? versions.Versions?.OrderByDescending(v => v.Timestamp).FirstOrDefault() : null;
+            PayrollStatus status = CloudService.GetPayrollStatusRecord(cloudId);
+            if (version == null || status == null || version.Timestamp <= status.LastUploadTimestamp)
+                return;
+
+            var backup = new Backup(version.VersionID, version.Timestamp, version.Username, version.UserDisplayName, version.FinalisedTo);
+            new SessionVersionConflictDialog(Employer, backup, _window.Context.FilePath) { Owner = _window as Window }.ShowDialog();
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace Belvovan.UK.BrightContracts.UI
 {
     /// <summary>
     /// The Bright Contracts application: opens the data file named on the command line (or chosen
-    /// by the user) in the main window, and holds the licence, the employee ordering and the
+    /// by the user, or else made new for an employer the user names) in the main window, and holds the licence, the employee ordering and the
     /// temporary files made while it runs. Command line: [data file].
     /// </summary>
     public partial class App : ILicensedApplication
@@ -120,18 +120,41 @@ namespace Belvovan.UK.BrightContracts.UI
             if (filePath == null)
             {
                 var dialog = new OpenFileDialog { Filter = "Bright Contracts Files (*.*)|*.*", CheckFileExists = true };
-                if (dialog.ShowDialog() != true)
+                if (dialog.ShowDialog() == true)
+                    filePath = dialog.FileName;
+                else
+                    filePath = CreateDataFile();
+
+                if (filePath == null)
                 {
                     Shutdown();
                     return;
                 }
-
-                filePath = dialog.FileName;
             }
 
             var mainWindow = new MainWindow(Entities.FromFile(filePath), filePath);
             MainWindow = mainWindow;
+            ShutdownMode = ShutdownMode.OnMainWindowClose;
             mainWindow.Show();
+        }
+
+        /// <summary>
+        /// Makes a new data file where the user chooses, for the employer named, with the shipped
+        /// sections definitions; null when the user cancels.
+        /// </summary>
+        private string CreateDataFile()
+        {
+            // The prompt is the first window: closing it must not end the application.
+            ShutdownMode = ShutdownMode.OnExplicitShutdown;
+
+            var fileDialog = new SaveFileDialog { Title = "New Bright Contracts File", Filter = "Bright Contracts Files (*.*)|*.*", OverwritePrompt = true };
+            if (fileDialog.ShowDialog() != true) return null;
+
+            var nameDialog = new TextPromptDialog { Title = "Bright Contracts", Message = "Enter the employer's name.", EmptyValueErrorMessage = "Please enter the employer's name." };
+            if (nameDialog.ShowDialog() != true) return null;
+
+            Entities.CreateDataFile(fileDialog.FileName, new Employer { Name = nameDialog.Value.Trim() });
+            return fileDialog.FileName;
         }
 
         private void Application_Exit(object sender, ExitEventArgs args)

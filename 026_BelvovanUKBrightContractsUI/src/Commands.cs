@@ -19,6 +19,11 @@ namespace Belvovan.UK.BrightContracts.UI
         public static readonly RoutedCommand ViewOriginalPrivacyPolicySection = new RoutedCommand("ViewOriginalPrivacyPolicySection", typeof(Commands));
         public static readonly RoutedCommand UnflagPrivacyPolicySection = new RoutedCommand("UnflagPrivacyPolicySection", typeof(Commands));
 
+        public static readonly RoutedCommand NewEmployee = new RoutedCommand("NewEmployee", typeof(Commands));
+        public static readonly RoutedCommand DeleteEmployee = new RoutedCommand("DeleteEmployee", typeof(Commands));
+        public static readonly RoutedCommand NewContract = new RoutedCommand("NewContract", typeof(Commands));
+        public static readonly RoutedCommand SignContract = new RoutedCommand("SignContract", typeof(Commands));
+
         public static readonly RoutedCommand EmployeeMarkLatestPrivacyPolicy = new RoutedCommand("EmployeeMarkLatestPrivacyPolicy", typeof(Commands));
         public static readonly RoutedCommand EmployeeViewPrivacyPolicy = new RoutedCommand("EmployeeViewPrivacyPolicy", typeof(Commands));
         public static readonly RoutedCommand EmployeeRevertPrivacyPolicy = new RoutedCommand("EmployeeRevertPrivacyPolicy", typeof(Commands));

@@ -1561,6 +1561,8 @@ namespace Belvovan.IE.BrightContracts.UI.Handbooks
                     this.HandbookSectionControl.RefreshContent();
 
                     Entities.SaveChanges();
+
+                    new UpdatedHandbookSectionsDialog { Owner = Window.GetWindow(this) }.ShowDialog();
                 }
             }
         }

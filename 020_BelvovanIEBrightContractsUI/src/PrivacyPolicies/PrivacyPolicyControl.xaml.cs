@@ -528,6 +528,8 @@ namespace Belvovan.IE.BrightContracts.UI.PrivacyPolicies
                 Entities.Employer.MostRecentPrivacyPolicySectionId = privacyPolicySectionToSelect.Id;
                 Entities.SaveChanges();
 
+                PrivacyPolicyEmployerDetailsContainer.Content = null;
+                PrivacyPolicySectionControl.Visibility = Visibility.Visible;
                 PrivacyPolicySectionControl.DataContext = privacyPolicySectionToSelect;
                 if (PrivacyPolicySectionsTreeView.SelectedItem ==null || PrivacyPolicySectionsTreeView.SelectedItem != privacyPolicySectionToSelect)
                 {
@@ -540,6 +542,34 @@ namespace Belvovan.IE.BrightContracts.UI.PrivacyPolicies
                 }
             }
         }
+
+        #region Employer details
+
+        /// <summary>
+        /// Shows the employer's details (the name and logo the privacy policy gives) in place of
+        /// the section; choosing a section shows it again.
+        /// </summary>
+        private void PrivacyPolicyEmployerDetails_Executed(Object sender, ExecutedRoutedEventArgs args)
+        {
+            if (PrivacyPolicyEmployerDetailsContainer.Content != null || !PrivacyPolicySectionControl.AskToSaveChanges())
+            {
+                return;
+            }
+
+            // The section is unselected, so that choosing it again shows it.
+            var item = PrivacyPolicySectionsTreeView.FindVisualDescendant<TreeViewItem>(e => e.IsSelected);
+            if (item != null)
+            {
+                PrivacyPolicySectionsTreeView.SelectedItemChanged -= PrivacyPolicySectionsTreeView_SelectedItemChanged;
+                item.IsSelected = false;
+                PrivacyPolicySectionsTreeView.SelectedItemChanged += PrivacyPolicySectionsTreeView_SelectedItemChanged;
+            }
+
+            PrivacyPolicySectionControl.Visibility = Visibility.Collapsed;
+            PrivacyPolicyEmployerDetailsContainer.Content = new PrivacyPolicyEmployerDetailsControl();
+        }
+
+        #endregion
 
         #region Drag and drop
 

@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Windows;
+using System.Windows.Input;
 using System.Windows.Xps.Packaging;
 using Belvovan.UK.BrightContracts.Data;
 using Belvovan.Windows;
@@ -8,14 +10,35 @@ using Belvovan.Windows.Controls;
 namespace Belvovan.UK.BrightContracts.UI.EmployeesAndContracts
 {
     /// <summary>
-    /// The selected employee's contracts (the employee is the DataContext) and the user-defined
-    /// sections of the one chosen.
+    /// The selected employee's contracts (the employee is the DataContext), new and signed here,
+    /// and the user-defined sections of the one chosen.
     /// </summary>
     internal partial class ContractControl
     {
         public ContractControl()
         {
             InitializeComponent();
+        }
+
+        private void NewContract_Executed(object sender, ExecutedRoutedEventArgs args)
+        {
+            var employee = args.Parameter as Employee;
+            if (employee == null) return;
+
+            // Made from the newest contract sections definition, with the employee's and the
+            // employer's details; it becomes current once signed.
+            var contract = new Contract(Entities, employee);
+            contract.Populate();
+            Entities.SaveChanges();
+        }
+
+        private void SignContract_Executed(object sender, ExecutedRoutedEventArgs args)
+        {
+            var contract = args.Parameter as Contract;
+            if (contract == null || contract.DateOfSignature.HasValue) return;
+
+            contract.DateOfSignature = DateTime.Now;
+            Entities.SaveChanges();
         }
 
         /// <summary>

@@ -16,8 +16,9 @@ namespace Belvovan.UK.BrightContracts.UI.EmployeesAndContracts
 {
     /// <summary>
     /// The employees and contracts screen: the employees in the order the user chose, and the
-    /// selected one's details, privacy policy notices, notes and contracts; it handles the
-    /// privacy policy commands the notices send. Path: Employee[Id=n] selects an employee.
+    /// selected one's details, privacy policy notices, notes and contracts; it adds and deletes
+    /// employees and handles the privacy policy commands the notices send. Path: Employee[Id=n]
+    /// selects an employee.
     /// </summary>
     internal partial class MainControl : INavigationPathHandler
     {
@@ -39,6 +40,12 @@ namespace Belvovan.UK.BrightContracts.UI.EmployeesAndContracts
                 employees.Add(employee);
 
             Entities.AddedEmployee += (s, a) => employees.Add(a.Item);
+            // A deleted employee leaves the context once the deletion is saved.
+            Entities.ObjectStateManager.ObjectStateManagerChanged += (s, a) =>
+                {
+                    if (a.Action == System.ComponentModel.CollectionChangeAction.Remove && a.Element is Employee employee)
+                        employees.Remove(employee);
+                };
         }
 
         private void EmployeesListBox_SelectionChanged(object sender, SelectionChangedEventArgs args)
@@ -57,6 +64,31 @@ namespace Belvovan.UK.BrightContracts.UI.EmployeesAndContracts
             var employee = ((ObservableCollection<Employee>) EmployeesViewSource.Source).FirstOrDefault(e => e.Id == id);
             if (employee != null && EmployeesListBox.SelectedItem != employee)
                 EmployeesListBox.SelectedItem = employee;
+        }
+
+        /// <summary>
+        /// Adds an employee named "New Employee" (flagged, having no contract yet) and selects them.
+        /// </summary>
+        private void NewEmployee_Executed(object sender, ExecutedRoutedEventArgs args)
+        {
+            var employee = new Employee { Name = "New", Surname = "Employee", GenderId = GenderId.PreferNot };
+            Entities.Employees.AddObject(employee);
+            employee.UpdateIsFlagged();
+            Entities.SaveChanges();
+
+            this.FindNavigator()?.Navigate(Dispatcher, string.Format("Employees/Employee/Employee[Id={0}]", employee.Id));
+        }
+
+        private void DeleteEmployee_Executed(object sender, ExecutedRoutedEventArgs args)
+        {
+            var employee = args.Parameter as Employee;
+            if (employee == null) return;
+
+            var dialog = new YesNoDialog { Title = "Bright Contracts", Message = string.Format("Are you sure you want to delete {0} {1}?", employee.Name, employee.Surname), AdditionalInformation = "Their contracts and notes will be deleted too.", Owner = Window.GetWindow(this) };
+            if (dialog.ShowDialog() != true) return;
+
+            employee.Delete(Entities);
+            Entities.SaveChanges();
         }
 
         /// <summary>
