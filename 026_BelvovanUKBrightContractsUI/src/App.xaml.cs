@@ -153,7 +153,8 @@ namespace Belvovan.UK.BrightContracts.UI
             var nameDialog = new TextPromptDialog { Title = "Bright Contracts", Message = "Enter the employer's name.", EmptyValueErrorMessage = "Please enter the employer's name." };
             if (nameDialog.ShowDialog() != true) return null;
 
-            Entities.CreateDataFile(fileDialog.FileName, new Employer { Name = nameDialog.Value.Trim() });
+            // The file's employer row needs its first two address lines; no screen of this program sets them.
+            Entities.CreateDataFile(fileDialog.FileName, new Employer { Name = nameDialog.Value.Trim(), AddressLine1 = string.Empty, AddressLine2 = string.Empty });
             return fileDialog.FileName;
         }
 

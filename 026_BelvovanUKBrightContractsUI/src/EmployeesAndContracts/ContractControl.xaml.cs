@@ -25,9 +25,15 @@ namespace Belvovan.UK.BrightContracts.UI.EmployeesAndContracts
             var employee = args.Parameter as Employee;
             if (employee == null) return;
 
+            // A contract names the job and the line manager, which nothing else here sets.
+            var jobDialog = new TextPromptDialog { Title = "Bright Contracts", Message = "Enter the job title.", Owner = Window.GetWindow(this) };
+            if (jobDialog.ShowDialog() != true) return;
+            var lineManagerDialog = new TextPromptDialog { Title = "Bright Contracts", Message = "Enter the line manager's name.", Owner = Window.GetWindow(this) };
+            if (lineManagerDialog.ShowDialog() != true) return;
+
             // Made from the newest contract sections definition, with the employee's and the
             // employer's details; it becomes current once signed.
-            var contract = new Contract(Entities, employee);
+            var contract = new Contract(Entities, employee) { JobType = jobDialog.Value, LineManager = lineManagerDialog.Value };
             contract.Populate();
             Entities.SaveChanges();
         }
