@@ -41,9 +41,13 @@ namespace Belvovan.IE.BrightContracts.UI
             var employee = args.Parameter as Employee;
             if (employee == null) return;
 
+            // A contract names the job, which nothing else here sets.
+            var jobDialog = new TextPromptDialog { Title = "Bright Contracts", Message = "Enter the job title.", Owner = this };
+            if (jobDialog.ShowDialog() != true) return;
+
             // Made from the newest contract sections definition, with the employee's and the
             // employer's details; it becomes current once signed.
-            var contract = new Contract(Entities, null, employee);
+            var contract = new Contract(Entities, null, employee) { JobType = jobDialog.Value };
             contract.Populate();
             Entities.SaveChanges();
         }
