@@ -18,8 +18,9 @@ namespace Belvovan.UK.BrightContracts.UI
 {
     /// <summary>
     /// The Bright Contracts application: opens the data file named on the command line (or chosen
-    /// by the user, or else made new for an employer the user names) in the main window, and holds the licence, the employee ordering and the
-    /// temporary files made while it runs. Command line: [data file].
+    /// by the user, or else made new for an employer the user names) in the main window, and holds
+    /// the licence, the employee ordering and the temporary files made while it runs. Command
+    /// line: [data file].
     /// </summary>
     public partial class App : ILicensedApplication
     {
