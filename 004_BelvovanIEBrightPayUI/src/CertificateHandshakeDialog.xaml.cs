@@ -104,6 +104,7 @@ namespace Belvovan.IE.BrightPay.UI
             Message = "Connecting to Revenue...";
 
             _submission = new RosSubmission(SynchronizationContext.Current, new Handshake(EmployerRegistrationNumber ?? string.Empty), new CertificateSettings(certificate.FilePath, password, certificate.Tain));
+            _communicationErrorControl.DataContext = _submission;
 
             await _submission.SendAndReceive();
 
@@ -116,7 +117,7 @@ namespace Belvovan.IE.BrightPay.UI
             else if (_submission.Status == RosSubmissionStatus.CommunicationError)
             {
                 State = CertificateHandshakeDialogState.CommunicationError;
-                Message = "There was a problem communicating with Revenue. " + _submission.CommunicationErrorDescription;
+                Message = "There was a problem communicating with Revenue.";
             }
             else
             {

@@ -134,6 +134,7 @@ namespace Belvovan.IE.BrightPay.UI.PayeMod
             }
 
             _submission = new RosSubmission(SynchronizationContext.Current, source, certificateSettings);
+            _communicationErrorControl.DataContext = _submission;
 
             await _submission.SendAndReceive();
 
@@ -144,7 +145,7 @@ namespace Belvovan.IE.BrightPay.UI.PayeMod
 
             if (_submission.Status == RosSubmissionStatus.CommunicationError)
             {
-                Message = "There was a problem communicating with Revenue. " + _submission.CommunicationErrorDescription;
+                Message = "There was a problem communicating with Revenue.";
             }
             else
             {
