@@ -235,6 +235,28 @@ namespace Belvovan.UK.BrightPay.UI.Pensions
             dialog.ShowDialog();
         }
 
+        /// <summary>
+        /// Shows the settings the account's provider takes for the submission's file.
+        /// </summary>
+        private void UserControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs args)
+        {
+            switch (Submission?.Account.Type)
+            {
+                case AeAccountType.NestAe:
+                    _settingsContentControl.Content = new StackPanel { Children = { new Nest.ContributionsSubmissionSettingsControl { Submission = Submission }, new AeEarningsPeriodSubmissionSettingsControl { Submission = Submission } } };
+                    break;
+                case AeAccountType.PeoplesPension:
+                    _settingsContentControl.Content = new AeEarningsPeriodSubmissionSettingsControl { Submission = Submission };
+                    break;
+                case AeAccountType.Salvus:
+                    _settingsContentControl.Content = new Salvus.ContributionsSubmissionSettingsControl { Submission = Submission, DataContext = new Data.Salvus.SalvusContributionsSubmissionSettings(Submission) };
+                    break;
+                default:
+                    _settingsContentControl.Content = null;
+                    break;
+            }
+        }
+
         private void Hyperlink_Click(object sender, RoutedEventArgs args)
         {
             // Tax periods have no payroll page to jump to, so the link does nothing for them. A
