@@ -22,4 +22,12 @@ public partial class AeEarningsPeriodSubmissionSettingsControl : UserControl
     {
         InitializeComponent();
     }
+
+    /// <summary>
+    /// Once a date has been written into the settings (the DataContext), apply them to the submission.
+    /// </summary>
+    private void DatePicker_SourceUpdated(object sender, System.Windows.Data.DataTransferEventArgs args)
+    {
+        ((AeEarningsPeriodSubmissionSettings)DataContext).Apply(Submission);
+    }
 }

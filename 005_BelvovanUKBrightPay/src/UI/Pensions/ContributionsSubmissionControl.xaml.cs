@@ -243,10 +243,10 @@ namespace Belvovan.UK.BrightPay.UI.Pensions
             switch (Submission?.Account.Type)
             {
                 case AeAccountType.NestAe:
-                    _settingsContentControl.Content = new StackPanel { Children = { new Nest.ContributionsSubmissionSettingsControl { Submission = Submission }, new AeEarningsPeriodSubmissionSettingsControl { Submission = Submission } } };
+                    _settingsContentControl.Content = new StackPanel { Children = { new Nest.ContributionsSubmissionSettingsControl { Submission = Submission }, new AeEarningsPeriodSubmissionSettingsControl { Submission = Submission, DataContext = new AeEarningsPeriodSubmissionSettings(Submission) } } };
                     break;
                 case AeAccountType.PeoplesPension:
-                    _settingsContentControl.Content = new AeEarningsPeriodSubmissionSettingsControl { Submission = Submission };
+                    _settingsContentControl.Content = new AeEarningsPeriodSubmissionSettingsControl { Submission = Submission, DataContext = new AeEarningsPeriodSubmissionSettings(Submission) };
                     break;
                 case AeAccountType.Salvus:
                     _settingsContentControl.Content = new Salvus.ContributionsSubmissionSettingsControl { Submission = Submission, DataContext = new Data.Salvus.SalvusContributionsSubmissionSettings(Submission) };
