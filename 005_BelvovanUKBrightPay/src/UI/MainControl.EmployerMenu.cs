@@ -8,7 +8,9 @@ using System.Windows.Input;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.UI.Employers;
 using Belvovan.UK.BrightPay.UI.Pensions;
+using Belvovan.Utilities;
 using Belvovan.Windows;
+using Belvovan.Windows.Navigation;
 using Microsoft.Win32;
 
 namespace Belvovan.UK.BrightPay.UI
@@ -120,7 +122,9 @@ namespace Belvovan.UK.BrightPay.UI
                 CreateMenuItem("Enrolments", () => ShowScreen(account.Name + " Enrolments", new EnrolmentsControl(), account,
                     Commands.AeEnrolmentSubmission, Commands.AePollSubmission, Commands.AeViewSubmissionErrors, Commands.AeResetSubmission,
                     Commands.MarkAsSent, Commands.UnmarkAsSent, Commands.AeViewSubmissionLogs)),
-                CreateContributionsMenuItem(account))));
+                CreateContributionsMenuItem(account))),
+                CreateMenuItem("New Account", null, Enum.GetValues(typeof(AeAccountType)).Cast<AeAccountType>().Select(type => CreateMenuItem(type.GetDescription(), () =>
+                    ShowScreen(type.GetDescription(), new AeAccountControl(), AddNew(Entities.AeAccounts, new AeAccount { Type = type, Context = Entities }), ApplicationCommands.Save, Belvovan.Windows.Commands.Revert))).ToArray()));
         }
 
         /// <summary>
@@ -157,7 +161,7 @@ namespace Belvovan.UK.BrightPay.UI
             window.Title = title;
             window.SizeToContent = SizeToContent.WidthAndHeight;
             window.Owner = GetWindow(this);
-            window.Content = new DockPanel { Children = { buttons, screen } };
+            window.Content = new ScreenPanel { Navigator = Navigator, Children = { buttons, screen } };
             window.CommandBindings.Add(new CommandBinding(Commands.AeValidateSetup, AeValidateSetup_Executed));
             screen.DataContext = dataContext;
             window.ShowDialog();
@@ -172,6 +176,15 @@ namespace Belvovan.UK.BrightPay.UI
             args.Handled = true;
             using (var dialog = new NestValidateSetupDialog((AeAccount)args.Parameter) { Owner = GetWindow((DependencyObject)sender) })
                 dialog.ShowDialog();
+        }
+
+        /// <summary>
+        /// The content of a screen's dialog: through it the screen finds the main control's
+        /// navigator, e.g. to go to a submission's pay period or the address of a record it has added.
+        /// </summary>
+        private class ScreenPanel : DockPanel, INavigator
+        {
+            public Navigator Navigator { get; set; }
         }
 
         private static T AddNew<T>(ObjectSet<T> set, T item) where T : class
