@@ -21,6 +21,14 @@ namespace Belvovan.UK.BrightPay.UI
     /// </summary>
     public partial class MainControl
     {
+        /// <summary>
+        /// The enrolments and contributions screens ask for the setup check wherever they are shown.
+        /// </summary>
+        static MainControl()
+        {
+            CommandManager.RegisterClassCommandBinding(typeof(MainControl), new CommandBinding(Commands.AeValidateSetup, AeValidateSetup_Executed));
+        }
+
         private void Preferences_Click(object sender, RoutedEventArgs args)
         {
             new PreferencesDialog { Context = Entities, Owner = GetWindow(this) }.ShowDialog();
