@@ -96,14 +96,14 @@ namespace Belvovan.UK.BrightPay.UI
                 return;
 
             FillMenu((MenuItem)sender, Entities.PensionSchemes.ToList().Select(scheme => CreateMenuItem(scheme.Name, null,
-                    CreateMenuItem("Details", () => ShowPensionScheme(scheme)),
-                    CreateMenuItem("Earnings Band", () => ShowScreen(scheme.Name, new Pensions.PensionSchemeControl(), scheme, ApplicationCommands.Save, Belvovan.Windows.Commands.Revert)))),
+                    CreateMenuItem("Name and Earnings Band", () => ShowPensionScheme(scheme)),
+                    CreateMenuItem("Type, Payment and Usage", () => new PensionSchemeDialog { DataContext = scheme, Owner = GetWindow(this) }.ShowDialog()))),
                 CreateMenuItem("New Pension Scheme", () => ShowPensionScheme(AddNew(Entities.PensionSchemes, new PensionScheme()))));
         }
 
         private void ShowPensionScheme(PensionScheme scheme)
         {
-            new PensionSchemeDialog { DataContext = scheme, Owner = GetWindow(this) }.ShowDialog();
+            ShowScreen("Pension Scheme", new Pensions.PensionSchemeControl(), scheme, ApplicationCommands.Save, Belvovan.Windows.Commands.Revert);
         }
 
         private void HolidayFunds_SubmenuOpened(object sender, RoutedEventArgs args)
