@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using System.Linq;
+using Belvovan.UK.Workings;
+
+namespace Belvovan.UK.BrightPay.Data
+{
+    /// <summary>
+    /// Setting up a pay frequency's periods from its schedule: the periods it gives for the tax
+    /// year, as the set-up previews them, and applying it to the pay frequency.
+    /// </summary>
+    public partial class PeriodType
+    {
+        /// <summary>
+        /// Each period the schedule gives that starts within the tax year, with its dates and pay
+        /// date; a period paid in the following tax year is not included (GetOrCreatePeriod makes
+        /// none), so it has no pay date.
+        /// </summary>
+        public List<PeriodPreview> GetPeriodPreviews()
+        {
+            var previews = new List<PeriodPreview>();
+            for (int number = 1; GetPeriodEndDate(number - 1).AddDays(1) < Constants.StartOfFollowingPayrollCalendar; number++)
+            {
+                var preview = new PeriodPreview { Number = number, StartDate = GetPeriodEndDate(number - 1).AddDays(1), EndDate = GetPeriodEndDate(number), PayDate = PayDateOffsetRule.GetPayDate(GetPeriodEndDate(number), PayDateOffsetNumber) };
+                if (preview.PayDate >= Constants.StartOfFollowingPayrollCalendar)
+                {
+                    preview.PayDate = null;
+                }
+
+                previews.Add(preview);
+            }
+
+            return previews;
+        }
+
+        /// <summary>
+        /// Sets the periods up by the schedule: each period with no finalised payslip ends where the
+        /// schedule ends its number and starts the day after the period before it, and a pay
+        /// frequency with no periods gets its first. Returns the first period.
+        /// </summary>
+        public Period ApplySchedule()
+        {
+            foreach (Period period in Periods.OrderBy(e => e.Number).Where(e => e.Payslips.All(p => p.IsOpen)).ToList())
+            {
+                period.StartDate = (Periods.FirstOrDefault(e => e.Number == period.Number - 1)?.EndDate ?? GetPeriodEndDate(period.Number - 1)).AddDays(1);
+                period.EndDate = GetPeriodEndDate(period.Number);
+            }
+
+            return GetOrCreatePeriod(1);
+        }
+    }
+}
