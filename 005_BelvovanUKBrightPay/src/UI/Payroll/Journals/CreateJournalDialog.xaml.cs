@@ -40,6 +40,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Journals
                     mapping.Items.Add(new NominalLedgerItem { Type = type });
             }
             BasicItems = mapping.Items.Where(e => !e.IsVariation).OrderBy(e => e.Type).ToList();
+            VariationItems = mapping.Items.Where(e => e.IsVariation).OrderBy(e => e.Type).ThenBy(e => e.Order).ToList();
             DataContext = mapping;
             FromDate = fromDate;
             ToDate = toDate;
@@ -53,6 +54,11 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Journals
         public NominalLedgerMapping Mapping => DataContext as NominalLedgerMapping;
 
         public List<NominalLedgerItem> BasicItems { get; }
+
+        /// <summary>
+        /// The mapping's items for one kind of payslip item, each shown with the kind it maps.
+        /// </summary>
+        public List<NominalLedgerItem> VariationItems { get; }
 
         public bool IsApi => Mapping.SubmissionMethod == NominalLedgerMappingSubmissionMethod.Api;
 

@@ -1,14 +1,19 @@
 using System.Linq;
 using System.Windows;
+using System.Windows.Input;
+using Belvovan.UK.BrightPay.Controls;
 using Belvovan.UK.BrightPay.Data;
+using Belvovan.UK.BrightPay.UI.Payroll.Payslips.Settings;
 
 namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips
 {
     /// <summary>
-    /// The payslip in the DataContext, with the calendar days of its period that carry leave;
-    /// saved or reverted as a whole.
+    /// The payslip in the DataContext: its notifications, its payments, additions and deductions
+    /// (each with its settings popup and description on the payslip), its settings, payment, RTI,
+    /// previous employment and department details, and the calendar days of its period that carry
+    /// leave; saved or reverted as a whole.
     /// </summary>
-    public partial class PayslipControl : Belvovan.UK.BrightPay.Controls.StateTrackingUserControl
+    public partial class PayslipControl : Belvovan.UK.BrightPay.Controls.StateTrackingUserControl, IPayslipItemSettingsPopupParent
     {
         public PayslipControl()
         {
@@ -34,6 +39,84 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips
                 .Where(e => e.Date >= payslip.Period.StartDate && e.Date <= payslip.Period.EndDate)
                 .OrderBy(e => e.Date)
                 .ToList();
+        }
+
+        /// <summary>
+        /// The SSP notification's Reset SSP: the SSP kept from the payslip's finalising is worked
+        /// out again.
+        /// </summary>
+        private void ResetSsp_Executed(object sender, ExecutedRoutedEventArgs args)
+        {
+            if (Payslip == null)
+                return;
+
+            Payslip.IsSspFinalised = false;
+            Payslip.Calculate();
+        }
+
+        private void ItemSettingsButton_Click(object sender, RoutedEventArgs args)
+        {
+            ((IPayslipItemSettingsPopupParent) this).ShowItemPopup((UIElement) sender, (IPayslipItem) ((FrameworkElement) sender).DataContext);
+        }
+
+        private void DescriptionButton_Click(object sender, RoutedEventArgs args)
+        {
+            new IStatementItemDescriptionDialog((IStatementItem) ((FrameworkElement) sender).DataContext) { Owner = System.Windows.Window.GetWindow(this) }.ShowDialog();
+        }
+
+        private void OverrideRefundButton_Click(object sender, RoutedEventArgs args)
+        {
+            new AeOverrideRefundAmountDialog { DataContext = ((FrameworkElement) sender).DataContext, Owner = System.Windows.Window.GetWindow(this) }.ShowDialog();
+        }
+
+        /// <summary>
+        /// A new deduction type is added to the file and deducted on this payslip.
+        /// </summary>
+        private void NewDeductionTypeButton_Click(object sender, RoutedEventArgs args)
+        {
+            if (Payslip == null)
+                return;
+
+            var deductionType = new DeductionType();
+            if (new DeductionTypeDialog { DataContext = deductionType, Owner = System.Windows.Window.GetWindow(this) }.ShowDialog() != true)
+                return;
+
+            Entities.DeductionTypes.AddObject(deductionType);
+            new Deduction(Payslip, deductionType);
+        }
+
+        void IPayslipItemSettingsPopupParent.ShowItemPopup(UIElement placementTarget, IPayslipItem dataContext)
+        {
+            var items = Payslip.IPayslipItems.Where(e => e.GetType() == dataContext.GetType()).OrderBy(e => e.Order).ToList();
+            SettingsPopup.IsMoveUpEnabled = items.IndexOf(dataContext) > 0;
+            SettingsPopup.IsMoveDownEnabled = items.IndexOf(dataContext) < items.Count - 1;
+            SettingsPopup.IsDeleteEnabled = Payslip.IsOpen;
+            SettingsPopup.Show(placementTarget, dataContext);
+        }
+
+        void IPayslipItemSettingsPopupParent.MoveItemUp(FrameworkElement element) => MoveItem(element, -1);
+
+        void IPayslipItemSettingsPopupParent.MoveItemDown(FrameworkElement element) => MoveItem(element, 1);
+
+        /// <summary>
+        /// Swaps the item's order with the one before or after it among the items of its kind.
+        /// </summary>
+        private void MoveItem(FrameworkElement element, int step)
+        {
+            if (!(element?.DataContext is IPayslipItem item))
+                return;
+
+            var items = Payslip.IPayslipItems.Where(e => e.GetType() == item.GetType()).OrderBy(e => e.Order).ToList();
+            int index = items.IndexOf(item) + step;
+            if (index < 0 || index >= items.Count)
+                return;
+
+            (items[index].Order, item.Order) = (item.Order, items[index].Order);
+        }
+
+        void IPayslipItemSettingsPopupParent.OnItemDeleted(IPayslipItem payslipItem)
+        {
+            Payslip?.Calculate();
         }
     }
 }
