@@ -35,17 +35,33 @@ namespace Belvovan.UK.BrightPay.Data
         /// <summary>
         /// Sets the periods up by the schedule: each period with no finalised payslip ends where the
         /// schedule ends its number and starts the day after the period before it, and a pay
-        /// frequency with no periods gets its first. Returns the first period.
+        /// frequency with no periods gets its first, with a payslip opened for each employee paid in
+        /// it who has none yet (as the employee's tax and insurance settings stand). Returns the first
+        /// period.
         /// </summary>
         public Period ApplySchedule()
         {
+            bool isNew = !Periods.Any();
             foreach (Period period in Periods.OrderBy(e => e.Number).Where(e => e.Payslips.All(p => p.IsOpen)).ToList())
             {
                 period.StartDate = (Periods.FirstOrDefault(e => e.Number == period.Number - 1)?.EndDate ?? GetPeriodEndDate(period.Number - 1)).AddDays(1);
                 period.EndDate = GetPeriodEndDate(period.Number);
             }
 
-            return GetOrCreatePeriod(1);
+            Period first = GetOrCreatePeriod(1);
+            if (isNew && first != null)
+            {
+                foreach (Employee employee in Employees.Where(e => !e.Payslips.Any() && first.IsRelevantToEmployee(e)).ToList())
+                {
+                    var payslip = new Payslip { Employee = employee, Period = first, IsOpen = true, TaxCode = employee.TaxCode, IsPeriodOneBasis = employee.IsPeriodOneBasis, HourlyRate = employee.HourlyRate, DailyRate = employee.DailyRate };
+                    foreach (var property in typeof(IPayslipOrEmployee).GetProperties().Where(e => e.CanWrite))
+                    {
+                        property.SetValue(payslip, property.GetValue(employee));
+                    }
+                }
+            }
+
+            return first;
         }
     }
 }

@@ -36,6 +36,42 @@ namespace Belvovan.UK.BrightPay.Data.Tests
         }
 
         /// <summary>
+        /// A new file's monthly pay frequency set up: its first month opens the payslip of the
+        /// employee paid monthly, with the employee's tax code and NI table.
+        /// </summary>
+        [Fact]
+        public void SettingUpAPayFrequencyOpensItsFirstPeriodsPayslips()
+        {
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd" }, new[] { new Employee { Name = "Ann", Surname = "Walsh", TaxCode = "1257L", NationalInsuranceTable = NationalInsuranceTable.A } });
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                PeriodType monthly = new PeriodType { Name = "Monthly", Basis = PeriodTypeBasis.Monthly, Length = 1 };
+                entities.PeriodTypes.AddObject(monthly);
+                entities.Employees.Single().PeriodType = monthly;
+                entities.SaveChanges();
+            }
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                PeriodType monthly = entities.PeriodTypes.Single(e => e.Name == "Monthly");
+                monthly.GuessFirstPeriodEndDate(entities);
+                monthly.ApplySchedule();
+                entities.SaveChanges();
+            }
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Payslip payslip = entities.Payslips.Single();
+                Assert.True(payslip.IsOpen);
+                Assert.Equal(1, payslip.Period.Number);
+                Assert.Equal(Utc(2025, 4, 30), payslip.Period.EndDate);
+                Assert.Equal("1257L", payslip.TaxCode);
+                Assert.Equal(NationalInsuranceTable.A, payslip.NationalInsuranceTable);
+            }
+        }
+
+        /// <summary>
         /// A pay frequency whose first month is finalised is set up again to end its months on the
         /// 25th: only the open second month moves, starting after the first; a new pay frequency gets its first period.
         /// </summary>

@@ -37,7 +37,14 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
             Loaded -= UserControl_Loaded;
 
             PeriodTypeComboBox.ItemsSource = Entities.PeriodTypes.ToList().OrderBy(e => e.Id).ToList();
-            PeriodTypeComboBox.SelectedItem = Period?.Type ?? ((List<PeriodType>)PeriodTypeComboBox.ItemsSource).FirstOrDefault(e => e.Periods.Any()) ?? ((List<PeriodType>)PeriodTypeComboBox.ItemsSource).FirstOrDefault();
+            // A period navigated to before the section loaded stays shown.
+            if (Period != null)
+            {
+                ShowPeriod(Period);
+                return;
+            }
+
+            PeriodTypeComboBox.SelectedItem = ((List<PeriodType>)PeriodTypeComboBox.ItemsSource).FirstOrDefault(e => e.Periods.Any()) ?? ((List<PeriodType>)PeriodTypeComboBox.ItemsSource).FirstOrDefault();
         }
 
         void INavigationPathHandler.Navigate(NavigationPath navigationPath)
