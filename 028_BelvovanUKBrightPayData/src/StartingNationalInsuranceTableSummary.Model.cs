@@ -13,7 +13,7 @@ namespace Belvovan.UK.BrightPay.Data
     [EdmEntityTypeAttribute(NamespaceName = "BrightPayModel", Name = "StartingNationalInsuranceTableSummary")]
     [Serializable()]
     [DataContractAttribute(IsReference = true)]
-    public partial class StartingNationalInsuranceTableSummary : EntityObject, IEntity
+    public partial class StartingNationalInsuranceTableSummary : EntityObject, IEntity, IEmployeeItem
     {
         #region Primitive Properties
 

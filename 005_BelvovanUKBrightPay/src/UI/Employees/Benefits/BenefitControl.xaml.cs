@@ -51,6 +51,38 @@ namespace Belvovan.UK.BrightPay.UI.Employees.Benefits
 
         #endregion
 
+        /// <summary>
+        /// Shows the fields of the benefit's kind; payments on behalf have no fields of their own.
+        /// </summary>
+        private void UserControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs args)
+        {
+            switch (DataContext)
+            {
+                case Accommodation benefit: UIContent = new AccommodationContol(benefit); break;
+                case AssetsAtEmployeeDisposal benefit: UIContent = new AssetsAtEmployeeDisposalContol(benefit); break;
+                case AssetsTransferred benefit: UIContent = new AssetsTransferredContol(benefit); break;
+                case BusinessTravelAllowance benefit: UIContent = new BusinessTravelAllowanceContol(benefit); break;
+                case Car benefit: UIContent = new CarContol(benefit); break;
+                case DirectorTax benefit: UIContent = new DirectorTaxContol(benefit); break;
+                case Entertainment benefit: UIContent = new EntertainmentContol(benefit); break;
+                case HomeTelephone benefit: UIContent = new HomeTelephoneContol(benefit); break;
+                case Loan benefit: UIContent = new LoanContol(benefit); break;
+                case Medical benefit: UIContent = new MedicalContol(benefit); break;
+                case MileageAllowance benefit: UIContent = new MileageAllowanceContol(benefit); break;
+                case NonQualifyingRelocationExpenses benefit: UIContent = new NonQualifyingRelocationExpensesContol(benefit); break;
+                case OtherClass1AItems benefit: UIContent = new OtherClass1AItemsContol(benefit); break;
+                case OtherExpenses benefit: UIContent = new OtherExpensesContol(benefit); break;
+                case OtherNonClass1AItems benefit: UIContent = new OtherNonClass1AItemsContol(benefit); break;
+                case QualifyingRelocationExpenses benefit: UIContent = new QualifyingRelocationExpensesContol(benefit); break;
+                case Data.Benefits.Services benefit: UIContent = new ServicesContol(benefit); break;
+                case TravellingAndSubsistence benefit: UIContent = new TravellingAndSubsistenceContol(benefit); break;
+                case UnborneTax benefit: UIContent = new UnborneTaxContol(benefit); break;
+                case Vans benefit: UIContent = new VansContol(benefit); break;
+                case Vouchers benefit: UIContent = new VouchersContol(benefit); break;
+                default: UIContent = null; break;
+            }
+        }
+
         #region State tracking
 
         /// <summary>

@@ -1,4 +1,6 @@
+using System.Windows;
 using System.Windows.Controls;
+using Belvovan.UK.BrightPay.Data.Benefits;
 
 namespace Belvovan.UK.BrightPay.UI.Employees.Benefits
 {
@@ -11,6 +13,14 @@ namespace Belvovan.UK.BrightPay.UI.Employees.Benefits
         public BenefitsControl()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The benefit's editor works on the wrapper of its kind (see BenefitWrapper.Create).
+        /// </summary>
+        private void UserControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs args)
+        {
+            BenefitControl.DataContext = args.NewValue is Data.Benefit benefit ? BenefitWrapper.Create(benefit) : args.NewValue;
         }
     }
 }
