@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using Belvovan.UK.BrightPay.Data;
+using Belvovan.UK.BrightPay.UI.Employers.Calendar;
 using Belvovan.Windows;
 using Belvovan.Windows.Controls;
 using Belvovan.Windows.Navigation;
@@ -75,6 +76,43 @@ namespace Belvovan.UK.BrightPay.UI.Employees
         private void New_Executed(object sender, ExecutedRoutedEventArgs args)
         {
             this.FindNavigator().Navigate(Dispatcher, "Employees/EmployeeDetails/New");
+        }
+
+        private void P60sButton_Click(object sender, RoutedEventArgs args)
+        {
+            new P60sDialog { Owner = Window.GetWindow(this) }.ShowDialog();
+        }
+
+        private void EmailP60sButton_Click(object sender, RoutedEventArgs args)
+        {
+            new EmailP60sDialog { Owner = Window.GetWindow(this) }.ShowDialog();
+        }
+
+        private void ExportP60sButton_Click(object sender, RoutedEventArgs args)
+        {
+            new ExportP60sDialog { Owner = Window.GetWindow(this) }.ShowDialog();
+        }
+
+        private void CodingNoticesButton_Click(object sender, RoutedEventArgs args)
+        {
+            // The dialog listens to the file's events until it is disposed.
+            var dialog = new EmployeeCodingNoticesDialog { Owner = Window.GetWindow(this) };
+            dialog.ShowDialog();
+            dialog.Dispose();
+        }
+
+        private void CjrsClaimButton_Click(object sender, RoutedEventArgs args)
+        {
+            var mainWindow = this.FindWindow<MainWindow>();
+            new CjrsClaimReportWindow(mainWindow) { Owner = mainWindow }.ShowDialog();
+        }
+
+        /// <summary>
+        /// The employer's calendar, in a window owned by the main window (whose file it shows).
+        /// </summary>
+        private void CalendarButton_Click(object sender, RoutedEventArgs args)
+        {
+            new Belvovan.UK.BrightPay.Controls.Window { Title = "Calendar", Width = 900, Height = 650, WindowStartupLocation = WindowStartupLocation.CenterOwner, Owner = Window.GetWindow(this), Content = new EmployerCalendarControl() }.ShowDialog();
         }
 
         private void EmployeeControl_Saved(object sender, StateTrackingEventArgs args)

@@ -1,4 +1,9 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
+using Belvovan.UK.BrightPay.Data;
+using Belvovan.UK.Workings;
 
 namespace Belvovan.UK.BrightPay.UI.Employees.Calendar
 {
@@ -12,6 +17,54 @@ namespace Belvovan.UK.BrightPay.UI.Employees.Calendar
         public CalendarControl()
         {
             InitializeComponent();
+        }
+
+        private Employee Employee => (Employee) DataContext;
+
+        private void UserControl_Loaded(object sender, RoutedEventArgs args)
+        {
+            Loaded -= UserControl_Loaded;
+            Employee.MaterialiseAnnualLeaveDays();
+            RefreshDays();
+        }
+
+        /// <summary>
+        /// Lists the employee's days of leave and works out the annual leave entitlement to the end of
+        /// the tax year again.
+        /// </summary>
+        private void RefreshDays()
+        {
+            DaysListBox.ItemsSource = Employee.Days.Where(e => e.LeaveType != null).OrderBy(e => e.Date).ToList();
+            Leave_Updated(this, EventArgs.Empty);
+        }
+
+        private void Leave_Updated(object sender, EventArgs args)
+        {
+            AnnualLeaveEntitlementControl.Refresh(Constants.StartOfFollowingPayrollCalendar.AddDays(-1));
+        }
+
+        /// <summary>
+        /// Books the dates selected as whole days of annual leave once the user confirms them (only
+        /// the days the employee works, unless the user chooses otherwise).
+        /// </summary>
+        private void BookLeaveButton_Click(object sender, RoutedEventArgs args)
+        {
+            List<DateTime> dates = Calendar.SelectedDates.OrderBy(e => e).ToList();
+            if (dates.Count == 0)
+                return;
+
+            var dialog = new ConfirmLeaveDialog(Employee, dates, false) { Owner = Window.GetWindow(this) };
+            if (dialog.ShowDialog() != true)
+                return;
+
+            foreach (DateTime date in dates.Where(e => !dialog.IsWorkingDaysOnly || Employee.HasWorkingDays(new List<DateTime> { e })))
+            {
+                var day = (Day) ((Belvovan.BrightPay.Cloud.Data.IEmployee) Employee).GetDay(date);
+                day.IsHolidayLeave = true;
+                day.NumberOfDays = decimal.One;
+            }
+
+            RefreshDays();
         }
 
         public Style DayBorderStyle => (Style) Resources["DayBorderStyle"];

@@ -17,5 +17,13 @@ namespace Belvovan.UK.BrightPay.UI.Employees.Calendar
             // Loads the XAML content; this constructor does no other setup.
             InitializeComponent();
         }
+
+        /// <summary>
+        /// The leave booked and edited here is saved when the calendar closes.
+        /// </summary>
+        private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs args)
+        {
+            Entities.SaveChanges();
+        }
     }
 }
