@@ -42,7 +42,9 @@ namespace Belvovan.UK.BrightPay.UI.Employees.AutoEnrolment
             StatusControl control = null;
             switch (Payslip?.AeStatus)
             {
-                case AeStatus.BeforeStagingDate: control = new BeforeStagingDateControl(); break;
+                // An employer whose duties start date was set (rather than a staging date given) is
+                // before its duties start date.
+                case AeStatus.BeforeStagingDate: control = Payslip.Context?.Employer?.AeDuty == AeDuty.Set ? new BeforeDutiesStartDateControl() : new BeforeStagingDateControl(); break;
                 case AeStatus.MustEnrol:
                 case AeStatus.Postponed: control = new MustExemptControl(); break;
                 case AeStatus.Exempt: control = new ExemptControl(); break;
