@@ -1,5 +1,8 @@
+using System.ComponentModel;
+using System.Data.Entity;
 using System.Windows;
 using System.Windows.Controls;
+using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.Workings;
 using Belvovan.Windows;
 
@@ -45,6 +48,24 @@ namespace Belvovan.UK.BrightPay.UI.Employees
                 // The clicked button's DataContext is the summary row to remove.
                 Entities.DeleteObject(((FrameworkElement)sender).DataContext);
             }
+        }
+
+        /// <summary>
+        /// A summary that a NationalInsuranceTableSummaryControl takes away from the employee (its
+        /// Employee cleared) is deleted, as it cannot be kept without one.
+        /// </summary>
+        void UserControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs args)
+        {
+            if (args.OldValue is Employee oldEmployee)
+                oldEmployee.StartingNationalInsuranceTableSummaries.AssociationChanged -= Summaries_AssociationChanged;
+            if (args.NewValue is Employee newEmployee)
+                newEmployee.StartingNationalInsuranceTableSummaries.AssociationChanged += Summaries_AssociationChanged;
+        }
+
+        void Summaries_AssociationChanged(object sender, CollectionChangeEventArgs args)
+        {
+            if (args.Action == CollectionChangeAction.Remove && args.Element is StartingNationalInsuranceTableSummary summary && (summary.EntityState & (EntityState.Deleted | EntityState.Detached)) == 0)
+                Entities.DeleteObject(summary);
         }
 
         #endregion
