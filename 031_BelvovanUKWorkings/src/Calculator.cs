@@ -183,7 +183,7 @@ namespace Belvovan.UK.Workings
                         // band; the last band reached takes everything above the previous limit.
                         var notLastBand = i < (bands.Length - 1) && taxable > (bands[i + 1].LowerLimit * ratio).RoundUpPound();
 
-                        var bandUpperLimit = band.UpperLimit == Decimal.MaxValue ? Decimal.MaxValue : band.UpperLimit * ratio;
+                        var bandUpperLimit = band.UpperLimit == Decimal.MaxValue ? Decimal.MaxValue : (band.UpperLimit * ratio).RoundUpPound();
 
                         var bandAmount = (notLastBand ? Math.Min(bandUpperLimit, taxableRounded) : taxableRounded) - lastUpperLimit;
 

@@ -109,6 +109,11 @@ namespace Belvovan.UK.Workings.Tests
             var cumulative = Calculate(new Payslip { PeriodNumber = 6, TaxablePay = 5000, CumulativeTaxablePay = 30000, CumulativeTax = 4700 });
             Assert.Equal(1014.00M, cumulative.Tax);
 
+            // Month 1, pay 4,660: 3,611 taxable; the basic rate band ends at 3,142 (37,700 / 12
+            // rounded up), so 3,142 at 20% = 628.40 and 469 at 40% = 187.60.
+            var higher = Calculate(new Payslip { TaxablePay = 4660, CumulativeTaxablePay = 4660 });
+            Assert.Equal(816.00M, higher.Tax);
+
             // Month 1 basis in month 6: the to-date figures are left out, so as in month 1.
             var periodOne = Calculate(new Payslip { PeriodNumber = 6, CalculationBasis = CalculationBasis.PeriodOne, TaxablePay = 3000, CumulativeTaxablePay = 18000, CumulativeTax = 1000 });
             Assert.Equal(390.20M, periodOne.Tax);

@@ -166,7 +166,7 @@ namespace Belvovan.UK.Payroll._2016
                         // remaining pay is taxed there.
                         var isLastOne = index < taxBands.Length - 1 && cattlePrice > (taxBands[index + 1].LowerLimit * calculationRatio).RoundUpPound();
 
-                        var newUpperLimit = taxBand.UpperLimit == decimal.MaxValue ? decimal.MaxValue : taxBand.UpperLimit * calculationRatio;
+                        var newUpperLimit = taxBand.UpperLimit == decimal.MaxValue ? decimal.MaxValue : (taxBand.UpperLimit * calculationRatio).RoundUpPound();
 
                         // lastLimit holds the scaled upper limit of the band before, so each pass
                         // taxes only the slice inside the current band.
