@@ -262,6 +262,8 @@ namespace Belvovan.UK.BrightPay.Data
 
             context?.OnSendingGatewaySubmission(this);
 
+            // The error of an earlier send is cleared as the new exchange starts.
+            ErrorInformation = null;
             Status = GatewaySubmissionStatus.Sending;
             DateSubmitted = DateTime.UtcNow;
 

@@ -99,6 +99,21 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
         public static readonly DependencyProperty IsFastForwardProperty = DependencyProperty.Register("IsFastForward", typeof(bool), typeof(ClosePayslipsDialog));
 
         /// <summary>
+        /// How finalising treats the FPS of the payslips: made as the program sees fit (Auto), always
+        /// (Include) or not (Exclude).
+        /// </summary>
+        public ClosePayslipsDialogFpsAction FpsAction
+        {
+            get { return (ClosePayslipsDialogFpsAction)GetValue(FpsActionProperty); }
+            set { SetValue(FpsActionProperty, value); }
+        }
+
+        /// <summary>
+        /// The identifier for the <see cref="FpsAction" /> dependency property.
+        /// </summary>
+        public static readonly DependencyProperty FpsActionProperty = DependencyProperty.Register("FpsAction", typeof(ClosePayslipsDialogFpsAction), typeof(ClosePayslipsDialog), new PropertyMetadata(ClosePayslipsDialogFpsAction.Auto));
+
+        /// <summary>
         /// Indicates whether an activity is underway.
         /// </summary>
         public bool IsActivityUnderway
@@ -387,6 +402,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
             DateTime suggestedPayDate = SuggestedPayDate;
             bool isReset = IsReset;
             bool isFastForward = IsFastForward;
+            ClosePayslipsDialogFpsAction fpsAction = FpsAction;
 
             // The close runs on a separate thread so the dispatcher stays free to show progress.
             // The thread takes the application culture so that text and dates it formats match the
@@ -402,7 +418,9 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
                     Period.FinalisationActivity += Period_FinalisationActivity;
                 });
 
-                period.ClosePayslips(payslips, suggestedPayDate, isReset ? ClosePayslipsAction.ResetSchedule : isFastForward ? ClosePayslipsAction.FastForward : ClosePayslipsAction.Normal);
+                ClosePayslipsAction action = isReset ? ClosePayslipsAction.ResetSchedule : isFastForward ? ClosePayslipsAction.FastForward : ClosePayslipsAction.Normal;
+                period.ClosePayslips(payslips, suggestedPayDate, action);
+                period.CreateFps(payslips, fpsAction == ClosePayslipsDialogFpsAction.Include ? true : fpsAction == ClosePayslipsDialogFpsAction.Exclude ? false : (bool?)null, action);
                 
                 entities.SaveChanges();
 
