@@ -151,6 +151,21 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
             RefreshPeriod();
         }
 
+        /// <summary>
+        /// Re-opens the selected finalised payslip, or with none selected all the period's finalised
+        /// payslips (their FPS is deleted then, as the RTI screen says).
+        /// </summary>
+        private void ReopenButton_Click(object sender, RoutedEventArgs args)
+        {
+            List<Payslip> payslips = PayslipsListBox.SelectedItem is Payslip selected ? new List<Payslip> { selected } : Period.Payslips.ToList();
+            if (new YesNoDialog { Title = "Re-open Payslips", Message = string.Format("Do you want to re-open the finalised payslips of {0} {1}?", Period.Type.Name, Period.Number), Owner = Owner }.ShowDialog() != true)
+                return;
+
+            Period.OpenPayslips(payslips);
+            Entities.SaveChanges();
+            RefreshPeriod();
+        }
+
         private void RecalculateButton_Click(object sender, RoutedEventArgs args)
         {
             new RecalculatePayslipsDialog { DataContext = Period, Owner = Owner }.ShowDialog();
