@@ -38,6 +38,21 @@ namespace Belvovan.UK.BrightPay.Data
             List<ISubcontractorPayslipDelegate> payslips = GetSubcontractorPayslipDelegates(context).ToList();
             return payslips.Count > 0 && payslips.All(e => !e.IsOpen);
         }
+
+        /// <summary>
+        /// Finalises the given open payslips of the period (making those not made yet): each is
+        /// worked out, paid on the pay date and closed.
+        /// </summary>
+        public void CloseSubcontractorPayslips(IEnumerable<ISubcontractorPayslipDelegate> payslips, System.DateTime payDate)
+        {
+            foreach (ISubcontractorPayslipDelegate item in payslips.Where(e => e.IsOpen).ToList())
+            {
+                SubcontractorPayslip payslip = item as SubcontractorPayslip ?? ((SubcontractorPayslipDelegate) item).CreatePayslip();
+                payslip.Calculate();
+                payslip.PayDate = payDate;
+                payslip.IsOpen = false;
+            }
+        }
     }
 
     /// <summary>

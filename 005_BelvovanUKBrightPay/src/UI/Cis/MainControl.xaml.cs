@@ -69,12 +69,37 @@ namespace Belvovan.UK.BrightPay.UI.Cis
                         }
 
                         Path = navigationPath.Instructions.First().Name;
+			// The page of the path shows, with its buttons; "Cis/ContractorDetails" shows the
+			// contractor (employer) details the CIS submissions need.
+			PaymentsControl.Visibility = _paymentsContent.Visibility = Path == "Payments" ? Visibility.Visible : Visibility.Collapsed;
+			SubcontractorsControl.Visibility = _subcontractorsContent.Visibility = Path == "Subcontractors" ? Visibility.Visible : Visibility.Collapsed;
+			SubmissionsControl.Visibility = _submissionsContent.Visibility = Path == "Submissions" ? Visibility.Visible : Visibility.Collapsed;
+			ContractorDetailsPage.Visibility = Path == "ContractorDetails" ? Visibility.Visible : Visibility.Collapsed;
 			// Path is still set for names with no handler, but nothing below it is navigated.
 			if (_pathHandlers.ContainsKey(Path))
 			{
 				_pathHandlers[Path].Navigate(navigationPath.GetSubPath());
 			}
 		}
+
+		private void PageButton_Click(object sender, RoutedEventArgs args)
+		{
+			this.FindNavigator().Navigate(Dispatcher, $"Cis/{((FrameworkElement) sender).Tag}");
+		}
+
+		private void FinaliseButton_Click(object sender, RoutedEventArgs args) => PaymentsControl.Finalise();
+
+		private void ZeroiseButton_Click(object sender, RoutedEventArgs args) => PaymentsControl.Zeroise();
+
+		private void EmailStatementsButton_Click(object sender, RoutedEventArgs args) => PaymentsControl.ShowPeriodDialog(new EmailStatementsDialog());
+
+		private void ExportStatementsButton_Click(object sender, RoutedEventArgs args) => PaymentsControl.ShowPeriodDialog(new ExportStatementsDialog());
+
+		private void PrintStatementsButton_Click(object sender, RoutedEventArgs args) => PaymentsControl.ShowPeriodDialog(new PrintStatementsDialog());
+
+		private void PaymentsButton_Click(object sender, RoutedEventArgs args) => PaymentsControl.ShowPayments();
+
+		private void PayByPaymentServiceButton_Click(object sender, RoutedEventArgs args) => PaymentsControl.PayByPaymentService();
 
 		private void VerifySubcontractors_Executed(object sender, ExecutedRoutedEventArgs args)
 		{
