@@ -37,6 +37,7 @@ namespace Belvovan.UK.BrightPay.UI
             _sections["Payroll"] = PayrollControl;
             _sections["Rti"] = RtiControl;
             _sections["Cis"] = CisControl;
+            _sections["Hmrc"] = HmrcControl;
             _sections["Analysis"] = AnalysisControl;
 
             Navigator.Allowed += Navigator_Allowed;
