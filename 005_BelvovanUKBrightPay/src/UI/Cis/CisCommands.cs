@@ -8,5 +8,7 @@ namespace Belvovan.UK.BrightPay.UI.Cis
     public static class CisCommands
     {
         public static readonly RoutedUICommand VerifySubcontractors = new RoutedUICommand("Verify Subcontractors", "VerifySubcontractors", typeof(CisCommands));
+
+        public static readonly RoutedUICommand HmrcReceipt = new RoutedUICommand("HMRC Receipt", "HmrcReceipt", typeof(CisCommands));
     }
 }
