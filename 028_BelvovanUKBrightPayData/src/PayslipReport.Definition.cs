@@ -102,6 +102,47 @@ namespace Belvovan.UK.BrightPay.Data
         }
 
         /// <summary>
+        /// Sets the employees and columns (in their order) the report shows, as chosen in its
+        /// definition, and the orderings of its results; a column kept keeps its width.
+        /// </summary>
+        public void SetDefinition(IEnumerable<Employee> employees, IEnumerable<PayslipReportColumn> columns, IEnumerable<OrderInstruction> orderInstructions)
+        {
+            Entities context = Entities.GetContext(this);
+            List<Employee> employeeList = employees.ToList();
+            List<PayslipReportColumn> columnList = columns.ToList();
+            foreach (PayslipReportEmployeeAssociation association in EmployeeAssociations.Where(e => !employeeList.Contains(e.Employee)).ToList())
+            {
+                context.DeleteObject(association);
+            }
+
+            foreach (Employee employee in employeeList.Where(e => !EmployeeAssociations.Any(a => a.Employee == e)))
+            {
+                EmployeeAssociations.Add(new PayslipReportEmployeeAssociation { Employee = employee });
+            }
+
+            foreach (PayslipReportColumnAssociation association in ColumnAssociations.Where(e => !columnList.Contains(e.Column)).ToList())
+            {
+                context.DeleteObject(association);
+            }
+
+            List<OrderInstruction> instructions = orderInstructions.ToList();
+            for (int i = 0; i < columnList.Count; i++)
+            {
+                PayslipReportColumnAssociation association = ColumnAssociations.FirstOrDefault(e => e.Column == columnList[i]);
+                if (association == null)
+                {
+                    association = new PayslipReportColumnAssociation { Column = columnList[i], Width = columnList[i].DefaultWidth };
+                    ColumnAssociations.Add(association);
+                }
+
+                OrderInstruction instruction = instructions.FirstOrDefault(e => e.Column == columnList[i]);
+                association.Order = i;
+                association.ResultsOrderPriority = instruction?.Priority;
+                association.IsReverseResultsOrder = instruction?.Direction == OrderDirection.Descending;
+            }
+        }
+
+        /// <summary>
         /// Deletes the report with its columns and employees.
         /// </summary>
         public void Delete()
