@@ -92,6 +92,31 @@ internal partial class NewEmployerWindow : Window
             new KeyValuePair<long, string>(20, "Yearly")
         });
         Title = "Set Up New Employer";
+        // The statistics report covers the files of a bureau, so only a Bureau licence shows it.
+        _bureauStatisticsReportButton.Visibility = ((App)Application.Current).IsBureauVersion() ? Visibility.Visible : Visibility.Collapsed;
+    }
+
+    /// <summary>
+    /// The batch operations (e.g. send, back up) over the recently opened employer files, in a
+    /// window of their own.
+    /// </summary>
+    private void BatchOperationsButton_Click(object sender, RoutedEventArgs args)
+    {
+        var control = new Startup.BatchOperationControl { Margin = new Thickness(12) };
+        var window = new Window { Title = "Batch Operations", Width = 700, Height = 500, Owner = this, WindowStartupLocation = WindowStartupLocation.CenterOwner, Content = control };
+        window.Closed += (s, a) => control.Dispose();
+        window.ShowDialog();
+    }
+
+    /// <summary>The columns and order of the recent files list.</summary>
+    private void RecentFileColumnsButton_Click(object sender, RoutedEventArgs args)
+    {
+        new Startup.SelectRecentFileColumnsDialog { Owner = this }.ShowDialog();
+    }
+
+    private void BureauStatisticsReportButton_Click(object sender, RoutedEventArgs args)
+    {
+        new Bureau.BureauStatisticsReportDialog { Owner = this }.ShowDialog();
     }
 
     private void Window_Closing(object sender, CancelEventArgs args)
