@@ -12,8 +12,15 @@ namespace Belvovan.UK.BrightPay.Data
     /// results it shows: each period's payslips, the sum, average, minimum and maximum of each
     /// period, and of all the periods. A saved report is listed to be run again.
     /// </summary>
-    public partial class PayslipReport
+    public partial class PayslipReport : IEntityWithContext
     {
+        /// <summary>
+        /// The file's Entities, set when the report is added or read, so a new report not saved
+        /// yet finds its payslips and associations.
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public Entities Context { get; set; }
+
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
         [DataMemberAttribute()]
         public long? PeriodTypeId { get => _PeriodTypeId; set => Set(ref _PeriodTypeId, value, nameof(PeriodTypeId)); }
