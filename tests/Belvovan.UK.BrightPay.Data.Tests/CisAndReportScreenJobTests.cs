@@ -19,6 +19,21 @@ namespace Belvovan.UK.BrightPay.Data.Tests
             Employer employer = new Employer { Name = "Example Trading Ltd", EmployerPayeOfficeNumber = "123", EmployerPayeReferenceNumber = "AB45678" };
             Employee employee = new Employee { Name = "Ann", Surname = "Walsh", NationalInsuranceNumber = "AB123456C", TaxCode = "1257L" };
             Entities.CreateDataFile(_filePath, employer, new[] { employee });
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                PeriodType monthly = new PeriodType { Name = "Monthly", Basis = PeriodTypeBasis.Monthly, Length = 1 };
+                for (int month = 1; month <= 2; month++)
+                {
+                    Period period = new Period { Type = monthly, Number = month, StartDate = new DateTime(2025, 3 + month, 6, 0, 0, 0, DateTimeKind.Utc), EndDate = new DateTime(2025, 4 + month, 5, 0, 0, 0, DateTimeKind.Utc) };
+                    Payslip payslip = new Payslip { Employee = entities.Employees.Single(), Period = period, IsOpen = true, TaxCode = "1257L", NationalInsuranceTable = NationalInsuranceTable.A, StudentLoanPlan = StudentLoanPlan.NotApplicable, PostgraduateLoanPlan = PostgraduateLoanPlan.NotApplicable };
+                    payslip.PeriodPayments.Add(new PeriodPayment { Amount = 1000m * month, IsPayeDeducted = true, IsNationalInsuranceDeducted = true });
+                    entities.Payslips.AddObject(payslip);
+                    payslip.Calculate();
+                    payslip.IsOpen = false;
+                    entities.SaveChanges();
+                }
+            }
         }
 
         public void Dispose()
@@ -58,23 +73,24 @@ namespace Belvovan.UK.BrightPay.Data.Tests
         }
 
         [Fact]
-        public void APayslipReportKeepsTheEmployeesColumnsAndOrderingChosenInItsDefinition()
+        public void ANewPayslipReportKeepsItsDefinitionAndIsBuiltPeriodByPeriod()
         {
             using (Entities entities = Entities.FromFile(_filePath))
             {
-                DataType dataType = new DataType { Name = "Decimal" };
-                PayslipReportColumn gross = new PayslipReportColumn { Name = "GrossPay", FriendlyName = "Gross pay", DataType = dataType, DefaultWidth = 90 };
-                PayslipReportColumn net = new PayslipReportColumn { Name = "NetPay", FriendlyName = "Net pay", DataType = dataType, DefaultWidth = 80 };
-                entities.PayslipReportColumns.AddObject(gross);
-                entities.PayslipReportColumns.AddObject(net);
-                PayslipReport report = new PayslipReport { Name = "New Report" };
+                // As the Reports screen's New Report does: the columns offered, the report defined
+                // in PayslipReportDefinitionDialog, then saved under a name.
+                PayslipReport.AddColumns(entities);
+                PayslipReportColumn surname = entities.Local<PayslipReportColumn>().Single(e => e.Name == "Surname");
+                PayslipReportColumn gross = entities.Local<PayslipReportColumn>().Single(e => e.Name == "GrossPay");
+                PayslipReport report = new PayslipReport { Name = "New Report", ShowIndividualResultsForEachPeriod = true, ShowSumResultsForAllPeriods = true };
                 entities.PayslipReports.AddObject(report);
+                report.GuessPeriodType(null);
+                report.FromPeriodNumber = 1;
+                report.ToPeriodNumber = 2;
                 Employee employee = entities.Employees.Single();
-
-                // As the Reports screen's New Report does with PayslipReportDefinitionDialog's choices.
-                report.SetDefinition(new[] { employee }, new[] { gross, net }, new OrderInstruction[0]);
-                report.ColumnAssociations.Single(e => e.Column == gross).Width = 120;
-                report.SetDefinition(new[] { employee }, new[] { net, gross }, new[] { new OrderInstruction(gross, OrderDirection.Descending, 1) });
+                report.SetDefinition(new[] { employee }, new[] { gross }, new OrderInstruction[0]);
+                report.ColumnAssociations.Single().Width = 120;
+                report.SetDefinition(new[] { employee }, new[] { surname, gross }, new[] { new OrderInstruction(gross, OrderDirection.Descending, 1) });
                 report.IsSaved = true;
                 entities.SaveChanges();
             }
@@ -82,13 +98,18 @@ namespace Belvovan.UK.BrightPay.Data.Tests
             using (Entities entities = Entities.FromFile(_filePath))
             {
                 PayslipReport report = entities.PayslipReports.Single(e => e.IsSaved);
-                Assert.Equal("Walsh", report.EmployeeAssociations.Single().Employee.Surname);
-                Assert.Equal(new[] { "NetPay", "GrossPay" }, report.ColumnAssociations.OrderBy(e => e.Order).Select(e => e.Column.Name));
+                Assert.Equal(new[] { "Surname", "GrossPay" }, report.ColumnAssociations.OrderBy(e => e.Order).Select(e => e.Column.Name));
                 PayslipReportColumnAssociation gross = report.ColumnAssociations.Single(e => e.Column.Name == "GrossPay");
                 Assert.Equal(120d, gross.Width);
                 Assert.Equal(1, gross.ResultsOrderPriority);
                 Assert.True(gross.IsReverseResultsOrder);
-                Assert.Null(report.ColumnAssociations.Single(e => e.Column.Name == "NetPay").ResultsOrderPriority);
+
+                System.Data.DataSet dataSet = report.GetDataSet();
+                Assert.Equal(new[] { "Monthly 1", "Monthly 2", "All periods" }, dataSet.Tables.Cast<System.Data.DataTable>().Select(e => e.TableName));
+                Assert.Equal("Walsh", dataSet.Tables[1].Rows[0]["Surname"]);
+                Assert.Equal(2000m, dataSet.Tables[1].Rows[0]["GrossPay"]);
+                Assert.Equal(3000m, dataSet.Tables[2].Rows[0]["GrossPay"]);
+                Assert.Equal("Sum", ((System.Collections.Generic.Dictionary<int, string>)dataSet.Tables[2].ExtendedProperties["AggregateRows"])[0]);
             }
         }
     }

@@ -76,6 +76,7 @@ namespace Belvovan.UK.BrightPay.UI.Analysis
         /// <summary>Shows the definition dialog of the report; on OK its choices are kept.</summary>
         private bool Define(PayslipReport report, bool isNewReport)
         {
+            PayslipReport.AddColumns(Entities);
             PayslipReportDefinitionDialog dialog = new PayslipReportDefinitionDialog { DataContext = report, IsNewReport = isNewReport, Owner = System.Windows.Window.GetWindow(this) };
             if (dialog.ShowDialog() != true)
                 return false;

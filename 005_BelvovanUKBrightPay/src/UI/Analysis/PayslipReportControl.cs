@@ -110,7 +110,7 @@ namespace Belvovan.UK.BrightPay.UI.Analysis
                 dataContext.SaveChanges();
 
                 Title = report.Name;
-                DataSet = new DataSet();
+                DataSet = report.GetDataSet();
 
                 // Rendering and unlocking run back on the dispatcher at Background priority. The
                 // interface is unlocked only after RenderOnScreen has run.
