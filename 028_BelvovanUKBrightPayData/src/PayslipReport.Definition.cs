@@ -12,8 +12,15 @@ namespace Belvovan.UK.BrightPay.Data
     /// results it shows: each period's payslips, the sum, average, minimum and maximum of each
     /// period, and of all the periods. A saved report is listed to be run again.
     /// </summary>
-    public partial class PayslipReport
+    public partial class PayslipReport : IEntityWithContext
     {
+        /// <summary>
+        /// The file's Entities, set when the report is added or read, so a new report not saved
+        /// yet finds its payslips and associations.
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public Entities Context { get; set; }
+
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = true)]
         [DataMemberAttribute()]
         public long? PeriodTypeId { get => _PeriodTypeId; set => Set(ref _PeriodTypeId, value, nameof(PeriodTypeId)); }
@@ -99,6 +106,47 @@ namespace Belvovan.UK.BrightPay.Data
             PeriodTypeId = suggestedPeriodType != null && closed.Any(e => e.Period.PeriodTypeId == suggestedPeriodType.Id)
                 ? suggestedPeriodType.Id
                 : closed.OrderByDescending(e => e.Period.EndDate).FirstOrDefault()?.Period.PeriodTypeId;
+        }
+
+        /// <summary>
+        /// Sets the employees and columns (in their order) the report shows, as chosen in its
+        /// definition, and the orderings of its results; a column kept keeps its width.
+        /// </summary>
+        public void SetDefinition(IEnumerable<Employee> employees, IEnumerable<PayslipReportColumn> columns, IEnumerable<OrderInstruction> orderInstructions)
+        {
+            Entities context = Entities.GetContext(this);
+            List<Employee> employeeList = employees.ToList();
+            List<PayslipReportColumn> columnList = columns.ToList();
+            foreach (PayslipReportEmployeeAssociation association in EmployeeAssociations.Where(e => !employeeList.Contains(e.Employee)).ToList())
+            {
+                context.DeleteObject(association);
+            }
+
+            foreach (Employee employee in employeeList.Where(e => !EmployeeAssociations.Any(a => a.Employee == e)))
+            {
+                EmployeeAssociations.Add(new PayslipReportEmployeeAssociation { Employee = employee });
+            }
+
+            foreach (PayslipReportColumnAssociation association in ColumnAssociations.Where(e => !columnList.Contains(e.Column)).ToList())
+            {
+                context.DeleteObject(association);
+            }
+
+            List<OrderInstruction> instructions = orderInstructions.ToList();
+            for (int i = 0; i < columnList.Count; i++)
+            {
+                PayslipReportColumnAssociation association = ColumnAssociations.FirstOrDefault(e => e.Column == columnList[i]);
+                if (association == null)
+                {
+                    association = new PayslipReportColumnAssociation { Column = columnList[i], Width = columnList[i].DefaultWidth };
+                    ColumnAssociations.Add(association);
+                }
+
+                OrderInstruction instruction = instructions.FirstOrDefault(e => e.Column == columnList[i]);
+                association.Order = i;
+                association.ResultsOrderPriority = instruction?.Priority;
+                association.IsReverseResultsOrder = instruction?.Direction == OrderDirection.Descending;
+            }
         }
 
         /// <summary>
