@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Belvovan.IE.BrightPay.Data;
 using Belvovan.IE.BrightPay.Data.Ros;
 using Xunit;
@@ -45,10 +44,7 @@ namespace Belvovan.IE.BrightPay.Data.Tests
                 entities.SaveChanges();
 
                 // The PSR as SendPsrDialog sends it; the stand-in accepts the payslip.
-                var psr = Psr.CreatePsr(payslip.Period);
-                var submission = new RosSubmission(new SynchronizationContext(), psr, new CertificateSettings("naersa-test.pfx", "test", null)) { CancellationTimeSpan = TimeSpan.Zero, MinPollTimeSpan = TimeSpan.FromMilliseconds(10) };
-                psr.Populate(new[] { payslip }.ToList(), submission, null).Wait();
-                submission.SendAndReceive().Wait();
+                RosSubmissionTests.SendPsr(payslip.Period);
                 Assert.Equal(PsrStatus.Accepted, payslip.PsrStatus);
                 payslip.AecsStatus = AecsStatus.Accepted;
                 entities.SaveChanges();

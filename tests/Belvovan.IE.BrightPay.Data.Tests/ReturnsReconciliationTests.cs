@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Belvovan.IE.BrightPay.Data;
 using Belvovan.IE.BrightPay.Data.Ros;
 using Xunit;
@@ -45,17 +44,13 @@ namespace Belvovan.IE.BrightPay.Data.Tests
                 period.ClosePayslips(payslips, period.GetEstimatedPayDate(), ClosePayslipsAction.Normal);
 
                 // The PSR of the finalised payslip, as SendPsrDialog sends it.
-                var psr = Psr.CreatePsr(period);
-                var submission = Submission(psr);
-                psr.Populate(period.Payslips.Where(e => !e.IsOpen).ToList(), submission, null).Wait();
-                submission.SendAndReceive().Wait();
-                Assert.Equal(RosSubmissionStatus.Accepted, submission.Status);
+                RosSubmissionTests.SendPsr(period);
                 entities.SaveChanges();
 
                 var reconciliations = entities.P30s.ToList().OrderBy(e => e.PeriodStartDate).Take(2).Select(p30 =>
                 {
                     var lookup = new ReturnLookup(entities, p30.PeriodStartDate, p30.PeriodEndDate);
-                    Assert.Equal(RosSubmissionStatus.Accepted, Send(lookup).Status);
+                    Assert.Equal(RosSubmissionStatus.Accepted, RosSubmissionTests.Send(lookup).Status);
                     return new RevenueReconciliation(p30, lookup.RosResponse);
                 }).ToList();
 
@@ -68,22 +63,6 @@ namespace Belvovan.IE.BrightPay.Data.Tests
                 Assert.Null(reconciliations[1].ReturnedTotal);
                 Assert.Null(reconciliations[1].IsReturnedTotalMatch);
             }
-        }
-
-        private static RosSubmission Submission(IRosSubmissionSource source)
-        {
-            return new RosSubmission(new SynchronizationContext(), source, new CertificateSettings("naersa-test.pfx", "test", null))
-            {
-                CancellationTimeSpan = TimeSpan.Zero,
-                MinPollTimeSpan = TimeSpan.FromMilliseconds(10)
-            };
-        }
-
-        private static RosSubmission Send(IRosSubmissionSource source)
-        {
-            var submission = Submission(source);
-            submission.SendAndReceive().Wait();
-            return submission;
         }
     }
 }

@@ -135,7 +135,7 @@ namespace Belvovan.IE.BrightPay.Data.Tests
             Assert.Null(lookup.RosResponse);
         }
 
-        private RosSubmission Submission(IRosSubmissionSource source)
+        internal static RosSubmission Submission(IRosSubmissionSource source)
         {
             return new RosSubmission(new SynchronizationContext(), source, new CertificateSettings("naersa-test.pfx", "test", null))
             {
@@ -144,7 +144,7 @@ namespace Belvovan.IE.BrightPay.Data.Tests
             };
         }
 
-        private RosSubmission Send(IRosSubmissionSource source)
+        internal static RosSubmission Send(IRosSubmissionSource source)
         {
             var submission = Submission(source);
             submission.SendAndReceive().Wait();
@@ -167,7 +167,7 @@ namespace Belvovan.IE.BrightPay.Data.Tests
         /// <summary>
         /// Sends a PSR of the period's closed payslips, as SendPsrDialog does.
         /// </summary>
-        private Psr SendPsr(Period period)
+        internal static Psr SendPsr(Period period)
         {
             var psr = Psr.CreatePsr(period);
             var submission = Submission(psr);
