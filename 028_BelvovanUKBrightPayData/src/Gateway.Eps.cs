@@ -32,11 +32,7 @@ namespace Belvovan.UK.BrightPay.Data
                 XNamespace ir = Ns;
 
                 XElement eps = new XElement(ir + "EmployerPaymentSummary",
-                    new XElement(ir + "EmpRefs",
-                        new XElement(ir + "OfficeNo", employer.EmployerPayeOfficeNumber),
-                        new XElement(ir + "PayeRef", employer.EmployerPayeReferenceNumber),
-                        new XElement(ir + "AORef", employer.AccountsOfficeReference),
-                        string.IsNullOrEmpty(employer.CotaxReference) ? null : new XElement(ir + "COTAXRef", employer.CotaxReference)),
+                    EmpRefs(ir, employer),
                     FromTo(ir + "NoPaymentDates", noPaymentFromDate, noPaymentToDate),
                     FromTo(ir + "PeriodOfInactivity", inactivityFromDate, inactivityToDate),
                     isClaimingEmploymentAllowance == null ? null : new XElement(ir + "EmpAllceInd", isClaimingEmploymentAllowance.Value ? "yes" : "no"),
@@ -119,11 +115,6 @@ namespace Belvovan.UK.BrightPay.Data
                 }
 
                 return new XElement(name, new XElement(name.Namespace + "From", fromDate.ToString("yyyy-MM-dd")), new XElement(name.Namespace + "To", toDate.ToString("yyyy-MM-dd")));
-            }
-
-            private static XElement Amount(XName name, decimal amount)
-            {
-                return new XElement(name, Gateway.Amount(amount));
             }
 
             private static string StateAidElementName(StateAidSector sector)

@@ -29,11 +29,7 @@ namespace Belvovan.UK.BrightPay.Data
                 XNamespace ir = Ns;
 
                 XElement fps = new XElement(ir + "FullPaymentSubmission",
-                    new XElement(ir + "EmpRefs",
-                        new XElement(ir + "OfficeNo", employer.EmployerPayeOfficeNumber),
-                        new XElement(ir + "PayeRef", employer.EmployerPayeReferenceNumber),
-                        new XElement(ir + "AORef", employer.AccountsOfficeReference),
-                        string.IsNullOrEmpty(employer.CotaxReference) ? null : new XElement(ir + "COTAXRef", employer.CotaxReference)),
+                    EmpRefs(ir, employer),
                     new XElement(ir + "RelatedTaxYear", string.Format("{0:yy}-{1:yy}", Constants.StartOfPayrollCalendar, Constants.StartOfFollowingPayrollCalendar)));
 
                 foreach (Payslip payslip in payslips.Where(e => !e.IsOpen).OrderBy(e => e.Employee.Surname).ThenBy(e => e.Employee.Name))
@@ -179,11 +175,6 @@ namespace Belvovan.UK.BrightPay.Data
             private static string StudentLoanPlanType(StudentLoanPlan plan)
             {
                 return plan == StudentLoanPlan.Plan1 ? "01" : plan == StudentLoanPlan.Plan2 ? "02" : "04";
-            }
-
-            private static XElement Amount(XName name, decimal amount)
-            {
-                return new XElement(name, Gateway.Amount(amount));
             }
 
             /// <summary>

@@ -134,6 +134,23 @@ namespace Belvovan.UK.BrightPay.Data
             return value.ToString("0.00", CultureInfo.InvariantCulture);
         }
 
+        private static XElement Amount(XName name, decimal amount)
+        {
+            return new XElement(name, Amount(amount));
+        }
+
+        /// <summary>
+        /// The employer's references of an RTI submission (EPS, FPS).
+        /// </summary>
+        private static XElement EmpRefs(XNamespace ir, Employer employer)
+        {
+            return new XElement(ir + "EmpRefs",
+                new XElement(ir + "OfficeNo", employer.EmployerPayeOfficeNumber),
+                new XElement(ir + "PayeRef", employer.EmployerPayeReferenceNumber),
+                new XElement(ir + "AORef", employer.AccountsOfficeReference),
+                string.IsNullOrEmpty(employer.CotaxReference) ? null : new XElement(ir + "COTAXRef", employer.CotaxReference));
+        }
+
         /// <summary>
         /// The GovTalk message around the return, stamped with its IRmark, as a new ready-to-send
         /// submission of the file.
