@@ -19,6 +19,62 @@ namespace Belvovan.UK.BrightPay.Data.Tests
         [Fact]
         public void ContributionsFileOfTheClosedPayslipsIsWrittenInTheProvidersLayoutAndMarksThemSent()
         {
+            CreateFileWithAprilClosed();
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                AeAccount account = entities.AeAccounts.Single();
+                AeContributionsSubmission submission = account.GetContributionsSubmissions().Single();
+                Assert.Equal(AeContributionsSubmissionStatus.CsvNoneCreated, submission.Status);
+                Assert.Equal(198.40m, submission.TotalContributionAmount);
+
+                submission.CreateCsvFile(_csvPath);
+                string[] lines = File.ReadAllLines(_csvPath);
+                Assert.Equal("H,EMP123,2025-04-06,2025-05-05,FL", lines[0]);
+                Assert.StartsWith("Record Type,Title,Gender", lines[1]);
+                Assert.Equal("D,,F,Ann,,Walsh,1990-01-01,AB123456C,7,,,,,,,,,,,,Staff,Eligible,2025-04-06,,,,3000.00,2480.00,74.40,124.00,,,", lines[2]);
+                Assert.Equal("T,198.40", lines[3]);
+                Assert.Equal(4, lines.Length);
+                Assert.Equal(AeContributionsSubmissionStatus.CsvAllCreated, submission.Status);
+                Assert.Equal(AeSubmissionStatus.Sent, submission.GetContributions().Single().SubmissionStatus);
+                entities.SaveChanges();
+
+                account.Type = AeAccountType.LegalAndGeneral;
+                submission.CreateCsvFile(_csvPath);
+                lines = File.ReadAllLines(_csvPath);
+                Assert.Equal(2, lines.Length);
+                Assert.StartsWith("NI number,Surname,Forename,Member's regular contribution amount", lines[0]);
+                Assert.Equal("AB123456C,Walsh,Ann,124.00,74.40,0.00,0.00,,,7,,", lines[1]);
+            }
+        }
+
+        /// <summary>
+        /// The earnings period a contributions submission's settings control applies (005
+        /// AeEarningsPeriodSubmissionSettingsControl) is kept with the file and heads the provider's file.
+        /// </summary>
+        [Fact]
+        public void AppliedEarningsPeriodIsSavedAndHeadsTheContributionsFile()
+        {
+            CreateFileWithAprilClosed();
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                AeContributionsSubmission submission = entities.AeAccounts.Single().GetContributionsSubmissions().Single();
+                new AeEarningsPeriodSubmissionSettings(submission) { EarningsPeriodStartDate = new DateTime(2025, 4, 1), EarningsPeriodEndDate = new DateTime(2025, 4, 30) }.Apply(submission);
+                entities.SaveChanges();
+            }
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                entities.AeAccounts.Single().GetContributionsSubmissions().Single().CreateCsvFile(_csvPath);
+                Assert.Equal("H,EMP123,2025-04-01,2025-04-30,FL", File.ReadAllLines(_csvPath)[0]);
+            }
+        }
+
+        /// <summary>
+        /// A People's Pension account and April's closed payslips: Ann enrolled, Tom not.
+        /// </summary>
+        private void CreateFileWithAprilClosed()
+        {
             Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd" },
                 new[] { new Employee { Name = "Ann", Surname = "Walsh", WorksNumber = "7", NationalInsuranceNumber = "AB 12 34 56 C", DateOfBirth = new DateTime(1990, 1, 1) }, new Employee { Name = "Tom", Surname = "Hayes", WorksNumber = "8" } });
 
@@ -46,32 +102,6 @@ namespace Belvovan.UK.BrightPay.Data.Tests
                 }
 
                 entities.SaveChanges();
-            }
-
-            using (Entities entities = Entities.FromFile(_filePath))
-            {
-                AeAccount account = entities.AeAccounts.Single();
-                AeContributionsSubmission submission = account.GetContributionsSubmissions().Single();
-                Assert.Equal(AeContributionsSubmissionStatus.CsvNoneCreated, submission.Status);
-                Assert.Equal(198.40m, submission.TotalContributionAmount);
-
-                submission.CreateCsvFile(_csvPath);
-                string[] lines = File.ReadAllLines(_csvPath);
-                Assert.Equal("H,EMP123,2025-04-06,2025-05-05,FL", lines[0]);
-                Assert.StartsWith("Record Type,Title,Gender", lines[1]);
-                Assert.Equal("D,,F,Ann,,Walsh,1990-01-01,AB123456C,7,,,,,,,,,,,,Staff,Eligible,2025-04-06,,,,3000.00,2480.00,74.40,124.00,,,", lines[2]);
-                Assert.Equal("T,198.40", lines[3]);
-                Assert.Equal(4, lines.Length);
-                Assert.Equal(AeContributionsSubmissionStatus.CsvAllCreated, submission.Status);
-                Assert.Equal(AeSubmissionStatus.Sent, submission.GetContributions().Single().SubmissionStatus);
-                entities.SaveChanges();
-
-                account.Type = AeAccountType.LegalAndGeneral;
-                submission.CreateCsvFile(_csvPath);
-                lines = File.ReadAllLines(_csvPath);
-                Assert.Equal(2, lines.Length);
-                Assert.StartsWith("NI number,Surname,Forename,Member's regular contribution amount", lines[0]);
-                Assert.Equal("AB123456C,Walsh,Ann,124.00,74.40,0.00,0.00,,,7,,", lines[1]);
             }
         }
     }
