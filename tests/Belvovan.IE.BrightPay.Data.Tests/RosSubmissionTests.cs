@@ -120,6 +120,28 @@ namespace Belvovan.IE.BrightPay.Data.Tests
             Assert.Equal(psr.PayrollRunReference, lookup.RosResponse.PayrollRuns.Single().PayrollRunReference);
         }
 
+        /// <summary>
+        /// A file opened again (App.OpenEmployer) after a PSR was accepted and an AECS status set.
+        /// </summary>
+        [Fact]
+        public void APayslipWhosePsrWasAcceptedAndWhoseAecsStatusWasSetIsReadBackFromTheFile()
+        {
+            var payslip = PaidEmployee("Ann", "1234567T").Payslips.Single(e => !e.IsOpen);
+            SendPsr(payslip.Period);
+            Assert.Equal(PsrStatus.Accepted, payslip.PsrStatus);
+            payslip.AecsStatus = AecsStatus.Accepted;
+            _entities.SaveChanges();
+            _entities.Dispose();
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                payslip = entities.Payslips.ToList().Single(e => !e.IsOpen);
+                Assert.Equal(PsrStatus.Accepted, payslip.PsrStatus);
+                Assert.Equal(AecsStatus.Accepted, payslip.AecsStatus);
+                Assert.Equal(1000m, payslip.GrossPay);
+            }
+        }
+
         [Fact]
         public void ARefusedRequestIsRejectedWithItsValidationErrorsUnlessTheSourceIgnoresThem()
         {
