@@ -55,6 +55,8 @@ namespace Belvovan.UK.BrightPay
         public static readonly RoutedUICommand GatewayLogs = new RoutedUICommand("Gateway Logs", "GatewayLogs", typeof(Commands));
         public static readonly RoutedUICommand LateReportingReason = new RoutedUICommand("Late Reporting Reason", "LateReportingReason", typeof(Commands));
         public static readonly RoutedUICommand ProcessAnswer = new RoutedUICommand("Process Answer", "ProcessAnswer", typeof(Commands));
+        public static readonly RoutedUICommand SelectIRate = new RoutedUICommand("Select Rate", "SelectIRate", typeof(Commands));
+        public static readonly RoutedUICommand AddHourlyRate = new RoutedUICommand("Add Hourly Rate", "AddHourlyRate", typeof(Commands));
         public static readonly RoutedUICommand SelectNone = Belvovan.Windows.Commands.SelectNone;
     }
 }

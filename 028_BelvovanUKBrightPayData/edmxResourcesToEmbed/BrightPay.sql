@@ -855,6 +855,7 @@ CREATE TABLE [Employers] (
     [IsBacsSubReferenceGenerated] bit NOT NULL,
     [IsClaimingEmploymentAllowance] bit NOT NULL,
     [IsEmploymentAllowancePromptEnabled] bit NOT NULL,
+    [IsExcludedFromUnsentSubmissionCount] bit NOT NULL,
     [IsExcludeZeroAmountsInCis300] bit NOT NULL,
     [IsFridayWorked] bit NOT NULL,
     [IsMinimumWageFlagEnabled] bit NOT NULL,

@@ -360,6 +360,30 @@ namespace Belvovan.UK.BrightPay.Data
         }
         private bool _IsSmallEmployersRelief;
 
+        /// <summary>
+        /// The employer's CIS submissions ready to send are left out of the file's unsent CIS
+        /// submission count (the CIS Submissions page's Send menu).
+        /// </summary>
+        [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
+        [DataMemberAttribute()]
+        public bool IsExcludedFromUnsentSubmissionCount
+        {
+            get
+            {
+                return _IsExcludedFromUnsentSubmissionCount;
+            }
+            set
+            {
+                if (_IsExcludedFromUnsentSubmissionCount != value)
+                {
+                    ReportPropertyChanging("IsExcludedFromUnsentSubmissionCount");
+                    _IsExcludedFromUnsentSubmissionCount = StructuralObject.SetValidValue(value);
+                    ReportPropertyChanged("IsExcludedFromUnsentSubmissionCount");
+                }
+            }
+        }
+        private bool _IsExcludedFromUnsentSubmissionCount;
+
         [EdmScalarPropertyAttribute(EntityKeyProperty = false, IsNullable = false)]
         [DataMemberAttribute()]
         public BenefitTaxAccountingMethod BenefitTaxAccountingMethod

@@ -136,7 +136,7 @@ namespace Belvovan.UK.BrightPay.Data
 
         /// <summary>
         /// The file's submissions ready to send, CIS (CIS300 and verification requests) or RTI (the
-        /// others), read from the file.
+        /// others), read from the file; no CIS ones where the employer is excluded from the count.
         /// </summary>
         private long CountUnsentSubmissions(bool isCis)
         {
@@ -144,7 +144,8 @@ namespace Belvovan.UK.BrightPay.Data
             {
                 connection.Open();
                 var command = connection.CreateCommand();
-                command.CommandText = "SELECT COUNT(*) FROM GatewaySubmissions WHERE [Status] = @status AND ([Type] IN (@cis300, @cisReq)) = @isCis";
+                command.CommandText = "SELECT COUNT(*) FROM GatewaySubmissions WHERE [Status] = @status AND ([Type] IN (@cis300, @cisReq)) = @isCis" +
+                    " AND NOT (@isCis AND EXISTS (SELECT 1 FROM Employers WHERE IsExcludedFromUnsentSubmissionCount))";
                 command.Parameters.AddWithValue("@status", (int)GatewaySubmissionStatus.ReadyToSend);
                 command.Parameters.AddWithValue("@cis300", (int)GatewaySubmissionType.Cis300);
                 command.Parameters.AddWithValue("@cisReq", (int)GatewaySubmissionType.CisReq);

@@ -407,6 +407,12 @@ namespace Belvovan.UK.BrightPay.Controls
 			}
 		}
 
+		private void SubcontractorPayslipSelectByControl_ContextMenuOpened(object sender, EventArgs args)
+		{
+			PayslipOrEmployeeSelectByControl_ContextMenuOpened(sender, args);
+			_subcontractorPayslipSelectByControl.PayslipsViewSource = _payslipOrEmployeeSelectByControl.PayslipsViewSource;
+		}
+
 		private void PayslipOrEmployeeSelectByControl_SelectionChanged(object sender, EventArgs args)
 		{
 			if (Path == "Cash")

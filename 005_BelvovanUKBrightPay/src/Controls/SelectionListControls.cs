@@ -39,6 +39,8 @@ namespace Belvovan.UK.BrightPay.Controls
 
         private readonly ItemsControlWithContainerStyle _itemsControl;
         private readonly MenuItem _selectByMenuItem;
+        /// <summary>The Select All / Select None / Select By buttons above the list.</summary>
+        protected readonly StackPanel Toolbar;
         private Filter _filter;
 
         public event EventHandler SelectionChanged;
@@ -92,6 +94,7 @@ namespace Belvovan.UK.BrightPay.Controls
             toolbar.Children.Add(new Button { Content = "Select None", Command = Belvovan.Windows.Commands.SelectNone });
             toolbar.Children.Add(new Menu { Items = { _selectByMenuItem } });
             DockPanel.SetDock(toolbar, Dock.Top);
+            Toolbar = toolbar;
 
             var header = new ContentPresenter();
             header.SetBinding(ContentPresenter.ContentTemplateProperty, new Binding(nameof(ListHeaderTemplate)) { Source = this });
@@ -223,7 +226,7 @@ namespace Belvovan.UK.BrightPay.Controls
             OnSelectionChanged();
         }
 
-        private void OnSelectionChanged()
+        protected void OnSelectionChanged()
         {
             HasSelection = ViewSource.View.Cast<Selectable<T>>().Any(e => e.IsSelected);
             SelectionChanged?.Invoke(this, EventArgs.Empty);
@@ -295,6 +298,10 @@ namespace Belvovan.UK.BrightPay.Controls
         public SubcontractorSelectionListControl()
         {
             App.ApplySubcontractorOrderingMethod(ViewSource, "Item.");
+            var selectByControl = new SubcontractorSelectByControl();
+            selectByControl.ContextMenuOpened += (sender, args) => selectByControl.SubcontractorsViewSource = ViewSource;
+            selectByControl.Selected += (sender, args) => OnSelectionChanged();
+            Toolbar.Children.Add(selectByControl);
         }
 
         public IEnumerable<Subcontractor> GetSelectedSubcontractors() => GetSelectedItems();
@@ -311,6 +318,10 @@ namespace Belvovan.UK.BrightPay.Controls
         public SubcontractorPayslipSelectionListControl()
         {
             App.ApplySubcontractorOrderingMethod(ViewSource, "Item.Subcontractor.");
+            var selectByControl = new SubcontractorPayslipSelectByControl();
+            selectByControl.ContextMenuOpened += (sender, args) => selectByControl.PayslipsViewSource = ViewSource;
+            selectByControl.Selected += (sender, args) => OnSelectionChanged();
+            Toolbar.Children.Add(selectByControl);
         }
 
         public bool IsSubcontractorOrderingDisabled
