@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using Belvovan.UK.BrightPay.Controls;
 using Belvovan.UK.BrightPay.Controls.Payments;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.Support;
@@ -120,6 +121,28 @@ namespace Belvovan.UK.BrightPay.UI.Hmrc
 
             Entities.SaveChanges();
             this.FindNavigator().Navigate(Dispatcher, $"Rti/Submission[Id={eps.Values.First().Id}]");
+        }
+
+        /// <summary>
+        /// A bank file paying HMRC payments (CreateBacsFileDialog takes HmrcPayments among its
+        /// payments), chosen from all of them, the one shown ticked.
+        /// </summary>
+        private void CreateBankFileButton_Click(object sender, RoutedEventArgs args)
+        {
+            var owner = System.Windows.Window.GetWindow(this);
+            var dialog = new GenericHmrcPaymentSelectionListDialog(Entities.HmrcPayments.OrderBy(e => e.PeriodEndDate).ToList(), HmrcPayment)
+            {
+                Title = "Create Bank File",
+                Instructions = "Select the HMRC payments to include in the bank file.",
+                OkButtonLabel = "Continue",
+                Owner = owner
+            };
+            if (dialog.ShowDialog() != true)
+                return;
+
+            List<HmrcPayment> payments = dialog.GetSelectedHmrcPayments().ToList();
+            if (payments.Any())
+                new CreateBacsFileDialog(payments, payments.Min(e => e.PayDate.Value)) { Owner = owner }.ShowDialog();
         }
 
         private void PayByPaymentServiceButton_Click(object sender, RoutedEventArgs args)
