@@ -57,6 +57,7 @@ namespace Belvovan.UK.BrightPay
         public static readonly RoutedUICommand ProcessAnswer = new RoutedUICommand("Process Answer", "ProcessAnswer", typeof(Commands));
         public static readonly RoutedUICommand SelectIRate = new RoutedUICommand("Select Rate", "SelectIRate", typeof(Commands));
         public static readonly RoutedUICommand AddHourlyRate = new RoutedUICommand("Add Hourly Rate", "AddHourlyRate", typeof(Commands));
+        public static readonly RoutedUICommand AddDailyRate = new RoutedUICommand("Add Daily Rate", "AddDailyRate", typeof(Commands));
         public static readonly RoutedUICommand SelectNone = Belvovan.Windows.Commands.SelectNone;
     }
 }

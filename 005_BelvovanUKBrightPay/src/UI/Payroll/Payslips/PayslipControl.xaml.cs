@@ -1,20 +1,31 @@
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
+using System.Windows.Data;
 using System.Windows.Input;
 using Belvovan.UK.BrightPay.Controls;
 using Belvovan.UK.BrightPay.Data;
+using Belvovan.UK.BrightPay.UI.Cis;
 using Belvovan.UK.BrightPay.UI.Payroll.Payslips.Settings;
 
 namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips
 {
     /// <summary>
-    /// The payslip in the DataContext: its notifications, its payments, additions and deductions
+    /// The payslip in the DataContext: its notifications, its period, hourly and daily payments
+    /// (added from the payments' context menu), additions and deductions
     /// (each with its settings popup and description on the payslip), its settings, payment, RTI,
     /// previous employment and department details, and the calendar days of its period that carry
     /// leave; saved or reverted as a whole.
     /// </summary>
-    public partial class PayslipControl : Belvovan.UK.BrightPay.Controls.StateTrackingUserControl, IPayslipItemSettingsPopupParent
+    public partial class PayslipControl : Belvovan.UK.BrightPay.Controls.StateTrackingUserControl, IPayslipItemSettingsPopupParent, IStatementControl
     {
+        // The rates the hourly and daily payments' rate popups list: the file's standard rates
+        // available to employees, then the employee's own rates.
+        public ObservableCollection<HourlyRate> StandardHourlyRates { get; } = new ObservableCollection<HourlyRate>();
+        public CollectionViewSource AdditionalHourlyRatesViewSource { get; } = new CollectionViewSource();
+        public ObservableCollection<DailyRate> StandardDailyRates { get; } = new ObservableCollection<DailyRate>();
+        public CollectionViewSource AdditionalDailyRatesViewSource { get; } = new CollectionViewSource();
+
         public PayslipControl()
         {
             InitializeComponent();
@@ -84,6 +95,79 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips
             Entities.DeductionTypes.AddObject(deductionType);
             new Deduction(Payslip, deductionType);
         }
+
+        private void AddPeriodPayment_Executed(object sender, ExecutedRoutedEventArgs args)
+        {
+            new PeriodPayment(Payslip);
+        }
+
+        /// <summary>
+        /// A daily payment at the payslip's standard daily rate, asked for first while it is nil.
+        /// </summary>
+        private void AddDailyPayment_Executed(object sender, ExecutedRoutedEventArgs args)
+        {
+            if (Payslip.DailyRate == 0m)
+            {
+                decimal? rate = PromptRate("Daily Rate", "daily", "per day");
+                if (rate == null)
+                    return;
+                Payslip.DailyRate = rate.Value;
+            }
+
+            new DailyPayment(Payslip);
+        }
+
+        private void AddHourlyPayment_Executed(object sender, ExecutedRoutedEventArgs args)
+        {
+            if (Payslip.HourlyRate == 0m)
+            {
+                decimal? rate = PromptRate("Hourly Rate", "hourly", "per hour");
+                if (rate == null)
+                    return;
+                Payslip.HourlyRate = rate.Value;
+            }
+
+            new HourlyPayment(Payslip);
+        }
+
+        private decimal? PromptRate(string title, string kind, string suffix)
+        {
+            var promptDialog = new Belvovan.Windows.TextPromptDialog { Title = title };
+            promptDialog.Message = string.Format("Enter {0}'s standard {1} rate.", Payslip.Employee.FullName, kind);
+            promptDialog.ValuePrefix = "£";
+            promptDialog.ValueSuffix = suffix;
+            promptDialog.ValidationPattern = "^[0-9]*(\\.[0-9]*)?$";
+            promptDialog.Owner = System.Windows.Window.GetWindow(this);
+
+            if (!promptDialog.ShowDialog().GetValueOrDefault())
+                return null;
+            return decimal.Parse(promptDialog.Value);
+        }
+
+        /// <summary>
+        /// An hourly payment's rate popup lists the rates as they are now.
+        /// </summary>
+        private void HourlyPaymentControl_PopupOpened(object sender, RoutedEventArgs args)
+        {
+            args.Handled = true;
+
+            StandardHourlyRates.Clear();
+            foreach (var rate in Entities.HourlyRates.Where(e => e.EmployeeId == null && e.SubcontractorId == null && e.IsAvailableToEmployees).OrderBy(e => e.Description))
+                StandardHourlyRates.Add(rate);
+            AdditionalHourlyRatesViewSource.Source = Payslip.Employee.HourlyRates.OrderBy(e => e.Description).ToList();
+        }
+
+        private void DailyPaymentControl_PopupOpened(object sender, RoutedEventArgs args)
+        {
+            args.Handled = true;
+
+            StandardDailyRates.Clear();
+            foreach (var rate in Entities.DailyRates.Where(e => e.EmployeeId == null && e.SubcontractorId == null && e.IsAvailableToEmployees).OrderBy(e => e.Description))
+                StandardDailyRates.Add(rate);
+            AdditionalDailyRatesViewSource.Source = Payslip.Employee.DailyRates.OrderBy(e => e.Description).ToList();
+        }
+
+        void IStatementControl.ShowItemPopup(UIElement placementTarget, IPayslipItem dataContext) => ((IPayslipItemSettingsPopupParent) this).ShowItemPopup(placementTarget, dataContext);
 
         void IPayslipItemSettingsPopupParent.ShowItemPopup(UIElement placementTarget, IPayslipItem dataContext)
         {
