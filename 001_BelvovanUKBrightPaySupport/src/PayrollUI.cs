@@ -68,32 +68,46 @@ namespace Belvovan.UK.BrightPay.Support
         }
 
         /// <summary>
-        /// The employer's hourly rates (those of no employee or subcontractor) a subcontractor's
-        /// payslip can use.
+        /// The standard rate and its usual multiples, in the order SubcontractorPayslipControl
+        /// updates them when the payslip's standard rate changes.
         /// </summary>
-        public static IEnumerable<HourlyRate> StandardHourlyRates(SubcontractorPayslip payslip)
+        private static readonly (string Description, decimal Multiplier)[] StandardRateMultiples =
         {
-            return payslip.Context.HourlyRates.Where(e => e.EmployeeId == null && e.SubcontractorId == null && e.IsAvailableToSubcontractors).OrderBy(e => e.Description).ToList();
+            ("Standard rate", 1M), ("Time and a half", 1.5M), ("Time and a third", 1.333333M), ("Time and a quarter", 1.25M),
+            ("Double time", 2M), ("Triple time", 3M), ("Quadruple time", 4M)
+        };
+
+        /// <summary>
+        /// The payslip's standard hourly rate and its multiples, made for the rate popup only (not
+        /// in the file): a payment at one of them takes it as its custom rate.
+        /// </summary>
+        public static IEnumerable<HourlyRate> StandardHourlyRates(decimal standardRate)
+        {
+            return StandardRateMultiples.Select(e => new HourlyRate { Description = e.Description, Rate = standardRate * e.Multiplier, IsOvertime = e.Multiplier > 1M }).ToList();
         }
 
         /// <summary>
-        /// The subcontractor's own hourly rates.
+        /// The subcontractor's own hourly rates, and the employer's (those of no employee or
+        /// subcontractor) available to subcontractors.
         /// </summary>
         public static IEnumerable<HourlyRate> AdditionalHourlyRates(Subcontractor subcontractor, Entities entities)
         {
             long id = subcontractor.Id;
-            return entities.HourlyRates.Where(e => e.SubcontractorId == id).OrderBy(e => e.Description).ToList();
+            return entities.HourlyRates.Where(e => e.SubcontractorId == id || (e.EmployeeId == null && e.SubcontractorId == null && e.IsAvailableToSubcontractors)).ToList();
         }
 
-        public static IEnumerable<DailyRate> StandardDailyRates(SubcontractorPayslip payslip)
+        /// <summary>
+        /// As StandardHourlyRates, for daily rates.
+        /// </summary>
+        public static IEnumerable<DailyRate> StandardDailyRates(decimal standardRate)
         {
-            return payslip.Context.DailyRates.Where(e => e.EmployeeId == null && e.SubcontractorId == null && e.IsAvailableToSubcontractors).OrderBy(e => e.Description).ToList();
+            return StandardRateMultiples.Select(e => new DailyRate { Description = e.Description, Rate = standardRate * e.Multiplier, IsOvertime = e.Multiplier > 1M }).ToList();
         }
 
         public static IEnumerable<DailyRate> AdditionalDailyRates(Subcontractor subcontractor, Entities entities)
         {
             long id = subcontractor.Id;
-            return entities.DailyRates.Where(e => e.SubcontractorId == id).OrderBy(e => e.Description).ToList();
+            return entities.DailyRates.Where(e => e.SubcontractorId == id || (e.EmployeeId == null && e.SubcontractorId == null && e.IsAvailableToSubcontractors)).ToList();
         }
 
         /// <summary>

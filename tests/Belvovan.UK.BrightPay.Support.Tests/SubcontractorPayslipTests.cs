@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 using Belvovan.UK.BrightPay.Data;
 using Belvovan.UK.BrightPay.Support;
@@ -37,6 +38,27 @@ namespace Belvovan.UK.BrightPay.Support.Tests
             Assert.Contains("CIS deduction: 100.00", totals);
             Assert.Contains("Gross pay: 1,500.00", cumulativeTotals);
             Assert.Contains("Net pay: 1,200.00", cumulativeTotals);
+        }
+
+        /// <summary>
+        /// The hourly rate popup's standard rates are the statement's rate and its multiples: one
+        /// chosen becomes the payment's custom rate, and the file's rates are not touched.
+        /// </summary>
+        [Fact]
+        public void AnHourlyPaymentAtAStandardMultipleTakesItAsItsCustomRate()
+        {
+            var payslip = new SubcontractorPayslip { HourlyRate = 12m };
+            var rates = PayrollUI.StandardHourlyRates(payslip.HourlyRate).ToList();
+            Assert.Equal(new[] { 12m, 18m, 15.999996m, 15m, 24m, 36m, 48m }, rates.Select(e => e.Rate));
+
+            var payment = new HourlyPayment(payslip) { Hours = 10m };
+            PayslipPaymentUI.UpdateHourlyPayment(payment, rates[1]);
+
+            Assert.Null(payment.HourlyRate);
+            Assert.Equal(18m, payment.CustomRate);
+            Assert.Equal("Time and a half", payment.CustomDescription);
+            Assert.True(payment.CustomIsOvertime);
+            Assert.Equal(180m, payment.Amount);
         }
 
         [Fact]

@@ -315,7 +315,7 @@ namespace  Belvovan.UK.BrightPay.UI.Cis
       AddPayslipItems(Payslip.ISubcontractorPayslipItems);
 
       StandardHourlyRates.Clear();
-      foreach (var rate in PayrollUI.StandardHourlyRates(Payslip))
+      foreach (var rate in PayrollUI.StandardHourlyRates(Payslip.HourlyRate))
         StandardHourlyRates.Add(rate);
 
       var additionalHourlyRates = (ObservableCollection<HourlyRate>)AdditionalHourlyRatesViewSource.Source;
@@ -324,7 +324,7 @@ namespace  Belvovan.UK.BrightPay.UI.Cis
         additionalHourlyRates.Add(rate);
 
       StandardDailyRates.Clear();
-      foreach (var rate in PayrollUI.StandardDailyRates(Payslip))
+      foreach (var rate in PayrollUI.StandardDailyRates(Payslip.DailyRate))
         StandardDailyRates.Add(rate);
 
       var additionalDailyRates = (ObservableCollection<DailyRate>)AdditionalDailyRatesViewSource.Source;

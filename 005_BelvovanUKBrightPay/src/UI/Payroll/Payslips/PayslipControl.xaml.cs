@@ -5,6 +5,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using Belvovan.UK.BrightPay.Controls;
 using Belvovan.UK.BrightPay.Data;
+using Belvovan.UK.BrightPay.Support;
 using Belvovan.UK.BrightPay.UI.Cis;
 using Belvovan.UK.BrightPay.UI.Payroll.Payslips.Settings;
 
@@ -152,9 +153,9 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips
             args.Handled = true;
 
             StandardHourlyRates.Clear();
-            foreach (var rate in Entities.HourlyRates.Where(e => e.EmployeeId == null && e.SubcontractorId == null && e.IsAvailableToEmployees).OrderBy(e => e.Description))
+            foreach (var rate in PayrollUI.StandardHourlyRates(Payslip.HourlyRate))
                 StandardHourlyRates.Add(rate);
-            AdditionalHourlyRatesViewSource.Source = Payslip.Employee.HourlyRates.OrderBy(e => e.Description).ToList();
+            AdditionalHourlyRatesViewSource.Source = Payslip.Employee.HourlyRates.Concat(Entities.HourlyRates.Where(e => e.EmployeeId == null && e.SubcontractorId == null && e.IsAvailableToEmployees)).OrderBy(e => e.Description).ToList();
         }
 
         private void DailyPaymentControl_PopupOpened(object sender, RoutedEventArgs args)
@@ -162,9 +163,9 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips
             args.Handled = true;
 
             StandardDailyRates.Clear();
-            foreach (var rate in Entities.DailyRates.Where(e => e.EmployeeId == null && e.SubcontractorId == null && e.IsAvailableToEmployees).OrderBy(e => e.Description))
+            foreach (var rate in PayrollUI.StandardDailyRates(Payslip.DailyRate))
                 StandardDailyRates.Add(rate);
-            AdditionalDailyRatesViewSource.Source = Payslip.Employee.DailyRates.OrderBy(e => e.Description).ToList();
+            AdditionalDailyRatesViewSource.Source = Payslip.Employee.DailyRates.Concat(Entities.DailyRates.Where(e => e.EmployeeId == null && e.SubcontractorId == null && e.IsAvailableToEmployees)).OrderBy(e => e.Description).ToList();
         }
 
         void IStatementControl.ShowItemPopup(UIElement placementTarget, IPayslipItem dataContext) => ((IPayslipItemSettingsPopupParent) this).ShowItemPopup(placementTarget, dataContext);
