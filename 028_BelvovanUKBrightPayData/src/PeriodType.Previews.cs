@@ -36,8 +36,7 @@ namespace Belvovan.UK.BrightPay.Data
         /// Sets the periods up by the schedule: each period with no finalised payslip ends where the
         /// schedule ends its number and starts the day after the period before it, and a pay
         /// frequency with no periods gets its first, with a payslip opened for each employee paid in
-        /// it who has none yet (as the employee's tax and insurance settings stand). Returns the first
-        /// period.
+        /// it who has none yet (OpenFirstPayslips). Returns the first period.
         /// </summary>
         public Period ApplySchedule()
         {
@@ -51,17 +50,33 @@ namespace Belvovan.UK.BrightPay.Data
             Period first = GetOrCreatePeriod(1);
             if (isNew && first != null)
             {
-                foreach (Employee employee in Employees.Where(e => !e.Payslips.Any() && first.IsRelevantToEmployee(e)).ToList())
-                {
-                    var payslip = new Payslip { Employee = employee, Period = first, IsOpen = true, TaxCode = employee.TaxCode, IsPeriodOneBasis = employee.IsPeriodOneBasis, HourlyRate = employee.HourlyRate, DailyRate = employee.DailyRate };
-                    foreach (var property in typeof(IPayslipOrEmployee).GetProperties().Where(e => e.CanWrite))
-                    {
-                        property.SetValue(payslip, property.GetValue(employee));
-                    }
-                }
+                first.OpenFirstPayslips();
             }
 
             return first;
+        }
+    }
+
+    public partial class Period
+    {
+        /// <summary>
+        /// Opens a payslip of this period for each employee of its pay frequency paid in it who has
+        /// none yet (a new starter), as the employee's tax and insurance settings stand. Returns
+        /// how many were opened.
+        /// </summary>
+        public int OpenFirstPayslips()
+        {
+            List<Employee> starters = Type.Employees.Where(e => !e.Payslips.Any() && IsRelevantToEmployee(e)).ToList();
+            foreach (Employee employee in starters)
+            {
+                var payslip = new Payslip { Employee = employee, Period = this, IsOpen = true, TaxCode = employee.TaxCode, IsPeriodOneBasis = employee.IsPeriodOneBasis, HourlyRate = employee.HourlyRate, DailyRate = employee.DailyRate };
+                foreach (var property in typeof(IPayslipOrEmployee).GetProperties().Where(e => e.CanWrite))
+                {
+                    property.SetValue(payslip, property.GetValue(employee));
+                }
+            }
+
+            return starters.Count;
         }
     }
 }

@@ -37,7 +37,8 @@ namespace Belvovan.UK.BrightPay.Data.Tests
 
         /// <summary>
         /// A new file's monthly pay frequency set up: its first month opens the payslip of the
-        /// employee paid monthly, with the employee's tax code and NI table.
+        /// employee paid monthly, with the employee's tax code and NI table; a starter added later
+        /// gets one in the open period.
         /// </summary>
         [Fact]
         public void SettingUpAPayFrequencyOpensItsFirstPeriodsPayslips()
@@ -68,6 +69,12 @@ namespace Belvovan.UK.BrightPay.Data.Tests
                 Assert.Equal(Utc(2025, 4, 30), payslip.Period.EndDate);
                 Assert.Equal("1257L", payslip.TaxCode);
                 Assert.Equal(NationalInsuranceTable.A, payslip.NationalInsuranceTable);
+
+                // A starter added later gets a payslip when the open period is shown, and only once.
+                Employee tom = new Employee(entities) { Name = "Tom", Surname = "Hayes", TaxCode = "BR", PeriodType = payslip.Period.Type };
+                Assert.Equal(1, payslip.Period.OpenFirstPayslips());
+                Assert.Equal(0, payslip.Period.OpenFirstPayslips());
+                Assert.Equal("BR", tom.Payslips.Single(e => e.IsOpen && e.Period == payslip.Period).TaxCode);
             }
         }
 

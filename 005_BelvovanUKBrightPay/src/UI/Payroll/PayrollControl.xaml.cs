@@ -66,6 +66,10 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
 
         private void ShowPeriod(Period period)
         {
+            // The period being worked on opens the payslips of starters added since it was opened.
+            if (period != null && period.Payslips.Any(e => e.IsOpen) && period.OpenFirstPayslips() > 0)
+                Entities.SaveChanges();
+
             Period = period;
             PeriodTypeComboBox.SelectionChanged -= PeriodTypeComboBox_SelectionChanged;
             PeriodTypeComboBox.SelectedItem = period?.Type;
