@@ -300,7 +300,7 @@ public partial class AecsResponseControl
         // Only item rows count; a collection holding headers alone is treated as empty.
         IEnumerable<AecsResponseItemData> target = ViewSource.View.OfType<AecsResponseItemData>();
 
-        if (!target.Any())
+        if (_summaryTabItem.IsSelected ? !target.Any() : _jsonDocumentControl?.DataContext is not JsonDocument)
         {
             new MessageDialog
             {
@@ -369,10 +369,8 @@ public partial class AecsResponseControl
     {
         args.Handled = true;
 
-        // The check uses the summary rows, but the file written is the raw reply JSON.
-        IEnumerable<AecsResponseItemData> target = ViewSource.View.OfType<AecsResponseItemData>();
-
-        if (!target.Any())
+        // The check uses the raw reply JSON, which is the file written.
+        if (Aecs?.ResponseJson == null)
         {
             new MessageDialog
             {
