@@ -30,7 +30,7 @@ namespace Belvovan.IE.BrightPay.UI.AutoEnrolment
 				{
 					// Only a rejection from the latest sent non-deletion schedule counts; with
 					// none, the general sent wording below is used.
-					DateTime? dateRejected = payslip.AecsAssociations.Where(e => e.DateSent != null && e.DateRejected != null && !e.Aecs.IsDeletion).OrderByDescending(e => e.DateSent)
+					DateTime? dateRejected = payslip.AecsAssociations.Where(e => e.DateSent != null && !e.Aecs.IsDeletion).OrderByDescending(e => e.DateSent)
 					                                .FirstOrDefault()?.DateRejected;
 					if (dateRejected != null)
 					{
