@@ -79,14 +79,16 @@ namespace Belvovan.IE.BrightPay.UI.AutoEnrolment {
         public UpdateFromAepnsDialog(Period period, string selectedTab = null) {
             _period = period;
 
-            Title = string.Format("Update From Auto Enrolment Payroll Notifications (AEPNs) - {0} {1} (Ending {2:d MMMM yyyy})",
-                _period.Type.Name,
-                _period.Number,
-                _period.EndDate);
+            if(_period != null) {
+                Title = string.Format("Update From Auto Enrolment Payroll Notifications (AEPNs) - {0} {1} (Ending {2:d MMMM yyyy})",
+                    _period.Type.Name,
+                    _period.Number,
+                    _period.EndDate);
 
-            // Apply Updates is enabled only while this is false, so once every payslip in the
-            // period is finalised no further updates can be applied here.
-            IsAllPayslipsFinalised = _period.NumberOfOpenPayslips == 0;
+                // Apply Updates is enabled only while this is false, so once every payslip in the
+                // period is finalised no further updates can be applied here.
+                IsAllPayslipsFinalised = _period.NumberOfOpenPayslips == 0;
+            }
             _initialSelectedTab = selectedTab;
 
             // Setup data bindings
