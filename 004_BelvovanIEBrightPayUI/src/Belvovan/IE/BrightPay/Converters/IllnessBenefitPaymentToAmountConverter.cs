@@ -7,9 +7,8 @@ namespace Belvovan.IE.BrightPay.Converters
     {
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // A wrong value count gives zero, but non-bool or non-decimal values make the casts
-            // throw.
-            if (values == null || values.Length != 2)
+            // A wrong value count, or non-bool or non-decimal values, give zero.
+            if (values == null || values.Length != 2 || !(values[0] is bool) || !(values[1] is decimal))
             {
                 return 0m;
             }
