@@ -323,10 +323,9 @@ namespace Belvovan.IE.BrightPay.UI.Employees
                 return false;
             }
 
-            // The start-date check reads LeaveDate.Value, so callers must pass a non-null leave
-            // date; a null leave date with a non-null start date throws here. Save_Executed only
-            // tests LeaveDate after IsValid returns.
-            if (Employee.StartDate != null)
+            // The start-date check reads LeaveDate.Value, so it is skipped when no leave date has
+            // been entered. Save_Executed only tests LeaveDate after IsValid returns.
+            if (Employee.StartDate != null && LeaveDate != null)
             {
                 if (LeaveDate.Value < Employee.StartDate.Value)
                 {
