@@ -69,9 +69,8 @@ namespace Belvovan.IE.BrightPay.UI.Employees
 
             // Previous employment
             AddField(PreviousEmploymentTableRowGroup, "Employer registration number", Employee.PreviousEmploymentEmployerRegistrationNumber, true);
-            // Value is read without a null check, so a missing leave date throws here and the
-            // remaining rows are never added.
-            AddField(PreviousEmploymentTableRowGroup, "Date of cessation", Employee.PreviousEmploymentLeaveDate.Value.ToString("d MMMM, yyyy"), true);
+            // A missing leave date prints as "-" instead of throwing on Value.
+            AddField(PreviousEmploymentTableRowGroup, "Date of cessation", Employee.PreviousEmploymentLeaveDate == null ? "-" : Employee.PreviousEmploymentLeaveDate.Value.ToString("d MMMM, yyyy"), true);
             // "N02" gives two decimals with group separators, e.g. 12345.6 becomes "12,345.60".
             AddField(PreviousEmploymentTableRowGroup, "Taxable pay", PayslipOrEmployee.PreviousEmploymentPayeablePay.ToString("N02"), true);
             AddField(PreviousEmploymentTableRowGroup, "Tax", PayslipOrEmployee.PreviousEmploymentPaye.ToString("N02"), true);
