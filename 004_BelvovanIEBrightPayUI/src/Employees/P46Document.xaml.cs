@@ -50,7 +50,7 @@ namespace Belvovan.IE.BrightPay.UI.Employees
             AddField(EmployerTableRowGroup, "Address", Employee.Context.Employer.FullAddress);
 
             // New employment
-            AddField(NewEmploymentTableRowGroup, "Date of commencement", Employee.StartDate.Value.ToString("d MMMM, yyyy"), true);
+            AddField(NewEmploymentTableRowGroup, "Date of commencement", Employee.StartDate == null ? "-" : Employee.StartDate.Value.ToString("d MMMM, yyyy"), true);
             // The works number row appears only when one is set.
             if (!string.IsNullOrEmpty(Employee.WorksNumber)) AddField(NewEmploymentTableRowGroup, "Works number", Employee.WorksNumber, true);
             // This form knows only id 5 as monthly; every other id, fortnightly and 4-weekly
