@@ -304,7 +304,7 @@ namespace Belvovan.IE.BrightPay.UI.Employers
                                 {
                                     // Dates must be exactly day/month/four-digit year. Any other
                                     // form throws, which aborts the import.
-                                    employee.DateOfBirth = DateTime.ParseExact(xmlElementChild.GetAttribute("dob"), "dd/MM/yyyy", System.Globalization.CultureInfo.CurrentCulture);
+                                    employee.DateOfBirth = DateTime.ParseExact(xmlElementChild.GetAttribute("dob"), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                                 }
 
                                 if (xmlElementChild.HasAttribute("ppsn"))
@@ -334,12 +334,12 @@ namespace Belvovan.IE.BrightPay.UI.Employers
                                 {
                                     if (xmlElementChild.HasAttribute("start"))
                                     {
-                                        employee.StartDate = DateTime.ParseExact(xmlElementChild.GetAttribute("start"), "dd/MM/yyyy", System.Globalization.CultureInfo.CurrentCulture);
+                                        employee.StartDate = DateTime.ParseExact(xmlElementChild.GetAttribute("start"), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                                     }
 
                                     if (xmlElementChild.HasAttribute("end"))
                                     {
-                                        employee.LeaveDate = DateTime.ParseExact(xmlElementChild.GetAttribute("end"), "dd/MM/yyyy", System.Globalization.CultureInfo.CurrentCulture);
+                                        employee.LeaveDate = DateTime.ParseExact(xmlElementChild.GetAttribute("end"), "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                                     }
                                 }
                                 else if (xmlElementChild.LocalName == "PRSI")
@@ -504,7 +504,7 @@ namespace Belvovan.IE.BrightPay.UI.Employers
                     // address line, then name plus surname plus date of birth, then a name plus
                     // surname match only when exactly one employee has it. The first rule that
                     // finds someone wins.
-                    employee = employees.FirstOrDefault(e => e.PpsNumber == ppsNumber);
+                    employee = ppsNumber is null ? null : employees.FirstOrDefault(e => e.PpsNumber == ppsNumber);
 
                     if (employee is null)
                     {
