@@ -244,7 +244,7 @@ namespace Belvovan.IE.BrightPay.UI.PayeMod
 
             Submission.CertificateSettings = certificateSettings;
 
-            IsOverlayVisible = false;
+            IsOverlayVisible = true;
 
             await Submission.SendAndReceive();
 
