@@ -209,7 +209,11 @@ namespace Belvovan.IE.BrightPay.UI.Payroll
 			ui.IsPeriodsRemaining = false;
 
 			DateTime startDate;
-			if((ui.NewPeriodType.PeriodTypeBasis == PeriodTypeBasis.Weekly && ui.StartingWeeklyPeriodEndDate != null))
+			if(ui.StartingPeriod != null)
+			{
+				startDate = ui.StartingPeriod.StartDate;
+			}
+			else if((ui.NewPeriodType.PeriodTypeBasis == PeriodTypeBasis.Weekly && ui.StartingWeeklyPeriodEndDate != null))
 			{
 				// Period start is the end minus length plus one day, e.g. a 7-day period ending on
 				// a Friday starts on the Saturday before.
