@@ -11,7 +11,7 @@ namespace Belvovan.IE.BrightPay.UI.Payroll
         {
             // Gives -1 for a recoup so a ScaleY transform flips the element; null and every other
             // value give 1.
-            return value != null && value is Movement && (Movement)value == Movement.Recoup ? -1 : 1;
+            return value != null && value is Movement && (Movement)value == Movement.Recoup ? -1.0 : 1.0;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
