@@ -924,7 +924,7 @@ namespace Belvovan.UK.BrightPay.Controls
 				// Stripping "Print ", "Email " or "Export " turns "Export Payslips" into
 				// "Payslips" for the viewer title. An override template from the preview link
 				// takes precedence over the stored print template.
-				this.FindWindow<MainWindow>().ShowPayslipsDocumentViewerWindow(Title.Replace(Mode + " ", ""), template ?? Entities.Employer.PayslipPrintTemplate, ((DesignTemplate)_templateComboBox.SelectedItem).IsPrintLandscape, DocumentViewerWindow_Printed, GetContextualEmployee(), GetSelectedPayslips().Select(e => (Dictionary<string, object>)e.GetPrintablePayslip()).ToArray());
+				this.FindWindow<MainWindow>().ShowPayslipsDocumentViewerWindow(Title.Replace(Mode + " ", ""), template ?? Entities.Employer.PayslipPrintTemplate, template != null ? (GetDesignTemplates(CreateDocumentsDialogMode.Print, Target, Document).FirstOrDefault(e => e.Identifier == template)?.IsPrintLandscape ?? false) : ((DesignTemplate)_templateComboBox.SelectedItem).IsPrintLandscape, DocumentViewerWindow_Printed, GetContextualEmployee(), GetSelectedPayslips().Select(e => (Dictionary<string, object>)e.GetPrintablePayslip()).ToArray());
 			}
 			else if (Target == CreateDocumentsDialogTarget.Employee && Document == CreateDocumentsDialogDocument.P45)
 			{
