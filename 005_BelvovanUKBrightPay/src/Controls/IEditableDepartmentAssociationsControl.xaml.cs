@@ -221,7 +221,7 @@ namespace Belvovan.UK.BrightPay.Controls
         {
             UpdateHeaderVisibility();
 
-            if (!GetWindow(this).IsActive)
+            if (GetWindow(this)?.IsActive != true)
                 return;
 
             var bindingStateTrackingUserControl = this.FindAncestor<BindingStateTrackingUserControl>();
