@@ -183,7 +183,7 @@ namespace Belvovan.UK.BrightPay.Controls
         /// dictionary order, and are not rebuilt when the menu opens. The "Custom" tag and the
         /// header are what RemoveCustomFilter matches on.
         /// </summary>
-        public void AddCustomFilter(string header, Dictionary<string, Func<Payslip, bool>> options)
+        public void AddCustomFilter(string header, Dictionary<string, Func<ISubcontractorPayslipDelegate, bool>> options)
         {
             var subMenuItem = new MenuItem
             {
