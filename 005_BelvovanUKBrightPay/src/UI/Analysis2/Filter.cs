@@ -145,6 +145,8 @@ namespace Belvovan.UK.BrightPay.UI.Analysis2
                     return this.DateTimeValue;
                 else if (this.Column.DataType == DataType.Decimal)
                     return this.DecimalValue;
+                else if (this.Column.DataType == DataType.IdReference)
+                    return this.Int32Value;
                 else if (this.Column.DataType == DataType.Int32)
                     return this.Int32Value;
                 else if (this.Column.DataType == DataType.String)
