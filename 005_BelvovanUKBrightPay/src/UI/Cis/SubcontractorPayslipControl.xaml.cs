@@ -425,7 +425,11 @@ namespace  Belvovan.UK.BrightPay.UI.Cis
         if (!promptDialog.ShowDialog().GetValueOrDefault())
           return;
 
-        Payslip.DailyRate = Decimal.Parse(promptDialog.Value);
+        decimal dailyRate;
+        if (!Decimal.TryParse(promptDialog.Value, out dailyRate))
+          return;
+
+        Payslip.DailyRate = dailyRate;
       }
 
       new DailyPayment(Payslip);
@@ -445,7 +449,11 @@ namespace  Belvovan.UK.BrightPay.UI.Cis
         if (!promptDialog.ShowDialog().GetValueOrDefault())
           return;
 
-        Payslip.HourlyRate = Decimal.Parse(promptDialog.Value);
+        decimal hourlyRate;
+        if (!Decimal.TryParse(promptDialog.Value, out hourlyRate))
+          return;
+
+        Payslip.HourlyRate = hourlyRate;
       }
 
       new HourlyPayment(Payslip);
