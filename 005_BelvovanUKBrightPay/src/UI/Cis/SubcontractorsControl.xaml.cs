@@ -205,6 +205,8 @@ namespace Belvovan.UK.BrightPay.UI.Cis
 				return;
 
 			Subcontractor subcontractor = (args.Parameter as Subcontractor) ?? (SubcontractorControl.DataContext as Subcontractor);
+			if (subcontractor == null)
+				return;
 
 			if (String.IsNullOrEmpty(subcontractor.PrimaryEmailAddressValue))
 				{
