@@ -222,9 +222,13 @@ namespace Belvovan.UK.BrightPay.UI.Employees
 				}
 			}
 
-			// Every change made through this window is discarded on close, whether or not the
-			// report was exported. That is why the close prompt tells the user to export first.
-			Entities.RevertAllChanges();
+			// When the shared context had no pending changes on opening, every change made through
+			// this window is discarded on close, whether or not the report was exported. That is
+			// why the close prompt tells the user to export first.
+			if (!_contextHasChanges)
+			{
+				Entities.RevertAllChanges();
+			}
 			_mainWindow = null;
 			_furloughedEmployees = null;
 			// Cleanup receives every listed employee, not only the selected ones, because
