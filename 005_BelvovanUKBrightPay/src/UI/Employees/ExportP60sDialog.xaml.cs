@@ -50,6 +50,8 @@ namespace Belvovan.UK.BrightPay.UI.Employees
 
         private bool _alreadyHasChanges;
         private volatile bool _isCancelled;
+        private volatile int _exportRun;
+        private Thread _exportThread;
 
         public ExportP60sDialog()
         {
@@ -157,10 +159,17 @@ namespace Belvovan.UK.BrightPay.UI.Employees
             xmlDataMap.Load(Application.GetResourceStream(new Uri(String.Format("pack://application:,,,/Belvovan.UK.BrightPay;component/Resources/Templates/P60/{0}.map.xml", Entities.Employer.P60ExportTemplate))).Stream);
             State = ExportDialogState.Exporting;
             _isCancelled = false;
+            int exportRun = ++_exportRun;
+            Thread previousThread = _exportThread;
             // Runs on its own STA thread because XPS writing and the fixed document builder need a
             // single-threaded apartment; the dialog's dispatcher is used only to publish State
             // changes back to the UI.
             var thread = new Thread(() => {
+                // Wait for an earlier export's worker to stop before writing any files.
+                if (previousThread != null)
+                {
+                    previousThread.Join();
+                }
                 // Pause before the first document, giving the Exporting state time to show.
                 Thread.Sleep(1000);
                 try
@@ -168,9 +177,9 @@ namespace Belvovan.UK.BrightPay.UI.Employees
                     foreach (var employee in employees)
                     {
                         // Check for cancellation
-                        if (_isCancelled)
+                        if (_isCancelled || exportRun != _exportRun)
                         {
-                            Dispatcher.Invoke(new Action(() => State = ExportDialogState.Idle));
+                            Dispatcher.Invoke(new Action(() => { if (exportRun == _exportRun) State = ExportDialogState.Idle; }));
                             return;
                         }
 
@@ -252,11 +261,11 @@ namespace Belvovan.UK.BrightPay.UI.Employees
                             }
                         }
                     }
-                    Dispatcher.Invoke(new Action(() => State = ExportDialogState.Exported));
+                    Dispatcher.Invoke(new Action(() => { if (exportRun == _exportRun) State = ExportDialogState.Exported; }));
                 }
                 catch (Exception)
                 {
-                    Dispatcher.Invoke(new Action(() => State = ExportDialogState.Error));
+                    Dispatcher.Invoke(new Action(() => { if (exportRun == _exportRun) State = ExportDialogState.Error; }));
                     if (Debugger.IsAttached)
                     {
                         throw;
@@ -265,6 +274,7 @@ namespace Belvovan.UK.BrightPay.UI.Employees
             }) { CurrentCulture = App.CultureInfo, CurrentUICulture = App.CultureInfo };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
+            _exportThread = thread;
         }
 
         private static string FillSmartText(string text, Employee employee)
