@@ -317,6 +317,8 @@ namespace Belvovan.UK.BrightPay.UI
       {
         while (!FileUtilities.Exists(this.Entities.FilePath, 250))
         {
+          if (!this.Entities.HasChanges(true))
+            return;
           if (this.Entities.HasChanges(true))
           {
             // When the persistent file connection is enabled, the close goes ahead without this
@@ -464,10 +466,14 @@ namespace Belvovan.UK.BrightPay.UI
       this._childWindows.Clear();
       // Unhooked before Shutdown so the context no longer calls back into this window. The lock
       // file is deleted last, after the entities are shut down.
-      this.Entities.Employer.PropertyChanged -= new PropertyChangedEventHandler(this.Employer_PropertyChanged);
-      this.Entities.GetAutoDetachConstraint = (Func<AutoDetachConstraint>) null;
-      this.Entities.Shutdown();
-      this.Entities = (Entities) null;
+      if (this.Entities?.Employer != null)
+        this.Entities.Employer.PropertyChanged -= new PropertyChangedEventHandler(this.Employer_PropertyChanged);
+      if (this.Entities != null)
+      {
+        this.Entities.GetAutoDetachConstraint = (Func<AutoDetachConstraint>) null;
+        this.Entities.Shutdown();
+        this.Entities = (Entities) null;
+      }
       LockFileUtilities.DeleteLockFile(this._entitiesFilePath);
     }
 
