@@ -34,6 +34,12 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
         /// volatile.
         /// </summary>
         private volatile bool _isCancelled;
+        /// <summary>
+        /// Incremented by the UI thread for each export run. A worker whose run is no longer the
+        /// latest stops and leaves the dialog state alone.
+        /// </summary>
+        private volatile int _exportRun;
+        private Thread _exportThread;
 
         public static readonly DependencyProperty StateProperty = DependencyProperty.Register("State", typeof(ExportDialogState), typeof(ExportPayslipsDialog));
         public static readonly DependencyProperty DirectoryPathProperty = DependencyProperty.Register("DirectoryPath", typeof(string), typeof(ExportPayslipsDialog));
@@ -221,9 +227,13 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
             State        = ExportDialogState.Exporting;
             // Reset so a cancel from an earlier run does not stop this one.
             _isCancelled = false;
+            var exportRun = ++_exportRun;
+            var previousThread = _exportThread;
 
             var thread = new Thread(() =>
             {
+                // Wait for an earlier run's worker to stop before writing any files.
+                previousThread?.Join();
                 Thread.Sleep(1000);
 
                 // One timestamp for the whole run, so every payslip exported together gets the
@@ -236,9 +246,9 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
                     {
                         // Checked only between payslips. Files already written stay, and so does
                         // their export date.
-                        if (_isCancelled)
+                        if (_isCancelled || exportRun != _exportRun)
                         {
-                            Dispatcher.Invoke(new Action(() => { State = ExportDialogState.Idle; }));
+                            Dispatcher.Invoke(new Action(() => { if (exportRun == _exportRun) State = ExportDialogState.Idle; }));
 
                             return;
                         }
@@ -328,19 +338,20 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
                         payslip.LastExportedDate = exportDate;
                     }
 
-                    Dispatcher.Invoke(new Action(() => { State = ExportDialogState.Exported; }));
+                    Dispatcher.Invoke(new Action(() => { if (exportRun == _exportRun) State = ExportDialogState.Exported; }));
                 }
                 catch
                 {
                     // Any failure stops the remaining payslips. Earlier files and their dates are
                     // kept.
-                    Dispatcher.Invoke(new Action(() => { State = ExportDialogState.Error; }));
+                    Dispatcher.Invoke(new Action(() => { if (exportRun == _exportRun) State = ExportDialogState.Error; }));
                 }
             }) { CurrentCulture = App.CultureInfo, CurrentUICulture = App.CultureInfo };
 
             // WPF documents and visuals are created on this thread, which requires STA.
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
+            _exportThread = thread;
         }
 
         /// <summary>
