@@ -30,6 +30,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Journals.AccountsIQ
             set
             {
                 _mapping = value;
+                _client = null;
                 if (_mapping != null)
                 {
                     AccountsIQTokenAuthClient client = _mapping.CreateTokenAuthClient() as AccountsIQTokenAuthClient;
@@ -46,8 +47,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Journals.AccountsIQ
         private AccountsIQTokenAuthClient _client;
         /// <summary>
         /// Requires the mapping's token client to be an AccountsIQTokenAuthClient, because the
-        /// direct cast throws otherwise. The client is cached from whichever mapping is current on
-        /// first use.
+        /// direct cast throws otherwise. The client is cached until the mapping is set again.
         /// </summary>
         private AccountsIQTokenAuthClient Client { get { return _client ?? (_client = (AccountsIQTokenAuthClient)Mapping.CreateTokenAuthClient()); } }
 
@@ -145,7 +145,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Journals.AccountsIQ
                 if (Mapping.Target == NominalLedgerMappingTarget.AccountsIQ && Client != null)
                 {
                     Client.TargetApiOption = value.RegionCode;
-                    PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("SelectedRegion"));
+                    PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs("SelectedRegion"));
                 }
             }
         }
