@@ -51,10 +51,10 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips.Settings
 		public PeriodPayment PeriodPayment => (PeriodPayment) DataContext;
 
         /// <summary>
-        /// Set only by the close command, so that Closing throws away every pending change; Save
-        /// leaves this false.
+        /// Cleared only by Save, so that Closing throws away every pending change on any other
+        /// way of closing.
         /// </summary>
-        private bool _isUndo;
+        private bool _isUndo = true;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="TargetNetPayDialog"/> class.
@@ -83,7 +83,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips.Settings
 
 		private void Window_Closing(object sender, CancelEventArgs args)
 		{
-            // Only the close command discards edits; Save closes with the reverse-calculated
+            // Every close except Save discards edits; Save closes with the reverse-calculated
             // values still applied.
             if (_isUndo)
             {
@@ -92,7 +92,10 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips.Settings
         }
 
 		private void Save_Executed(object sender, ExecutedRoutedEventArgs args)
-			=> Close();
+		{
+			_isUndo = false;
+			Close();
+		}
 
 		/// <summary>
 		/// Save is enabled only after a successful calculation, and any edit to the inputs clears
