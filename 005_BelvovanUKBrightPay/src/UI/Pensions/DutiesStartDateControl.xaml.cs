@@ -163,9 +163,10 @@ namespace Belvovan.UK.BrightPay.UI.Pensions
 
             if (State == DutiesStartDateControlState.NewEmployer)
             {
-                // New-employer and exempt choices keep any staging date already stored; only
-                // January and February 2018 overwrite it.
+                // The new-employer choice clears any staging date already stored, exempt keeps it;
+                // only January and February 2018 overwrite it.
                 Employer.AeDuty = AeDuty.AlreadySet;
+                Employer.AeStagingDate = null;
             }
             else if (State == DutiesStartDateControlState.Exempt)
             {
