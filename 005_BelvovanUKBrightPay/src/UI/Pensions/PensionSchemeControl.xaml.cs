@@ -59,7 +59,7 @@ namespace Belvovan.UK.BrightPay.UI.Pensions
 
 		private void UpdateIsLocked()
 		{
-			IsLocked = PensionScheme.IsReferencedInClosedPayslips();
+			IsLocked = PensionScheme != null && PensionScheme.IsReferencedInClosedPayslips();
 		}
 
 		private void StateTrackingUserControl_Saved(object sender, StateTrackingEventArgs args)
