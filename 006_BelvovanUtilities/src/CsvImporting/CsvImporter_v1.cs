@@ -23,6 +23,9 @@ namespace Belvovan.Utilities.CsvImporting {
                         };
                         if(coersionFunctions != null) {
                             foreach(KeyValuePair<int, Func<string, string>> coersionFunction in coersionFunctions) {
+                                while(newCsvRow.Values.Count <= coersionFunction.Key) {
+                                    newCsvRow.Values.Add(string.Empty);
+                                }
                                 newCsvRow.Values[coersionFunction.Key] = coersionFunction.Value(newCsvRow.Values[coersionFunction.Key]);
                             }
                         }
