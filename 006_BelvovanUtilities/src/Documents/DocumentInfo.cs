@@ -538,6 +538,7 @@ namespace Belvovan.Utilities.Documents
                 // general default. The comparison ignores case.
                 if (RecipientOptions == null || RecipientOptions.All(e => !string.Equals(e.Password, EmailAttachmentPassword, StringComparison.OrdinalIgnoreCase)))
                 {
+                    saveSettings |= _settings.IsPasswordRequired != EmailAttachmentIsPasswordProtected || (EmailAttachmentIsPasswordProtected && _settings.Password != EmailAttachmentPassword);
                     _settings.IsPasswordRequired = EmailAttachmentIsPasswordProtected;
 
                     if (EmailAttachmentIsPasswordProtected)
