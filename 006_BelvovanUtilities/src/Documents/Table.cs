@@ -169,11 +169,11 @@ namespace Belvovan.Utilities.Documents
             this.Columns.Clear();
             this.Columns.AddRange(columns);
             // Widths are rescaled only when their total is more than 0.001 away from one, so a
-            // total such as 0.9995 is kept as given. An empty list sums to zero and the loop below
-            // does nothing.
+            // total such as 0.9995 is kept as given. A total of zero, as for an empty list or
+            // all zero-width columns, is also kept as given.
             double sum = this.Columns.Sum(e => e.PercentageWidth);
             double distributed = 0.0;
-            if (Math.Abs(sum - 1) > 0.001)
+            if (sum != 0.0 && Math.Abs(sum - 1) > 0.001)
             {
                 // Every column but the last is scaled to its share of the total and rounded to
                 // thousandths. The last column takes whatever remains, so rounding error cannot
