@@ -58,7 +58,7 @@ namespace Belvovan.Utilities.Documents {
       sb.Append("<TableColumn", AppendAction.None);
       // XAML uses a star size, so the fractions act as relative weights. For example, 0.25 and
       // 0.75 give a 1:3 split.
-      if (PercentageWidth > 0) sb.Append($@" Width=""{PercentageWidth}*""", AppendAction.None);
+      if (PercentageWidth > 0) sb.Append(FormattableString.Invariant($@" Width=""{PercentageWidth}*"""), AppendAction.None);
       sb.Append(" />", AppendAction.LineBreak);
     }
 
