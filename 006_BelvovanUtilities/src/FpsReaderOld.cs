@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using System.Globalization;
 
 namespace Belvovan.Utilities
 {
@@ -31,8 +32,8 @@ namespace Belvovan.Utilities
 		public void ReadFps(string fileName)
 		{
 			List<IFpsXml> fpsList = new List<IFpsXml>();
-			// One FpsData instance is filled for every Employee in turn, so a field that is absent
-			// for one employee keeps whatever the previous employee set.
+			// A fresh FpsData instance is filled for every Employee in turn, so a field that is
+			// absent for one employee keeps its default value.
 			var xmldata = new FpsData(this);
 			XDocument xdoc = XDocument.Load(fileName);
 
@@ -40,6 +41,7 @@ namespace Belvovan.Utilities
 				select q;
 			
 			foreach (var j in items) {
+				xmldata = new FpsData(this);
                 var tt = j.Element ("EmployeeDetails");
 				
                 if (tt.Element ("NINO") != null)
@@ -102,13 +104,13 @@ namespace Belvovan.Utilities
 				
 				var figure = em.Element ("FiguresToDate");
 				if (figure.Element ("TaxablePay") != null)
-					xmldata.TaxablePay = decimal.Parse(figure.Element ("TaxablePay").Value);
+					xmldata.TaxablePay = decimal.Parse(figure.Element ("TaxablePay").Value, CultureInfo.InvariantCulture);
 				if (figure.Element ("TotalTax") != null)
-					xmldata.Tax = decimal.Parse(figure.Element ("TotalTax").Value);
+					xmldata.Tax = decimal.Parse(figure.Element ("TotalTax").Value, CultureInfo.InvariantCulture);
 				if (figure.Element ("StudentLoansTD") != null)
-					xmldata.SudentLoan = decimal.Parse(figure.Element ("StudentLoansTD").Value);
+					xmldata.SudentLoan = decimal.Parse(figure.Element ("StudentLoansTD").Value, CultureInfo.InvariantCulture);
 				if (figure.Element ("EmpeePenContribnsNotPaidYTD") != null)
-					xmldata.EePensionNotPaid = decimal.Parse(figure.Element ("EmpeePenContribnsNotPaidYTD").Value);
+					xmldata.EePensionNotPaid = decimal.Parse(figure.Element ("EmpeePenContribnsNotPaidYTD").Value, CultureInfo.InvariantCulture);
 				
 				var payment = em.Element ("Payment");
 				if (payment.Element ("PayFreq") != null)
@@ -122,19 +124,19 @@ namespace Belvovan.Utilities
 				if (niLetters.Element ("NIletter") != null)
 					xmldata.NiLetter = niLetters.Element ("NIletter").Value;
 				if (niLetters.Element ("GrossEarningsForNICsYTD") != null)
-					xmldata.GrossEarningsNIC = decimal.Parse(niLetters.Element ("GrossEarningsForNICsYTD").Value);
+					xmldata.GrossEarningsNIC = decimal.Parse(niLetters.Element ("GrossEarningsForNICsYTD").Value, CultureInfo.InvariantCulture);
 				if (niLetters.Element ("AtLELYTD") != null)
-					xmldata.AtLELYTD = decimal.Parse(niLetters.Element ("AtLELYTD").Value);
+					xmldata.AtLELYTD = decimal.Parse(niLetters.Element ("AtLELYTD").Value, CultureInfo.InvariantCulture);
 				if (niLetters.Element ("LELtoPTYTD") != null)
-					xmldata.LELtoPTYTD = decimal.Parse(niLetters.Element ("LELtoPTYTD").Value);
+					xmldata.LELtoPTYTD = decimal.Parse(niLetters.Element ("LELtoPTYTD").Value, CultureInfo.InvariantCulture);
 				if (niLetters.Element ("PTtoUAPYTD") != null)
-					xmldata.PTtoUAPYTD = decimal.Parse(niLetters.Element ("PTtoUAPYTD").Value);
+					xmldata.PTtoUAPYTD = decimal.Parse(niLetters.Element ("PTtoUAPYTD").Value, CultureInfo.InvariantCulture);
 				if (niLetters.Element ("UAPtoUELYTD") != null)
-					xmldata.UAPtoUELYTD = decimal.Parse(niLetters.Element ("UAPtoUELYTD").Value);
+					xmldata.UAPtoUELYTD = decimal.Parse(niLetters.Element ("UAPtoUELYTD").Value, CultureInfo.InvariantCulture);
 				if (niLetters.Element ("TotalEmpNICYTD") != null)
-					xmldata.TotalNicYtd = decimal.Parse(niLetters.Element ("TotalEmpNICYTD").Value);
+					xmldata.TotalNicYtd = decimal.Parse(niLetters.Element ("TotalEmpNICYTD").Value, CultureInfo.InvariantCulture);
 				if (niLetters.Element ("EmpeeContribnsYTD") != null)
-					xmldata.EeNicYtd = decimal.Parse(niLetters.Element ("EmpeeContribnsYTD").Value);
+					xmldata.EeNicYtd = decimal.Parse(niLetters.Element ("EmpeeContribnsYTD").Value, CultureInfo.InvariantCulture);
 				
 				fpsList.Add (xmldata);
             	
