@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -184,7 +185,7 @@ namespace Belvovan.Utilities
                 else
                 {
                     // JS does not accept 1E-05 as a float- we will just truncate it for now as this is probably only for UI visualisation
-                    sb.Append( Convert.ToDecimal(value).ToString("F01"));
+                    sb.Append( ((double)value).ToString("F01", CultureInfo.InvariantCulture));
                 }
             }
             else if (valueType == typeof(decimal))
