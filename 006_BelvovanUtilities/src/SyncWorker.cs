@@ -54,8 +54,7 @@ namespace Belvovan.Utilities
                 if (!WorkerSupportsCancellation) {
                     throw new InvalidOperationException();
                 }
-                // The flag is never reset here, so after one Cancel every later run reports
-                // Cancelled.
+                // The flag is cleared when the next run starts.
                 _CancellationPending = true;
             }
         }
@@ -86,6 +85,9 @@ namespace Belvovan.Utilities
                 return;
             }
             _IsBusy = true;
+            lock (CancellationLock) {
+                _CancellationPending = false;
+            }
 
             Exception error = null;
             try {
