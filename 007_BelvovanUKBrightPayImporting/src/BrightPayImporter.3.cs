@@ -29,9 +29,9 @@ namespace Belvovan.UK.BrightPay.Importing
 			var command = connection.CreateCommand();
 
 			// Employees who are deceased or left before the start of the payroll calendar are
-			// skipped. When HasClosedPayslips is set, only the unscheduled payslip with the latest
-			// period end date is joined. Otherwise every unscheduled payslip can be joined, so one
-			// employee may come back as several rows. When LeaveYearStartDay is above 1, the leave
+			// skipped. Only the unscheduled payslip with the latest period end date is joined.
+			// When HasClosedPayslips is not set, an employee with no unscheduled payslip is also
+			// kept. When LeaveYearStartDay is above 1, the leave
 			// settings come from the year 2 columns. The Import_ columns always keep the year 1
 			// values so carry-over can be worked out later.
 			command.CommandText = $@"
@@ -193,7 +193,7 @@ namespace Belvovan.UK.BrightPay.Importing
 				WHERE 
 					Employees.IsDeceased = 0
 					AND (Employees.LeaveDate IS NULL OR Employees.LeaveDate >= '{Constants.StartOfPayrollCalendar:yyyy-MM-dd}')
-					AND (Employees.HasClosedPayslips = 0 OR Payslips.Id IN (SELECT Payslips.Id FROM Payslips INNER JOIN Periods ON Payslips.PeriodId = Periods.Id WHERE Payslips.EmployeeId = Employees.Id AND IsScheduled = 0 ORDER BY Periods.EndDate DESC LIMIT 1))
+					AND ((Employees.HasClosedPayslips = 0 AND Payslips.Id IS NULL) OR Payslips.Id IN (SELECT Payslips.Id FROM Payslips INNER JOIN Periods ON Payslips.PeriodId = Periods.Id WHERE Payslips.EmployeeId = Employees.Id AND IsScheduled = 0 ORDER BY Periods.EndDate DESC LIMIT 1))
 				";
 
 			using (var dataReader = command.ExecuteReader())
@@ -202,10 +202,8 @@ namespace Belvovan.UK.BrightPay.Importing
 				{
 					var employeeId = (long)dataReader["Id"];
 
-					// The same employee can appear on several rows because of the payslip join,
-					// and only the first row read is used. The query has no ORDER BY, so which
-					// payslip that row carries is not fixed by the query when HasClosedPayslips is
-					// 0.
+					// Only the first row read for an employee is used, should the payslip join
+					// ever return more than one.
 					if (employeeIds.Contains(employeeId))
 					{
 						continue;
