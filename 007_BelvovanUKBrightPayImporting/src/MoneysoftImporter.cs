@@ -62,8 +62,8 @@ namespace Belvovan.UK.BrightPay.Importing
         List<Data.FpsReader.FpsEmployee> FpsMonthlyEmployee = null;
         private List<List<Data.FpsReader.FpsEmployee>> _fpsEmployeeList = new List<List<Data.FpsReader.FpsEmployee>>();
         /// <summary>
-        /// Never reset to false, so once one selected file matches, the employers from every later
-        /// file also get the upgraded tax code treatment.
+        /// Set again for each selected file, so only employers from a matching file get the
+        /// upgraded tax code treatment.
         /// </summary>
         bool _isPrevousYear = false;
 
@@ -150,6 +150,7 @@ namespace Belvovan.UK.BrightPay.Importing
                         });
 
                     //check if moneysoft file is for the previous year 
+                    _isPrevousYear = false;
                     if (filePaths[i].Contains(_nameOfPreviousYear))
                     {
                         _isPrevousYear = true;
