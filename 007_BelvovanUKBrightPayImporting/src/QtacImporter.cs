@@ -162,7 +162,10 @@ namespace Belvovan.UK.BrightPay.Importing
                     // during this pass is then neither reported through OnFileImported nor
                     // counted.
                     if (_worker.CancellationPending)
+                    {
+                        a.Cancel = true;
                         break;
+                    }
 
                     if (fileName != null)
                     {
@@ -437,9 +440,9 @@ namespace Belvovan.UK.BrightPay.Importing
                     GetDataReaderFieldValue(employeeReader, "strCurTaxCode", employee, nameof(Employee.TaxCode));
                     GetDataReaderFieldValue(employeeReader, "blnDirector", employee, nameof(Employee.IsDirectorDuringYear));
                     GetDataReaderFieldValue(employeeReader, "dtmDirectorDate", employee, nameof(Employee.DirectorStartDate));
-                    // A director start date after the start of the payroll calendar is cleared.
-                    // Only earlier or equal dates are kept.
-                    if (employee.DirectorStartDate > StartOfPayrollCalendar)
+                    // A director start date before the start of the payroll calendar is cleared.
+                    // Only later or equal dates are kept.
+                    if (employee.DirectorStartDate < StartOfPayrollCalendar)
                     {
                         employee.DirectorStartDate = null;
                     }
@@ -728,10 +731,9 @@ namespace Belvovan.UK.BrightPay.Importing
                     using (var niSummaryReader = niSummaryCommand.ExecuteReader())
                     {
 
-                        // Only the first grouped row is read. An employee whose pay history spans
-                        // several NI codes gets one summary, for whichever code the server returns
-                        // first.
-                        if (niSummaryReader.Read())
+                        // Every grouped row is read. An employee whose pay history spans several
+                        // NI codes gets one summary per code.
+                        while (niSummaryReader.Read())
                         {
                             var startingCumulativeNi = new StartingNationalInsuranceTableSummary
                             {
