@@ -299,8 +299,8 @@ namespace Belvovan.UK.BrightPay.Importing
             var departments = new List<Department>();
             var subcontractors = new List<Subcontractor>();
 
-            // The extension check is case-sensitive, so ".MDF" goes down the OLE DB route.
-            if (importFilePath.EndsWith(".mdf"))
+            // The extension check ignores case, so ".MDF" also goes down the SQL Server route.
+            if (importFilePath.EndsWith(".mdf", StringComparison.OrdinalIgnoreCase))
             {
                 _isMdfFormat = true;
 
@@ -385,9 +385,10 @@ namespace Belvovan.UK.BrightPay.Importing
                 }
                 catch (Exception)
                 {
-                    // This outer catch also receives the exception thrown above, and only closes
-                    // the connection. The import then continues into NextStep and the queries.
+                    // This outer catch also receives the exception thrown above. It closes the
+                    // connection and rethrows, so the open error reaches the user.
                     oleConnection.Close();
+                    throw;
                 }
 
                 if (!NextStep("Importing employer..."))
@@ -600,8 +601,8 @@ FROM EeDetails");
                         if (!string.IsNullOrEmpty(bankCode))
                         {
                             bankCode = bankCode.Insert(4, "-").Insert(2, "-");
+                            subcontractor.PaymentBankSortCode = bankCode;
                         }
-                        GetDataReaderFieldValue(subcontractorReader, bankCode, subcontractor, "PaymentBankSortCode");
                         GetDataReaderFieldValue(subcontractorReader, "SCUUniqueTaxRef", subcontractor, "Utr");
                         GetDataReaderFieldValue(subcontractorReader, "BankAcNo", subcontractor, "PaymentBankAccountNumber");
                         
@@ -869,7 +870,7 @@ FROM EeDetails");
                 {
                     var employeeDetailCommand2 = sqlConnection.CreateCommand();
                     // Takes the most recent FPS row for the employee. The date filter compares
-                    // Payment_Date with the calendar start year as a bare number, not as a date.
+                    // Payment_Date with the start of the payroll calendar as a date.
                     // All year-to-date starting figures come from this single row.
                     employeeDetailCommand2.CommandText = string.Format(string.Format(@"SELECT TOP 1 Payment_Date,
                                                                         EeID,
@@ -889,9 +890,9 @@ FROM EeDetails");
 																						Taxable_Pay_TP
 
                                                                         FROM IF_RTI_FPS 
-                                                                        WHERE EeID = {0} AND Payment_Date > {1}
+                                                                        WHERE EeID = {0} AND Payment_Date >= '{1:yyyyMMdd}'
                                                                         ORDER BY Payment_Date DESC",
-                                                        employee.Id, Constants.StartOfPayrollCalendar.Year));
+                                                        employee.Id, Constants.StartOfPayrollCalendar));
                     using (var employeeDetailReader2 = employeeDetailCommand2.ExecuteReader())
                     {
                         while (employeeDetailReader2 != null && employeeDetailReader2.Read())
@@ -958,7 +959,7 @@ FROM EeDetails");
                             }
                             else if (employee.PeriodTypeId == 1)
                             {
-                                employee.AnnualRate = employee.PeriodRate * numberOfWeeksPerMonth;
+                                employee.AnnualRate = employee.PeriodRate * 52;
                             }
                             else if (employee.PeriodTypeId == 2)
                             {
@@ -1044,9 +1045,9 @@ FROM EeDetails");
                     if (employeeDepartmentReader.Read())
                     {
                         string deptId = employeeDepartmentReader["DeptID"].ToString();
-                        // Convert.ToInt64 runs for every department compared, and an empty DeptID
-                        // throws FormatException.
-                        var foundDep = departments.FirstOrDefault(e => e.Id == System.Convert.ToInt64(deptId));
+                        // Convert.ToInt64 runs for every department compared; an empty DeptID
+                        // matches no department.
+                        var foundDep = departments.FirstOrDefault(e => !string.IsNullOrEmpty(deptId) && e.Id == System.Convert.ToInt64(deptId));
 
                         if (foundDep != null)
                         {
@@ -1432,7 +1433,7 @@ FROM EeDetails");
                             }
                             else if (employee.PeriodTypeId == 1)
                             {
-                                employee.AnnualRate = employee.PeriodRate * numberOfWeeksPerMonth;
+                                employee.AnnualRate = employee.PeriodRate * 52;
                             }
                             else if (employee.PeriodTypeId == 2)
                             {
