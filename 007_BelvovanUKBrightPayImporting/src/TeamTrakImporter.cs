@@ -398,11 +398,10 @@ namespace Belvovan.UK.BrightPay.Importing
                     // Associate with department
                     {
                         var deptId = reader["DepartmentName"].ToString();
-                        // Convert.ToInt64 throws on an empty or non-numeric DepartmentName, and
-                        // that exception ends the whole DoWork loop through RunWorkerCompleted
-                        // rather than only this file. Departments skipped on import ("Unknown" or
-                        // blank) simply leave the employee without an association.
-                        var department = departments.FirstOrDefault(e => e.Id == System.Convert.ToInt64(deptId));
+                        // An empty or non-numeric DepartmentName matches no department. Departments
+                        // skipped on import ("Unknown" or blank) simply leave the employee without
+                        // an association.
+                        var department = long.TryParse(deptId, out var deptIdValue) ? departments.FirstOrDefault(e => e.Id == deptIdValue) : null;
                         if (department != null)
                         {
                             employee.DepartmentAssociations.Add(new EmployeeDepartmentAssociation
