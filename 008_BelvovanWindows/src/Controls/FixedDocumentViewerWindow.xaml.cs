@@ -474,6 +474,11 @@ namespace Belvovan.Windows.Controls
     }
     private void PART_ContentHost_MouseMove(object sender, MouseEventArgs args)
     {
+      if (args.LeftButton == MouseButtonState.Released)
+      {
+        PART_ContentHost_MouseLeftButtonUp(sender, null);
+        return;
+      }
       ScrollViewer scrollViewer = (ScrollViewer)sender;
       Point currentMousePosition = args.GetPosition(Window.GetWindow(scrollViewer));
       // Dragging moves content with the mouse, so the offset changes opposite to the pointer
