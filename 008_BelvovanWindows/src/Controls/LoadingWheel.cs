@@ -9,8 +9,8 @@ using System.Windows.Shapes;
 namespace Belvovan.Windows.Controls
 {
     /// <summary>
-    /// A spinner drawn in a 1x1 canvas and scaled by the Viewbox. Its spokes are created only once
-    /// NumberOfSpokes is set.
+    /// A spinner drawn in a 1x1 canvas and scaled by the Viewbox. Its spokes are created on
+    /// construction and rebuilt whenever NumberOfSpokes is set.
     /// </summary>
     public sealed class LoadingWheel : Viewbox
     {
@@ -52,6 +52,7 @@ namespace Belvovan.Windows.Controls
                 CenterY = 0.5
             };
             _canvas.RenderTransform = _rotateTransform;
+            NumberOfSpokes = _numberOfSpokes;
         }
 
         private int _numberOfSpokes = 12;
