@@ -108,11 +108,12 @@ namespace Belvovan.Windows
 		private static object Parse(string s)
 		{
 			int firstMarkerIndex, nsAttributeIndex;
-			// The WPF presentation namespace is inserted just before the first '>' if it is not
+			// The WPF presentation namespace is inserted just before the first '>' (or before its
+			// '/' in a self-closing tag) if it is not
 			// already in the first tag, so bare markup like "<TextBlock>" can parse. It requires
 			// '>' at index 2 or later.
 			if ((firstMarkerIndex = s.IndexOf('>')) > 1 && ((nsAttributeIndex = s.IndexOf(NsAttributeString, StringComparison.Ordinal)) == -1 || nsAttributeIndex > firstMarkerIndex))
-				s = s.Substring(0, firstMarkerIndex) + NsAttributeString + s.Substring(firstMarkerIndex);
+				s = s.Insert(s[firstMarkerIndex - 1] == '/' ? firstMarkerIndex - 1 : firstMarkerIndex, NsAttributeString);
 			return XamlReader.Parse(s);
 		}
 
