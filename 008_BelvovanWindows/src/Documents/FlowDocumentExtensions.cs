@@ -52,7 +52,7 @@ namespace Belvovan.Windows.Documents
                 Title = title,
                 IsIndeterminateLoading = true,
                 ExportPath = exportPath,
-                IsPrintLandscape = overridingOrientation != null && overridingOrientation.Value == PageOrientation.Landscape || settings != null && (bool) settings[(string.IsNullOrWhiteSpace(settingsPrefix) ? null : settingsPrefix + "_") + "PrintIsLandscape"]
+                IsPrintLandscape = overridingOrientation != null ? overridingOrientation.Value == PageOrientation.Landscape : settings != null && (bool) settings[(string.IsNullOrWhiteSpace(settingsPrefix) ? null : settingsPrefix + "_") + "PrintIsLandscape"]
             };
             fixedDocumentViewerWindow.Show();
 
