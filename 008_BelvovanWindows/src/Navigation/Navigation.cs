@@ -86,10 +86,10 @@ namespace Belvovan.Windows.Navigation
             // kept.
             path = path.Substring(pathPos).Trim('[', ']');
 
-            foreach (string[] parameter in path.Split('&').Select(e => e.Split('=')).Where(e => e.Length > 0))
+            foreach (string[] parameter in path.Split('&').Select(e => e.Split('=')).Where(e => e.Length > 1))
             {
-                // A parameter with no '=' has only one part, so parameter[1] throws
-                // IndexOutOfRangeException. A leading '?' is dropped from the key.
+                // A parameter with no '=' has only one part and is skipped. A leading '?' is
+                // dropped from the key.
                 _parameters.Add(parameter[0].Trim('?', ' '), parameter[1].Trim());
             }
         }
