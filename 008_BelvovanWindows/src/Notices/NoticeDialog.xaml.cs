@@ -69,6 +69,13 @@ namespace Belvovan.Windows.Notices
             // creating the browser control.
             _webView2.CreationProperties = Utilities.GetDefaultWebView2CreationProperties();
 
+            // Without a URL there is nothing to show, so the dialog closes.
+            if (_notice.Url == null)
+            {
+                Close();
+                return;
+            }
+
             // this will start loading the UI and raise the NavigationStarting event...
             _webView2.Source = new Uri(_notice.Url);
         }
