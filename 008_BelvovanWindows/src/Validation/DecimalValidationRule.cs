@@ -61,7 +61,7 @@ namespace Belvovan.Windows.Validation
         public override Boolean Process(Object value, CultureInfo cultureInfo)
         {
             // check whether the number is valid and within the specified range...
-            if (!Decimal.TryParse(value.ToString(), System.Globalization.NumberStyles.Any, cultureInfo, out decimal decimalValue))
+            if (!Decimal.TryParse(Convert.ToString(value, cultureInfo), System.Globalization.NumberStyles.Any, cultureInfo, out decimal decimalValue))
             {
                 // Text that does not parse under the supplied culture fails. NumberStyles.Any
                 // accepts currency symbols, thousands separators and exponents, so "£1,250.00"
