@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -162,8 +163,15 @@ namespace Belvovan.Windows.Validation
                     return null;
                 }
                 
+                // A nested or indexed path names no single property, so no value is produced...
+                PropertyInfo property = model.GetType().GetProperty(nameOfProperty);
+                if (property == null)
+                {
+                    return DependencyProperty.UnsetValue;
+                }
+
                 // return a reflection that contains the value of the Model and Property...
-                return model.GetType().GetProperty(nameOfProperty).GetValue(model, null);
+                return property.GetValue(model, null);
             }
 
             return value;
