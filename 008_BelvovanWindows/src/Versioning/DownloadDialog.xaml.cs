@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Runtime.InteropServices;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows;
 using System.Windows.Threading;
@@ -119,9 +120,8 @@ namespace Belvovan.Windows.Versioning
 
 			try
 			{
-				var certificates = new X509Certificate2Collection();
-				certificates.Import(_tempPath);
-				if (!certificates.Cast<X509Certificate2>().Any(cert => cert.Subject.Contains("Example Publisher") || cert.Subject.Contains("Belvovan Software")))
+				var certificates = new X509Certificate2Collection(new X509Certificate2(X509Certificate.CreateFromSignedFile(_tempPath)));
+				if (!IsTrusted(_tempPath) || !certificates.Cast<X509Certificate2>().Any(cert => cert.Subject.Contains("Example Publisher") || cert.Subject.Contains("Belvovan Software")))
 				{
 					this.Error();
 					return;
@@ -192,6 +192,53 @@ namespace Belvovan.Windows.Versioning
 
 			this.DialogResult = null;
 			this.Close();
+		}
+
+		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+		private struct WinTrustFileInfo
+		{
+			public int cbStruct;
+			public string pcwszFilePath;
+			public IntPtr hFile;
+			public IntPtr pgKnownSubject;
+		}
+
+		[StructLayout(LayoutKind.Sequential)]
+		private struct WinTrustData
+		{
+			public int cbStruct;
+			public IntPtr pPolicyCallbackData;
+			public IntPtr pSIPClientData;
+			public int dwUIChoice;
+			public int fdwRevocationChecks;
+			public int dwUnionChoice;
+			public IntPtr pFile;
+			public int dwStateAction;
+			public IntPtr hWVTStateData;
+			public IntPtr pwszURLReference;
+			public int dwProvFlags;
+			public int dwUIContext;
+		}
+
+		[DllImport("wintrust.dll", CharSet = CharSet.Unicode)]
+		private static extern int WinVerifyTrust(IntPtr hwnd, ref Guid pgActionID, ref WinTrustData pWVTData);
+
+		private static bool IsTrusted(string path)
+		{
+			var file = new WinTrustFileInfo { cbStruct = Marshal.SizeOf(typeof(WinTrustFileInfo)), pcwszFilePath = path };
+			var filePtr = Marshal.AllocHGlobal(file.cbStruct);
+			Marshal.StructureToPtr(file, filePtr, false);
+			try
+			{
+				var data = new WinTrustData { cbStruct = Marshal.SizeOf(typeof(WinTrustData)), dwUIChoice = 2, dwUnionChoice = 1, pFile = filePtr };
+				var action = new Guid("00AAC56B-CD44-11d0-8CC2-00C04FC295EE");
+				return WinVerifyTrust(IntPtr.Zero, ref action, ref data) == 0;
+			}
+			finally
+			{
+				Marshal.DestroyStructure(filePtr, typeof(WinTrustFileInfo));
+				Marshal.FreeHGlobal(filePtr);
+			}
 		}
 	}
 }
