@@ -200,6 +200,9 @@ namespace Belvovan.Windows.Versioning
 			if (!ignoreRemindAndSkip && this.SkipVersionString == version)
 				return false;
 
+			if (!ignoreRemindAndSkip && DateTime.UtcNow < this.RemindDateTime)
+				return false;
+
 			var versionCurrent = Assembly.GetEntryAssembly().GetName().Version;
 
 			if (this.VersioningType == VersioningType.MajorMinorBuild)
