@@ -208,9 +208,9 @@ namespace Belvovan.IE.BrightPay.Data
                             writer.WriteElementString("MsgId", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", Guid.NewGuid().ToString("N").ToUpper().UpToLength(format == SepaFormat.Ub ? 18 : int.MaxValue));
                             writer.WriteElementString("CreDtTm", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", DateTime.Now.ToString("s"));
                             writer.WriteElementString("NbOfTxs", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", ps.Count.ToString());
-                            // The control sum uses "F02" under the current culture, so a culture
-                            // with a decimal comma would write "1234,50".
-                            writer.WriteElementString("CtrlSum", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", ps.Sum(e => e.OverridingPayIncludingPrePay).ToString("F02"));
+                            // The control sum uses "F02" under the invariant culture, so it is
+                            // always written with a decimal point, such as "1234.50".
+                            writer.WriteElementString("CtrlSum", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", ps.Sum(e => e.OverridingPayIncludingPrePay).ToString("F02", CultureInfo.InvariantCulture));
                             writer.WriteStartElement("InitgPty", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03");
                             {
                                 writer.WriteStartElement("Id", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03");
@@ -254,7 +254,7 @@ namespace Belvovan.IE.BrightPay.Data
                             writer.WriteElementString("PmtInfId", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", Guid.NewGuid().ToString("N").ToUpper().UpToLength(format == SepaFormat.Ub ? 18 : int.MaxValue));
                             writer.WriteElementString("PmtMtd", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", "TRF");
                             writer.WriteElementString("NbOfTxs", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", ps.Count.ToString());
-                            writer.WriteElementString("CtrlSum", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", ps.Sum(e => e.OverridingPayIncludingPrePay).ToString("F02"));
+                            writer.WriteElementString("CtrlSum", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", ps.Sum(e => e.OverridingPayIncludingPrePay).ToString("F02", CultureInfo.InvariantCulture));
                             writer.WriteStartElement("PmtTpInf", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03");
                             {
                                 writer.WriteStartElement("SvcLvl", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03");
@@ -336,7 +336,7 @@ namespace Belvovan.IE.BrightPay.Data
                                     {
                                         writer.WriteStartElement("InstdAmt", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03");
                                         writer.WriteAttributeString("Ccy", "EUR");
-                                        writer.WriteValue(e.OverridingPayIncludingPrePay.ToString("F02"));
+                                        writer.WriteValue(e.OverridingPayIncludingPrePay.ToString("F02", CultureInfo.InvariantCulture));
                                         writer.WriteEndElement();
                                     }
                                     writer.WriteEndElement();
@@ -362,9 +362,9 @@ namespace Belvovan.IE.BrightPay.Data
                                     writer.WriteStartElement("Cdtr", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03");
                                     {
                                         // The creditor name is capped at 35 characters.
-                                        // PaymentBankName is preferred over the employee's full
-                                        // name.
-                                        writer.WriteElementString("Nm", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", (!String.IsNullOrEmpty(e.Employee.PaymentBankName) ? e.Employee.PaymentBankName : e.Employee.FullName).UpToLength(35));
+                                        // PaymentBankAccountName is preferred over the employee's
+                                        // full name.
+                                        writer.WriteElementString("Nm", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", (!String.IsNullOrEmpty(e.Employee.PaymentBankAccountName) ? e.Employee.PaymentBankAccountName : e.Employee.FullName).UpToLength(35));
                                     }
                                     writer.WriteEndElement();
                                     writer.WriteStartElement("CdtrAcct", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03");
