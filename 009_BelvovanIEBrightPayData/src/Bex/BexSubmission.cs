@@ -231,10 +231,19 @@ namespace Belvovan.IE.BrightPay.Data.Bex
             {
                 responseMessage = await sendRequestTask;
             }
-            catch (TaskCanceledException)
+            catch (TaskCanceledException e)
             {
-                // Status is still Sending here, so the cleanup at Exit turns a cancelled send into
-                // Idle.
+                // After a user cancel Status is still Sending here, so the cleanup at Exit turns a
+                // cancelled send into Idle.
+                if (!_cancellationTokenSource.IsCancellationRequested)
+                {
+                    if (log.IsEnabled)
+                    {
+                        log.WriteException(e);
+                    }
+                    Status = BexSubmissionStatus.CommunicationError;
+                    CommunicationErrorDescription = "The request timed out before a response was received.";
+                }
                 goto Exit;
             }
             catch (HttpRequestException e)
