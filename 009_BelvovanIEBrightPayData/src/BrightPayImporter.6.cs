@@ -84,8 +84,8 @@ namespace Belvovan.IE.BrightPay.Data
 		}
 
 		/// <summary>
-		/// Unlike the email and phone imports, there is no DBNull check here. A null EmployeeId
-		/// makes the cast to long throw and aborts the import.
+		/// Like the email and phone imports, a null EmployeeId is checked before the cast, so such
+		/// rows are skipped.
 		/// </summary>
 		private static void ImportEmergencyContacts(SQLiteConnection connection, List<Employee> employees)
 		{
@@ -100,8 +100,8 @@ namespace Belvovan.IE.BrightPay.Data
 				while (dr.Read())
 				{
 					// The unboxing cast requires EmployeeId to be stored as an integer. A null
-					// value throws instead of skipping the row.
-					var employee = employees.FirstOrDefault(e => e.Id == (long)dr["EmployeeId"]);
+					// value skips the row.
+					var employee = dr["EmployeeId"] is DBNull ? null : employees.FirstOrDefault(e => e.Id == (long)dr["EmployeeId"]);
 
 					if (employee != null)
 					{
