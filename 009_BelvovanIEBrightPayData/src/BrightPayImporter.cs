@@ -348,6 +348,8 @@ namespace Belvovan.IE.BrightPay.Data
             //        Header
             // ----------------------
 
+            try
+            {
             if (!NextStep("Importing schedule settings...")) return null;
             ImportPeriodTypes(connection, importPeriodTypes);
 
@@ -544,7 +546,11 @@ namespace Belvovan.IE.BrightPay.Data
             // The source connection, or the temp copy's connection, is released before the new
             // file is written.
             connection.Close();
-            connection.Dispose();
+            }
+            finally
+            {
+                connection.Dispose();
+            }
 
             // ----------------------
             //     Save New File
