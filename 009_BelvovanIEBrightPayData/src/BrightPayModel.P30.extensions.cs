@@ -75,8 +75,8 @@ namespace Belvovan.IE.BrightPay.Data
 
         /// <summary>
         /// Refreshes the weeks, sums them into this period, then updates Balance. With the flag
-        /// set, the whole chain of later months is recalculated; without it, only the next month's
-        /// Balance is refreshed. That is enough when just this month's totals moved, because a
+        /// set, the whole chain of later months is recalculated; without it, only the later months'
+        /// Balances are refreshed. That is enough when just this month's totals moved, because a
         /// later balance depends only on the one before it.
         /// </summary>
         public void Calculate(bool calculateNextP30 = false)
@@ -103,7 +103,7 @@ namespace Belvovan.IE.BrightPay.Data
                     nextP30.Calculate(true);
 
                 else
-                    nextP30.CalculateBalance();
+                    nextP30.CalculateBalance(true);
             }                
         }
 
