@@ -263,6 +263,7 @@ namespace Belvovan.IE.BrightPay.Data
                 return false;
             }
 
+            IsValid = true;
             return true;
         }
 
