@@ -147,8 +147,7 @@ namespace Belvovan.IE.BrightPay.Data
 				periodPayment.IsAscDeducted = false;
 				periodPayment.Amount = this.TopUpAmount;
 			}
-			if(this.Employee == null)
-				this.Payslip.Covid19WssSetSubsidyAmount(this.SubsidyAmount);
+			this.Payslip.Covid19WssSetSubsidyAmount(this.SubsidyAmount);
 
 			this.Payslip.IsCalculationDisabled = false;
 
