@@ -585,7 +585,7 @@ namespace Belvovan.IE.BrightPay.Data
             DeleteDepartmentAssociations(context);
             
             // detach all adjustments
-            foreach (var a in Adjustments)
+            foreach (var a in Adjustments.ToList())
             {
                 a.WasBenefitKeptByEmployer = IsBenefitKeptByEmployer;
                 a.Payment = null;
