@@ -532,6 +532,11 @@ namespace Belvovan.IE.BrightPay.Data
                 context.DeleteObject(assoc);
             }
 
+            foreach (var assoc in ParentsLeavePaymentDepartmentAssociations.ToList())
+            {
+                context.DeleteObject(assoc);
+            }
+
             context.DeleteObject(this);
 
             foreach (var payslip in payslipList)
