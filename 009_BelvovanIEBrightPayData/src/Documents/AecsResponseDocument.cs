@@ -44,7 +44,7 @@ namespace Belvovan.IE.BrightPay.Data.Documents
                 {
                     // Counts the run of equal results from this position. This enumerates data
                     // again, so the sequence has to be re-enumerable and stable.
-                    var count = data.Skip(index).TakeWhile(e => string.Equals(e.Result, item.Result, StringComparison.Ordinal)).Count();
+                    var count = data.Skip(index).TakeWhile(e => string.Equals(e.Result, item.Result, StringComparison.Ordinal)).Select(e => e.Employee.Id).Distinct().Count();
                     if (string.Equals(item.Result, "Accepted", StringComparison.Ordinal))
                     {
                         table.Add(
