@@ -91,7 +91,7 @@ namespace Belvovan.IE.BrightPay.Data.Documents
                 {
                     yield return new TableRow(new string[] {
                         action.Date.ToString("dd/MM/yyyy HH:mm"),
-                        action.UnmatchedEmployeeName,
+                        action.Employee.Name + " " + action.Employee.Surname,
                         action.PeriodName,
                         f.Name,
                         f.OldValue,
