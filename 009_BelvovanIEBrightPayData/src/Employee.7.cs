@@ -507,7 +507,7 @@ namespace Belvovan.IE.BrightPay.Data
                 Import_EmploymentId = null;
             }
 
-            if (!string.IsNullOrEmpty(Import_Department))
+            if (!string.IsNullOrEmpty(Import_Department) && Context != null)
             {
                 var departments = Context.Departments.AsEnumerable().Union(Context.ObjectStateManager.GetObjectStateEntries(EntityState.Added).Select(e => e.Entity).OfType<Department>()).ToList();
                 var departmentName = Import_Department.Trim();
