@@ -469,7 +469,7 @@ namespace Belvovan.IE.BrightPay.Data
                 // If Calculate has not yet run on this object, such as one just loaded from the
                 // store, no fundable pay is known. EmployeeContribution then keeps its old number
                 // and is read under the new type.
-                if (_lastUsedFundablePay.HasValue)
+                if (_lastUsedFundablePay.HasValue && _lastUsedFundablePay.Value != 0)
                 {
                     // Converts the last computed money amount back into a percentage of the
                     // fundable pay, so switching to a percentage keeps the same contribution in
@@ -551,7 +551,7 @@ namespace Belvovan.IE.BrightPay.Data
             }
             else
             {   // flip EmployerContribution from EmployerContributionAmount and EmployerContributionType
-                if (_lastUsedFundablePay.HasValue)
+                if (_lastUsedFundablePay.HasValue && _lastUsedFundablePay.Value != 0)
                 {
                     // For example, an employer amount of 40.00 on fundable pay of 800.00 gives 40
                     // / 8 = 5 (%).
