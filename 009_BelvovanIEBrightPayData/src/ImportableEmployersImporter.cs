@@ -185,7 +185,7 @@ namespace Belvovan.IE.BrightPay.Data
             var employer = importableEmployer.GetEmployer();
             // GetSequentialPath is started at 1 so an existing file of the same name gets a
             // numbered alternative instead of being overwritten.
-            var filePath = FileUtilities.GetSequentialPath(Path.Combine(_importToPath, importableEmployer.Name + "." + "bpie26"), 1);
+            var filePath = FileUtilities.GetSequentialPath(Path.Combine(_importToPath, FileUtilities.RemoveInvalidFilenameCharacters(importableEmployer.Name, "") + "." + "bpie26"), 1);
             Entities.CreateDataFile(filePath, employer);
 
             return new Tuple<string, string, string>(filePath, employer.Name, employer.EmployerRegistrationNumber);
