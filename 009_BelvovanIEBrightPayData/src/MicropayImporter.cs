@@ -207,6 +207,12 @@ namespace Belvovan.IE.BrightPay.Data
               EmployerImported(this, new ItemEventArgs<ImportedEmployer>(importedEmployer));
             _numberOfSuccessfulImports++;
           }
+
+          if (IsCancelled())
+          {
+            a.Cancel = true;
+            return;
+          }
         }
 
         // Reported at 100% after the loop, even when nothing was imported. The "they have" text
@@ -295,6 +301,8 @@ namespace Belvovan.IE.BrightPay.Data
       // This call must run before ImportEmployees, because it sets _Frequency from
       // PAYCOMP.FREQUENCY, which fixes every employee's period type.
       ImportEmployer(connection, employer);
+
+      ImportDepartments(connection, departments);
 
       ImportEmployees(connection, employees,_Frequency,departments);
    
@@ -437,7 +445,7 @@ namespace Belvovan.IE.BrightPay.Data
             string finDate = dr["FIN_DATE"].ToString();
             // A finish date before the payroll calendar start drops the employee through continue.
             // A later finish date becomes the leave date.
-            if (!string.IsNullOrEmpty(finDate) && finDate != _date)
+            if (!string.IsNullOrEmpty(finDate) && finDate != _date && System.Convert.ToDateTime(finDate) != _defaultDate)
             {
               if (System.Convert.ToDateTime(finDate) < Constants.StartOfPayrollCalendar)
                 continue; // ignore ex-employees
@@ -783,8 +791,8 @@ LPT_TP
       employer.Name = dr["NAME"].ToString().Trim();
       employer.AddressLine1 = dr["ADDRESS1"].ToString().Trim();
       employer.AddressLine2 = dr["ADDRESS2"].ToString().Trim();
-      employer.AddressLine2 = dr["ADDRESS3"].ToString().Trim();
-      employer.AddressLine3 = dr["ADDRESS4"].ToString().Trim();
+      employer.AddressLine3 = dr["ADDRESS3"].ToString().Trim();
+      employer.AddressLine4 = dr["ADDRESS4"].ToString().Trim();
       employer.EmployerRegistrationNumber = dr["REGD_NO"].ToString().Trim();
       employer.Eircode = dr["EIRCODE"].ToString().Trim();
       // This value is kept on the instance for the following ImportEmployees call, so it must be
