@@ -614,6 +614,7 @@ namespace Belvovan.IE.BrightPay.Data {
         {
             var addition = new Addition
             {
+                SpecialType = SpecialType,
                 Description = Description,
                 Amount = IsZeroisedWhenRepeated ? 0 : Amount,
                 IsPayeDeducted = IsPayeDeducted,
