@@ -192,6 +192,7 @@ namespace Belvovan.IE.BrightPay.Data {
 
             if (periods == null || periods.Count == 0 || payslips.Count == 0)
             {
+                this.Records = new List<ReportRecord>();
                 return;
             }
 
@@ -384,7 +385,7 @@ namespace Belvovan.IE.BrightPay.Data {
 
                 if (includeGrandTotalSection && this.ShowAggregateResults)
                 {
-                    if (this.ShowSumResultsForEachPeriod)
+                    if (this.ShowSumResultsForAllPeriods)
                     {
                         cumulative.Add(new ReportDataRecord(ReportDataRecordType.Aggregate)
                         {
@@ -393,7 +394,7 @@ namespace Belvovan.IE.BrightPay.Data {
                         });
                     }
 
-                    if (this.ShowAverageResultsForEachPeriod)
+                    if (this.ShowAverageResultsForAllPeriods)
                     {
                         cumulative.Add(new ReportDataRecord(ReportDataRecordType.Aggregate)
                         {
@@ -402,7 +403,7 @@ namespace Belvovan.IE.BrightPay.Data {
                         });
                     }
 
-                    if (this.ShowMinimumResultsForEachPeriod)
+                    if (this.ShowMinimumResultsForAllPeriods)
                     {
                         cumulative.Add(new ReportDataRecord(ReportDataRecordType.Aggregate)
                         {
@@ -411,7 +412,7 @@ namespace Belvovan.IE.BrightPay.Data {
                         });
                     }
 
-                    if (this.ShowMaximumResultsForEachPeriod)
+                    if (this.ShowMaximumResultsForAllPeriods)
                     {
                         cumulative.Add(new ReportDataRecord(ReportDataRecordType.Aggregate)
                         {
