@@ -751,7 +751,7 @@ namespace Belvovan.IE.BrightPay.Data
 				// smallest power-of-two multiple of 0.0005 that is larger than the gap, in the
 				// gap's direction. Example: a gap of 0.003 needs multiple 8 (limit 0.004), so
 				// Amount moves by 0.002.
-				for (int multiple = 2; multiple < int.MaxValue; multiple *= 2)
+				for (long multiple = 2; multiple < int.MaxValue; multiple *= 2)
 				{
 					if (proximity < 0.0005m * multiple)
 					{
