@@ -58,7 +58,7 @@ namespace Belvovan.IE.BrightPay.Data
 
         public RevenueYear(DateTime startDate)
         {
-            RevenuePeriodTypeId = 2;
+            RevenuePeriodTypeId = 3;
             Number = 1;
             StartDate = startDate;
             EndDate = StartDate.AddYears(1).AddDays(-1);
