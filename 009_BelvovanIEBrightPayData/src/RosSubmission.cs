@@ -618,6 +618,8 @@ namespace Belvovan.IE.BrightPay.Data
                 Status = RosSubmissionStatus.Idle;
             }
 
+            IsWaitingForResponse = Source.RosStatus == RosStatus.Pending;
+
             _stopwatch?.Stop();
             _stopwatch = null;
 
