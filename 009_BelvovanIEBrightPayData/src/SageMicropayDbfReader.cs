@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using System.IO;
 using System.Data;
+using System.Globalization;
 
 
 namespace Belvovan.IE.BrightPay.Data
@@ -39,12 +40,12 @@ namespace Belvovan.IE.BrightPay.Data
 			{
 				var column = new DataColumn { ColumnName = ReadVbString(11) };
 				var dataType = ReadVbString(5);	// byte[11:16]
-				// Numeric lengths of 512 or more carry decimals; the width is the value modulo
-				// 512, so 522 gives a 10-byte decimal field and 10 gives a 10-byte integer.
-				var dataLength = ReadVbInteger();	// byte[16:18]	below 512 => Integer = length, otherwise Decimal = length % 512
+				// The low byte is the width and the high byte the decimal count, so 522 gives a
+				// 10-byte decimal field and 10 gives a 10-byte integer.
+				var dataLength = ReadVbInteger();	// byte[16:18]	below 256 => Integer = length, otherwise Decimal = length % 256
 				if (dataType == "N")
 				{
-					if (dataLength < 512)
+					if (dataLength < 256)
 					{
 						column.DataType = typeof(int);
 					}
@@ -62,8 +63,8 @@ namespace Belvovan.IE.BrightPay.Data
 					column.DataType = typeof(string);
 				}
 				// The stored width drives how many bytes each row reads for this column, so it
-				// must be the field width in bytes and never the raw 512-offset value.
-				column.ExtendedProperties["SourceDataLength"] = (column.DataType == typeof(decimal)) ? dataLength % 512 : dataLength;
+				// must be the field width in bytes and never the raw value with the decimal count.
+				column.ExtendedProperties["SourceDataLength"] = (column.DataType == typeof(decimal)) ? dataLength % 256 : dataLength;
 				table.Columns.Add(column);
 				SkipBytes(14);	// byte[18:32]	various
 			}
@@ -82,6 +83,9 @@ namespace Belvovan.IE.BrightPay.Data
 				// Any bytes in the stated record length beyond the summed widths are skipped
 				// before each row, such as the leading deletion flag; a 41-byte record with 40
 				// bytes of fields skips one.
+				long recordStart = _fileStream.Position;
+				bool isDeleted = lengthOfOneRecord > actualRecordLength && _fileStream.ReadByte() == '*';
+				_fileStream.Position = recordStart;
 				SkipBytes(lengthOfOneRecord - actualRecordLength);
 				DataRow row = table.NewRow();
 				foreach (DataColumn column in table.Columns)
@@ -90,7 +94,10 @@ namespace Belvovan.IE.BrightPay.Data
 					// match the field order in the file.
 					row[column] = GetValue(column, ReadVbString((int)column.ExtendedProperties["SourceDataLength"]));
 				}
-				table.Rows.Add(row);
+				if (!isDeleted)
+				{
+					table.Rows.Add(row);
+				}
 			}
 
 			// The stream is only closed on success; an exception while parsing leaves it open.
@@ -185,9 +192,9 @@ namespace Belvovan.IE.BrightPay.Data
 			}
 			if (column.DataType == typeof(DateTime))
 			{
-				// Parsing follows the current culture's date rules, and any unparsable date is
+				// Dates are stored as yyyyMMdd, and any unparsable date is
 				// stored as DBNull.
-				return (DateTime.TryParse(s, out DateTime dateTime) ? (object)dateTime : DBNull.Value);
+				return (DateTime.TryParseExact(s, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dateTime) ? (object)dateTime : DBNull.Value);
 			}
 			return s;
 		}
