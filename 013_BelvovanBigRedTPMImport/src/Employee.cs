@@ -164,8 +164,8 @@ FROM Employee";
                 // Convert.ToDateTime throws on DBNull, which aborts the whole run; a blank date of
                 // birth is kept as the default date, not made null.
                 emp.DOB = Convert.ToDateTime(employeeReader["DOB"]);
-                // finDate is worked out here but never copied to the employee, so DateofLeaving
-                // and isTerminated stay unset.
+                // finDate is worked out here and copied to the employee below, setting
+                // DateofLeaving and isTerminated.
                 DateTime? finDate = Convert.ToDateTime(employeeReader["FINISHDATE"]);
                 // The default-date check must come first, because the default date is also earlier
                 // than StartOfYear and would otherwise skip every current employee.
@@ -180,6 +180,8 @@ FROM Employee";
                     continue;
                 }
           
+                emp.DateofLeaving = finDate;
+                emp.isTerminated = finDate != null;
                 emp.TelePhone = employeeReader["PHONE"].ToString().Trim() ;
                 var taxBasis = employeeReader["TAXBASIS"].ToString().Trim() ;
                 // As with pay frequency, an unknown code leaves TaxBasis null.
