@@ -454,11 +454,11 @@ namespace Belvovan.BPtoTPMimport
                         // supplies the basis, exemption, CSO and payment fields. An employee with
                         // no closed payslip keeps all of them unset.
                         command2.CommandText = @"Select   
-                                                        Payslips.CalculationBasis, 
-                                                        Payslips.ExemptionState,   
-                                                        Payslips.CSOJobType,
-                                                        Payslips.CSORole,
-                                                        Payslips.PaymentMethod, 
+                                                        Payslips.CalculationBasis AS CalculationBasisId, 
+                                                        Payslips.ExemptionState AS ExemptionStateId,   
+                                                        Payslips.CSOJobType AS CSOJobTypeId,
+                                                        Payslips.CSORole AS CSORoleId,
+                                                        Payslips.PaymentMethod AS PaymentMethodId, 
 
                                                         CASE Payslips.PaymentMethod
                                                         WHEN 1 THEN 'Cash'
@@ -518,9 +518,9 @@ namespace Belvovan.BPtoTPMimport
                                     resultEmployee.isPAYEExempt = true;
                                 resultEmployee.CSOEmployeeType = payslipReader["CSOJobType"].ToString();
                                 resultEmployee.CSOEmployeeClass = payslipReader["CSORole"].ToString();
-                                // The CASE alias has the same name as the raw PaymentMethod
-                                // column. The value returned under that name is not shown to be
-                                // the text label rather than the numeric code.
+                                // The raw PaymentMethod column is selected under its own alias,
+                                // so this name returns the text label rather than the numeric
+                                // code.
                                 resultEmployee.PayMethod = payslipReader["PaymentMethod"].ToString();
                             }
                         }
@@ -981,7 +981,7 @@ namespace Belvovan.BPtoTPMimport
                 SQLiteCommand payslipCommand = connection.CreateCommand();
                 // Aggregates with no GROUP BY collapse all of the employee's closed payslips into
                 // one row. The sums are therefore year-to-date totals, the rate and bank columns
-                // come from an arbitrary row, and ORDER BY/LIMIT do nothing.
+                // come from the row picked by max(PeriodId), and ORDER BY/LIMIT do nothing.
                 payslipCommand.CommandText = @"Select AnnualPayeCredit, 
                                                 AnnualPayeCutOffPoint, 
                                                 AnnualUscCutOffPoint1,  
@@ -999,6 +999,7 @@ namespace Belvovan.BPtoTPMimport
                                                 (AnnualLpt - PreviousEmploymentLpt) AS LPTRemaining,
                                                 Payslips.EmployeeId, 
                                                 Payslips.IsOpen,
+                                                max(Payslips.PeriodId) AS LatestPeriodId,
                                                 sum(Payslips.GrossPay) As YTDGrossPay,
                                                 sum(Payslips.paye) AS YTDPaye,
                                                 sum(payslips.EmployeePrsi) AS YTDPrsiEE,
