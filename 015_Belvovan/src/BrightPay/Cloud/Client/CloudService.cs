@@ -542,8 +542,8 @@ namespace Belvovan.BrightPay.Cloud.Client
 
         /// <summary>
         /// The database check runs before the lock, and an unreadable database ends in a
-        /// ClientException result. The service is created and started at most once; later calls
-        /// just report Success.
+        /// ClientException result. The service is created and started only when none is running;
+        /// otherwise calls just report Success.
         /// </summary>
         public static StartServicesOutput StartServices()
         {
@@ -571,8 +571,8 @@ namespace Belvovan.BrightPay.Cloud.Client
         }
 
         /// <summary>
-        /// The instance stays assigned after Stop. A later StartServices therefore neither creates
-        /// nor starts a new one, and ProcessRequests still passes requests to it.
+        /// The instance is released after Stop. A later StartServices therefore creates and starts
+        /// a new one, and until then ProcessRequests passes no requests on.
         /// </summary>
         public static StopServicesOutput StopServices()
         {
@@ -585,6 +585,7 @@ namespace Belvovan.BrightPay.Cloud.Client
                     if (payrollRequestService != null)
                     {
                         payrollRequestService.Stop();
+                        payrollRequestService = null;
                     }
                 }
                 output.Result = CloudResult.Success;
