@@ -177,7 +177,7 @@ namespace Belvovan.BrightPay.Cloud.Client.NAERSA
 
         [JsonPropertyName("frequency")]
         [Required]
-        [StringLength(50, MinimumLength = 1)]
+        [EnumDataType(typeof(PayFrequency))]
         public PayFrequency Frequency { get; set; }
 
         [JsonPropertyName("grossPay")]
@@ -196,11 +196,11 @@ namespace Belvovan.BrightPay.Cloud.Client.NAERSA
         public decimal EeContribution { get; set; }
 
         /// <summary>
-        /// Nullable and optional; the StringLength on this enum carries the same issue as on
-        /// Frequency when it is validated.
+        /// Nullable and optional; when set it is checked as a PayReason value, as Frequency is
+        /// checked as a PayFrequency value.
         /// </summary>
         [JsonPropertyName("payReason")]
-        [StringLength(12, MinimumLength = 3)]
+        [EnumDataType(typeof(PayReason))]
         public PayReason? PayReason { get; set; }
 
         /// <summary>
