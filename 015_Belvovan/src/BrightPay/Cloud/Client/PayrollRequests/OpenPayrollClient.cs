@@ -27,12 +27,11 @@ namespace Belvovan.BrightPay.Cloud.Client.PayrollRequests
         }
         catch { return false; }
         NetworkStream stream = client.GetStream();
-        // Reads only bytes that have already arrived. A reply still in transit is missed and the
-        // path reported as not open.
-        while (stream.DataAvailable)
+        stream.ReadTimeout = 300000;// 5 minutes
+        // Reads until the service closes the connection or the buffer is full.
+        int iBytesRead;
+        while ((iBytesRead = stream.Read(buffer, iBufferOffset, buffer.Length - iBufferOffset)) > 0)
         {
-          int iBytesLeft = buffer.Length - iBufferOffset;
-          int iBytesRead = stream.Read(buffer, iBufferOffset, iBytesLeft);
           iBufferOffset += iBytesRead;
         }
         
