@@ -147,6 +147,7 @@ namespace Belvovan.BrightPay.Cloud.Client.ROS.Custom
                     HttpWebRequest request = BuildRequest("EndTpmRosFunction", input);
                     // The response is not read; the end call is fire-and-forget.
                     HttpWebResponse response = GetResponse(request, true);
+                    response.Close();
                 }
             }
             catch
