@@ -45,7 +45,6 @@ namespace Belvovan.BrightPay.Cloud.Client.TpmConnector
                             Control parent = Control.FromHandle(Process.GetCurrentProcess().MainWindowHandle);
 
                             form = new PleaseWaitForm();
-                            form.Parent = parent;
                             form.StartPosition = FormStartPosition.CenterScreen;
                             form.Show(parent);
                         }
