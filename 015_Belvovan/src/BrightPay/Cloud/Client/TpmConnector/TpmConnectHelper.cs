@@ -22,7 +22,7 @@ namespace Belvovan.BrightPay.Cloud.Client.TpmConnector
                 switch (output.Result)
                 {
                     case CloudResult.Maintenance:
-                        displayMessage = "The user name or password is incorrect.";
+                        displayMessage = "The cloud service is currently undergoing maintenance. Please try again later.";
                         break;
                     case CloudResult.ConnectionError:
                         displayMessage = "Unable to connect to the cloud service. Check your network connection and try again.";
