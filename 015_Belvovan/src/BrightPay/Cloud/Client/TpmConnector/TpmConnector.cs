@@ -287,6 +287,7 @@ namespace Belvovan.BrightPay.Cloud.Client.TpmConnector
                             CloudID = x.CloudID,
                             PayrollName = x.PayrollName,
                             EmployerRegistrationNumber = x.EmployerRegistrationNumber,
+                            IsConfidential = x.IsConfidential,
                             IsOpenable = x.Year == 2026 
                                 && x.ClientApplication == "belvovan-payroll-manager",
                         }).ToArray();
