@@ -118,7 +118,7 @@ namespace Belvovan.ROS.Model
             return 
                 (
                     this.AddressLines == input.AddressLines ||
-                    this.AddressLines != null &&
+                    this.AddressLines != null && input.AddressLines != null &&
                     this.AddressLines.SequenceEqual(input.AddressLines)
                 ) && 
                 (
