@@ -116,6 +116,7 @@ namespace Belvovan.ROS.Model
                 (
                     this.NewEmployeeDetails == input.NewEmployeeDetails ||
                     this.NewEmployeeDetails != null &&
+                    input.NewEmployeeDetails != null &&
                     this.NewEmployeeDetails.SequenceEqual(input.NewEmployeeDetails)
                 );
         }
