@@ -174,7 +174,7 @@ namespace Belvovan.ROS.Model
 
             // EmployeePpsn (string) pattern
             Regex regexEmployeePpsn = new Regex(@"[0-9A-Za-z]*", RegexOptions.CultureInvariant);
-            if (false == regexEmployeePpsn.Match(this.EmployeePpsn).Success)
+            if (this.EmployeePpsn != null && false == regexEmployeePpsn.Match(this.EmployeePpsn).Success)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployeePpsn, must match a pattern of " + regexEmployeePpsn, new [] { "EmployeePpsn" });
             }
