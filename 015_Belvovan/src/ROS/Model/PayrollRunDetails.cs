@@ -293,8 +293,8 @@ namespace Belvovan.ROS.Model
             }
 
             // PayrollRunReference (string) pattern
-            Regex regexPayrollRunReference = new Regex(@"[A-Za-z0-9_\\-]*", RegexOptions.CultureInvariant);
-            if (false == regexPayrollRunReference.Match(this.PayrollRunReference).Success)
+            Regex regexPayrollRunReference = new Regex(@"^[A-Za-z0-9_\\-]*$", RegexOptions.CultureInvariant);
+            if (this.PayrollRunReference != null && false == regexPayrollRunReference.Match(this.PayrollRunReference).Success)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for PayrollRunReference, must match a pattern of " + regexPayrollRunReference, new [] { "PayrollRunReference" });
             }
