@@ -92,12 +92,12 @@ namespace Belvovan.ROS.Model
             return 
                 (
                     this.Payslips == input.Payslips ||
-                    this.Payslips != null &&
+                    this.Payslips != null && input.Payslips != null &&
                     this.Payslips.SequenceEqual(input.Payslips)
                 ) && 
                 (
                     this.LineItemIDsToDelete == input.LineItemIDsToDelete ||
-                    this.LineItemIDsToDelete != null &&
+                    this.LineItemIDsToDelete != null && input.LineItemIDsToDelete != null &&
                     this.LineItemIDsToDelete.SequenceEqual(input.LineItemIDsToDelete)
                 );
         }
