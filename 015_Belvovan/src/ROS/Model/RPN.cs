@@ -574,7 +574,7 @@ namespace Belvovan.ROS.Model {
                 ) && 
                 (
                     this.UscRates == input.UscRates ||
-                    this.UscRates != null &&
+                    this.UscRates != null && input.UscRates != null &&
                     this.UscRates.SequenceEqual(input.UscRates)
                 ) && 
                 (
@@ -694,7 +694,7 @@ namespace Belvovan.ROS.Model {
 
             // RpnNumber (string) pattern
             Regex regexRpnNumber = new Regex(@"[A-Za-z0-9_\\-]*", RegexOptions.CultureInvariant);
-            if (false == regexRpnNumber.Match(this.RpnNumber).Success)
+            if (this.RpnNumber != null && false == regexRpnNumber.Match(this.RpnNumber).Success)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for RpnNumber, must match a pattern of " + regexRpnNumber, new [] { "RpnNumber" });
             }
