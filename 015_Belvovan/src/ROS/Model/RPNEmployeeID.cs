@@ -176,7 +176,7 @@ namespace Belvovan.ROS.Model
 
             // EmployeePpsn (string) pattern
             Regex regexEmployeePpsn = new Regex(@"[0-9A-Za-z]*", RegexOptions.CultureInvariant);
-            if (false == regexEmployeePpsn.Match(this.EmployeePpsn).Success)
+            if (this.EmployeePpsn != null && false == regexEmployeePpsn.Match(this.EmployeePpsn).Success)
             {
                 yield return new ValidationResult("Invalid value for EmployeePpsn, must match a pattern of " + regexEmployeePpsn, new [] { "EmployeePpsn" });
             }
@@ -196,7 +196,7 @@ namespace Belvovan.ROS.Model
 
             // EmploymentID (string) pattern
             Regex regexEmploymentID = new Regex(@"[A-Za-z0-9_\\-]*", RegexOptions.CultureInvariant);
-            if (false == regexEmploymentID.Match(this.EmploymentID).Success)
+            if (this.EmploymentID != null && false == regexEmploymentID.Match(this.EmploymentID).Success)
             {
                 yield return new ValidationResult("Invalid value for EmploymentID, must match a pattern of " + regexEmploymentID, new [] { "EmploymentID" });
             }
