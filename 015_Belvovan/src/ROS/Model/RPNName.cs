@@ -169,7 +169,7 @@ namespace Belvovan.ROS.Model
 
             // FirstName (string) pattern
             Regex regexFirstName = new Regex(@"[A-Za-z0-9áéíóúÁÉÍÓÚ =_^,~!\/'@:;£€$#%&\""'<>\\\\.*()\\[\\]{}+-?|]*", RegexOptions.CultureInvariant);
-            if (false == regexFirstName.Match(this.FirstName).Success)
+            if (this.FirstName != null && false == regexFirstName.Match(this.FirstName).Success)
             {
                 yield return new ValidationResult("Invalid value for FirstName, must match a pattern of " + regexFirstName, new [] { "FirstName" });
             }
@@ -189,7 +189,7 @@ namespace Belvovan.ROS.Model
 
             // FamilyName (string) pattern
             Regex regexFamilyName = new Regex(@"[A-Za-z0-9áéíóúÁÉÍÓÚ =_^,~!\/'@:;£€$#%&\""'<>\\\\.*()\\[\\]{}+-?|]*", RegexOptions.CultureInvariant);
-            if (false == regexFamilyName.Match(this.FamilyName).Success)
+            if (this.FamilyName != null && false == regexFamilyName.Match(this.FamilyName).Success)
             {
                 yield return new ValidationResult("Invalid value for FamilyName, must match a pattern of " + regexFamilyName, new [] { "FamilyName" });
             }
