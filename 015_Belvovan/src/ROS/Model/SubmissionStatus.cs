@@ -208,7 +208,7 @@ namespace Belvovan.ROS.Model
 
             // SubmissionID (string) pattern
             Regex regexSubmissionID = new Regex(@"[A-Za-z0-9_\\-]*", RegexOptions.CultureInvariant);
-            if (false == regexSubmissionID.Match(this.SubmissionID).Success)
+            if (this.SubmissionID != null && false == regexSubmissionID.Match(this.SubmissionID).Success)
             {
                 yield return new ValidationResult("Invalid value for SubmissionID, must match a pattern of " + regexSubmissionID, new [] { "SubmissionID" });
             }
