@@ -16,6 +16,8 @@ namespace Belvovan.BrightPay.Cloud.Common
         private string key = null;
         public AesEncryptor(string key)
             {
+            if (string.IsNullOrEmpty(key))
+                throw new ArgumentException("Key must not be empty.", "key");
             this.key = key;
             while (this.key.Length < 16)
                 {
@@ -51,7 +53,7 @@ namespace Belvovan.BrightPay.Cloud.Common
             MemoryStream encryptedStream = null;
             
             encryptedStream = new MemoryStream();           
-            encryptedStream.Position = offset;
+            encryptedStream.Position = 0;
             CryptoStream decCryptoStream = null;
             Rijndael rijndael = Rijndael.Create();
             rijndael.Key = btEncryptionKey;
@@ -91,7 +93,7 @@ namespace Belvovan.BrightPay.Cloud.Common
             MemoryStream encryptedStream = null;
 
             encryptedStream = new MemoryStream();
-            encryptedStream.Position = offset;
+            encryptedStream.Position = 0;
             CryptoStream decCryptoStream = null;
             Rijndael rijndael = Rijndael.Create();
             rijndael.Key = btEncryptionKey;
