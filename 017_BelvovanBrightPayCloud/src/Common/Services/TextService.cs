@@ -68,15 +68,17 @@ namespace Belvovan.BrightPay.Cloud.Common.Services
         /// <returns></returns>
         public static string ReadString(Stream stream, int length)
         {
-            // Reads exactly length bytes, then decodes them as UTF-8.
+            // Reads length bytes, or fewer if the stream ends first, then decodes them as UTF-8.
             byte[] bits = new byte[length];
             int totalRead = 0;
 
             // Stream.Read may return fewer bytes than asked for, so reading continues from the
-            // offset reached until the buffer is full.
+            // offset reached until the buffer is full or the stream ends.
             while (totalRead < length)
             {
-                totalRead += stream.Read(bits, totalRead, bits.Length - totalRead);
+                int read = stream.Read(bits, totalRead, bits.Length - totalRead);
+                if (read == 0) break;
+                totalRead += read;
             }
 
             return GetString(bits, totalRead);
