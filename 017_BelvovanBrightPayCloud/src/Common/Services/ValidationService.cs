@@ -25,7 +25,7 @@ namespace Belvovan.BrightPay.Cloud.Common.Services
 
         #region EIR CODE
 
-        private static string eircodePattern = "(([ACDEFHKNPRTVWXY][0-9][0-9])|(D6W)) ?[0-9ACDEFHKNPRTVWXY]{4}";
+        private static string eircodePattern = "^((([ACDEFHKNPRTVWXY][0-9][0-9])|(D6W)) ?[0-9ACDEFHKNPRTVWXY]{4})$";
         private static Regex eirCodeRegex = new Regex(eircodePattern);
 
         public static bool IsValidEirCode(string value)
@@ -37,7 +37,7 @@ namespace Belvovan.BrightPay.Cloud.Common.Services
 
         #region PPS (IE) NUMBER
 
-        private static string iePpsNumberPattern = "[0-9]{7}[A-W][A-SU-W]?";
+        private static string iePpsNumberPattern = "^([0-9]{7}[A-W][A-SU-W]?)$";
         private static Regex iePpsRegex = new Regex(iePpsNumberPattern);
 
         private static readonly char[] iePpsChars = new [] { 'W', 'A', 'B', 'C', 'D', 'E', 'F', 'G', 'H', 'I', 'J', 'K', 'L', 'M', 'N', 'O', 'P', 'Q', 'R', 'S', 'T', 'U', 'V'};
