@@ -38,7 +38,7 @@ namespace Belvovan.BrightPay.Cloud.Common.Util
 
                     for (int i = 0; i < reader.FieldCount; i++)
                         {
-                        headers[i] = "\"" +reader.GetName(i ) + "\"";
+                        headers[i] = "\"" +reader.GetName(i ).Replace("\"", "\"\"") + "\"";
                         }
                     sb.AppendLine(string.Join(",",headers));
 
@@ -55,7 +55,7 @@ namespace Belvovan.BrightPay.Cloud.Common.Util
                                     sb.Append("\"" + DateTimeService.YYYYMMDDHHMMSS((DateTime)val) + "\"");
                                 }
                                 else
-                                    sb.Append(string.Format("\"{0}\"", val ));    
+                                    sb.Append(string.Format("\"{0}\"", val.ToString().Replace("\"", "\"\"") ));    
                             }
                             
 
