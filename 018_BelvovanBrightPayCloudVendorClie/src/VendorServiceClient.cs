@@ -145,7 +145,7 @@ namespace Belvovan.BrightPay.Cloud.Vendor.Client
                                 ExternalAuthenticationCallback(output.ExternalAuthUrl);
 
                                 authRedirectResponse = await processRequestAsync(authRedirectRequest, $"Validating sign-in");
-                                authState = EvaluateExternalAuthUrl(output.ExternalAuthUrl, authRedirectResponse.HttpStatusCode);
+                                authState = EvaluateExternalAuthUrl(authRedirectResponse.RedirectUrl, authRedirectResponse.HttpStatusCode);
                                 if (authState == VendorServiceExternalAuthStateEnum.AuthenticationComplete)
                                 {
                                     output.ExternalAuthRequired = false;
@@ -885,8 +885,9 @@ namespace Belvovan.BrightPay.Cloud.Vendor.Client
             {
                 output.Add(item.ToString().ToLower());
             }
-            // These four are taken out so that their values are always redacted.
+            // These five are taken out so that their values are always redacted.
             output.Remove("authorization");
+            output.Remove("proxyauthorization");
             output.Remove("contentmd5");
             output.Remove("setcookie");
             output.Remove("cookie");
