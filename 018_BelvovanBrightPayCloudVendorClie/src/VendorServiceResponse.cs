@@ -70,8 +70,8 @@ namespace Belvovan.BrightPay.Cloud.Vendor.Client
 
         /// <summary>
         /// Empty or whitespace content leaves the status-code fault untouched. A JSON body replaces
-        /// the fault with the body's own fault, which may be null, so a 400 with a fault-free JSON
-        /// body ends with no fault.
+        /// the fault with the body's own fault when it has one, so a 400 with a fault-free JSON
+        /// body keeps its status-code fault.
         /// </summary>
         public virtual void ProcessResponseContent(string content)
         {
@@ -83,7 +83,7 @@ namespace Belvovan.BrightPay.Cloud.Vendor.Client
                     if (this.ContentIsJson)
                     {
                         _internal_data = JsonUtility.Deserialize<_VendorServiceResponseData>(content);
-                        this.Fault = _internal_data.Fault;
+                        this.Fault = _internal_data.Fault ?? this.Fault;
                         this.Content = _internal_data.Content;
                         this.ContentType = _internal_data.ContentType;
                     }
