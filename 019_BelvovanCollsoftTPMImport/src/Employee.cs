@@ -194,8 +194,8 @@ namespace Belvovan.CollsoftTPMImport
                     {
                         var employee = new Employee();
 
-                        // Field names are matched without regard to case. If a column has two
-                        // aliases with the same name, reader[name] returns the first of them.
+                        // Field names are matched without regard to case. If two columns have
+                        // the same name, the last of them is read.
                         GetDataReaderFieldValue(reader, "EmployeeGUID", employee, nameof(Guid));
                         GetDataReaderFieldValue(reader, "Firstname", employee, nameof(FirstName));
                         GetDataReaderFieldValue(reader, "Surname", employee, nameof(LastName));
@@ -534,14 +534,15 @@ namespace Belvovan.CollsoftTPMImport
         private static bool GetDataReaderFieldValue(DbDataReader reader, string fieldName, object obj, string propertyName, Func<object, object> conversionFunction = null)
         {
             bool found = false;
+            int fieldOrdinal = -1;
             // The columns are scanned first because reader[fieldName] throws an exception when the
-            // name is absent.
+            // name is absent. The last column with a matching name is used.
             for (int ordinal = 0; ordinal < reader.FieldCount; ordinal++)
             {
                 if (string.Compare(reader.GetName(ordinal), fieldName, StringComparison.OrdinalIgnoreCase) == 0)
                 {
                     found = true;
-                    break;
+                    fieldOrdinal = ordinal;
                 }
             }
 
@@ -551,7 +552,7 @@ namespace Belvovan.CollsoftTPMImport
                 return false;
             }
 
-            var value = reader[fieldName] as object;
+            var value = reader.GetValue(fieldOrdinal) as object;
             if (value == null || value is DBNull)
                 return false;
 
