@@ -82,14 +82,14 @@ namespace Belvovan.IE.BrightContracts.UI.Employers
                 {
                     // Open the file
                     stream = dialog.OpenFile();
-                    // Set the logo content
+                    // Read the logo content
+                    byte[] logo;
                     using (var reader = new BinaryReader(stream))
                     {
                         // The cast limits the file to int.MaxValue bytes. Disposing the reader
                         // also closes the stream, so the file is opened a second time below.
-                        Employer.Logo = reader.ReadBytes((int)stream.Length);
+                        logo = reader.ReadBytes((int)stream.Length);
                     }
-                    OnValueChanged(false);
                     // Store the logo dimensions and MIME type
                     stream = dialog.OpenFile();
                     // An undecodable file throws here or when its pixel size is read, and the
@@ -104,6 +104,8 @@ namespace Belvovan.IE.BrightContracts.UI.Employers
                     // give "application/octet-stream".
                     string extension = new FileInfo(dialog.FileName).Extension.Substring(1).ToLower();
                     Employer.LogoMimeType = extension == "jpg" || extension == "jpeg" ? "image/jpg" : extension == "png" ? "image/png" : extension == "gif" ? "image/gif" : "application/octet-stream";
+                    Employer.Logo = logo;
+                    OnValueChanged(false);
                 }
                 catch (Exception)
                 {
