@@ -678,7 +678,21 @@ namespace Belvovan.IE.BrightContracts.UI.Handbooks
                 if (File.Exists(dialog.FileName))
                 {
                     // An existing file is removed before CreateXpsDocument writes to that path.
-                    File.Delete(dialog.FileName);
+                    try
+                    {
+                        File.Delete(dialog.FileName);
+                    }
+                    catch
+                    {
+                        new MessageDialog
+                        {
+                            Title = "Bright Contracts",
+                            Message = "The selected file is in use by another process and cannot be overwritten.",
+                            Owner = Window.GetWindow(this)
+                        }.ShowDialog();
+
+                        return;
+                    }
                 }
 
                 this.Handbook.CreateXpsDocument(dialog.FileName, false);
@@ -1159,6 +1173,7 @@ namespace Belvovan.IE.BrightContracts.UI.Handbooks
         {
             // Dragging only starts while Alt alone is held. A plain click keeps normal selection
             // behaviour, and Alt combined with other modifiers does not match.
+            this.HandbookSectionsTreeView.PreviewMouseMove -= this.HandbookSectionsTreeView_PreviewMouseMove;
             if (Keyboard.Modifiers == ModifierKeys.Alt)
             {
                 // Recorded relative to the window root, matching the GetPosition(null) used in the
@@ -1195,6 +1210,12 @@ namespace Belvovan.IE.BrightContracts.UI.Handbooks
                     // NOTE: Hot track the popup with the mouse by tracking previewdragenter and previewdragleave on grid.
                     this.HandbookSectionsTreeView.PreviewMouseMove -= this.HandbookSectionsTreeView_PreviewMouseMove;
 
+                    TreeViewItem treeViewItem = ((Visual)args.OriginalSource).FindVisualAncestor<TreeViewItem>();
+                    if (treeViewItem == null)
+                    {
+                        return;
+                    }
+
                     ////////////////////////////////////////////////////////////////////////
                     // NOTE: Track for scrolling.
                     this.HandbookSectionsTreeViewScrollViewer.DragOver += this.HandbookSectionsTreeViewScrollViewer_DragOver;
@@ -1211,7 +1232,6 @@ namespace Belvovan.IE.BrightContracts.UI.Handbooks
 
                     _isDragging = true;
 
-                    TreeViewItem treeViewItem = ((Visual)args.OriginalSource).FindVisualAncestor<TreeViewItem>();
                     HandbookSection handbookSection = (HandbookSection)treeViewItem.DataContext;
 
                     // The format name "HandbookSection" must match the names used in
@@ -1379,6 +1399,11 @@ namespace Belvovan.IE.BrightContracts.UI.Handbooks
             HandbookSection handbookSection = (HandbookSection)args.Data.GetData("HandbookSection");
 
             TreeViewItem relevantVisualTreeViewItem = ((Visual)args.OriginalSource).FindVisualAncestor<TreeViewItem>();
+            if (relevantVisualTreeViewItem == null)
+            {
+                return;
+            }
+
             HandbookSection relevantVisualHandbookSection = (HandbookSection)relevantVisualTreeViewItem.DataContext;
 
             ////////////////////////////////////////////////////////////////////////
