@@ -15,17 +15,27 @@ namespace Belvovan.IE.BrightContracts.UI.Handbooks
     {
         #region Private Fields
 
+        // True while an edit is being written back into the attached property
+        private static bool _isWritingBack;
+
         // Implements the <c cref="PropertyChangedCallback"></c> delegate
         private static readonly PropertyChangedCallback PropertyChangedCallback = delegate(DependencyObject obj,DependencyPropertyChangedEventArgs e)
             {
+                if (_isWritingBack)
+                {
+                    return;
+                }
                 // DocumentXamlProperty DependencyProperty registered below
                 var richTextBox = (RichTextBox)obj;
-                // Every change to DocumentXaml runs this callback, including the write-back below,
-                // and each run builds a new FlowDocument. A null value makes GetBytes throw.
+                // Every change to DocumentXaml other than the write-back below runs this callback,
+                // and each run builds a new FlowDocument. A null or empty value leaves it empty.
                 var documentXaml = GetDocumentXaml(richTextBox);
                 var flowDocument = new FlowDocument();
                 var range = new TextRange(flowDocument.ContentStart, flowDocument.ContentEnd);
-                range.Load(new MemoryStream(Encoding.UTF8.GetBytes(documentXaml)), DataFormats.Xaml);
+                if (!string.IsNullOrEmpty(documentXaml))
+                {
+                    range.Load(new MemoryStream(Encoding.UTF8.GetBytes(documentXaml)), DataFormats.Xaml);
+                }
                 richTextBox.Document = flowDocument;
 
                 // Pushes each edit back into the attached property so a two-way binding receives
@@ -39,9 +49,16 @@ namespace Belvovan.IE.BrightContracts.UI.Handbooks
                     {
                         var stream = new MemoryStream();
                         range.Save(stream, DataFormats.Xaml);
-                        // This set runs the change callback again, which rebuilds the document
-                        // from the XAML just saved.
-                        SetDocumentXaml(richTextBox, Encoding.UTF8.GetString(stream.ToArray()));
+                        // The change callback skips this set, so the document being edited stays.
+                        _isWritingBack = true;
+                        try
+                        {
+                            SetDocumentXaml(richTextBox, Encoding.UTF8.GetString(stream.ToArray()));
+                        }
+                        finally
+                        {
+                            _isWritingBack = false;
+                        }
                     }
                 };
             };
