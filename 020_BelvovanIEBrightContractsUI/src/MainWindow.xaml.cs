@@ -575,6 +575,7 @@ namespace Belvovan.IE.BrightContracts.UI
                 }
             catch (Exception)
                 {
+                    Dispatcher.Invoke((Action) (() => IsWaiting = false));
                     return false;
                 }
 
@@ -596,7 +597,7 @@ namespace Belvovan.IE.BrightContracts.UI
         {
             if (!AvailableHandbookSectionsDefinitionDate.HasValue) return;
 
-            Entities.Employer.OverridingHandbookSectionsDefinitionDate = null;
+            Entities.Employer.OverridingHandbookSectionsDefinitionDate = AvailableHandbookSectionsDefinitionDate;
 
             AvailableHandbookSectionsDefinitionDate = null;
             AvailableHandbookSectionsDefinitionReleaseNotes = null;
@@ -725,13 +726,18 @@ namespace Belvovan.IE.BrightContracts.UI
                 }
             catch (Exception)
                 {
+                    Dispatcher.Invoke((Action) (() => IsWaiting = false));
                     return false;
                 }
 
             // The date comes from the first sortable-format timestamp found anywhere in the
             // downloaded text. If there is none, nothing is stored.
             var match = Regex.Match(notepadXml, @"\d\d\d\d\-\d\d\-\d\dT\d\d\:\d\d\:\d\d");
-            if (!match.Success) return false;
+            if (!match.Success)
+            {
+                Dispatcher.Invoke((Action) (() => IsWaiting = false));
+                return false;
+            }
 
             var date = DateTime.ParseExact(match.Value, "yyyy-MM-ddTHH:mm:ss", CultureInfo.CurrentCulture);
 
@@ -780,7 +786,7 @@ namespace Belvovan.IE.BrightContracts.UI
         {
             if (!AvailableContractSectionsDefinitionDate.HasValue) return;
 
-            Entities.Employer.OverridingContractSectionsDefinitionDate = null;
+            Entities.Employer.OverridingContractSectionsDefinitionDate = AvailableContractSectionsDefinitionDate;
 
             AvailableContractSectionsDefinitionDate = null;
             AvailableContractSectionsDefinitionReleaseNotes = null;
