@@ -607,6 +607,12 @@ namespace Belvovan.IE.BrightContracts.UI.PrivacyPolicies
                     // most one drag. The next Alt+click attaches it again.
                     PrivacyPolicySectionsTreeView.PreviewMouseMove -= PrivacyPolicySectionsTreeView_PreviewMouseMove;
 
+                    var draggedItem = ((Visual) args.OriginalSource).FindVisualAncestor<TreeViewItem>();
+                    if (draggedItem == null)
+                    {
+                        return;
+                    }
+
                     PrivacyPolicySectionsTreeViewScrollViewer.DragOver += PrivacyPolicySectionsTreeViewScrollViewer_DragOver;
                     _timer.Elapsed += Timer_Elapsed;
                     _timer.Start();
@@ -619,7 +625,6 @@ namespace Belvovan.IE.BrightContracts.UI.PrivacyPolicies
                     PrivacyPolicySectionsTreeView.DragEnter += PrivacyPolicySectionsTreeView_DragEnter;
                     PrivacyPolicySectionsTreeView.Drop += PrivacyPolicySectionsTreeView_Drop;
                     _isDragging = true;
-                    var draggedItem = ((Visual) args.OriginalSource).FindVisualAncestor<TreeViewItem>();
                     var privacyPolicySection = (PrivacyPolicySection) draggedItem.DataContext;
                     var data = new DataObject("PrivacyPolicySection", privacyPolicySection);
                     // DoDragDrop blocks until the drop completes or is cancelled. Everything after
@@ -749,6 +754,15 @@ namespace Belvovan.IE.BrightContracts.UI.PrivacyPolicies
             {
                 return;
             }
+
+            // Dropping a section onto one of its own descendants does nothing as well.
+            for (var ancestor = newParentSection.ParentSection; ancestor != null; ancestor = ancestor.ParentSection)
+            {
+                if (ancestor == privacyPolicySection)
+                {
+                    return;
+                }
+            }
             
             // Dropping a section onto its current parent is refused with an explanation instead of
             // a confirmation.
@@ -799,6 +813,8 @@ namespace Belvovan.IE.BrightContracts.UI.PrivacyPolicies
 
             // Set the selected state...
 
+            privacyPolicySectionAtDragLocation.IsExpanded = true;
+            privacyPolicySectionAtDragLocation.UpdateLayout();
             var itemAtDropLocation = PrivacyPolicySectionsTreeView.FindVisualDescendant<TreeViewItem>(e => e.DataContext == privacyPolicySection);
 
             // ...and also expand the privacyPolicySection that it was dropped onto so that it's visible...
