@@ -211,14 +211,11 @@ namespace Belvovan.IE.BrightContracts.Data
                         }
                     }
 
-                    // Cancelled is raised here on the worker thread, and the summary report below
-                    // is then skipped.
+                    // The work is marked cancelled here, and the summary report below is then
+                    // skipped.
                     if (_worker.CancellationPending == true)
                     {
-                        if (Cancelled != null)
-                        {
-                            Cancelled(this, EventArgs.Empty);
-                        }
+                        a.Cancel = true;
                         return;
                     }
 
@@ -323,6 +320,8 @@ namespace Belvovan.IE.BrightContracts.Data
 
             // NextStep returns false once cancellation is pending. The file is then abandoned
             // before any data file is written.
+            try
+            {
             if (NextStep("Importing employer...") == false)
             {
                 return null;
@@ -336,8 +335,12 @@ namespace Belvovan.IE.BrightContracts.Data
             // The source connection is closed and disposed before the data file is written, which
             // releases the source file.
             ImportEmployees(connection,      employees);
-            connection.Close();
-            connection.Dispose();
+            }
+            finally
+            {
+                connection.Close();
+                connection.Dispose();
+            }
 
             if (NextStep(String.Format("Creating BrightContracts data file...")) == false)
             {
