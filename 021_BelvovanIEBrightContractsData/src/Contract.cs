@@ -914,10 +914,15 @@ namespace Belvovan.IE.BrightContracts.Data
             // A nested block is resolved first and this block is then retried at the same index,
             // so the lazy match below always pairs an opening tag with its own {{endif}}. Example:
             // in {{if:A}}x{{if:B}}y{{endif}}z{{endif}} the B block is replaced before A is
-            // matched.
+            // matched. A nested block left as written leaves this block as written too.
             if ((match.Success && match2.Success) && (match.Index < match2.Index))
             {
-                content = this.ProcessConditionStartMatch(content, match.Index);
+                string nested = this.ProcessConditionStartMatch(content, match.Index);
+                if (nested == content)
+                {
+                    return content;
+                }
+                content = nested;
                 return this.ProcessConditionStartMatch(content, index);
             }
             // With no closing tag after it, the opening tag cannot be paired and the content comes
@@ -962,11 +967,11 @@ namespace Belvovan.IE.BrightContracts.Data
                 // False.
                 if (item == "=")
                 {
-                    return content.Replace(match3.Value, ((strToCompare == "NULL") ? (((object.Equals(objToCompare, null) || (objToCompare.ToString().Length == 0)) ? match3.Groups["value"].Value : "")) : ((string.CompareOrdinal(objToCompare.ToString(), strToCompare) == 0) ? match3.Groups["value"].Value : "")));
+                    return content.Replace(match3.Value, ((strToCompare == "NULL") ? (((object.Equals(objToCompare, null) || (objToCompare.ToString().Length == 0)) ? match3.Groups["value"].Value : "")) : ((string.CompareOrdinal(Convert.ToString(objToCompare), strToCompare) == 0) ? match3.Groups["value"].Value : "")));
                 }
                 if (item == "!=")
                 {
-                    return content.Replace(match3.Value, ((strToCompare == "NULL") ? (((!object.Equals(objToCompare, null) && (objToCompare.ToString().Length > 0)) ? match3.Groups["value"].Value : "")) : ((string.CompareOrdinal(objToCompare.ToString(), strToCompare) != 0) ? match3.Groups["value"].Value : "")));
+                    return content.Replace(match3.Value, ((strToCompare == "NULL") ? (((!object.Equals(objToCompare, null) && (objToCompare.ToString().Length > 0)) ? match3.Groups["value"].Value : "")) : ((string.CompareOrdinal(Convert.ToString(objToCompare), strToCompare) != 0) ? match3.Groups["value"].Value : "")));
                 }
             }
             // Relational form. The operators appear HTML-escaped because the template content is
