@@ -364,21 +364,16 @@ namespace Belvovan.IE.BrightContracts.Data
         [XmlIgnore]
         [SoapIgnore]
         [DataMemberAttribute()]
-        [EdmRelationshipNavigationPropertyAttribute("BrightContracts", "EmployeeNoteSectionEmployeeNoteSection", "EmployeeNoteSection1")]
-        public EntityCollection<EmployeeNoteSection> ParentSection
+        [EdmRelationshipNavigationPropertyAttribute("BrightContracts", "EmployeeNoteSectionEmployeeNoteSection", "EmployeeNoteSection")]
+        public EmployeeNoteSection ParentSection
         {
             get
             {
-                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<EmployeeNoteSection>("BrightContracts.EmployeeNoteSectionEmployeeNoteSection", "EmployeeNoteSection1");
+                return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<EmployeeNoteSection>("BrightContracts.EmployeeNoteSectionEmployeeNoteSection", "EmployeeNoteSection").Value;
             }
             set
             {
-                // Same rule as the reference: a null collection is ignored, and the relationship
-                // manager keeps its existing collection.
-                if ((value != null))
-                {
-                    ((IEntityWithRelationships)this).RelationshipManager.InitializeRelatedCollection<EmployeeNoteSection>("BrightContracts.EmployeeNoteSectionEmployeeNoteSection", "EmployeeNoteSection1", value);
-                }
+                ((IEntityWithRelationships)this).RelationshipManager.GetRelatedReference<EmployeeNoteSection>("BrightContracts.EmployeeNoteSectionEmployeeNoteSection", "EmployeeNoteSection").Value = value;
             }
         }
     
