@@ -1777,7 +1777,7 @@ namespace Belvovan.IE.BrightContracts.Data {
                 this.BodyFontColor
             )
             + string.Format("<Paragraph {1} TextAlignment=\"Left\">{0}</Paragraph>",
-                    xeSection.GetAttribute("Title"),
+                    xeSection.GetAttribute("Title").ToXmlString(),
                     GetTitleParagraphAttributes(sectionLevel)
             )
             + (xeSection.SelectSingleNode("Content") != null ? HtmlToXamlConverter.ConvertHtmlToXaml(ProcessVariables(xeSection.SelectSingleNode("Content").InnerText), false) : null)
