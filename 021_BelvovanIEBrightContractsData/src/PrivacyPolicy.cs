@@ -1436,10 +1436,10 @@ namespace Belvovan.IE.BrightContracts.Data {
                         String tempFileName = Guid.NewGuid().ToString() + "." + mimeSubtype;
                         imageFilePath = Path.Combine(Path.GetTempPath(), tempFileName);
                         using (var stream = new FileStream(imageFilePath, FileMode.Create)) {
-                            // Re-encodes the logo in the same format where possible. "jpg" and
-                            // "png" get matching encoders, and any other subtype is written as GIF
-                            // under its original extension.
-                            BitmapEncoder encoder = mimeSubtype == "jpg" ? new JpegBitmapEncoder { QualityLevel = 95 } as BitmapEncoder
+                            // Re-encodes the logo in the same format where possible. "jpg",
+                            // "jpeg" and "png" get matching encoders, and any other subtype is
+                            // written as GIF under its original extension.
+                            BitmapEncoder encoder = mimeSubtype == "jpg" || mimeSubtype == "jpeg" ? new JpegBitmapEncoder { QualityLevel = 95 } as BitmapEncoder
                                                   : mimeSubtype == "png" ? new PngBitmapEncoder() as BitmapEncoder
                                                   : new GifBitmapEncoder();
                             using (var stream2 = new MemoryStream(employer.Logo)) {
@@ -1799,8 +1799,7 @@ namespace Belvovan.IE.BrightContracts.Data {
         public Boolean IsmorethanOneInternationPolicySelected(IEnumerable<Int32> contentId)
         {
             List<Int32> Track = contentId.ToList();
-            // True for all three together, and for 39 with 40 or 40 with 41. For 39 with 41 and no
-            // 40, none of these checks matches, so the result is false.
+            // True for all three together, and for 39 with 40, 40 with 41 or 39 with 41.
             if (Track.Contains(39) && Track.Contains(40) && Track.Contains(41))
             {
                 return true;
@@ -1810,6 +1809,10 @@ namespace Belvovan.IE.BrightContracts.Data {
                 return true;
             }
             if (Track.Contains(40) && Track.Contains(41))
+            {
+                return true;
+            }
+            if (Track.Contains(39) && Track.Contains(41))
             {
                 return true;
             }
