@@ -427,12 +427,14 @@ namespace Belvovan.IE.BrightContracts.Data
         {
             var level = 1;
             var section = this;
-            // The loop follows ParentSectionId but moves through ParentSection, so both must be
-            // present for every ancestor or the walk fails on a null section.
+            // The loop follows ParentSectionId but moves through ParentSection; when an ancestor
+            // is not loaded the level cannot be known and null is returned.
             while (section.ParentSectionId.HasValue)
             {
                 level++;
                 section = section.ParentSection;
+                if (section == null)
+                    return null;
             }
             return level;
         }
