@@ -100,9 +100,9 @@ namespace Belvovan.IE.BrightContracts.Data
 
             set
             {
-                OnPropertyChanging("FinalisedToPeriod");
+                OnPropertyChanging(nameof(FinalisedTo));
                 _finalisedTo = value;
-                OnPropertyChanged("FinalisedToPeriod");
+                OnPropertyChanged(nameof(FinalisedTo));
             }
         }
 
