@@ -840,7 +840,7 @@ namespace Belvovan.IE.Payroll._2012
             }
             // Example: a start on the first day of the year and a period ending on the 31st day
             // give 31 days.
-            int daysToDate = end.Subtract(start).Days;
+            int daysToDate = Math.Max(0, end.Subtract(start).Days);
             if (payslip.IsRecordingStepByStepInstructions)
             {
                 if (benefit.StartDate != null)
@@ -858,13 +858,13 @@ namespace Belvovan.IE.Payroll._2012
             }
 
             // The fraction of the payroll year covered so far. If no days have passed this is
-            // zero, and the division on the next line then fails.
+            // zero, and the annual kilometres below are then taken as zero.
             decimal daysFraction = (decimal)daysToDate / (decimal)Constants.DaysInPayrollCalendar;
 
             // Kilometres to date are grossed up to a full-year figure so that the annual rate
             // bands can be looked up. Example: 10000 km over a quarter of the year counts as 40000
             // km.
-            decimal equivalentAnnualKm = benefit.CumulativeKilometres / daysFraction;
+            decimal equivalentAnnualKm = daysFraction > 0 ? benefit.CumulativeKilometres / daysFraction : 0;
             if (payslip.IsRecordingStepByStepInstructions)
             {
                 payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(String.Format("Kilometres to date (this year)"), benefit.CumulativeKilometres, StepByStepInstructionValueFormat.N, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)));
