@@ -766,7 +766,7 @@ namespace Belvovan.IE.Payroll._2013 {
       if (payslip.PeriodEndDate.AddDays(1) < endDate) {
         endDate = payslip.PeriodEndDate.AddDays(1);
       }
-      int taxableDays = endDate.Subtract(startDate).Days;
+      int taxableDays = Math.Max(0, endDate.Subtract(startDate).Days);
 
       if (payslip.IsRecordingStepByStepInstructions) {
         if (benefit.StartDate != null)
@@ -780,8 +780,8 @@ namespace Belvovan.IE.Payroll._2013 {
       decimal taxableDaysRatio = (decimal)taxableDays / (decimal)Constants.DaysInPayrollCalendar;
 
       // Mileage to date is annualised to pick the rate band. Zero taxable days gives a ratio of 0,
-      // and this division then throws.
-      decimal equivalentAnnualKm = benefit.CumulativeKilometres / taxableDaysRatio;
+      // and the annual figure is then taken as 0.
+      decimal equivalentAnnualKm = taxableDaysRatio == 0 ? 0 : benefit.CumulativeKilometres / taxableDaysRatio;
       if (payslip.IsRecordingStepByStepInstructions) {
         payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Kilometres to date (this year)", benefit.CumulativeKilometres, StepByStepInstructionValueFormat.N, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)));
         payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Equivalent annual kilometres", equivalentAnnualKm, StepByStepInstructionValueFormat.N, string.Format("{0}:{1}×{2}/{3}", payslip.StepByStepInstructionSets.Last().GetNextIdentifier("K"), payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer(), payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer("daysInYear", true), payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer("days", true))));
