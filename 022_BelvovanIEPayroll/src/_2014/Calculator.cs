@@ -2541,7 +2541,7 @@ namespace Belvovan.IE.Payroll._2014
                 effectiveEnd = payslip.PeriodEndDate.AddDays(1);
             }
 
-            int daysOfBenefitToDate = effectiveEnd.Subtract(effectiveStart).Days;
+            int daysOfBenefitToDate = Math.Max(0, effectiveEnd.Subtract(effectiveStart).Days);
 
             if (payslip.IsRecordingStepByStepInstructions)
             {
@@ -2596,12 +2596,12 @@ namespace Belvovan.IE.Payroll._2014
 
             #region Calculate equivalent annual kilometres
 
-            // This is the fraction of the year elapsed, not kilometres. Zero days would make the
-            // next division fail.
+            // This is the fraction of the year elapsed, not kilometres. Zero days gives zero
+            // annual kilometres rather than dividing.
             decimal kmForNDays = (decimal)daysOfBenefitToDate / (decimal)Constants.DaysInPayrollCalendar;
             // Kilometres to date are scaled up to a full year before the rate is looked up.
             // Example: 10000 km over 73 of 365 days is 50000 km a year.
-            decimal equivalentAnnualKm = benefit.CumulativeKilometres / kmForNDays;
+            decimal equivalentAnnualKm = kmForNDays > 0M ? benefit.CumulativeKilometres / kmForNDays : 0M;
 
             if (payslip.IsRecordingStepByStepInstructions)
             {
