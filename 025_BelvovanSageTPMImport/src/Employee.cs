@@ -405,9 +405,17 @@ CSO_STDHRS
 
                 }
 
-                // Unlike the first three rates, the fourth is converted directly with no -1 check,
-                // so a -1 here is kept as -1.
+                // The fourth rate is converted directly and a stored -1 is then written out as 0,
+                // as for the first three rates.
                 employee.UscRate4 = Convert.ToDecimal(reader["USC_RATE4"]);
+
+                if (employee.UscRate4 == -1)
+
+                {
+
+                    employee.UscRate4 = 0;
+
+                }
 
 
 
