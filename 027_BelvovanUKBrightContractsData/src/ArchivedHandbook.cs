@@ -72,6 +72,7 @@ namespace Belvovan.UK.BrightContracts.Data {
 
         public void CreateXpsDocument(string filePath, Dispatcher dispatcher, Action<string> dispatcherCallback, bool join = false) {
             // XPSDocumentWriter runs on a STA thread and hence we can need to put this new call on an appropriate thread.
+            bool isCallbackQueued = join && dispatcher != null && dispatcher.CheckAccess();
             var thread = new System.Threading.Thread(() => {
                 
                 // Delete any existing Xps file.
@@ -136,8 +137,14 @@ namespace Belvovan.UK.BrightContracts.Data {
                 if (dispatcher != null && dispatcherCallback != null) {
                     // Marshals the callback onto the caller's dispatcher, so it runs on that
                     // thread with the finished file path. Invoke is synchronous, so the worker
-                    // thread stays alive until the callback returns.
-                    dispatcher.Invoke(new Action(() => dispatcherCallback.Invoke(filePath)));
+                    // thread stays alive until the callback returns. When the joining caller owns
+                    // the dispatcher, the callback is queued instead and runs after Join returns.
+                    if (isCallbackQueued) {
+                        dispatcher.BeginInvoke(new Action(() => dispatcherCallback.Invoke(filePath)));
+                    }
+                    else {
+                        dispatcher.Invoke(new Action(() => dispatcherCallback.Invoke(filePath)));
+                    }
                 }
             });
 
@@ -148,8 +155,8 @@ namespace Belvovan.UK.BrightContracts.Data {
             // Optionally join the spawned thread.
             if (join) {
                 // Blocks the calling thread until the document has been written and the callback
-                // has run. If the caller passes its own dispatcher here, the dispatcher.Invoke
-                // inside the worker can never be serviced while this Join waits.
+                // has run. If the caller passes its own dispatcher here, the callback is queued on
+                // it and runs once this thread next processes its dispatcher queue.
                 thread.Join();
             }
         }
