@@ -2642,6 +2642,12 @@ namespace Belvovan.UK.BrightContracts.Data {
 				IsBenefitsPaid = cloneContract.IsBenefitsPaid;
 				BenefitsPaidFreeText = cloneContract.BenefitsPaidFreeText;
 				Training = cloneContract.Training;
+				IsHybridWorker = cloneContract.IsHybridWorker;
+				HybridWorkerFreeText = cloneContract.HybridWorkerFreeText;
+				IsCustomTermination = cloneContract.IsCustomTermination;
+				TerminationFreeText = cloneContract.TerminationFreeText;
+				AbsenceNotificationFreeText = cloneContract.AbsenceNotificationFreeText;
+				NormalWeeklyAdditionalDetails = cloneContract.NormalWeeklyAdditionalDetails;
 
 				foreach (ContractSection userDefinedSection in cloneContract.UserDefinedContractSections) {
 					ContractSections.Add(new ContractSection {
