@@ -2119,9 +2119,9 @@ namespace Belvovan.UK.BrightContracts.Data
         /// </summary>
         internal void Populate(IEnumerable<int> additionalHandbookSectionIds)
         {
-            // Example: Ids 5 and 9 give HandbookSection[@IsIncludedByDefault or @Id = 5 or @Id =
-            // 9]. The test checks only that the attribute is there, not its value.
-            var xpath = "HandbookSection[@IsIncludedByDefault" + additionalHandbookSectionIds.Aggregate("", (current, id) => current + " or @Id = " + id) + "]";
+            // Example: Ids 5 and 9 give HandbookSection[@IsIncludedByDefault = 'true' or @Id = 5
+            // or @Id = 9]. The test checks the attribute's value, not only that it is there.
+            var xpath = "HandbookSection[@IsIncludedByDefault = 'true'" + additionalHandbookSectionIds.Aggregate("", (current, id) => current + " or @Id = " + id) + "]";
             var xmlDocument = new XmlDocument { XmlResolver = null };
             xmlDocument.LoadXml(Context.Employer.HandbookSectionsDefinition);
             AddSections(null, xmlDocument.DocumentElement.SelectNodes(xpath), xpath);
@@ -2204,7 +2204,7 @@ namespace Belvovan.UK.BrightContracts.Data
                     {
                         // A new section is added only when its parent is already in the handbook.
                         // New top level sections, and those whose parent is missing, are skipped.
-                        if (xeNewSection.ParentNode != null)
+                        if (xeNewSection.ParentNode != null && xeNewSection.ParentNode.Name == "HandbookSection")
                         {
                             var parentSection = HandbookSections.FirstOrDefault(e => e.AdminId == int.Parse(((XmlElement)xeNewSection.ParentNode).GetAttribute("Id")));
                             if (parentSection != null)
