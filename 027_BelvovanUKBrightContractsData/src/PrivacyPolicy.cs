@@ -2310,7 +2310,7 @@ namespace Belvovan.UK.BrightContracts.Data
                 {
                     foreach (XmlElement xeSection in xnlNew)
                     {
-                        if (xeSection.ParentNode == null)
+                        if (xeSection.ParentNode == null || xeSection.ParentNode.Name != "PrivacyPolicySection")
                             continue;
                         // A new section is added only when its parent in the definition already
                         // exists as a stored section. Otherwise it is skipped.
