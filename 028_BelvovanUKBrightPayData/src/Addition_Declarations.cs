@@ -746,6 +746,7 @@ namespace Belvovan.UK.BrightPay.Data
                         // stored rows.
                         context.LoadProperty(this, e => e.DepartmentAssociations, MergeOption.OverwriteChanges);
                         _isReloadingEntityCollection = false;
+                        _isDepartmentAssociationsInvalid = false;
                         // The collection is fetched again rather than reusing the one read before
                         // the reload.
                         return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<AdditionDepartmentAssociation>("BrightPayModel.AdditionAdditionDepartmentAssociation", "AdditionDepartmentAssociation");
