@@ -81,7 +81,7 @@ namespace Belvovan.UK.BrightPay.Data {
                 // PensionProviderId is left empty.
                 sb.Append(",");
                 sb.AppendFormat(",{0}", submission.Account.Reference);
-                sb.AppendFormat(",{0}", enrolled ? contributionAmount.Scheme.Name : string.Empty);
+                sb.AppendFormat(",{0}", enrolled ? contributionAmount.Scheme?.Name : string.Empty);
                 // SubGroup is left empty.
                 sb.Append(",");
                 sb.AppendFormat(",{0}", payslip.Period.StartDate.ToString("yyyy-MM-dd"));
