@@ -258,15 +258,15 @@ namespace Belvovan.UK.BrightPay.Data
 				sb.AppendFormat( ",{0}", ( employee.NationalInsuranceNumber != null ) ? employee.NationalInsuranceNumber.EndsWith( " " ) ? employee.NationalInsuranceNumber.Replace( " ", "" ) + " " : employee.NationalInsuranceNumber.Replace( " ", "" ) : String.Empty );
 				// Drops spaces, dots and commas, e.g. "Mr." becomes "Mr".
 				sb.AppendFormat( ",{0}", employee.Title.RemoveMatchingPattern( "[ \\.,]+" ) );
-				sb.AppendFormat( ",{0}", employee.Surname );
-				sb.AppendFormat( ",{0}", employee.Name );
+				sb.AppendFormat( ",{0}", employee.Surname.RemoveMatchingPattern( ",+" ) );
+				sb.AppendFormat( ",{0}", employee.Name.RemoveMatchingPattern( ",+" ) );
 				sb.AppendFormat( ",{0}", ( employee.Gender == Gender.Male ) ? "M" : "F" );
 				sb.AppendFormat( ",{0}", employee.DateOfBirth?.ToString( "dd/MM/yyyy" ) ?? String.Empty );
 				sb.AppendFormat( ",{0}", employee.StartDate?.ToString( "dd/MM/yyyy" ) ?? String.Empty );
-				sb.AppendFormat( ",{0}", employee.AddressLine1 );
-				sb.AppendFormat( ",{0}", employee.AddressLine2 );
-				sb.AppendFormat( ",{0}", employee.AddressLine3 );
-				sb.AppendFormat( ",{0}", employee.AddressLine4 );
+				sb.AppendFormat( ",{0}", employee.AddressLine1.RemoveMatchingPattern( ",+" ) );
+				sb.AppendFormat( ",{0}", employee.AddressLine2.RemoveMatchingPattern( ",+" ) );
+				sb.AppendFormat( ",{0}", employee.AddressLine3.RemoveMatchingPattern( ",+" ) );
+				sb.AppendFormat( ",{0}", employee.AddressLine4.RemoveMatchingPattern( ",+" ) );
 				sb.AppendFormat( ",{0}", "" );
 				sb.AppendFormat( ",{0}", employee.PostCode );
 				sb.AppendFormat( ",{0}", emailAddress != null ? emailAddress.Value : String.Empty );
