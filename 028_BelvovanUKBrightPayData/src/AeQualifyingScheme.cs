@@ -703,6 +703,7 @@ namespace Belvovan.UK.BrightPay.Data
                         // from the relationship manager rather than reusing the earlier reference.
                         context.LoadProperty(this, e => e.Deductions, MergeOption.OverwriteChanges);
                         _isReloadingEntityCollection = false;
+                        _isDeductionsInvalid = false;
 
                         return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<AeQualifyingSchemeDeduction>("BrightPayModel.AeQualifyingSchemeAeQualifyingSchemeDeduction", "AeQualifyingSchemeDeduction");
                     }
