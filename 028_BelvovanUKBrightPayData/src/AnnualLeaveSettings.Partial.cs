@@ -811,18 +811,18 @@ namespace Belvovan.UK.BrightPay.Data
                 var numberOfAnnualLeaveDaysInYear = _numberOfAnnualLeaveDaysInYear;
 
                 //Scenario 1: Employment start date and leave date are both in the leave year
-                if (_employee.StartDate.HasValue && _employee.StartDate.Value >= previousLeaveYearStartDate &&
-                    _employee.LeaveDate.HasValue && _employee.LeaveDate.Value >= previousLeaveYearStartDate)
+                if (_employee.StartDate.HasValue && _employee.StartDate.Value.IsInRange(previousLeaveYearStartDate, leaveYearStartDate.AddMilliseconds(-1)) &&
+                    _employee.LeaveDate.HasValue && _employee.LeaveDate.Value.IsInRange(previousLeaveYearStartDate, leaveYearStartDate.AddMilliseconds(-1)))
                 {
                     ratio = ((decimal) _employee.LeaveDate.Value.Subtract(previousLeaveYearStartDate).Days - (decimal) _employee.StartDate.Value.Subtract(previousLeaveYearStartDate).Days + 1m) / (decimal) previousLeaveYearStartDate.AddYears(1).Subtract(previousLeaveYearStartDate).Days;
                 }
                 //Scenario 2: Employment start date is in the leave year but leave date isn't
-                else if (_employee.StartDate.HasValue && _employee.StartDate.Value >= previousLeaveYearStartDate)
+                else if (_employee.StartDate.HasValue && _employee.StartDate.Value.IsInRange(previousLeaveYearStartDate, leaveYearStartDate.AddMilliseconds(-1)))
                 {
                     ratio = 1m - ((decimal) _employee.StartDate.Value.Subtract(previousLeaveYearStartDate).Days / (decimal) previousLeaveYearStartDate.AddYears(1).Subtract(previousLeaveYearStartDate).Days);
                 }
                 //Scenario 3: Employment start date isn't in the leave year but leave date is
-                else if (_employee.LeaveDate.HasValue && _employee.LeaveDate.Value >= previousLeaveYearStartDate)
+                else if (_employee.LeaveDate.HasValue && _employee.LeaveDate.Value.IsInRange(previousLeaveYearStartDate, leaveYearStartDate.AddMilliseconds(-1)))
                 {
                     ratio = (decimal) _employee.LeaveDate.Value.Subtract(previousLeaveYearStartDate).Days / (decimal) previousLeaveYearStartDate.AddYears(1).Subtract(previousLeaveYearStartDate).Days;
                 }
