@@ -42,7 +42,8 @@ namespace Belvovan.UK.BrightPay.Data.Aviva
     private List<AeEnrolment> _enrolments;
     /// <summary>
     /// Built on first read from the stored JSON when the request was loaded from a message. Each
-    /// matched identifier is looked up as an employee Guid. An exception stops the scan and keeps
+    /// matched identifier is looked up as the identifier that was sent: the employee's works
+    /// number, or the employee Guid when there is no works number. An exception stops the scan and keeps
     /// whatever was collected so far.
     /// </summary>
     internal List<AeEnrolment> Enrolments
@@ -62,7 +63,7 @@ namespace Belvovan.UK.BrightPay.Data.Aviva
             foreach (Match m in matches)
             {
               string guid = m.Groups[1].Value;
-              Employee employee = Thread.Account.Context.Employees.FirstOrDefault(e => e.Guid == guid);
+              Employee employee = Thread.Account.Context.Employees.ToList().FirstOrDefault(e => (!string.IsNullOrEmpty(e.WorksNumber) ? e.WorksNumber : e.Guid) == guid);
               // Only this account's enrolments count, and the one with the latest membership date
               // wins.
               var enrolment = employee?.Enrolments.Where(e => e.Scheme.Account == Thread.Account).OrderByDescending(e => e.MembershipDate).FirstOrDefault();
