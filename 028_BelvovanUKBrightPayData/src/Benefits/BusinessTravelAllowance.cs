@@ -99,6 +99,7 @@ namespace Belvovan.UK.BrightPay.Data.Benefits
             AddDecimalProperty("Value");
             // The contribution is registered with 0; Value gets no default.
             AddDecimalProperty("EmployeeContribution", 0);
+            _employeeContribution = 0;
             Employee = employee;
         }
 
