@@ -619,7 +619,7 @@ namespace Belvovan.UK.BrightPay.Data.Benefits
 				payrollCashEquivalent -= employeeContribution2.Value;
 			}
 
-			_cashEquivalent = payrollCashEquivalent;
+			_cashEquivalent = Math.Max(0, payrollCashEquivalent);
 		}
 
 		private void CalculateCashEquivalentOfFuel()
