@@ -181,10 +181,10 @@ namespace Belvovan.UK.BrightPay.Importing
 			var command = connection.CreateCommand();
 			// Only closed payslips and persistent field codes are read. An empty code list gives
 			// "IN ()", which SQLite accepts and which matches no rows.
-			command.CommandText = @"SELECT Payslips.EmployeeId, AeAccountFieldValues.Field, AeAccountFieldValues.Value " +
-			                      @"FROM AeAccountFieldValues INNER JOIN Payslips ON AeAccountFieldValues.PayslipId = Payslips.Id " +
+			command.CommandText = @"SELECT Payslips.EmployeeId, AeAccountFieldValues.Field, AeAccountFieldValues.Value, MAX(Periods.EndDate) LatestPeriodEndDate " +
+			                      @"FROM AeAccountFieldValues INNER JOIN Payslips ON AeAccountFieldValues.PayslipId = Payslips.Id INNER JOIN Periods ON Payslips.PeriodId = Periods.Id " +
 			                      @"WHERE Payslips.IsOpen = 0 AND AeAccountFieldValues.Field IN (" +
-			                      string.Join(@",", AeAccountFieldDefinition.GetPersistentAeAccountFields().Cast<int>()) + @") GROUP BY Payslips.EmployeeId, Field";
+			                      string.Join(@",", AeAccountFieldDefinition.GetPersistentAeAccountFields().Cast<int>()) + @") GROUP BY Payslips.EmployeeId, AeAccountFieldValues.Field";
 			using (var dr = command.ExecuteReader())
 			{
 				while (dr.Read())
