@@ -48,8 +48,8 @@ namespace Belvovan.UK.BrightPay.Data
                 foreach (var keyValue in subcontractorPayslipRecords)
                 {
                     // Subcontractor rows hold CIS deduction flags in place of PAYE, National
-                    // Insurance and pension flags, and this query reads no Amount.
-                    command.CommandText = $"SELECT {keyValue.Key}, [IsCisDeductionDeducted], [Order] FROM PeriodPayments WHERE SubcontractorPayslipId = @payslipId;";
+                    // Insurance and pension flags.
+                    command.CommandText = $"SELECT {keyValue.Key}, [Amount], [IsCisDeductionDeducted], [Order] FROM PeriodPayments WHERE SubcontractorPayslipId = @payslipId;";
                     command.Parameters.Clear();
                     command.Parameters.AddWithValue("@payslipId", keyValue.Value.Id);
 
