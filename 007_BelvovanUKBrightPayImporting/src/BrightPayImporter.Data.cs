@@ -333,6 +333,8 @@ namespace Belvovan.UK.BrightPay.Importing
 			var subcontractorPayslipRecords = new Dictionary<long, SubcontractorPayslipRecord>();
 			var subcontractorRepeatableItems = new Dictionary<long, List<Dictionary<string, object>>>();
 
+			try
+			{
 			// Import employer
 			if (!this.NextStep("Importing employer..."))
 			{
@@ -647,9 +649,13 @@ namespace Belvovan.UK.BrightPay.Importing
 				employee.OnImportFromBrightPayPreviousYear();
 			}
 
-			// The source (or temporary) connection is released before the new file is written.
-			sqliteConnection.Close();
-			sqliteConnection.Dispose();
+			}
+			finally
+			{
+				// The source (or temporary) connection is released before the new file is written.
+				sqliteConnection.Close();
+				sqliteConnection.Dispose();
+			}
 
 			if (!this.NextStep(string.Format("Creating {0} data file...", "2018/19")))
 			{
