@@ -37,6 +37,7 @@ namespace Belvovan.UK.BrightPay.Data
                // database values, so unsaved edits to those entities are lost.
                context.LoadProperty(this, selector, MergeOption.OverwriteChanges);
                _isReloadingEntityCollection = false;
+               isInvalid = false;
                return relationships.GetRelatedCollection<TEntity>(relationshipName, targetRoleName);
             }
             isInvalid = false;
