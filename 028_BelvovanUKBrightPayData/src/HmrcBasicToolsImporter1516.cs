@@ -125,6 +125,10 @@ namespace Belvovan.UK.BrightPay.Data
 				}
 			}
 
+			cmd.Dispose();
+			con.Close();
+			con.Dispose();
+
 			this.ImportableEmployers.Clear();
 			foreach (var hmrcEmployer in hmrcEmployers.OrderBy(e => e.Name))
 			{
@@ -218,6 +222,7 @@ namespace Belvovan.UK.BrightPay.Data
 
 						if (_worker.CancellationPending)
 						{
+							a.Cancel = true;
 							break;
 						}
 
@@ -599,7 +604,8 @@ namespace Belvovan.UK.BrightPay.Data
 					END AS [IsAlternateDirector],
 
 					CASE 
-						WHEN dateappointed <{1} THEN NULL
+						WHEN dateappointed < '{1}' THEN NULL
+						ELSE dateappointed
 					END AS [directorStart],
 
 					CASE startdec
@@ -703,15 +709,15 @@ namespace Belvovan.UK.BrightPay.Data
 							{
 								switch ((long)v)
 								{
-									case 4:
+									case 1:
 										return NationalInsuranceTable.A;
-									case 5:
+									case 2:
 										return NationalInsuranceTable.B;
-									case 12:
+									case 14:
 										return NationalInsuranceTable.M;
-									case 13:
+									case 15:
 										return NationalInsuranceTable.Z;
-									case 9:
+									case 8:
 										return NationalInsuranceTable.J;
 									default:
 										return NationalInsuranceTable.A;
