@@ -214,6 +214,7 @@ namespace Belvovan.UK.BrightPay.Data
 
                     if (_worker.CancellationPending)
                     {
+                        a.Cancel = true;
                         break;
                     }
 
@@ -548,6 +549,7 @@ namespace Belvovan.UK.BrightPay.Data
 
                     CASE 
 						WHEN dateappointed <'{Constants.StartOfPayrollCalendar:yyyy-MM-dd}' THEN NULL
+						ELSE dateappointed
 					END AS [directorStart],
 
 	                CASE startdec
@@ -669,11 +671,11 @@ namespace Belvovan.UK.BrightPay.Data
                             v => (AnnualLeaveEntitlementCalculationMethod) (Int64) v);
                         GetDataReaderFieldValue(dataReader, "NITableID", employee, nameof(employee.NationalInsuranceTable), v => {
                             var val = (Int64) v;
-                            if (val == 4) return NationalInsuranceTable.A;
-                            if (val == 5) return NationalInsuranceTable.B;
-                            if (val == 12) return NationalInsuranceTable.M;
-                            if (val == 13) return NationalInsuranceTable.Z;
-                            if (val == 9) return NationalInsuranceTable.J;
+                            if (val == 2) return NationalInsuranceTable.B;
+                            if (val == 3) return NationalInsuranceTable.C;
+                            if (val == 14) return NationalInsuranceTable.M;
+                            if (val == 15) return NationalInsuranceTable.Z;
+                            if (val == 8) return NationalInsuranceTable.J;
                             return NationalInsuranceTable.A;
                         });
 
