@@ -103,7 +103,7 @@ namespace Belvovan.UK.BrightPay.Data {
 					WorksNumber = GetP35Field(endOfYearReturnP14, "e:WkNo", nsmgr, true),
 					NationalInsuranceTableId = nationalInsuranceTableId ?? 1,
 					TaxCode = Constants.Tax.UpgradeTaxCode(GetP35Field(endOfYearReturnP14, "e:PayAndTax/e:ThisEmp/e:Code", nsmgr, true)),
-					IsStudentLoanDeductable = decimal.Parse(GetP35Field(endOfYearReturnP14, "e:PayAndTax/e:ThisEmp/e:StLoan", nsmgr, true)) > 0,
+					IsStudentLoanDeductable = decimal.Parse(GetP35Field(endOfYearReturnP14, "e:PayAndTax/e:ThisEmp/e:StLoan", nsmgr, true) ?? "0") > 0,
 					IsPeriodOneBasis = false,
 				};
 
