@@ -86,7 +86,7 @@ namespace Belvovan.UK.BrightPay.Data.KashFlow
 						// Credits go out negative and debits positive, so a 150.00 credit is sent
 						// as -150.00.
 						var amount = (journalEntry.IsCredit ? -1 : 1) * journalEntry.Amount;
-						xw.WriteElementString("Amount", amount.ToString());
+						xw.WriteElementString("Amount", amount.ToString(System.Globalization.CultureInfo.InvariantCulture));
 						xw.WriteElementString("JournalDate", jeDate);
 						if (projectDataItems != null)
 						{
