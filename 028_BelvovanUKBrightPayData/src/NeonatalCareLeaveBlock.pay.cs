@@ -55,11 +55,11 @@ namespace Belvovan.UK.BrightPay.Data
 
 				int numberOfDays = adjustedEndDate.Subtract(StartDate).Days;
 
-				// A one-day span means the end date equals the start date, which here returns 12
-				// weeks instead of a count of days. Spans of 2 to 6 days return 1, never 0.
+				// A one-day span means the end date equals the start date, which here returns 1
+				// week. Spans of 2 to 6 days return 1, never 0.
 				if (numberOfDays == 1)
 				{
-					numberOfWeeks = 12;
+					numberOfWeeks = 1;
 				}
 				else if (numberOfDays < 7)
 				{
