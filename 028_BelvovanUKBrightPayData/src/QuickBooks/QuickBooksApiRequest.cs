@@ -90,8 +90,9 @@ namespace Belvovan.UK.BrightPay.Data.QuickBooks
             if (!_authClientInfo.ContainsKey("RealmId"))
                 throw new Exception("RealmId is null.");
 
-            // Escape special characters.
-            urlData = Uri.EscapeDataString(urlData);
+            // Escape special characters in query text.
+            if (type == QuickBooksMessageType.QueryRequest)
+                urlData = Uri.EscapeDataString(urlData);
             switch (type)
             {
                 case QuickBooksMessageType.QueryRequest:
