@@ -274,8 +274,8 @@ namespace Belvovan.UK.BrightPay.Data
 		}
 
 		/// <summary>
-		/// Divides every decimal and int cell by count, and int cells become decimal: 7 over 2
-		/// gives 3.5. Long and other cells are untouched. A count of zero gives 0.
+		/// Divides every decimal, int and long cell by count, and int and long cells become decimal:
+		/// 7 over 2 gives 3.5. Other cells are untouched. A count of zero gives 0.
 		/// </summary>
 		internal void Average(int count)
 		{
@@ -283,6 +283,7 @@ namespace Belvovan.UK.BrightPay.Data
 			{
 				if (this[i] is decimal) this[i] = (count == 0) ? 0 : (decimal)this[i] / (decimal)count;
 				else if (this[i] is int) this[i] = (count == 0) ? 0 : (decimal)((int)this[i]) / (decimal)count;
+				else if (this[i] is long) this[i] = (count == 0) ? 0 : (decimal)((long)this[i]) / (decimal)count;
 			}
 		}
 	}
