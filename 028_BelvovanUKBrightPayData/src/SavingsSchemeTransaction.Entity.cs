@@ -380,8 +380,8 @@ namespace Belvovan.UK.BrightPay.Data {
                 if (_isReloadingEntityCollection) return result;
                 // A collection marked invalid is reloaded from the store only if it is already
                 // loaded, and OverwriteChanges discards unsaved edits to it. The flag is cleared
-                // only on a read where the collection isn't loaded, so while it is loaded each
-                // read reloads again.
+                // by that reload, or on a read where the collection isn't loaded, so each marking
+                // causes at most one reload.
                 if (_isDepartmentAssociationsInvalid) {
                     if (result.IsLoaded) {
                         // Uses the entity's own context when it exposes one, otherwise the context
@@ -390,6 +390,7 @@ namespace Belvovan.UK.BrightPay.Data {
                         _isReloadingEntityCollection = true;
                         objectContext.LoadProperty(this, e => e.DepartmentAssociations, global::System.Data.Entity.Core.Objects.MergeOption.OverwriteChanges);
                         _isReloadingEntityCollection = false;
+                        _isDepartmentAssociationsInvalid = false;
                         // Fetched again so the caller gets the collection as it stands after the
                         // reload.
                         return ((global::System.Data.Entity.Core.Objects.DataClasses.IEntityWithRelationships)this).RelationshipManager
