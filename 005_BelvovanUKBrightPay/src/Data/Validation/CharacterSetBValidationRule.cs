@@ -48,7 +48,7 @@ namespace Belvovan.UK.BrightPay.Data.Validation
             s = Regex.Replace(s, string.Format("[^a-zA-Z0-9 {0}]", Regex.Escape(validFirstNameMiddleNameSurnameCharacters)), string.Empty);
 
             // A leading space is removed unless allowed, so " -Smith" becomes "-Smith" by default.
-            while (s.Length > 0 && !Regex.IsMatch(s[0].ToString(CultureInfo.CurrentCulture), string.Format("[a-zA-Z0-9{0}", Regex.Escape(validFirstNameMiddleNameSurnameCharacters)) + (allowSpaceAsFirstCharacter ? " " : string.Empty) + "]"))
+            while (s.Length > 0 && !Regex.IsMatch(s[0].ToString(CultureInfo.CurrentCulture), string.Format("[a-zA-Z0-9{0}{1}]", allowSpaceAsFirstCharacter ? " " : string.Empty, Regex.Escape(validFirstNameMiddleNameSurnameCharacters))))
             {
                 s = s.Substring(1);
             }
