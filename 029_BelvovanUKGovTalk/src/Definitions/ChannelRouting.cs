@@ -5,7 +5,7 @@ namespace Belvovan.UK.GovTalk.Definitions
     
     public class ChannelRouting : Structure
     {
-        [Node(Type = NodeType.Element, Name = "Timestamp", StringFormat = "yyyy-MM-ddTHH-mm-ss")]
+        [Node(Type = NodeType.Element, Name = "Timestamp", StringFormat = "yyyy-MM-ddTHH:mm:ss")]
         public DateTime? Timestamp;
 
         /// <summary>
