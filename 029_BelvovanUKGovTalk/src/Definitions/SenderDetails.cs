@@ -6,9 +6,9 @@ namespace Belvovan.UK.GovTalk.Definitions
     public class SenderDetails : Structure
     {
         /// <summary>
-        /// A certificate must match letters and digits only, with no padding or whitespace.
+        /// A certificate must be base64: letters, digits, "+" and "/", with optional "=" padding.
         /// </summary>
-        [Node(Type = NodeType.Element, Name = "X509Certificate", Pattern = "[A-Za-z0-9]+")]
+        [Node(Type = NodeType.Element, Name = "X509Certificate", Pattern = "[A-Za-z0-9+/]+={0,2}")]
         public string X509Certificate;
         /// <summary>
         /// Allows a local part and a domain of 1 to 64 characters each, so at most 129 including
