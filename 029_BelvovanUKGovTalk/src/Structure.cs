@@ -94,9 +94,9 @@ namespace Belvovan.UK.GovTalk {
 					return;
 				}
 
-				// Needs more than one pair; the first pair whose From equals the value replaces
+				// Needs at least one pair; the first pair whose From equals the value replaces
 				// it.
-				if (nodeAttribute.ValueConverters != null && nodeAttribute.ValueConverters.Length > 1) {
+				if (nodeAttribute.ValueConverters != null && nodeAttribute.ValueConverters.Length > 0) {
 					foreach (object[] valueConverter in nodeAttribute.ValueConverters) {
 						if (Equals(valueConverter[0], value)) {
 							value = valueConverter[1];
