@@ -58,7 +58,7 @@ namespace Belvovan.UK.Payroll._2014 {
       var totalFromSplitUnits = fromSplitUnits * fromSplitUnitsUnitValue * lengthOfPeriodTypeBasisInWeeks;
       var result = fromUnsplitUnits + totalFromSplitUnits;
       // K codes add to taxable pay, so their free pay is negative.
-      if (taxCode[0] == 'K') {
+      if (taxCode[0] == 'K' || (taxCode.Length > 1 && taxCode[0] == 'S' && taxCode[1] == 'K')) {
         result = -result;
       }
       return Period1FreePayCache[cacheKey] = result;
@@ -77,8 +77,7 @@ namespace Belvovan.UK.Payroll._2014 {
       }
       var freePay = 0m;
       var tax = 0m;
-      // Week 53 on a cumulative basis is worked as a single period, but only for N codes; the
-      // other branches still read payslip.CalculationBasis.
+      // Week 53 on a cumulative basis is worked as a single period.
       var calculationBasis = payslip.CalculationBasis == CalculationBasis.Cumulative && payslip.IsWeek53 ? CalculationBasis.PeriodOne : payslip.CalculationBasis;
       if (payslip.TaxCode[0] == 'N') {
         if (calculationBasis == CalculationBasis.Cumulative) {
@@ -89,7 +88,7 @@ namespace Belvovan.UK.Payroll._2014 {
       else {
         var isUsingScottishVariableRate = IsUsingScottishVariableRate(payslip.TaxCode);
         var bands = Constants.Tax.Bands[isUsingScottishVariableRate ? TaxBandType.Scottish : TaxBandType.Rest];
-        var taxableCalculationRatio = payslip.CalculationBasis == CalculationBasis.PeriodOne ? payslip.TaxablePay : payslip.CumulativeTaxablePay;
+        var taxableCalculationRatio = calculationBasis == CalculationBasis.PeriodOne ? payslip.TaxablePay : payslip.CumulativeTaxablePay;
         if (String.CompareOrdinal(payslip.TaxCode, "BR") == 0) {
           var rate = bands.ElementAt(Constants.Tax.BasicRateIndices[isUsingScottishVariableRate ? TaxBandType.Scottish : TaxBandType.Rest]).Rate;
           // BR and D codes tax all whole pounds at a single rate with no free pay.
@@ -105,11 +104,11 @@ namespace Belvovan.UK.Payroll._2014 {
           freePay = GetPeriod1FreePay(payslip.TaxCode, payslip.PeriodType);
           // On the cumulative basis, free pay and band limits scale with the period number so that
           // tax-to-date is recalculated.
-          var oneCalculationRatioPayable = payslip.CalculationBasis == CalculationBasis.PeriodOne ? freePay : freePay * payslip.PeriodNumber;
+          var oneCalculationRatioPayable = calculationBasis == CalculationBasis.PeriodOne ? freePay : freePay * payslip.PeriodNumber;
           var taxableExcess = taxableCalculationRatio - oneCalculationRatioPayable;
           // Taxable pay is cut to whole pounds before the bands are applied.
           var lowerTwentyBandLimit = taxableExcess.RoundDownPound();
-          var divider = (payslip.CalculationBasis == CalculationBasis.PeriodOne ? 1 : payslip.PeriodNumber) * Constants.PeriodTypeToCalculationRatio[payslip.PeriodType];
+          var divider = (calculationBasis == CalculationBasis.PeriodOne ? 1 : payslip.PeriodNumber) * Constants.PeriodTypeToCalculationRatio[payslip.PeriodType];
           var lowerBandLimit = 0m;
           for (var i = 0; i < bands.Length; i++) {
             var band = bands[i];
@@ -127,13 +126,13 @@ namespace Belvovan.UK.Payroll._2014 {
             lowerBandLimit = upperBandLimit;
           }
         }
-        if (payslip.CalculationBasis == CalculationBasis.Cumulative) {
+        if (calculationBasis == CalculationBasis.Cumulative) {
           // The cumulative basis charges only the difference from tax already paid, which may be
           // negative (a refund).
           tax -= payslip.CumulativeTax;
         }
         // K code tax is capped at half of this period's taxable pay.
-        if (payslip.TaxCode[0] == 'K' && tax > payslip.TaxablePay * 0.5m) {
+        if ((payslip.TaxCode[0] == 'K' || (payslip.TaxCode.Length > 1 && payslip.TaxCode[0] == 'S' && payslip.TaxCode[1] == 'K')) && tax > payslip.TaxablePay * 0.5m) {
           tax = payslip.TaxablePay * 0.5m;
         }
         tax = tax.RoundDownPenny();
