@@ -401,7 +401,7 @@ namespace Belvovan.ROS.Model
 
             // EmployerName (string) pattern
             Regex regexEmployerName = new Regex(@"[A-Za-z0-9áéíóúÁÉÍÓÚ =_^,~!\/'@:;£€$#%&\""'<>\\\\.*()\\[\\]{}+-?|]*", RegexOptions.CultureInvariant);
-            if (false == regexEmployerName.Match(this.EmployerName).Success)
+            if (this.EmployerName != null && false == regexEmployerName.Match(this.EmployerName).Success)
             {
                 // Concatenating the Regex writes its pattern text into the message.
                 yield return new ValidationResult("Invalid value for EmployerName, must match a pattern of " + regexEmployerName, new [] { "EmployerName" });
@@ -421,7 +421,7 @@ namespace Belvovan.ROS.Model
 
             // EmployerRegistrationNumber (string) pattern
             Regex regexEmployerRegistrationNumber = new Regex(@"[0-9]{7,8}[A-Wa-w][A-ITWXZa-itwxz ]?", RegexOptions.CultureInvariant);
-            if (false == regexEmployerRegistrationNumber.Match(this.EmployerRegistrationNumber).Success)
+            if (this.EmployerRegistrationNumber != null && false == regexEmployerRegistrationNumber.Match(this.EmployerRegistrationNumber).Success)
             {
                 yield return new ValidationResult("Invalid value for EmployerRegistrationNumber, must match a pattern of " + regexEmployerRegistrationNumber, new [] { "EmployerRegistrationNumber" });
             }
