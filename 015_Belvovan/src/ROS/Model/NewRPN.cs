@@ -163,7 +163,7 @@ namespace Belvovan.ROS.Model
 
             // RequestId (string) pattern
             Regex regexRequestId = new Regex(@"[A-Za-z0-9_\\-]*", RegexOptions.CultureInvariant);
-            if (false == regexRequestId.Match(this.RequestId).Success)
+            if (this.RequestId != null && false == regexRequestId.Match(this.RequestId).Success)
             {
                 // The pattern text is added to the message through Regex.ToString.
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for RequestId, must match a pattern of " + regexRequestId, new [] { "RequestId" });
