@@ -144,7 +144,7 @@ namespace Belvovan.ROS.Model
         {
             // PrsiClass (string) pattern
             Regex regexPrsiClass = new Regex(@"[A-Za-z][0-9A-Za-z ]?", RegexOptions.CultureInvariant);
-            if (false == regexPrsiClass.Match(this.PrsiClass).Success)
+            if (this.PrsiClass != null && false == regexPrsiClass.Match(this.PrsiClass).Success)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for PrsiClass, must match a pattern of " + regexPrsiClass, new [] { "PrsiClass" });
             }
