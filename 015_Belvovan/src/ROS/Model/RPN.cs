@@ -555,7 +555,7 @@ namespace Belvovan.ROS.Model {
                 ) && 
                 (
                     this.TaxRates == input.TaxRates ||
-                    this.TaxRates != null &&
+                    this.TaxRates != null && input.TaxRates != null &&
                     this.TaxRates.SequenceEqual(input.TaxRates)
                 ) && 
                 (
