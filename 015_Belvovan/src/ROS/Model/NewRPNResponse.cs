@@ -260,11 +260,11 @@ namespace Belvovan.ROS.Model
                 if (this.DateTimeEffective != null)
                     hashCode = (hashCode * 59) + this.DateTimeEffective.GetHashCode();
                 if (this.Rpns != null)
-                    hashCode = (hashCode * 59) + this.Rpns.GetHashCode();
+                    hashCode = (hashCode * 59) + this.Rpns.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
                 if (this.NoRPNs != null)
-                    hashCode = (hashCode * 59) + this.NoRPNs.GetHashCode();
+                    hashCode = (hashCode * 59) + this.NoRPNs.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
                 if (this.ValidationErrors != null)
-                    hashCode = (hashCode * 59) + this.ValidationErrors.GetHashCode();
+                    hashCode = (hashCode * 59) + this.ValidationErrors.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
                 return hashCode;
             }
         }
