@@ -168,7 +168,7 @@ namespace Belvovan.ROS.Model
             }
 
             // FirstName (string) pattern
-            Regex regexFirstName = new Regex(@"[A-Za-z0-9áéíóúÁÉÍÓÚ =_^,~!\/'@:;£€$#%&\""'<>\\\\.*()\\[\\]{}+-?|]*", RegexOptions.CultureInvariant);
+            Regex regexFirstName = new Regex(@"^[A-Za-z0-9áéíóúÁÉÍÓÚ =_^,~!\/'@:;£€$#%&\""'<>\\.*()\[\]{}+\-?|]*\z", RegexOptions.CultureInvariant);
             if (this.FirstName != null && false == regexFirstName.Match(this.FirstName).Success)
             {
                 yield return new ValidationResult("Invalid value for FirstName, must match a pattern of " + regexFirstName, new [] { "FirstName" });
@@ -188,7 +188,7 @@ namespace Belvovan.ROS.Model
             }
 
             // FamilyName (string) pattern
-            Regex regexFamilyName = new Regex(@"[A-Za-z0-9áéíóúÁÉÍÓÚ =_^,~!\/'@:;£€$#%&\""'<>\\\\.*()\\[\\]{}+-?|]*", RegexOptions.CultureInvariant);
+            Regex regexFamilyName = new Regex(@"^[A-Za-z0-9áéíóúÁÉÍÓÚ =_^,~!\/'@:;£€$#%&\""'<>\\.*()\[\]{}+\-?|]*\z", RegexOptions.CultureInvariant);
             if (this.FamilyName != null && false == regexFamilyName.Match(this.FamilyName).Success)
             {
                 yield return new ValidationResult("Invalid value for FamilyName, must match a pattern of " + regexFamilyName, new [] { "FamilyName" });
