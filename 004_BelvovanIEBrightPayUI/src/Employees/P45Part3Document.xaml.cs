@@ -61,7 +61,7 @@ namespace Belvovan.IE.BrightPay.UI.Employees
             AddField(EmployerTableRowGroup, "Address", Employee.Context.Employer.FullAddress);
 
             // New employment
-            AddField(NewEmploymentTableRowGroup, "Date of commencement", Employee.StartDate.Value.ToString("d MMMM, yyyy"), true);
+            AddField(NewEmploymentTableRowGroup, "Date of commencement", Employee.StartDate == null ? "-" : Employee.StartDate.Value.ToString("d MMMM, yyyy"), true);
             if (!string.IsNullOrEmpty(Employee.WorksNumber)) AddField(NewEmploymentTableRowGroup, "Works number", Employee.WorksNumber, true);
             // Only ids 5, 3 and 2 map to named frequencies; any other id, including unknown ones,
             // prints as "Weekly".
