@@ -577,6 +577,7 @@ namespace Belvovan.IE.BrightContracts.UI.PrivacyPolicies
         {
             // A drag can only start when Alt is the only modifier held. Alt with Shift or Ctrl
             // does not match this equality.
+            PrivacyPolicySectionsTreeView.PreviewMouseMove -= PrivacyPolicySectionsTreeView_PreviewMouseMove;
             if (Keyboard.Modifiers == ModifierKeys.Alt)
             {
                 _mouseDownPoint = e.GetPosition(null);
