@@ -1460,6 +1460,8 @@ namespace Belvovan.IE.BrightContracts.UI.Handbooks
 
                 ////////////////////////////////////////////////////////////////////////
                 // NOTE: Set the added was selected beforehand.
+                relevantVisualTreeViewItem.IsExpanded = true;
+                relevantVisualTreeViewItem.UpdateLayout();
                 TreeViewItem newSelectedTreeViewItem = this.HandbookSectionsTreeView.FindVisualDescendant<TreeViewItem>(e => ReferenceEquals(e.DataContext, handbookSection));
                 if (wasSelectedBeforehand)
                 {
