@@ -463,8 +463,8 @@ namespace Belvovan.IE.BrightContracts.Data
 
         /// <summary>
         /// Returns the depth in the tree, counting a top-level section as 1; a grandchild of a
-        /// top-level section returns 3. Every ancestor must be loaded, because the loop tests
-        /// ParentSectionId but steps through ParentSection, which is null for an unloaded parent.
+        /// top-level section returns 3. The loop tests ParentSectionId but steps through
+        /// ParentSection; an ancestor that is not loaded ends the walk, counted but none above it.
         /// </summary>
         public int GetLevel()
         {
@@ -475,6 +475,10 @@ namespace Belvovan.IE.BrightContracts.Data
             {
                 level++;
                 handbookSection = handbookSection.ParentSection;
+                if (handbookSection == null)
+                {
+                    break;
+                }
             }
 
             return level;
