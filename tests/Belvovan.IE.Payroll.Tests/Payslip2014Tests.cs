@@ -83,6 +83,20 @@ namespace Belvovan.IE.Payroll.Tests
             public List<StepByStepInstructionSet> StepByStepInstructionSets { get; } = new List<StepByStepInstructionSet>();
         }
 
+        class VehicleBenefit : IVehicleBenefit
+        {
+            public decimal NotionalPay { get; set; }
+            public bool IsVan { get; set; }
+            public string Description { get; set; }
+            public DateTime? StartDate { get; set; }
+            public DateTime? EndDate { get; set; }
+            public decimal OriginalMarketValue { get; set; }
+            public bool IsReduction { get; set; }
+            public decimal CumulativeKilometres { get; set; }
+            public decimal CumulativeEmployeeContribution { get; set; }
+            public decimal NotionalPayInPastPeriods { get; set; }
+        }
+
         /// <summary>
         /// Week 10 of 2014, weekly pay of 800 (8000 to date), cumulative basis, single person's
         /// 2014 figures: cut-off point 32800, credits 1650 + 1650 = 3300, USC cut-off points 10036
@@ -144,6 +158,24 @@ namespace Belvovan.IE.Payroll.Tests
             Assert.Equal("€132.08", paye.Last().Result.Value);
             Assert.True(paye.Last().IsBold);
             Assert.Equal("€42.90", payslip.StepByStepInstructionSets[1].Instructions.Last().Result.Value);
+        }
+
+        /// <summary>
+        /// A car whose benefit starts the day after the period ends has no days to date, and one
+        /// starting a week later has fewer than none: neither gives notional pay yet.
+        /// </summary>
+        [Fact]
+        public void VehicleBenefitStartingAfterThePeriodGivesNoNotionalPay()
+        {
+            foreach (int daysAfterPeriodEnd in new[] { 1, 8 })
+            {
+                var payslip = new Payslip { StartOfEmployerCalendar = new DateTime(2014, 1, 1), PeriodEndDate = new DateTime(2014, 3, 7), PayrollPeriodType = PeriodType.Week };
+                var benefit = new VehicleBenefit { OriginalMarketValue = 25000M, StartDate = payslip.PeriodEndDate.AddDays(daysAfterPeriodEnd), CumulativeKilometres = 500M };
+
+                Calculator.CalculateVehicleBenefit(payslip, benefit);
+
+                Assert.Equal(0M, benefit.NotionalPay);
+            }
         }
     }
 }
