@@ -172,7 +172,7 @@ namespace Belvovan.Utilities
                 else
                 {
                     // JS does not accept 1E-05 as a float- we will just truncate it for now as this is probably only for UI visualisation
-                    sb.Append( Convert.ToDecimal(value).ToString("F01") );
+                    sb.Append( ((float)value).ToString("F01", CultureInfo.InvariantCulture) );
                 }
             }
             else if (valueType == typeof(double))
@@ -198,7 +198,7 @@ namespace Belvovan.Utilities
                 else
                 {
                     // JS does not accept 1E-05 as a float- we will just truncate it for now as this is probably only for UI visualisation
-                    sb.Append( ((decimal)value).ToString("F02"));
+                    sb.Append( ((decimal)value).ToString("F02", CultureInfo.InvariantCulture));
                 }
             }
             else if (valueType == typeof(DateTime))
