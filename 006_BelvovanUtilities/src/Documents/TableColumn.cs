@@ -48,9 +48,8 @@ namespace Belvovan.Utilities.Documents {
 
     internal void WriteAsHtml(FlowDocumentStringBuilder sb) {
       sb.Append("<col", AppendAction.None);
-      // The width is stored as a fraction, so 0.25 becomes width="25%". The number is formatted
-      // with the current culture, not the invariant one.
-      if (PercentageWidth > 0) sb.Append($@" width=""{PercentageWidth * 100}%""", AppendAction.None);
+      // The width is stored as a fraction, so 0.25 becomes width="25%".
+      if (PercentageWidth > 0) sb.Append(FormattableString.Invariant($@" width=""{PercentageWidth * 100}%"""), AppendAction.None);
       sb.Append(" />", AppendAction.LineBreak);
     }
 
