@@ -67,6 +67,7 @@ namespace Belvovan.Windows
             {
                 _client.ProcessingUri -= Client_ProcessingUri;
                 _client.ProcessedUri -= Client_ProcessedUri;
+                _client.Error -= Client_Error;
             }
             _webBrowser.Navigating -= WebBrowser_Navigating;
             _webBrowser.Navigated -= WebBrowser_Navigated;
