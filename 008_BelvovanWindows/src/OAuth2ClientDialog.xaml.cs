@@ -76,6 +76,7 @@ namespace Belvovan.Windows
             {
                 _client.ProcessingUri -= Client_ProcessingUri;
                 _client.ProcessedUri -= Client_ProcessedUri;
+                _client.Error -= Client_Error;
             }
 
             if (_webView2.CoreWebView2 != null)
