@@ -528,7 +528,7 @@ namespace Belvovan.BPtoTPMimport
                         SQLiteCommand command3 = connection.CreateCommand();
                         // Only primary numbers are read. If several rows are marked primary, all
                         // of them are added.
-                        command3.CommandText = @"Select Value, Type ,IsPrimary,
+                        command3.CommandText = @"Select Value, Type AS TypeId ,IsPrimary,
                             CASE Type
                             WHEN 1 THEN 'Office'
                             WHEN 2 THEN 'Work Mobile'
@@ -557,7 +557,7 @@ namespace Belvovan.BPtoTPMimport
                         SQLiteCommand command4 = connection.CreateCommand();
                         // Only primary addresses are read. The list stays null when the employee
                         // has none.
-                        command4.CommandText = @"Select EmailAddresses.EmployeeId, Value, Type, IsPrimary,
+                        command4.CommandText = @"Select EmailAddresses.EmployeeId, Value, Type AS TypeId, IsPrimary,
                             CASE Type
                             WHEN 1 THEN 'Work'
                             WHEN 2 THEN 'Personal'                 
