@@ -107,12 +107,12 @@ namespace Belvovan.TPMImport.Tests
             "TAX_EXEMPT:C1", "USC_EXEMPT:C1", "CSO_CAT:C1", "CSO_E_BAS:C1", "CSO_STDHRS:N6.2"
         };
 
-        private static object[] SagePerson(string no, string surname, string first, string payMethod, string taxStatus, DateTime? born, decimal uscRate1, string director)
+        private static object[] SagePerson(string no, string surname, string first, string payMethod, string taxStatus, DateTime? born, decimal uscRate1, string director, decimal uscRate4 = 8m)
         {
             return new object[]
             {
                 no, surname, first, "2 High St", "Dublin 4", "", "", payMethod, taxStatus, 0m, "A1", born, director, "3333333C ", "901234",
-                "87654321", "BOI", "pat@alpha.ie", "x", "0870000000", "C", 33800m, 3300m, uscRate1, 2.5m, 5m, 8m, 12012m, 18772m, 70044m,
+                "87654321", "BOI", "pat@alpha.ie", "x", "0870000000", "C", 33800m, 3300m, uscRate1, 2.5m, 5m, uscRate4, 12012m, 18772m, 70044m,
                 "N", "N", "C", "F", 39m
             };
         }
@@ -127,7 +127,7 @@ namespace Belvovan.TPMImport.Tests
             Dbf.Write(Path.Combine(root, "CO1", "PAYCOMP.DBF"), SageCompany, new object[] { "Alpha Ltd", "1 Quay", "Dublin", "", "", "1234567A", "D04AB12", "W", "pay@alpha.ie", "01555" });
             Dbf.Write(Path.Combine(root, "CO1", "EMPLMAST.DBF"), SageEmployee,
                 SagePerson("1", "Doyle", "Pat", "P", "N", new DateTime(1982, 3, 3), 0.5m, "N"),
-                SagePerson("2", "Ryan", "Kate", "C", "E", null, -1m, "Y"));
+                SagePerson("2", "Ryan", "Kate", "C", "E", null, -1m, "Y", -1m));
             Dbf.Write(Path.Combine(root, "CO2", "PAYCOMP.DBF"), SageCompany, new object[] { "Beta Ltd", "5 Road", "Galway", "", "", "7654321B", "H91XY12", "M", "pay@beta.ie", "091555" });
             Dbf.Write(Path.Combine(root, "CO2", "EMPLMAST.DBF"), SageEmployee, SagePerson("7", "Quinn", "Liam", "Q", "W", new DateTime(1970, 1, 1), 0.5m, "N"));
 
@@ -150,6 +150,7 @@ namespace Belvovan.TPMImport.Tests
             Assert.Equal(new[] { "1982-03-03T00:00:00", "" }, alpha.Select(e => Text(e, "DateofBirth")));
             // a stored -1 rate is written as 0
             Assert.Equal(new[] { "0.5", "0" }, alpha.Select(e => Text(e, "USCRate1")));
+            Assert.Equal(new[] { "8", "0" }, alpha.Select(e => Text(e, "USCRate4")));
             Assert.Equal(new[] { "3333333C", "3333333C" }, alpha.Select(e => Text(e, "PPSN")));
             Assert.Equal(new[] { "false", "true" }, alpha.Select(e => Text(e, "IsDirector")));
             var liam = company[1].Element("Employees").Elements("Employee").Single();
@@ -260,6 +261,9 @@ namespace Belvovan.TPMImport.Tests
             Assert.Equal("8", mary.Element("PRSIWeeksAtClass").Attribute("A1").Value);
             Assert.Equal("2", Text(mary, "LastPeriodNumberProcessed"));
             Assert.Equal("false", Text(mary, "IsLeaver"));
+            // the latest closed payslip's codes are written as their labels
+            Assert.Equal(new[] { "Cumulative", "Credit Transfer", "Full Time", "Clerical/Sales/Service", "true" },
+                new[] { Text(mary, "TaxBasis"), Text(mary, "PayMethod"), Text(mary, "CSOEmployeeType"), Text(mary, "CSOEmployeeClass"), Text(mary, "IsUSCExempt") });
 
             // without .bpie17 files the .bpie16 files are read, with their own column names
             File.Delete(Path.Combine(folder, "Acme.bpie17"));

@@ -52,13 +52,13 @@ namespace Belvovan.Utilities.Tests
 			new ImportStaticField("Frequency", "Frequency", typeof(Frequency))
 		};
 
-		private static System.Collections.Generic.List<CsvRow> ReadRows(string csv)
+		private static System.Collections.Generic.List<CsvRow> ReadRows(string csv, System.Collections.Generic.Dictionary<int, Func<string, string>> coersionFunctions = null)
 		{
 			var path = Path.GetTempFileName();
 			try
 			{
 				File.WriteAllText(path, csv);
-				var rows = new CsvImporter_v1().Rows(path);
+				var rows = new CsvImporter_v1().Rows(path, coersionFunctions);
 				rows[0].IsChecked = false; // the header row
 				return rows;
 			}
@@ -128,6 +128,10 @@ namespace Belvovan.Utilities.Tests
 			Assert.Equal(3, rows.Count);
 			Assert.All(rows, e => Assert.Equal(3, e.Values.Count));
 			Assert.Throws<NoDataException>(() => ReadRows(",\r\n\r\n"));
+
+			// a coercion function keyed past the end of a short row gets an empty cell
+			rows = ReadRows("A,B,C\r\n1\r\n", new System.Collections.Generic.Dictionary<int, Func<string, string>> { { 2, e => e + "!" } });
+			Assert.Equal(new[] { "1", "", "!" }, rows[1].Values);
 		}
 	}
 }
