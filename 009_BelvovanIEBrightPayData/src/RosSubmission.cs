@@ -407,6 +407,11 @@ namespace Belvovan.IE.BrightPay.Data
             }
             catch (TaskCanceledException)
             {
+                if (!_cancellationTokenSource.IsCancellationRequested)
+                {
+                    Status = RosSubmissionStatus.CommunicationError;
+                    CommunicationErrorDescription = "The request timed out before a response was received.";
+                }
                 goto exit;
             }
             catch (HttpRequestException ex)
