@@ -178,14 +178,18 @@ namespace Belvovan.IE.BrightPay.Data {
                         Step = _numberOfSuccessfulImports * NumberOfStepsPerEmployer
                     });
 
-                    // Null means cancellation was seen between steps; the loop still goes on to
-                    // the next employer.
+                    // Null means cancellation was seen between steps; the loop then stops below.
                     ImportedEmployer importedEmployer = ImportEmployer(connection);
                     if (importedEmployer != null) {
                         // Raised on the worker thread, unlike ProgressChanged, so handlers that
                         // touch the UI must marshal themselves.
                         if (EmployerImported != null) EmployerImported.Invoke(this, new ItemEventArgs<ImportedEmployer>(importedEmployer));
                         _numberOfSuccessfulImports++;
+                    }
+
+                    if (IsCancelled()) {
+                        a.Cancel = true;
+                        return;
                     }
                 }
 
