@@ -537,6 +537,21 @@ namespace Belvovan.IE.BrightPay.Data
                 context.DeleteObject(assoc);
             }
 
+            foreach (var assoc in context.IllnessBenefitPaymentDepartmentAssociations.Where(e => e.DepartmentId == Id).ToList())
+            {
+                context.DeleteObject(assoc);
+            }
+
+            foreach (var assoc in context.LumpSumAdditionDepartmentAssociations.Where(e => e.DepartmentId == Id).ToList())
+            {
+                context.DeleteObject(assoc);
+            }
+
+            foreach (var assoc in context.DirectorsFeesAdditionDepartmentAssociations.Where(e => e.DepartmentId == Id).ToList())
+            {
+                context.DeleteObject(assoc);
+            }
+
             context.DeleteObject(this);
 
             foreach (var payslip in payslipList)
