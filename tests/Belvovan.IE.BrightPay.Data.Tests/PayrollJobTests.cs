@@ -183,6 +183,10 @@ namespace Belvovan.IE.BrightPay.Data.Tests
                 var payslips = entities.Payslips.Where(e => !e.IsOpen).ToList();
                 var template = entities.BacsTemplates.Single(e => e.Name.Contains("SEPA"));
                 var bankAccount = new BankAccount { AccountName = "Example Trading Ltd", Bic = "BOFIIE2D", Iban = "IE29BOFI90001712345678", UserId = "EX1234" };
+                // The creditor is the account holder: the account's name where given, else the
+                // employee's name, and never the bank's name.
+                payslips.Single(e => e.Employee.Surname == "Walsh").Employee.PaymentBankAccountName = "A WALSH";
+                payslips.ForEach(e => e.Employee.PaymentBankName = "Bank of Ireland");
                 using (var writer = new StreamWriter(_outputPath))
                 {
                     template.WritePaymentsFile(writer, entities.Employer, bankAccount, payslips, new DateTime(2026, 1, 30));
@@ -199,6 +203,7 @@ namespace Belvovan.IE.BrightPay.Data.Tests
                     var transfer = transfers.Single(e => e.Descendants(ns + "IBAN").Single().Value == payslip.Employee.PaymentIban);
                     Assert.Equal(payslip.Pay.ToString("F02"), transfer.Descendants(ns + "InstdAmt").Single().Value);
                     Assert.Equal(payslip.Employee.PaymentBic, transfer.Descendants(ns + "BIC").Single().Value);
+                    Assert.Equal(payslip.Employee.PaymentBankAccountName ?? payslip.Employee.FullName, transfer.Element(ns + "Cdtr").Element(ns + "Nm").Value);
                 }
                 Assert.Equal(payslips.Sum(e => e.Pay).ToString("F02"), document.Descendants(ns + "GrpHdr").Single().Element(ns + "CtrlSum").Value);
             }
