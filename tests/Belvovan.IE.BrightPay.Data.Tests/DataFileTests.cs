@@ -55,6 +55,30 @@ namespace Belvovan.IE.BrightPay.Data.Tests
         }
 
         [Fact]
+        public void AnIllnessBenefitPaymentWithAnAdjustmentIsDeletedAndTheAdjustmentKept()
+        {
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd", EmployerRegistrationNumber = "1234567T" });
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                entities.Employer.PeriodTypeId = PeriodTypeId.Week;
+                var employee = new Employee(entities) { Name = "Ann", Surname = "Walsh", PpsNumber = "1234567T" };
+                entities.SaveChanges();
+                var payslip = employee.GetOpenPayslip();
+                var payment = new IllnessBenefitPayment { Payslip = payslip, BenefitAmount = 200m, IsBenefitKeptByEmployer = true };
+                var adjustment = new IllnessBenefitPaymentAdjustment { Payment = payment, Payslip = payslip, BenefitAmount = 50m };
+                entities.SaveChanges();
+
+                payment.Delete(entities);
+                entities.SaveChanges();
+
+                Assert.Empty(entities.IllnessBenefitPayments);
+                Assert.Null(adjustment.Payment);
+                Assert.True(adjustment.WasBenefitKeptByEmployer);
+            }
+        }
+
+        [Fact]
         public void AStartDateMovedPastThePeriodMovesTheOpenPayslipToTheFirstPeriodOfTheEmployment()
         {
             var weekly = new PeriodType { Name = "Weekly", ShortName = "Wk", PeriodTypeBasis = PeriodTypeBasis.Weekly, Length = 1, FirstWeeklyPeriodEndDate = new DateTime(2026, 1, 2, 0, 0, 0, DateTimeKind.Utc) };
