@@ -168,7 +168,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips
 
             // Unlike additions, removals refresh the ancestor's binding state only while the
             // owning window is active.
-            if (!Window.GetWindow(this).IsActive)
+            if (Window.GetWindow(this)?.IsActive != true)
             {
                 return;
             }
@@ -211,7 +211,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips
 
             UpdateHeaderVisibility();
 
-            if (!Window.GetWindow(this).IsActive)
+            if (Window.GetWindow(this)?.IsActive != true)
             {
                 return;
             }
