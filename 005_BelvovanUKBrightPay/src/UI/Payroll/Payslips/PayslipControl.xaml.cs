@@ -142,7 +142,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll.Payslips
 
             if (!promptDialog.ShowDialog().GetValueOrDefault())
                 return null;
-            return decimal.Parse(promptDialog.Value);
+            return decimal.TryParse(promptDialog.Value, out decimal rate) ? rate : (decimal?)null;
         }
 
         /// <summary>
