@@ -43,6 +43,8 @@ namespace Belvovan.UK.BrightPay.UI.Cis
         /// finishes before the loop stops.
         /// </summary>
         private volatile bool _isCancelled;
+        private volatile int _exportRun;
+        private Thread _exportThread;
         
         public ExportDialogState State
         {
@@ -160,8 +162,12 @@ namespace Belvovan.UK.BrightPay.UI.Cis
             State = ExportDialogState.Exporting;
             // This clears any earlier cancellation so a new export is not stopped at once.
             _isCancelled = false;
+            var exportRun = ++_exportRun;
+            var previousThread = _exportThread;
             var thread = new Thread(delegate()
             {
+                // An earlier run's worker stops before this one writes any file.
+                previousThread?.Join();
                 Thread.Sleep(1000);
                 var utcNow = DateTime.UtcNow;
                 try
@@ -170,11 +176,12 @@ namespace Belvovan.UK.BrightPay.UI.Cis
                     {
                         // Cancellation is checked only between payslips. Files written before it
                         // stay in the folder.
-                        if (_isCancelled)
+                        if (_isCancelled || exportRun != _exportRun)
                         {
                             Dispatcher.Invoke(delegate()
                             {
-                                State = ExportDialogState.Idle;
+                                if (exportRun == _exportRun)
+                                    State = ExportDialogState.Idle;
                             });
                             return;
                         }
@@ -250,14 +257,16 @@ namespace Belvovan.UK.BrightPay.UI.Cis
                     }
                     Dispatcher.Invoke(delegate()
                     {
-                        State = ExportDialogState.Exported;
+                        if (exportRun == _exportRun)
+                            State = ExportDialogState.Exported;
                     });
                 }
                 catch
                 {
                     Dispatcher.Invoke(delegate()
                     {
-                        State = ExportDialogState.Error;
+                        if (exportRun == _exportRun)
+                            State = ExportDialogState.Error;
                     });
                 }
             })
@@ -270,6 +279,7 @@ namespace Belvovan.UK.BrightPay.UI.Cis
             // WPF document building needs an STA thread.
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
+            _exportThread = thread;
         }
 
         /// <summary>
