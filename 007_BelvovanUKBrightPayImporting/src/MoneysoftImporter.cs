@@ -268,6 +268,9 @@ namespace Belvovan.UK.BrightPay.Importing
                     }
                 }
 
+                // A cancelled import is reported through RunWorkerCompleted.
+                a.Cancel = _worker.CancellationPending;
+
                 // Reset progress to 100% - finished.
                 _worker.ReportProgress(100, new ProgressReport
                 {
