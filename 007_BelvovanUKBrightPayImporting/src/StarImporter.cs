@@ -1371,9 +1371,9 @@ FROM EeDetails");
 
 
                                                                         FROM IF_RTI_FPS 
-                                                                        WHERE EeID = {0} AND Payment_Date > {1}
+                                                                        WHERE EeID = {0} AND Payment_Date >= #{1:yyyy-MM-dd}#
                                                                         ORDER BY Payment_Date DESC ",
-                                                        employee.Id, Constants.StartOfPayrollCalendar.Year));
+                                                        employee.Id, Constants.StartOfPayrollCalendar));
                     using (var employeeDetailReader2 = employeeDetailCommand2.ExecuteReader())
                     {
                         while (employeeDetailReader2 != null && employeeDetailReader2.Read())
@@ -1513,7 +1513,7 @@ FROM EeDetails");
                     if (employeeDepartmentReader.Read())
                     {
                         string deptId = employeeDepartmentReader["DeptID"].ToString();
-                        var foundDep = departments.FirstOrDefault(e => e.Id == System.Convert.ToInt64(deptId));
+                        var foundDep = departments.FirstOrDefault(e => !string.IsNullOrEmpty(deptId) && e.Id == System.Convert.ToInt64(deptId));
 
                         if (foundDep != null)
                         {
