@@ -93,8 +93,7 @@ namespace Belvovan.UK.Payroll._2016
             var freePay = .0m;
             var additionalTax = .0m;
 
-            // A cumulative payslip in week 53 is worked out on the period-one basis for N codes,
-            // while later branches still read the payslip's own basis.
+            // A cumulative payslip in week 53 is worked out on the period-one basis.
             var calulationBasis = payslip.CalculationBasis == CalculationBasis.Cumulative && payslip.IsWeek53 ? CalculationBasis.PeriodOne : payslip.CalculationBasis;
 
             // For this code no tax is charged in the period; on a cumulative basis the tax already
@@ -114,7 +113,7 @@ namespace Belvovan.UK.Payroll._2016
                 var isUsingScottishRateOfIncomeTax = IsUsingScottishRateOfIncomeTax(payslip.TaxCode);
                 var taxBands = Constants.Tax.Bands[isUsingScottishRateOfIncomeTax ? TaxBandType.ScottishVariableRate : TaxBandType.Standard];
 
-                var calculationTaxablePay = payslip.CalculationBasis == CalculationBasis.PeriodOne ? payslip.TaxablePay : payslip.CumulativeTaxablePay;
+                var calculationTaxablePay = calulationBasis == CalculationBasis.PeriodOne ? payslip.TaxablePay : payslip.CumulativeTaxablePay;
                 if (string.CompareOrdinal(taxCodeWithoutS, "BR") == 0)
                 {
                     var basicRateBand = taxBands.ElementAt(Constants.Tax.BasicRateIndices[isUsingScottishRateOfIncomeTax ? TaxBandType.ScottishVariableRate : TaxBandType.Standard]);
@@ -135,7 +134,7 @@ namespace Belvovan.UK.Payroll._2016
 
                     // Getting pay breakdown into tax bands
 
-                    var calculationFreePay = payslip.CalculationBasis == CalculationBasis.PeriodOne ? freePay : freePay * payslip.PeriodNumber;
+                    var calculationFreePay = calulationBasis == CalculationBasis.PeriodOne ? freePay : freePay * payslip.PeriodNumber;
 
                     // Cattle price is taxable pay after free pay, used unrounded to pick bands and
                     // rounded down to the pound for the amount taxed.
@@ -145,7 +144,7 @@ namespace Belvovan.UK.Payroll._2016
 
                     // The ratio scales the yearly band limits to this period, or to the year so
                     // far when the basis is cumulative.
-                    var calculationRatio = (payslip.CalculationBasis == CalculationBasis.PeriodOne ? decimal.One : payslip.PeriodNumber) *
+                    var calculationRatio = (calulationBasis == CalculationBasis.PeriodOne ? decimal.One : payslip.PeriodNumber) *
                         Constants.PeriodTypeToCalculationRatio[payslip.PeriodType];
 
                     var lastLimit = .0m;
@@ -178,7 +177,7 @@ namespace Belvovan.UK.Payroll._2016
                     }
                 }
 
-                if (payslip.CalculationBasis == CalculationBasis.Cumulative)
+                if (calulationBasis == CalculationBasis.Cumulative)
                 {
                     // On a cumulative basis the year's tax so far is removed, so only this
                     // period's share is left, and it can be negative as a refund.
