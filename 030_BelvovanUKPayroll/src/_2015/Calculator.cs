@@ -60,7 +60,7 @@ namespace Belvovan.UK.Payroll._2015 {
 
             // K codes add to taxable pay instead of reducing it, so the same magnitude is negated.
             // Subtracting it in CalculatePaye then increases the amount that gets taxed.
-            if (taxCode[0] == 'K')
+            if (taxCode[0] == 'K' || (taxCode.Length > 1 && taxCode[0] == 'S' && taxCode[1] == 'K'))
                 period1FreePay = -period1FreePay;
 
             Period1FreePayCache[key] = period1FreePay;
