@@ -90,6 +90,22 @@ namespace Belvovan.UK.Payroll.Tests
         }
 
         [Fact]
+        public void Week53IsTaxedOnTheWeekOneBasis()
+        {
+            // Week 53, cumulative code 1100L, pay 500: HMRC has week 53 worked as week 1, so only
+            // one week's free pay (19.41 + 2 x 96.16 = 211.73) and no year-to-date figures count.
+            var payslip = new Payslip
+            {
+                TaxCode = "1100L", PeriodType = PeriodType.Week, PeriodNumber = 53, IsWeek53 = true, CalculationBasis = CalculationBasis.Cumulative,
+                TaxablePay = 500, CumulativeTaxablePay = 26500, CumulativeTax = 3000, NicablePay = 500, NationalInsuranceTable = NationalInsuranceTable.A
+            };
+            payslip.Calculate();
+
+            Assert.Equal(211.73M, payslip.FreePay);
+            Assert.Equal(57.60M, payslip.Tax);                        // (500 - 211.73 = 288) x 20%
+        }
+
+        [Fact]
         public void DirectorNiIsWorkedOnAnnualBands()
         {
             // Director all year, category A, 20,000 to date and nothing paid before; annual LEL
