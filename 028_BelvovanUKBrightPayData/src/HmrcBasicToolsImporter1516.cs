@@ -713,6 +713,8 @@ namespace Belvovan.UK.BrightPay.Data
 										return NationalInsuranceTable.A;
 									case 2:
 										return NationalInsuranceTable.B;
+									case 3:
+										return NationalInsuranceTable.C;
 									case 14:
 										return NationalInsuranceTable.M;
 									case 15:
@@ -775,18 +777,20 @@ namespace Belvovan.UK.BrightPay.Data
 							{
 								switch ((long)v)
 								{
-									case 4:
+									case 1:
 										return NationalInsuranceTable.A;
-									case 5:
+									case 2:
 										return NationalInsuranceTable.B;
-									case 12:
+									case 3:
+										return NationalInsuranceTable.C;
+									case 14:
 										return NationalInsuranceTable.M;
-									case 13:
+									case 15:
 										return NationalInsuranceTable.Z;
-									case 9:
+									case 8:
 										return NationalInsuranceTable.J;
 									default:
-										return (NationalInsuranceTable)(long)v;
+										return NationalInsuranceTable.A;
 								}
 							});
 							GetDataReaderFieldValue(dataReader, "payfornicsytd", stntYTD, "NicablePay");
