@@ -124,6 +124,10 @@ namespace Belvovan.UK.BrightPay.Data
                 }
             }
 
+            command.Dispose();
+            connection.Close();
+            connection.Dispose();
+
             ImportableEmployers.Clear();
 
             foreach (var employer in employers.OrderBy(e => e.Name))
@@ -747,12 +751,12 @@ namespace Belvovan.UK.BrightPay.Data
                             GetDataReaderFieldValue(dataReader, "NicYTDTableID", summary,
                                 nameof(summary.NationalInsuranceTable), v => {
                                     var val = (Int64) v;
-                                    if (val == 4) return NationalInsuranceTable.A;
-                                    if (val == 5) return NationalInsuranceTable.B;
-                                    if (val == 12) return NationalInsuranceTable.M;
-                                    if (val == 13) return NationalInsuranceTable.Z;
-                                    if (val == 9) return NationalInsuranceTable.J;
-                                    return (NationalInsuranceTable) val;
+                                    if (val == 2) return NationalInsuranceTable.B;
+                                    if (val == 3) return NationalInsuranceTable.C;
+                                    if (val == 14) return NationalInsuranceTable.M;
+                                    if (val == 15) return NationalInsuranceTable.Z;
+                                    if (val == 8) return NationalInsuranceTable.J;
+                                    return NationalInsuranceTable.A;
                                 });
                             GetDataReaderFieldValue(dataReader, "payfornicsytd", summary,
                                 nameof(summary.NicablePay));
