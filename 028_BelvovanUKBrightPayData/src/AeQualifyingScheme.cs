@@ -748,6 +748,7 @@ namespace Belvovan.UK.BrightPay.Data
                         _isReloadingEntityCollection = true;
                         context.LoadProperty(this, e => e.Enrolments, MergeOption.OverwriteChanges);
                         _isReloadingEntityCollection = false;
+                        _isEnrolmentsInvalid = false;
 
                         return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<AeEnrolment>("BrightPayModel.AeQualifyingSchemeAeEnrolment", "AeEnrolment");
                     }
@@ -788,6 +789,7 @@ namespace Belvovan.UK.BrightPay.Data
                         _isReloadingEntityCollection = true;
                         context.LoadProperty(this, e => e.Contributions, MergeOption.OverwriteChanges);
                         _isReloadingEntityCollection = false;
+                        _isContributionsInvalid = false;
 
                         return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<AeContribution>("BrightPayModel.AeQualifyingSchemeAeContribution", "AeContribution");
                     }
