@@ -485,6 +485,7 @@ namespace Belvovan.UK.BrightPay.Data
                         _isReloadingEntityCollection = true;
                         context.LoadProperty(this, e => e.DepartmentAssociations, MergeOption.OverwriteChanges);
                         _isReloadingEntityCollection = false;
+                        _isDepartmentAssociationsInvalid = false;
                         // The related collection is fetched again because the reload may have
                         // replaced the instance read above.
                         return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<DeductionDepartmentAssociation>("BrightPayModel.DeductionDeductionDepartmentAssociation", "DeductionDepartmentAssociation");
