@@ -372,6 +372,7 @@ namespace Belvovan.UK.BrightPay.Data
 						_isReloadingEntityCollection = true;
 						context.LoadProperty<NeonatalCareLeaveBlock>(this, e => e.Payments, MergeOption.OverwriteChanges);
 						_isReloadingEntityCollection = false;
+						_isPaymentsInvalid = false;
 
 						return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<StatutoryNeonatalCarePayPayment>("BrightPayModel.NeonatalCareLeaveBlockStatutoryNeonatalCarePayPayment", "StatutoryNeonatalCarePayPayment");
 					}
