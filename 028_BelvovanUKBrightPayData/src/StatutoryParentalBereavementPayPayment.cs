@@ -263,6 +263,7 @@ namespace Belvovan.UK.BrightPay.Data
                     _isReloadingEntityCollection = true;
                     context.LoadProperty(this, e => e.DepartmentAssociations, MergeOption.OverwriteChanges);
                     _isReloadingEntityCollection = false;
+                    _isDepartmentAssociationsInvalid = false;
                     // After the reload the related collection is fetched again, not the one
                     // obtained before it.
                     return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<StatutoryParentalBereavementPayPaymentDepartmentAssociation>("BrightPayModel.StatutoryParentalBereavementPayPaymentStatutoryParentalBereavementPayPaymentDepartmentAssociation", "StatutoryParentalBereavementPayPaymentDepartmentAssociation");
