@@ -184,6 +184,7 @@ namespace Belvovan.UK.BrightPay.Data
 						// store values, so unsaved edits to those items are lost.
 						objectContext.LoadProperty(this, (e) => e.Additions, MergeOption.OverwriteChanges);
 						_isReloadingEntityCollection = false;
+						_isAdditionsInvalid = false;
 						// The collection is fetched again after the load, so the caller gets what
 						// the relationship manager holds once the reload is done.
 						return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<Addition>("BrightPayModel.PayslipAddition", "Addition");
@@ -232,6 +233,7 @@ namespace Belvovan.UK.BrightPay.Data
 						_isReloadingEntityCollection = true;
 						objectContext.LoadProperty(this, (e) => e.AeAccountFieldValues, MergeOption.OverwriteChanges);
 						_isReloadingEntityCollection = false;
+						_isAeAccountFieldValuesInvalid = false;
 						return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<AeAccountFieldValue>("BrightPayModel.PayslipAeAccountFieldValue", "AeAccountFieldValue");
 					}
 					else
@@ -349,6 +351,7 @@ namespace Belvovan.UK.BrightPay.Data
 						_isReloadingEntityCollection = true;
 						objectContext.LoadProperty(this, (e) => e.AeQualifyingSchemeDeductions, MergeOption.OverwriteChanges);
 						_isReloadingEntityCollection = false;
+						_isAeQualifyingSchemeDeductionsInvalid = false;
 						return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<AeQualifyingSchemeDeduction>("BrightPayModel.PayslipAeQualifyingSchemeDeduction", "AeQualifyingSchemeDeduction");
 					}
 					else
@@ -391,6 +394,7 @@ namespace Belvovan.UK.BrightPay.Data
 						_isReloadingEntityCollection = true;
 						objectContext.LoadProperty(this, (e) => e.AttachmentOrderDeductions, MergeOption.OverwriteChanges);
 						_isReloadingEntityCollection = false;
+						_isAttachmentOrderDeductionsInvalid = false;
 						return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<AttachmentOrderDeduction>("BrightPayModel.PayslipAttachmentOrderDeduction", "AttachmentOrderDeduction");
 					}
 					else
@@ -433,6 +437,7 @@ namespace Belvovan.UK.BrightPay.Data
 						_isReloadingEntityCollection = true;
 						objectContext.LoadProperty(this, (e) => e.BenefitPayments, MergeOption.OverwriteChanges);
 						_isReloadingEntityCollection = false;
+						_isBenefitPaymentsInvalid = false;
 						return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<BenefitPayment>("BrightPayModel.PayslipBenefitPayment", "BenefitPayment");
 					}
 					else
@@ -475,6 +480,7 @@ namespace Belvovan.UK.BrightPay.Data
 						_isReloadingEntityCollection = true;
 						objectContext.LoadProperty(this, (e) => e.DailyPayments, MergeOption.OverwriteChanges);
 						_isReloadingEntityCollection = false;
+						_isDailyPaymentsInvalid = false;
 						return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<DailyPayment>("BrightPayModel.PayslipDailyPayment", "DailyPayment");
 					}
 					else
@@ -517,6 +523,7 @@ namespace Belvovan.UK.BrightPay.Data
 						_isReloadingEntityCollection = true;
 						objectContext.LoadProperty(this, (e) => e.Deductions, MergeOption.OverwriteChanges);
 						_isReloadingEntityCollection = false;
+						_isDeductionsInvalid = false;
 						return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<Deduction>("BrightPayModel.PayslipDeduction", "Deduction");
 					}
 					else
@@ -561,6 +568,7 @@ namespace Belvovan.UK.BrightPay.Data
 						_isReloadingEntityCollection = true;
 						objectContext.LoadProperty(this, (e) => e.DepartmentAssociations, MergeOption.OverwriteChanges);
 						_isReloadingEntityCollection = false;
+						_isDepartmentAssociationsInvalid = false;
 						return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<PayslipDepartmentAssociation>("BrightPayModel.PayslipPayslipDepartmentAssociations", "PayslipDepartmentAssociations");
 					}
 					else
@@ -642,6 +650,7 @@ namespace Belvovan.UK.BrightPay.Data
 						_isReloadingEntityCollection = true;
 						objectContext.LoadProperty(this, (e) => e.HourlyPayments, MergeOption.OverwriteChanges);
 						_isReloadingEntityCollection = false;
+						_isHourlyPaymentsInvalid = false;
 						return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<HourlyPayment>("BrightPayModel.PayslipHourlyPayment", "HourlyPayment");
 					}
 					else
