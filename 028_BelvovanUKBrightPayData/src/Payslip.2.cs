@@ -44,8 +44,7 @@ public partial class Payslip : EntityObject, IAssessmentPayslip, IHasCollectionT
 					// This is reset only after LoadProperty returns, so any getter reached during
 					// the load sees a reload in progress.
 					_isReloadingEntityCollection = false;
-					// The stale flag is not cleared on this path. Every later read of this
-					// property reloads again until other code clears it.
+					_isNationalInsuranceTableSummariesInvalid = false;
 					return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<PayslipNationalInsuranceTableSummary>("BrightPayModel.PayslipPayslipNationalInsuranceTableSummary", "PayslipNationalInsuranceTableSummary");
 				}
 				// A collection that was never loaded has nothing cached to refresh, so the flag is
@@ -83,6 +82,7 @@ public partial class Payslip : EntityObject, IAssessmentPayslip, IHasCollectionT
 					_isReloadingEntityCollection = true;
 					objectContext.LoadProperty(this, (Expression<Func<Payslip, object>>)((Payslip e) => e.StatutoryPaternityPayForAdoptionPayments), MergeOption.OverwriteChanges);
 					_isReloadingEntityCollection = false;
+					_isStatutoryPaternityPayForAdoptionPaymentsInvalid = false;
 					return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<StatutoryPaternityPayForAdoptionPayment>("BrightPayModel.PayslipStatutoryPaternityPayForAdoptionPayment", "StatutoryPaternityPayForAdoptionPayment");
 				}
 				_isStatutoryPaternityPayForAdoptionPaymentsInvalid = false;
@@ -118,6 +118,7 @@ public partial class Payslip : EntityObject, IAssessmentPayslip, IHasCollectionT
 					_isReloadingEntityCollection = true;
 					objectContext.LoadProperty(this, (Expression<Func<Payslip, object>>)((Payslip e) => e.StatutoryPaternityPayPayments), MergeOption.OverwriteChanges);
 					_isReloadingEntityCollection = false;
+					_isStatutoryPaternityPayPaymentsInvalid = false;
 					return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<StatutoryPaternityPayPayment>("BrightPayModel.PayslipStatutoryPaternityPayPayment", "StatutoryPaternityPayPayment");
 				}
 				_isStatutoryPaternityPayPaymentsInvalid = false;
@@ -153,6 +154,7 @@ public partial class Payslip : EntityObject, IAssessmentPayslip, IHasCollectionT
 					_isReloadingEntityCollection = true;
 					objectContext.LoadProperty(this, (Expression<Func<Payslip, object>>)((Payslip e) => e.PensionSchemeDeductions), MergeOption.OverwriteChanges);
 					_isReloadingEntityCollection = false;
+					_isPensionSchemeDeductionsInvalid = false;
 					return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<PensionSchemeDeduction>("BrightPayModel.PayslipPensionSchemeDeduction", "PensionSchemeDeduction");
 				}
 				_isPensionSchemeDeductionsInvalid = false;
@@ -231,6 +233,7 @@ public partial class Payslip : EntityObject, IAssessmentPayslip, IHasCollectionT
 					_isReloadingEntityCollection = true;
 					objectContext.LoadProperty(this, (Expression<Func<Payslip, object>>)((Payslip e) => e.PeriodPayments), MergeOption.OverwriteChanges);
 					_isReloadingEntityCollection = false;
+					_isPeriodPaymentsInvalid = false;
 					return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<PeriodPayment>("BrightPayModel.PayslipPeriodPayment", "PeriodPayment");
 				}
 				_isPeriodPaymentsInvalid = false;
@@ -266,6 +269,7 @@ public partial class Payslip : EntityObject, IAssessmentPayslip, IHasCollectionT
 					_isReloadingEntityCollection = true;
 					objectContext.LoadProperty(this, (Expression<Func<Payslip, object>>)((Payslip e) => e.SavingsSchemeTransactions), MergeOption.OverwriteChanges);
 					_isReloadingEntityCollection = false;
+					_isSavingsSchemeTransactionsInvalid = false;
 					return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<SavingsSchemeTransaction>("BrightPayModel.PayslipSavingsSchemeTransaction", "SavingsSchemeTransaction");
 				}
 				_isSavingsSchemeTransactionsInvalid = false;
@@ -300,6 +304,7 @@ public partial class Payslip : EntityObject, IAssessmentPayslip, IHasCollectionT
 					_isReloadingEntityCollection = true;
 					objectContext.LoadProperty(this, (Expression<Func<Payslip, object>>)((Payslip e) => e.StatutoryAdoptionPayPayments), MergeOption.OverwriteChanges);
 					_isReloadingEntityCollection = false;
+					_isStatutoryAdoptionPayPaymentsInvalid = false;
 					return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<StatutoryAdoptionPayPayment>("BrightPayModel.PayslipStatutoryAdoptionPayPayment", "StatutoryAdoptionPayPayment");
 				}
 				_isStatutoryAdoptionPayPaymentsInvalid = false;
@@ -334,6 +339,7 @@ public partial class Payslip : EntityObject, IAssessmentPayslip, IHasCollectionT
 					_isReloadingEntityCollection = true;
 					objectContext.LoadProperty(this, (Expression<Func<Payslip, object>>)((Payslip e) => e.StatutoryMaternityPayPayments), MergeOption.OverwriteChanges);
 					_isReloadingEntityCollection = false;
+					_isStatutoryMaternityPayPaymentsInvalid = false;
 					return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<StatutoryMaternityPayPayment>("BrightPayModel.PayslipStatutoryMaternityPayPayment", "StatutoryMaternityPayPayment");
 				}
 				_isStatutoryMaternityPayPaymentsInvalid = false;
@@ -368,6 +374,7 @@ public partial class Payslip : EntityObject, IAssessmentPayslip, IHasCollectionT
 					_isReloadingEntityCollection = true;
 					objectContext.LoadProperty(this, (Expression<Func<Payslip, object>>)((Payslip e) => e.StatutorySickPayPayments), MergeOption.OverwriteChanges);
 					_isReloadingEntityCollection = false;
+					_isStatutorySickPayPaymentsInvalid = false;
 					return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<StatutorySickPayPayment>("BrightPayModel.PayslipStatutorySickPayPayment", "StatutorySickPayPayment");
 				}
 				_isStatutorySickPayPaymentsInvalid = false;
@@ -403,6 +410,7 @@ public partial class Payslip : EntityObject, IAssessmentPayslip, IHasCollectionT
 					_isReloadingEntityCollection = true;
 					objectContext.LoadProperty(this, (Expression<Func<Payslip, object>>)((Payslip e) => e.UsedFpsPayrollIds), MergeOption.OverwriteChanges);
 					_isReloadingEntityCollection = false;
+					_isUsedFpsPayrollIdsInvalid = false;
 					return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<UsedFpsPayrollId>("BrightPayModel.PayslipUsedFpsPayrollId", "UsedFpsPayrollId");
 				}
 				_isUsedFpsPayrollIdsInvalid = false;
@@ -438,6 +446,7 @@ public partial class Payslip : EntityObject, IAssessmentPayslip, IHasCollectionT
 					_isReloadingEntityCollection = true;
 					objectContext.LoadProperty(this, (Expression<Func<Payslip, object>>)((Payslip e) => e.Notes), MergeOption.OverwriteChanges);
 					_isReloadingEntityCollection = false;
+					_isNotesInvalid = false;
 					return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<Note>("BrightPayModel.PayslipNote", "Note");
 				}
 				_isNotesInvalid = false;
@@ -472,6 +481,7 @@ public partial class Payslip : EntityObject, IAssessmentPayslip, IHasCollectionT
 					_isReloadingEntityCollection = true;
 					objectContext.LoadProperty(this, (Expression<Func<Payslip, object>>)((Payslip e) => e.StatutorySharedParentalPayPayments), MergeOption.OverwriteChanges);
 					_isReloadingEntityCollection = false;
+					_isStatutorySharedParentalPayPaymentsInvalid = false;
 					return ((IEntityWithRelationships)this).RelationshipManager.GetRelatedCollection<StatutorySharedParentalPayPayment>("BrightPayModel.PayslipStatutorySharedParentalPayPayment", "StatutorySharedParentalPayPayment");
 				}
 				_isStatutorySharedParentalPayPaymentsInvalid = false;
