@@ -144,9 +144,9 @@ namespace Belvovan.UK.BrightPay.Data
 			foreach ( AeQualifyingSchemeDeduction qualifyingSchemeDeduction in qualifyingSchemeDeductions )
 			{
 				sb.Append( Environment.NewLine );
-				sb.AppendFormat( "{0}", employee.Name.UpToLength( 40 ) );
+				sb.AppendFormat( "{0}", employee.Name.RemoveMatchingPattern( ",+" ).UpToLength( 40 ) );
 				sb.AppendFormat( ",{0}", employee.MiddleName.UpToLength( 25 ) );
-				sb.AppendFormat( ",{0}", employee.Surname.UpToLength( 40 ) );
+				sb.AppendFormat( ",{0}", employee.Surname.RemoveMatchingPattern( ",+" ).UpToLength( 40 ) );
 				sb.AppendFormat( ",{0}", ( employee.NationalInsuranceNumber != null ) ? employee.NationalInsuranceNumber.EndsWith( " " ) ? employee.NationalInsuranceNumber.Replace( " ", "" ) + " " : employee.NationalInsuranceNumber.Replace( " ", "" ) : String.Empty );
 				sb.AppendFormat( ",{0}", ( employee.StartDate.HasValue ? employee.StartDate.Value.ToString( "dd/MM/yyyy" ) : String.Empty ) );
 				sb.AppendFormat( ",{0}", employee.Title.RemoveMatchingPattern( "[^A-Za-z ]" ) );
