@@ -103,9 +103,9 @@ namespace Belvovan.UK.BrightPay.Data {
                 // number.
                 sb.AppendFormat(",{0}", payslip.Period.Type.Basis == PeriodTypeBasis.Monthly ? payslip.HmrcMonthNumber : payslip.HmrcWeekNumber);
                 sb.AppendFormat(",{0}", ee.Title);
-                sb.AppendFormat(",{0}", ee.Name);
+                sb.AppendFormat(",{0}", ee.Name.RemoveMatchingPattern(",+"));
                 sb.AppendFormat(",{0}", ee.MiddleName);
-                sb.AppendFormat(",{0}", ee.Surname);
+                sb.AppendFormat(",{0}", ee.Surname.RemoveMatchingPattern(",+"));
                 // The employee Guid is used when no works number is set.
                 sb.AppendFormat(",{0}", !string.IsNullOrEmpty(ee.WorksNumber) ? ee.WorksNumber : ee.Guid);
                 sb.AppendFormat(",{0}", ee.DateOfBirth.HasValue ? ee.DateOfBirth.Value.ToString("yyyy-MM-dd") : string.Empty);
@@ -116,10 +116,10 @@ namespace Belvovan.UK.BrightPay.Data {
                 sb.AppendFormat(",{0}", ee.NationalInsuranceNumber != null
                     ? ee.NationalInsuranceNumber.EndsWith(" ") ? ee.NationalInsuranceNumber.Replace(" ", "") + " " : ee.NationalInsuranceNumber.Replace(" ", "")
                     : string.Empty);
-                sb.AppendFormat(",{0}", ee.AddressLine1);
-                sb.AppendFormat(",{0}", ee.AddressLine2);
-                sb.AppendFormat(",{0}", ee.AddressLine3);
-                sb.AppendFormat(",{0}", ee.AddressLine4);
+                sb.AppendFormat(",{0}", ee.AddressLine1.RemoveMatchingPattern(",+"));
+                sb.AppendFormat(",{0}", ee.AddressLine2.RemoveMatchingPattern(",+"));
+                sb.AppendFormat(",{0}", ee.AddressLine3.RemoveMatchingPattern(",+"));
+                sb.AppendFormat(",{0}", ee.AddressLine4.RemoveMatchingPattern(",+"));
                 sb.AppendFormat(",{0}", ee.PostCode);
                 sb.AppendFormat(",{0}", ee.Country == Country.OutsideOfUk ? ee.ForeignCountry : "United Kingdom");
                 // Primary addresses sort first. With no addresses the field stays empty.
