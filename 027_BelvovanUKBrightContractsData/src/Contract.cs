@@ -2822,6 +2822,7 @@ namespace Belvovan.UK.BrightContracts.Data {
 		}
 
 		public void CreateXpsDocument(string filePath, Dispatcher dispatcher, Action<string> dispatcherCallback, bool isTrial, bool join = false) {
+			bool isCallbackQueued = join && dispatcher != null && dispatcher.CheckAccess();
 			var t = new Thread(() => {
 				#region Logic
 				
@@ -2998,7 +2999,12 @@ namespace Belvovan.UK.BrightContracts.Data {
 
 				#endregion
 
-				if (dispatcher != null && dispatcherCallback != null) {
+				// When the joining caller owns the dispatcher, the callback is queued and runs
+				// after Join returns.
+				if (dispatcher != null && dispatcherCallback != null && isCallbackQueued) {
+					dispatcher.BeginInvoke(new Action(delegate { dispatcherCallback(filePath); }));
+				}
+				else if (dispatcher != null && dispatcherCallback != null) {
 					dispatcher.Invoke(new Action(delegate { dispatcherCallback(filePath); }));
 				}
 			});
