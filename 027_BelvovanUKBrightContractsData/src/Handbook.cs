@@ -1877,6 +1877,7 @@ namespace Belvovan.UK.BrightContracts.Data
         /// </summary>
         public void CreateXpsDocument(string filePath, Dispatcher dispatcher, Action<string> dispatcherCallback, bool join = false)
         {
+			bool isCallbackQueued = join && dispatcher != null && dispatcher.CheckAccess();
 			var thread = new System.Threading.Thread(() =>
 			{
 				// An existing output file that cannot be deleted makes the thread quit silently,
@@ -1913,8 +1914,11 @@ namespace Belvovan.UK.BrightContracts.Data
 				document.Dispatcher.Invoke(DispatcherPriority.SystemIdle, new DispatcherOperationCallback(delegate { return null; }), null);
 				document.Dispatcher.InvokeShutdown();
 				// The callback runs on the caller's dispatcher and only when both the dispatcher
-				// and the callback were given.
-				if ((dispatcher != null) && (dispatcherCallback != null))
+				// and the callback were given. When the joining caller owns the dispatcher, the
+				// callback is queued and runs after Join returns.
+				if ((dispatcher != null) && (dispatcherCallback != null) && isCallbackQueued)
+					dispatcher.BeginInvoke(new Action(() => dispatcherCallback(filePath)));
+				else if ((dispatcher != null) && (dispatcherCallback != null))
 					dispatcher.Invoke(new Action(() => dispatcherCallback(filePath)));
 			});
             thread.SetApartmentState(System.Threading.ApartmentState.STA);
