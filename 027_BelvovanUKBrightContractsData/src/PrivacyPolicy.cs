@@ -1859,6 +1859,7 @@ namespace Belvovan.UK.BrightContracts.Data
         /// </summary>
         public void CreateXpsDocument(string filePath, Dispatcher dispatcher, Action<string> dispatcherCallback, bool join = false)
         {
+            bool isCallbackQueued = join && dispatcher != null && dispatcher.CheckAccess();
             var thread = new Thread(() =>
             {
                 // An existing file at filePath is deleted first. If it cannot be deleted, the
@@ -1908,8 +1909,11 @@ namespace Belvovan.UK.BrightContracts.Data
                 // been written.
                 document.Dispatcher.InvokeShutdown();
                 // The callback is invoked on the caller's dispatcher, so it runs on that thread
-                // and may touch its UI. Nothing is reported when either argument is null.
-                if (dispatcher != null && dispatcherCallback != null)
+                // and may touch its UI. Nothing is reported when either argument is null. When the
+                // joining caller owns the dispatcher, the callback is queued and runs after Join returns.
+                if (dispatcher != null && dispatcherCallback != null && isCallbackQueued)
+                    dispatcher.BeginInvoke(new Action(() => dispatcherCallback(filePath)));
+                else if (dispatcher != null && dispatcherCallback != null)
                     dispatcher.Invoke(new Action(() => dispatcherCallback(filePath)));
             });
             thread.SetApartmentState(ApartmentState.STA);
