@@ -2211,16 +2211,14 @@ namespace Belvovan.UK.BrightContracts.Data
 
         /// <summary>
         /// Creates the initial section tree from the definition. The same relative XPath is used at
-        /// every level, so a section is taken only when it carries an IsIncludedByDefault attribute
+        /// every level, so a section is taken only when its IsIncludedByDefault attribute is true
         /// or its Id is one of the extra ids. Any child it takes must also meet the test.
         /// </summary>
         internal void Populate(IEnumerable<int> additionalPrivacyPolicySectionIds)
         {
-            // In XPath, @IsIncludedByDefault tests only whether the attribute exists, so any
-            // element carrying it matches whatever its value is. Each extra id adds " or @Id = n".
-            // For example, ids 5 and 7 give PrivacyPolicySection[@IsIncludedByDefault or @Id = 5
-            // or @Id = 7].
-            string xpath = "PrivacyPolicySection[@IsIncludedByDefault" + additionalPrivacyPolicySectionIds.Aggregate("", (current, id) => current + " or @Id = " + id) + "]";
+            // Each extra id adds " or @Id = n". For example, ids 5 and 7 give
+            // PrivacyPolicySection[@IsIncludedByDefault = 'true' or @Id = 5 or @Id = 7].
+            string xpath = "PrivacyPolicySection[@IsIncludedByDefault = 'true'" + additionalPrivacyPolicySectionIds.Aggregate("", (current, id) => current + " or @Id = " + id) + "]";
             XmlDocument xmlDocument = new XmlDocument();
             xmlDocument.XmlResolver = null;
             xmlDocument.LoadXml(this.Context.Employer.PrivacyPolicySectionsDefinition);
