@@ -49,5 +49,22 @@ namespace Belvovan.UK.BrightContracts.Data.Tests
                 Assert.Equal(entities.Employees.Single(e => e.Name == "Ann").Contracts.Single().Id, entities.Employees.Single(e => e.Name == "Ann").CurrentContractId);
             }
         }
+
+        [Fact]
+        public void ANewContractMadeFromAnotherTakesItsTerms()
+        {
+            Entities.CreateDataFile(FilePath, NewEmployer(), new[] { new Employee { Name = "Ann", Surname = "Walsh", GenderId = GenderId.Female } });
+
+            using (Entities entities = Entities.FromFile(FilePath))
+            {
+                Employee ann = entities.Employees.Single();
+                var original = new Contract(entities, ann) { JobType = "Clerk", IsHybridWorker = true, HybridWorkerFreeText = "Two days at home", IsCustomTermination = true, TerminationFreeText = "One month's notice", AbsenceNotificationFreeText = "Call by 9am", NormalWeeklyAdditionalDetails = "Late on Fridays" };
+                var copy = new Contract(entities, ann, original);
+
+                Assert.Equal("Clerk", copy.JobType);
+                Assert.True(copy.IsHybridWorker && copy.IsCustomTermination);
+                Assert.Equal(new[] { "Two days at home", "One month's notice", "Call by 9am", "Late on Fridays" }, new[] { copy.HybridWorkerFreeText, copy.TerminationFreeText, copy.AbsenceNotificationFreeText, copy.NormalWeeklyAdditionalDetails });
+            }
+        }
     }
 }
