@@ -351,6 +351,13 @@ namespace Belvovan.UK.BrightPay.Data.Tests
         }
 
         [Fact]
+        public void OneDayNeonatalCareLeaveBlockCountsOneWeek()
+        {
+            DateTime day = new DateTime(2025, 5, 12, 0, 0, 0, DateTimeKind.Utc);
+            Assert.Equal(1, new NeonatalCareLeaveBlock { StartDate = day, EndDate = day }.NumberOfWeeks);
+        }
+
+        [Fact]
         public void ParentalBereavementLeaveBlockPaysNinetyPercentOfEarningsBelowTheStatutoryRate()
         {
             Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd" }, new[] { new Employee { Name = "Ann", Surname = "Walsh", StartDate = new DateTime(2020, 1, 6, 0, 0, 0, DateTimeKind.Utc) } });
