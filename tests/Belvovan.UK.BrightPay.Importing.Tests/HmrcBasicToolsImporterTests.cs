@@ -88,7 +88,9 @@ namespace Belvovan.UK.BrightPay.Importing.Tests
                 Assert.Equal(Gender.Female, employee.Gender);
                 Assert.Equal(9000m, employee.StartingCumulativeGrossPay);
                 Assert.Equal(1050.40m, employee.StartingCumulativeTax);
+                Assert.Equal(NationalInsuranceTable.A, employee.NationalInsuranceTable);
                 StartingNationalInsuranceTableSummary summary = employee.StartingNationalInsuranceTableSummaries.Single();
+                Assert.Equal(NationalInsuranceTable.A, summary.NationalInsuranceTable);
                 Assert.Equal(5858m, summary.EarningsFromPtToUel);
                 Assert.Equal(468.64m, summary.EmployeeNIContribution);
             }
