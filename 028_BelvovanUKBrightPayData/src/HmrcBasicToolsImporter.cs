@@ -28,5 +28,28 @@ namespace Belvovan.UK.BrightPay.Data
                 ? (IHmrcBasicToolsImporter)new HmrcBasicToolsImporter1617(importFilePath, importToPath, importYearToDateTotals)
                 : new HmrcBasicToolsImporter1516(importFilePath, importToPath, importYearToDateTotals);
         }
+
+        /// <summary>
+        /// The NI table for an id that both importers' SQL gives a letter (A 1, B 2, C 3, J 8, M 14, Z 15);
+        /// any other id is table A.
+        /// </summary>
+        internal static NationalInsuranceTable NationalInsuranceTableFromId(long id)
+        {
+            switch (id)
+            {
+                case 2:
+                    return NationalInsuranceTable.B;
+                case 3:
+                    return NationalInsuranceTable.C;
+                case 8:
+                    return NationalInsuranceTable.J;
+                case 14:
+                    return NationalInsuranceTable.M;
+                case 15:
+                    return NationalInsuranceTable.Z;
+                default:
+                    return NationalInsuranceTable.A;
+            }
+        }
     }
 }

@@ -705,26 +705,7 @@ namespace Belvovan.UK.BrightPay.Data
 						GetDataReaderFieldValue(dataReader, "IsSundayWorked", employee);
 						GetDataReaderFieldValue(dataReader, "AnnualLeaveEntitlementCalculationMethodId", employee, "AnnualLeaveEntitlementCalculationMethod",
 							(v) => { return (AnnualLeaveEntitlementCalculationMethod)(long)v; });
-						GetDataReaderFieldValue(dataReader, "NITableID", employee, "NationalInsuranceTable", (v) =>
-							{
-								switch ((long)v)
-								{
-									case 1:
-										return NationalInsuranceTable.A;
-									case 2:
-										return NationalInsuranceTable.B;
-									case 3:
-										return NationalInsuranceTable.C;
-									case 14:
-										return NationalInsuranceTable.M;
-									case 15:
-										return NationalInsuranceTable.Z;
-									case 8:
-										return NationalInsuranceTable.J;
-									default:
-										return NationalInsuranceTable.A;
-								}
-							});
+						GetDataReaderFieldValue(dataReader, "NITableID", employee, "NationalInsuranceTable", (v) => HmrcBasicToolsImporter.NationalInsuranceTableFromId((long)v));
 						GetDataReaderFieldValue(dataReader, "dateofleaving", employee, "LeaveDate");
 						GetDataReaderFieldValue(dataReader, "HoursWorkedId", employee, "HoursWorkedStatus", (v) =>
 							{
@@ -773,26 +754,7 @@ namespace Belvovan.UK.BrightPay.Data
 								NationalInsuranceTable = NationalInsuranceTable.A
 							};
 							employee.StartingNationalInsuranceTableSummaries.Add(stntYTD);
-							GetDataReaderFieldValue(dataReader, "NicYTDTableID", stntYTD, "NationalInsuranceTable", (v) =>
-							{
-								switch ((long)v)
-								{
-									case 1:
-										return NationalInsuranceTable.A;
-									case 2:
-										return NationalInsuranceTable.B;
-									case 3:
-										return NationalInsuranceTable.C;
-									case 14:
-										return NationalInsuranceTable.M;
-									case 15:
-										return NationalInsuranceTable.Z;
-									case 8:
-										return NationalInsuranceTable.J;
-									default:
-										return NationalInsuranceTable.A;
-								}
-							});
+							GetDataReaderFieldValue(dataReader, "NicYTDTableID", stntYTD, "NationalInsuranceTable", (v) => HmrcBasicToolsImporter.NationalInsuranceTableFromId((long)v));
 							GetDataReaderFieldValue(dataReader, "payfornicsytd", stntYTD, "NicablePay");
 							GetDataReaderFieldValue(dataReader, "lelytd", stntYTD, "EarningsToLel");
 							GetDataReaderFieldValue(dataReader, "toptytd", stntYTD, "EarningsFromLelToPt");

@@ -673,15 +673,7 @@ namespace Belvovan.UK.BrightPay.Data
                         GetDataReaderFieldValue(dataReader, "AnnualLeaveEntitlementCalculationMethodId", employee,
                             nameof(employee.AnnualLeaveEntitlementCalculationMethod),
                             v => (AnnualLeaveEntitlementCalculationMethod) (Int64) v);
-                        GetDataReaderFieldValue(dataReader, "NITableID", employee, nameof(employee.NationalInsuranceTable), v => {
-                            var val = (Int64) v;
-                            if (val == 2) return NationalInsuranceTable.B;
-                            if (val == 3) return NationalInsuranceTable.C;
-                            if (val == 14) return NationalInsuranceTable.M;
-                            if (val == 15) return NationalInsuranceTable.Z;
-                            if (val == 8) return NationalInsuranceTable.J;
-                            return NationalInsuranceTable.A;
-                        });
+                        GetDataReaderFieldValue(dataReader, "NITableID", employee, nameof(employee.NationalInsuranceTable), v => HmrcBasicToolsImporter.NationalInsuranceTableFromId((Int64) v));
 
                         GetDataReaderFieldValue(dataReader, "dateofleaving", employee, nameof(employee.LeaveDate));
                         GetDataReaderFieldValue(dataReader, "HoursWorkedId", employee,
@@ -749,15 +741,7 @@ namespace Belvovan.UK.BrightPay.Data
                             employee.StartingNationalInsuranceTableSummaries.Add(summary);
 
                             GetDataReaderFieldValue(dataReader, "NicYTDTableID", summary,
-                                nameof(summary.NationalInsuranceTable), v => {
-                                    var val = (Int64) v;
-                                    if (val == 2) return NationalInsuranceTable.B;
-                                    if (val == 3) return NationalInsuranceTable.C;
-                                    if (val == 14) return NationalInsuranceTable.M;
-                                    if (val == 15) return NationalInsuranceTable.Z;
-                                    if (val == 8) return NationalInsuranceTable.J;
-                                    return NationalInsuranceTable.A;
-                                });
+                                nameof(summary.NationalInsuranceTable), v => HmrcBasicToolsImporter.NationalInsuranceTableFromId((Int64) v));
                             GetDataReaderFieldValue(dataReader, "payfornicsytd", summary,
                                 nameof(summary.NicablePay));
                             GetDataReaderFieldValue(dataReader, "lelytd", summary,
