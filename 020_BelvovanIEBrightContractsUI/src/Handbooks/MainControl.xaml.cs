@@ -548,23 +548,9 @@ namespace Belvovan.IE.BrightContracts.UI.Handbooks
                 }
 
                 // NOTE: Delete the selected file first to prevent having to move file.
-                if (File.Exists(dialog.FileName))
+                if (!DeleteExistingFile(dialog.FileName))
                 {
-                    try
-                    {
-                        File.Delete(dialog.FileName);
-                    }
-                    catch
-                    {
-                        new MessageDialog
-                        {
-                            Title = "Bright Contracts",
-                            Message = "The selected file is in use by another process and cannot be overwritten.",
-                            Owner = Window.GetWindow(this)
-                        }.ShowDialog();
-
-                        return;
-                    }
+                    return;
                 }
 
                 this.Handbook.CreateTemporaryXpsDocument(
@@ -675,28 +661,41 @@ namespace Belvovan.IE.BrightContracts.UI.Handbooks
                 }
 
                 // NOTE: Delete the selected file first to prevent having to move file.
-                if (File.Exists(dialog.FileName))
+                // An existing file is removed before CreateXpsDocument writes to that path.
+                if (!DeleteExistingFile(dialog.FileName))
                 {
-                    // An existing file is removed before CreateXpsDocument writes to that path.
-                    try
-                    {
-                        File.Delete(dialog.FileName);
-                    }
-                    catch
-                    {
-                        new MessageDialog
-                        {
-                            Title = "Bright Contracts",
-                            Message = "The selected file is in use by another process and cannot be overwritten.",
-                            Owner = Window.GetWindow(this)
-                        }.ShowDialog();
-
-                        return;
-                    }
+                    return;
                 }
 
                 this.Handbook.CreateXpsDocument(dialog.FileName, false);
             }
+        }
+
+        /// <summary>
+        /// Deletes an existing file at the chosen path; a file in use is reported and false returned.
+        /// </summary>
+        private bool DeleteExistingFile(string fileName)
+        {
+            if (File.Exists(fileName))
+            {
+                try
+                {
+                    File.Delete(fileName);
+                }
+                catch
+                {
+                    new MessageDialog
+                    {
+                        Title = "Bright Contracts",
+                        Message = "The selected file is in use by another process and cannot be overwritten.",
+                        Owner = Window.GetWindow(this)
+                    }.ShowDialog();
+
+                    return false;
+                }
+            }
+
+            return true;
         }
 
         #endregion
