@@ -317,8 +317,6 @@ namespace Belvovan.UK.BrightPay.UI
       {
         while (!FileUtilities.Exists(this.Entities.FilePath, 250))
         {
-          if (!this.Entities.HasChanges(true))
-            return;
           if (this.Entities.HasChanges(true))
           {
             // When the persistent file connection is enabled, the close goes ahead without this
@@ -355,6 +353,8 @@ namespace Belvovan.UK.BrightPay.UI
               return;
             }
           }
+          else
+            return;
         }
         // Pending submissions are looked for both in the store and in the context's local set, so
         // ones not yet saved also raise the warning.
