@@ -53,21 +53,13 @@ namespace Belvovan.IE.BrightPay.Data
             sb.AppendLine("employerName,employerRegistrationNumber,taxYear,softwareUsed,softwareVersion");
             // The header row gives the tax year as 2020 and the version in three parts, such as
             // 1.2.3.
-            sb.AppendLine(string.Format("{0},{1},{2},BrightPay,{3}", CsvField(context.Employer.Name), CsvField(context.Employer.EmployerRegistrationNumber), "2020", Assembly.GetExecutingAssembly().GetName().Version.ToString(3)));
+            sb.AppendLine(string.Format("{0},{1},{2},BrightPay,{3}", CsvUtilities.Escape(context.Employer.Name, false), CsvUtilities.Escape(context.Employer.EmployerRegistrationNumber, false), "2020", Assembly.GetExecutingAssembly().GetName().Version.ToString(3)));
             sb.AppendLine("payrollRunReference,lineItemID,employerReference,employeePPSN,employmentID,payDate,subsidyPaid,arnwp");
 
             foreach (var record in records)
-                sb.AppendLine(string.Format("{0},{1},{2},{3},{4},{5:dd/MM/yyyy},{6:F02},{7}", record.PayrollRunReference, record.LineItemId, CsvField(record.Employee.Reference), record.Employee.PpsNumber, record.Employee.EmploymentId, record.PayDate, record.SubsidyAmount, record.Arnwp?.ToString("F02")));
+                sb.AppendLine(string.Format("{0},{1},{2},{3},{4},{5:dd/MM/yyyy},{6:F02},{7}", record.PayrollRunReference, record.LineItemId, CsvUtilities.Escape(record.Employee.Reference, false), record.Employee.PpsNumber, record.Employee.EmploymentId, record.PayDate, record.SubsidyAmount, record.Arnwp?.ToString("F02")));
 
             return sb.ToString();
-        }
-
-        private static string CsvField(object value)
-        {
-            var text = Convert.ToString(value);
-            if (text.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
-                return text;
-            return "\"" + text.Replace("\"", "\"\"") + "\"";
         }
 
     }
