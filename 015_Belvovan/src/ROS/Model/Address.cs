@@ -152,7 +152,7 @@ namespace Belvovan.ROS.Model
                 // instead of throwing in a checked build.
                 int hashCode = 41;
                 if (this.AddressLines != null)
-                    hashCode = hashCode * 59 + this.AddressLines.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = hashCode * 59 + ListHash.Of(this.AddressLines);
                 if (this.County != null)
                     hashCode = hashCode * 59 + this.County.GetHashCode();
                 if (this.Eircode != null)

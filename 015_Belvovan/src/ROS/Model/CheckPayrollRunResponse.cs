@@ -288,11 +288,11 @@ namespace Belvovan.ROS.Model
                 if (this.Lpt != null)
                     hashCode = (hashCode * 59) + this.Lpt.GetHashCode();
                 if (this.Submissions != null)
-                    hashCode = (hashCode * 59) + this.Submissions.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = (hashCode * 59) + ListHash.Of(this.Submissions);
                 if (this.ValidationErrors != null)
-                    hashCode = (hashCode * 59) + this.ValidationErrors.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = (hashCode * 59) + ListHash.Of(this.ValidationErrors);
                 if (this.PayslipSummaries != null)
-                    hashCode = (hashCode * 59) + this.PayslipSummaries.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = (hashCode * 59) + ListHash.Of(this.PayslipSummaries);
                 return hashCode;
             }
         }

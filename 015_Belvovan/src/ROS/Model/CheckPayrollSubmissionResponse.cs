@@ -307,11 +307,11 @@ namespace Belvovan.ROS.Model
                 if (this.SubmissionSummary != null)
                     hashCode = hashCode * 59 + this.SubmissionSummary.GetHashCode();
                 if (this.InvalidPayslips != null)
-                    hashCode = hashCode * 59 + this.InvalidPayslips.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = hashCode * 59 + ListHash.Of(this.InvalidPayslips);
                 if (this.PayslipWarnings != null)
-                    hashCode = hashCode * 59 + this.PayslipWarnings.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = hashCode * 59 + ListHash.Of(this.PayslipWarnings);
                 if (this.ValidationErrors != null)
-                    hashCode = hashCode * 59 + this.ValidationErrors.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = hashCode * 59 + ListHash.Of(this.ValidationErrors);
                 return hashCode;
             }
         }

@@ -262,9 +262,9 @@ namespace Belvovan.ROS.Model
                 if (this.PeriodSummary != null)
                     hashCode = (hashCode * 59) + this.PeriodSummary.GetHashCode();
                 if (this.PayrollRunDetails != null)
-                    hashCode = (hashCode * 59) + this.PayrollRunDetails.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = (hashCode * 59) + ListHash.Of(this.PayrollRunDetails);
                 if (this.ValidationErrors != null)
-                    hashCode = (hashCode * 59) + this.ValidationErrors.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = (hashCode * 59) + ListHash.Of(this.ValidationErrors);
                 return hashCode;
             }
         }

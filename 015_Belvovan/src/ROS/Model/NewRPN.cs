@@ -135,7 +135,7 @@ namespace Belvovan.ROS.Model
                 if (this.RequestId != null)
                     hashCode = hashCode * 59 + this.RequestId.GetHashCode();
                 if (this.NewEmployeeDetails != null)
-                    hashCode = hashCode * 59 + this.NewEmployeeDetails.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = hashCode * 59 + ListHash.Of(this.NewEmployeeDetails);
                 return hashCode;
             }
         }

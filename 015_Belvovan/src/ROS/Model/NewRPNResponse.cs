@@ -260,11 +260,11 @@ namespace Belvovan.ROS.Model
                 if (this.DateTimeEffective != null)
                     hashCode = (hashCode * 59) + this.DateTimeEffective.GetHashCode();
                 if (this.Rpns != null)
-                    hashCode = (hashCode * 59) + this.Rpns.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = (hashCode * 59) + ListHash.Of(this.Rpns);
                 if (this.NoRPNs != null)
-                    hashCode = (hashCode * 59) + this.NoRPNs.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = (hashCode * 59) + ListHash.Of(this.NoRPNs);
                 if (this.ValidationErrors != null)
-                    hashCode = (hashCode * 59) + this.ValidationErrors.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = (hashCode * 59) + ListHash.Of(this.ValidationErrors);
                 return hashCode;
             }
         }

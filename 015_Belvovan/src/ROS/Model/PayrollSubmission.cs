@@ -110,9 +110,9 @@ namespace Belvovan.ROS.Model
         {
             int hashCode = 41;
             if (this.Payslips != null)
-                hashCode = hashCode * 59 + this.Payslips.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                hashCode = hashCode * 59 + ListHash.Of(this.Payslips);
             if (this.LineItemIDsToDelete != null)
-                hashCode = hashCode * 59 + this.LineItemIDsToDelete.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                hashCode = hashCode * 59 + ListHash.Of(this.LineItemIDsToDelete);
             return hashCode;
         }
 

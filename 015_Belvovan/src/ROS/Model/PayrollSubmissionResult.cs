@@ -206,9 +206,9 @@ namespace Belvovan.ROS.Model
                 if (this.AcknowledgementID != null)
                     hashCode = hashCode * 59 + this.AcknowledgementID.GetHashCode();
                 if (this.ValidationErrors != null)
-                    hashCode = hashCode * 59 + this.ValidationErrors.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = hashCode * 59 + ListHash.Of(this.ValidationErrors);
                 if (this.ValidationWarnings != null)
-                    hashCode = hashCode * 59 + this.ValidationWarnings.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = hashCode * 59 + ListHash.Of(this.ValidationWarnings);
                 return hashCode;
             }
         }

@@ -1146,7 +1146,7 @@ namespace Belvovan.ROS.Model
                 if (this.TaxCredits != null)
                     hashCode = hashCode * 59 + this.TaxCredits.GetHashCode();
                 if (this.TaxRates != null)
-                    hashCode = hashCode * 59 + this.TaxRates.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = hashCode * 59 + ListHash.Of(this.TaxRates);
                 if (this.IncomeTaxCalculationBasis != null)
                     hashCode = hashCode * 59 + this.IncomeTaxCalculationBasis.GetHashCode();
                 if (this.ExclusionOrder != null)
@@ -1168,7 +1168,7 @@ namespace Belvovan.ROS.Model
                 if (this.PrsiExemptionReason != null)
                     hashCode = hashCode * 59 + this.PrsiExemptionReason.GetHashCode();
                 if (this.PrsiClassDetails != null)
-                    hashCode = hashCode * 59 + this.PrsiClassDetails.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = hashCode * 59 + ListHash.Of(this.PrsiClassDetails);
                 if (this.EmployeePRSIPaid != null)
                     hashCode = hashCode * 59 + this.EmployeePRSIPaid.GetHashCode();
                 if (this.EmployerPRSIPaid != null)
@@ -1192,7 +1192,7 @@ namespace Belvovan.ROS.Model
                 if (this.NonTaxableLumpSum != null)
                     hashCode = hashCode * 59 + this.NonTaxableLumpSum.GetHashCode();
                 if (this.PensionTracingNumbers != null)
-                    hashCode = hashCode * 59 + this.PensionTracingNumbers.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = hashCode * 59 + ListHash.Of(this.PensionTracingNumbers);
                 if (this.EmployerRBS != null)
                     hashCode = hashCode * 59 + this.EmployerRBS.GetHashCode();
                 if (this.EmployeeRBS != null)
@@ -1212,7 +1212,7 @@ namespace Belvovan.ROS.Model
                 if (this.EmployeePEPP != null)
                     hashCode = hashCode * 59 + this.EmployeePEPP.GetHashCode();
                 if (this.OtherPayments != null)
-                    hashCode = hashCode * 59 + this.OtherPayments.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = hashCode * 59 + ListHash.Of(this.OtherPayments);
                 return hashCode;
         }
 

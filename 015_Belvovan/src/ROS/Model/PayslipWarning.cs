@@ -175,7 +175,7 @@ namespace Belvovan.ROS.Model
                 if (this.LineItemID != null)
                     hashCode = hashCode * 59 + this.LineItemID.GetHashCode();
                 if (this.Warnings != null)
-                    hashCode = hashCode * 59 + this.Warnings.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = hashCode * 59 + ListHash.Of(this.Warnings);
                 return hashCode;
             }
         }

@@ -645,14 +645,14 @@ namespace Belvovan.ROS.Model {
                 if (this.YearlyTaxCredits != null)
                     hashCode = hashCode * 59 + this.YearlyTaxCredits.GetHashCode();
                 if (this.TaxRates != null)
-                    hashCode = hashCode * 59 + this.TaxRates.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = hashCode * 59 + ListHash.Of(this.TaxRates);
                 if (this.PayForIncomeTaxToDate != null)
                     hashCode = hashCode * 59 + this.PayForIncomeTaxToDate.GetHashCode();
                 if (this.IncomeTaxDeductedToDate != null)
                     hashCode = hashCode * 59 + this.IncomeTaxDeductedToDate.GetHashCode();
                 hashCode = hashCode * 59 + this.UscStatus.GetHashCode();
                 if (this.UscRates != null)
-                    hashCode = hashCode * 59 + this.UscRates.Aggregate(0, (h, e) => unchecked((h * 31) + (e != null ? e.GetHashCode() : 0)));
+                    hashCode = hashCode * 59 + ListHash.Of(this.UscRates);
                 if (this.PayForUSCToDate != null)
                     hashCode = hashCode * 59 + this.PayForUSCToDate.GetHashCode();
                 if (this.UscDeductedToDate != null)
