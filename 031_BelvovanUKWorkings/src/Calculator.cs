@@ -16,8 +16,8 @@ namespace Belvovan.UK.Workings
         private static readonly Regex IntegerRegex = new Regex("[0-9]+");
         /// <summary>
         /// Keyed on period type and the tax code as passed in (prefix already stripped by
-        /// CalculatePaye). The dictionary is unsynchronised, so concurrent callers share it without
-        /// locking.
+        /// CalculatePaye). Access to the dictionary is guarded by locking on it, so concurrent
+        /// callers can share it.
         /// </summary>
         private static readonly Dictionary<Tuple<PeriodType, string>, decimal> Period1FreePayCache = new Dictionary<Tuple<PeriodType, string>, decimal>();
         
@@ -35,9 +35,12 @@ namespace Belvovan.UK.Workings
 
             // Cached results are returned as is, so any change to the constants maps after first
             // use is not seen for keys already stored.
-            if (Period1FreePayCache.ContainsKey(key))
+            lock (Period1FreePayCache)
             {
-                return Period1FreePayCache[key];
+                if (Period1FreePayCache.ContainsKey(key))
+                {
+                    return Period1FreePayCache[key];
+                }
             }
 
             var intStr = IntegerRegex.Match(taxCode).Value;
@@ -47,7 +50,12 @@ namespace Belvovan.UK.Workings
 
             if (taxCodeNumber == 0)
             {
-                return Period1FreePayCache[key] = 0;
+                lock (Period1FreePayCache)
+                {
+                    Period1FreePayCache[key] = 0;
+                }
+
+                return 0;
             }
 
             // One is taken off the code number before splitting into 500 blocks, and the remainder
@@ -85,7 +93,10 @@ namespace Belvovan.UK.Workings
                 result = -result;
             }
 
-            Period1FreePayCache[key] = result;
+            lock (Period1FreePayCache)
+            {
+                Period1FreePayCache[key] = result;
+            }
 
             return result;
         }
@@ -415,11 +426,12 @@ namespace Belvovan.UK.Workings
         {
             var bands = GetNicEarningsBandsForCumulativeCalculation(Constants.Nic.GetEmployerEarningsLimits(table), Constants.Nic.EmployerRates, multiplier);
 
-            // This list has no investment zone variant, unlike the per-period employer path, so
-            // such a table would throw here.
+            // As on the per-period employer path, the first key present wins, and a table with
+            // none throws.
             var ustKey = bands.ContainsKey(NicEarningsLimit.UpperSecondaryThreshold) ? NicEarningsLimit.UpperSecondaryThreshold
                 : bands.ContainsKey(NicEarningsLimit.ApprenticeUpperSecondaryThreshold) ? NicEarningsLimit.ApprenticeUpperSecondaryThreshold
                 : bands.ContainsKey(NicEarningsLimit.FreeportUpperSecondaryThreshold) ? NicEarningsLimit.FreeportUpperSecondaryThreshold
+                : bands.ContainsKey(NicEarningsLimit.InvestmentZoneUpperSecondaryThreshold) ? NicEarningsLimit.InvestmentZoneUpperSecondaryThreshold
                 : bands.ContainsKey(NicEarningsLimit.VeteransUpperSecondaryThreshold) ? NicEarningsLimit.VeteransUpperSecondaryThreshold
                 : throw new Exception("UST band not found");
 

@@ -162,6 +162,17 @@ namespace Belvovan.UK.Workings.Tests
             Assert.Equal(45270M, summary.EarningsFromStToUst);
             Assert.Equal(3210.60M, summary.EmployeeContribution);
             Assert.Equal(8250.00M, summary.EmployerContribution);
+
+            // The same director in an investment zone (D): employer 0% to 25,000, then 35,000 x
+            // 15% = 5,250.00, less 4,500.00 paid.
+            var zone = Calculate(new Payslip
+            {
+                PeriodNumber = 12, TaxablePay = 5000, CumulativeTaxablePay = 60000, NicablePay = 5000, IsTreatedAsDirector = true, NationalInsuranceTable = NationalInsuranceTable.D,
+                NicablePayToDate = new Dictionary<NationalInsuranceTable, decimal> { { NationalInsuranceTable.D, 60000 } },
+                EarningsFromStToUstToDate = 20000, EmployerNIContributionToDate = 4500,
+                NationalInsuranceTableSummaries = new[] { new Summary { NationalInsuranceTable = NationalInsuranceTable.D } }
+            });
+            Assert.Equal(750.00M, zone.EmployerNIContribution);
         }
     }
 }
