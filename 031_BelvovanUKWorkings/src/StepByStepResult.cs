@@ -10,7 +10,7 @@ namespace Belvovan.UK.Workings {
         /// <summary>
         /// Monetary values are prefixed with this symbol.
         /// </summary>
-        private const String CurrencySymbol = "€";
+        private const String CurrencySymbol = "£";
 
         private Object _value;
         public Object Value {
