@@ -449,11 +449,11 @@ namespace Belvovan.BPtoTPMimport
                     // the call are queried again and get more items added to them.
                     foreach (var resultEmployee in employees)
                     {
-                        SQLiteCommand command2 = connection.CreateCommand();
+                        SQLiteCommand payslipCommand = connection.CreateCommand();
                         // Only the most recent closed payslip (IsOpen = 0, highest PeriodId)
                         // supplies the basis, exemption, CSO and payment fields. An employee with
                         // no closed payslip keeps all of them unset.
-                        command2.CommandText = @"Select   
+                        payslipCommand.CommandText = @"Select   
                                                         Payslips.CalculationBasis AS CalculationBasisId, 
                                                         Payslips.ExemptionState AS ExemptionStateId,   
                                                         Payslips.CSOJobType AS CSOJobTypeId,
@@ -494,8 +494,8 @@ namespace Belvovan.BPtoTPMimport
                                                         WHEN 3 THEN 'Emer'
                                                         END AS CalculationBasis
                                                         From Payslips WHERE Payslips.EmployeeId = @EmployeeId AND IsOpen = 0 Order by PeriodId desc limit 1";
-                        command2.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
-                        using (SQLiteDataReader payslipReader = command2.ExecuteReader())
+                        payslipCommand.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
+                        using (SQLiteDataReader payslipReader = payslipCommand.ExecuteReader())
                         {
                             while (payslipReader.Read())
                             {
@@ -525,10 +525,10 @@ namespace Belvovan.BPtoTPMimport
                             }
                         }
 
-                        SQLiteCommand command3 = connection.CreateCommand();
+                        SQLiteCommand phoneCommand = connection.CreateCommand();
                         // Only primary numbers are read. If several rows are marked primary, all
                         // of them are added.
-                        command3.CommandText = @"Select Value, Type AS TypeId ,IsPrimary,
+                        phoneCommand.CommandText = @"Select Value, Type AS TypeId ,IsPrimary,
                             CASE Type
                             WHEN 1 THEN 'Office'
                             WHEN 2 THEN 'Work Mobile'
@@ -537,8 +537,8 @@ namespace Belvovan.BPtoTPMimport
                             END AS [Type]
 
                         From PhoneNumbers WHERE PhoneNumbers.EmployeeId =  @EmployeeId AND IsPrimary = 1 ";
-                        command3.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
-                        using (SQLiteDataReader phoneReader = command3.ExecuteReader())
+                        phoneCommand.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
+                        using (SQLiteDataReader phoneReader = phoneCommand.ExecuteReader())
                         {
                             while (phoneReader.Read())
                             {
@@ -554,18 +554,18 @@ namespace Belvovan.BPtoTPMimport
                             }
                         }
 
-                        SQLiteCommand command4 = connection.CreateCommand();
+                        SQLiteCommand emailCommand = connection.CreateCommand();
                         // Only primary addresses are read. The list stays null when the employee
                         // has none.
-                        command4.CommandText = @"Select EmailAddresses.EmployeeId, Value, Type AS TypeId, IsPrimary,
+                        emailCommand.CommandText = @"Select EmailAddresses.EmployeeId, Value, Type AS TypeId, IsPrimary,
                             CASE Type
                             WHEN 1 THEN 'Work'
                             WHEN 2 THEN 'Personal'                 
                             END AS [Type]
                             From EmailAddresses WHERE @EmployeeId = EmailAddresses.EmployeeId AND  IsPrimary = 1;";
-                        command4.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
+                        emailCommand.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
 
-                        using (SQLiteDataReader emailReader = command4.ExecuteReader())
+                        using (SQLiteDataReader emailReader = emailCommand.ExecuteReader())
                         {
                             while (emailReader.Read())
                             {
@@ -581,11 +581,11 @@ namespace Belvovan.BPtoTPMimport
                             }
                         }
 
-                        SQLiteCommand command5 = connection.CreateCommand();
+                        SQLiteCommand pensionCommand = connection.CreateCommand();
                         // Only the highest pension scheme type seen on any of the employee's
                         // payslips is kept. Because of the WHERE on Payslips.EmployeeId, the LEFT
                         // JOINs act as inner joins.
-                        command5.CommandText = @"Select Distinct PensionSchemeType,
+                        pensionCommand.CommandText = @"Select Distinct PensionSchemeType,
                                             CASE PensionSchemeType
                                             WHEN 1 THEN 'RBS'
                                             WHEN 2 THEN 'PRSA'
@@ -596,8 +596,8 @@ namespace Belvovan.BPtoTPMimport
                                             LEFT JOIN PensionSchemeDeductions ON PensionSchemeDeductions.PensionSchemeId = PensionSchemes.Id
                                             LEFT JOIN Payslips ON Payslips.Id = PensionSchemeDeductions.PayslipId
                                             Where Payslips.EmployeeId = @EmployeeId  Order by PensionSchemeType desc Limit 1";
-                        command5.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
-                        using (SQLiteDataReader pensionReader = command5.ExecuteReader())
+                        pensionCommand.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
+                        using (SQLiteDataReader pensionReader = pensionCommand.ExecuteReader())
                         {
                             while (pensionReader.Read())
                             {
@@ -611,14 +611,14 @@ namespace Belvovan.BPtoTPMimport
                             }
                         }
 
-                        SQLiteCommand command6 = connection.CreateCommand();
+                        SQLiteCommand periodCommand = connection.CreateCommand();
                         // MAX over zero rows still returns one row of NULLs. Those become ""
                         // through ToString, which the checks below rely on to skip the employee.
-                        command6.CommandText = @"Select MAX(TaxMonthNumber) AS [LastMonth], 
+                        periodCommand.CommandText = @"Select MAX(TaxMonthNumber) AS [LastMonth], 
                                                     Max(TaxWeekNumber) AS [LastWeek]
                                                     From Payslips WHERE Payslips.EmployeeId = @EmployeeId AND IsOpen = 0";
-                        command6.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
-                        using (SQLiteDataReader periodReader = command6.ExecuteReader())
+                        periodCommand.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
+                        using (SQLiteDataReader periodReader = periodCommand.ExecuteReader())
                         {
                             while (periodReader.Read())
                             {
@@ -773,11 +773,11 @@ namespace Belvovan.BPtoTPMimport
                     // any added before this call.
                     foreach (var resultEmployee in employees)
                     {
-                        SQLiteCommand command2 = connection.CreateCommand();
+                        SQLiteCommand payslipCommand = connection.CreateCommand();
                         // The 2016 schema uses Id-suffixed payslip columns. The text labels must
                         // match the ones the 2017 reader produces, because the flag tests below
                         // compare those exact strings.
-                        command2.CommandText = @"Select   
+                        payslipCommand.CommandText = @"Select   
                                                         Payslips.CalculationBasisId, 
                                                         Payslips.ExemptionStateId,   
                                                         Payslips.CSOJobTypeId,
@@ -818,8 +818,8 @@ namespace Belvovan.BPtoTPMimport
                                                         WHEN 3 THEN 'Emer'
                                                         END AS CalculationBasis
                                                         From Payslips WHERE Payslips.EmployeeId = @EmployeeId AND IsOpen = 0 Order by PeriodId desc limit 1";
-                        command2.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
-                        using (SQLiteDataReader payslipReader = command2.ExecuteReader())
+                        payslipCommand.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
+                        using (SQLiteDataReader payslipReader = payslipCommand.ExecuteReader())
                         {
                             while (payslipReader.Read())
                             {
@@ -845,8 +845,8 @@ namespace Belvovan.BPtoTPMimport
                             }
                         }
 
-                        SQLiteCommand command3 = connection.CreateCommand();
-                        command3.CommandText = @"Select Value, PhoneNumberTypeId ,IsPrimary,
+                        SQLiteCommand phoneCommand = connection.CreateCommand();
+                        phoneCommand.CommandText = @"Select Value, PhoneNumberTypeId ,IsPrimary,
                             CASE PhoneNumberTypeId
                             WHEN 1 THEN 'Office'
                             WHEN 2 THEN 'Work Mobile'
@@ -855,8 +855,8 @@ namespace Belvovan.BPtoTPMimport
                             END AS [Type]
 
                         From PhoneNumbers WHERE PhoneNumbers.EmployeeId =  @EmployeeId AND IsPrimary = 1 ";
-                        command3.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
-                        using (SQLiteDataReader phoneReader = command3.ExecuteReader())
+                        phoneCommand.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
+                        using (SQLiteDataReader phoneReader = phoneCommand.ExecuteReader())
                         {
                             while (phoneReader.Read())
                             {
@@ -872,16 +872,16 @@ namespace Belvovan.BPtoTPMimport
                             }
                         }
 
-                        SQLiteCommand command4 = connection.CreateCommand();
-                        command4.CommandText = @"Select EmailAddresses.EmployeeId, Value, EmailAddressTypeId, IsPrimary,
+                        SQLiteCommand emailCommand = connection.CreateCommand();
+                        emailCommand.CommandText = @"Select EmailAddresses.EmployeeId, Value, EmailAddressTypeId, IsPrimary,
                             CASE EmailAddressTypeId
                             WHEN 1 THEN 'Work'
                             WHEN 2 THEN 'Personal'                 
                             END AS [Type]
                             From EmailAddresses WHERE @EmployeeId = EmailAddresses.EmployeeId AND  IsPrimary = 1;";
-                        command4.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
+                        emailCommand.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
 
-                        using (SQLiteDataReader emailReader = command4.ExecuteReader())
+                        using (SQLiteDataReader emailReader = emailCommand.ExecuteReader())
                         {
                             while (emailReader.Read())
                             {
@@ -896,10 +896,10 @@ namespace Belvovan.BPtoTPMimport
                                 });
                             }
                         }
-                        SQLiteCommand command5 = connection.CreateCommand();
+                        SQLiteCommand pensionCommand = connection.CreateCommand();
                         // The same single-type rule as the 2017 reader, using the Id-suffixed type
                         // column.
-                        command5.CommandText = @"Select Distinct PensionSchemeTypeId,
+                        pensionCommand.CommandText = @"Select Distinct PensionSchemeTypeId,
                                             CASE PensionSchemeTypeId
                                             WHEN 1 THEN 'RBS'
                                             WHEN 2 THEN 'PRSA'
@@ -910,8 +910,8 @@ namespace Belvovan.BPtoTPMimport
                                             LEFT JOIN PensionSchemeDeductions ON PensionSchemeDeductions.PensionSchemeId = PensionSchemes.Id
                                             LEFT JOIN Payslips ON Payslips.Id = PensionSchemeDeductions.PayslipId
                                             Where Payslips.EmployeeId = @EmployeeId  Order by PensionSchemeTypeId desc Limit 1";
-                        command5.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
-                        using (SQLiteDataReader pensionReader = command5.ExecuteReader())
+                        pensionCommand.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
+                        using (SQLiteDataReader pensionReader = pensionCommand.ExecuteReader())
                         {
                             while (pensionReader.Read())
                             {
@@ -925,14 +925,14 @@ namespace Belvovan.BPtoTPMimport
                             }
                         }
 
-                        SQLiteCommand command6 = connection.CreateCommand();
+                        SQLiteCommand periodCommand = connection.CreateCommand();
                         // The 2016 schema names these columns RevenueMonthNumber and
                         // RevenueWeekNumber.
-                        command6.CommandText = @"Select MAX(RevenueMonthNumber) AS [LastMonth], 
+                        periodCommand.CommandText = @"Select MAX(RevenueMonthNumber) AS [LastMonth], 
                                                     Max(RevenueWeekNumber) AS [LastWeek]
                                                     From Payslips WHERE Payslips.EmployeeId = @EmployeeId AND IsOpen = 0";
-                        command6.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
-                        using (SQLiteDataReader periodReader = command6.ExecuteReader())
+                        periodCommand.Parameters.AddWithValue("@EmployeeId", resultEmployee.Id);
+                        using (SQLiteDataReader periodReader = periodCommand.ExecuteReader())
                         {
                             while (periodReader.Read())
                             {
@@ -1197,14 +1197,14 @@ namespace Belvovan.BPtoTPMimport
         /// </summary>
         /// <param name="dataReader"></param>
         /// <param name="fieldName"></param>
-        /// <param name="obj"></param>
+        /// <param name="target"></param>
         /// <param name="propertyName"></param>
         /// <param name="conversionFunction"></param>
         /// <remarks>
         /// This method will convert to or from Nullable types.
         /// </remarks>
         /// <returns></returns>
-        private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object obj, string propertyName, Func<object, object> conversionFunction = null)
+        private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object target, string propertyName, Func<object, object> conversionFunction = null)
         {
             // Becomes true once a reader column matches fieldName, ignoring case.
             bool found = false;
@@ -1242,37 +1242,37 @@ namespace Belvovan.BPtoTPMimport
             if (conversionFunction != null)
                 dataValue = conversionFunction(dataValue);
 
-            // The lookup is by exact, case-sensitive property name on the runtime type of obj.
-            var properyInfo = obj.GetType().GetProperty(propertyName);
+            // The lookup is by exact, case-sensitive property name on the runtime type of target.
+            var propertyInfo = target.GetType().GetProperty(propertyName);
             // If the property is not found, only a warning is printed. A misspelt target name
             // silently leaves that field unset.
-            if (properyInfo == null)
+            if (propertyInfo == null)
             {
                 Console.WriteLine(@"WARNING: '{0}' property does not exist on [{1}].",
-                    propertyName, obj.GetType());
+                    propertyName, target.GetType());
             }
             // This code just assigns an Int if it is assigned to a  Long... 
             // something that C# doesn't allow!
-            else if (properyInfo.PropertyType == typeof(long) || properyInfo.PropertyType == typeof(long?))
+            else if (propertyInfo.PropertyType == typeof(long) || propertyInfo.PropertyType == typeof(long?))
             {
                 // SQLite integers usually arrive as Int64. An Int32 is widened here, because
                 // unboxing a boxed int straight to long throws InvalidCastException.
                 if (dataValue is int)
                 {
-                    properyInfo.SetValue(obj, System.Convert.ToInt64((int)dataValue), null);
+                    propertyInfo.SetValue(target, System.Convert.ToInt64((int)dataValue), null);
                 }
                 else
                 {
                     // This direct unbox works only when the boxed value is already a long. Any
                     // other boxed numeric type throws InvalidCastException here.
-                    properyInfo.SetValue(obj, (long)dataValue, null);
+                    propertyInfo.SetValue(target, (long)dataValue, null);
                 }
             }
             else
             {
                 // Every other target type goes through Convert, which also handles the Nullable
                 // unwrapping and the UTC relabelling of dates.
-                properyInfo.SetValue(obj, Convert(dataValue, properyInfo.PropertyType), null);
+                propertyInfo.SetValue(target, Convert(dataValue, propertyInfo.PropertyType), null);
             }
 
             return true;

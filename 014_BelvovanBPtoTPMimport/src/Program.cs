@@ -42,7 +42,7 @@ namespace Belvovan.BPtoTPMimport
             {
                 var fileNames = from p in Directory.EnumerateFiles(_filePath) select Path.GetFileName(p);
                 // A second enumeration of the same folder, used only for the 2016 file filter.
-                var epm2017 = from p in Directory.EnumerateFiles(_filePath) select Path.GetFileName(p);
+                var fileNamesFor2016 = from p in Directory.EnumerateFiles(_filePath) select Path.GetFileName(p);
 
                 var employerFiles2017 = from fn in fileNames
                                         where Path.GetExtension(fn) == ".bpie17"
@@ -50,10 +50,10 @@ namespace Belvovan.BPtoTPMimport
                 var employerFiles = employerFiles2017 as IList<string> ?? employerFiles2017.ToList();
 
 
-                var employerFiles2016 = from fn in epm2017
+                var employerFiles2016 = from fn in fileNamesFor2016
                                         where Path.GetExtension(fn) == ".bpie16"
                                         select Path.GetFileName(fn);
-                var ef2016 = employerFiles2016 as IList<string> ?? employerFiles2016.ToList();
+                var employerFileList2016 = employerFiles2016 as IList<string> ?? employerFiles2016.ToList();
 
                 // Files with the 2017 extension take priority: when any exist, 2016 files in the
                 // same folder are ignored entirely.
@@ -71,9 +71,9 @@ namespace Belvovan.BPtoTPMimport
                 }
                 else if (!employerFiles.Any())
                 {
-                    if (ef2016.Any())
+                    if (employerFileList2016.Any())
                     {
-                        foreach (var names in ef2016)
+                        foreach (var names in employerFileList2016)
                         {
                             GetEmployerList(names);
                         }
@@ -119,15 +119,15 @@ namespace Belvovan.BPtoTPMimport
 
             // Output always goes to a tmp folder beside the executable, overwriting any earlier
             // BrightPay.xml there.
-            string tempFile = Path.Combine(currentPath, "tmp");
-            string fileName1 = "BrightPay.xml";
+            string tempFolder = Path.Combine(currentPath, "tmp");
+            string fileName = "BrightPay.xml";
 
             // Both branches save the same file; the only difference is creating the tmp folder
             // first when it is absent.
-            if (Directory.Exists(tempFile))
+            if (Directory.Exists(tempFolder))
             {
                 
-                var tempFilePath =System.IO.Path.Combine(tempFile, fileName1);
+                var tempFilePath =System.IO.Path.Combine(tempFolder, fileName);
 
                 xd.Save(tempFilePath);
                 MessageBox.Show("Conversion Utility has now finished.", "Finished");
@@ -135,8 +135,8 @@ namespace Belvovan.BPtoTPMimport
             }
             else
             {
-                Directory.CreateDirectory(tempFile);
-               var tempFilePath= System.IO.Path.Combine(tempFile, fileName1);
+                Directory.CreateDirectory(tempFolder);
+               var tempFilePath= System.IO.Path.Combine(tempFolder, fileName);
 
 
                 xd.Save(tempFilePath);
