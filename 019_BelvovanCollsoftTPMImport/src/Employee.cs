@@ -281,11 +281,11 @@ namespace Belvovan.CollsoftTPMImport
             // employees sends 5n extra commands over the same connection.
             foreach (var employee in employees)
             {
-                var cmd1 = connection.CreateCommand();
+                var ytdCommand = connection.CreateCommand();
                 // An aggregate with no GROUP BY always returns exactly one row. For an employee
                 // with no wage rows every SUM is null, so the YTD properties keep their default of
                 // 0.
-                cmd1.CommandText = @"Select
+                ytdCommand.CommandText = @"Select
                                                     SUM(Wages.BasicPay) AS YTDGross,
                                                     SUM(Wages.Tax) AS YTDTax,
                                                     SUM(Wages.PRSIEE) AS YTDPRSIEE,
@@ -308,8 +308,8 @@ namespace Belvovan.CollsoftTPMImport
                                                     SUM(Wages.NumWeeks) AS YTDInsWeeks
                                                     FROM Wages
                                                     Where Wages.EmployeeGUID = ?";
-                cmd1.Parameters.AddWithValue("@EmployeeGUID", employee.Guid ?? string.Empty);
-                using (var rdr = cmd1.ExecuteReader())
+                ytdCommand.Parameters.AddWithValue("@EmployeeGUID", employee.Guid ?? string.Empty);
+                using (var rdr = ytdCommand.ExecuteReader())
                 {
                     if (rdr.Read())
                     {
@@ -347,11 +347,11 @@ namespace Belvovan.CollsoftTPMImport
                 // Builds one entry per PRSI class with the total weeks paid under it. For example,
                 // 10 weeks at A1 and 5 at S1 give two entries. Rows with a null class are
                 // excluded.
-                var cmd2 = connection.CreateCommand();
-                cmd2.CommandText = "SELECT PRSIClass, sum(NumWeeks) AS [Count] FROM Wages WHERE Wages.EmployeeGUID = ? AND PRSIClass IS NOT NULL GROUP BY PRSIClass";
-                cmd2.Parameters.AddWithValue("@EmployeeGUID", employee.Guid ?? string.Empty);
+                var prsiWeeksCommand = connection.CreateCommand();
+                prsiWeeksCommand.CommandText = "SELECT PRSIClass, sum(NumWeeks) AS [Count] FROM Wages WHERE Wages.EmployeeGUID = ? AND PRSIClass IS NOT NULL GROUP BY PRSIClass";
+                prsiWeeksCommand.Parameters.AddWithValue("@EmployeeGUID", employee.Guid ?? string.Empty);
 
-                using (var rdr = cmd2.ExecuteReader())
+                using (var rdr = prsiWeeksCommand.ExecuteReader())
                 {
                     while (rdr.Read())
                     {
@@ -378,10 +378,10 @@ namespace Belvovan.CollsoftTPMImport
                 #region "get last period processed"
 
                 // MAX over no rows gives null, which ToString turns into an empty string.
-                var cmd6a = connection.CreateCommand();
-                cmd6a.CommandText = "Select MAX(WeekNo) AS [MaxWeekNo], MAX(MonthNo) AS [MaxMonthNo] From Wages WHERE Wages.EmployeeGUID = ?";
-                cmd6a.Parameters.AddWithValue("@EmployeeGUID", employee.Guid ?? string.Empty);
-                using (var rdr = cmd6a.ExecuteReader())
+                var lastPeriodCommand = connection.CreateCommand();
+                lastPeriodCommand.CommandText = "Select MAX(WeekNo) AS [MaxWeekNo], MAX(MonthNo) AS [MaxMonthNo] From Wages WHERE Wages.EmployeeGUID = ?";
+                lastPeriodCommand.Parameters.AddWithValue("@EmployeeGUID", employee.Guid ?? string.Empty);
+                using (var rdr = lastPeriodCommand.ExecuteReader())
                 {
                     while (rdr.Read())
                     {
@@ -429,10 +429,10 @@ namespace Belvovan.CollsoftTPMImport
                 #region last payroll date
                 // Orders by PayDate, newest first, to take the most recent pay date. No row means
                 // LastPayrollDate stays null.
-                var cmd6 = connection.CreateCommand();
-                cmd6.CommandText = "select TOP 1 PayDate AS LastPayDate From Wages WHERE Wages.EmployeeGUID = ? order by PayDate desc";
-                cmd6.Parameters.AddWithValue("@EmployeeGUID", employee.Guid ?? string.Empty);
-                using (var rdr = cmd6.ExecuteReader())
+                var lastPayDateCommand = connection.CreateCommand();
+                lastPayDateCommand.CommandText = "select TOP 1 PayDate AS LastPayDate From Wages WHERE Wages.EmployeeGUID = ? order by PayDate desc";
+                lastPayDateCommand.Parameters.AddWithValue("@EmployeeGUID", employee.Guid ?? string.Empty);
+                using (var rdr = lastPayDateCommand.ExecuteReader())
                 {
                     while (rdr.Read())
                     {
@@ -454,14 +454,14 @@ namespace Belvovan.CollsoftTPMImport
                 #endregion
 
                 #region PRSI Class
-                var cmd7 = connection.CreateCommand();
+                var prsiClassCommand = connection.CreateCommand();
                 // Grouping gives the distinct classes. TOP 1 with a descending sort then picks the
                 // highest class by text order, not the most recent one. In Access, TOP can return
                 // more than one row when values tie, and each row returned is added.
-                cmd7.CommandText = "select TOP 1 PRSIClass From Wages Where Wages.EmployeeGUID = ?  Group By PRSIClass order by PRSIClass desc";
-                cmd7.Parameters.AddWithValue("@EmployeeGUID", employee.Guid ?? string.Empty);
+                prsiClassCommand.CommandText = "select TOP 1 PRSIClass From Wages Where Wages.EmployeeGUID = ?  Group By PRSIClass order by PRSIClass desc";
+                prsiClassCommand.Parameters.AddWithValue("@EmployeeGUID", employee.Guid ?? string.Empty);
 
-                using (var rdr = cmd7.ExecuteReader())
+                using (var rdr = prsiClassCommand.ExecuteReader())
                 {
                     while (rdr.Read())
                     {
@@ -526,12 +526,12 @@ namespace Belvovan.CollsoftTPMImport
         }
 
         /// <summary>
-        /// Copies one reader column into the named property of obj using reflection. It returns
+        /// Copies one reader column into the named property of target using reflection. It returns
         /// false, and leaves the property unchanged, when the column is missing or holds null or
-        /// DBNull. A property name that does not exist on obj is skipped without any error, yet the
+        /// DBNull. A property name that does not exist on target is skipped without any error, yet the
         /// method still returns true.
         /// </summary>
-        private static bool GetDataReaderFieldValue(DbDataReader reader, string fieldName, object obj, string propertyName, Func<object, object> conversionFunction = null)
+        private static bool GetDataReaderFieldValue(DbDataReader reader, string fieldName, object target, string propertyName, Func<object, object> conversionFunction = null)
         {
             bool found = false;
             int fieldOrdinal = -1;
@@ -552,7 +552,7 @@ namespace Belvovan.CollsoftTPMImport
                 return false;
             }
 
-            var value = reader.GetValue(fieldOrdinal) as object;
+            var value = reader.GetValue(fieldOrdinal);
             if (value == null || value is DBNull)
                 return false;
 
@@ -563,7 +563,7 @@ namespace Belvovan.CollsoftTPMImport
                 value = conversionFunction(value);
             }
 
-            PropertyInfo propertyInfo = obj.GetType().GetProperty(propertyName);
+            PropertyInfo propertyInfo = target.GetType().GetProperty(propertyName);
             if (propertyInfo != null)
             {
                 // long targets are handled on their own so that an int value can be widened. For
@@ -572,16 +572,16 @@ namespace Belvovan.CollsoftTPMImport
                 if (propertyInfo.PropertyType == typeof(long) || propertyInfo.PropertyType == typeof(long?))
                 {
                     if (value is int)
-                        propertyInfo.SetValue(obj, Convert.ToInt64((int)value), null);
+                        propertyInfo.SetValue(target, Convert.ToInt64((int)value), null);
                     else
-                        propertyInfo.SetValue(obj, (long)value, null);
+                        propertyInfo.SetValue(target, (long)value, null);
                 }
                 else
                 {
                     // Convert.ChangeType throws if the value cannot be converted, for example when
                     // text is sent to a decimal or a bool. The exception passes up to
                     // ReadEmployees.
-                    propertyInfo.SetValue(obj, convert(value, propertyInfo.PropertyType), null);
+                    propertyInfo.SetValue(target, convert(value, propertyInfo.PropertyType), null);
                 }
             }
             return true;
