@@ -224,12 +224,12 @@ namespace Belvovan.QuickPayTPMImport
         public static string ReadString(int length)
         {
             var bytes = ReadBytes(length);
-            var str = Encoding.Default.GetString(bytes);
-            if (!string.IsNullOrEmpty(str))
-                str = str.Trim(TrimChars);
+            var fieldText = Encoding.Default.GetString(bytes);
+            if (!string.IsNullOrEmpty(fieldText))
+                fieldText = fieldText.Trim(TrimChars);
 
-            if (!string.IsNullOrEmpty(str))
-                return str;
+            if (!string.IsNullOrEmpty(fieldText))
+                return fieldText;
             return null;
         }
 
