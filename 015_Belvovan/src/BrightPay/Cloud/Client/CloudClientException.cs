@@ -27,7 +27,7 @@ namespace Belvovan.BrightPay.Cloud.Client
             catch { }
             // The body is read, which uses up the response stream, but the result is discarded. A
             // ContentLength of -1 is passed through unchanged when the length is unknown.
-            var b = TextService.ReadString(response.GetResponseStream(), (int)response.ContentLength);
+            TextService.ReadString(response.GetResponseStream(), (int)response.ContentLength);
             HttpStatusCode = response.StatusCode;
             HttpStatusDescription = response.StatusDescription;
         }

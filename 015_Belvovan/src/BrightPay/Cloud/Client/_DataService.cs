@@ -52,10 +52,10 @@ namespace Belvovan.BrightPay.Cloud.Client
                 {
                     foreach (Match m in mc)
                     {
-                        IDbDataParameter parm1 = cmd.CreateParameter();
-                        parm1.ParameterName = m.Value.TrimStart(new char[] { ' ', '@' });
-                        cmd.Parameters.Add(parm1);
-                        parm1.Value = values[iLoop];
+                        IDbDataParameter parameter = cmd.CreateParameter();
+                        parameter.ParameterName = m.Value.TrimStart(new char[] { ' ', '@' });
+                        cmd.Parameters.Add(parameter);
+                        parameter.Value = values[iLoop];
                         iLoop++;
                     }
                 }
@@ -100,10 +100,10 @@ namespace Belvovan.BrightPay.Cloud.Client
                 {
                     foreach (Match m in mc)
                     {
-                        IDbDataParameter parm1 = cmd.CreateParameter();
-                        parm1.ParameterName = m.Value.TrimStart(new char[] { ' ', '@' });
-                        cmd.Parameters.Add(parm1);
-                        parm1.Value = values[iLoop];
+                        IDbDataParameter parameter = cmd.CreateParameter();
+                        parameter.ParameterName = m.Value.TrimStart(new char[] { ' ', '@' });
+                        cmd.Parameters.Add(parameter);
+                        parameter.Value = values[iLoop];
                         iLoop++;
                     }
                 }
@@ -144,10 +144,10 @@ namespace Belvovan.BrightPay.Cloud.Client
                 {
                     foreach (Match m in mc)
                     {
-                        IDbDataParameter parm1 = cmd.CreateParameter();
-                        parm1.ParameterName = m.Value.TrimStart(new char[] { ' ', '@' });
-                        cmd.Parameters.Add(parm1);
-                        parm1.Value = values[iLoop];
+                        IDbDataParameter parameter = cmd.CreateParameter();
+                        parameter.ParameterName = m.Value.TrimStart(new char[] { ' ', '@' });
+                        cmd.Parameters.Add(parameter);
+                        parameter.Value = values[iLoop];
                         iLoop++;
                     }
                 }
@@ -192,20 +192,20 @@ namespace Belvovan.BrightPay.Cloud.Client
         /// </summary>
         public static EntityConnection _GetCloudDatabaseConnection()
         {
-            var s = GetCloudDatabasePath();
-            var p = "System.Data.SQLite";
-            var sb = new SQLiteConnectionStringBuilder();
-            sb.DataSource = s;
-            var s2 = sb.ToString();
-            var b = new EntityConnectionStringBuilder();
-            b.Provider = p;
-            b.ProviderConnectionString = s2 + ";cache=shared";
-            b.Metadata = @"res://*/CloudEntities.csdl|
+            var databasePath = GetCloudDatabasePath();
+            var providerName = "System.Data.SQLite";
+            var sqliteBuilder = new SQLiteConnectionStringBuilder();
+            sqliteBuilder.DataSource = databasePath;
+            var sqliteConnectionString = sqliteBuilder.ToString();
+            var entityBuilder = new EntityConnectionStringBuilder();
+            entityBuilder.Provider = providerName;
+            entityBuilder.ProviderConnectionString = sqliteConnectionString + ";cache=shared";
+            entityBuilder.Metadata = @"res://*/CloudEntities.csdl|
                                     res://*/CloudEntities.ssdl|
                                     res://*/CloudEntities.msl";
 
             // Create a connection object using the connection string.
-            var conn = new EntityConnection(b.ToString());
+            var conn = new EntityConnection(entityBuilder.ToString());
 
             // Turn off SQLite journaling for performance
             ExecuteNonQuery(conn.StoreConnection, "PRAGMA journal_mode = OFF"); // one of OFF | MEMORY | DELETE | TRUNCATE | PERSIST
