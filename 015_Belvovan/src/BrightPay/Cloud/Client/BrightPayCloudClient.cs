@@ -838,7 +838,7 @@ namespace Belvovan.BrightPay.Cloud.Client
 
                 // Writes under the "BrightPay-Cloud" source with event ID 1001. Any failure here,
                 // for example a source that cannot be registered without rights, is swallowed.
-                EventLog.WriteEntry("BrightPay-Cloud", sbEventLogEntry.ToString(), EventLogEntryType.Error, 1001);
+                EventLog.WriteEntry(LoggingConstants.EventLogSourceName, sbEventLogEntry.ToString(), EventLogEntryType.Error, LoggingConstants.BrightPayClientLogEventID);
             }
             catch
             {

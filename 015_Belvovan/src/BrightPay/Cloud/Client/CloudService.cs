@@ -1370,9 +1370,9 @@ namespace Belvovan.BrightPay.Cloud.Client
                             sPayload = XmlService.ObjectToXml(input);
                             // Caps the payload at 8192 characters. Example: a 20,000-character XML
                             // keeps only its first 8192 characters.
-                            if (sPayload.Length > 8192)
+                            if (sPayload.Length > CloudServiceConstants.MaxClientErrorPayloadSize)
                             {
-                                sPayload = sPayload.Substring(0, 8192);
+                                sPayload = sPayload.Substring(0, CloudServiceConstants.MaxClientErrorPayloadSize);
                             }
                         }
                         else
@@ -1418,7 +1418,7 @@ namespace Belvovan.BrightPay.Cloud.Client
                     sb.Append(sExceptionInformation);
                     // Event source "BrightPay-Cloud" with event ID 1002. Writing can fail when the
                     // source is not registered, and that failure is swallowed.
-                    EventLog.WriteEntry("BrightPay-Cloud", sb.ToString(), EventLogEntryType.Error, 1002);
+                    EventLog.WriteEntry(LoggingConstants.EventLogSourceName, sb.ToString(), EventLogEntryType.Error, LoggingConstants.CloudServiceEventID);
                 }
                 catch
                 {

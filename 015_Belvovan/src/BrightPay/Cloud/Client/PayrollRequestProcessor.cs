@@ -87,13 +87,13 @@ namespace Belvovan.BrightPay.Cloud.Client
             // A failed poll still stamps the time, with a 300 second poll and a 15 minute upload
             // period, so a service that keeps failing is retried every five minutes instead of on
             // every call.
-            StampPollingEvent(300, 15);
+            StampPollingEvent(PayrollRequestConstants.DefaultPollPeriod, PayrollRequestConstants.DefaultUploadPeriod);
           }
         }
         catch(Exception ex)
         {
           HandleException(ex, "Error Downloading payroll requests for payroll {0}", cloudPayrollInfo.Name);
-          StampPollingEvent(300, 15);
+          StampPollingEvent(PayrollRequestConstants.DefaultPollPeriod, PayrollRequestConstants.DefaultUploadPeriod);
         }
       }
       else

@@ -23,7 +23,7 @@ namespace Belvovan.BrightPay.Cloud.Client.PayrollRequests
       {
         try
         {
-          client.Connect(new IPEndPoint(IPAddress.Loopback, 1511));
+          client.Connect(new IPEndPoint(IPAddress.Loopback, OpenPayrollService.OpenPayrollPort));
         }
         catch { return false; }
         NetworkStream stream = client.GetStream();
@@ -49,7 +49,7 @@ namespace Belvovan.BrightPay.Cloud.Client.PayrollRequests
       {
         try
         {
-          client.Connect(new IPEndPoint(IPAddress.Loopback, 1511));
+          client.Connect(new IPEndPoint(IPAddress.Loopback, OpenPayrollService.OpenPayrollPort));
         }
         catch { return new List<string>(); }
         NetworkStream stream = client.GetStream();
