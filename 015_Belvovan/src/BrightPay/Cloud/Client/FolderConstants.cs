@@ -31,8 +31,7 @@ namespace Belvovan.BrightPay.Cloud.Client
             {
                 if (Environment.OSVersion.Platform == PlatformID.Unix || Environment.OSVersion.Platform == PlatformID.MacOSX)
                 {
-                    var folder = Path.Combine(MacInfo.ApplicationSupportFolder, ApplicationFolder, CloudPayrollsFolderName, VersionConstants.BrightPayMajorVersion);
-                    return folder;
+                    return Path.Combine(MacInfo.ApplicationSupportFolder, ApplicationFolder, CloudPayrollsFolderName, VersionConstants.BrightPayMajorVersion);
                 }
                 else
                 {

@@ -379,8 +379,7 @@ namespace Belvovan.BrightPay.Cloud.Client
     /// </summary>
     private IEmployee GetEmployee(IContext context, string sEmployeeGuid)
     {
-      IEmployee thisEmployee = context.Employees.Where(e => e.Guid == sEmployeeGuid).FirstOrDefault();
-      return thisEmployee;
+      return context.Employees.Where(e => e.Guid == sEmployeeGuid).FirstOrDefault();
     }
 
     /// <summary>

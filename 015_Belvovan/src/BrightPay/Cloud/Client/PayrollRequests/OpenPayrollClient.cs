@@ -67,8 +67,7 @@ namespace Belvovan.BrightPay.Cloud.Client.PayrollRequests
       }
       string sPayrollList = TextService.GetString(buffer, iBufferOffset);
       // An empty reply gives a list holding one empty string, not an empty list.
-      List<string> openPayrolls = sPayrollList.Split(OpenPayrollService.PayrollSeperator[0]).ToList();
-      return openPayrolls;
+      return sPayrollList.Split(OpenPayrollService.PayrollSeperator[0]).ToList();
     }
   }
 }
