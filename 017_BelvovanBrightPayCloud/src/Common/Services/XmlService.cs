@@ -35,8 +35,7 @@ namespace Belvovan.BrightPay.Cloud.Common.Services
             xsSubmit.Serialize(result, obj);
             // GetBuffer returns the whole internal buffer, which can be longer than the data. Only
             // the bytes up to Position, the end of what was written, are decoded.
-            string xml = Encoding.UTF8.GetString(result.GetBuffer(), 0, (int)result.Position);
-            return xml;
+            return Encoding.UTF8.GetString(result.GetBuffer(), 0, (int)result.Position);
         }
 
         /// <summary>

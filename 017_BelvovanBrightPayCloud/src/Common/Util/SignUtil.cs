@@ -70,8 +70,7 @@ namespace Belvovan.BrightPay.Cloud.Common.Util
 
                 }
             sHeaders = sbh.ToString().TrimEnd(new[] { ';' });
-            string s = sb.ToString();
-            return s;
+            return sb.ToString();
             }
 
         public static string SignRequest(HttpWebRequest httpRequest, string sKeyID, byte[] yKey)
@@ -316,8 +315,7 @@ namespace Belvovan.BrightPay.Cloud.Common.Util
 
         public static string GetRFC822Date(DateTime date)
             {
-            string sReturn = date.ToString("ddd, dd MMM yyyy HH:mm:ss ") + "GMT";
-            return sReturn;
+            return date.ToString("ddd, dd MMM yyyy HH:mm:ss ") + "GMT";
             }
 
         public static string GetISO8601Date(DateTime dt)
