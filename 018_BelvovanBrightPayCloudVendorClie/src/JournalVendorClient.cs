@@ -50,8 +50,7 @@ namespace Belvovan.BrightPay.Cloud.Vendor.Client
 
 			if (vendorsResponse.Status == VendorRequestStatus.Accepted)
 			{
-				var accountsResponse = JsonUtility.Deserialize<JournalNominalAccount[]>(vendorsResponse.Content.ToString());
-				return accountsResponse;
+				return JsonUtility.Deserialize<JournalNominalAccount[]>(vendorsResponse.Content.ToString());
 			}
 			else
 				throw new InvalidOperationException(vendorsResponse.Error);
@@ -77,8 +76,7 @@ namespace Belvovan.BrightPay.Cloud.Vendor.Client
 
             if (vendorsResponse.Status == VendorRequestStatus.Accepted)
             {
-                var postJournalResponse = new PostJournalsResponse() { Success = true };
-				return postJournalResponse;
+                return new PostJournalsResponse() { Success = true };
 			}
 			else
 				throw new InvalidOperationException(vendorsResponse.Error);
