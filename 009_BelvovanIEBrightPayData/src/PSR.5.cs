@@ -1,8 +1,0 @@
-using System.Data.Entity.Core.Objects.DataClasses;
-
-namespace Belvovan.IE.BrightPay.Data
-{
-    public partial class Psr : EntityObject, IRosSubmissionSource, IOnSaving
-    {
-    }
-}
