@@ -116,12 +116,12 @@ namespace Belvovan.IE.BrightPay.Data
                         // current one. With 4 files, i = 1 reports 25. Step resets the counter to
                         // the start of this file's block of 46.
                         _worker.ReportProgress((int)Math.Floor(100 * i / (double)filePaths.Length), new ProgressReport { Message = $"Importing '{Path.GetFileName(importFilePath)}'.", AdditionalInformation = "Reading file...", Step = i * NumberOfStepsPerEmployer });
-                        var t = ImportFile(importFilePath);
+                        var importedFile = ImportFile(importFilePath);
                         // ImportFile returns null only when it stops for cancellation, so a
                         // cancelled file is neither reported nor counted.
-                        if (t != null)
+                        if (importedFile != null)
                         {
-                            FileImported?.Invoke(this, new BrightPayImportEventArgs(t.Item1, t.Item2, t.Item3));
+                            FileImported?.Invoke(this, new BrightPayImportEventArgs(importedFile.Item1, importedFile.Item2, importedFile.Item3));
                             // Only the worker thread changes this count, and it is read again
                             // below on that same thread for the summary.
                             _numberOfSuccessfulImports++;
@@ -157,20 +157,20 @@ namespace Belvovan.IE.BrightPay.Data
                     Progress = a.ProgressPercentage;
                     // A ProgressReport updates only the fields that are not null. A plain string,
                     // as sent by NextStep, replaces only AdditionalInformation.
-                    if (a.UserState is ProgressReport a1)
+                    if (a.UserState is ProgressReport progressReport)
                     {
-                        if (a1.Message != null)
-                            Message = a1.Message;
-                        if (a1.AdditionalInformation != null)
-                            AdditionalInformation = a1.AdditionalInformation;
+                        if (progressReport.Message != null)
+                            Message = progressReport.Message;
+                        if (progressReport.AdditionalInformation != null)
+                            AdditionalInformation = progressReport.AdditionalInformation;
                         // Moves the step counter to the start of the current file's block so that
                         // NextStep counts on from there.
-                        if (a1.Step != null)
-                            _currentStep = a1.Step.Value;
+                        if (progressReport.Step != null)
+                            _currentStep = progressReport.Step.Value;
                     }
-                    else if (a.UserState is string a2)
+                    else if (a.UserState is string information)
                     {
-                        AdditionalInformation = a2;
+                        AdditionalInformation = information;
                     }
                 };
             // Any exception thrown in DoWork, including the ones ImportFile builds from open

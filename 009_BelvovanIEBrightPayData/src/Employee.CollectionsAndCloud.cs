@@ -618,7 +618,7 @@ namespace Belvovan.IE.BrightPay.Data
         /// <summary>
         /// The date argument is not used. Any change to sick leave rechecks the open payslip.
         /// </summary>
-        public void OnSickLeaveChanged(DateTime a)
+        public void OnSickLeaveChanged(DateTime date)
         {
             CheckAndRecalculateSspOfOpenPayslip();
         }

@@ -61,14 +61,14 @@ namespace Belvovan.IE.BrightPay.Data
         /// <summary>
         /// Determines whether another employee has the same PPS number.
         /// </summary>
-        /// <param name="e">The other employee.</param>
+        /// <param name="other">The other employee.</param>
         /// <returns>True if the other employee is a different one with the same PPS number.</returns>
-        private Boolean IsDuplicatePpsNumber(Employee e)
+        private Boolean IsDuplicatePpsNumber(Employee other)
         {
             // The Guid check stops an employee from matching itself; both numbers go through
             // FixPpsNumber first and are compared ignoring case, so two numbers differing only in
             // letter case still count as a duplicate.
-            return e.Guid != Guid && String.Equals(FixPpsNumber(e.PpsNumber), FixPpsNumber(PpsNumber), StringComparison.OrdinalIgnoreCase);
+            return other.Guid != Guid && String.Equals(FixPpsNumber(other.PpsNumber), FixPpsNumber(PpsNumber), StringComparison.OrdinalIgnoreCase);
         }
     }
 }

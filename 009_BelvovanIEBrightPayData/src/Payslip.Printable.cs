@@ -213,13 +213,13 @@ namespace Belvovan.IE.BrightPay.Data
             }
             else
             {
-                var x = from e in allPayslips
+                var firstPeriods = from e in allPayslips
                         group e by e.CalculationBasis into f
                         select new { CalculationBasis = f.Key, PeriodNumber = f.Min(g => g.Period.Number) };
 
-                foreach (var y in x)
+                foreach (var firstPeriod in firstPeriods)
                 {
-                    employeeDetails[string.Format("Calculation basis ({0}{1})", Period.Type.ShortName, y.PeriodNumber)] = y.CalculationBasis.GetDescription();
+                    employeeDetails[string.Format("Calculation basis ({0}{1})", Period.Type.ShortName, firstPeriod.PeriodNumber)] = firstPeriod.CalculationBasis.GetDescription();
                 }
             }
             // Payslips on the emergency basis are left out of the credit and cut-off rows. If
@@ -235,13 +235,13 @@ namespace Belvovan.IE.BrightPay.Data
                 }
                 else
                 {
-                    var x = from e in validPayslips
+                    var firstPeriods = from e in validPayslips
                             group e by e.PeriodPayeCredit into f
                             select new { PeriodPayeCredit = f.Key, PeriodNumber = f.Min(g => g.Period.Number) };
 
-                    foreach (var y in x)
+                    foreach (var firstPeriod in firstPeriods)
                     {
-                        employeeDetails[string.Format("Tax credit ({0}{1})", Period.Type.ShortName, y.PeriodNumber)] = y.PeriodPayeCredit.ToString("N02");
+                        employeeDetails[string.Format("Tax credit ({0}{1})", Period.Type.ShortName, firstPeriod.PeriodNumber)] = firstPeriod.PeriodPayeCredit.ToString("N02");
                     }
                 }
                 if (validPayslips.TrueForAll(e => e.PeriodPayeCutOffPoint == PeriodPayeCutOffPoint))
@@ -250,13 +250,13 @@ namespace Belvovan.IE.BrightPay.Data
                 }
                 else
                 {
-                    var x = from e in validPayslips
+                    var firstPeriods = from e in validPayslips
                             group e by e.PeriodPayeCutOffPoint into f
                             select new { PeriodPayeCutOffPoint = f.Key, PeriodNumber = f.Min(g => g.Period.Number) };
 
-                    foreach (var y in x)
+                    foreach (var firstPeriod in firstPeriods)
                     {
-                        employeeDetails[string.Format("Tax c/o point ({0}{1})", Period.Type.ShortName, y.PeriodNumber)] = y.PeriodPayeCutOffPoint.ToString("N02");
+                        employeeDetails[string.Format("Tax c/o point ({0}{1})", Period.Type.ShortName, firstPeriod.PeriodNumber)] = firstPeriod.PeriodPayeCutOffPoint.ToString("N02");
                     }
                 }
                 if (validPayslips.TrueForAll(e => e.PeriodUscCutOffPoint1 == PeriodUscCutOffPoint1))
@@ -267,13 +267,13 @@ namespace Belvovan.IE.BrightPay.Data
                 }
                 else
                 {
-                    var x = from e in validPayslips
+                    var firstPeriods = from e in validPayslips
                             group e by e.PeriodUscCutOffPoint1 into f
                             select new { PeriodUscCutOffPoint = f.Key, PeriodNumber = f.Min(g => g.Period.Number) };
 
-                    foreach (var y in x)
+                    foreach (var firstPeriod in firstPeriods)
                     {
-                        employeeDetails[string.Format("USC {0}% cut-off point ({1}{2})", 0.500M.ToString("#,0.##"), Period.Type.ShortName, y.PeriodNumber)] = y.PeriodUscCutOffPoint.ToString("N02");
+                        employeeDetails[string.Format("USC {0}% cut-off point ({1}{2})", 0.500M.ToString("#,0.##"), Period.Type.ShortName, firstPeriod.PeriodNumber)] = firstPeriod.PeriodUscCutOffPoint.ToString("N02");
                     }
                 }
                 // When this payslip has no second band, the grouped branch runs. It skips null
@@ -285,13 +285,13 @@ namespace Belvovan.IE.BrightPay.Data
                 }
                 else
                 {
-                    var x = from e in validPayslips
+                    var firstPeriods = from e in validPayslips
                             group e by e.PeriodUscCutOffPoint2 into f
                             select new { PeriodUscCutOffPoint = f.Key, PeriodNumber = f.Min(g => g.Period.Number) };
 
-                    foreach (var y in x.Where(e => e.PeriodUscCutOffPoint.HasValue))
+                    foreach (var firstPeriod in firstPeriods.Where(e => e.PeriodUscCutOffPoint.HasValue))
                     {
-                        employeeDetails[string.Format("USC {0}% cut-off point ({1}{2})", 2.00M.ToString("#,0.##"), Period.Type.ShortName, y.PeriodNumber)] = y.PeriodUscCutOffPoint.Value.ToString("N02");
+                        employeeDetails[string.Format("USC {0}% cut-off point ({1}{2})", 2.00M.ToString("#,0.##"), Period.Type.ShortName, firstPeriod.PeriodNumber)] = firstPeriod.PeriodUscCutOffPoint.Value.ToString("N02");
                     }
                 }
                 if (PeriodUscCutOffPoint3.HasValue && validPayslips.TrueForAll(e => e.PeriodUscCutOffPoint3 == PeriodUscCutOffPoint3))
@@ -300,13 +300,13 @@ namespace Belvovan.IE.BrightPay.Data
                 }
                 else
                 {
-                    var x = from e in validPayslips
+                    var firstPeriods = from e in validPayslips
                             group e by e.PeriodUscCutOffPoint3 into f
                             select new { PeriodUscCutOffPoint = f.Key, PeriodNumber = f.Min(g => g.Period.Number) };
 
-                    foreach (var y in x.Where(e => e.PeriodUscCutOffPoint.HasValue))
+                    foreach (var firstPeriod in firstPeriods.Where(e => e.PeriodUscCutOffPoint.HasValue))
                     {
-                        employeeDetails[string.Format("USC {0}% cut-off point ({1}{2})", 3.00M.ToString("#,0.##"), Period.Type.ShortName, y.PeriodNumber)] = y.PeriodUscCutOffPoint.Value.ToString("N02");
+                        employeeDetails[string.Format("USC {0}% cut-off point ({1}{2})", 3.00M.ToString("#,0.##"), Period.Type.ShortName, firstPeriod.PeriodNumber)] = firstPeriod.PeriodUscCutOffPoint.Value.ToString("N02");
                     }
                 }
             }
@@ -316,15 +316,15 @@ namespace Belvovan.IE.BrightPay.Data
             }
             else
             {
-                var x = from e in allPayslips
+                var firstPeriods = from e in allPayslips
                         group e by e.EmployeePrsiSubclassDisplayName into f
                         select new { EmployeePrsiSubclassDisplayName = f.Key, PeriodNumber = f.Min(g => g.Period.Number) };
 
-                foreach (var y in x)
+                foreach (var firstPeriod in firstPeriods)
                 {
                     // This label uses the full period type name with a space before the number,
                     // for example "Week 3", unlike the short names used in the rows above.
-                    employeeDetails[string.Format("PRSI class ({0} {1})", Period.Type.Name, y.PeriodNumber)] = y.EmployeePrsiSubclassDisplayName;
+                    employeeDetails[string.Format("PRSI class ({0} {1})", Period.Type.Name, firstPeriod.PeriodNumber)] = firstPeriod.EmployeePrsiSubclassDisplayName;
                 }
             }
             if (Context.Employer.PayslipIsEmployeeStartDateIncluded)
@@ -468,10 +468,10 @@ namespace Belvovan.IE.BrightPay.Data
                 }
                 else
                 {
-                    var x = allPayslips.SelectMany(e => e.Benefits).Where(e => e.NotionalPay != 0);
-                    foreach (var b in x)
+                    var benefits = allPayslips.SelectMany(e => e.Benefits).Where(e => e.NotionalPay != 0);
+                    foreach (var benefit in benefits)
                     {
-                        paymentDictionary.Add(b.Order, b.TypeName + " (" + b.Description + ")", b.NotionalPay, true);
+                        paymentDictionary.Add(benefit.Order, benefit.TypeName + " (" + benefit.Description + ")", benefit.NotionalPay, true);
                     }
                     paymentDictionary.ExpungeTo(payments);
                 }
