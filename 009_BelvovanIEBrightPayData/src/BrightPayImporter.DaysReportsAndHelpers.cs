@@ -392,9 +392,9 @@ namespace Belvovan.IE.BrightPay.Data
 			return (int)Math.Floor(((double)step * 100) / numberOfSteps);
 		}
 
-		private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object obj, Func<object, object> conversionFunction = null)
+		private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object target, Func<object, object> conversionFunction = null)
 		{
-			return GetDataReaderFieldValue(dataReader, fieldName, obj, fieldName, conversionFunction);
+			return GetDataReaderFieldValue(dataReader, fieldName, target, fieldName, conversionFunction);
 		}
 
 		/// <summary>
@@ -403,7 +403,7 @@ namespace Belvovan.IE.BrightPay.Data
 		/// writes a console warning, or when the value is NULL. The column name is matched
 		/// case-insensitively. The conversion runs only on non-NULL values.
 		/// </summary>
-		private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object obj, string propertyName, Func<object, object> conversionFunction = null)
+		private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object target, string propertyName, Func<object, object> conversionFunction = null)
 		{
 			bool found = false;
 
@@ -433,7 +433,7 @@ namespace Belvovan.IE.BrightPay.Data
 				value = conversionFunction.Invoke(value);
 			}
 
-			ReflectionUtilities.SetValue(obj, propertyName, value);
+			ReflectionUtilities.SetValue(target, propertyName, value);
 
 			return true;
 		}
