@@ -484,10 +484,10 @@ namespace Belvovan.IE.BrightPay.Data
 						command.CommandText = string.Format("UPDATE [Employers] SET [PreviousDatabaseVersion] = {0}", databaseVersion);
 						command.ExecuteNonQuery();
 
-						command.CommandText = string.Format("UPDATE [Employers] SET [DatabaseVersion] = {0}", 2);
+						command.CommandText = string.Format("UPDATE [Employers] SET [DatabaseVersion] = {0}", CurrentDatabaseVersion);
 						command.ExecuteNonQuery();
 
-						Console.WriteLine("Upgraded database to version {0}.", 2);
+						Console.WriteLine("Upgraded database to version {0}.", CurrentDatabaseVersion);
 					}
 				}
 
@@ -499,7 +499,7 @@ namespace Belvovan.IE.BrightPay.Data
 				return default(int?);
 			}
 
-			return 2;
+			return CurrentDatabaseVersion;
 		}
 
 		#endregion
