@@ -12,21 +12,21 @@ namespace Belvovan.TPMImport.Tests
     internal sealed class BrightPayFile : IDisposable
     {
         private readonly SQLiteConnection _connection;
-        private readonly string _id;
+        private readonly string _idSuffix;
 
         public BrightPayFile(string path, bool is2016)
         {
-            _id = is2016 ? "Id" : "";
+            _idSuffix = is2016 ? "Id" : "";
             _connection = new SQLiteConnection("Data Source=" + path);
             _connection.Open();
             var periods = is2016 ? "RevenueMonthNumber INTEGER, RevenueWeekNumber INTEGER" : "TaxMonthNumber INTEGER, TaxWeekNumber INTEGER";
             Exec("CREATE TABLE Employers (Id INTEGER PRIMARY KEY, Name TEXT, Guid TEXT, EmployerRegistrationNumber TEXT, AddressLine1 TEXT, AddressLine2 TEXT, AddressLine3 TEXT, AddressLine4 TEXT, Eircode TEXT)");
             Exec($@"CREATE TABLE Employees (Id INTEGER PRIMARY KEY, EncryptedName TEXT, EncryptedSurname TEXT, AddressLine1 TEXT, AddressLine2 TEXT, AddressLine3 TEXT,
                 AddressLine4 TEXT, Eircode TEXT, DateOfBirth DATETIME, EncryptedPpsNumber TEXT, DocumentPassword TEXT, LeaveDate DATETIME, StartDate DATETIME,
-                IsDirectorDuringYear INTEGER, PeriodTypeId INTEGER, PrsiType{_id} INTEGER, PreviousEmploymentPayeablePay NUMERIC, PreviousEmploymentPaye NUMERIC,
-                PreviousEmploymentUscablePay NUMERIC, PreviousEmploymentUsc NUMERIC, EncryptedWorksNumber TEXT, PrdCalculationMethod{_id} INTEGER)");
+                IsDirectorDuringYear INTEGER, PeriodTypeId INTEGER, PrsiType{_idSuffix} INTEGER, PreviousEmploymentPayeablePay NUMERIC, PreviousEmploymentPaye NUMERIC,
+                PreviousEmploymentUscablePay NUMERIC, PreviousEmploymentUsc NUMERIC, EncryptedWorksNumber TEXT, PrdCalculationMethod{_idSuffix} INTEGER)");
             Exec($@"CREATE TABLE Payslips (Id INTEGER PRIMARY KEY, EmployeeId INTEGER, IsOpen INTEGER, PeriodId INTEGER, PayDate DATETIME, {periods},
-                CalculationBasis{_id} INTEGER, ExemptionState{_id} INTEGER, CSOJobType{_id} INTEGER, CSORole{_id} INTEGER, PaymentMethod{_id} INTEGER,
+                CalculationBasis{_idSuffix} INTEGER, ExemptionState{_idSuffix} INTEGER, CSOJobType{_idSuffix} INTEGER, CSORole{_idSuffix} INTEGER, PaymentMethod{_idSuffix} INTEGER,
                 AnnualPayeCredit NUMERIC, AnnualPayeCutOffPoint NUMERIC, AnnualUscCutOffPoint1 NUMERIC, AnnualUscCutOffPoint2 NUMERIC, AnnualUscCutOffPoint3 NUMERIC,
                 CSOIsMinimumWage INTEGER, CSOIsExcluded INTEGER, CsoHoursPerWeek NUMERIC, PaymentBankAccountNumber TEXT, PaymentBankAccountName TEXT,
                 PaymentBankSortCode TEXT, PaymentBankBranch TEXT, AnnualLpt NUMERIC, PreviousEmploymentLpt NUMERIC, GrossPay NUMERIC, Paye NUMERIC,
@@ -35,7 +35,7 @@ namespace Belvovan.TPMImport.Tests
                 Prd NUMERIC, Lpt NUMERIC, IllnessBenefit NUMERIC, NotionalPay NUMERIC, InsurableWeeks INTEGER, EmployeePrsiSubclassName TEXT)");
             Exec($"CREATE TABLE PhoneNumbers (Id INTEGER PRIMARY KEY, EmployeeId INTEGER, Value TEXT, {(is2016 ? "PhoneNumberTypeId" : "Type")} INTEGER, IsPrimary INTEGER)");
             Exec($"CREATE TABLE EmailAddresses (Id INTEGER PRIMARY KEY, EmployeeId INTEGER, Value TEXT, {(is2016 ? "EmailAddressTypeId" : "Type")} INTEGER, IsPrimary INTEGER)");
-            Exec($"CREATE TABLE PensionSchemes (Id INTEGER PRIMARY KEY, PensionSchemeType{_id} INTEGER)");
+            Exec($"CREATE TABLE PensionSchemes (Id INTEGER PRIMARY KEY, PensionSchemeType{_idSuffix} INTEGER)");
             Exec("CREATE TABLE PensionSchemeDeductions (Id INTEGER PRIMARY KEY, PensionSchemeId INTEGER, PayslipId INTEGER)");
         }
 
@@ -63,19 +63,19 @@ namespace Belvovan.TPMImport.Tests
         public void Employee(int id, string first, string last, string ppsn, DateTime born, DateTime? left)
         {
             Exec($@"INSERT INTO Employees (Id, EncryptedName, EncryptedSurname, AddressLine1, DateOfBirth, EncryptedPpsNumber, LeaveDate, StartDate,
-                IsDirectorDuringYear, PeriodTypeId, PrsiType{_id}, EncryptedWorksNumber, PrdCalculationMethod{_id})
+                IsDirectorDuringYear, PeriodTypeId, PrsiType{_idSuffix}, EncryptedWorksNumber, PrdCalculationMethod{_idSuffix})
                 VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, 0, 5, 1, @p8, 2)",
                 id, Encrypt(first, "NAME_KEY_PLACEHOLDER", 252), Encrypt(last, "SURNAME_KEY_PLACEHOLDER", 34), "2 High St", born,
                 Encrypt(ppsn, "PPSN_KEY_PLACEHOLDER", 991), left, new DateTime(2015, 1, 5), Encrypt(id.ToString(), "WORKS_NUMBER_KEY_PLACEHOLDER", 19));
-            Exec("INSERT INTO PhoneNumbers (EmployeeId, Value, " + (_id == "" ? "Type" : "PhoneNumberTypeId") + ", IsPrimary) VALUES (@p0, @p1, 4, 1)", id, "0871234567");
+            Exec("INSERT INTO PhoneNumbers (EmployeeId, Value, " + (_idSuffix == "" ? "Type" : "PhoneNumberTypeId") + ", IsPrimary) VALUES (@p0, @p1, 4, 1)", id, "0871234567");
         }
 
         /// <summary>A month's payslip: gross, PAYE, employee PRSI, USC, net and the PRSI subclass.</summary>
         public void Payslip(int employeeId, int month, bool open, decimal gross, decimal paye, decimal prsi, decimal usc, decimal net, string subclass)
         {
-            var months = _id == "" ? "TaxMonthNumber" : "RevenueMonthNumber";
-            Exec($@"INSERT INTO Payslips (EmployeeId, IsOpen, PeriodId, PayDate, {months}, CalculationBasis{_id}, ExemptionState{_id}, CSOJobType{_id}, CSORole{_id},
-                PaymentMethod{_id}, AnnualPayeCredit, AnnualPayeCutOffPoint, AnnualUscCutOffPoint1, AnnualUscCutOffPoint2, AnnualUscCutOffPoint3,
+            var months = _idSuffix == "" ? "TaxMonthNumber" : "RevenueMonthNumber";
+            Exec($@"INSERT INTO Payslips (EmployeeId, IsOpen, PeriodId, PayDate, {months}, CalculationBasis{_idSuffix}, ExemptionState{_idSuffix}, CSOJobType{_idSuffix}, CSORole{_idSuffix},
+                PaymentMethod{_idSuffix}, AnnualPayeCredit, AnnualPayeCutOffPoint, AnnualUscCutOffPoint1, AnnualUscCutOffPoint2, AnnualUscCutOffPoint3,
                 PaymentBankAccountNumber, PaymentBankSortCode, GrossPay, Paye, EmployeePrsi, EmployerPrsi, Usc, NetPay, InsurableWeeks, EmployeePrsiSubclassName)
                 VALUES (@p0, @p1, @p2, @p3, @p2, 1, 3, 1, 2, 3, 3300, 33800, 12012, 18772, 70044, '12345678', '931234', @p4, @p5, @p6, @p6, @p7, @p8, 4, @p9)",
                 employeeId, open ? 1 : 0, month, new DateTime(2017, month, 25), gross, paye, prsi, usc, net, subclass);

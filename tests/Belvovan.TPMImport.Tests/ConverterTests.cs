@@ -35,7 +35,7 @@ namespace Belvovan.TPMImport.Tests
             }
         }
 
-        private static string Text(XElement e, string name) => e.Element(name)?.Value;
+        private static string Text(XElement element, string name) => element.Element(name)?.Value;
 
         private static readonly string[] BigRedAccount = { "CONAME:C40", "ADDR1:C30", "ADDR2:C30", "ADDR3:C30", "PHONENO:C15", "POSTCODE:C8", "EMPREGNO:C10", "COMPEMAIL:C40" };
 
@@ -159,29 +159,29 @@ namespace Belvovan.TPMImport.Tests
 
         private static byte[] QuickPayCompany(string name, string address1, string regNo, string frequency)
         {
-            var b = new byte[1600];
-            Put(b, 1384, name);
-            Put(b, 1428, address1);
-            Put(b, 1552, regNo);
-            Put(b, 1572, frequency);
-            return b;
+            var record = new byte[1600];
+            Put(record, 1384, name);
+            Put(record, 1428, address1);
+            Put(record, 1552, regNo);
+            Put(record, 1572, frequency);
+            return record;
         }
 
         private static byte[] QuickPayPerson(string surname, string first, string ppsn, string prsi, string sortCode, string account, string bank, string iban)
         {
-            var b = new byte[25114];
-            Put(b, 2, surname);
-            Put(b, 54, "3 Lane");
-            Put(b, 80, "Limerick");
-            Put(b, 158, "061123");
-            Put(b, 202, ppsn);
-            Put(b, 212, prsi);
-            Put(b, 269, sortCode);
-            Put(b, 278, account);
-            Put(b, 289, bank);
-            Put(b, 2036, first);
-            Put(b, 25024, iban);
-            return b;
+            var record = new byte[25114];
+            Put(record, 2, surname);
+            Put(record, 54, "3 Lane");
+            Put(record, 80, "Limerick");
+            Put(record, 158, "061123");
+            Put(record, 202, ppsn);
+            Put(record, 212, prsi);
+            Put(record, 269, sortCode);
+            Put(record, 278, account);
+            Put(record, 289, bank);
+            Put(record, 2036, first);
+            Put(record, 25024, iban);
+            return record;
         }
 
         private static void Put(byte[] buffer, int offset, string text) => Encoding.ASCII.GetBytes(text).CopyTo(buffer, offset);
@@ -201,8 +201,8 @@ namespace Belvovan.TPMImport.Tests
             var companies = new XElement("Companies");
             foreach (var employer in (IEnumerable)Call(QuickPay, "GetEmployers"))
             {
-                var e = (Belvovan.QuickPayTPMImport.QuickPayEmployer)employer;
-                Call(QuickPay, "CreateXML", e.Path, e.EmployeeFilePath, companies);
+                var quickPayEmployer = (Belvovan.QuickPayTPMImport.QuickPayEmployer)employer;
+                Call(QuickPay, "CreateXML", quickPayEmployer.Path, quickPayEmployer.EmployeeFilePath, companies);
             }
 
             var company = companies.Elements("Company").ToList();
@@ -221,8 +221,8 @@ namespace Belvovan.TPMImport.Tests
         private static void ResetBrightPay()
         {
             var program = BrightPay.GetType("Belvovan.BPtoTPMimport.Program");
-            foreach (var flag in new[] { "IsemployersFound", "Is2017EmployersFound", "Is2016EmployersFound" })
-                program.GetField(flag).SetValue(null, false);
+            foreach (var field in new[] { "IsemployersFound", "Is2017EmployersFound", "Is2016EmployersFound" })
+                program.GetField(field).SetValue(null, false);
         }
 
         private static XElement BrightPayOutput() =>

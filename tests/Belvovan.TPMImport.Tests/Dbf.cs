@@ -26,47 +26,47 @@ namespace Belvovan.TPMImport.Tests
                 return (name, type, length, decimals);
             }).ToList();
             var headerLength = 32 + 32 * defs.Count + 1;
-            var recordLength = 1 + defs.Sum(d => d.length);
-            using (var w = new BinaryWriter(File.Create(path)))
+            var recordLength = 1 + defs.Sum(field => field.length);
+            using (var writer = new BinaryWriter(File.Create(path)))
             {
-                w.Write((byte)0x03);
-                w.Write(new byte[] { 117, 1, 1 });
-                w.Write(rows.Length);
-                w.Write((short)headerLength);
-                w.Write((short)recordLength);
-                w.Write(new byte[17]);
-                w.Write((byte)0x03);
-                w.Write(new byte[2]);
-                foreach (var d in defs)
+                writer.Write((byte)0x03);
+                writer.Write(new byte[] { 117, 1, 1 });
+                writer.Write(rows.Length);
+                writer.Write((short)headerLength);
+                writer.Write((short)recordLength);
+                writer.Write(new byte[17]);
+                writer.Write((byte)0x03);
+                writer.Write(new byte[2]);
+                foreach (var field in defs)
                 {
-                    w.Write(Encoding.ASCII.GetBytes(d.name.PadRight(11, '\0')));
-                    w.Write((byte)d.type);
-                    w.Write(new byte[4]);
-                    w.Write((byte)d.length);
-                    w.Write((byte)d.decimals);
-                    w.Write(new byte[14]);
+                    writer.Write(Encoding.ASCII.GetBytes(field.name.PadRight(11, '\0')));
+                    writer.Write((byte)field.type);
+                    writer.Write(new byte[4]);
+                    writer.Write((byte)field.length);
+                    writer.Write((byte)field.decimals);
+                    writer.Write(new byte[14]);
                 }
-                w.Write((byte)0x0D);
+                writer.Write((byte)0x0D);
                 foreach (var row in rows)
                 {
-                    w.Write((byte)' ');
+                    writer.Write((byte)' ');
                     for (var i = 0; i < defs.Count; i++)
                     {
-                        var d = defs[i];
+                        var field = defs[i];
                         var value = row[i];
                         string text;
                         if (value == null)
                             text = "";
-                        else if (d.type == 'N')
-                            text = Convert.ToDecimal(value).ToString("F" + d.decimals, CultureInfo.InvariantCulture).PadLeft(d.length);
-                        else if (d.type == 'D')
+                        else if (field.type == 'N')
+                            text = Convert.ToDecimal(value).ToString("F" + field.decimals, CultureInfo.InvariantCulture).PadLeft(field.length);
+                        else if (field.type == 'D')
                             text = ((DateTime)value).ToString("yyyyMMdd", CultureInfo.InvariantCulture);
                         else
                             text = value.ToString();
-                        w.Write(Encoding.ASCII.GetBytes(text.PadRight(d.length).Substring(0, d.length)));
+                        writer.Write(Encoding.ASCII.GetBytes(text.PadRight(field.length).Substring(0, field.length)));
                     }
                 }
-                w.Write((byte)0x1A);
+                writer.Write((byte)0x1A);
             }
         }
     }
