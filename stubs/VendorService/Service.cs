@@ -390,7 +390,7 @@ namespace VendorService
             List<JObject> payments = content["Payments"]?.Children<JObject>().ToList() ?? new List<JObject>();
             JObject fault = payments.FirstOrDefault(e => !Regex.IsMatch(e.Value<string>("SortCode") ?? string.Empty, "^[0-9]{6}$") || !Regex.IsMatch(e.Value<string>("AccountNumber") ?? string.Empty, "^[0-9]{8}$")
                 || string.IsNullOrWhiteSpace(e.Value<string>("Name")) || e.Value<decimal>("Amount") <= 0m
-                || PaymentBatches.Any(f => f.Request["Payments"].Any(g => g.Value<string>("ApplicationReference") == e.Value<string>("ApplicationReference"))));
+                || PaymentBatches.Any(sentBatch => sentBatch.Request["Payments"].Any(sentPayment => sentPayment.Value<string>("ApplicationReference") == e.Value<string>("ApplicationReference"))));
             string refusal = !customer.Accounts.ContainsKey(content.Value<string>("AccountID") ?? string.Empty) ? "No such account of the payer: " + content.Value<string>("AccountID")
                 : !DateTime.TryParseExact(content.Value<string>("PaymentDate"), "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out DateTime paymentDate) || paymentDate < DateTime.UtcNow.Date ? "The payment date is not valid: " + content.Value<string>("PaymentDate")
                 : payments.Count == 0 ? "The batch has no payments."

@@ -60,8 +60,8 @@ namespace System.Data.OleDb
                 var row = new object[fields.Count];
                 for (var i = 0; i < fields.Count; i++)
                 {
-                    var f = fields[i];
-                    row[i] = ReadValue(bytes, start + f.Offset, f.Type, f.Length, encoding, foxPro);
+                    var field = fields[i];
+                    row[i] = ReadValue(bytes, start + field.Offset, field.Type, field.Length, encoding, foxPro);
                 }
                 Rows.Add(row);
             }
