@@ -18,8 +18,8 @@ namespace Belvovan.UK.BrightPay.Support.Tests
         private static Subcontractor SubcontractorWithMonthlyPayslips(params (int number, bool isOpen, decimal gross, decimal cis)[] payslips)
         {
             var subcontractor = new Subcontractor { TaxPeriodTypeId = TaxPeriodTypeId.Month };
-            foreach (var p in payslips)
-                subcontractor.Payslips.Add(new SubcontractorPayslip { TaxPeriodTypeId = TaxPeriodTypeId.Month, TaxPeriodNumber = p.number, IsOpen = p.isOpen, GrossPay = p.gross, CisDeduction = p.cis, NetPay = p.gross - p.cis });
+            foreach (var payslip in payslips)
+                subcontractor.Payslips.Add(new SubcontractorPayslip { TaxPeriodTypeId = TaxPeriodTypeId.Month, TaxPeriodNumber = payslip.number, IsOpen = payslip.isOpen, GrossPay = payslip.gross, CisDeduction = payslip.cis, NetPay = payslip.gross - payslip.cis });
             return subcontractor;
         }
 
