@@ -1,81 +1,72 @@
 using System;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
-using System.Runtime.CompilerServices;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
+using Belvovan.IE.BrightPay.Controls;
 using Belvovan.IE.BrightPay.Data;
-using Belvovan.IE.BrightPay.Data.Annotations;
-using Belvovan.Windows;
+using Belvovan.Windows.Controls;
 
 namespace Belvovan.IE.BrightPay.UI.PayeMod
 {
-    /// <summary>
-    /// Holds one logged request or response message. Each setter raises PropertyChanged only when
-    /// the value differs, so bound views skip redundant refreshes.
-    /// </summary>
-    public class PsrLogsDialog_Message : INotifyPropertyChanged
+    public partial class PsrLogsDialog : Belvovan.IE.BrightPay.Controls.Window
     {
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        public Psr Psr
-        {
-            get { return _psr; }
-            set
-            {
-                // Equals is used here because Psr is a reference type, so the check does not rely
-                // on reference identity alone.
-                if (Equals(value, _psr)) return;
-                _psr = value;
-                OnPropertyChanged();
-            }
-        }
-
-        public bool IsRequest
-        {
-            get { return _isRequest; }
-            set
-            {
-                if (value == _isRequest) return;
-                _isRequest = value;
-                OnPropertyChanged();
-            }
-        }
-
-        public string Description
-        {
-            get { return _description; }
-            set
-            {
-                if (value == _description) return;
-                _description = value;
-                OnPropertyChanged();
-            }
-        }
-
-        public DateTime DateTime
-        {
-            get { return _dateTime; }
-            set
-            {
-                // DateTime.Equals compares ticks only, so values that differ only in Kind count as
-                // equal and raise no notification.
-                if (value.Equals(_dateTime)) return;
-                _dateTime = value;
-                OnPropertyChanged();
-            }
-        }
-        private Psr _psr;
-        private bool _isRequest;
-        private string _description;
-        private DateTime _dateTime;
-
         /// <summary>
-        /// CallerMemberName fills in the calling property's name, so the setters pass no string.
+        /// Behaviour and its parameter are stored for use outside this file; nothing here reads
+        /// them.
         /// </summary>
-        [NotifyPropertyChangedInvocator]
-        protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
+        internal PsrLogsDialogBehaviour Behaviour { get; set; }
+        internal object BehaviourParameter { get; set; }
+        private readonly Period _initialSelectedPeriod;
+        public CollectionViewSource PeriodsViewSource { get; set; }
+
+        public PsrLogsDialog(Period period) : this(period, PsrLogsDialogBehaviour.None, null)
         {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        public PsrLogsDialog(Period period, PsrLogsDialogBehaviour behaviour) : this(period, behaviour, null)
+        {
+        }
+
+        public PsrLogsDialog(Period period, PsrLogsDialogBehaviour behaviour, object param)
+        {
+            _initialSelectedPeriod = period;
+            Behaviour = behaviour;
+            BehaviourParameter = param;
+
+            // The view source wraps an initially empty collection; periods are added on Load, when
+            // the entity context is used.
+            PeriodsViewSource = new CollectionViewSource
+            {
+                Source = new ObservableCollection<Period>()
+            };
+
+            // Newest periods first; periods that share an end date are ordered by period type.
+            PeriodsViewSource.SortDescriptions.Add(new SortDescription("EndDate", ListSortDirection.Descending));
+            PeriodsViewSource.SortDescriptions.Add(new SortDescription("PeriodTypeId", ListSortDirection.Ascending));
+
+            InitializeComponent();
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            Loaded -= Window_Loaded;
+
+            // Lists only periods that have at least one Psr.
+            foreach (var period in Entities.Local<Period>().Where(x => x.Psrs.Any()))
+            {
+                ((ObservableCollection<Period>)PeriodsViewSource.Source).Add(period);
+            }
+
+            // The initial period is selected only if it appears in the list, so a period with no
+            // submissions leaves nothing selected.
+            if (_initialSelectedPeriod != null
+                && ((ObservableCollection<Period>)PeriodsViewSource.Source).Contains(_initialSelectedPeriod))
+            {
+                _listBox.SelectedItem = _initialSelectedPeriod;
+            }
         }
     }
 }
