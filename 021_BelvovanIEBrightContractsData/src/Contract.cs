@@ -337,12 +337,12 @@ namespace Belvovan.IE.BrightContracts.Data
                 section.Content = section.Content.Replace("There is no collective agreement which directly affects your employment.", string.Empty);
                 xamlBuilder.Append(section.Content);
             }
-            int num = 0;
-            foreach (ContractSection section2 in from e in section.ChildSections
+            int childNumber = 0;
+            foreach (ContractSection childSection in from e in section.ChildSections
                 orderby e.Order
                 select e)
             {
-                this.AddSection(xamlBuilder, section2, new List<int>(sectionNumbering) { num++ }, isTrial, keepWithNext);
+                this.AddSection(xamlBuilder, childSection, new List<int>(sectionNumbering) { childNumber++ }, isTrial, keepWithNext);
             }
         }
 
@@ -380,7 +380,7 @@ namespace Belvovan.IE.BrightContracts.Data
         public void CreateXpsDocument(string filePath, Dispatcher dispatcher, Action<string> dispatcherCallback, bool isTrial, bool join = false)
         {
             // This is to prevent the error: Cannot perform this opertion on a thread of state Unknown. ApartmentState must be set to STA before attempting this operation.
-            Thread t = new Thread(delegate()
+            Thread thread = new Thread(delegate()
             {
                 // Captured before Populate, which deletes and re-adds sections. The context is
                 // saved at the end only when nothing was pending beforehand. Rendering thus
@@ -391,8 +391,8 @@ namespace Belvovan.IE.BrightContracts.Data
                 // Paper sizes and margins are stored in millimetres and converted at 96 pixels per
                 // inch, WPF's device-independent unit. An A4 width of 210 mm comes to about 793.7
                 // pixels.
-                double num = MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.PaperWidth, 96.0, MeasurementUnit.Millimeters);
-                double num2 = MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.PaperHeight, 96.0, MeasurementUnit.Millimeters);
+                double pageWidth = MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.PaperWidth, 96.0, MeasurementUnit.Millimeters);
+                double pageHeight = MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.PaperHeight, 96.0, MeasurementUnit.Millimeters);
                 Thickness thickness = new Thickness(MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.LeftMargin, 96.0, MeasurementUnit.Millimeters), MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.TopMargin, 96.0, MeasurementUnit.Millimeters), MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.RightMargin, 96.0, MeasurementUnit.Millimeters), MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.BottomMargin, 96.0, MeasurementUnit.Millimeters));
                 StringBuilder xamlBuilder = new StringBuilder();
                 // Raw & or < in an inserted value makes XamlReader.Parse fail, so any text going
@@ -404,8 +404,8 @@ namespace Belvovan.IE.BrightContracts.Data
                 // stored dimensions are known. The dimensions drive the sizing below.
                 if (this.Context.ContractsSettings.IsEmployerLogoUsed && (employer.Logo != null))
                 {
-                    int? logoWidth = employer.LogoWidth;
-                    if ((logoWidth != null) && (employer.LogoHeight != null))
+                    int? logoDimension = employer.LogoWidth;
+                    if ((logoDimension != null) && (employer.LogoHeight != null))
                     {
                         // The part of the MIME type after the slash is both the file extension and
                         // the encoder choice. "png" gets the PNG encoder, "jpg" gets the JPEG
@@ -443,36 +443,36 @@ namespace Belvovan.IE.BrightContracts.Data
                         this.Context.OnCreatedTemporaryFile(sourcePath);
                         // The logo box is the printable width by a quarter of the printable
                         // height, both multiplied by EmployerLogoScale.
-                        double num3 = (num - thickness.Left) - thickness.Right;
-                        double num4 = ((num2 - thickness.Top) - thickness.Bottom) * 0.25;
-                        double num6 = num3 * this.Context.ContractsSettings.EmployerLogoScale;
-                        double num7 = num4 * this.Context.ContractsSettings.EmployerLogoScale;
-                        logoWidth = employer.LogoWidth;
-                        double num8 = logoWidth.Value;
-                        logoWidth = employer.LogoHeight;
+                        double logoBoxWidth = (pageWidth - thickness.Left) - thickness.Right;
+                        double logoBoxHeight = ((pageHeight - thickness.Top) - thickness.Bottom) * 0.25;
+                        double logoImageWidth = logoBoxWidth * this.Context.ContractsSettings.EmployerLogoScale;
+                        double logoImageHeight = logoBoxHeight * this.Context.ContractsSettings.EmployerLogoScale;
+                        logoDimension = employer.LogoWidth;
+                        double storedLogoWidth = logoDimension.Value;
+                        logoDimension = employer.LogoHeight;
                         // The logo fills the box along whichever side is tighter and keeps its
                         // aspect ratio. Example: a 600 by 800 printable area gives a 600 by 200
                         // box, which is 300 by 100 at scale 0.5. A 400 by 100 logo (ratio 4, not
                         // less than 3) is fixed to width 300 and gets height 75. A 100 by 100 logo
                         // (ratio 1) is fixed to height 100 and gets width 100.
-                        if ((num8 / logoWidth.Value) >= (num3 / num4))
+                        if ((storedLogoWidth / logoDimension.Value) >= (logoBoxWidth / logoBoxHeight))
                         {
-                            logoWidth = employer.LogoHeight;
-                            double num9 = logoWidth.Value * num6;
-                            logoWidth = employer.LogoWidth;
-                            num7 = num9 / logoWidth.Value;
+                            logoDimension = employer.LogoHeight;
+                            double logoHeightTimesImageWidth = logoDimension.Value * logoImageWidth;
+                            logoDimension = employer.LogoWidth;
+                            logoImageHeight = logoHeightTimesImageWidth / logoDimension.Value;
                         }
                         else
                         {
-                            logoWidth = employer.LogoWidth;
-                            double num10 = logoWidth.Value * num7;
-                            logoWidth = employer.LogoHeight;
-                            num6 = num10 / logoWidth.Value;
+                            logoDimension = employer.LogoWidth;
+                            double logoWidthTimesImageHeight = logoDimension.Value * logoImageHeight;
+                            logoDimension = employer.LogoHeight;
+                            logoImageWidth = logoWidthTimesImageHeight / logoDimension.Value;
                         }
                         // CacheOption OnLoad reads the whole image when the document is built, so
                         // the temp file is not held open and can be deleted once the XPS is
                         // written.
-                        xamlBuilder.AppendFormat("<Paragraph TextAlignment=\"Center\"><Image Width=\"{1}\" Height=\"{2}\" RenderOptions.BitmapScalingMode=\"HighQuality\"><Image.Source><BitmapImage CacheOption=\"OnLoad\" UriSource=\"{0}\" /></Image.Source></Image></Paragraph>", new object[] { sourcePath, num6, num7 });
+                        xamlBuilder.AppendFormat("<Paragraph TextAlignment=\"Center\"><Image Width=\"{1}\" Height=\"{2}\" RenderOptions.BitmapScalingMode=\"HighQuality\"><Image.Source><BitmapImage CacheOption=\"OnLoad\" UriSource=\"{0}\" /></Image.Source></Image></Paragraph>", new object[] { sourcePath, logoImageWidth, logoImageHeight });
                     }
                 }
                 xamlBuilder.AppendFormat("<Paragraph Margin=\"0 0 0 15\" TextAlignment=\"Center\">Terms of Employment (Information) Act 1994</Paragraph>", new object[0]);
@@ -498,7 +498,7 @@ namespace Belvovan.IE.BrightContracts.Data
                 // nothing, so no blank lines appear.
                 xamlBuilder.AppendFormat("{0}{1}{2}{3}</Paragraph>", new object[] { !string.IsNullOrEmpty(employer.AddressLine1) ? ("<LineBreak />" + employer.AddressLine1.ToXmlString()) : string.Empty, !string.IsNullOrEmpty(employer.AddressLine2) ? ("<LineBreak />" + employer.AddressLine2.ToXmlString()) : string.Empty, !string.IsNullOrEmpty(employer.AddressLine3) ? ("<LineBreak />" + employer.AddressLine3.ToXmlString()) : string.Empty, !string.IsNullOrEmpty(employer.AddressLine4) ? ("<LineBreak />" + employer.AddressLine4.ToXmlString()) : string.Empty });
                 int num11 = 0;
-                List<int> obj2 = new List<int>() { num11++ };
+                List<int> sectionNumbering = new List<int>() { num11++ };
                 // Top-level template sections are split by position around the user-defined
                 // sections. With N sections, the first and last always print in full. The ones in
                 // between are replaced by the trial notice in trial mode, and user sections are
@@ -506,43 +506,43 @@ namespace Belvovan.IE.BrightContracts.Data
                 // trial-limited, then user sections, 7 and 8 trial-limited, and 9 in full. The
                 // split needs at least four top-level sections for each to print exactly once, and
                 // First throws if there are none.
-                List<ContractSection> source = (from e in this.DataDefinedContractSections
+                List<ContractSection> topLevelSections = (from e in this.DataDefinedContractSections
                     where !e.ParentSectionId.HasValue
                     orderby e.Order
                     select e).ToList<ContractSection>();
-                this.AddSection(xamlBuilder, (from e in source
+                this.AddSection(xamlBuilder, (from e in topLevelSections
                     where !e.ParentSectionId.HasValue
                     orderby e.Order
-                    select e).First<ContractSection>(), obj2, false, false);
-                foreach (ContractSection section in from e in source.Skip<ContractSection>(1).Take<ContractSection>(source.Count - 4)
+                    select e).First<ContractSection>(), sectionNumbering, false, false);
+                foreach (ContractSection section in from e in topLevelSections.Skip<ContractSection>(1).Take<ContractSection>(topLevelSections.Count - 4)
                     where !e.ParentSectionId.HasValue
                     orderby e.Order
                     select e)
                 {
-                    this.AddSection(xamlBuilder, section, obj2, isTrial, false);
+                    this.AddSection(xamlBuilder, section, sectionNumbering, isTrial, false);
                 }
-                foreach (ContractSection section3 in (from e in this.UserDefinedContractSections
+                foreach (ContractSection userSection in (from e in this.UserDefinedContractSections
                     where !e.ParentSectionId.HasValue
                     orderby e.Order
                     select e).ToList<ContractSection>())
                 {
                     // User-defined sections always print in full, even in trial mode.
-                    this.AddSection(xamlBuilder, section3, obj2, false, false);
+                    this.AddSection(xamlBuilder, userSection, sectionNumbering, false, false);
                 }
                 // The two sections just before the last one.
-                foreach (ContractSection section4 in from e in source.Skip<ContractSection>(source.Count - 3).Take<ContractSection>(2)
+                foreach (ContractSection section in from e in topLevelSections.Skip<ContractSection>(topLevelSections.Count - 3).Take<ContractSection>(2)
                     where !e.ParentSectionId.HasValue
                     orderby e.Order
                     select e)
                 {
-                    this.AddSection(xamlBuilder, section4, obj2, isTrial, false);
+                    this.AddSection(xamlBuilder, section, sectionNumbering, isTrial, false);
                 }
                 // The last section is rendered with keepWithNext so its paragraphs stay on the
                 // page with the signature block.
-                this.AddSection(xamlBuilder, (from e in source
+                this.AddSection(xamlBuilder, (from e in topLevelSections
                     where !e.ParentSectionId.HasValue
                     orderby e.Order
-                    select e).Last<ContractSection>(), obj2, false, true);
+                    select e).Last<ContractSection>(), sectionNumbering, false, true);
                 // Every spacer carries KeepWithNext up to the final signature paragraph, which is
                 // KeepTogether. The whole signature block therefore moves to a new page rather
                 // than splitting.
@@ -579,10 +579,10 @@ namespace Belvovan.IE.BrightContracts.Data
                         return;
                     }
                 }
-                using (XpsDocument document2 = new XpsDocument(filePath, FileAccess.ReadWrite))
+                using (XpsDocument xpsDocument = new XpsDocument(filePath, FileAccess.ReadWrite))
                 {
-                    XpsDocument.CreateXpsDocumentWriter(document2).Write(new ContractDocumentPaginator(((IDocumentPaginatorSource) document).DocumentPaginator, this.Context.ContractsSettings, this, this.Context.Employer));
-                    document2.Close();
+                    XpsDocument.CreateXpsDocumentWriter(xpsDocument).Write(new ContractDocumentPaginator(((IDocumentPaginatorSource) document).DocumentPaginator, this.Context.ContractsSettings, this, this.Context.Employer));
+                    xpsDocument.Close();
                 }
                 // The temp logo was only needed while the XPS was being written. A failure to
                 // delete it is ignored.
@@ -617,11 +617,11 @@ namespace Belvovan.IE.BrightContracts.Data
             });
             // The apartment state must be set before Start and cannot be changed once the thread
             // runs.
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
             if (join)
             {
-                t.Join();
+                thread.Join();
             }
         }
 
@@ -800,7 +800,7 @@ namespace Belvovan.IE.BrightContracts.Data
         /// </summary>
         private void AddSections(int? parentId, XmlNodeList xnlSections, string xpath)
         {
-            int num = 1;
+            int order = 1;
             foreach (XmlElement element in xnlSections)
             {
                 // Only a Content element that holds a text node is processed. Otherwise content
@@ -821,7 +821,7 @@ namespace Belvovan.IE.BrightContracts.Data
                         IsTitleHidden = element.HasAttribute("IsTitleHidden"),
                         Content = string.IsNullOrWhiteSpace(content) ? null : HtmlToXamlConverter.ConvertHtmlToXaml(content, false),
                         ParentSectionId = parentId,
-                        Order = num++,
+                        Order = order++,
                         AdminId = new int?(int.Parse(element.GetAttribute("Id"))),
                         AdminDateLastUpdated = new DateTime?(time)
                     };
@@ -845,16 +845,16 @@ namespace Belvovan.IE.BrightContracts.Data
             // Blocks with nothing between the tags can only ever produce an empty string, so they
             // are dropped up front.
             content = Regex.Replace(content, "\\{\\{if\\:([^\\}]+)\\}\\}\\{\\{endif\\}\\}", "");
-            Regex regex = new Regex(@"\{\{if\:");
+            Regex ifRegex = new Regex(@"\{\{if\:");
             // Each opening tag is handed to ProcessConditionStartMatch in document order. Nested
             // tags are handled inside that call.
             int startIndex = 0;
-            Match match = regex.Match(content, startIndex);
+            Match match = ifRegex.Match(content, startIndex);
             while (match.Success)
             {
                 content = this.ProcessConditionStartMatch(content, match.Index);
                 startIndex = Math.Min(match.Index + 1, content.Length);
-                match = regex.Match(content, startIndex);
+                match = ifRegex.Match(content, startIndex);
             }
             if (string.IsNullOrEmpty(content.Trim()))
             {
@@ -864,17 +864,17 @@ namespace Belvovan.IE.BrightContracts.Data
             document.XmlResolver = null;
             // A variable is a self-closing <variable ... /> tag. Its property attribute names a
             // property of Contract or, failing that, of Employer.
-            Regex regex2 = new Regex("\\<variable[^\\>]+\\/\\>");
-            MatchCollection matchs = regex2.Matches(content);
-            if (matchs.Count > 0)
+            Regex variableRegex = new Regex("\\<variable[^\\>]+\\/\\>");
+            MatchCollection variableMatches = variableRegex.Matches(content);
+            if (variableMatches.Count > 0)
             {
-                foreach (Match match2 in matchs)
+                foreach (Match variableMatch in variableMatches)
                 {
                     // Each tag is parsed as a standalone XML element, so its attributes must be
                     // well-formed. A malformed tag makes LoadXml throw.
-                    document.LoadXml(match2.Value);
+                    document.LoadXml(variableMatch.Value);
                     XmlElement documentElement = document.DocumentElement;
-                    object obj2 = this.GetPropertyValue(documentElement.GetAttribute("property"));
+                    object value = this.GetPropertyValue(documentElement.GetAttribute("property"));
                     // Formatting rules. Null gives an empty string. A date gives the day, the full
                     // month name, a comma and the four-digit year. RateOfPay keeps at least two
                     // and at most four decimals, so 12.5 prints as 12.50 and 12.34567 as 12.3457.
@@ -883,10 +883,10 @@ namespace Belvovan.IE.BrightContracts.Data
                     // type, so DateTime? and decimal? follow the same rules. Any other value uses
                     // ToString(), with line breaks turned into <br /> so multi-line free text
                     // keeps its breaks in HTML.
-                    string newValue = (obj2 == null) ? "" : ((obj2 is DateTime) ? ((DateTime) obj2).ToString("d MMMM, yyyy") : ((obj2 is decimal) ? ((decimal) obj2).ToString((string.Compare(documentElement.GetAttribute("property"), "RateOfPay", StringComparison.OrdinalIgnoreCase) == 0) ? "#0.00##" : "#0.####") : obj2.ToString().Replace(Environment.NewLine, "<br />")));
+                    string newValue = (value == null) ? "" : ((value is DateTime) ? ((DateTime) value).ToString("d MMMM, yyyy") : ((value is decimal) ? ((decimal) value).ToString((string.Compare(documentElement.GetAttribute("property"), "RateOfPay", StringComparison.OrdinalIgnoreCase) == 0) ? "#0.00##" : "#0.####") : value.ToString().Replace(Environment.NewLine, "<br />")));
                     // String.Replace swaps every copy of the same tag at once. Later iterations
                     // for a duplicate tag then find nothing left to replace.
-                    content = content.Replace(match2.Value, newValue);
+                    content = content.Replace(variableMatch.Value, newValue);
                 }
             }
             // Removes attribute-free elements that hold only whitespace or &nbsp;, such as
@@ -905,19 +905,19 @@ namespace Belvovan.IE.BrightContracts.Data
         /// </summary>
         private string ProcessConditionStartMatch(string content, int index)
         {
-            Regex regex = new Regex(@"\{\{if\:");
-            Regex regex2 = new Regex(@"\{\{endif\}\}");
+            Regex ifRegex = new Regex(@"\{\{if\:");
+            Regex endifRegex = new Regex(@"\{\{endif\}\}");
             // Looks past the current opening tag for the next opening tag and the next closing
             // tag. Whichever comes first shows whether this block contains a nested one.
-            Match match = regex.Match(content, index + 1);
-            Match match2 = regex2.Match(content, index + 1);
+            Match nextIf = ifRegex.Match(content, index + 1);
+            Match nextEndif = endifRegex.Match(content, index + 1);
             // A nested block is resolved first and this block is then retried at the same index,
             // so the lazy match below always pairs an opening tag with its own {{endif}}. Example:
             // in {{if:A}}x{{if:B}}y{{endif}}z{{endif}} the B block is replaced before A is
             // matched. A nested block left as written leaves this block as written too.
-            if ((match.Success && match2.Success) && (match.Index < match2.Index))
+            if ((nextIf.Success && nextEndif.Success) && (nextIf.Index < nextEndif.Index))
             {
-                string nested = this.ProcessConditionStartMatch(content, match.Index);
+                string nested = this.ProcessConditionStartMatch(content, nextIf.Index);
                 if (nested == content)
                 {
                     return content;
@@ -927,81 +927,81 @@ namespace Belvovan.IE.BrightContracts.Data
             }
             // With no closing tag after it, the opening tag cannot be paired and the content comes
             // back unchanged.
-            if (!match2.Success)
+            if (!nextEndif.Success)
             {
                 return content;
             }
             // Singleline lets the kept text span line breaks. The lazy value stops at the first
             // {{endif}}, which is this block's own once nested blocks have been resolved.
-            Regex regex3 = new Regex(@"\{\{if\:(?<condition>[^\}]+)\}\}(?<value>.+?)\{\{endif\}\}", RegexOptions.Singleline);
-            Match match3 = regex3.Match(content, index);
-            string str = match3.Groups["condition"].Value;
+            Regex blockRegex = new Regex(@"\{\{if\:(?<condition>[^\}]+)\}\}(?<value>.+?)\{\{endif\}\}", RegexOptions.Singleline);
+            Match block = blockRegex.Match(content, index);
+            string condition = block.Groups["condition"].Value;
             // Bare form. A plain name keeps the text only when the property is the boolean true,
             // so any other value, including a non-boolean one, drops it. With '!' the text is kept
             // when the property is false or null. A name that matches no property reads as null,
             // so '!Unknown' always keeps the text.
-            if (Regex.IsMatch(str, "^!?[A-Za-z0-9\\-_]+$"))
+            if (Regex.IsMatch(condition, "^!?[A-Za-z0-9\\-_]+$"))
             {
-                bool flag = str[0] == '!';
-                if (flag)
+                bool isNegated = condition[0] == '!';
+                if (isNegated)
                 {
-                    str = str.Substring(1);
+                    condition = condition.Substring(1);
                 }
-                object obj2 = this.GetPropertyValue(str);
+                object value = this.GetPropertyValue(condition);
                 // Every occurrence of the exact block text is replaced, so identical blocks
                 // elsewhere in the content are settled in the same call.
-                return content.Replace(match3.Value, ((((obj2 == null) && flag) || object.Equals(obj2, !flag)) ? match3.Groups["value"].Value : ""));
+                return content.Replace(block.Value, ((((value == null) && isNegated) || object.Equals(value, !isNegated)) ? block.Groups["value"].Value : ""));
             }
             // Equality form. The right-hand side is everything after the operator up to the end of
             // the condition.
-            if (Regex.IsMatch(str, "^[A-Za-z0-9\\-_]+\\s*!?=\\s*.+$"))
+            if (Regex.IsMatch(condition, "^[A-Za-z0-9\\-_]+\\s*!?=\\s*.+$"))
             {
-                Regex regex4 = new Regex(@"^(?<property>[A-Za-z0-9\-_]+)\s*(?<operator>!?=)\s*(?<value>.+)$");
-                Match match4 = regex4.Match(str);
-                object objToCompare = this.GetPropertyValue(match4.Groups["property"].Value);
-                string item = match4.Groups["operator"].Value;
-                string strToCompare = match4.Groups["value"].Value;
+                Regex equalityRegex = new Regex(@"^(?<property>[A-Za-z0-9\-_]+)\s*(?<operator>!?=)\s*(?<value>.+)$");
+                Match equalityMatch = equalityRegex.Match(condition);
+                object objToCompare = this.GetPropertyValue(equalityMatch.Groups["property"].Value);
+                string equalityOperator = equalityMatch.Groups["operator"].Value;
+                string strToCompare = equalityMatch.Groups["value"].Value;
                 // The literal NULL matches a null value or one whose text is empty. Any other
                 // right-hand side is compared ordinally with the value's ToString(), so case and
                 // formatting must match exactly. A boolean, for example, has to be written True or
                 // False.
-                if (item == "=")
+                if (equalityOperator == "=")
                 {
-                    return content.Replace(match3.Value, ((strToCompare == "NULL") ? (((object.Equals(objToCompare, null) || (objToCompare.ToString().Length == 0)) ? match3.Groups["value"].Value : "")) : ((string.CompareOrdinal(Convert.ToString(objToCompare), strToCompare) == 0) ? match3.Groups["value"].Value : "")));
+                    return content.Replace(block.Value, ((strToCompare == "NULL") ? (((object.Equals(objToCompare, null) || (objToCompare.ToString().Length == 0)) ? block.Groups["value"].Value : "")) : ((string.CompareOrdinal(Convert.ToString(objToCompare), strToCompare) == 0) ? block.Groups["value"].Value : "")));
                 }
-                if (item == "!=")
+                if (equalityOperator == "!=")
                 {
-                    return content.Replace(match3.Value, ((strToCompare == "NULL") ? (((!object.Equals(objToCompare, null) && (objToCompare.ToString().Length > 0)) ? match3.Groups["value"].Value : "")) : ((string.CompareOrdinal(Convert.ToString(objToCompare), strToCompare) != 0) ? match3.Groups["value"].Value : "")));
+                    return content.Replace(block.Value, ((strToCompare == "NULL") ? (((!object.Equals(objToCompare, null) && (objToCompare.ToString().Length > 0)) ? block.Groups["value"].Value : "")) : ((string.CompareOrdinal(Convert.ToString(objToCompare), strToCompare) != 0) ? block.Groups["value"].Value : "")));
                 }
             }
             // Relational form. The operators appear HTML-escaped because the template content is
             // HTML, where < and > are written as &lt; and &gt;. A condition such as 'X &lt;= 5'
             // does not fit the equality pattern above, because '&' follows the name rather than
             // '='.
-            if (Regex.IsMatch(str, "^[A-Za-z0-9\\-_]+\\s*\\&[gl]t\\;=?\\s*.+$"))
+            if (Regex.IsMatch(condition, "^[A-Za-z0-9\\-_]+\\s*\\&[gl]t\\;=?\\s*.+$"))
             {
-                Regex regex5 = new Regex(@"^(?<property>[A-Za-z0-9\-_]+)\s*(?<operator>\&[gl]t\;=?)\s*(?<value>.+)$");
-                Match match5 = regex5.Match(str);
-                object operand = this.GetPropertyValue(match5.Groups["property"].Value);
-                string str5 = match5.Groups["operator"].Value;
+                Regex comparisonRegex = new Regex(@"^(?<property>[A-Za-z0-9\-_]+)\s*(?<operator>\&[gl]t\;=?)\s*(?<value>.+)$");
+                Match comparisonMatch = comparisonRegex.Match(condition);
+                object operand = this.GetPropertyValue(comparisonMatch.Groups["property"].Value);
+                string comparisonOperator = comparisonMatch.Groups["operator"].Value;
                 // The right-hand side must parse as a decimal in the current culture. Otherwise
                 // decimal.Parse throws, and the exception leaves Populate unfinished.
-                decimal num = decimal.Parse(match5.Groups["value"].Value);
-                if (str5 == "&lt;")
+                decimal comparand = decimal.Parse(comparisonMatch.Groups["value"].Value);
+                if (comparisonOperator == "&lt;")
                 {
-                    return content.Replace(match3.Value, (ObjectUtilities.IsLessThan(operand, num) ? match3.Groups["value"].Value : ""));
+                    return content.Replace(block.Value, (ObjectUtilities.IsLessThan(operand, comparand) ? block.Groups["value"].Value : ""));
                 }
-                if (str5 == "&lt;=")
+                if (comparisonOperator == "&lt;=")
                 {
-                    return content.Replace(match3.Value, (ObjectUtilities.IsLessThanOrEqual(operand, num) ? match3.Groups["value"].Value : ""));
+                    return content.Replace(block.Value, (ObjectUtilities.IsLessThanOrEqual(operand, comparand) ? block.Groups["value"].Value : ""));
                 }
-                if (str5 == "&gt;")
+                if (comparisonOperator == "&gt;")
                 {
-                    return content.Replace(match3.Value, (ObjectUtilities.IsGreaterThan(operand, num) ? match3.Groups["value"].Value : ""));
+                    return content.Replace(block.Value, (ObjectUtilities.IsGreaterThan(operand, comparand) ? block.Groups["value"].Value : ""));
                 }
-                if (str5 == "&gt;=")
+                if (comparisonOperator == "&gt;=")
                 {
-                    return content.Replace(match3.Value, (ObjectUtilities.IsGreaterThanOrEqual(operand, num) ? match3.Groups["value"].Value : ""));
+                    return content.Replace(block.Value, (ObjectUtilities.IsGreaterThanOrEqual(operand, comparand) ? block.Groups["value"].Value : ""));
                 }
             }
             return content;
@@ -1016,20 +1016,20 @@ namespace Belvovan.IE.BrightContracts.Data
         private object GetPropertyValue(string propertyName)
         {
             PropertyInfo property = typeof(Contract).GetProperty(propertyName);
-            object obj2 = null;
+            object value = null;
             if (property != null)
             {
-                obj2 = property.GetValue(this, null);
+                value = property.GetValue(this, null);
             }
             else
             {
                 property = typeof(Employer).GetProperty(propertyName);
                 if (property != null)
                 {
-                    obj2 = property.GetValue(this.Context.Employer, null);
+                    value = property.GetValue(this.Context.Employer, null);
                 }
             }
-            return obj2;
+            return value;
         }
 
         /// <summary>
@@ -1057,18 +1057,18 @@ namespace Belvovan.IE.BrightContracts.Data
         /// </summary>
         private void UpdateDateOfExpiration()
         {
-            DateTime? nullable = null;
+            DateTime? newDateOfExpiration = null;
             if (string.Compare(this.ContractType, "Temporary", StringComparison.OrdinalIgnoreCase) == 0)
             {
                 decimal? expectedTemporaryDurationLength = this.ExpectedTemporaryDurationLength;
-                double num = (double) expectedTemporaryDurationLength.GetValueOrDefault();
+                double durationLength = (double) expectedTemporaryDurationLength.GetValueOrDefault();
                 if (string.Compare(this.ExpectedTemporaryDurationType, "day(s)", StringComparison.OrdinalIgnoreCase) == 0)
                 {
-                    nullable = new DateTime?(this.DateOfContract.AddDays(num));
+                    newDateOfExpiration = new DateTime?(this.DateOfContract.AddDays(durationLength));
                 }
                 else if (string.Compare(this.ExpectedTemporaryDurationType, "week(s)", StringComparison.OrdinalIgnoreCase) == 0)
                 {
-                    nullable = new DateTime?(this.DateOfContract.AddDays(num * 7.0));
+                    newDateOfExpiration = new DateTime?(this.DateOfContract.AddDays(durationLength * 7.0));
                 }
                 else if (string.Compare(this.ExpectedTemporaryDurationType, "month(s)", StringComparison.OrdinalIgnoreCase) == 0)
                 {
@@ -1076,35 +1076,35 @@ namespace Belvovan.IE.BrightContracts.Data
                     // months. So 2.5 months from the 15th gives the 15th two months on plus 15
                     // days. AddMonths clamps to the month end, so one month from a 31st into a
                     // 30-day month lands on the 30th.
-                    DateTime time2 = this.DateOfContract.AddMonths((int) Math.Floor(num));
-                    nullable = new DateTime?(time2.AddDays((num % 1.0) * 30.0));
+                    DateTime afterWholeMonths = this.DateOfContract.AddMonths((int) Math.Floor(durationLength));
+                    newDateOfExpiration = new DateTime?(afterWholeMonths.AddDays((durationLength % 1.0) * 30.0));
                 }
                 else if (string.Compare(this.ExpectedTemporaryDurationType, "year(s)", StringComparison.OrdinalIgnoreCase) == 0)
                 {
-                    DateTime time3 = this.DateOfContract.AddYears((int) Math.Floor(num));
+                    DateTime afterWholeYears = this.DateOfContract.AddYears((int) Math.Floor(durationLength));
                     // Years work the same way, using AddYears plus the fraction of 365 days, so
                     // 1.5 years is one year plus 182.5 days.
-                    nullable = new DateTime?(time3.AddDays((num % 1.0) * 365.0));
+                    newDateOfExpiration = new DateTime?(afterWholeYears.AddDays((durationLength % 1.0) * 365.0));
                 }
             }
             else if (string.Compare(this.ContractType, "Fixed Term", StringComparison.OrdinalIgnoreCase) == 0)
             {
-                nullable = this.FixedTermExpirationDate;
+                newDateOfExpiration = this.FixedTermExpirationDate;
             }
             else if (string.Compare(this.ContractType, "Specific Purpose", StringComparison.OrdinalIgnoreCase) == 0)
             {
-                nullable = this.FixedTermExpirationDate;
+                newDateOfExpiration = this.FixedTermExpirationDate;
             }
             else
             {
-                nullable = null;
+                newDateOfExpiration = null;
             }
             DateTime? dateOfExpiration = this.DateOfExpiration;
             // Status is refreshed only when the expiry actually changes. Setting DateOfExpiration
             // directly has no hook and does not refresh it.
-            if ((nullable.HasValue != dateOfExpiration.HasValue) || (nullable.HasValue && (nullable.GetValueOrDefault() != dateOfExpiration.GetValueOrDefault())))
+            if ((newDateOfExpiration.HasValue != dateOfExpiration.HasValue) || (newDateOfExpiration.HasValue && (newDateOfExpiration.GetValueOrDefault() != dateOfExpiration.GetValueOrDefault())))
             {
-                this.DateOfExpiration = nullable;
+                this.DateOfExpiration = newDateOfExpiration;
                 this.UpdateStatus();
             }
         }
@@ -1117,38 +1117,38 @@ namespace Belvovan.IE.BrightContracts.Data
         /// </summary>
         private void UpdateIsProbationaryPeriodApplicable()
         {
-            DateTime? nullable;
+            DateTime? probationStart;
             DateTime? commencementDate = this.CommencementDate;
             if (commencementDate.HasValue)
             {
                 commencementDate = this.CommencementDate;
-                nullable = new DateTime?(commencementDate.Value);
+                probationStart = new DateTime?(commencementDate.Value);
             }
             else
             {
-                nullable = this.PreviousEmploymentDate;
+                probationStart = this.PreviousEmploymentDate;
             }
-            if (nullable.HasValue)
+            if (probationStart.HasValue)
             {
                 decimal? probationaryPeriodLength = this.ProbationaryPeriodLength;
                 if (probationaryPeriodLength.HasValue && !((string.Compare(this.ProbationaryPeriodType, "week(s)", StringComparison.OrdinalIgnoreCase) != 0) && (string.Compare(this.ProbationaryPeriodType, "month(s)", StringComparison.OrdinalIgnoreCase) != 0)))
                 {
-                    DateTime time;
+                    DateTime probationEnd;
                     if (string.Compare(this.ProbationaryPeriodType, "week(s)", StringComparison.OrdinalIgnoreCase) == 0)
                     {
-                        DateTime dt = nullable.Value;
+                        DateTime start = probationStart.Value;
                         probationaryPeriodLength = this.ProbationaryPeriodLength;
                         // Weeks allow fractions, so 1.5 weeks is 10.5 days.
-                        time = dt.AddDays((double) probationaryPeriodLength.Value * 7.0);
+                        probationEnd = start.AddDays((double) probationaryPeriodLength.Value * 7.0);
                     }
                     else
                     {
-                        DateTime time2 = nullable.Value;
+                        DateTime start = probationStart.Value;
                         probationaryPeriodLength = this.ProbationaryPeriodLength;
                         // Months drop any fraction, so 6.9 months counts as 6.
-                        time = time2.AddMonths((int) Math.Floor((double) probationaryPeriodLength.Value));
+                        probationEnd = start.AddMonths((int) Math.Floor((double) probationaryPeriodLength.Value));
                     }
-                    DateTime time3 = time;
+                    DateTime time3 = probationEnd;
                     // Example: commencement on the 1st with 6 months ends on the 1st six months
                     // later. A contract dated before that gets true, and one dated after gets
                     // false.
@@ -1171,12 +1171,12 @@ namespace Belvovan.IE.BrightContracts.Data
             else
             {
                 DateTime dateOfBirth = this.DateOfBirth.Value;
-                int num = this.DateOfContract.Year - dateOfBirth.Year;
+                int age = this.DateOfContract.Year - dateOfBirth.Year;
                 if ((this.DateOfContract.Month < dateOfBirth.Month) || ((this.DateOfContract.Month == dateOfBirth.Month) && (this.DateOfContract.Day < dateOfBirth.Day)))
                 {
-                    num--;
+                    age--;
                 }
-                this.IsUnder18 = num < 0x12;
+                this.IsUnder18 = age < 0x12;
             }
         }
 
@@ -1189,24 +1189,24 @@ namespace Belvovan.IE.BrightContracts.Data
             if ((this.EntityState != System.Data.EntityState.Deleted) && (this.EntityState != System.Data.EntityState.Detached))
             {
                 DateTime now = DateTime.Now;
-                bool flag = false;
-                bool flag2 = false;
+                bool isCurrentChanged = false;
+                bool isExpiringChanged = false;
                 // Current means signed, dated no later than now, and either without an expiry or
                 // expiring strictly after now.
-                bool flag3 = (this.DateOfSignature.HasValue && (this.DateOfContract <= now)) && (!this.DateOfExpiration.HasValue || (this.DateOfExpiration.Value > now));
-                if (flag3 != this.IsCurrent)
+                bool isCurrent = (this.DateOfSignature.HasValue && (this.DateOfContract <= now)) && (!this.DateOfExpiration.HasValue || (this.DateOfExpiration.Value > now));
+                if (isCurrent != this.IsCurrent)
                 {
-                    this.IsCurrent = flag3;
-                    flag = true;
+                    this.IsCurrent = isCurrent;
+                    isCurrentChanged = true;
                 }
                 // Relies on IsCurrent having been updated just above. Expiring means current with
                 // an expiry less than 30 days away: 26 days left counts as expiring, exactly 30 or
                 // more does not.
-                bool flag4 = (!this.IsCurrent || !this.DateOfExpiration.HasValue) || !(now < this.DateOfExpiration.Value) ? false : (now > this.DateOfExpiration.Value.AddDays(-30.0));
-                if (flag4 != this.IsExpiring)
+                bool isExpiring = (!this.IsCurrent || !this.DateOfExpiration.HasValue) || !(now < this.DateOfExpiration.Value) ? false : (now > this.DateOfExpiration.Value.AddDays(-30.0));
+                if (isExpiring != this.IsExpiring)
                 {
-                    this.IsExpiring = flag4;
-                    flag2 = true;
+                    this.IsExpiring = isExpiring;
+                    isExpiringChanged = true;
                 }
                 // Expired needs only a signature and an expiry at or before now. The lifted
                 // comparison is false when there is no expiry. A change to IsExpired alone calls
@@ -1214,11 +1214,11 @@ namespace Belvovan.IE.BrightContracts.Data
                 this.IsExpired = this.DateOfSignature.HasValue && (this.DateOfExpiration <= now);
                 // When IsCurrent changed, UpdateCurrentContract is called and UpdateIsFlagged is
                 // not called here, even if IsExpiring also changed.
-                if (flag)
+                if (isCurrentChanged)
                 {
                     this.Employee.UpdateCurrentContract();
                 }
-                else if (flag2)
+                else if (isExpiringChanged)
                 {
                     this.Employee.UpdateIsFlagged();
                 }
