@@ -391,9 +391,9 @@ namespace Belvovan.IE.BrightContracts.Data
                 // Paper sizes and margins are stored in millimetres and converted at 96 pixels per
                 // inch, WPF's device-independent unit. An A4 width of 210 mm comes to about 793.7
                 // pixels.
-                double pageWidth = MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.PaperWidth, 96.0, MeasurementUnit.Millimeters);
-                double pageHeight = MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.PaperHeight, 96.0, MeasurementUnit.Millimeters);
-                Thickness thickness = new Thickness(MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.LeftMargin, 96.0, MeasurementUnit.Millimeters), MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.TopMargin, 96.0, MeasurementUnit.Millimeters), MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.RightMargin, 96.0, MeasurementUnit.Millimeters), MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.BottomMargin, 96.0, MeasurementUnit.Millimeters));
+                double pageWidth = MeasurementUnitUtilities.ConvertToPixels(this.Context.ContractsSettings.PaperWidth, 96.0, MeasurementUnit.Millimeters);
+                double pageHeight = MeasurementUnitUtilities.ConvertToPixels(this.Context.ContractsSettings.PaperHeight, 96.0, MeasurementUnit.Millimeters);
+                Thickness thickness = new Thickness(MeasurementUnitUtilities.ConvertToPixels(this.Context.ContractsSettings.LeftMargin, 96.0, MeasurementUnit.Millimeters), MeasurementUnitUtilities.ConvertToPixels(this.Context.ContractsSettings.TopMargin, 96.0, MeasurementUnit.Millimeters), MeasurementUnitUtilities.ConvertToPixels(this.Context.ContractsSettings.RightMargin, 96.0, MeasurementUnit.Millimeters), MeasurementUnitUtilities.ConvertToPixels(this.Context.ContractsSettings.BottomMargin, 96.0, MeasurementUnit.Millimeters));
                 StringBuilder xamlBuilder = new StringBuilder();
                 // Raw & or < in an inserted value makes XamlReader.Parse fail, so any text going
                 // into this markup must be XML-escaped.
@@ -422,7 +422,7 @@ namespace Belvovan.IE.BrightContracts.Data
                             {
                                 case "jpg":
                                     encoder = new JpegBitmapEncoder();
-                                    ((JpegBitmapEncoder) encoder).QualityLevel = 0x5f;
+                                    ((JpegBitmapEncoder) encoder).QualityLevel = 95;
                                     break;
 
                                 case "png":
@@ -497,8 +497,7 @@ namespace Belvovan.IE.BrightContracts.Data
                 // Each non-empty address line starts with a LineBreak. Empty or null lines add
                 // nothing, so no blank lines appear.
                 xamlBuilder.AppendFormat("{0}{1}{2}{3}</Paragraph>", new object[] { !string.IsNullOrEmpty(employer.AddressLine1) ? ("<LineBreak />" + employer.AddressLine1.ToXmlString()) : string.Empty, !string.IsNullOrEmpty(employer.AddressLine2) ? ("<LineBreak />" + employer.AddressLine2.ToXmlString()) : string.Empty, !string.IsNullOrEmpty(employer.AddressLine3) ? ("<LineBreak />" + employer.AddressLine3.ToXmlString()) : string.Empty, !string.IsNullOrEmpty(employer.AddressLine4) ? ("<LineBreak />" + employer.AddressLine4.ToXmlString()) : string.Empty });
-                int num11 = 0;
-                List<int> sectionNumbering = new List<int>() { num11++ };
+                List<int> sectionNumbering = new List<int>() { 0 };
                 // Top-level template sections are split by position around the user-defined
                 // sections. With N sections, the first and last always print in full. The ones in
                 // between are replaced by the trial notice in trial mode, and user sections are
@@ -557,9 +556,9 @@ namespace Belvovan.IE.BrightContracts.Data
                 // The FlowDocument is created on this STA thread and belongs to its dispatcher,
                 // which is shut down below.
                 FlowDocument document = (FlowDocument) XamlReader.Parse(xamlBuilder.ToString());
-                document.PageWidth = MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.PaperWidth, 96.0, MeasurementUnit.Millimeters);
-                document.PageHeight = MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.PaperHeight, 96.0, MeasurementUnit.Millimeters);
-                document.PagePadding = new Thickness(MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.LeftMargin, 96.0, MeasurementUnit.Millimeters), MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.TopMargin, 96.0, MeasurementUnit.Millimeters), MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.RightMargin, 96.0, MeasurementUnit.Millimeters), MeasurementUnitUtilities.ConvertToPixels((double) this.Context.ContractsSettings.BottomMargin, 96.0, MeasurementUnit.Millimeters));
+                document.PageWidth = MeasurementUnitUtilities.ConvertToPixels(this.Context.ContractsSettings.PaperWidth, 96.0, MeasurementUnit.Millimeters);
+                document.PageHeight = MeasurementUnitUtilities.ConvertToPixels(this.Context.ContractsSettings.PaperHeight, 96.0, MeasurementUnit.Millimeters);
+                document.PagePadding = new Thickness(MeasurementUnitUtilities.ConvertToPixels(this.Context.ContractsSettings.LeftMargin, 96.0, MeasurementUnit.Millimeters), MeasurementUnitUtilities.ConvertToPixels(this.Context.ContractsSettings.TopMargin, 96.0, MeasurementUnit.Millimeters), MeasurementUnitUtilities.ConvertToPixels(this.Context.ContractsSettings.RightMargin, 96.0, MeasurementUnit.Millimeters), MeasurementUnitUtilities.ConvertToPixels(this.Context.ContractsSettings.BottomMargin, 96.0, MeasurementUnit.Millimeters));
                 document.ColumnGap = this.Context.ContractsSettings.ColumnSpacing;
                 // Column width fills the printable width left after the gaps between columns.
                 // Example: a page 794 wide with margins of 96 on each side leaves 602. Two columns
@@ -1148,11 +1147,10 @@ namespace Belvovan.IE.BrightContracts.Data
                         // Months drop any fraction, so 6.9 months counts as 6.
                         probationEnd = start.AddMonths((int) Math.Floor((double) probationaryPeriodLength.Value));
                     }
-                    DateTime time3 = probationEnd;
                     // Example: commencement on the 1st with 6 months ends on the 1st six months
                     // later. A contract dated before that gets true, and one dated after gets
                     // false.
-                    this.IsProbationaryPeriodApplicable = time3 > this.DateOfContract;
+                    this.IsProbationaryPeriodApplicable = probationEnd > this.DateOfContract;
                 }
             }
         }
@@ -1176,7 +1174,7 @@ namespace Belvovan.IE.BrightContracts.Data
                 {
                     age--;
                 }
-                this.IsUnder18 = age < 0x12;
+                this.IsUnder18 = age < 18;
             }
         }
 
