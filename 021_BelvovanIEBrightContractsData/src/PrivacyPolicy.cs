@@ -1435,18 +1435,18 @@ namespace Belvovan.IE.BrightContracts.Data {
                         // sharing a file.
                         String tempFileName = Guid.NewGuid().ToString() + "." + mimeSubtype;
                         imageFilePath = Path.Combine(Path.GetTempPath(), tempFileName);
-                        using (var stream = new FileStream(imageFilePath, FileMode.Create)) {
+                        using (var imageFileStream = new FileStream(imageFilePath, FileMode.Create)) {
                             // Re-encodes the logo in the same format where possible. "jpg",
                             // "jpeg" and "png" get matching encoders, and any other subtype is
                             // written as GIF under its original extension.
                             BitmapEncoder encoder = mimeSubtype == "jpg" || mimeSubtype == "jpeg" ? new JpegBitmapEncoder { QualityLevel = 95 } as BitmapEncoder
                                                   : mimeSubtype == "png" ? new PngBitmapEncoder() as BitmapEncoder
                                                   : new GifBitmapEncoder();
-                            using (var stream2 = new MemoryStream(employer.Logo)) {
-                                encoder.Frames.Add(BitmapFrame.Create(stream2));
-                                encoder.Save(stream);
+                            using (var logoStream = new MemoryStream(employer.Logo)) {
+                                encoder.Frames.Add(BitmapFrame.Create(logoStream));
+                                encoder.Save(imageFileStream);
                             }
-                            stream.Close();
+                            imageFileStream.Close();
                         }
                         // Registers the image with the context as a temporary file. The file is
                         // also deleted directly once the XPS package has been written.
@@ -1456,27 +1456,27 @@ namespace Belvovan.IE.BrightContracts.Data {
                         // 192) * 0.5 = 432 high.
                         Double containerWidth = paperWidth - padding.Left - padding.Right;
                         Double containerHeight = (paperHeight - padding.Top - padding.Bottom) * 0.5;
-                        Double temp1, temp2;
+                        Double logoWidth, logoHeight;
                         // Compares aspect ratios to choose which side limits the logo. A 400 x 100
                         // logo has ratio 4, which is at least 624 / 432 ≈ 1.44, so its width is
                         // fitted. At scale 1 it becomes 624 x 156.
                         if ((Double)employer.LogoWidth.Value / employer.LogoHeight.Value >= containerWidth / containerHeight) {
-                            temp1 = containerWidth * this.EmployerLogoScale;
-                            temp2 = employer.LogoHeight.Value * temp1 / employer.LogoWidth.Value;
+                            logoWidth = containerWidth * this.EmployerLogoScale;
+                            logoHeight = employer.LogoHeight.Value * logoWidth / employer.LogoWidth.Value;
                         }
                         else {
                             // The logo is relatively taller than the box, so its height is fitted
                             // first and its width follows from the logo's aspect ratio.
-                            temp2 = containerHeight * this.EmployerLogoScale;
-                            temp1 = employer.LogoWidth.Value * temp2 / employer.LogoHeight.Value;
+                            logoHeight = containerHeight * this.EmployerLogoScale;
+                            logoWidth = employer.LogoWidth.Value * logoHeight / employer.LogoHeight.Value;
                         }
                         // Equal left and right margins centre the logo horizontally. A 312-wide
                         // logo in a 624 box gets 156 on each side.
-                        var employerLogoPadding = new Thickness((containerWidth - temp1) * 0.5, 0, (containerWidth - temp1) * 0.5, 0);
+                        var employerLogoPadding = new Thickness((containerWidth - logoWidth) * 0.5, 0, (containerWidth - logoWidth) * 0.5, 0);
                         // The image is referenced by file path. CacheOption OnLoad makes WPF read
                         // the file during loading, which lets the file be deleted after the
                         // document is written.
-                        documentBuilder.AppendFormat("<Paragraph><Image Width=\"{1}\" Height=\"{2}\" Margin=\"{3} {4} {5} {6}\" RenderOptions.BitmapScalingMode=\"HighQuality\" po:Freeze=\"True\"><Image.Source><BitmapImage CacheOption=\"OnLoad\" UriSource=\"{0}\" /></Image.Source></Image></Paragraph>", imageFilePath.ToXmlString(), temp1, temp2, employerLogoPadding.Left, employerLogoPadding.Top, employerLogoPadding.Right, employerLogoPadding.Bottom);
+                        documentBuilder.AppendFormat("<Paragraph><Image Width=\"{1}\" Height=\"{2}\" Margin=\"{3} {4} {5} {6}\" RenderOptions.BitmapScalingMode=\"HighQuality\" po:Freeze=\"True\"><Image.Source><BitmapImage CacheOption=\"OnLoad\" UriSource=\"{0}\" /></Image.Source></Image></Paragraph>", imageFilePath.ToXmlString(), logoWidth, logoHeight, employerLogoPadding.Left, employerLogoPadding.Top, employerLogoPadding.Right, employerLogoPadding.Bottom);
                     }
                     else {
                         // Enlarges the first-level title by a quarter by rewriting the FontSize
