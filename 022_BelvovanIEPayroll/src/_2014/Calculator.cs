@@ -3704,7 +3704,7 @@ namespace Belvovan.IE.Payroll._2014
             if (periodType == PeriodType.FourWeek) return (decimal)periodNumber / 13;
             if (periodType == PeriodType.Month) return (decimal)periodNumber / 12;
             // Period types not listed get a ratio of 1, so annual figures are used in full.
-            return (decimal)1;
+            return 1m;
         }
 
         /// <summary>
