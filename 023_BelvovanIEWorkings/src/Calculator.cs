@@ -3626,7 +3626,7 @@ namespace Belvovan.IE.Workings
             if (periodType == PeriodType.FourWeek) return (decimal)periodNumber / 13;
             if (periodType == PeriodType.Month) return (decimal)periodNumber / 12;
             // Period types not listed get a ratio of 1, so annual figures are used in full.
-            return (decimal)1;
+            return 1m;
         }
 
         /// <summary>
