@@ -68,17 +68,17 @@ namespace Belvovan.IE.Payroll._2012
                         // Standard PRD applies banded cut-offs that are pro-rated to date by the
                         // same ratio as PAYE. Example: weekly period 26 gives a ratio of 0.5, so
                         // the cut-offs become 7500, 10000 and 30000.
-                        decimal cutOff1 = 15000 * ratio;
-                        decimal cutOff2 = 20000 * ratio;
-                        decimal cutOff3 = 60000 * ratio;
+                        decimal cutOff1 = Constants.Prd.AnnualCutOffPoint1 * ratio;
+                        decimal cutOff2 = Constants.Prd.AnnualCutOffPoint2 * ratio;
+                        decimal cutOff3 = Constants.Prd.AnnualCutOffPoint3 * ratio;
 
                         if (isRecordingSbsi)
                         {
-                            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Annual PRD cut off point 1", 15000m, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)));
+                            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Annual PRD cut off point 1", Constants.Prd.AnnualCutOffPoint1, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)));
                             payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("PRD cut off point 1 to date", cutOff1, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(false) + ':' + payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer() + '×' + GetCumulativeCalculationRatioAsString(payslip.PayrollPeriodType, payslip.PeriodNumber)));
-                            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Annual PRD cut off point 2", 20000m, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)));
+                            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Annual PRD cut off point 2", Constants.Prd.AnnualCutOffPoint2, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)));
                             payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("PRD cut off point 2 to date", cutOff2, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(false) + ':' + payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer() + '×' + GetCumulativeCalculationRatioAsString(payslip.PayrollPeriodType, payslip.PeriodNumber)));
-                            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Annual PRD cut off point 3", 60000m, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)));
+                            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Annual PRD cut off point 3", Constants.Prd.AnnualCutOffPoint3, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)));
                             payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("PRD cut off point 3 to date", cutOff3, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(false) + ':' + payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer() + '×' + GetCumulativeCalculationRatioAsString(payslip.PayrollPeriodType, payslip.PeriodNumber)));
                         }
 
@@ -90,7 +90,7 @@ namespace Belvovan.IE.Payroll._2012
 
                         if (isRecordingSbsi)
                         {
-                            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(applyTo.ToString("N02") + " @ " + 0m.ToString("#0.##%"), standardPrd, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(applyTo.ToString("N02") + " @ " + Constants.Prd.Rate1.ToString("#0.##%"), standardPrd, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
                         }
 
                         // Each further band is entered only when pay to date goes past the band's
@@ -100,33 +100,33 @@ namespace Belvovan.IE.Payroll._2012
                             // Example: pay of 18000 with cut-offs of 15000 and 20000 puts 3000 in
                             // this band, giving 150 at 5%.
                             applyTo = Math.Min(prdable, cutOff2) - cutOff1;
-                            standardPrd = applyTo * 0.05m;
+                            standardPrd = applyTo * Constants.Prd.Rate2;
                             prd += standardPrd;
                             if (isRecordingSbsi)
                             {
-                                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(applyTo.ToString("N02") + " @ " + 0.05m.ToString("#0.##%"), standardPrd, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(applyTo.ToString("N02") + " @ " + Constants.Prd.Rate2.ToString("#0.##%"), standardPrd, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
                             }
                         }
 
                         if (prdable > cutOff2)
                         {
                             applyTo = Math.Min(prdable, cutOff3) - cutOff2;
-                            standardPrd = applyTo * 0.10m;
+                            standardPrd = applyTo * Constants.Prd.Rate3;
                             prd += standardPrd;
                             if (isRecordingSbsi)
                             {
-                                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(applyTo.ToString("N02") + " @ " + 0.10m.ToString("#0.##%"), standardPrd, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(applyTo.ToString("N02") + " @ " + Constants.Prd.Rate3.ToString("#0.##%"), standardPrd, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
                             }
                         }
 
                         if (prdable > cutOff3)
                         {
                             applyTo = (prdable - cutOff3);
-                            standardPrd = applyTo * 0.105m;
+                            standardPrd = applyTo * Constants.Prd.MarginalRate;
                             prd += standardPrd;
                             if (isRecordingSbsi)
                             {
-                                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(applyTo.ToString("N02") + " @ " + 0.105m.ToString("#0.##%"), standardPrd, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(applyTo.ToString("N02") + " @ " + Constants.Prd.MarginalRate.ToString("#0.##%"), standardPrd, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
                             }
                         }
                         // The sum of the bands is rounded once, before PRD already paid is

@@ -41,16 +41,16 @@ namespace Belvovan.IE.Payroll._2013 {
         }
 
         if (payslip.PayrollPrdCalculationMethod == PrdCalculationMethod.Standard) {
-          decimal cutOffPoint1 = 15000m * cumulativeCalculationRatio;
-          decimal cutOffPoint2 = 20000m * cumulativeCalculationRatio;
-          decimal cutOffPoint3 = 60000m * cumulativeCalculationRatio;
+          decimal cutOffPoint1 = Constants.Prd.AnnualCutOffPoint1 * cumulativeCalculationRatio;
+          decimal cutOffPoint2 = Constants.Prd.AnnualCutOffPoint2 * cumulativeCalculationRatio;
+          decimal cutOffPoint3 = Constants.Prd.AnnualCutOffPoint3 * cumulativeCalculationRatio;
 
           if (recordInstructions) {
-            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Annual PRD cut off point 1", 15000m, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)));
+            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Annual PRD cut off point 1", Constants.Prd.AnnualCutOffPoint1, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)));
             payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("PRD cut off point 1 to date", cutOffPoint1, StepByStepInstructionValueFormat.Monetary, string.Format("{0}:{1}×{2}", payslip.StepByStepInstructionSets.Last().GetNextIdentifier(false), payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer(), GetCumulativeCalculationRatioAsString(payslip.PayrollPeriodType, payslip.PeriodNumber))));
-            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Annual PRD cut off point 2", 20000m, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)));
+            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Annual PRD cut off point 2", Constants.Prd.AnnualCutOffPoint2, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)));
             payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("PRD cut off point 2 to date", cutOffPoint2, StepByStepInstructionValueFormat.Monetary, string.Format("{0}:{1}×{2}", payslip.StepByStepInstructionSets.Last().GetNextIdentifier(false), payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer(), GetCumulativeCalculationRatioAsString(payslip.PayrollPeriodType, payslip.PeriodNumber))));
-            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Annual PRD cut off point 3", 60000m, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)));
+            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Annual PRD cut off point 3", Constants.Prd.AnnualCutOffPoint3, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)));
             payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("PRD cut off point 3 to date", cutOffPoint3, StepByStepInstructionValueFormat.Monetary, string.Format("{0}:{1}×{2}", payslip.StepByStepInstructionSets.Last().GetNextIdentifier(false), payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer(), GetCumulativeCalculationRatioAsString(payslip.PayrollPeriodType, payslip.PeriodNumber))));
           }
           // The first band up to cut off point 1 carries a 0% rate. It is still recorded so the
@@ -60,7 +60,7 @@ namespace Belvovan.IE.Payroll._2013 {
           value += amount;
 
           if (recordInstructions) {
-            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), 0m.ToString("#0.##%")), amount, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), Constants.Prd.Rate1.ToString("#0.##%")), amount, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
           }
 
           // Each band is entered only when pay goes past its lower edge, and it taxes only the
@@ -68,28 +68,28 @@ namespace Belvovan.IE.Payroll._2013 {
           // + 5,000 @ 10% = 750.
           if (prdablePay > cutOffPoint1) {
             taxable = Math.Min(prdablePay, cutOffPoint2) - cutOffPoint1;
-            amount = taxable * 0.05m;
+            amount = taxable * Constants.Prd.Rate2;
             value += amount;
             if (recordInstructions) {
-              payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), 0.05m.ToString("#0.##%")), amount, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+              payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), Constants.Prd.Rate2.ToString("#0.##%")), amount, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
             }
           }
 
           if (prdablePay > cutOffPoint2) {
             taxable = Math.Min(prdablePay, cutOffPoint3) - cutOffPoint2;
-            amount = taxable * 0.10m;
+            amount = taxable * Constants.Prd.Rate3;
             value += amount;
             if (recordInstructions) {
-              payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), 0.10m.ToString("#0.##%")), amount, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+              payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), Constants.Prd.Rate3.ToString("#0.##%")), amount, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
             }
           }
 
           if (prdablePay > cutOffPoint3) {
             taxable = prdablePay - cutOffPoint3;
-            amount = taxable * 0.105m;
+            amount = taxable * Constants.Prd.MarginalRate;
             value += amount;
             if (recordInstructions) {
-              payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), 0.105m.ToString("#0.##%")), amount, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+              payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), Constants.Prd.MarginalRate.ToString("#0.##%")), amount, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
             }
           }
 
