@@ -7,12 +7,12 @@ namespace Belvovan.IE.Payroll._2013 {
         public static string AsString(this PeriodType value, bool toLower = false) {
             // Any value other than Week, Fortnight or FourWeek, including undefined ones, falls
             // through to "Month".
-            var str = value == PeriodType.Week ? "Week" :
+            var text = value == PeriodType.Week ? "Week" :
                 value == PeriodType.Fortnight ? "Fortnight" :
                 value == PeriodType.FourWeek ? "4-Week" : "Month";
             // ToLower uses the current culture, so "4-Week" becomes "4-week" and output can vary
             // by locale.
-            return toLower ? str.ToLower() : str;
+            return toLower ? text.ToLower() : text;
         }
     }
 }

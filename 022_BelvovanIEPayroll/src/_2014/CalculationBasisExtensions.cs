@@ -5,7 +5,7 @@ namespace Belvovan.IE.Payroll._2014
 		public static string AsString(this CalculationBasis value, bool toLower = false)
 		{
 			// Any value other than Cumulative or PeriodOne falls through to "Emergency".
-			var s = value == CalculationBasis.Cumulative
+			var text = value == CalculationBasis.Cumulative
 				? "Cumulative"
 				: value == CalculationBasis.PeriodOne
 					? "Week/Month 1"
@@ -13,9 +13,9 @@ namespace Belvovan.IE.Payroll._2014
 			// ReSharper disable once ConvertIfStatementToReturnStatement
 			if (toLower)
 			{
-				return s.ToLower();
+				return text.ToLower();
 			}
-			return s;
+			return text;
 		}
 	}
 }
