@@ -511,21 +511,21 @@ namespace Belvovan.IE.BrightContracts.UI
                                         notepadXml = streamReader.ReadToEnd();
                                 }
 
-                            var xmlDocument2 = new XmlDocument();
-                            xmlDocument2.LoadXml(notepadXml);
+                            var serverXmlDocument = new XmlDocument();
+                            serverXmlDocument.LoadXml(notepadXml);
 
-                            var date2 = DateTime.ParseExact(xmlDocument2.DocumentElement.GetAttribute("Date"), "s", CultureInfo.CurrentCulture);
+                            var serverDate = DateTime.ParseExact(serverXmlDocument.DocumentElement.GetAttribute("Date"), "s", CultureInfo.CurrentCulture);
 
-                            var releaseNotesElement = xmlDocument2.DocumentElement.SelectSingleNode("ReleaseNotes") as XmlElement;
+                            var releaseNotesElement = serverXmlDocument.DocumentElement.SelectSingleNode("ReleaseNotes") as XmlElement;
                             if (releaseNotesElement != null) releaseNotes = releaseNotesElement.InnerText;
 
                             // The dependency properties are set on the UI thread, because the
                             // DependencyObject belongs to it.
                             Dispatcher.BeginInvoke((Action) delegate
                                 {
-                                    if (date2 > date)
+                                    if (serverDate > date)
                                     {
-                                        AvailableHandbookSectionsDefinitionDate = date2;
+                                        AvailableHandbookSectionsDefinitionDate = serverDate;
                                         AvailableHandbookSectionsDefinitionReleaseNotes = releaseNotes;
                                     }
                                 });
@@ -655,19 +655,19 @@ namespace Belvovan.IE.BrightContracts.UI
                                         notepadXml = streamReader.ReadToEnd();
                                 }
 
-                            var xmlDocument2 = new XmlDocument();
-                            xmlDocument2.LoadXml(notepadXml);
+                            var serverXmlDocument = new XmlDocument();
+                            serverXmlDocument.LoadXml(notepadXml);
 
-                            var date2 = DateTime.ParseExact(xmlDocument2.DocumentElement.GetAttribute("Date"), "s", CultureInfo.CurrentCulture);
+                            var serverDate = DateTime.ParseExact(serverXmlDocument.DocumentElement.GetAttribute("Date"), "s", CultureInfo.CurrentCulture);
 
-                            var releaseNotesElement = xmlDocument2.DocumentElement.SelectSingleNode("ReleaseNotes") as XmlElement;
+                            var releaseNotesElement = serverXmlDocument.DocumentElement.SelectSingleNode("ReleaseNotes") as XmlElement;
                             if (releaseNotesElement != null) releaseNotes = releaseNotesElement.InnerText;
 
                             Dispatcher.BeginInvoke((Action) delegate
                                 {
-                                    if (date2 > date)
+                                    if (serverDate > date)
                                     {
-                                        AvailableContractSectionsDefinitionDate = date2;
+                                        AvailableContractSectionsDefinitionDate = serverDate;
                                         AvailableContractSectionsDefinitionReleaseNotes = releaseNotes;
                                     }
                                 });

@@ -40,7 +40,7 @@ namespace Belvovan.IE.BrightContracts.UI.Handbooks
 
                 // Pushes each edit back into the attached property so a two-way binding receives
                 // it.
-                range.Changed += (obj2, e2) =>
+                range.Changed += (sender, args) =>
                 {
                     // Handlers from earlier runs stay subscribed to their own ranges. This check
                     // stops a handler whose document has been replaced from writing its stale text
