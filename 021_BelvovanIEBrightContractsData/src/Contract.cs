@@ -1567,9 +1567,7 @@ namespace Belvovan.IE.BrightContracts.Data
             {
                 // Nullable setters compare both presence and value, so assigning an equal value
                 // raises no change notification and runs no hook.
-                DateTime? nullable = this._DateOfBirth;
-                DateTime? nullable2 = value;
-                if ((nullable.HasValue != nullable2.HasValue) || (nullable.HasValue && (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault())))
+                if (this._DateOfBirth != value)
                 {
                     this.ReportPropertyChanging("DateOfBirth");
                     this._DateOfBirth = StructuralObject.SetValidValue(value);
@@ -1588,9 +1586,7 @@ namespace Belvovan.IE.BrightContracts.Data
             }
             set
             {
-                DateTime? nullable = this._CommencementDate;
-                DateTime? nullable2 = value;
-                if ((nullable.HasValue != nullable2.HasValue) || (nullable.HasValue && (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault())))
+                if (this._CommencementDate != value)
                 {
                     this.ReportPropertyChanging("CommencementDate");
                     this._CommencementDate = StructuralObject.SetValidValue(value);
@@ -1609,9 +1605,7 @@ namespace Belvovan.IE.BrightContracts.Data
             }
             set
             {
-                DateTime? nullable = this._PreviousEmploymentDate;
-                DateTime? nullable2 = value;
-                if ((nullable.HasValue != nullable2.HasValue) || (nullable.HasValue && (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault())))
+                if (this._PreviousEmploymentDate != value)
                 {
                     this.ReportPropertyChanging("PreviousEmploymentDate");
                     this._PreviousEmploymentDate = StructuralObject.SetValidValue(value);
@@ -1648,9 +1642,7 @@ namespace Belvovan.IE.BrightContracts.Data
             }
             set
             {
-                decimal? nullable = this._ProbationaryPeriodLength;
-                decimal? nullable2 = value;
-                if (!((nullable.GetValueOrDefault() == nullable2.GetValueOrDefault()) && (nullable.HasValue == nullable2.HasValue)))
+                if (this._ProbationaryPeriodLength != value)
                 {
                     this.ReportPropertyChanging("ProbationaryPeriodLength");
                     this._ProbationaryPeriodLength = StructuralObject.SetValidValue(value);
@@ -1760,9 +1752,7 @@ namespace Belvovan.IE.BrightContracts.Data
             }
             set
             {
-                decimal? nullable = this._ExpectedTemporaryDurationLength;
-                decimal? nullable2 = value;
-                if (!((nullable.GetValueOrDefault() == nullable2.GetValueOrDefault()) && (nullable.HasValue == nullable2.HasValue)))
+                if (this._ExpectedTemporaryDurationLength != value)
                 {
                     this.ReportPropertyChanging("ExpectedTemporaryDurationLength");
                     this._ExpectedTemporaryDurationLength = StructuralObject.SetValidValue(value);
@@ -1800,9 +1790,7 @@ namespace Belvovan.IE.BrightContracts.Data
             }
             set
             {
-                DateTime? nullable = this._FixedTermExpirationDate;
-                DateTime? nullable2 = value;
-                if ((nullable.HasValue != nullable2.HasValue) || (nullable.HasValue && (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault())))
+                if (this._FixedTermExpirationDate != value)
                 {
                     this.ReportPropertyChanging("FixedTermExpirationDate");
                     this._FixedTermExpirationDate = StructuralObject.SetValidValue(value);
@@ -2559,9 +2547,7 @@ namespace Belvovan.IE.BrightContracts.Data
             }
             set
             {
-                decimal? nullable = this._NoticeByEmployer;
-                decimal? nullable2 = value;
-                if (!((nullable.GetValueOrDefault() == nullable2.GetValueOrDefault()) && (nullable.HasValue == nullable2.HasValue)))
+                if (this._NoticeByEmployer != value)
                 {
                     this.ReportPropertyChanging("NoticeByEmployer");
                     this._NoticeByEmployer = StructuralObject.SetValidValue(value);
@@ -2689,9 +2675,7 @@ namespace Belvovan.IE.BrightContracts.Data
             }
             set
             {
-                int? nullable = this._JlcAgreementId;
-                int? nullable2 = value;
-                if (!((nullable.GetValueOrDefault() == nullable2.GetValueOrDefault()) && (nullable.HasValue == nullable2.HasValue)))
+                if (this._JlcAgreementId != value)
                 {
                     this.ReportPropertyChanging("JlcAgreementId");
                     this._JlcAgreementId = StructuralObject.SetValidValue(value);
@@ -2709,9 +2693,7 @@ namespace Belvovan.IE.BrightContracts.Data
             }
             set
             {
-                DateTime? nullable = this._DateOfSignature;
-                DateTime? nullable2 = value;
-                if ((nullable.HasValue != nullable2.HasValue) || (nullable.HasValue && (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault())))
+                if (this._DateOfSignature != value)
                 {
                     this.ReportPropertyChanging("DateOfSignature");
                     this._DateOfSignature = StructuralObject.SetValidValue(value);
@@ -2730,9 +2712,7 @@ namespace Belvovan.IE.BrightContracts.Data
             }
             set
             {
-                DateTime? nullable = this._DateOfExpiration;
-                DateTime? nullable2 = value;
-                if ((nullable.HasValue != nullable2.HasValue) || (nullable.HasValue && (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault())))
+                if (this._DateOfExpiration != value)
                 {
                     this.ReportPropertyChanging("DateOfExpiration");
                     this._DateOfExpiration = StructuralObject.SetValidValue(value);
