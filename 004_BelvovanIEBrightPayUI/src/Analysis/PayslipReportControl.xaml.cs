@@ -87,13 +87,13 @@ namespace Belvovan.IE.BrightPay.UI.Analysis
 
             var i = 0;
 
-            foreach (var x in Report.ColumnAssociations.OrderBy(e => e.Order))
+            foreach (var columnAssociation in Report.ColumnAssociations.OrderBy(e => e.Order))
             {
                 // The shared size group "g" + i ties this header column to the same column in
                 // every row template, so resizing the header resizes the rows.
-                HeaderGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(x.Width), SharedSizeGroup = "g" + i });
+                HeaderGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(columnAssociation.Width), SharedSizeGroup = "g" + i });
 
-                var textBlock = new TextBlock { Text = x.Column.FriendlyName, Style = GetHeaderTextBlockStyle(x.Column.DataType.AsType()) };
+                var textBlock = new TextBlock { Text = columnAssociation.Column.FriendlyName, Style = GetHeaderTextBlockStyle(columnAssociation.Column.DataType.AsType()) };
                 
                 Grid.SetColumn(textBlock, i + 1);
 
@@ -111,15 +111,15 @@ namespace Belvovan.IE.BrightPay.UI.Analysis
                 
                 HeaderGrid.Children.Add(rightBevelRectangle);
 
-                var gridSplitter = new GridSplitter { Tag = x, Style = ReportHeaderGridSplitterStyle };
+                var gridSplitter = new GridSplitter { Tag = columnAssociation, Style = ReportHeaderGridSplitterStyle };
                 
                 // The drag distance is added to the stored width so the new width is kept in the
                 // column association; the tooltip shows the result.
-                gridSplitter.DragCompleted += (DragCompletedEventHandler)((s, a) =>
+                gridSplitter.DragCompleted += (sender, args) =>
                 {
-                    ((PayslipReportColumnAssociation)((GridSplitter)s).Tag).Width += a.HorizontalChange;
-                    ((GridSplitter)s).ToolTip = ((PayslipReportColumnAssociation)((GridSplitter)s).Tag).Width;
-                });
+                    ((PayslipReportColumnAssociation)((GridSplitter)sender).Tag).Width += args.HorizontalChange;
+                    ((GridSplitter)sender).ToolTip = ((PayslipReportColumnAssociation)((GridSplitter)sender).Tag).Width;
+                };
                 
                 Grid.SetColumn(gridSplitter, i + 1);
                 
