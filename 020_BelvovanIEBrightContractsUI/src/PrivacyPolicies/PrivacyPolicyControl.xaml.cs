@@ -769,25 +769,25 @@ namespace Belvovan.IE.BrightContracts.UI.PrivacyPolicies
             // a confirmation.
             if (newParentSection == privacyPolicySection.ParentSection)
             {
-                var dialog1 = new MessageDialog
+                var messageDialog = new MessageDialog
                 {
                     Title = "Bright Contracts",
                     Message = String.Format("'{0}' cannot be moved here.", privacyPolicySection.Title),
                     AdditionalInformation = String.Format("'{0}' is already the parent section of '{1}'.", newParentSection.Title, privacyPolicySection.Title),
                     Owner = Window.GetWindow(this)
                 };
-                dialog1.ShowDialog();
+                messageDialog.ShowDialog();
                 return;
             }
 
-            var dialog2 = new YesNoDialog
+            var confirmationDialog = new YesNoDialog
             {
                 Title = "Bright Contracts",
                 Message = String.Format("Are you sure you wish to change the parent section of '{0}' to '{1}'?",privacyPolicySection.Title, newParentSection.Title),
                 AdditionalInformation = null,
                 Owner = Window.GetWindow(this)
             };
-            if (dialog2.ShowDialog() == false)
+            if (confirmationDialog.ShowDialog() == false)
             {
                 return;
             }
