@@ -185,13 +185,13 @@ public partial class AecsRequestControl : Belvovan.IE.BrightPay.Controls.UserCon
         }
         catch
         {
-            var dialog2 = new MessageDialog
+            var messageDialog = new MessageDialog
             {
                 Title = "BrightPay 2026",
                 Message = "There was an error saving the file.",
                 AdditionalInformation = "Please ensure the selected file location is valid, not already in use by another process, and that you have the required permissions."
             };
-            dialog2.ShowDialog();
+            messageDialog.ShowDialog();
         }
     }
 }
