@@ -493,16 +493,16 @@ namespace Belvovan.IE.Payroll._2012
                 }
                 else
                 {
-                    decimal step1 = 0;
-                    decimal? step2 = null;
+                    decimal uscAtMiddleRate = 0;
+                    decimal? uscAtUpperRate = null;
 
                     // The first band is applied even when pay is below cut-off 1; Math.Min keeps
                     // the slice at no more than the pay itself.
-                    decimal calc1 = Math.Min(applyToUsc, uscCutOffPoint1);
-                    decimal slice1 = calc1 * 0.02m;
+                    decimal bandAmount = Math.Min(applyToUsc, uscCutOffPoint1);
+                    decimal uscAtLowerRate = bandAmount * 0.02m;
                     if (payslip.IsRecordingStepByStepInstructions)
                     {
-                        payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(calc1.ToString("N02") + " @ " + 0.02m.ToString("#0.##%"), slice1, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                        payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(bandAmount.ToString("N02") + " @ " + 0.02m.ToString("#0.##%"), uscAtLowerRate, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
                     }
 
                     if (uscCutOffPoint2.HasValue)
@@ -512,23 +512,23 @@ namespace Belvovan.IE.Payroll._2012
                             // The middle band is the pay between the two cut-off points. Example:
                             // with pay 500, cut-off 1 at 193 and cut-off 2 at 323, the slice is
                             // 323 - 193 = 130, charged at 4%.
-                            calc1 = Math.Min(applyToUsc, uscCutOffPoint2.Value) - uscCutOffPoint1;
-                            step1 = calc1 * 0.04m;
+                            bandAmount = Math.Min(applyToUsc, uscCutOffPoint2.Value) - uscCutOffPoint1;
+                            uscAtMiddleRate = bandAmount * 0.04m;
                             if (payslip.IsRecordingStepByStepInstructions)
                             {
-                                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(calc1.ToString("N02") + " @ " + 0.04m.ToString("#0.##%"), step1, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(bandAmount.ToString("N02") + " @ " + 0.04m.ToString("#0.##%"), uscAtMiddleRate, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
                             }
                         }
 
                         var uscCutOffPoint2Value = uscCutOffPoint2.Value;
                         if (applyToUsc > uscCutOffPoint2Value)
                         {
-                            calc1 = applyToUsc - (uscCutOffPoint2Value);
-                            var calc2 = calc1 * 0.07m;
-                            step2 = calc2;
+                            bandAmount = applyToUsc - (uscCutOffPoint2Value);
+                            var uscAtUpperRateValue = bandAmount * 0.07m;
+                            uscAtUpperRate = uscAtUpperRateValue;
                             if (payslip.IsRecordingStepByStepInstructions)
                             {
-                                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(calc1.ToString("N02") + " @ " + 0.07m.ToString("#0.##%"), calc2, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(bandAmount.ToString("N02") + " @ " + 0.07m.ToString("#0.##%"), uscAtUpperRateValue, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
                             }
                         }
                     }
@@ -537,18 +537,18 @@ namespace Belvovan.IE.Payroll._2012
                         var uscCutOffPoint = uscCutOffPoint1;
                         if (applyToUsc > uscCutOffPoint)
                         {
-                            calc1 = (applyToUsc - (uscCutOffPoint));
-                            step1 = calc1 * 0.04m;
+                            bandAmount = (applyToUsc - (uscCutOffPoint));
+                            uscAtMiddleRate = bandAmount * 0.04m;
                             if (payslip.IsRecordingStepByStepInstructions)
                             {
-                                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(calc1.ToString("N02") + " @ " + 0.04m.ToString("#0.##%"), step1, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(bandAmount.ToString("N02") + " @ " + 0.04m.ToString("#0.##%"), uscAtMiddleRate, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
                             }
                         }
                     }
 
                     // The slices are summed unrounded and rounded only once at the end, so a
                     // rounding penny is not lost or gained on each band.
-                    usc = (slice1 + step1 + (step2 ?? 0)).RoundToNearestPenny();
+                    usc = (uscAtLowerRate + uscAtMiddleRate + (uscAtUpperRate ?? 0)).RoundToNearestPenny();
                 }
 
                 if (payslip.IsRecordingStepByStepInstructions)
