@@ -68,25 +68,25 @@ namespace Belvovan.UK.BrightPay.Importing
 				{
 					while (reader.Read())
 					{
-						HourlyRate type = new HourlyRate();
-						GetDataReaderFieldValue(reader, "Id", type, "ImportedId");
-						GetDataReaderFieldValue(reader, "Guid", type);
-						GetDataReaderFieldValue(reader, "EmployeeId", type);
-						GetDataReaderFieldValue(reader, "SubcontractorId", type);
-						GetDataReaderFieldValue(reader, "Rate", type);
-						GetDataReaderFieldValue(reader, "Description", type);
-						GetDataReaderFieldValue(reader, "IsOvertime", type);
-						GetDataReaderFieldValue(reader, "IsPayeDeducted", type);
-						GetDataReaderFieldValue(reader, "IsNationalInsuranceDeducted", type);
-						GetDataReaderFieldValue(reader, "IsEmployeePensionDeducted", type);
-						GetDataReaderFieldValue(reader, "IsEmployerPensionDeducted", type);
-						GetDataReaderFieldValue(reader, "IsCisDeductionDeducted", type);
-						GetDataReaderFieldValue(reader, "IsAccrueAnnualLeave", type);
-						GetDataReaderFieldValue(reader, "IsContributesToMinimumWageGross", type);
-						GetDataReaderFieldValue(reader, "IsAvailableToEmployees", type);
-						GetDataReaderFieldValue(reader, "IsAvailableToSubcontractors", type);
+						HourlyRate rate = new HourlyRate();
+						GetDataReaderFieldValue(reader, "Id", rate, "ImportedId");
+						GetDataReaderFieldValue(reader, "Guid", rate);
+						GetDataReaderFieldValue(reader, "EmployeeId", rate);
+						GetDataReaderFieldValue(reader, "SubcontractorId", rate);
+						GetDataReaderFieldValue(reader, "Rate", rate);
+						GetDataReaderFieldValue(reader, "Description", rate);
+						GetDataReaderFieldValue(reader, "IsOvertime", rate);
+						GetDataReaderFieldValue(reader, "IsPayeDeducted", rate);
+						GetDataReaderFieldValue(reader, "IsNationalInsuranceDeducted", rate);
+						GetDataReaderFieldValue(reader, "IsEmployeePensionDeducted", rate);
+						GetDataReaderFieldValue(reader, "IsEmployerPensionDeducted", rate);
+						GetDataReaderFieldValue(reader, "IsCisDeductionDeducted", rate);
+						GetDataReaderFieldValue(reader, "IsAccrueAnnualLeave", rate);
+						GetDataReaderFieldValue(reader, "IsContributesToMinimumWageGross", rate);
+						GetDataReaderFieldValue(reader, "IsAvailableToEmployees", rate);
+						GetDataReaderFieldValue(reader, "IsAvailableToSubcontractors", rate);
 
-						hourlyRates.Add(type);
+						hourlyRates.Add(rate);
 					}
 
 					reader.Close();
@@ -106,24 +106,24 @@ namespace Belvovan.UK.BrightPay.Importing
 				{
 					while (reader.Read())
 					{
-						DailyRate type = new DailyRate();
-						GetDataReaderFieldValue(reader, "Id", type, "ImportedId");
-						GetDataReaderFieldValue(reader, "Guid", type);
-						GetDataReaderFieldValue(reader, "EmployeeId", type);
-						GetDataReaderFieldValue(reader, "SubcontractorId", type);
-						GetDataReaderFieldValue(reader, "Rate", type);
-						GetDataReaderFieldValue(reader, "Description", type);
-						GetDataReaderFieldValue(reader, "IsOvertime", type);
-						GetDataReaderFieldValue(reader, "IsPayeDeducted", type);
-						GetDataReaderFieldValue(reader, "IsNationalInsuranceDeducted", type);
-						GetDataReaderFieldValue(reader, "IsEmployeePensionDeducted", type);
-						GetDataReaderFieldValue(reader, "IsEmployerPensionDeducted", type);
-						GetDataReaderFieldValue(reader, "IsCisDeductionDeducted", type);
-						GetDataReaderFieldValue(reader, "IsContributesToMinimumWageGross", type);
-						GetDataReaderFieldValue(reader, "IsAvailableToEmployees", type);
-						GetDataReaderFieldValue(reader, "IsAvailableToSubcontractors", type);
+						DailyRate rate = new DailyRate();
+						GetDataReaderFieldValue(reader, "Id", rate, "ImportedId");
+						GetDataReaderFieldValue(reader, "Guid", rate);
+						GetDataReaderFieldValue(reader, "EmployeeId", rate);
+						GetDataReaderFieldValue(reader, "SubcontractorId", rate);
+						GetDataReaderFieldValue(reader, "Rate", rate);
+						GetDataReaderFieldValue(reader, "Description", rate);
+						GetDataReaderFieldValue(reader, "IsOvertime", rate);
+						GetDataReaderFieldValue(reader, "IsPayeDeducted", rate);
+						GetDataReaderFieldValue(reader, "IsNationalInsuranceDeducted", rate);
+						GetDataReaderFieldValue(reader, "IsEmployeePensionDeducted", rate);
+						GetDataReaderFieldValue(reader, "IsEmployerPensionDeducted", rate);
+						GetDataReaderFieldValue(reader, "IsCisDeductionDeducted", rate);
+						GetDataReaderFieldValue(reader, "IsContributesToMinimumWageGross", rate);
+						GetDataReaderFieldValue(reader, "IsAvailableToEmployees", rate);
+						GetDataReaderFieldValue(reader, "IsAvailableToSubcontractors", rate);
 
-						dailyRates.Add(type);
+						dailyRates.Add(rate);
 					}
 
 					reader.Close();
@@ -144,25 +144,25 @@ namespace Belvovan.UK.BrightPay.Importing
 				{
 					while (reader.Read())
 					{
-						PieceRate type = new PieceRate();
-						GetDataReaderFieldValue(reader, "Id", type, "ImportedId");
-						GetDataReaderFieldValue(reader, "Guid", type);
-						GetDataReaderFieldValue(reader, "Name", type);
-						GetDataReaderFieldValue(reader, "Description", type);
-						GetDataReaderFieldValue(reader, "OverridingTitleForm", type);
-						GetDataReaderFieldValue(reader, "OverridingSingularForm", type);
-						GetDataReaderFieldValue(reader, "OverridingPluralForm", type);
-						GetDataReaderFieldValue(reader, "DefaultRate", type);
-						GetDataReaderFieldValue(reader, "IsAvailableToEmployees", type);
-						GetDataReaderFieldValue(reader, "IsPayeDeducted", type);
-						GetDataReaderFieldValue(reader, "IsNationalInsuranceDeducted", type);
-						GetDataReaderFieldValue(reader, "IsEmployeePensionDeducted", type);
-						GetDataReaderFieldValue(reader, "IsEmployerPensionDeducted", type);
-						GetDataReaderFieldValue(reader, "IsAvailableToSubcontractors", type);
-						GetDataReaderFieldValue(reader, "IsCisDeductionDeducted", type);
-						GetDataReaderFieldValue(reader, "IsContributesToMinimumWageGross", type);
+						PieceRate rate = new PieceRate();
+						GetDataReaderFieldValue(reader, "Id", rate, "ImportedId");
+						GetDataReaderFieldValue(reader, "Guid", rate);
+						GetDataReaderFieldValue(reader, "Name", rate);
+						GetDataReaderFieldValue(reader, "Description", rate);
+						GetDataReaderFieldValue(reader, "OverridingTitleForm", rate);
+						GetDataReaderFieldValue(reader, "OverridingSingularForm", rate);
+						GetDataReaderFieldValue(reader, "OverridingPluralForm", rate);
+						GetDataReaderFieldValue(reader, "DefaultRate", rate);
+						GetDataReaderFieldValue(reader, "IsAvailableToEmployees", rate);
+						GetDataReaderFieldValue(reader, "IsPayeDeducted", rate);
+						GetDataReaderFieldValue(reader, "IsNationalInsuranceDeducted", rate);
+						GetDataReaderFieldValue(reader, "IsEmployeePensionDeducted", rate);
+						GetDataReaderFieldValue(reader, "IsEmployerPensionDeducted", rate);
+						GetDataReaderFieldValue(reader, "IsAvailableToSubcontractors", rate);
+						GetDataReaderFieldValue(reader, "IsCisDeductionDeducted", rate);
+						GetDataReaderFieldValue(reader, "IsContributesToMinimumWageGross", rate);
 
-						pieceRates.Add(type);
+						pieceRates.Add(rate);
 					}
 
 					reader.Close();
@@ -184,22 +184,22 @@ namespace Belvovan.UK.BrightPay.Importing
 				{
 					while (reader.Read())
 					{
-						BankAccount type = new BankAccount();
-						GetDataReaderFieldValue(reader, "Id", type);
-						GetDataReaderFieldValue(reader, "IsPrimary", type);
-						GetDataReaderFieldValue(reader, "Bank", type);
-						GetDataReaderFieldValue(reader, "Branch", type);
-						GetDataReaderFieldValue(reader, "SortCode", type);
-						GetDataReaderFieldValue(reader, "AccountName", type);
-						GetDataReaderFieldValue(reader, "AccountNumber", type);
-						GetDataReaderFieldValue(reader, "Reference", type);
-						GetDataReaderFieldValue(reader, "BankFileTemplateName", type);
-						GetDataReaderFieldValue(reader, "UserId", type);
-						GetDataReaderFieldValue(reader, "VolumeId", type);
-						GetDataReaderFieldValue(reader, "BacsFileName", type);
-						GetDataReaderFieldValue(reader, "BacsFileNumber", type);
+						BankAccount account = new BankAccount();
+						GetDataReaderFieldValue(reader, "Id", account);
+						GetDataReaderFieldValue(reader, "IsPrimary", account);
+						GetDataReaderFieldValue(reader, "Bank", account);
+						GetDataReaderFieldValue(reader, "Branch", account);
+						GetDataReaderFieldValue(reader, "SortCode", account);
+						GetDataReaderFieldValue(reader, "AccountName", account);
+						GetDataReaderFieldValue(reader, "AccountNumber", account);
+						GetDataReaderFieldValue(reader, "Reference", account);
+						GetDataReaderFieldValue(reader, "BankFileTemplateName", account);
+						GetDataReaderFieldValue(reader, "UserId", account);
+						GetDataReaderFieldValue(reader, "VolumeId", account);
+						GetDataReaderFieldValue(reader, "BacsFileName", account);
+						GetDataReaderFieldValue(reader, "BacsFileNumber", account);
 
-						bankAccounts.Add(type);
+						bankAccounts.Add(account);
 					}
 
 					reader.Close();
@@ -217,44 +217,44 @@ namespace Belvovan.UK.BrightPay.Importing
 				{
 					while (reader.Read())
 					{
-						PensionScheme type = new PensionScheme();
-						GetDataReaderFieldValue(reader, "Id", type, "ImportedId");
-						GetDataReaderFieldValue(reader, "Guid", type);
-						GetDataReaderFieldValue(reader, "Name", type);
-						GetDataReaderFieldValue(reader, "Reference", type);
-						GetDataReaderFieldValue(reader, "TaxReliefMethod", type);
-						GetDataReaderFieldValue(reader, "DefaultEmployeeContributionType", type);
-						GetDataReaderFieldValue(reader, "DefaultEmployeeContribution", type);
-						GetDataReaderFieldValue(reader, "DefaultEmployeeAdditionalVoluntaryContributionType", type);
-						GetDataReaderFieldValue(reader, "DefaultEmployeeAdditionalVoluntaryContribution", type);
-						GetDataReaderFieldValue(reader, "DefaultEmployerContributionType", type);
-						GetDataReaderFieldValue(reader, "DefaultEmployerContribution", type);
-						GetDataReaderFieldValue(reader, "DefaultEmployerAdditionalVoluntaryContributionType", type);
-						GetDataReaderFieldValue(reader, "DefaultEmployerAdditionalVoluntaryContribution", type);
+						PensionScheme scheme = new PensionScheme();
+						GetDataReaderFieldValue(reader, "Id", scheme, "ImportedId");
+						GetDataReaderFieldValue(reader, "Guid", scheme);
+						GetDataReaderFieldValue(reader, "Name", scheme);
+						GetDataReaderFieldValue(reader, "Reference", scheme);
+						GetDataReaderFieldValue(reader, "TaxReliefMethod", scheme);
+						GetDataReaderFieldValue(reader, "DefaultEmployeeContributionType", scheme);
+						GetDataReaderFieldValue(reader, "DefaultEmployeeContribution", scheme);
+						GetDataReaderFieldValue(reader, "DefaultEmployeeAdditionalVoluntaryContributionType", scheme);
+						GetDataReaderFieldValue(reader, "DefaultEmployeeAdditionalVoluntaryContribution", scheme);
+						GetDataReaderFieldValue(reader, "DefaultEmployerContributionType", scheme);
+						GetDataReaderFieldValue(reader, "DefaultEmployerContribution", scheme);
+						GetDataReaderFieldValue(reader, "DefaultEmployerAdditionalVoluntaryContributionType", scheme);
+						GetDataReaderFieldValue(reader, "DefaultEmployerAdditionalVoluntaryContribution", scheme);
 						// A lower limit of exactly 6240 is replaced with the current annual
 						// qualifying earnings lower limit; any other value is kept as entered. For
 						// example, 6240 becomes the current constant, while 6000 stays 6000.
-						GetDataReaderFieldValue(reader, "ContributionBandLowerLimit", type, x => Equals(x, 6240m) ? Constants.AutoEnrolment.QualifyingEarningsLowerLimit[PeriodType.TwelveMonth] : x);
+						GetDataReaderFieldValue(reader, "ContributionBandLowerLimit", scheme, x => Equals(x, 6240m) ? Constants.AutoEnrolment.QualifyingEarningsLowerLimit[PeriodType.TwelveMonth] : x);
 						// An upper limit of exactly 50270 is replaced with the current annual
 						// qualifying earnings upper limit. The test uses Equals against a boxed
 						// decimal, so it only matches when the field value is a decimal; a value
 						// of another numeric type passes through unchanged.
-						GetDataReaderFieldValue(reader, "ContributionBandUpperLimit", type, x => Equals(x, 50270m) ? Constants.AutoEnrolment.QualifyingEarningsUpperLimit[PeriodType.TwelveMonth] : x);
-						GetDataReaderFieldValue(reader, "AddressLine1", type);
-						GetDataReaderFieldValue(reader, "AddressLine2", type);
-						GetDataReaderFieldValue(reader, "AddressLine3", type);
-						GetDataReaderFieldValue(reader, "AddressLine4", type);
-						GetDataReaderFieldValue(reader, "PostCode", type);
-						GetDataReaderFieldValue(reader, "Phone", type);
-						GetDataReaderFieldValue(reader, "PaymentMethod", type);
-						GetDataReaderFieldValue(reader, "PaymentBankName", type);
-						GetDataReaderFieldValue(reader, "PaymentBankBranch", type);
-						GetDataReaderFieldValue(reader, "PaymentBankSortCode", type);
-						GetDataReaderFieldValue(reader, "PaymentBankAccountName", type);
-						GetDataReaderFieldValue(reader, "PaymentBankAccountNumber", type);
-						GetDataReaderFieldValue(reader, "PaymentBankReference", type);
+						GetDataReaderFieldValue(reader, "ContributionBandUpperLimit", scheme, x => Equals(x, 50270m) ? Constants.AutoEnrolment.QualifyingEarningsUpperLimit[PeriodType.TwelveMonth] : x);
+						GetDataReaderFieldValue(reader, "AddressLine1", scheme);
+						GetDataReaderFieldValue(reader, "AddressLine2", scheme);
+						GetDataReaderFieldValue(reader, "AddressLine3", scheme);
+						GetDataReaderFieldValue(reader, "AddressLine4", scheme);
+						GetDataReaderFieldValue(reader, "PostCode", scheme);
+						GetDataReaderFieldValue(reader, "Phone", scheme);
+						GetDataReaderFieldValue(reader, "PaymentMethod", scheme);
+						GetDataReaderFieldValue(reader, "PaymentBankName", scheme);
+						GetDataReaderFieldValue(reader, "PaymentBankBranch", scheme);
+						GetDataReaderFieldValue(reader, "PaymentBankSortCode", scheme);
+						GetDataReaderFieldValue(reader, "PaymentBankAccountName", scheme);
+						GetDataReaderFieldValue(reader, "PaymentBankAccountNumber", scheme);
+						GetDataReaderFieldValue(reader, "PaymentBankReference", scheme);
 
-						pensionSchemes.Add(type);
+						pensionSchemes.Add(scheme);
 					}
 
 					reader.Close();
@@ -276,19 +276,19 @@ namespace Belvovan.UK.BrightPay.Importing
 				{
 					while (reader.Read())
 					{
-						AeAccount type = new AeAccount();
-						GetDataReaderFieldValue(reader, "Id", type);
-						GetDataReaderFieldValue(reader, "Guid", type);
-						GetDataReaderFieldValue(reader, "Type", type);
-						GetDataReaderFieldValue(reader, "Reference", type);
-						GetDataReaderFieldValue(reader, "SubmissionMethod", type);
-						GetDataReaderFieldValue(reader, "ApiUserId", type);
-						GetDataReaderFieldValue(reader, "EncryptedApiPassword", type);
-						GetDataReaderFieldValue(reader, "EnrolmentSubmissionStatus", type);
-						GetDataReaderFieldValue(reader, "IsIgnoringValidateSetupErrors", type);
-						GetDataReaderFieldValue(reader, "Attributes", type);
+						AeAccount account = new AeAccount();
+						GetDataReaderFieldValue(reader, "Id", account);
+						GetDataReaderFieldValue(reader, "Guid", account);
+						GetDataReaderFieldValue(reader, "Type", account);
+						GetDataReaderFieldValue(reader, "Reference", account);
+						GetDataReaderFieldValue(reader, "SubmissionMethod", account);
+						GetDataReaderFieldValue(reader, "ApiUserId", account);
+						GetDataReaderFieldValue(reader, "EncryptedApiPassword", account);
+						GetDataReaderFieldValue(reader, "EnrolmentSubmissionStatus", account);
+						GetDataReaderFieldValue(reader, "IsIgnoringValidateSetupErrors", account);
+						GetDataReaderFieldValue(reader, "Attributes", account);
 
-						aeAccounts.Add(type);
+						aeAccounts.Add(account);
 					}
 
 					reader.Close();
@@ -366,17 +366,17 @@ namespace Belvovan.UK.BrightPay.Importing
 				{
 					while (reader.Read())
 					{
-						SavingsScheme type = new SavingsScheme();
-						GetDataReaderFieldValue(reader, "Id", type, "ImportedId");
-						GetDataReaderFieldValue(reader, "Guid", type);
-						GetDataReaderFieldValue(reader, "Name", type);
-						GetDataReaderFieldValue(reader, "DefaultEmployeeContributionType", type);
-						GetDataReaderFieldValue(reader, "DefaultEmployeeContribution", type);
-						GetDataReaderFieldValue(reader, "DefaultEmployerContributionType", type);
-						GetDataReaderFieldValue(reader, "DefaultEmployerContribution", type);
-						GetDataReaderFieldValue(reader, "IsEmployerWithdrawlNicFree", type);
+						SavingsScheme scheme = new SavingsScheme();
+						GetDataReaderFieldValue(reader, "Id", scheme, "ImportedId");
+						GetDataReaderFieldValue(reader, "Guid", scheme);
+						GetDataReaderFieldValue(reader, "Name", scheme);
+						GetDataReaderFieldValue(reader, "DefaultEmployeeContributionType", scheme);
+						GetDataReaderFieldValue(reader, "DefaultEmployeeContribution", scheme);
+						GetDataReaderFieldValue(reader, "DefaultEmployerContributionType", scheme);
+						GetDataReaderFieldValue(reader, "DefaultEmployerContribution", scheme);
+						GetDataReaderFieldValue(reader, "IsEmployerWithdrawlNicFree", scheme);
 
-						savingsSchemes.Add(type);
+						savingsSchemes.Add(scheme);
 					}
 
 					reader.Close();
@@ -398,21 +398,21 @@ namespace Belvovan.UK.BrightPay.Importing
 				{
 					while (reader.Read())
 					{
-						NominalLedgerMapping type = new NominalLedgerMapping();
-						GetDataReaderFieldValue(reader, "Id", type);
-						GetDataReaderFieldValue(reader, "Target", type);
-						GetDataReaderFieldValue(reader, "Name", type);
-						GetDataReaderFieldValue(reader, "Rollup", type);
-						GetDataReaderFieldValue(reader, "SubmissionMethod", type);
-						GetDataReaderFieldValue(reader, "ApiCustomFieldTemplates", type);
-						GetDataReaderFieldValue(reader, "CsvCustomFieldTemplates", type);
-						GetDataReaderFieldValue(reader, "IsTracking", type);
-						GetDataReaderFieldValue(reader, "TrackingCategoryName", type);
-						GetDataReaderFieldValue(reader, "IsAgent", type);
-						GetDataReaderFieldValue(reader, "CompanyName", type);
-						GetDataReaderFieldValue(reader, "CompanyIdentifier", type);
+						NominalLedgerMapping mapping = new NominalLedgerMapping();
+						GetDataReaderFieldValue(reader, "Id", mapping);
+						GetDataReaderFieldValue(reader, "Target", mapping);
+						GetDataReaderFieldValue(reader, "Name", mapping);
+						GetDataReaderFieldValue(reader, "Rollup", mapping);
+						GetDataReaderFieldValue(reader, "SubmissionMethod", mapping);
+						GetDataReaderFieldValue(reader, "ApiCustomFieldTemplates", mapping);
+						GetDataReaderFieldValue(reader, "CsvCustomFieldTemplates", mapping);
+						GetDataReaderFieldValue(reader, "IsTracking", mapping);
+						GetDataReaderFieldValue(reader, "TrackingCategoryName", mapping);
+						GetDataReaderFieldValue(reader, "IsAgent", mapping);
+						GetDataReaderFieldValue(reader, "CompanyName", mapping);
+						GetDataReaderFieldValue(reader, "CompanyIdentifier", mapping);
 
-						nominalLedgerMappings.Add(type);
+						nominalLedgerMappings.Add(mapping);
 					}
 
 					reader.Close();
