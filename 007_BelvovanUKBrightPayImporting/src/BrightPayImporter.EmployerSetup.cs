@@ -438,9 +438,7 @@ namespace Belvovan.UK.BrightPay.Importing
 						// The cast to long throws if NominalLedgerMappingId is DBNull, unlike the
 						// account id in ImportAeQualifyingSchemes, which is checked first.
 						NominalLedgerMapping mapping = nominalLedgerMappings.FirstOrDefault(e => e.Id == (long)dr["NominalLedgerMappingId"]);
-						// The cast to object forces a reference comparison, bypassing any
-						// overloaded equality operator on the mapping type.
-						if ((object)mapping != null)
+						if (mapping != null)
 						{
 							NominalLedgerItem item = new NominalLedgerItem();
 							GetDataReaderFieldValue(dr, "Id", item);
