@@ -295,14 +295,13 @@ namespace Belvovan.Utilities.CsvImporting
 												string.Equals(stringValue, value.GetDescription(), StringComparison.OrdinalIgnoreCase)
 											)
 											{
-												var v = value;
 												invokableAction.Add
 												(
 													new ImportAction
 													(
 														propertyName: targetPropertyInfo.Name,
-														value: v,
-														action: () => targetPropertyInfo.SetValue(targetObject, v, null)
+														value: value,
+														action: () => targetPropertyInfo.SetValue(targetObject, value, null)
 													)
 												);
 												valueSet = true;
