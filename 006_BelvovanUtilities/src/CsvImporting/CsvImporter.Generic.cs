@@ -347,14 +347,14 @@ namespace Belvovan.Utilities.CsvImporting
 									}
 									else
 									{
-										var v = fieldInfo.GetValue(enumType);
+										var fieldValue = fieldInfo.GetValue(enumType);
 										invokableAction.Add
 										(
 											new ImportAction
 											(
 												propertyName: targetPropertyInfo.Name,
-												value: v,
-												action: () => targetPropertyInfo.SetValue(targetObject, v, null)
+												value: fieldValue,
+												action: () => targetPropertyInfo.SetValue(targetObject, fieldValue, null)
 											)
 										);
 									}
