@@ -109,7 +109,7 @@ namespace Belvovan.UK.BrightContracts
                 var innerRadiusX = outerRadiusX - innerBorderSize;
                 var innerRadiusY = outerRadiusY - innerBorderSize;
 
-                var start1 = true;
+                var isFirstPoint = true;
                 // Outer arc in one-degree steps, unstroked, so the white outline appears only on
                 // the radial edges.
                 for (var i = start; i <= stop; i++)
@@ -118,10 +118,10 @@ namespace Belvovan.UK.BrightContracts
                     var y = center.Y + outerRadiusY * Math.Sin(GetRadian(i));
                     var p = new Point(x, y);
 
-                    if (start1)
+                    if (isFirstPoint)
                     {
                         context.BeginFigure(p, true, true);
-                        start1 = false;
+                        isFirstPoint = false;
                     }
 
                     context.LineTo(p, false, false);

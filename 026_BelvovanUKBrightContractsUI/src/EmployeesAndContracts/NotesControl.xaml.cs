@@ -83,17 +83,17 @@ namespace Belvovan.UK.BrightContracts.UI.EmployeesAndContracts
 
 		private void MoveUpContractSection_Executed(object sender, ExecutedRoutedEventArgs args)
 		{
-			Note e1 = _listBox.SelectedItem as Note;
-			if (e1 == null)
+			Note selectedNote = _listBox.SelectedItem as Note;
+			if (selectedNote == null)
 				return;
-			long o1 = e1.Order;
+			long selectedOrder = selectedNote.Order;
 			// Takes the note with the next lower Order rather than the previous index, so gaps are
 			// skipped; with orders 1, 4, 7 and 7 selected, 7 and 4 swap.
-			Note e2 = Employee.Notes.Where(e => e.Order < o1).OrderByDescending(e => e.Order).FirstOrDefault();
-			if (e2 == null)
+			Note neighbourNote = Employee.Notes.Where(e => e.Order < selectedOrder).OrderByDescending(e => e.Order).FirstOrDefault();
+			if (neighbourNote == null)
 				return;
-			e1.Order = e2.Order;
-			e2.Order = o1;
+			selectedNote.Order = neighbourNote.Order;
+			neighbourNote.Order = selectedOrder;
 			// The sort on Order is applied only when the view refreshes, so without this the
 			// swapped notes would keep their old places in the list.
 			NotesViewSource.View.Refresh();
@@ -102,15 +102,15 @@ namespace Belvovan.UK.BrightContracts.UI.EmployeesAndContracts
 
 		private void MoveDownContractSection_Executed(object sender, ExecutedRoutedEventArgs args)
 		{
-			Note e1 = _listBox.SelectedItem as Note;
-			if (e1 == null)
+			Note selectedNote = _listBox.SelectedItem as Note;
+			if (selectedNote == null)
 				return;
-			long o1 = e1.Order;
-			Note e2 = Employee.Notes.Where(e => e.Order > o1).OrderBy(e => e.Order).FirstOrDefault();
-			if (e2 == null)
+			long selectedOrder = selectedNote.Order;
+			Note neighbourNote = Employee.Notes.Where(e => e.Order > selectedOrder).OrderBy(e => e.Order).FirstOrDefault();
+			if (neighbourNote == null)
 				return;
-			e1.Order = e2.Order;
-			e2.Order = o1;
+			selectedNote.Order = neighbourNote.Order;
+			neighbourNote.Order = selectedOrder;
 			NotesViewSource.View.Refresh();
 			this.FindAncestor<BindingStateTrackingUserControl>().OnDataContextChanged();
 		}
