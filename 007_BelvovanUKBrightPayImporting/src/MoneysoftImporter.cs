@@ -369,18 +369,18 @@ namespace Belvovan.UK.BrightPay.Importing
         {
             using (var reader = new StreamReader(payrollItems))
             {
-                var event1 = false;
+                var isInPayEventList = false;
                 var payslipItems = new List<string>();
 
                 while (!reader.EndOfStream)
                 {
                     var line = reader.ReadLine();
 
-                    if (!event1)
+                    if (!isInPayEventList)
                     {
                         // Collects every line after the first "Pay Event List". The block is
                         // parsed each time a line holding "PrevYearPayList" appears.
-                        event1 = line.Contains("Pay Event List");
+                        isInPayEventList = line.Contains("Pay Event List");
                         continue;
                     }
                     if (line.Contains("PrevYearPayList"))
@@ -397,22 +397,22 @@ namespace Belvovan.UK.BrightPay.Importing
             var departments = new List<string>();
             using (var reader = new StreamReader(departmentsList))
             {
-                var Department = false;
+                var isInDepartmentList = false;
 
-                var DepartmentList = false;
+                var isDepartmentListEnded = false;
                 // Reads until a line holding "Agent" follows the department marker. A file lacking
                 // it makes ReadLine return null, which throws on Contains.
-                while (!DepartmentList)
+                while (!isDepartmentListEnded)
                 {
                     var line = reader.ReadLine();
 
-                    if (!Department)
+                    if (!isInDepartmentList)
                     {
-                      Department  = line.Contains("Department List");
+                      isInDepartmentList  = line.Contains("Department List");
                         continue;
                     }
-                    DepartmentList = line.Contains("Agent");
-                    if (DepartmentList)
+                    isDepartmentListEnded = line.Contains("Agent");
+                    if (isDepartmentListEnded)
                     {
                         // The "Agent" line is added after parsing, but parsing has already
                         // finished.
