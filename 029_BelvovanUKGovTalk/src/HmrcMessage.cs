@@ -180,12 +180,12 @@ namespace Belvovan.UK.GovTalk
         {
             var transform = new XmlDsigC14NTransform { Algorithm = "http://www.w3.org/TR/2001/REC-xml-c14n-20010315" };
 
-            var doc2 = new XmlDocument();
+            var reparsedDocument = new XmlDocument();
             // Reparsing the text turns the copied xmlns attribute into a real namespace
             // declaration that applies to the descendants.
-            doc2.LoadXml(xmlDocument.DocumentElement.OuterXml);
+            reparsedDocument.LoadXml(xmlDocument.DocumentElement.OuterXml);
 
-            transform.LoadInput(doc2);
+            transform.LoadInput(reparsedDocument);
 
             var stream = (MemoryStream)transform.GetOutput(typeof(Stream));
 
