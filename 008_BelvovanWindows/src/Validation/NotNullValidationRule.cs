@@ -47,8 +47,7 @@ namespace Belvovan.Windows.Validation
                 // expression itself, which is never null.
                 if (info != null)
                 {
-                    object x = info.GetValue(item);
-                    return x != null;
+                    return info.GetValue(item) != null;
                 }
             }
 
