@@ -52,8 +52,7 @@ namespace Belvovan.Utilities.CsvImporting {
         public async Task<List<object>> ImportAsync(List<CsvRow> rows, List<ImportProperty> importProperties, ConstructorInfo constructorInfo, object[] constructorParameters, Func<object,bool> isImportable = null) {
             // Task.FromResult gets an already computed value, so the import runs fully on the
             // calling thread before the task is returned.
-            List<object> results = await Task.FromResult((Import(rows, importProperties, constructorInfo, constructorParameters, isImportable)));
-            return results;
+            return await Task.FromResult(Import(rows, importProperties, constructorInfo, constructorParameters, isImportable));
         }
 
         public List<object> Import(List<CsvRow> rows, List<ImportProperty> importProperties, ConstructorInfo constructorInfo, object[] constructorParameters, Func<object, bool> isImportable = null) {

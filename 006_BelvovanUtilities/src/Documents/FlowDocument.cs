@@ -181,8 +181,7 @@ namespace Belvovan.Utilities.Documents
       /// </param>
       public async Task<string> GetXmlAsync(bool isIndentationEnabled = false, bool isAbbreviationEnabled = true)
       {
-         var xml = await Task.Run(() => this.GetXml(isIndentationEnabled, isAbbreviationEnabled));
-         return xml;
+         return await Task.Run(() => this.GetXml(isIndentationEnabled, isAbbreviationEnabled));
       }
 
       /// <summary>
@@ -201,8 +200,7 @@ namespace Belvovan.Utilities.Documents
       /// <param name="isIndentationEnabled">Whether or not any indentation is included in the HTML code for readability.</param>
       public async Task<string> GetHtmlAsync(bool isIndentationEnabled = false)
       {
-         var html = await Task.Run(() => this.GetHtml(isIndentationEnabled));
-         return html;
+         return await Task.Run(() => this.GetHtml(isIndentationEnabled));
       }
 
       /// <summary>
@@ -221,8 +219,7 @@ namespace Belvovan.Utilities.Documents
       /// <param name="isIndentationEnabled">Whether or not any indentation is included in the XAML code for readability.</param>
       public async Task<string> GetXamlAsync(bool isIndentationEnabled = false)
       {
-         var xaml = await Task.Run(() => this.GetXaml(isIndentationEnabled));
-         return xaml;
+         return await Task.Run(() => this.GetXaml(isIndentationEnabled));
       }
 
       /// <summary>
@@ -239,8 +236,7 @@ namespace Belvovan.Utilities.Documents
       /// </summary>
       public async Task<string> GetPlainTextAsync()
       {
-         var text = await Task.Run(() => this.GetPlainText());
-         return text;
+         return await Task.Run(() => this.GetPlainText());
       }
 
       #endregion
