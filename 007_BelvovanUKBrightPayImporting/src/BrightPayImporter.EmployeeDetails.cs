@@ -166,9 +166,9 @@ namespace Belvovan.UK.BrightPay.Importing
 			// are never in the dictionary, so their properties are not read.
 			foreach (long benefitId in benefits.Keys)
 			{
-				SQLiteCommand command2 = connection.CreateCommand();
-				command2.CommandText = $"SELECT * FROM BenefitProperties WHERE [BenefitId] = {benefitId}";
-				using (SQLiteDataReader dr = command2.ExecuteReader())
+				SQLiteCommand propertyCommand = connection.CreateCommand();
+				propertyCommand.CommandText = $"SELECT * FROM BenefitProperties WHERE [BenefitId] = {benefitId}";
+				using (SQLiteDataReader dr = propertyCommand.ExecuteReader())
 				{
 					while (dr.Read())
 					{
