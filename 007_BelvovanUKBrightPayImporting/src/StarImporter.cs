@@ -624,10 +624,10 @@ FROM EeDetails");
             // These multipliers turn the per-period taxable pay into AnnualRate. The value depends
             // on PeriodTypeId: 12 for monthly, 26 for fortnightly, 13 for four-weekly and 4 for
             // quarterly.
-            var numberOfWeeksPerMonth = (decimal)12;
-            var numberOfWeeksPerYear = (decimal)26;
-            var numberOfWeeksPerFourWeeks = (decimal)13;
-            var numberOfWeeksPerFifthWeeks = (decimal)4;
+            var monthsPerYear = (decimal)12;
+            var fortnightsPerYear = (decimal)26;
+            var fourWeekPeriodsPerYear = (decimal)13;
+            var quartersPerYear = (decimal)4;
 
             var employeeCommand = sqlConnection.CreateCommand();
             employeeCommand.CommandText = string.Format("SELECT\r\n                                    SCStatus,\r\n                                    EeID,\r\n                                    EEref,\r\n                                    Forename,\r\n                                    Surname,\r\n                                    Title,\r\n                                    EeAddr1,\r\n                                    EeAddr2,\r\n                                    EeAddr3,\r\n                                    EeAddr4,\r\n                                    Female,\r\n                                    PayMethod,\r\n                                    Frequency,\r\n                                    LeaveDate,\r\n                                    StartDate,\r\n                                    BirthDate,\r\n                                    DirStartDate,\r\n                                    NINumber,\r\n                                    NILetter,\r\n                                    BankCode,\r\n                                    BankAcNo,\r\n                                    BankAcName,\r\n                                    Postcode,\r\n                                    Country,\r\n                                    Email,\r\n                                    Passport_Number,\r\n                                    StartingDeclaration\r\n\r\n                                    FROM EeDetails");
@@ -955,7 +955,7 @@ FROM EeDetails");
                             // uses the rate unchanged.
                             if (employee.PeriodTypeId == 5)
                             {
-                                employee.AnnualRate = employee.PeriodRate * numberOfWeeksPerMonth;
+                                employee.AnnualRate = employee.PeriodRate * monthsPerYear;
                             }
                             else if (employee.PeriodTypeId == 1)
                             {
@@ -963,15 +963,15 @@ FROM EeDetails");
                             }
                             else if (employee.PeriodTypeId == 2)
                             {
-                                employee.AnnualRate = employee.PeriodRate * numberOfWeeksPerYear;
+                                employee.AnnualRate = employee.PeriodRate * fortnightsPerYear;
                             }
                             else if (employee.PeriodTypeId == 3)
                             {
-                                employee.AnnualRate = employee.PeriodRate * numberOfWeeksPerFourWeeks;
+                                employee.AnnualRate = employee.PeriodRate * fourWeekPeriodsPerYear;
                             }
                             else if (employee.PeriodTypeId == 7)
                             {
-                                employee.AnnualRate = employee.PeriodRate * numberOfWeeksPerFifthWeeks;
+                                employee.AnnualRate = employee.PeriodRate * quartersPerYear;
                             }
                             else if (employee.PeriodTypeId == 20)
                             {
@@ -1107,10 +1107,10 @@ FROM EeDetails");
                                      List<Employee> employees,
                                      List<Department> departments)
         {
-            var numberOfWeeksPerMonth = (decimal)12;
-            var numberOfWeeksPerYear = (decimal)26;
-            var numberOfWeeksPerFourWeeks = (decimal)13;
-            var numberOfWeeksPerFifthWeeks = (decimal)4;
+            var monthsPerYear = (decimal)12;
+            var fortnightsPerYear = (decimal)26;
+            var fourWeekPeriodsPerYear = (decimal)13;
+            var quartersPerYear = (decimal)4;
 
             var employeeCommand = connection.CreateCommand();
             employeeCommand.CommandText = string.Format("SELECT\r\n                                    EeID,\r\n\t\t\t\t\t\t\t\t\tEeRef,\r\n                                    Forename,\r\n                                    Surname,\r\n                                    Title,\r\n                                    EeAddr1,\r\n                                    EeAddr2,\r\n                                    EeAddr3,\r\n                                    EeAddr4,\r\n                                    Female,\r\n                                    PayMethod,\r\n                                    Frequency,\r\n                                    LeaveDate,\r\n\t\t\t\t\t\t\t\t\tLeaver,\r\n                                    StartDate,\r\n                                    BirthDate,\r\n                                    DirStartDate,\r\n                                    NINumber,\r\n                                    NILetter,\r\n                                    BankCode,\r\n                                    BankAcNo,\r\n                                    BankAcName,\r\n                                    Postcode,\r\n                                    Country,\r\n                                    Email,\r\n                                    Passport_Number,\r\n                                    StartingDeclaration,\r\n\t\t\t\t\t\t\t\t\tIrregularEmployment\r\n\r\n                                    FROM EeDetails");
@@ -1429,7 +1429,7 @@ FROM EeDetails");
 
                             if (employee.PeriodTypeId == 5)
                             {
-                                employee.AnnualRate = employee.PeriodRate * numberOfWeeksPerMonth;
+                                employee.AnnualRate = employee.PeriodRate * monthsPerYear;
                             }
                             else if (employee.PeriodTypeId == 1)
                             {
@@ -1437,15 +1437,15 @@ FROM EeDetails");
                             }
                             else if (employee.PeriodTypeId == 2)
                             {
-                                employee.AnnualRate = employee.PeriodRate * numberOfWeeksPerYear;
+                                employee.AnnualRate = employee.PeriodRate * fortnightsPerYear;
                             }
                             else if (employee.PeriodTypeId == 3)
                             {
-                                employee.AnnualRate = employee.PeriodRate * numberOfWeeksPerFourWeeks;
+                                employee.AnnualRate = employee.PeriodRate * fourWeekPeriodsPerYear;
                             }
                             else if (employee.PeriodTypeId == 7)
                             {
-                                employee.AnnualRate = employee.PeriodRate * numberOfWeeksPerFifthWeeks;
+                                employee.AnnualRate = employee.PeriodRate * quartersPerYear;
                             }
                             else if (employee.PeriodTypeId == 20)
                             {
