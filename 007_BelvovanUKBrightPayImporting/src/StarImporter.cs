@@ -624,10 +624,10 @@ FROM EeDetails");
             // These multipliers turn the per-period taxable pay into AnnualRate. The value depends
             // on PeriodTypeId: 12 for monthly, 26 for fortnightly, 13 for four-weekly and 4 for
             // quarterly.
-            var monthsPerYear = (decimal)12;
-            var fortnightsPerYear = (decimal)26;
-            var fourWeekPeriodsPerYear = (decimal)13;
-            var quartersPerYear = (decimal)4;
+            var monthsPerYear = 12m;
+            var fortnightsPerYear = 26m;
+            var fourWeekPeriodsPerYear = 13m;
+            var quartersPerYear = 4m;
 
             var employeeCommand = sqlConnection.CreateCommand();
             employeeCommand.CommandText = string.Format("SELECT\r\n                                    SCStatus,\r\n                                    EeID,\r\n                                    EEref,\r\n                                    Forename,\r\n                                    Surname,\r\n                                    Title,\r\n                                    EeAddr1,\r\n                                    EeAddr2,\r\n                                    EeAddr3,\r\n                                    EeAddr4,\r\n                                    Female,\r\n                                    PayMethod,\r\n                                    Frequency,\r\n                                    LeaveDate,\r\n                                    StartDate,\r\n                                    BirthDate,\r\n                                    DirStartDate,\r\n                                    NINumber,\r\n                                    NILetter,\r\n                                    BankCode,\r\n                                    BankAcNo,\r\n                                    BankAcName,\r\n                                    Postcode,\r\n                                    Country,\r\n                                    Email,\r\n                                    Passport_Number,\r\n                                    StartingDeclaration\r\n\r\n                                    FROM EeDetails");
@@ -1107,10 +1107,10 @@ FROM EeDetails");
                                      List<Employee> employees,
                                      List<Department> departments)
         {
-            var monthsPerYear = (decimal)12;
-            var fortnightsPerYear = (decimal)26;
-            var fourWeekPeriodsPerYear = (decimal)13;
-            var quartersPerYear = (decimal)4;
+            var monthsPerYear = 12m;
+            var fortnightsPerYear = 26m;
+            var fourWeekPeriodsPerYear = 13m;
+            var quartersPerYear = 4m;
 
             var employeeCommand = connection.CreateCommand();
             employeeCommand.CommandText = string.Format("SELECT\r\n                                    EeID,\r\n\t\t\t\t\t\t\t\t\tEeRef,\r\n                                    Forename,\r\n                                    Surname,\r\n                                    Title,\r\n                                    EeAddr1,\r\n                                    EeAddr2,\r\n                                    EeAddr3,\r\n                                    EeAddr4,\r\n                                    Female,\r\n                                    PayMethod,\r\n                                    Frequency,\r\n                                    LeaveDate,\r\n\t\t\t\t\t\t\t\t\tLeaver,\r\n                                    StartDate,\r\n                                    BirthDate,\r\n                                    DirStartDate,\r\n                                    NINumber,\r\n                                    NILetter,\r\n                                    BankCode,\r\n                                    BankAcNo,\r\n                                    BankAcName,\r\n                                    Postcode,\r\n                                    Country,\r\n                                    Email,\r\n                                    Passport_Number,\r\n                                    StartingDeclaration,\r\n\t\t\t\t\t\t\t\t\tIrregularEmployment\r\n\r\n                                    FROM EeDetails");
