@@ -22,13 +22,13 @@ namespace Belvovan.Utilities
 
             var sb = new StringBuilder();
             sb.Append('{');
-            bool first1 = true;
+            bool isFirstPair = true;
 
             foreach (KeyValuePair<string,object> pair in data)
             {
-                if (first1)
+                if (isFirstPair)
                 {
-                    first1 = false;
+                    isFirstPair = false;
                 }
                 else
                 {
@@ -48,12 +48,12 @@ namespace Belvovan.Utilities
                 else if (pair.Value is IList)
                 {
                     sb.Append("[");
-                    bool first2 = true;
+                    bool isFirstElement = true;
                     foreach (object value in ((IList) pair.Value))
                     {
-                        if (first2)
+                        if (isFirstElement)
                         {
-                            first2 = false;
+                            isFirstElement = false;
                         }
                         else
                         {
@@ -505,10 +505,10 @@ namespace Belvovan.Utilities
             // ending in a backslash, such as a\ written as "a\", runs past its real end; reaching
             // the end of the text without a quote throws IndexOutOfRangeException.
             for (i = settings._index; (settings._string[i] != '\"') || ((settings._string[i] == '\"') && (settings._string[i - 1] == '\\')); i++) {}
-            string s = settings._string.Substring(settings._index, i - settings._index).Replace("\\\"", "\"");
+            string literal = settings._string.Substring(settings._index, i - settings._index).Replace("\\\"", "\"");
             settings._index = i;
             ReadLiteral(settings, "\"");
-            return s;
+            return literal;
         }
 
         private static void SkipWhiteSpace(DeserialiseSettings settings)

@@ -233,25 +233,25 @@ namespace Belvovan.Utilities.CsvImporting {
             // Any text that bool.TryParse rejects counts as true only for yes, y, 1 or x in any
             // case; anything else is false.
             if(type == typeof(bool) || type == typeof(bool?)) {
-                bool b;
-                if(!bool.TryParse(stringValue, out b)) {
-                    b = !string.IsNullOrEmpty(stringValue) && (string.Compare(stringValue, "yes", StringComparison.OrdinalIgnoreCase) == 0 ||
+                bool value;
+                if(!bool.TryParse(stringValue, out value)) {
+                    value = !string.IsNullOrEmpty(stringValue) && (string.Compare(stringValue, "yes", StringComparison.OrdinalIgnoreCase) == 0 ||
                         string.Compare(stringValue, "y", StringComparison.OrdinalIgnoreCase) == 0 ||
                         string.Compare(stringValue, "1", StringComparison.OrdinalIgnoreCase) == 0 ||
                         string.Compare(stringValue, "x", StringComparison.OrdinalIgnoreCase) == 0);
                 }
-                return b;
+                return value;
             }
             if(type == typeof(DateTime) || type == typeof(DateTime?)) {
                 // Parsing uses the current culture and treats the result as UTC; for example
                 // "2/3/2020" differs by locale.
-                DateTime dt = DateTime.Parse(stringValue, System.Globalization.CultureInfo.CurrentCulture, (System.Globalization.DateTimeStyles.AllowWhiteSpaces | System.Globalization.DateTimeStyles.NoCurrentDateDefault | System.Globalization.DateTimeStyles.AdjustToUniversal | System.Globalization.DateTimeStyles.AssumeUniversal));
+                DateTime date = DateTime.Parse(stringValue, System.Globalization.CultureInfo.CurrentCulture, (System.Globalization.DateTimeStyles.AllowWhiteSpaces | System.Globalization.DateTimeStyles.NoCurrentDateDefault | System.Globalization.DateTimeStyles.AdjustToUniversal | System.Globalization.DateTimeStyles.AssumeUniversal));
                 // A year of 1 or less is treated as no date and gives null, even when the target
                 // type is not nullable.
-                if(dt.Year <= 1) {
+                if(date.Year <= 1) {
                     return null;
                 }
-                return dt;
+                return date;
             }
             // Types not listed here give null, so such a property gets null or its default value.
             return null;
@@ -290,11 +290,11 @@ namespace Belvovan.Utilities.CsvImporting {
                 // as an integer, so a blank or non-numeric first cell makes int.Parse throw.
                 return new List<List<string>> { results[0] }.Concat(results.Skip(1).OrderBy(e => int.Parse(e[0]))).ToList();
             }
-            var results1 = ExtractCsv(sageFile1);
-            var results2 = ExtractCsv(sageFile2);
+            var firstFileRows = ExtractCsv(sageFile1);
+            var secondFileRows = ExtractCsv(sageFile2);
             // Zip stops at the shorter list, so rows beyond the shorter file's count are dropped,
             // and the merged text overwrites the first file in place.
-            System.IO.File.WriteAllLines(sageFile1, results1.Zip(results2, (f, s) => string.Join(",", f.Select(e => CsvUtilities.Escape(e, true))) + "," + string.Join(",", s.Select(e => CsvUtilities.Escape(e, true)))));
+            System.IO.File.WriteAllLines(sageFile1, firstFileRows.Zip(secondFileRows, (firstRow, secondRow) => string.Join(",", firstRow.Select(e => CsvUtilities.Escape(e, true))) + "," + string.Join(",", secondRow.Select(e => CsvUtilities.Escape(e, true)))));
         }
         #endregion
     }
