@@ -57,7 +57,7 @@ namespace Belvovan.UK.BrightPay.Support
 
             // A new filing is made only when no month matched; each section gets the payment only
             // if it applies.
-            result = Gateway.Eps.Create(entities, hmrcPayment.HasRecoverableAmounts() ? hmrcPayment : null, hmrcPayment.IsPayingApprenticeshipLevy ? hmrcPayment : null, DateTimeUtilities.UtcMinValue, DateTimeUtilities.UtcMinValue, DateTimeUtilities.UtcMinValue, DateTimeUtilities.UtcMinValue, null, default(StateAidSector), (BankAccount)null, false);
+            result = Gateway.Eps.Create(entities, hmrcPayment.HasRecoverableAmounts() ? hmrcPayment : null, hmrcPayment.IsPayingApprenticeshipLevy ? hmrcPayment : null, DateTimeUtilities.UtcMinValue, DateTimeUtilities.UtcMinValue, DateTimeUtilities.UtcMinValue, DateTimeUtilities.UtcMinValue, null, default(StateAidSector), null, false);
 
             return new Dictionary<string, GatewaySubmission>() { { "new", result } };
         }

@@ -19,8 +19,7 @@ namespace Belvovan.UK.BrightPay.Support
             }
             // Needs a public parameterless constructor; throws if the type does not implement
             // IImporter.
-            IImporter importer = (IImporter)Activator.CreateInstance(type);
-            return importer;
+            return (IImporter)Activator.CreateInstance(type);
         }
     }
 }
