@@ -60,9 +60,9 @@ namespace Belvovan.UK.BrightPay.Engine
             // the process environment.
             IDictionary environmentVariables = Environment.GetEnvironmentVariables();
 
-            foreach (DictionaryEntry de in environmentVariables)
+            foreach (DictionaryEntry variable in environmentVariables)
             {
-                sb.AppendFormat("Env var: {0} = {1}{2}", de.Key, de.Value, nl);
+                sb.AppendFormat("Env var: {0} = {1}{2}", variable.Key, variable.Value, nl);
             }
 
             return sb.ToString();

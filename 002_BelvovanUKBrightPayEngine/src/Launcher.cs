@@ -26,11 +26,11 @@ namespace Belvovan.UK.BrightPay.Engine
                 {
                     if (options.Console)
                     {
-                        Developer d = new Developer();
+                        Developer developer = new Developer();
 
                         if (options.AppDomain)
                         {
-                            Console.WriteLine(string.Format("{0}", d.AppDomainInfo()));
+                            Console.WriteLine(string.Format("{0}", developer.AppDomainInfo()));
                         }
 
                         if (options.Output)
@@ -41,8 +41,8 @@ namespace Belvovan.UK.BrightPay.Engine
 
                         if (options.Test)
                         {
-                            EngineTest t = new EngineTest(options.InputFile);
-                            t.Run();
+                            EngineTest engineTest = new EngineTest(options.InputFile);
+                            engineTest.Run();
                         }
 
                         // This pause only happens in console mode.

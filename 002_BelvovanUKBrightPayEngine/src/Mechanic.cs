@@ -162,25 +162,25 @@ namespace Belvovan.UK.BrightPay.Engine
             ShowAssemblyInfo(assembly);
         }
 
-        private static void ShowAssemblyInfo(Assembly a)
+        private static void ShowAssemblyInfo(Assembly assembly)
         {
             Console.WriteLine("FILE VERSION INFO:\n");
             // Location is an empty string for assemblies loaded from bytes, and GetVersionInfo
             // would then fail.
-            Console.WriteLine("{0}", System.Diagnostics.FileVersionInfo.GetVersionInfo(a.Location).ToString());
+            Console.WriteLine("{0}", System.Diagnostics.FileVersionInfo.GetVersionInfo(assembly.Location).ToString());
 
             Console.WriteLine("ASSEMBLY VERSION INFO:\n");
 
-            Console.WriteLine(a.FullName);
+            Console.WriteLine(assembly.FullName);
 
-            Console.WriteLine("From GAC?  {0}", a.GlobalAssemblyCache);
-            Console.WriteLine("Path:      {0}", a.Location);
-            Console.WriteLine("Version:   {0}", a.GetName().Version);
-            Console.WriteLine("Runtime:   {0}", a.ImageRuntimeVersion);
+            Console.WriteLine("From GAC?  {0}", assembly.GlobalAssemblyCache);
+            Console.WriteLine("Path:      {0}", assembly.Location);
+            Console.WriteLine("Version:   {0}", assembly.GetName().Version);
+            Console.WriteLine("Runtime:   {0}", assembly.ImageRuntimeVersion);
 
-            foreach (Module m in a.GetModules())
+            foreach (Module module in assembly.GetModules())
             {
-                Console.WriteLine("   Mod: {0}", m.Name);
+                Console.WriteLine("   Mod: {0}", module.Name);
             }
 
             Console.WriteLine();
