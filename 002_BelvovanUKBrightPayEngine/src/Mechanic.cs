@@ -39,9 +39,7 @@ namespace Belvovan.UK.BrightPay.Engine
 
             ConsoleHighlight("Loading Entities");
 
-            Entities result = new Entities(connection);
-
-            return result;
+            return new Entities(connection);
         }
 
         /// <summary>
