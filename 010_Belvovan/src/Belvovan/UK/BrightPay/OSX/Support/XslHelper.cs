@@ -55,7 +55,7 @@ namespace Belvovan.UK.BrightPay.OSX.Support
                 }
             }
 
-            string s = null;
+            string result = null;
             // Returns the result of the transform as a string, written through a UTF-8 string
             // writer.
             using (var writer = new Utf8StringWriter()) {
@@ -63,10 +63,10 @@ namespace Belvovan.UK.BrightPay.OSX.Support
                     source, 
                     xsltArguments, 
                     writer);  
-               s = writer.ToString();
+               result = writer.ToString();
             }
 
-            return s;
+            return result;
 
         }
 
