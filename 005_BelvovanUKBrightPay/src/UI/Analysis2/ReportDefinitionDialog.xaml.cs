@@ -184,7 +184,7 @@ namespace Belvovan.UK.BrightPay.UI.Analysis2
             List<ObjectParameter> objectParameters = new List<ObjectParameter>();
             StringBuilder sqlCommandText = new StringBuilder();
             sqlCommandText.Append("SELECT");
-            int num = 0;
+            int count = 0;
             // With no alias the name after the last dot is used, so "Payslip.Tax" becomes [Tax];
             // the first column is preceded by a space and later ones by ", ".
             foreach (SelectableColumn selectableColumn in this.SelectedColumns)
@@ -193,23 +193,23 @@ namespace Belvovan.UK.BrightPay.UI.Analysis2
                                                 ? selectableColumn.Alias
                                                 : selectableColumn.Expression.Substring(
                                                     selectableColumn.Expression.LastIndexOf('.') + 1),
-                                            (num++ > 0 ? ", " : " "));
+                                            (count++ > 0 ? ", " : " "));
             sqlCommandText.Append(" FROM");
             sqlCommandText.Append(
                 " Periods AS Period INNER JOIN Payslips AS Payslip ON Period.Id = Payslip.PeriodId INNER JOIN Employees AS Employee ON Payslip.EmployeeId = Employee.Id");
-            // num counts filters so parameter names follow filter order, starting at p1 rather
+            // count now counts filters so parameter names follow filter order, starting at p1 rather
             // than p0.
-            num = 0;
+            count = 0;
             if (this.Filters.Count > 0)
             {
                 sqlCommandText.Append(" WHERE");
                 // Index 0 of the Match box is "all", which joins conditions with AND; "any" joins
                 // them with OR.
-                string str = this.AnyOrAllComboBox.SelectedIndex == 0 ? "AND" : "OR";
+                string conjunction = this.AnyOrAllComboBox.SelectedIndex == 0 ? "AND" : "OR";
                 foreach (Filter filter in this.Filters)
                 {
-                    if (num++ > 0)
-                        sqlCommandText.Append(" " + str);
+                    if (count++ > 0)
+                        sqlCommandText.Append(" " + conjunction);
                     // The has-a-value checks add no parameter, so the parameter numbers can skip
                     // values.
                     if (filter.Operator == Operator.HasAValue)
@@ -218,69 +218,69 @@ namespace Belvovan.UK.BrightPay.UI.Analysis2
                         sqlCommandText.AppendFormat(" {0} IS NULL", filter.Column.Expression);
                     else if (filter.Operator == Operator.Is)
                     {
-                        sqlCommandText.AppendFormat(" {0} = @p{1}", (object)filter.Column.Expression, (object)num);
-                        objectParameters.Add(new ObjectParameter("p" + num, filter.GetValue()));
+                        sqlCommandText.AppendFormat(" {0} = @p{1}", (object)filter.Column.Expression, (object)count);
+                        objectParameters.Add(new ObjectParameter("p" + count, filter.GetValue()));
                     }
                     else if (filter.Operator == Operator.IsNot)
                     {
-                        sqlCommandText.AppendFormat(" {0} <> @p{1}", (object)filter.Column.Expression, (object)num);
-                        objectParameters.Add(new ObjectParameter("p" + num, filter.GetValue()));
+                        sqlCommandText.AppendFormat(" {0} <> @p{1}", (object)filter.Column.Expression, (object)count);
+                        objectParameters.Add(new ObjectParameter("p" + count, filter.GetValue()));
                     }
                     else if (filter.Operator == Operator.IsLessThan || filter.Operator == Operator.IsBefore)
                     {
-                        sqlCommandText.AppendFormat(" {0} < @p{1}", (object)filter.Column.Expression, (object)num);
-                        objectParameters.Add(new ObjectParameter("p" + num, filter.GetValue()));
+                        sqlCommandText.AppendFormat(" {0} < @p{1}", (object)filter.Column.Expression, (object)count);
+                        objectParameters.Add(new ObjectParameter("p" + count, filter.GetValue()));
                     }
                     else if (filter.Operator == Operator.IsLessThanOrEqualTo || filter.Operator == Operator.IsOnOrBefore)
                     {
-                        sqlCommandText.AppendFormat(" {0} <= @p{1}", (object)filter.Column.Expression, (object)num);
-                        objectParameters.Add(new ObjectParameter("p" + num, filter.GetValue()));
+                        sqlCommandText.AppendFormat(" {0} <= @p{1}", (object)filter.Column.Expression, (object)count);
+                        objectParameters.Add(new ObjectParameter("p" + count, filter.GetValue()));
                     }
                     else if (filter.Operator == Operator.IsGreaterThan || filter.Operator == Operator.IsAfter)
                     {
-                        sqlCommandText.AppendFormat(" {0} > @p{1}", (object)filter.Column.Expression, (object)num);
-                        objectParameters.Add(new ObjectParameter("p" + num, filter.GetValue()));
+                        sqlCommandText.AppendFormat(" {0} > @p{1}", (object)filter.Column.Expression, (object)count);
+                        objectParameters.Add(new ObjectParameter("p" + count, filter.GetValue()));
                     }
                     else if (filter.Operator == Operator.IsGreaterThanOrEqualTo || filter.Operator == Operator.IsOnOrAfter)
                     {
-                        sqlCommandText.AppendFormat(" {0} >= @p{1}", (object)filter.Column.Expression, (object)num);
-                        objectParameters.Add(new ObjectParameter("p" + num, filter.GetValue()));
+                        sqlCommandText.AppendFormat(" {0} >= @p{1}", (object)filter.Column.Expression, (object)count);
+                        objectParameters.Add(new ObjectParameter("p" + count, filter.GetValue()));
                     }
                     else if (filter.Operator == Operator.Contains)
                     {
-                        sqlCommandText.AppendFormat(" {0} LIKE @p{1}", (object)filter.Column.Expression, (object)num);
+                        sqlCommandText.AppendFormat(" {0} LIKE @p{1}", (object)filter.Column.Expression, (object)count);
                         // The value is wrapped in wildcards for a substring match, e.g. "son"
                         // becomes "%son%".
-                        objectParameters.Add(new ObjectParameter("p" + num, (object)string.Format("%{0}%", filter.GetValue())));
+                        objectParameters.Add(new ObjectParameter("p" + count, (object)string.Format("%{0}%", filter.GetValue())));
                     }
                     else if (filter.Operator == Operator.DoesNotContain)
                     {
-                        sqlCommandText.AppendFormat(" {0} NOT LIKE @p{1}", (object)filter.Column.Expression, (object)num);
-                        objectParameters.Add(new ObjectParameter("p" + num, (object)string.Format("%{0}%", filter.GetValue())));
+                        sqlCommandText.AppendFormat(" {0} NOT LIKE @p{1}", (object)filter.Column.Expression, (object)count);
+                        objectParameters.Add(new ObjectParameter("p" + count, (object)string.Format("%{0}%", filter.GetValue())));
                     }
                     else if (filter.Operator == Operator.BeginsWith)
                     {
-                        sqlCommandText.AppendFormat(" {0} LIKE @p{1}", (object)filter.Column.Expression, (object)num);
-                        objectParameters.Add(new ObjectParameter("p" + num, (object)string.Format("{0}%", filter.GetValue())));
+                        sqlCommandText.AppendFormat(" {0} LIKE @p{1}", (object)filter.Column.Expression, (object)count);
+                        objectParameters.Add(new ObjectParameter("p" + count, (object)string.Format("{0}%", filter.GetValue())));
                     }
                     else if (filter.Operator == Operator.DoesNotBeginWith)
                     {
-                        sqlCommandText.AppendFormat(" {0} NOT LIKE @p{1}", (object)filter.Column.Expression, (object)num);
-                        objectParameters.Add(new ObjectParameter("p" + num, (object)string.Format("{0}%", filter.GetValue())));
+                        sqlCommandText.AppendFormat(" {0} NOT LIKE @p{1}", (object)filter.Column.Expression, (object)count);
+                        objectParameters.Add(new ObjectParameter("p" + count, (object)string.Format("{0}%", filter.GetValue())));
                     }
                     else if (filter.Operator == Operator.EndsWith)
                     {
-                        sqlCommandText.AppendFormat(" {0} LIKE @p{1}", (object)filter.Column.Expression, (object)num);
-                        objectParameters.Add(new ObjectParameter("p" + num, (object)string.Format("%{0}", filter.GetValue())));
+                        sqlCommandText.AppendFormat(" {0} LIKE @p{1}", (object)filter.Column.Expression, (object)count);
+                        objectParameters.Add(new ObjectParameter("p" + count, (object)string.Format("%{0}", filter.GetValue())));
                     }
                     else if (filter.Operator == Operator.DoesNotEndWith)
                     {
-                        sqlCommandText.AppendFormat(" {0} NOT LIKE @p{1}", (object)filter.Column.Expression, (object)num);
-                        objectParameters.Add(new ObjectParameter("p" + num, (object)string.Format("%{0}", filter.GetValue())));
+                        sqlCommandText.AppendFormat(" {0} NOT LIKE @p{1}", (object)filter.Column.Expression, (object)count);
+                        objectParameters.Add(new ObjectParameter("p" + count, (object)string.Format("%{0}", filter.GetValue())));
                     }
                 }
             }
-            num = 0;
+            count = 0;
             // ORDER BY uses the output names built for SELECT, so an alias and the last segment of
             // the expression must match in both places.
             if (this.SelectedColumns.Any<SelectableColumn>(e => e.IsOrderBy))
@@ -294,7 +294,7 @@ namespace Belvovan.UK.BrightPay.UI.Analysis2
                                                         selectableColumn.Expression.LastIndexOf('.') + 1),
                                                 selectableColumn.OrderDirection != OrderDirection.Ascending
                                                     ? "DESC"
-                                                    : "ASC", (num++ > 0 ? ", " : " "));
+                                                    : "ASC", (count++ > 0 ? ", " : " "));
             }
             // The query is only built here and is run by whoever reads Query.
             this.Query = new ObjectQuery<System.Data.Common.DbDataRecord>(sqlCommandText.ToString(), Entities);
