@@ -218,65 +218,65 @@ namespace Belvovan.UK.BrightPay.UI.Analysis2
                         sqlCommandText.AppendFormat(" {0} IS NULL", filter.Column.Expression);
                     else if (filter.Operator == Operator.Is)
                     {
-                        sqlCommandText.AppendFormat(" {0} = @p{1}", (object)filter.Column.Expression, (object)count);
+                        sqlCommandText.AppendFormat(" {0} = @p{1}", filter.Column.Expression, count);
                         objectParameters.Add(new ObjectParameter("p" + count, filter.GetValue()));
                     }
                     else if (filter.Operator == Operator.IsNot)
                     {
-                        sqlCommandText.AppendFormat(" {0} <> @p{1}", (object)filter.Column.Expression, (object)count);
+                        sqlCommandText.AppendFormat(" {0} <> @p{1}", filter.Column.Expression, count);
                         objectParameters.Add(new ObjectParameter("p" + count, filter.GetValue()));
                     }
                     else if (filter.Operator == Operator.IsLessThan || filter.Operator == Operator.IsBefore)
                     {
-                        sqlCommandText.AppendFormat(" {0} < @p{1}", (object)filter.Column.Expression, (object)count);
+                        sqlCommandText.AppendFormat(" {0} < @p{1}", filter.Column.Expression, count);
                         objectParameters.Add(new ObjectParameter("p" + count, filter.GetValue()));
                     }
                     else if (filter.Operator == Operator.IsLessThanOrEqualTo || filter.Operator == Operator.IsOnOrBefore)
                     {
-                        sqlCommandText.AppendFormat(" {0} <= @p{1}", (object)filter.Column.Expression, (object)count);
+                        sqlCommandText.AppendFormat(" {0} <= @p{1}", filter.Column.Expression, count);
                         objectParameters.Add(new ObjectParameter("p" + count, filter.GetValue()));
                     }
                     else if (filter.Operator == Operator.IsGreaterThan || filter.Operator == Operator.IsAfter)
                     {
-                        sqlCommandText.AppendFormat(" {0} > @p{1}", (object)filter.Column.Expression, (object)count);
+                        sqlCommandText.AppendFormat(" {0} > @p{1}", filter.Column.Expression, count);
                         objectParameters.Add(new ObjectParameter("p" + count, filter.GetValue()));
                     }
                     else if (filter.Operator == Operator.IsGreaterThanOrEqualTo || filter.Operator == Operator.IsOnOrAfter)
                     {
-                        sqlCommandText.AppendFormat(" {0} >= @p{1}", (object)filter.Column.Expression, (object)count);
+                        sqlCommandText.AppendFormat(" {0} >= @p{1}", filter.Column.Expression, count);
                         objectParameters.Add(new ObjectParameter("p" + count, filter.GetValue()));
                     }
                     else if (filter.Operator == Operator.Contains)
                     {
-                        sqlCommandText.AppendFormat(" {0} LIKE @p{1}", (object)filter.Column.Expression, (object)count);
+                        sqlCommandText.AppendFormat(" {0} LIKE @p{1}", filter.Column.Expression, count);
                         // The value is wrapped in wildcards for a substring match, e.g. "son"
                         // becomes "%son%".
-                        objectParameters.Add(new ObjectParameter("p" + count, (object)string.Format("%{0}%", filter.GetValue())));
+                        objectParameters.Add(new ObjectParameter("p" + count, string.Format("%{0}%", filter.GetValue())));
                     }
                     else if (filter.Operator == Operator.DoesNotContain)
                     {
-                        sqlCommandText.AppendFormat(" {0} NOT LIKE @p{1}", (object)filter.Column.Expression, (object)count);
-                        objectParameters.Add(new ObjectParameter("p" + count, (object)string.Format("%{0}%", filter.GetValue())));
+                        sqlCommandText.AppendFormat(" {0} NOT LIKE @p{1}", filter.Column.Expression, count);
+                        objectParameters.Add(new ObjectParameter("p" + count, string.Format("%{0}%", filter.GetValue())));
                     }
                     else if (filter.Operator == Operator.BeginsWith)
                     {
-                        sqlCommandText.AppendFormat(" {0} LIKE @p{1}", (object)filter.Column.Expression, (object)count);
-                        objectParameters.Add(new ObjectParameter("p" + count, (object)string.Format("{0}%", filter.GetValue())));
+                        sqlCommandText.AppendFormat(" {0} LIKE @p{1}", filter.Column.Expression, count);
+                        objectParameters.Add(new ObjectParameter("p" + count, string.Format("{0}%", filter.GetValue())));
                     }
                     else if (filter.Operator == Operator.DoesNotBeginWith)
                     {
-                        sqlCommandText.AppendFormat(" {0} NOT LIKE @p{1}", (object)filter.Column.Expression, (object)count);
-                        objectParameters.Add(new ObjectParameter("p" + count, (object)string.Format("{0}%", filter.GetValue())));
+                        sqlCommandText.AppendFormat(" {0} NOT LIKE @p{1}", filter.Column.Expression, count);
+                        objectParameters.Add(new ObjectParameter("p" + count, string.Format("{0}%", filter.GetValue())));
                     }
                     else if (filter.Operator == Operator.EndsWith)
                     {
-                        sqlCommandText.AppendFormat(" {0} LIKE @p{1}", (object)filter.Column.Expression, (object)count);
-                        objectParameters.Add(new ObjectParameter("p" + count, (object)string.Format("%{0}", filter.GetValue())));
+                        sqlCommandText.AppendFormat(" {0} LIKE @p{1}", filter.Column.Expression, count);
+                        objectParameters.Add(new ObjectParameter("p" + count, string.Format("%{0}", filter.GetValue())));
                     }
                     else if (filter.Operator == Operator.DoesNotEndWith)
                     {
-                        sqlCommandText.AppendFormat(" {0} NOT LIKE @p{1}", (object)filter.Column.Expression, (object)count);
-                        objectParameters.Add(new ObjectParameter("p" + count, (object)string.Format("%{0}", filter.GetValue())));
+                        sqlCommandText.AppendFormat(" {0} NOT LIKE @p{1}", filter.Column.Expression, count);
+                        objectParameters.Add(new ObjectParameter("p" + count, string.Format("%{0}", filter.GetValue())));
                     }
                 }
             }
@@ -286,7 +286,7 @@ namespace Belvovan.UK.BrightPay.UI.Analysis2
             if (this.SelectedColumns.Any<SelectableColumn>(e => e.IsOrderBy))
             {
                 sqlCommandText.Append(" ORDER BY");
-                foreach (SelectableColumn selectableColumn in this.SelectedColumns.Where(e => ((SelectableColumn)e).IsOrderBy))
+                foreach (SelectableColumn selectableColumn in this.SelectedColumns.Where(e => e.IsOrderBy))
                     sqlCommandText.AppendFormat("{2}[{0}] {1}",
                                                 !string.IsNullOrEmpty(selectableColumn.Alias)
                                                     ? selectableColumn.Alias
