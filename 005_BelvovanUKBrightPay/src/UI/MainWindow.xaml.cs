@@ -58,11 +58,11 @@ namespace Belvovan.UK.BrightPay.UI
     {
       get
       {
-        return (bool) ((DependencyObject) this).GetValue(MainWindow.IsBusyProperty);
+        return (bool) this.GetValue(MainWindow.IsBusyProperty);
       }
       set
       {
-        this.SetValue(MainWindow.IsBusyProperty, (object) value);
+        this.SetValue(MainWindow.IsBusyProperty, value);
       }
     }
     IContext IWindowWithCloudContext.Context
@@ -76,11 +76,11 @@ namespace Belvovan.UK.BrightPay.UI
     {
       get
       {
-        return (bool) ((DependencyObject) this).GetValue(MainWindow.IsCloudConnectedProperty);
+        return (bool) this.GetValue(MainWindow.IsCloudConnectedProperty);
       }
       set
       {
-        this.SetValue(MainWindow.IsCloudConnectedProperty, (object) value);
+        this.SetValue(MainWindow.IsCloudConnectedProperty, value);
       }
     }
     void IWindowWithCloudContext.OnValidatedConnectEmployer()
@@ -93,7 +93,7 @@ namespace Belvovan.UK.BrightPay.UI
       {
         YesNoCancelDialog yesNoCancelDialog = new YesNoCancelDialog();
         yesNoCancelDialog.Title = ((IApplicationWithCloudClient) Application.Current).CloudDialogTitle;
-        yesNoCancelDialog.IconImageSource = (ImageSource) new BitmapImage(new Uri("/Resources/Images/Icons/cloud-48x48.png", UriKind.Relative));
+        yesNoCancelDialog.IconImageSource = new BitmapImage(new Uri("/Resources/Images/Icons/cloud-48x48.png", UriKind.Relative));
         yesNoCancelDialog.IconImageWidth = 48.0;
         yesNoCancelDialog.IconImageHeight = 48.0;
         yesNoCancelDialog.Message = "You need to link " + this.Entities.Employer.Name + " to BrightPay Connect for the " + "2025/26" + " tax year. Would you like to do that now?";
@@ -101,7 +101,7 @@ namespace Belvovan.UK.BrightPay.UI
         yesNoCancelDialog.YesButtonLabel = "Yes";
         yesNoCancelDialog.NoButtonLabel = "Stop Reminding Me For This Employer";
         yesNoCancelDialog.CancelButtonLabel = "Ask Me Later";
-        yesNoCancelDialog.Owner = (Window) this;
+        yesNoCancelDialog.Owner = this;
         yesNoCancelDialog.ShowDialog();
         YesNoCancelResult noCancelResult = yesNoCancelDialog.YesNoCancelResult;
         if (noCancelResult == YesNoCancelResult.Yes)
@@ -111,7 +111,7 @@ namespace Belvovan.UK.BrightPay.UI
             return;
           new ConnectEmployerDialog((IContext) this.Entities)
           {
-            Owner = (Window) this
+            Owner = this
           }.ShowDialog();
         }
         else if (noCancelResult == YesNoCancelResult.No)
@@ -137,7 +137,7 @@ namespace Belvovan.UK.BrightPay.UI
         // Found on first use and cached. It stays null until the placeholder's content has been
         // created.
         if (this._mainControl == null)
-          this._mainControl = ((DependencyObject) this).FindDescendant<MainControl>();
+          this._mainControl = this.FindDescendant<MainControl>();
         return this._mainControl;
       }
     }
@@ -155,17 +155,17 @@ namespace Belvovan.UK.BrightPay.UI
     {
       // Unhooked at once so the file is loaded only once, even if Loaded fires again.
       this.Loaded -= new RoutedEventHandler(this.Window_Loaded);
-      this.Handle = new WindowInteropHelper((Window) this).Handle;
+      this.Handle = new WindowInteropHelper(this).Handle;
       // A background-priority timer lets the window paint with the LoadingControl before the
       // blocking file load. Stopping it in the tick makes the load run once.
-      DispatcherTimer dispatcherTimer = new DispatcherTimer(DispatcherPriority.Background, ((DispatcherObject) this).Dispatcher)
+      DispatcherTimer dispatcherTimer = new DispatcherTimer(DispatcherPriority.Background, this.Dispatcher)
       {
         Interval = TimeSpan.FromSeconds(0.25)
       };
       dispatcherTimer.Tick += (EventHandler) ((s, a) =>
       {
         dispatcherTimer.Stop();
-        dispatcherTimer = (DispatcherTimer) null;
+        dispatcherTimer = null;
         this.Entities = Entities.FromFile(this._entitiesFilePath);
         this.Entities.Initialise(false);
         this.Entities.Employer.PropertyChanged += new PropertyChangedEventHandler(this.Employer_PropertyChanged);
@@ -195,7 +195,7 @@ namespace Belvovan.UK.BrightPay.UI
         ((Panel) this.placeholderControl).Children.Add((UIElement) child);
         if (!child.IsLoaded)
         {
-          RoutedEventHandler handler = (RoutedEventHandler) null;
+          RoutedEventHandler handler = null;
           handler = new RoutedEventHandler((object i, RoutedEventArgs d) =>
           {
             child.Loaded -= handler;
@@ -209,7 +209,7 @@ namespace Belvovan.UK.BrightPay.UI
           foreach (UIElement element in ((IEnumerable<LoadingControl>) ((Panel) this.placeholderControl).Children.OfType<LoadingControl>()).ToList<LoadingControl>())
             ((Panel) this.placeholderControl).Children.Remove(element);
         }
-        this.Opened?.Invoke((object) this, EventArgs.Empty);
+        this.Opened?.Invoke(this, EventArgs.Empty);
       });
       dispatcherTimer.Start();
     }
@@ -330,17 +330,17 @@ namespace Belvovan.UK.BrightPay.UI
             yesNoCancelDialog.YesButtonLabel = "Try Again";
             yesNoCancelDialog.NoButtonLabel = "Discard Changes";
             yesNoCancelDialog.DefaultResult = YesNoCancelResult.Yes;
-            yesNoCancelDialog.Owner = (Window) this;
+            yesNoCancelDialog.Owner = this;
             yesNoCancelDialog.ShowDialog();
             if (yesNoCancelDialog.YesNoCancelResult == YesNoCancelResult.Yes)
             {
-              Mouse.OverrideCursor = (Cursor) Cursors.Wait;
+              Mouse.OverrideCursor = Cursors.Wait;
               // Try Again blocks for 2.5 seconds under a wait cursor before the loop checks the
               // file again.
               this.Dispatcher.Invoke((Action) (() =>
               {
                 Thread.Sleep(2500);
-                Mouse.OverrideCursor = (Cursor) null;
+                Mouse.OverrideCursor = null;
               }));
             }
             else
@@ -365,7 +365,7 @@ namespace Belvovan.UK.BrightPay.UI
           yesNoCancelDialog.Message = "Are you sure you want to close this window? There are one or more RTI submissions which you have not yet sent to HMRC.";
           yesNoCancelDialog.AdditionalInformation = "If you close this window, the submissions will be saved, ready to be sent the next time you open this employer.";
           yesNoCancelDialog.CancelButtonLabel = "Don't remind me about this";
-          yesNoCancelDialog.Owner = (Window) this;
+          yesNoCancelDialog.Owner = this;
           yesNoCancelDialog.ShowDialog();
           // No keeps the window open and moves to the RTI view. Cancel turns the warning off for
           // good in user settings and lets the close go on. Yes just continues.
@@ -394,7 +394,7 @@ namespace Belvovan.UK.BrightPay.UI
             yesNoDialog.Title = "BrightPay 2025/26";
             yesNoDialog.Message = "Are you sure you want to close this window? There are one or more RTI submissions currently in the process of being sent to HMRC.";
             yesNoDialog.AdditionalInformation = "If you close this window, sending RTI submissions will resume when you next open this employer (or, where no communication has yet been received from HMRC at all, submissions will be cancelled).";
-            yesNoDialog.Owner = (Window) this;
+            yesNoDialog.Owner = this;
             bool? nullable = yesNoDialog.ShowDialog();
             if (!nullable.GetValueOrDefault())
             {
@@ -413,7 +413,7 @@ namespace Belvovan.UK.BrightPay.UI
           if (!this._isClosingWithoutWarnings && !((App) Application.Current).CloudClient.IsSuppressingAutomaticSync((IContext) this.Entities) && ((App) Application.Current).CloudClient.IsDueSynchronisation((IContext) this.Entities, true))
           {
             WaitForCloudSynchroniseDialog synchroniseDialog = new WaitForCloudSynchroniseDialog((IContext) this.Entities);
-            synchroniseDialog.Owner = (Window) this;
+            synchroniseDialog.Owner = this;
             bool? nullable = synchroniseDialog.ShowDialog();
             // A dialog result of false or null cancels the close, so the user stays in the file
             // until sync finishes or is accepted.
@@ -433,7 +433,7 @@ namespace Belvovan.UK.BrightPay.UI
       }
       // Also runs when no file was loaded. After this the property is null.
       this.ConnectSessionManager.CloseSession();
-      this.ConnectSessionManager = (ConnectSessionManager) null;
+      this.ConnectSessionManager = null;
       this._isClosingWithoutWarnings = false;
     }
 
@@ -451,14 +451,14 @@ namespace Belvovan.UK.BrightPay.UI
       {
         if (window.Dispatcher.CheckAccess())
         {
-          window.Tag = (object) "AUTOCLOSE";
+          window.Tag = "AUTOCLOSE";
           window.Close();
         }
         else
         {
           window.Dispatcher.Invoke((Action) (() =>
           {
-            window.Tag = (object) "AUTOCLOSE";
+            window.Tag = "AUTOCLOSE";
             window.Close();
           }));
         }
@@ -470,9 +470,9 @@ namespace Belvovan.UK.BrightPay.UI
         this.Entities.Employer.PropertyChanged -= new PropertyChangedEventHandler(this.Employer_PropertyChanged);
       if (this.Entities != null)
       {
-        this.Entities.GetAutoDetachConstraint = (Func<AutoDetachConstraint>) null;
+        this.Entities.GetAutoDetachConstraint = null;
         this.Entities.Shutdown();
-        this.Entities = (Entities) null;
+        this.Entities = null;
       }
       LockFileUtilities.DeleteLockFile(this._entitiesFilePath);
     }
@@ -494,14 +494,14 @@ namespace Belvovan.UK.BrightPay.UI
       if (args.Handled || !(args.Command is RoutedCommand) || args.Source != this)
         return;
       if (this.MainControl?.PayrollControl != null && this.MainControl.PayrollControl.IsVisible)
-        ((RoutedCommand) args.Command).Execute((object) null, (IInputElement) this.MainControl.PayrollControl);
+        ((RoutedCommand) args.Command).Execute(null, this.MainControl.PayrollControl);
       if (this.MainControl?.EmployeesControl != null && this.MainControl.EmployeesControl.IsVisible)
-        ((RoutedCommand) args.Command).Execute((object) null, (IInputElement) this.MainControl.EmployeesControl);
+        ((RoutedCommand) args.Command).Execute(null, this.MainControl.EmployeesControl);
       if (this.MainControl?.RtiControl != null && this.MainControl.RtiControl.IsVisible)
-        ((RoutedCommand) args.Command).Execute((object) null, (IInputElement) this.MainControl.RtiControl);
+        ((RoutedCommand) args.Command).Execute(null, this.MainControl.RtiControl);
       if (this.MainControl?.CisControl == null || !this.MainControl.CisControl.IsVisible)
         return;
-      ((RoutedCommand) args.Command).Execute((object) null, (IInputElement) this.MainControl.CisControl);
+      ((RoutedCommand) args.Command).Execute(null, this.MainControl.CisControl);
     }
 
     private void CloudProcessEmployeeRequests_Executed(object sender, ExecutedRoutedEventArgs args)
@@ -535,7 +535,7 @@ namespace Belvovan.UK.BrightPay.UI
       textPromptDialog.MaxLength = 3;
       textPromptDialog.ValidationPattern = "-?\\d+";
       textPromptDialog.ValidationErrorMessage = "Please enter a valid number.";
-      textPromptDialog.Owner = (Window) this;
+      textPromptDialog.Owner = this;
       if (!textPromptDialog.ShowDialog().GetValueOrDefault() || !int.TryParse(textPromptDialog.Value, out result))
         return;
       if (result > 250)
@@ -566,7 +566,7 @@ namespace Belvovan.UK.BrightPay.UI
     /// </summary>
     public void ShowPayslipsDocumentViewerWindow(string title, string template, bool isPrintLandscape, EventHandler printedHandler, Employee employee, params Dictionary<string, object>[] payslips)
     {
-      string logoImagePath = (string) null;
+      string logoImagePath = null;
       Thread thread = new Thread((ThreadStart) (() =>
       {
         PayslipDocument document = new PayslipDocument(payslips, template);
@@ -598,9 +598,9 @@ namespace Belvovan.UK.BrightPay.UI
           window.Dispatcher.InvokeShutdown();
         });
         window.Show();
-        this._childWindows.Add((Window) window);
+        this._childWindows.Add(window);
         Dispatcher.Run();
-        this._childWindows.Remove((Window) window);
+        this._childWindows.Remove(window);
       }));
       // The thread is given the application's culture so dates and amounts format as they do in
       // the main window.
@@ -629,9 +629,9 @@ namespace Belvovan.UK.BrightPay.UI
         });
         window.Closed += (EventHandler) ((s, a) => window.Dispatcher.InvokeShutdown());
         window.Show();
-        this._childWindows.Add((Window) window);
+        this._childWindows.Add(window);
         Dispatcher.Run();
-        this._childWindows.Remove((Window) window);
+        this._childWindows.Remove(window);
       }));
       thread.CurrentCulture = App.CultureInfo;
       thread.CurrentUICulture = App.CultureInfo;
@@ -652,9 +652,9 @@ namespace Belvovan.UK.BrightPay.UI
         });
         window.Closed += (EventHandler) ((s, a) => window.Dispatcher.InvokeShutdown());
         window.Show();
-        this._childWindows.Add((Window) window);
+        this._childWindows.Add(window);
         Dispatcher.Run();
-        this._childWindows.Remove((Window) window);
+        this._childWindows.Remove(window);
       }));
       thread.CurrentCulture = App.CultureInfo;
       thread.CurrentUICulture = App.CultureInfo;
@@ -693,9 +693,9 @@ namespace Belvovan.UK.BrightPay.UI
         });
         window.Closed += (EventHandler) ((s, a) => window.Dispatcher.InvokeShutdown());
         window.Show();
-        this._childWindows.Add((Window) window);
+        this._childWindows.Add(window);
         Dispatcher.Run();
-        this._childWindows.Remove((Window) window);
+        this._childWindows.Remove(window);
       }));
       thread.CurrentCulture = App.CultureInfo;
       thread.CurrentUICulture = App.CultureInfo;
@@ -729,9 +729,9 @@ namespace Belvovan.UK.BrightPay.UI
         });
         window.Closed += (EventHandler) ((s, a) => window.Dispatcher.InvokeShutdown());
         window.Show();
-        this._childWindows.Add((Window) window);
+        this._childWindows.Add(window);
         Dispatcher.Run();
-        this._childWindows.Remove((Window) window);
+        this._childWindows.Remove(window);
       }));
       thread.CurrentCulture = App.CultureInfo;
       thread.CurrentUICulture = App.CultureInfo;
