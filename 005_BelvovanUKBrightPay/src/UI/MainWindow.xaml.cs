@@ -103,8 +103,8 @@ namespace Belvovan.UK.BrightPay.UI
         yesNoCancelDialog.CancelButtonLabel = "Ask Me Later";
         yesNoCancelDialog.Owner = this;
         yesNoCancelDialog.ShowDialog();
-        YesNoCancelResult noCancelResult = yesNoCancelDialog.YesNoCancelResult;
-        if (noCancelResult == YesNoCancelResult.Yes)
+        YesNoCancelResult answer = yesNoCancelDialog.YesNoCancelResult;
+        if (answer == YesNoCancelResult.Yes)
         {
           // Returning here also skips OpenSession below when the current page refuses to be left.
           if (this._mainControl != null && !this._mainControl.FindNavigator().CanNavigate())
@@ -114,14 +114,14 @@ namespace Belvovan.UK.BrightPay.UI
             Owner = this
           }.ShowDialog();
         }
-        else if (noCancelResult == YesNoCancelResult.No)
+        else if (answer == YesNoCancelResult.No)
         {
           // Take the change state before setting the flag. The save happens only if nothing else
           // was unsaved, so the user's pending edits are never committed by this dialog. Otherwise
           // the flag goes out with their next save.
-          bool flag = this.Entities.HasChanges(false);
+          bool hadChanges = this.Entities.HasChanges(false);
           this.Entities.Employer.CloudIsLinkReminderDisabled = true;
-          if (!flag)
+          if (!hadChanges)
             ((ObjectContext) this.Entities).SaveChanges();
         }
       }
@@ -383,22 +383,22 @@ namespace Belvovan.UK.BrightPay.UI
         }
         if (!this._isClosingWithoutWarnings)
         {
-          List<GatewaySubmission> list = ((IEnumerable<GatewaySubmission>) this.Entities.Local<GatewaySubmission>()).Where<GatewaySubmission>((Func<GatewaySubmission, bool>) (e => e.IsWaitingForResponse)).ToList<GatewaySubmission>();
-          if (list.Count > 0)
+          List<GatewaySubmission> waitingSubmissions = ((IEnumerable<GatewaySubmission>) this.Entities.Local<GatewaySubmission>()).Where<GatewaySubmission>((Func<GatewaySubmission, bool>) (e => e.IsWaitingForResponse)).ToList<GatewaySubmission>();
+          if (waitingSubmissions.Count > 0)
           {
             // In-flight submissions are paused while the user decides and resumed if the window
             // stays open.
-            foreach (GatewaySubmission gatewaySubmission in list)
+            foreach (GatewaySubmission gatewaySubmission in waitingSubmissions)
               gatewaySubmission.Pause();
             YesNoDialog yesNoDialog = new YesNoDialog();
             yesNoDialog.Title = "BrightPay 2025/26";
             yesNoDialog.Message = "Are you sure you want to close this window? There are one or more RTI submissions currently in the process of being sent to HMRC.";
             yesNoDialog.AdditionalInformation = "If you close this window, sending RTI submissions will resume when you next open this employer (or, where no communication has yet been received from HMRC at all, submissions will be cancelled).";
             yesNoDialog.Owner = this;
-            bool? nullable = yesNoDialog.ShowDialog();
-            if (!nullable.GetValueOrDefault())
+            bool? dialogResult = yesNoDialog.ShowDialog();
+            if (!dialogResult.GetValueOrDefault())
             {
-              foreach (GatewaySubmission gatewaySubmission in list)
+              foreach (GatewaySubmission gatewaySubmission in waitingSubmissions)
                 gatewaySubmission.Resume();
               args.Cancel = true;
               return;
@@ -414,10 +414,10 @@ namespace Belvovan.UK.BrightPay.UI
           {
             WaitForCloudSynchroniseDialog synchroniseDialog = new WaitForCloudSynchroniseDialog((IContext) this.Entities);
             synchroniseDialog.Owner = this;
-            bool? nullable = synchroniseDialog.ShowDialog();
+            bool? dialogResult = synchroniseDialog.ShowDialog();
             // A dialog result of false or null cancels the close, so the user stays in the file
             // until sync finishes or is accepted.
-            if (!nullable.GetValueOrDefault())
+            if (!dialogResult.GetValueOrDefault())
             {
               args.Cancel = true;
               return;
