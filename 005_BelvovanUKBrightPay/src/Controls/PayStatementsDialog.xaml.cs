@@ -252,17 +252,17 @@ namespace Belvovan.UK.BrightPay.Controls
 					{
 						// The casts to Payslip hold because _hasLeavers is only ever set by the
 						// employee constructor, never by the subcontractor one.
-						foreach (var payslip in CashStatementsViewSource.View.Cast<Selectable<IStatement>>().Where(e => ((Payslip)(object)e.Item).IsLeaver || ((Payslip)(object)e.Item).IsAfterLeaving))
+						foreach (var payslip in CashStatementsViewSource.View.Cast<Selectable<IStatement>>().Where(e => ((Payslip)e.Item).IsLeaver || ((Payslip)e.Item).IsAfterLeaving))
 						{
 							payslip.IsSelected = true;
 						}
 						CashStatementsItemsControl_OnSourceUpdated(null, null);
-						foreach (var payslip in ChequeStatementsViewSource.View.Cast<Selectable<IStatement>>().Where(e => ((Payslip)(object)e.Item).IsLeaver || ((Payslip)(object)e.Item).IsAfterLeaving))
+						foreach (var payslip in ChequeStatementsViewSource.View.Cast<Selectable<IStatement>>().Where(e => ((Payslip)e.Item).IsLeaver || ((Payslip)e.Item).IsAfterLeaving))
 						{
 							payslip.IsSelected = true;
 						}
 						ChequeStatementsItemsControl_OnSourceUpdated(null, null);
-						foreach (var payslip in CreditTransferStatementsViewSource.View.Cast<Selectable<IStatement>>().Where(e => ((Payslip)(object)e.Item).IsLeaver || ((Payslip)(object)e.Item).IsAfterLeaving))
+						foreach (var payslip in CreditTransferStatementsViewSource.View.Cast<Selectable<IStatement>>().Where(e => ((Payslip)e.Item).IsLeaver || ((Payslip)e.Item).IsAfterLeaving))
 						{
 							payslip.IsSelected = true;
 						}
