@@ -29,7 +29,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
     private void TimelineButton_DataContextChanged(object sender, DependencyPropertyChangedEventArgs args)
     {
       // Title is blank when there is no period; a period whose type id is 20 shows no number.
-      Title = DataContext == null ? "" : "Employer " + Period.Type.Name + (Period.PeriodTypeId == 20 ? "" : " " + Period.Number);
+      Title = DataContext == null ? "" : "Employer " + Period.Type.Name + (Period.PeriodTypeId == PeriodTypeId.TwelveMonth ? "" : " " + Period.Number);
       Subtitle = DataContext == null ? "" : string.Format("Ending {0:dddd, d MMMM}", Period.EndDate);
     }
 

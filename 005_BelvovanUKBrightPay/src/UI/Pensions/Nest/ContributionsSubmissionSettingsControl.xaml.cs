@@ -32,7 +32,7 @@ namespace Belvovan.UK.BrightPay.UI.Pensions.Nest
 				// Only period type ids 1 and 5 get a label, and a null submission or period gives
 				// null; e.g. a type named "Month" becomes "Tax Monthly".
 				control.TaxPeriodTypeName = submission?.Period == null
-					? null : (submission.Period.PeriodTypeId == 1L || submission.Period.PeriodTypeId == 5L)
+					? null : (submission.Period.PeriodTypeId == Data.PeriodTypeId.Week || submission.Period.PeriodTypeId == Data.PeriodTypeId.Month)
 						? $"Tax {submission.Period.Type.Name}ly" : null;
 			}
 		}
