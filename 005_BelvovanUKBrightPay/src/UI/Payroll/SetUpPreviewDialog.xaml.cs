@@ -112,66 +112,66 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
         {
             // Each id that is present marks its tab as applicable and supplies that tab's
             // previews.
-            if (periodPreviews.ContainsKey(1L))
+            if (periodPreviews.ContainsKey(Data.PeriodTypeId.Week))
             {
                 IsWeeksApplicable = true;
-                WeekPreviews = periodPreviews[1L];
+                WeekPreviews = periodPreviews[Data.PeriodTypeId.Week];
             }
 
-            if (periodPreviews.ContainsKey(2L))
+            if (periodPreviews.ContainsKey(Data.PeriodTypeId.Fortnight))
             {
                 IsFortnightsApplicable = true;
-                FortnightPreviews = periodPreviews[2L];
+                FortnightPreviews = periodPreviews[Data.PeriodTypeId.Fortnight];
             }
 
-            if (periodPreviews.ContainsKey(3L))
+            if (periodPreviews.ContainsKey(Data.PeriodTypeId.FourWeek))
             {
                 IsFourWeeksApplicable = true;
-                FourWeekPreviews = periodPreviews[3L];
+                FourWeekPreviews = periodPreviews[Data.PeriodTypeId.FourWeek];
             }
 
-            if (periodPreviews.ContainsKey(5L))
+            if (periodPreviews.ContainsKey(Data.PeriodTypeId.Month))
             {
                 IsMonthsApplicable = true;
-                MonthPreviews = periodPreviews[5L]; 
+                MonthPreviews = periodPreviews[Data.PeriodTypeId.Month]; 
             }
 
-            if (periodPreviews.ContainsKey(7L))
+            if (periodPreviews.ContainsKey(Data.PeriodTypeId.Quarter))
             {
                 IsQuartersApplicable = true;
-                QuarterPreviews = periodPreviews[7L];
+                QuarterPreviews = periodPreviews[Data.PeriodTypeId.Quarter];
             }
 
-            if (periodPreviews.ContainsKey(20L))
+            if (periodPreviews.ContainsKey(Data.PeriodTypeId.TwelveMonth))
             {
                 IsTwelveMonthsApplicable = true;
-                TwelveMonthPreviews = periodPreviews[20L]; 
+                TwelveMonthPreviews = periodPreviews[Data.PeriodTypeId.TwelveMonth]; 
             }
 
             // Pick first valid option for initial tab.
             if (IsWeeksApplicable)
             {
-                PeriodTypeId = 1L;
+                PeriodTypeId = Data.PeriodTypeId.Week;
             }
             else if (IsFortnightsApplicable)
             {
-                PeriodTypeId = 2L;
+                PeriodTypeId = Data.PeriodTypeId.Fortnight;
             }
             else if (IsFourWeeksApplicable)
             {
-                PeriodTypeId = 3L;
+                PeriodTypeId = Data.PeriodTypeId.FourWeek;
             }
             else if (IsMonthsApplicable)
             {
-                PeriodTypeId = 5L;
+                PeriodTypeId = Data.PeriodTypeId.Month;
             }
             else if (IsQuartersApplicable)
             {
-                PeriodTypeId = 7L;
+                PeriodTypeId = Data.PeriodTypeId.Quarter;
             }
             else if (IsTwelveMonthsApplicable)
             {
-                PeriodTypeId = 20L;
+                PeriodTypeId = Data.PeriodTypeId.TwelveMonth;
             }
 
             // True only when two or more period types have previews; for example, weekly plus
