@@ -573,7 +573,7 @@ namespace Belvovan.IE.BrightPay.Data {
         /// the column is absent or null; a missing property is silently skipped but still returns
         /// true.
         /// </summary>
-        private static bool GetDataReaderFieldValue(System.Data.Common.DbDataReader reader, string fieldName, object obj, string propertyName, Func<object, object> conversionFunction = null) {
+        private static bool GetDataReaderFieldValue(System.Data.Common.DbDataReader reader, string fieldName, object target, string propertyName, Func<object, object> conversionFunction = null) {
             var fieldFound = false;
             for (int x = 0; x < reader.FieldCount; x++) {
                 if (string.Compare(reader.GetName(x), fieldName, StringComparison.OrdinalIgnoreCase) == 0) {
@@ -589,21 +589,21 @@ namespace Belvovan.IE.BrightPay.Data {
             var value = reader[fieldName];
             if (value == null || value is DBNull) return false;
             if (conversionFunction != null) value = conversionFunction(value);  // convert if conversion function provided
-            var propertyInfo = obj.GetType().GetProperty(propertyName);
+            var propertyInfo = target.GetType().GetProperty(propertyName);
             if (propertyInfo != null) {
                 // special case for long and Nullable<long>
                 if (propertyInfo.PropertyType == typeof(long) || propertyInfo.PropertyType == typeof(long?)) {
                     if (value is int) {
-                        propertyInfo.SetValue(obj, System.Convert.ToInt64((int)value), null);
+                        propertyInfo.SetValue(target, System.Convert.ToInt64((int)value), null);
                     }
                     else {
                         // Unboxing cast, so a value boxed as any type other than long or int
                         // throws here.
-                        propertyInfo.SetValue(obj, (long)value, null);
+                        propertyInfo.SetValue(target, (long)value, null);
                     }
                 }
                 else {
-                    propertyInfo.SetValue(obj, Convert(value, propertyInfo.PropertyType), null);
+                    propertyInfo.SetValue(target, Convert(value, propertyInfo.PropertyType), null);
                 }
             }
             return true;

@@ -834,7 +834,7 @@ LPT_TP
     /// column is missing or null, leaving the property untouched. It returns true, with nothing
     /// set, when the property name does not exist.
     /// </summary>
-    private static bool GetDataReaderFieldValue(DbDataReader reader, string fieldName, object obj, string propertyName, Func<object, object> conversionFunction = null)
+    private static bool GetDataReaderFieldValue(DbDataReader reader, string fieldName, object target, string propertyName, Func<object, object> conversionFunction = null)
     {
       bool fieldExists = false;
       for (int i = 0; i < reader.FieldCount; i++)
@@ -858,19 +858,19 @@ LPT_TP
       if (conversionFunction != null)
         value = conversionFunction(value);
 
-      PropertyInfo propertyInfo = obj.GetType().GetProperty(propertyName);
+      PropertyInfo propertyInfo = target.GetType().GetProperty(propertyName);
       if (propertyInfo != null)
       {
         // need to convert from int to long
         if (propertyInfo.PropertyType == typeof(long) || propertyInfo.PropertyType == typeof(long?))
         {
           if (value is int)
-            propertyInfo.SetValue(obj, System.Convert.ToInt64((int)value), null);
+            propertyInfo.SetValue(target, System.Convert.ToInt64((int)value), null);
           else
-            propertyInfo.SetValue(obj, (long)value, null);
+            propertyInfo.SetValue(target, (long)value, null);
         }
         else
-          propertyInfo.SetValue(obj, Convert(value, propertyInfo.PropertyType), null);
+          propertyInfo.SetValue(target, Convert(value, propertyInfo.PropertyType), null);
       }
       return true;
     }

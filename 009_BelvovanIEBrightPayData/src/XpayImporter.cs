@@ -1014,7 +1014,7 @@ namespace Belvovan.IE.BrightPay.Data
 		/// reader or holds DBNull. The column is matched case-insensitively. An unknown property
 		/// name is ignored, but the method still returns true.
 		/// </summary>
-		static bool GetDataReaderFieldValue(DbDataReader reader, string fieldName, object obj, string propertyName, Func<object, object> conversionFunction = null)
+		static bool GetDataReaderFieldValue(DbDataReader reader, string fieldName, object target, string propertyName, Func<object, object> conversionFunction = null)
 		{
 			bool fieldExists = false;
 
@@ -1047,7 +1047,7 @@ namespace Belvovan.IE.BrightPay.Data
 				value = conversionFunction(value);
 			}
 
-			PropertyInfo property = obj.GetType().GetProperty(propertyName);
+			PropertyInfo property = target.GetType().GetProperty(propertyName);
 
 			if (property != null)
 			{
@@ -1057,16 +1057,16 @@ namespace Belvovan.IE.BrightPay.Data
 					// first. Any other value must already be a boxed long, or the cast throws.
 					if (value is int)
 					{
-						property.SetValue(obj, System.Convert.ToInt64((int)value), null);
+						property.SetValue(target, System.Convert.ToInt64((int)value), null);
 					}
 					else
 					{
-						property.SetValue(obj, (long)value, null);
+						property.SetValue(target, (long)value, null);
 					}
 				}
 				else
 				{
-					property.SetValue(obj, Convert(value, property.PropertyType), null);
+					property.SetValue(target, Convert(value, property.PropertyType), null);
 				}
 			}
 
