@@ -397,15 +397,15 @@ namespace Belvovan.IE.BrightPay.Data
             }
         }
 
-        private void Evaluate(StringBuilder sb, string data, IEnumerable objs)
+        private void Evaluate(StringBuilder sb, string data, IEnumerable records)
         {
-            foreach (var obj in objs)
+            foreach (var record in records)
             {
-                Evaluate(sb, data, obj);
+                Evaluate(sb, data, record);
             }
         }
 
-        private void Evaluate(StringBuilder sb, string data, object obj)
+        private void Evaluate(StringBuilder sb, string data, object record)
         {
             // The regex matches against this copy; each pass replaces every occurrence of the
             // matched placeholder, so the loop ends once no placeholder is left.
@@ -417,7 +417,7 @@ namespace Belvovan.IE.BrightPay.Data
                 var name = match.Groups["name"].Value;
                 if (String.CompareOrdinal(type, "String") == 0)
                 {
-                    var value = (string)(obj.GetType().GetProperty(name).GetValue(obj, null) ?? string.Empty);
+                    var value = (string)(record.GetType().GetProperty(name).GetValue(record, null) ?? string.Empty);
                     if (match.Groups["format"].Success && !String.IsNullOrEmpty(match.Groups["format"].Value))
                     {
                         int count;
@@ -474,7 +474,7 @@ namespace Belvovan.IE.BrightPay.Data
                 {
                     // The cast unboxes, so the property must be a decimal. An int or a null value
                     // throws here.
-                    var value = (decimal)obj.GetType().GetProperty(name).GetValue(obj, null);
+                    var value = (decimal)record.GetType().GetProperty(name).GetValue(record, null);
                     if (match.Groups["format"].Success && !String.IsNullOrEmpty(match.Groups["format"].Value))
                     {
                         // A format string here uses the current culture. Without one, the
@@ -490,7 +490,7 @@ namespace Belvovan.IE.BrightPay.Data
                 {
                     // The property must be an int. A decimal total such as TotalPayAmount throws
                     // if used with the Integer tag.
-                    var value = (int)obj.GetType().GetProperty(name).GetValue(obj, null);
+                    var value = (int)record.GetType().GetProperty(name).GetValue(record, null);
                     if (match.Groups["format"].Success && !String.IsNullOrEmpty(match.Groups["format"].Value))
                     {
                         replacement = value.ToString(match.Groups["format"].Value);
@@ -505,7 +505,7 @@ namespace Belvovan.IE.BrightPay.Data
                     // Amounts become whole pence through banker's rounding, the default of
                     // Math.Round. For example, 12.345 becomes 1234.5 and then 1234. A decimal
                     // property is required here, or the unbox cast throws.
-                    var value = (int)Math.Round((decimal)obj.GetType().GetProperty(name).GetValue(obj, null) * 100m);
+                    var value = (int)Math.Round((decimal)record.GetType().GetProperty(name).GetValue(record, null) * 100m);
                     if (match.Groups["format"].Success && !String.IsNullOrEmpty(match.Groups["format"].Value))
                     {
                         replacement = value.ToString(match.Groups["format"].Value);
@@ -520,7 +520,7 @@ namespace Belvovan.IE.BrightPay.Data
                     // Every DateTime tag starts from the object's Date property, so each object
                     // passed in must expose one. Named properties below override it only if they
                     // exist.
-                    var value = (DateTime)obj.GetType().GetProperty("Date").GetValue(obj, null);
+                    var value = (DateTime)record.GetType().GetProperty("Date").GetValue(record, null);
                     if (String.CompareOrdinal(name, "Now") == 0)
                     {
                         value = DateTime.Now;
@@ -531,15 +531,15 @@ namespace Belvovan.IE.BrightPay.Data
                     }
                     else if (String.CompareOrdinal(name, "NextWorkingDay") == 0)
                     {
-                        var t = value.AddDays(1);
+                        var nextWorkingDay = value.AddDays(1);
                         // Skips weekends and the listed public holidays. For example, Friday 25
                         // April 2014 moves to Monday 28 April 2014. Holidays outside the listed
                         // set are not skipped.
-                        while (t.DayOfWeek == DayOfWeek.Saturday || t.DayOfWeek == DayOfWeek.Sunday || PublicHolidays.Contains(t.Date))
+                        while (nextWorkingDay.DayOfWeek == DayOfWeek.Saturday || nextWorkingDay.DayOfWeek == DayOfWeek.Sunday || PublicHolidays.Contains(nextWorkingDay.Date))
                         {
-                            t = t.AddDays(1);
+                            nextWorkingDay = nextWorkingDay.AddDays(1);
                         }
-                        value = t;
+                        value = nextWorkingDay;
                     }
                     else if (String.CompareOrdinal(name, "NextMonth") == 0)
                     {
@@ -551,7 +551,7 @@ namespace Belvovan.IE.BrightPay.Data
                         // and the exception is swallowed, so an unknown name falls back to Date.
                         try
                         {
-                            value = (DateTime)obj.GetType().GetProperty(name).GetValue(obj, null);
+                            value = (DateTime)record.GetType().GetProperty(name).GetValue(record, null);
                         }
                         catch { }
                     }
@@ -568,7 +568,7 @@ namespace Belvovan.IE.BrightPay.Data
                 }
                 else if (String.CompareOrdinal(type, "DayOfYear") == 0)
                 {
-                    var value = (DateTime)obj.GetType().GetProperty("Date").GetValue(obj, null);
+                    var value = (DateTime)record.GetType().GetProperty("Date").GetValue(record, null);
                     if (String.CompareOrdinal(name, "Now") == 0)
                     {
                         value = DateTime.Now;
@@ -579,12 +579,12 @@ namespace Belvovan.IE.BrightPay.Data
                     }
                     else if (String.CompareOrdinal(name, "NextWorkingDay") == 0)
                     {
-                        var t = value.AddDays(1);
-                        while (t.DayOfWeek == DayOfWeek.Saturday || t.DayOfWeek == DayOfWeek.Sunday || PublicHolidays.Contains(t.Date))
+                        var nextWorkingDay = value.AddDays(1);
+                        while (nextWorkingDay.DayOfWeek == DayOfWeek.Saturday || nextWorkingDay.DayOfWeek == DayOfWeek.Sunday || PublicHolidays.Contains(nextWorkingDay.Date))
                         {
-                            t = t.AddDays(1);
+                            nextWorkingDay = nextWorkingDay.AddDays(1);
                         }
-                        value = t;
+                        value = nextWorkingDay;
                     }
                     else if (String.CompareOrdinal(name, "NextMonth") == 0)
                     {
@@ -594,20 +594,20 @@ namespace Belvovan.IE.BrightPay.Data
                     {
                         try
                         {
-                            value = (DateTime)obj.GetType().GetProperty(name).GetValue(obj, null);
+                            value = (DateTime)record.GetType().GetProperty(name).GetValue(record, null);
                         }
                         catch { }
                     }
                     // The day number follows the same base-date rules as the DateTime tag. For
                     // example, 1 February gives 32.
-                    var v = value.DayOfYear;
+                    var dayOfYear = value.DayOfYear;
                     if (match.Groups["format"].Success && !String.IsNullOrEmpty(match.Groups["format"].Value))
                     {
-                        replacement = v.ToString(match.Groups["format"].Value);
+                        replacement = dayOfYear.ToString(match.Groups["format"].Value);
                     }
                     else
                     {
-                        replacement = v.ToString(CultureInfo.InvariantCulture);
+                        replacement = dayOfYear.ToString(CultureInfo.InvariantCulture);
                     }
                 }
                 // Replace swaps every identical placeholder at once, so a repeated tag costs one
