@@ -71,56 +71,56 @@ namespace Belvovan.IE.BrightPay.Data.Documents
                         new Paragraph("EMPLOYMENT DETAILS").WithClass("h3")
                     );
 
-                    var t = new Table(
+                    var keyValueTable = new Table(
                         new TableColumn(.5),
                         new TableColumn(.5)
                     ).WithClass("st");
-                    leftCell.Add(t);
+                    leftCell.Add(keyValueTable);
 
-                    t.Add(GetKeyValueRow("PPS Number", item.EmployeePpsNumber));
-                    t.Add(GetKeyValueRow("Employment ID", item.EmploymentID));
+                    keyValueTable.Add(GetKeyValueRow("PPS Number", item.EmployeePpsNumber));
+                    keyValueTable.Add(GetKeyValueRow("Employment ID", item.EmploymentID));
                     if (item.ExitDate != null)
                     {
-                        t.Add(GetKeyValueRow("Leave date", item.ExitDate));
+                        keyValueTable.Add(GetKeyValueRow("Leave date", item.ExitDate));
                     }
 
                     leftCell.Add(
                         new Paragraph("AEPN DETAILS").WithClass("h3")
                     );
 
-                    t = new Table(
+                    keyValueTable = new Table(
                         new TableColumn(.5),
                         new TableColumn(.5)
                     ).WithClass("st");
-                    leftCell.Add(t);
+                    leftCell.Add(keyValueTable);
 
                     // Passing true drops these rows entirely when the value is null, rather than
                     // showing a dash.
-                    t.Add(GetKeyValueRow("AEPN number", item.AepnNumber, true));
-                    t.Add(GetKeyValueRow("AEPN download timestamp", item.AepnDownloadDateTime, true));
+                    keyValueTable.Add(GetKeyValueRow("AEPN number", item.AepnNumber, true));
+                    keyValueTable.Add(GetKeyValueRow("AEPN download timestamp", item.AepnDownloadDateTime, true));
 
                     rightCell.Add(
                         new Paragraph("CONTRIBUTION DETAILS").WithClass("h3")
                     );
 
-                    t = new Table(
+                    keyValueTable = new Table(
                         new TableColumn(.5),
                         new TableColumn(.5)
                     ).WithClass("st");
-                    rightCell.Add(t);
+                    rightCell.Add(keyValueTable);
 
-                    t.Add(GetKeyValueRow("Line item ID", item.LineItemId, true));
-                    t.Add(GetKeyValueRow("Previous line item ID", item.PreviousLineItemId, true));
-                    t.Add(GetKeyValueRow("Pay date", item.PayDate));
-                    t.Add(GetKeyValueRow("Pay frequency", item.Frequency, true));
-                    t.Add(GetKeyValueRow("Gross pay", item.GrossPay));
-                    t.Add(GetKeyValueRow("Employer contribution", item.EmployerContribution));
-                    t.Add(GetKeyValueRow("Employee contribution", item.EmployeeContribution));
+                    keyValueTable.Add(GetKeyValueRow("Line item ID", item.LineItemId, true));
+                    keyValueTable.Add(GetKeyValueRow("Previous line item ID", item.PreviousLineItemId, true));
+                    keyValueTable.Add(GetKeyValueRow("Pay date", item.PayDate));
+                    keyValueTable.Add(GetKeyValueRow("Pay frequency", item.Frequency, true));
+                    keyValueTable.Add(GetKeyValueRow("Gross pay", item.GrossPay));
+                    keyValueTable.Add(GetKeyValueRow("Employer contribution", item.EmployerContribution));
+                    keyValueTable.Add(GetKeyValueRow("Employee contribution", item.EmployeeContribution));
                     // The reason row appears only when the stored text parses case-insensitively
                     // to a known AecsPayReason; unknown text is silently left out.
                     if (!string.IsNullOrEmpty(item.PayReason) && Enum.TryParse(item.PayReason, true, out AecsPayReason pr))
                     {
-                        t.Add(GetKeyValueRow("Reason code", pr.GetDescription()));
+                        keyValueTable.Add(GetKeyValueRow("Reason code", pr.GetDescription()));
                     }
                 }
             }
@@ -235,58 +235,58 @@ namespace Belvovan.IE.BrightPay.Data.Documents
                 new Paragraph("SUBMISSION DETAILS").WithClass("h3")
             );
 
-            var t = new Table(
+            var keyValueTable = new Table(
                 new TableColumn(.5),
                 new TableColumn(.5)
             ).WithClass("st");
-            leftCell.Add(t);
+            leftCell.Add(keyValueTable);
 
-            t.Add(GetKeyValueRow("Employer name", aecs.Period.Context.Employer.Name));
-            t.Add(GetKeyValueRow("Employer registration number", aecs.Period.Context.Employer.EmployerRegistrationNumber));
-            t.Add(GetKeyValueRow("Pay period start date", aecs.Period.StartDate.ToString("ddd, d MMMM yyyy")));
-            t.Add(GetKeyValueRow("Pay period end date", aecs.Period.EndDate.ToString("ddd, d MMMM yyyy")));
+            keyValueTable.Add(GetKeyValueRow("Employer name", aecs.Period.Context.Employer.Name));
+            keyValueTable.Add(GetKeyValueRow("Employer registration number", aecs.Period.Context.Employer.EmployerRegistrationNumber));
+            keyValueTable.Add(GetKeyValueRow("Pay period start date", aecs.Period.StartDate.ToString("ddd, d MMMM yyyy")));
+            keyValueTable.Add(GetKeyValueRow("Pay period end date", aecs.Period.EndDate.ToString("ddd, d MMMM yyyy")));
             // In a deletion the submission ID and run reference go to the right-hand column
             // instead, so they are printed exactly once either way.
             if (!aecs.IsDeletion)
             {
-                t.Add(GetKeyValueRow("Submission ID", aecsRequest.Data.SubmissionID));
-                t.Add(GetKeyValueRow("Payroll run reference", aecsRequest.Data.PayrollRunReference));
+                keyValueTable.Add(GetKeyValueRow("Submission ID", aecsRequest.Data.SubmissionID));
+                keyValueTable.Add(GetKeyValueRow("Payroll run reference", aecsRequest.Data.PayrollRunReference));
             }
-            t.Add(GetKeyValueRow("Software version", aecsRequest.Data.SoftwareVersion));
+            keyValueTable.Add(GetKeyValueRow("Software version", aecsRequest.Data.SoftwareVersion));
             if (!string.IsNullOrEmpty(aecsRequest.Data.AgentTain))
             {
-                t.Add(GetKeyValueRow("Agent TAIN", aecsRequest.Data.AgentTain));
+                keyValueTable.Add(GetKeyValueRow("Agent TAIN", aecsRequest.Data.AgentTain));
             }
-            t.Add(GetKeyValueRow("Filing date", aecsRequest.Data.FileDate));
+            keyValueTable.Add(GetKeyValueRow("Filing date", aecsRequest.Data.FileDate));
 
             rightCell.Add(
                 new Paragraph(aecs.IsDeletion ? " " : "TOTALS").WithClass("h3")
             );
 
-            t = new Table(
+            keyValueTable = new Table(
                 new TableColumn(.5),
                 new TableColumn(.5)
             ).WithClass("st");
-            rightCell.Add(t);
+            rightCell.Add(keyValueTable);
 
             if (!aecs.IsDeletion)
             {
                 // Assumes a non-deletion request always has a dataset; a null one would throw on
                 // Count.
                 var items = aecsRequest.Data.ContributionRequestBody.ContributionDataset;
-                t.Add(GetKeyValueRow("Number of employees", items.Count));
+                keyValueTable.Add(GetKeyValueRow("Number of employees", items.Count));
                 // Amounts use the current culture with a fixed euro sign and two decimals, e.g.
                 // 1234.5 becomes "€1,234.50" under an English culture.
-                t.Add(GetKeyValueRow("Total gross pay", string.Format(CultureInfo.CurrentCulture, "{0}{1:N02}", "€", items.Sum(e => e.GrossPay))));
-                t.Add(GetKeyValueRow("Total employee contributions", string.Format(CultureInfo.CurrentCulture, "{0}{1:N02}", "€", items.Sum(e => e.EmployeeContribution))));
-                t.Add(GetKeyValueRow("Total employer contributions", string.Format(CultureInfo.CurrentCulture, "{0}{1:N02}", "€", items.Sum(e => e.EmployerContribution))));
+                keyValueTable.Add(GetKeyValueRow("Total gross pay", string.Format(CultureInfo.CurrentCulture, "{0}{1:N02}", "€", items.Sum(e => e.GrossPay))));
+                keyValueTable.Add(GetKeyValueRow("Total employee contributions", string.Format(CultureInfo.CurrentCulture, "{0}{1:N02}", "€", items.Sum(e => e.EmployeeContribution))));
+                keyValueTable.Add(GetKeyValueRow("Total employer contributions", string.Format(CultureInfo.CurrentCulture, "{0}{1:N02}", "€", items.Sum(e => e.EmployerContribution))));
             }
             else
             {
-                t.Add(GetKeyValueRow("Submission ID", aecsRequest.Data.SubmissionID));
-                t.Add(GetKeyValueRow("Payroll run reference", aecsRequest.Data.PayrollRunReference));
-                t.Add(GetKeyValueRow("Submission type", "Line item record deletion"));
-                t.Add(GetKeyValueRow("Number of records to delete", aecsRequest.Data.ContributionRequestBody.LineItemIdsToDelete.Count));
+                keyValueTable.Add(GetKeyValueRow("Submission ID", aecsRequest.Data.SubmissionID));
+                keyValueTable.Add(GetKeyValueRow("Payroll run reference", aecsRequest.Data.PayrollRunReference));
+                keyValueTable.Add(GetKeyValueRow("Submission type", "Line item record deletion"));
+                keyValueTable.Add(GetKeyValueRow("Number of records to delete", aecsRequest.Data.ContributionRequestBody.LineItemIdsToDelete.Count));
             }
         }
 

@@ -81,14 +81,14 @@ namespace Belvovan.IE.BrightPay.Data.Documents {
             var table = new Table(new TableColumn(1.0/7), new TableColumn(1.0/7), new TableColumn(1.0/7), new TableColumn(1.0/7), new TableColumn(1.0/7), new TableColumn(1.0/7), new TableColumn(1.0/7));
             table.AddHeader(new TableRow("Mo", "Tu", "We", "Th", "Fr", "Sa", "Su") { CellClassName = "th" });
             TableRow row = null;
-            var j = 0;
+            var cellCount = 0;
             // i runs from the Monday on or before the 1st, as a day number that may be zero or
             // negative, to the end of the last week, so the grid is whole weeks. For a month
             // starting on Wednesday (index 2) with 31 days, i goes from -1 to 33, i.e. 35 cells.
             for (var i = monthStartDate.Day - monthStartDate.GetDayIndexOfWeek(); i <= (monthStartDate.GetDayIndexOfWeek() + DateTime.DaysInMonth(monthStartDate.Year, monthStartDate.Month)).RoundUpToMultipleOf(7) - monthStartDate.GetDayIndexOfWeek(); i++) {
                 var date = monthStartDate.AddDays(i - 1);
                 // Every seventh cell opens a new week row.
-                if (j++ % 7 == 0 || row == null) {
+                if (cellCount++ % 7 == 0 || row == null) {
                     row = new TableRow();
                     table.Add(row);
                 }
@@ -99,15 +99,15 @@ namespace Belvovan.IE.BrightPay.Data.Documents {
                     row.Add(cell);
                     continue;
                 }
-                var d = employee.Days.FirstOrDefault(e => e.Date == date);
+                var day = employee.Days.FirstOrDefault(e => e.Date == date);
                 var dayContainer = new BlockContainer { ClassName = "day" };
                 cell.Add(dayContainer);
                 {
-                    var p = new Paragraph(date.Day.ToString()) { ClassName = "day_p" };
-                    if (d != null && !string.IsNullOrEmpty(d.Notes)) {
-                        p.Styles[Style.TextDecorations] = "underline";
+                    var dayNumber = new Paragraph(date.Day.ToString()) { ClassName = "day_p" };
+                    if (day != null && !string.IsNullOrEmpty(day.Notes)) {
+                        dayNumber.Styles[Style.TextDecorations] = "underline";
                     }
-                    dayContainer.Add(p);
+                    dayContainer.Add(dayNumber);
 
                     // Working days are bold; other days use a foreground with a leading alpha pair
                     // to shade them.
@@ -118,31 +118,31 @@ namespace Belvovan.IE.BrightPay.Data.Documents {
                         dayContainer.Styles[Style.Foreground] = "#af000000";
                     }
 
-                    if (d != null) {
+                    if (day != null) {
                         // Only one leave colour applies, in this order of precedence; parenting
                         // leave has no part-day shade.
-                        if (d.IsHolidayLeave) {
+                        if (day.IsHolidayLeave) {
                             // Less than a whole day uses the half-transparent version of the
                             // colour.
-                            dayContainer.Styles[Style.Background] = d.NumberOfDays < 1 ? GetPartColor(_annualLeaveHexColor) : _annualLeaveHexColor;
+                            dayContainer.Styles[Style.Background] = day.NumberOfDays < 1 ? GetPartColor(_annualLeaveHexColor) : _annualLeaveHexColor;
                         }
-                        else if (d.IsUnpaidLeave) {
-                            dayContainer.Styles[Style.Background] = d.NumberOfDays < 1 ? GetPartColor(_unpaidLeaveHexColor) : _unpaidLeaveHexColor;
+                        else if (day.IsUnpaidLeave) {
+                            dayContainer.Styles[Style.Background] = day.NumberOfDays < 1 ? GetPartColor(_unpaidLeaveHexColor) : _unpaidLeaveHexColor;
                         }
-                        else if (d.IsAbsent) {
-                            dayContainer.Styles[Style.Background] = d.NumberOfDays < 1 ? GetPartColor(_absenceHexColor) : _absenceHexColor;
+                        else if (day.IsAbsent) {
+                            dayContainer.Styles[Style.Background] = day.NumberOfDays < 1 ? GetPartColor(_absenceHexColor) : _absenceHexColor;
                         }
-                        else if (d.IsStrike) {
-                            dayContainer.Styles[Style.Background] = d.NumberOfDays < 1 ? GetPartColor(_onStrikeHexColor) : _onStrikeHexColor;
+                        else if (day.IsStrike) {
+                            dayContainer.Styles[Style.Background] = day.NumberOfDays < 1 ? GetPartColor(_onStrikeHexColor) : _onStrikeHexColor;
                         }
-                        else if (d.IsParentingLeave) {
+                        else if (day.IsParentingLeave) {
                             dayContainer.Styles[Style.Background] = _parentingLeaveHexColor;
                         }
                         
                         // Sick days get a border that opens towards a sick neighbour, so a run of
                         // sick days reads as one band. Neighbours are not looked up across month
                         // edges, so the band closes at the 1st and last day.
-                        if (d.IsSick) {
+                        if (day.IsSick) {
                             var prevDay = date.Day == 1 ? null : employee.Days.FirstOrDefault(e => e.Date == date.AddDays(-1));
                             var nextDay = date.Day == DateTime.DaysInMonth(date.Year, date.Month) ? null : employee.Days.FirstOrDefault(e => e.Date == date.AddDays(1));
                             dayContainer.Styles[Style.BorderBrush] = _sickLeaveHexColor;

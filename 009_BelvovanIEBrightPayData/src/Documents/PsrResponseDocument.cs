@@ -23,9 +23,9 @@ namespace Belvovan.IE.BrightPay.Data.Documents
             Add(table);
             table.AddHeader(new TableRow("Employee", "Response", "Code", "Description") { CellClassName = "th" });
 
-            // num tracks the position in data so each group can be counted ahead of its rows; data
+            // index tracks the position in data so each group can be counted ahead of its rows; data
             // is enumerated again for every group, so it must give the same order on each pass.
-            var num = 0;
+            var index = 0;
             string lastResult = null;
             long lastEmployeeId = -1;
             foreach (var item in data)
@@ -36,7 +36,7 @@ namespace Belvovan.IE.BrightPay.Data.Documents
                     // grouped by result; an interleaved sequence yields several smaller headings.
                     // E.g. results Accepted, Accepted, Rejected give "2 employees were accepted"
                     // and then "1 employee was rejected".
-                    var numInGroup = data.Skip(num).TakeWhile(e => string.Equals(e.Result, item.Result, StringComparison.Ordinal)).Count();
+                    var numInGroup = data.Skip(index).TakeWhile(e => string.Equals(e.Result, item.Result, StringComparison.Ordinal)).Count();
 
                     if (string.Equals(item.Result, "Accepted", StringComparison.Ordinal))
                     {
@@ -65,7 +65,7 @@ namespace Belvovan.IE.BrightPay.Data.Documents
                     item.Employee.Id == lastEmployeeId ? new TableCell("\u00A0").WithStyles("border-width:0") : new TableCell(item.Result),
                     string.Equals(item.Result, "Accepted", StringComparison.Ordinal) ? new TableCell("(No errors or warnings)").WithClass("no-errors") : new TableCell(item.Code),
                     string.Equals(item.Result, "Accepted", StringComparison.Ordinal) ? null : new TableCell(item.Description)));
-                num++;
+                index++;
                 lastResult = item.Result;
                 lastEmployeeId = item.Employee.Id;
             }
