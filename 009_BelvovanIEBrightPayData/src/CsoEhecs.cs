@@ -678,7 +678,7 @@ namespace Belvovan.IE.BrightPay.Data
             // latest closed, non-excluded payslip whose period began on or before that day, not by
             // the employee record. Employees with no such payslip are dropped by the null filter.
             // The first ToList makes the payslip lookup run in memory per employee.
-            var q3 = context.Employees.Where
+            var startOfQuarterHeadcount = context.Employees.Where
             (e =>
                 (!e.StartDate.HasValue || e.StartDate.Value <= startOfQuarter) &&
 
@@ -698,7 +698,7 @@ namespace Belvovan.IE.BrightPay.Data
 
             // This is the same headcount taken at the last day of the quarter. Someone who leaves
             // exactly on that day is still counted.
-            var q4 = context.Employees.Where
+            var endOfQuarterHeadcount = context.Employees.Where
             (e =>
                 (!e.StartDate.HasValue || e.StartDate.Value <= endOfQuarter) &&
 
@@ -719,7 +719,7 @@ namespace Belvovan.IE.BrightPay.Data
             // New hires are employees whose start date falls inside the quarter. Unlike the
             // headcounts, these use the job type and role on the employee record. An employee with
             // no start date never matches.
-            var q2 = context.Employees.Where
+            var newHires = context.Employees.Where
             (e =>
                 !e.CsoIsExcluded &&
 
@@ -735,68 +735,68 @@ namespace Belvovan.IE.BrightPay.Data
                 Submission = new CsoEhecsSubmission();
             }
 
-            Submission.FstFtMg = q3.Count(e => e.CsoJobType == CsoJobType.FullTime && e.CsoRole == CsoRole.ManagerOrProfessional);
+            Submission.FstFtMg = startOfQuarterHeadcount.Count(e => e.CsoJobType == CsoJobType.FullTime && e.CsoRole == CsoRole.ManagerOrProfessional);
 
-            Submission.FstFtCl = q3.Count(e => e.CsoJobType == CsoJobType.FullTime && e.CsoRole == CsoRole.ClericalOrSalesOrService);
+            Submission.FstFtCl = startOfQuarterHeadcount.Count(e => e.CsoJobType == CsoJobType.FullTime && e.CsoRole == CsoRole.ClericalOrSalesOrService);
 
-            Submission.FstFtOt = q3.Count(e => e.CsoJobType == CsoJobType.FullTime && e.CsoRole == CsoRole.Other);
+            Submission.FstFtOt = startOfQuarterHeadcount.Count(e => e.CsoJobType == CsoJobType.FullTime && e.CsoRole == CsoRole.Other);
 
-            Submission.LstFtMg = q4.Count(e => e.CsoJobType == CsoJobType.FullTime && e.CsoRole == CsoRole.ManagerOrProfessional);
+            Submission.LstFtMg = endOfQuarterHeadcount.Count(e => e.CsoJobType == CsoJobType.FullTime && e.CsoRole == CsoRole.ManagerOrProfessional);
 
-            Submission.LstFtCl = q4.Count(e => e.CsoJobType == CsoJobType.FullTime && e.CsoRole == CsoRole.ClericalOrSalesOrService);
+            Submission.LstFtCl = endOfQuarterHeadcount.Count(e => e.CsoJobType == CsoJobType.FullTime && e.CsoRole == CsoRole.ClericalOrSalesOrService);
 
-            Submission.LstFtOt = q4.Count(e => e.CsoJobType == CsoJobType.FullTime && e.CsoRole == CsoRole.Other);
+            Submission.LstFtOt = endOfQuarterHeadcount.Count(e => e.CsoJobType == CsoJobType.FullTime && e.CsoRole == CsoRole.Other);
 
-            Submission.HireFtMg = q2.Count(f => f.CsoJobType == CsoJobType.FullTime && f.CsoRole == CsoRole.ManagerOrProfessional);
+            Submission.HireFtMg = newHires.Count(f => f.CsoJobType == CsoJobType.FullTime && f.CsoRole == CsoRole.ManagerOrProfessional);
 
-            Submission.HireFtCl = q2.Count(f => f.CsoJobType == CsoJobType.FullTime && f.CsoRole == CsoRole.ClericalOrSalesOrService);
+            Submission.HireFtCl = newHires.Count(f => f.CsoJobType == CsoJobType.FullTime && f.CsoRole == CsoRole.ClericalOrSalesOrService);
 
-            Submission.HireFtOt = q2.Count(f => f.CsoJobType == CsoJobType.FullTime && f.CsoRole == CsoRole.Other);
+            Submission.HireFtOt = newHires.Count(f => f.CsoJobType == CsoJobType.FullTime && f.CsoRole == CsoRole.Other);
 
-            Submission.FstPtMg = q3.Count(e => e.CsoJobType == CsoJobType.PartTime && e.CsoRole == CsoRole.ManagerOrProfessional);
+            Submission.FstPtMg = startOfQuarterHeadcount.Count(e => e.CsoJobType == CsoJobType.PartTime && e.CsoRole == CsoRole.ManagerOrProfessional);
 
-            Submission.FstPtCl = q3.Count(e => e.CsoJobType == CsoJobType.PartTime && e.CsoRole == CsoRole.ClericalOrSalesOrService);
+            Submission.FstPtCl = startOfQuarterHeadcount.Count(e => e.CsoJobType == CsoJobType.PartTime && e.CsoRole == CsoRole.ClericalOrSalesOrService);
 
-            Submission.FstPtOt = q3.Count(e => e.CsoJobType == CsoJobType.PartTime && e.CsoRole == CsoRole.Other);
+            Submission.FstPtOt = startOfQuarterHeadcount.Count(e => e.CsoJobType == CsoJobType.PartTime && e.CsoRole == CsoRole.Other);
 
-            Submission.LstPtMg = q4.Count(e => e.CsoJobType == CsoJobType.PartTime && e.CsoRole == CsoRole.ManagerOrProfessional);
+            Submission.LstPtMg = endOfQuarterHeadcount.Count(e => e.CsoJobType == CsoJobType.PartTime && e.CsoRole == CsoRole.ManagerOrProfessional);
 
-            Submission.LstPtCl = q4.Count(e => e.CsoJobType == CsoJobType.PartTime && e.CsoRole == CsoRole.ClericalOrSalesOrService);
+            Submission.LstPtCl = endOfQuarterHeadcount.Count(e => e.CsoJobType == CsoJobType.PartTime && e.CsoRole == CsoRole.ClericalOrSalesOrService);
 
-            Submission.LstPtOt = q4.Count(e => e.CsoJobType == CsoJobType.PartTime && e.CsoRole == CsoRole.Other);
+            Submission.LstPtOt = endOfQuarterHeadcount.Count(e => e.CsoJobType == CsoJobType.PartTime && e.CsoRole == CsoRole.Other);
 
-            Submission.HirePtMg = q2.Count(f => f.CsoJobType == CsoJobType.PartTime && f.CsoRole == CsoRole.ManagerOrProfessional);
+            Submission.HirePtMg = newHires.Count(f => f.CsoJobType == CsoJobType.PartTime && f.CsoRole == CsoRole.ManagerOrProfessional);
 
-            Submission.HirePtCl = q2.Count(f => f.CsoJobType == CsoJobType.PartTime && f.CsoRole == CsoRole.ClericalOrSalesOrService);
+            Submission.HirePtCl = newHires.Count(f => f.CsoJobType == CsoJobType.PartTime && f.CsoRole == CsoRole.ClericalOrSalesOrService);
 
-            Submission.HirePtOt = q2.Count(f => f.CsoJobType == CsoJobType.PartTime && f.CsoRole == CsoRole.Other);
+            Submission.HirePtOt = newHires.Count(f => f.CsoJobType == CsoJobType.PartTime && f.CsoRole == CsoRole.Other);
 
             // Apprentices and other staff are reported as the average of the start and end
             // headcounts. Dividing by 2m keeps the half. For example, 3 at the start and 4 at the
             // end gives 3.5.
-            Submission.AppMg = (q4.Count(f => f.CsoJobType == CsoJobType.TraineeOrApprentice && f.CsoRole == CsoRole.ManagerOrProfessional) +
+            Submission.AppMg = (endOfQuarterHeadcount.Count(f => f.CsoJobType == CsoJobType.TraineeOrApprentice && f.CsoRole == CsoRole.ManagerOrProfessional) +
 
-                                q3.Count(f => f.CsoJobType == CsoJobType.TraineeOrApprentice && f.CsoRole == CsoRole.ManagerOrProfessional)) / 2m;
+                                startOfQuarterHeadcount.Count(f => f.CsoJobType == CsoJobType.TraineeOrApprentice && f.CsoRole == CsoRole.ManagerOrProfessional)) / 2m;
 
-            Submission.AppCl = (q4.Count(f => f.CsoJobType == CsoJobType.TraineeOrApprentice && f.CsoRole == CsoRole.ClericalOrSalesOrService) +
+            Submission.AppCl = (endOfQuarterHeadcount.Count(f => f.CsoJobType == CsoJobType.TraineeOrApprentice && f.CsoRole == CsoRole.ClericalOrSalesOrService) +
 
-                                q3.Count(f => f.CsoJobType == CsoJobType.TraineeOrApprentice && f.CsoRole == CsoRole.ClericalOrSalesOrService)) / 2m;
+                                startOfQuarterHeadcount.Count(f => f.CsoJobType == CsoJobType.TraineeOrApprentice && f.CsoRole == CsoRole.ClericalOrSalesOrService)) / 2m;
 
-            Submission.AppOt = (q4.Count(f => f.CsoJobType == CsoJobType.TraineeOrApprentice && f.CsoRole == CsoRole.Other) +
+            Submission.AppOt = (endOfQuarterHeadcount.Count(f => f.CsoJobType == CsoJobType.TraineeOrApprentice && f.CsoRole == CsoRole.Other) +
 
-                                q3.Count(f => f.CsoJobType == CsoJobType.TraineeOrApprentice && f.CsoRole == CsoRole.Other)) / 2m;
+                                startOfQuarterHeadcount.Count(f => f.CsoJobType == CsoJobType.TraineeOrApprentice && f.CsoRole == CsoRole.Other)) / 2m;
 
-            Submission.OtPerMg = (q4.Count(f => f.CsoJobType == CsoJobType.Other && f.CsoRole == CsoRole.ManagerOrProfessional) +
+            Submission.OtPerMg = (endOfQuarterHeadcount.Count(f => f.CsoJobType == CsoJobType.Other && f.CsoRole == CsoRole.ManagerOrProfessional) +
 
-                                  q3.Count(f => f.CsoJobType == CsoJobType.Other && f.CsoRole == CsoRole.ManagerOrProfessional)) / 2m;
+                                  startOfQuarterHeadcount.Count(f => f.CsoJobType == CsoJobType.Other && f.CsoRole == CsoRole.ManagerOrProfessional)) / 2m;
 
-            Submission.OtPerCl = (q4.Count(f => f.CsoJobType == CsoJobType.Other && f.CsoRole == CsoRole.ClericalOrSalesOrService) +
+            Submission.OtPerCl = (endOfQuarterHeadcount.Count(f => f.CsoJobType == CsoJobType.Other && f.CsoRole == CsoRole.ClericalOrSalesOrService) +
 
-                                  q3.Count(f => f.CsoJobType == CsoJobType.Other && f.CsoRole == CsoRole.ClericalOrSalesOrService)) / 2m;
+                                  startOfQuarterHeadcount.Count(f => f.CsoJobType == CsoJobType.Other && f.CsoRole == CsoRole.ClericalOrSalesOrService)) / 2m;
 
-            Submission.OtPerOt = (q4.Count(f => f.CsoJobType == CsoJobType.Other && f.CsoRole == CsoRole.Other) +
+            Submission.OtPerOt = (endOfQuarterHeadcount.Count(f => f.CsoJobType == CsoJobType.Other && f.CsoRole == CsoRole.Other) +
 
-                                  q3.Count(f => f.CsoJobType == CsoJobType.Other && f.CsoRole == CsoRole.Other)) / 2m;
+                                  startOfQuarterHeadcount.Count(f => f.CsoJobType == CsoJobType.Other && f.CsoRole == CsoRole.Other)) / 2m;
 
             // Vacancies are entered by hand and copied across unchanged.
             Submission.VacMg = ManagerJobVacancies;
@@ -807,17 +807,17 @@ namespace Belvovan.IE.BrightPay.Data
             
             // The minimum-wage counts use only the end-of-quarter headcount. Full-time and
             // part-time staff are combined, and apprentices and other staff are left out.
-            Submission.NMWMg = q4.Count(e =>
+            Submission.NMWMg = endOfQuarterHeadcount.Count(e =>
                                                 (e.CsoJobType == CsoJobType.FullTime || e.CsoJobType == CsoJobType.PartTime) &&
                                                 e.CsoRole == CsoRole.ManagerOrProfessional &&
                                                 e.CsoIsMinimumWage);
 
-            Submission.NMWCl = q4.Count(e =>
+            Submission.NMWCl = endOfQuarterHeadcount.Count(e =>
                                                 (e.CsoJobType == CsoJobType.FullTime || e.CsoJobType == CsoJobType.PartTime) &&
                                                 e.CsoRole == CsoRole.ClericalOrSalesOrService &&
                                                 e.CsoIsMinimumWage);
 
-            Submission.NMWOt = q4.Count(e =>
+            Submission.NMWOt = endOfQuarterHeadcount.Count(e =>
                                                (e.CsoJobType == CsoJobType.FullTime || e.CsoJobType == CsoJobType.PartTime) &&
                                                e.CsoRole == CsoRole.Other &&
                                                e.CsoIsMinimumWage);

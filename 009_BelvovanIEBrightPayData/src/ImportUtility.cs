@@ -103,13 +103,13 @@ namespace Belvovan.IE.BrightPay.Data
 			}
 		}
 
-		private static decimal StringToDecimal(string s)
+		private static decimal StringToDecimal(string text)
 		{
-			decimal d;
+			decimal amount;
 			// Spaces are removed before parsing, so "1 500.00" reads as 1500; anything unparseable
 			// gives 0 rather than an error.
-			if (!decimal.TryParse(s.Replace(" ", string.Empty), out d)) d = 0.0m;
-			return d;
+			if (!decimal.TryParse(text.Replace(" ", string.Empty), out amount)) amount = 0.0m;
+			return amount;
 		}
 
 	}

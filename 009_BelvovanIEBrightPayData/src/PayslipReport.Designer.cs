@@ -200,16 +200,16 @@ namespace Belvovan.IE.BrightPay.Data {
 
             // Compile results ordering instructions
             var orderInstructions = new Dictionary<Int32, OrderInstruction>();
-            var c = 0;
+            var columnIndex = 0;
 
             foreach (var column in _orderedColumnAssociations)
             {
                 if (column.ResultsOrderPriority.HasValue)
                 {
-                    orderInstructions.Add(c, new OrderInstruction(column.IsReverseResultsOrder, column.Column.IsNumberString));
+                    orderInstructions.Add(columnIndex, new OrderInstruction(column.IsReverseResultsOrder, column.Column.IsNumberString));
                 }
 
-                c++;
+                columnIndex++;
             }
             
             if(this.IsIgnoreZeroPayslips)
