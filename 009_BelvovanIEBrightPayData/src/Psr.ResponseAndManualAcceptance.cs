@@ -55,9 +55,9 @@ namespace Belvovan.IE.BrightPay.Data
                                     // Every associated payslip gets the request's send time, which
                                     // GetUndoablePayslips later uses to find each payslip's latest
                                     // sent association.
-                                    foreach (var c in PayslipAssociations)
+                                    foreach (var association in PayslipAssociations)
                                     {
-                                        c.DateSent = dateTimeSent;
+                                        association.DateSent = dateTimeSent;
                                     }
                                 }
                                 else
@@ -83,21 +83,21 @@ namespace Belvovan.IE.BrightPay.Data
                                     // accepted. Matching ignores case, so "li1" and "LI1" are the
                                     // same line item.
                                     var invalidLineItemIds = ((PsrResponse) _rosResponse).InvalidPayslips?.Select(e => e.LineItemId).ToList() ?? new List<string>();
-                                    foreach (var c in PayslipAssociations)
+                                    foreach (var association in PayslipAssociations)
                                     {
-                                        if (invalidLineItemIds.Contains(c.LineItemId, StringComparer.OrdinalIgnoreCase))
+                                        if (invalidLineItemIds.Contains(association.LineItemId, StringComparer.OrdinalIgnoreCase))
                                         {
-                                            c.DateRejected = Period.Context.GetVirtualCurrentDateTime();
+                                            association.DateRejected = Period.Context.GetVirtualCurrentDateTime();
                                             // A rejection clears any earlier acceptance date so
                                             // the association is never both accepted and rejected.
-                                            c.DateAccepted = null;
-                                            c.Payslip.PsrStatus = Data.PsrStatus.Rejected;
+                                            association.DateAccepted = null;
+                                            association.Payslip.PsrStatus = Data.PsrStatus.Rejected;
                                         }
                                         else
                                         {
-                                            c.DateAccepted = Period.Context.GetVirtualCurrentDateTime();
-                                            c.Payslip.PsrStatus = Data.PsrStatus.Accepted;
-                                            c.Payslip.OnPsrAccepted();
+                                            association.DateAccepted = Period.Context.GetVirtualCurrentDateTime();
+                                            association.Payslip.PsrStatus = Data.PsrStatus.Accepted;
+                                            association.Payslip.OnPsrAccepted();
                                         }
                                     }
 
@@ -114,10 +114,10 @@ namespace Belvovan.IE.BrightPay.Data
                                             // This searches every association in the context, not
                                             // just this PSR's, because the deleted line items
                                             // belong to earlier submissions.
-                                            foreach (var c in Period.Context.PsrPayslipAssociations.Where(e => lineItemIds.Contains(e.LineItemId)))
+                                            foreach (var association in Period.Context.PsrPayslipAssociations.Where(e => lineItemIds.Contains(e.LineItemId)))
                                             {
-                                                c.Payslip.PsrStatus = PsrStatus.NotSent;
-                                                c.Payslip.OnPsrUndone(true);
+                                                association.Payslip.PsrStatus = PsrStatus.NotSent;
+                                                association.Payslip.OnPsrUndone(true);
                                             }
                                         }
                                     }
@@ -175,17 +175,17 @@ namespace Belvovan.IE.BrightPay.Data
             var payrollRunReference = GetPayrollRunReference(period);
 
             // Only closed payslips that are Accepted or CorrectionNotSent are considered.
-            foreach (var p in period.Payslips.Where(e => !e.IsOpen && (e.PsrStatus == PsrStatus.Accepted || e.PsrStatus == PsrStatus.CorrectionNotSent)))
+            foreach (var payslip in period.Payslips.Where(e => !e.IsOpen && (e.PsrStatus == PsrStatus.Accepted || e.PsrStatus == PsrStatus.CorrectionNotSent)))
             {
                 // Only the latest sent association decides; older accepted submissions do not make
                 // a payslip undoable.
-                var pa = p.PsrAssociations.Where(e => e.DateSent != null).OrderByDescending(e => e.DateSent).FirstOrDefault();
+                var latestSentAssociation = payslip.PsrAssociations.Where(e => e.DateSent != null).OrderByDescending(e => e.DateSent).FirstOrDefault();
                 // It must be an accepted, non-manual, non-deletion PSR from this period's run
                 // reference, compared with exact case.
-                if (pa == null || (pa.DateAccepted == null || pa.Psr.IsManual || pa.Psr.IsDeletion || !string.Equals(pa.Psr.PayrollRunReference, payrollRunReference, StringComparison.Ordinal)))
+                if (latestSentAssociation == null || (latestSentAssociation.DateAccepted == null || latestSentAssociation.Psr.IsManual || latestSentAssociation.Psr.IsDeletion || !string.Equals(latestSentAssociation.Psr.PayrollRunReference, payrollRunReference, StringComparison.Ordinal)))
                     continue;
 
-                yield return p;
+                yield return payslip;
             }
         }
 
@@ -221,28 +221,28 @@ namespace Belvovan.IE.BrightPay.Data
 
             // Remove any unaccepted PsrAssociations for payslips so we can start with a clean list of payslips, remembering
             // the PSRs they belonged to.
-            foreach (var p in payslips)
+            foreach (var payslip in payslips)
             {
                 // The ToList copy is needed because DeleteObject removes items from the collection
                 // being enumerated. Accepted associations are kept.
-                foreach (var pa in p.PsrAssociations.Where(e => e.DateAccepted == null).ToList())
+                foreach (var association in payslip.PsrAssociations.Where(e => e.DateAccepted == null).ToList())
                 {
-                    if (!psrToCheck.Contains(pa.Psr))
-                        psrToCheck.Add(pa.Psr);
+                    if (!psrToCheck.Contains(association.Psr))
+                        psrToCheck.Add(association.Psr);
 
-                    period.Context.DeleteObject(pa);
+                    period.Context.DeleteObject(association);
                 }
 
                 // A rejected payslip falls back to Accepted only if a real, non-manual PSR
                 // accepted it earlier; otherwise it becomes NotSent.
-                if (p.PsrStatus == PsrStatus.Rejected)
-                    p.PsrStatus = p.PsrAssociations.Any(e => e.DateAccepted != null && !e.Psr.IsManual) ? PsrStatus.Accepted : PsrStatus.NotSent;
+                if (payslip.PsrStatus == PsrStatus.Rejected)
+                    payslip.PsrStatus = payslip.PsrAssociations.Any(e => e.DateAccepted != null && !e.Psr.IsManual) ? PsrStatus.Accepted : PsrStatus.NotSent;
             }
 
             // This runs after all deletions so a PSR shared by several payslips is judged once, on
             // its final contents.
-            foreach (var p in psrToCheck.Where(e => !e.PayslipAssociations.Any()))
-                p.Delete();
+            foreach (var emptyPsr in psrToCheck.Where(e => !e.PayslipAssociations.Any()))
+                emptyPsr.Delete();
 
             // With nothing to mark, only the cleanup above happens.
             if (!payslips.Any())
@@ -296,39 +296,39 @@ namespace Belvovan.IE.BrightPay.Data
             var psrToCheck = new List<Psr>();
 
             // Remove the manual PsrAssociations for payslips, remembering the PSRs they belonged to.
-            foreach (var p in payslips)
+            foreach (var payslip in payslips)
             {
                 // ToList is needed because associations are deleted during the loop. Only manual
                 // associations are removed.
-                foreach (var pa in p.PsrAssociations.ToList())
+                foreach (var association in payslip.PsrAssociations.ToList())
                 {
-                    if (pa.Psr.IsManual)
+                    if (association.Psr.IsManual)
                     {
-                        if (!psrToCheck.Contains(pa.Psr))
-                            psrToCheck.Add(pa.Psr);
+                        if (!psrToCheck.Contains(association.Psr))
+                            psrToCheck.Add(association.Psr);
 
-                        period.Context.DeleteObject(pa);
+                        period.Context.DeleteObject(association);
                     }
                 }
 
                 // Remaining real submissions decide the status through the correction check; with
                 // none left the payslip is back to NotSent.
-                if (p.PsrAssociations.Any())
-                    p.CheckIfPsrCorrectionIsDue();
+                if (payslip.PsrAssociations.Any())
+                    payslip.CheckIfPsrCorrectionIsDue();
                 else
-                    p.PsrStatus = PsrStatus.NotSent;
+                    payslip.PsrStatus = PsrStatus.NotSent;
 
-                p.OnPsrUndone(false);
+                payslip.OnPsrUndone(false);
             }
 
-            foreach (var p in psrToCheck)
+            foreach (var psr in psrToCheck)
             {
                 // Shrunk manual PSRs are repopulated so their stored request matches the payslips
                 // they still hold.
-                if (p.PayslipAssociations.Any())
-                    await p.Populate(p.PayslipAssociations.Select(e => e.Payslip).ToList());
+                if (psr.PayslipAssociations.Any())
+                    await psr.Populate(psr.PayslipAssociations.Select(e => e.Payslip).ToList());
                 else
-                    p.Delete();
+                    psr.Delete();
             }
         }
     }

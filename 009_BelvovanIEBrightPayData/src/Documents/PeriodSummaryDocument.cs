@@ -45,30 +45,30 @@ namespace Belvovan.IE.BrightPay.Data.Documents
             table.AddHeader(
                 new TableRow(new[] { "Employee" }.Concat(columns.Select(e => e.ColumnTitle))) { CellClassName = "th" });
 
-            foreach (var p in payslips)
+            foreach (var payslip in payslips)
             {
                 var row = new TableRow();
                 table.Add(row);
-                AddCell(row, null, p.Employee.FullName);
+                AddCell(row, null, payslip.Employee.FullName);
 
-                foreach (var c in columns)
+                foreach (var column in columns)
                 {
                     // Columns prefixed "PreviousPayslip." show the previous payslip's value
                     // itself, so they get no change marker; a missing previous payslip shows a
                     // dash.
-                    if (c.PropertyName.StartsWith("PreviousPayslip."))
+                    if (column.PropertyName.StartsWith("PreviousPayslip."))
                     {
                         var property = typeof(Payslip).GetProperty(
-                            c.PropertyName.Replace("PreviousPayslip.", string.Empty),
+                            column.PropertyName.Replace("PreviousPayslip.", string.Empty),
                             BindingFlags.Instance | BindingFlags.Public);
-                        AddCell(row, c, p.PreviousPayslip == null ? null : property.GetValue(p.PreviousPayslip));
+                        AddCell(row, column, payslip.PreviousPayslip == null ? null : property.GetValue(payslip.PreviousPayslip));
                     }
                     else
                     {
-                        var property = typeof(Payslip).GetProperty(c.PropertyName, BindingFlags.Instance | BindingFlags.Public);
+                        var property = typeof(Payslip).GetProperty(column.PropertyName, BindingFlags.Instance | BindingFlags.Public);
                         // The previous payslip's value of the same property is passed so the cell
                         // can show whether the figure went up or down.
-                        AddCell(row, c, property.GetValue(p), p.PreviousPayslip == null ? null : property.GetValue(p.PreviousPayslip));
+                        AddCell(row, column, property.GetValue(payslip), payslip.PreviousPayslip == null ? null : property.GetValue(payslip.PreviousPayslip));
                     }
 
 
@@ -82,8 +82,8 @@ namespace Belvovan.IE.BrightPay.Data.Documents
                 // The employee count is added only when more than one payslip is shown.
                 AddCell(tfRow, null, "Total" + (payslips.Count > 1 ? $" ({payslips.Count} employees)" : null));
 
-                foreach (var c in columns)
-                    AddCell(tfRow, c, totals[c.PropertyName]);
+                foreach (var column in columns)
+                    AddCell(tfRow, column, totals[column.PropertyName]);
             }
 
 
