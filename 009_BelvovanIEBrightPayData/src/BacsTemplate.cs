@@ -319,7 +319,7 @@ namespace Belvovan.IE.BrightPay.Data
                             }
                             writer.WriteEndElement();
                             writer.WriteElementString("ChrgBr", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", "SLEV");
-                            foreach (var e in ps)
+                            foreach (var payslip in ps)
                             {
                                 // One fresh ID per transfer. With Db it is also reused as the
                                 // proprietary purpose, in full even though Ub truncation does not
@@ -336,7 +336,7 @@ namespace Belvovan.IE.BrightPay.Data
                                     {
                                         writer.WriteStartElement("InstdAmt", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03");
                                         writer.WriteAttributeString("Ccy", "EUR");
-                                        writer.WriteValue(e.OverridingPayIncludingPrePay.ToString("F02", CultureInfo.InvariantCulture));
+                                        writer.WriteValue(payslip.OverridingPayIncludingPrePay.ToString("F02", CultureInfo.InvariantCulture));
                                         writer.WriteEndElement();
                                     }
                                     writer.WriteEndElement();
@@ -344,7 +344,7 @@ namespace Belvovan.IE.BrightPay.Data
                                     {
                                         writer.WriteStartElement("FinInstnId", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03");
                                         {
-                                            writer.WriteElementString("BIC", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", e.Employee.PaymentBic);
+                                            writer.WriteElementString("BIC", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", payslip.Employee.PaymentBic);
                                             if (format == SepaFormat.Boa || format == SepaFormat.Hsbc)
                                             {
                                                 writer.WriteStartElement("PstlAdr", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03");
@@ -364,14 +364,14 @@ namespace Belvovan.IE.BrightPay.Data
                                         // The creditor name is capped at 35 characters.
                                         // PaymentBankAccountName is preferred over the employee's
                                         // full name.
-                                        writer.WriteElementString("Nm", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", (!String.IsNullOrEmpty(e.Employee.PaymentBankAccountName) ? e.Employee.PaymentBankAccountName : e.Employee.FullName).UpToLength(35));
+                                        writer.WriteElementString("Nm", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", (!String.IsNullOrEmpty(payslip.Employee.PaymentBankAccountName) ? payslip.Employee.PaymentBankAccountName : payslip.Employee.FullName).UpToLength(35));
                                     }
                                     writer.WriteEndElement();
                                     writer.WriteStartElement("CdtrAcct", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03");
                                     {
                                         writer.WriteStartElement("Id", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03");
                                         {
-                                            writer.WriteElementString("IBAN", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", e.Employee.PaymentIban);
+                                            writer.WriteElementString("IBAN", "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03", payslip.Employee.PaymentIban);
                                         }
                                         writer.WriteEndElement();
                                     }

@@ -389,12 +389,12 @@ namespace Belvovan.IE.BrightPay.Data
         {
             // The transactions are copied to a list first, because deleting an entity detaches it
             // from Transactions, and that would change the collection while it is being iterated.
-            foreach (var t in Transactions.ToList())
+            foreach (var transaction in Transactions.ToList())
             {
                 // Each transaction's department links are removed before the transaction itself,
                 // so no associations are left pointing at a deleted transaction.
-                t.DeleteDepartmentAssociations(context);
-                context.DeleteObject(t);
+                transaction.DeleteDepartmentAssociations(context);
+                context.DeleteObject(transaction);
             }
             // The scheme is deleted last, after all of its transactions. Nothing is committed
             // until the caller saves the context.

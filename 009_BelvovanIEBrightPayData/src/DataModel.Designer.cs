@@ -585,10 +585,10 @@ namespace Belvovan.IE.BrightPay.Data
             DeleteDepartmentAssociations(context);
             
             // detach all adjustments
-            foreach (var a in Adjustments.ToList())
+            foreach (var adjustment in Adjustments.ToList())
             {
-                a.WasBenefitKeptByEmployer = IsBenefitKeptByEmployer;
-                a.Payment = null;
+                adjustment.WasBenefitKeptByEmployer = IsBenefitKeptByEmployer;
+                adjustment.Payment = null;
             }
 
             // remove the payment from the context

@@ -33,9 +33,9 @@ namespace Belvovan.IE.BrightPay.Data
         {
             var originalIDs = padEmployee.PeriodPayments.Select(p => p.PaymentID).ToList();
             var removed = payslip.PeriodPayments.Where(pmt => !originalIDs.Contains(pmt.Id)).ToList();
-            foreach (var r in removed)
+            foreach (var payment in removed)
             {
-                Context.PeriodPayments.DeleteObject(r);
+                Context.PeriodPayments.DeleteObject(payment);
             }
 
             foreach (var padPeriodPayment in padEmployee.PeriodPayments)
@@ -58,9 +58,9 @@ namespace Belvovan.IE.BrightPay.Data
         {
             var originalIDs = padEmployee.HourlyPayments.Select(p => p.PaymentID).ToList();
             var removed = payslip.HourlyPayments.Where(pmt => !originalIDs.Contains(pmt.Id)).ToList();
-            foreach (var r in removed)
+            foreach (var payment in removed)
             {
-                Context.HourlyPayments.DeleteObject(r);
+                Context.HourlyPayments.DeleteObject(payment);
             }
 
             payslip.HourlyRate = padEmployee.HourlyRate;
@@ -132,9 +132,9 @@ namespace Belvovan.IE.BrightPay.Data
         {
             var originalIDs = padEmployee.DailyPayments.Select(p => p.PaymentID).ToList();
             var removed = payslip.DailyPayments.Where(pmt => !originalIDs.Contains(pmt.Id)).ToList();
-            foreach (var r in removed)
+            foreach (var payment in removed)
             {
-                Context.DailyPayments.DeleteObject(r);
+                Context.DailyPayments.DeleteObject(payment);
             }
 
             payslip.DailyRate = padEmployee.DailyRate;
@@ -206,9 +206,9 @@ namespace Belvovan.IE.BrightPay.Data
         {
             var originalIDs = padEmployee.PiecePayments.Select(p => p.PaymentID).ToList();
             var removed = payslip.PiecePayments.Where(pmt => !originalIDs.Contains(pmt.Id)).ToList();
-            foreach (var r in removed)
+            foreach (var payment in removed)
             {
-                Context.PiecePayments.DeleteObject(r);
+                Context.PiecePayments.DeleteObject(payment);
             }
 
             foreach (var padPiecePayment in padEmployee.PiecePayments)
@@ -243,9 +243,9 @@ namespace Belvovan.IE.BrightPay.Data
         {
             var originalIDs = padEmployee.Additions.Select(p => p.AdditionID).ToList();
             var removed = payslip.Additions.Where(add => !originalIDs.Contains(add.Id)).ToList();
-            foreach (var r in removed)
+            foreach (var addition in removed)
             {
-                Context.Additions.DeleteObject(r);
+                Context.Additions.DeleteObject(addition);
             }
 
             foreach (var padAddition in padEmployee.Additions)
@@ -272,9 +272,9 @@ namespace Belvovan.IE.BrightPay.Data
         {
             var originalIDs = padEmployee.Deductions.Select(p => p.DeductionID).ToList();
             var removed = payslip.Deductions.Where(ded => !originalIDs.Contains(ded.Id)).ToList();
-            foreach (var r in removed)
+            foreach (var deduction in removed)
             {
-                Context.Deductions.DeleteObject(r);
+                Context.Deductions.DeleteObject(deduction);
             }
 
             foreach (var padDeduction in padEmployee.Deductions)

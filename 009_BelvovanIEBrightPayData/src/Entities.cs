@@ -110,22 +110,22 @@ namespace Belvovan.IE.BrightPay.Data
                     
                     // get all open payslips that can still be effected by public right/pre-notifications
 
-                    foreach (Payslip p in Payslips.Where(e => e.IsOpen && (e.RpnStatus != RpnStatus.Matched || (e.AepnStatus != AepnStatus.Matched && e.AepnStatus != AepnStatus.Excluded)))) {
-                        p.CheckPayrollNotificationsPendingStatus();
+                    foreach (Payslip payslip in Payslips.Where(e => e.IsOpen && (e.RpnStatus != RpnStatus.Matched || (e.AepnStatus != AepnStatus.Matched && e.AepnStatus != AepnStatus.Excluded)))) {
+                        payslip.CheckPayrollNotificationsPendingStatus();
                     }
 
                     // force update any of the notifications
                     
                     #pragma warning disable CA1822
                     
-                    foreach (Employee e in Local<Employee>().Where(e => e.StartDate.HasValue)) {
-                        MethodInfo mn = typeof(Employee).GetMethod("OnPropertyChanged", BindingFlags.NonPublic | BindingFlags.Instance);
-                        mn?.Invoke(e, new object[] {"IsNotYetEmployed"});
+                    foreach (Employee employee in Local<Employee>().Where(e => e.StartDate.HasValue)) {
+                        MethodInfo onPropertyChanged = typeof(Employee).GetMethod("OnPropertyChanged", BindingFlags.NonPublic | BindingFlags.Instance);
+                        onPropertyChanged?.Invoke(employee, new object[] {"IsNotYetEmployed"});
                     }
                     
-                    foreach (Employee e in Local<Employee>().Where(e => e.LeaveDate.HasValue)) {
-                        MethodInfo mn = typeof(Employee).GetMethod("OnPropertyChanged", BindingFlags.NonPublic | BindingFlags.Instance);
-                        mn?.Invoke(e, new object[] {"IsNoLongerEmployed"});
+                    foreach (Employee employee in Local<Employee>().Where(e => e.LeaveDate.HasValue)) {
+                        MethodInfo onPropertyChanged = typeof(Employee).GetMethod("OnPropertyChanged", BindingFlags.NonPublic | BindingFlags.Instance);
+                        onPropertyChanged?.Invoke(employee, new object[] {"IsNoLongerEmployed"});
                     }
                     
                     #pragma warning restore CA1822

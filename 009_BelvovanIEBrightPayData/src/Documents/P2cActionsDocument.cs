@@ -87,15 +87,15 @@ namespace Belvovan.IE.BrightPay.Data.Documents
         {
             foreach (P2cAction action in actions)
             {
-                foreach (P2cActionField f in action.Fields)
+                foreach (P2cActionField field in action.Fields)
                 {
                     yield return new TableRow(new string[] {
                         action.Date.ToString("dd/MM/yyyy HH:mm"),
                         action.Employee.Name + " " + action.Employee.Surname,
                         action.PeriodName,
-                        f.Name,
-                        f.OldValue,
-                        f.NewValue
+                        field.Name,
+                        field.OldValue,
+                        field.NewValue
                     });
                 }
             }

@@ -379,7 +379,7 @@ namespace Belvovan.IE.BrightPay.Data.Documents
                 // time, and must have received a response. Ordering newest first makes the
                 // FirstOrDefault lookup below pick the most recent payslip for a line item ID.
                 // Manual and deletion submissions are excluded after ordering.
-                foreach (var e in psr
+                foreach (var earlierPsr in psr
                     .Period
                     .Psrs
                     .Where(e =>
@@ -401,7 +401,7 @@ namespace Belvovan.IE.BrightPay.Data.Documents
                     // AddRange throws.
                     try
                     {
-                        var psrRequestPreviouslyDeleted = JsonConvert.DeserializeObject<PsrRequest>(e.RequestJson);
+                        var psrRequestPreviouslyDeleted = JsonConvert.DeserializeObject<PsrRequest>(earlierPsr.RequestJson);
 
                         allPayslipsInPeriod.AddRange(psrRequestPreviouslyDeleted
                             .Payslips
