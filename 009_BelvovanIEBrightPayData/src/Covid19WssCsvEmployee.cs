@@ -30,21 +30,21 @@ namespace Belvovan.IE.BrightPay.Data {
                 // The first three rows of the export are skipped as preamble, so the first
                 // employee is taken from the fourth row. Columns 0 to 5 are read without a length
                 // check, so a row shorter than six fields throws.
-                foreach (var c in csvReader.RowEnumerator.Cast<string[]>().Skip(3)) {
+                foreach (var fields in csvReader.RowEnumerator.Cast<string[]>().Skip(3)) {
                     yield return new Covid19WssCsvEmployee() {
-                        Name = $"{c[4]} {c[5]}",
-                        PpsNumber = c[0],
-                        EmploymentId = c[1],
-                        IsEligible = c[3].StartsWith("Y", StringComparison.OrdinalIgnoreCase),
-                        ARNWP = c.Length > 11 && !string.IsNullOrEmpty(c[11]) ? decimal.Parse(c[11]) : decimal.Zero,
-                        Tier1 = c.Length > 12 && !string.IsNullOrEmpty(c[12]) ? decimal.Parse(c[12]) : decimal.Zero,
-                        Tier1MWWS = c.Length > 13 && !string.IsNullOrEmpty(c[13]) ? decimal.Parse(c[13]) : decimal.Zero,
-                        Tier1MWEPBT = c.Length > 14 && !string.IsNullOrEmpty(c[14]) ? decimal.Parse(c[14]) : decimal.Zero,
-                        Tier2 = c.Length > 15 && !string.IsNullOrEmpty(c[15]) ? decimal.Parse(c[15]) : decimal.Zero,
-                        Tier2MWWS = c.Length > 16 && !string.IsNullOrEmpty(c[16]) ? decimal.Parse(c[16]) : decimal.Zero,
-                        Tier2MWEPBT = c.Length > 17 && !string.IsNullOrEmpty(c[17]) ? decimal.Parse(c[17]) : decimal.Zero,
-                        Tier3 = c.Length > 18 && !string.IsNullOrEmpty(c[18]) ? decimal.Parse(c[18]) : decimal.Zero,
-                        Tier3MWWS = c.Length > 19 && !string.IsNullOrEmpty(c[19]) ? decimal.Parse(c[19]) : decimal.Zero,
+                        Name = $"{fields[4]} {fields[5]}",
+                        PpsNumber = fields[0],
+                        EmploymentId = fields[1],
+                        IsEligible = fields[3].StartsWith("Y", StringComparison.OrdinalIgnoreCase),
+                        ARNWP = fields.Length > 11 && !string.IsNullOrEmpty(fields[11]) ? decimal.Parse(fields[11]) : decimal.Zero,
+                        Tier1 = fields.Length > 12 && !string.IsNullOrEmpty(fields[12]) ? decimal.Parse(fields[12]) : decimal.Zero,
+                        Tier1MWWS = fields.Length > 13 && !string.IsNullOrEmpty(fields[13]) ? decimal.Parse(fields[13]) : decimal.Zero,
+                        Tier1MWEPBT = fields.Length > 14 && !string.IsNullOrEmpty(fields[14]) ? decimal.Parse(fields[14]) : decimal.Zero,
+                        Tier2 = fields.Length > 15 && !string.IsNullOrEmpty(fields[15]) ? decimal.Parse(fields[15]) : decimal.Zero,
+                        Tier2MWWS = fields.Length > 16 && !string.IsNullOrEmpty(fields[16]) ? decimal.Parse(fields[16]) : decimal.Zero,
+                        Tier2MWEPBT = fields.Length > 17 && !string.IsNullOrEmpty(fields[17]) ? decimal.Parse(fields[17]) : decimal.Zero,
+                        Tier3 = fields.Length > 18 && !string.IsNullOrEmpty(fields[18]) ? decimal.Parse(fields[18]) : decimal.Zero,
+                        Tier3MWWS = fields.Length > 19 && !string.IsNullOrEmpty(fields[19]) ? decimal.Parse(fields[19]) : decimal.Zero,
                     };
                 }
             }

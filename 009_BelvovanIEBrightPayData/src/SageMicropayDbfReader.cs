@@ -174,9 +174,9 @@ namespace Belvovan.IE.BrightPay.Data
 			return ((value.Length > 0) ? value : null);
 		}
 
-		static object GetValue(DataColumn column, string s)
+		static object GetValue(DataColumn column, string text)
 		{
-			if (string.IsNullOrEmpty(s))
+			if (string.IsNullOrEmpty(text))
 			{
 				return DBNull.Value;
 			}
@@ -184,19 +184,19 @@ namespace Belvovan.IE.BrightPay.Data
 			{
 				// Numeric text that does not parse throws here and aborts the whole import, unlike
 				// dates, which fall back to DBNull.
-				return int.Parse(s);
+				return int.Parse(text);
 			}
 			if (column.DataType == typeof(decimal))
 			{
-				return decimal.Parse(s);
+				return decimal.Parse(text);
 			}
 			if (column.DataType == typeof(DateTime))
 			{
 				// Dates are stored as yyyyMMdd, and any unparsable date is
 				// stored as DBNull.
-				return (DateTime.TryParseExact(s, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dateTime) ? (object)dateTime : DBNull.Value);
+				return (DateTime.TryParseExact(text, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dateTime) ? (object)dateTime : DBNull.Value);
 			}
-			return s;
+			return text;
 		}
 	}
 }

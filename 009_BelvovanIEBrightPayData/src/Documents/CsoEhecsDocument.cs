@@ -291,7 +291,7 @@ namespace Belvovan.IE.BrightPay.Data.Documents
         /// with group separators and a leading euro sign. Other values, such as counts and hours,
         /// show up to three decimals and drop trailing zeros.
         /// </summary>
-        private static string FormatValue(decimal d, bool isCurrency = false)
+        private static string FormatValue(decimal value, bool isCurrency = false)
         {
             if (isCurrency)
             {
@@ -299,13 +299,13 @@ namespace Belvovan.IE.BrightPay.Data.Documents
                 // culture's separators. For example, 1234.5 becomes "€1,234.50" and 0 becomes
                 // "€0.00". The euro sign is literal text, so for a negative amount it sits before
                 // the culture's minus sign, as in "€-12.00".
-                return string.Format("€{0:N02}", d);
+                return string.Format("€{0:N02}", value);
             }
 
             // The custom pattern keeps at least one integer digit and at most three decimals,
             // rounding beyond that. For example, 1234.5 becomes "1,234.5", 0 becomes "0", 37.5
             // becomes "37.5" and 2.0004 becomes "2".
-            return d.ToString("#,0.###");
+            return value.ToString("#,0.###");
         }
     }
 }
