@@ -388,9 +388,9 @@ namespace Belvovan.IE.BrightPay.Data
             // Payment lines are staged in the ordered set and flushed into the model dictionary in
             // groups. Each ExpungeTo call therefore fixes the position of its group on the
             // payslip.
-            foreach (var e in allPayslips.SelectMany(e => e.PeriodPayments).Where(e => e.IsVisibleOnPayslip && (!Context.Employer.PayslipIsIgnoringZeroAmounts || e.Amount != 0)))
+            foreach (var payment in allPayslips.SelectMany(e => e.PeriodPayments).Where(e => e.IsVisibleOnPayslip && (!Context.Employer.PayslipIsIgnoringZeroAmounts || e.Amount != 0)))
             {
-                var description = e.DescriptionOnPayslip ?? Context.Employer.PeriodPaymentDescriptionOnPayslip;
+                var description = payment.DescriptionOnPayslip ?? Context.Employer.PeriodPaymentDescriptionOnPayslip;
                 if (description != null)
                 {
                     description = description.Replace("[period-type]", Period.Type.Name);
@@ -402,54 +402,54 @@ namespace Belvovan.IE.BrightPay.Data
                 }
                 // If the description is blank, the fallback is the period type name followed by
                 // "ly pay", for example "Week" becomes "Weekly pay".
-                paymentDictionary.Add(e.Order, !string.IsNullOrWhiteSpace(description) ? description : Period.Type.Name + @"ly pay", e.Amount, true);
+                paymentDictionary.Add(payment.Order, !string.IsNullOrWhiteSpace(description) ? description : Period.Type.Name + @"ly pay", payment.Amount, true);
             }
-            foreach (var e in allPayslips.SelectMany(e => e.DailyPayments).Where(e => e.IsVisibleOnPayslip && (!Context.Employer.PayslipIsIgnoringZeroAmounts || e.Amount != 0)))
+            foreach (var payment in allPayslips.SelectMany(e => e.DailyPayments).Where(e => e.IsVisibleOnPayslip && (!Context.Employer.PayslipIsIgnoringZeroAmounts || e.Amount != 0)))
             {
-                var description = e.DescriptionOnPayslip ?? Context.Employer.DailyPaymentDescriptionOnPayslip;
+                var description = payment.DescriptionOnPayslip ?? Context.Employer.DailyPaymentDescriptionOnPayslip;
                 if (description != null)
                 {
                     description = description.Replace("[period-type]", Period.Type.Name);
                     description = description.Replace("[period-number]", Period.Number.ToString());
-                    description = description.Replace("[number-of-days]", string.Format("{0:#0.#####} day{1}", e.Days, e.Days == 1 ? string.Empty : "s"));
-                    description = description.Replace("[rate]", string.Format("{0}{1:#0.00##}", "€", e.Rate));
+                    description = description.Replace("[number-of-days]", string.Format("{0:#0.#####} day{1}", payment.Days, payment.Days == 1 ? string.Empty : "s"));
+                    description = description.Replace("[rate]", string.Format("{0}{1:#0.00##}", "€", payment.Rate));
                     // When there is no description of its own, the name comes from a department
                     // only if the line is split across more than one department and one of them
                     // carries a weighting of at least 0.9999. Otherwise the name is left empty.
-                    description = description.Replace("[name]", string.IsNullOrWhiteSpace(e.Description) ? e.DepartmentAssociations.Count > 1 && e.DepartmentAssociations.Any(f => f.Weighting >= 0.9999M) ? e.DepartmentAssociations.First(f => f.Weighting >= 0.9999M).Department.Name : string.Empty : e.Description);
+                    description = description.Replace("[name]", string.IsNullOrWhiteSpace(payment.Description) ? payment.DepartmentAssociations.Count > 1 && payment.DepartmentAssociations.Any(f => f.Weighting >= 0.9999M) ? payment.DepartmentAssociations.First(f => f.Weighting >= 0.9999M).Department.Name : string.Empty : payment.Description);
                     description = description.Replace("()", "").Trim().Replace("  ", " ");
                 }
                 // Daily, hourly and piece lines sort by period number × 1000 plus their order.
                 // Period 3 with order 7 gives 3007, so lines from pre-paid periods stay grouped by
                 // period. This holds only while an order stays below 1000.
-                paymentDictionary.Add((e.Payslip.Period.Number * 1000) + e.Order, !string.IsNullOrWhiteSpace(description) ? description : @"Daily pay", e.Amount, false);
+                paymentDictionary.Add((payment.Payslip.Period.Number * 1000) + payment.Order, !string.IsNullOrWhiteSpace(description) ? description : @"Daily pay", payment.Amount, false);
             }
-            foreach (var e in allPayslips.SelectMany(e => e.HourlyPayments).Where(e => e.IsVisibleOnPayslip && (!Context.Employer.PayslipIsIgnoringZeroAmounts || e.Amount != 0)))
+            foreach (var payment in allPayslips.SelectMany(e => e.HourlyPayments).Where(e => e.IsVisibleOnPayslip && (!Context.Employer.PayslipIsIgnoringZeroAmounts || e.Amount != 0)))
             {
-                var description = e.DescriptionOnPayslip ?? Context.Employer.HourlyPaymentDescriptionOnPayslip;
+                var description = payment.DescriptionOnPayslip ?? Context.Employer.HourlyPaymentDescriptionOnPayslip;
                 if (description != null)
                 {
                     description = description.Replace("[period-type]", Period.Type.Name);
                     description = description.Replace("[period-number]", Period.Number.ToString());
-                    description = description.Replace("[number-of-hours]", string.Format("{0:#0.#####} hour{1}", e.Hours, e.Hours == 1 ? string.Empty : "s"));
-                    description = description.Replace("[rate]", string.Format("{0}{1:#0.00##}", "€", e.Rate));
-                    description = description.Replace("[name]", string.IsNullOrWhiteSpace(e.Description) ? e.DepartmentAssociations.Count > 1 && e.DepartmentAssociations.Any(f => f.Weighting >= 0.9999M) ?  e.DepartmentAssociations.First(f => f.Weighting >= 0.9999M).Department.Name : string.Empty : e.Description);
+                    description = description.Replace("[number-of-hours]", string.Format("{0:#0.#####} hour{1}", payment.Hours, payment.Hours == 1 ? string.Empty : "s"));
+                    description = description.Replace("[rate]", string.Format("{0}{1:#0.00##}", "€", payment.Rate));
+                    description = description.Replace("[name]", string.IsNullOrWhiteSpace(payment.Description) ? payment.DepartmentAssociations.Count > 1 && payment.DepartmentAssociations.Any(f => f.Weighting >= 0.9999M) ?  payment.DepartmentAssociations.First(f => f.Weighting >= 0.9999M).Department.Name : string.Empty : payment.Description);
                     description = description.Replace("()", "").Trim().Replace("  ", " ");
                 }
-                paymentDictionary.Add((e.Payslip.Period.Number * 1000) + e.Order, !string.IsNullOrWhiteSpace(description) ? description : @"Hourly pay", e.Amount, false);
+                paymentDictionary.Add((payment.Payslip.Period.Number * 1000) + payment.Order, !string.IsNullOrWhiteSpace(description) ? description : @"Hourly pay", payment.Amount, false);
             }
-            foreach (var e in allPayslips.SelectMany(e => e.PiecePayments).Where(e => e.IsVisibleOnPayslip && (!Context.Employer.PayslipIsIgnoringZeroAmounts || e.Amount != 0)))
+            foreach (var payment in allPayslips.SelectMany(e => e.PiecePayments).Where(e => e.IsVisibleOnPayslip && (!Context.Employer.PayslipIsIgnoringZeroAmounts || e.Amount != 0)))
             {
-                var description = e.DescriptionOnPayslip ?? Context.Employer.PiecePaymentDescriptionOnPayslip;
+                var description = payment.DescriptionOnPayslip ?? Context.Employer.PiecePaymentDescriptionOnPayslip;
                 if (description != null)
                 {
                     description = description.Replace("[period-type]", Period.Type.Name);
                     description = description.Replace("[period-number]", Period.Number.ToString());
-                    description = description.Replace("[number-of-units]", string.Format("{0:#0.#####} {1}", e.Units, e.PieceRate.GetName(e.Units)));
-                    description = description.Replace("[rate]", string.Format("{0}{1:#0.00##}", "€", e.Rate));
+                    description = description.Replace("[number-of-units]", string.Format("{0:#0.#####} {1}", payment.Units, payment.PieceRate.GetName(payment.Units)));
+                    description = description.Replace("[rate]", string.Format("{0}{1:#0.00##}", "€", payment.Rate));
                     description = description.Replace("()", "").Trim().Replace("  ", " ");
                 }
-                paymentDictionary.Add((e.Payslip.Period.Number * 1000) + e.Order, !string.IsNullOrWhiteSpace(description) ? description : @"Piece pay", e.Amount, false);
+                paymentDictionary.Add((payment.Payslip.Period.Number * 1000) + payment.Order, !string.IsNullOrWhiteSpace(description) ? description : @"Piece pay", payment.Amount, false);
             }
             paymentDictionary.ExpungeTo(payments);
             if (Context.Employer.PayslipIsNotionalPayIncluded)
@@ -486,55 +486,55 @@ namespace Belvovan.IE.BrightPay.Data
             {
                 paymentDictionary.Add(-1, "Statutory sick pay", Ssp, true);
             }
-            foreach (var e in allPayslips.SelectMany(e => e.MaternityLeavePayments.Where(f => f.BenefitAmount != 0)))
+            foreach (var leavePayment in allPayslips.SelectMany(e => e.MaternityLeavePayments.Where(f => f.BenefitAmount != 0)))
             {
-                paymentDictionary.Add(e.Order, "Maternity benefit", e.BenefitAmount, true);
+                paymentDictionary.Add(leavePayment.Order, "Maternity benefit", leavePayment.BenefitAmount, true);
             }
-            foreach (var e in allPayslips.SelectMany(e => e.MaternityLeavePayments.Where(f => f.TopUpAmount != 0)))
+            foreach (var leavePayment in allPayslips.SelectMany(e => e.MaternityLeavePayments.Where(f => f.TopUpAmount != 0)))
             {
-                paymentDictionary.Add(e.Order, "Maternity pay", e.TopUpAmount, true);
+                paymentDictionary.Add(leavePayment.Order, "Maternity pay", leavePayment.TopUpAmount, true);
             }
-            foreach (var e in allPayslips.SelectMany(e => e.PaternityLeavePayments.Where(f => f.BenefitAmount != 0)))
+            foreach (var leavePayment in allPayslips.SelectMany(e => e.PaternityLeavePayments.Where(f => f.BenefitAmount != 0)))
             {
-                paymentDictionary.Add(e.Order, "Paternity benefit", e.BenefitAmount, true);
+                paymentDictionary.Add(leavePayment.Order, "Paternity benefit", leavePayment.BenefitAmount, true);
             }
-            foreach (var e in allPayslips.SelectMany(e => e.PaternityLeavePayments.Where(f => f.TopUpAmount != 0)))
+            foreach (var leavePayment in allPayslips.SelectMany(e => e.PaternityLeavePayments.Where(f => f.TopUpAmount != 0)))
             {
-                paymentDictionary.Add(e.Order, "Paternity pay", e.TopUpAmount, true);
+                paymentDictionary.Add(leavePayment.Order, "Paternity pay", leavePayment.TopUpAmount, true);
             }
-            foreach (var e in allPayslips.SelectMany(e => e.AdoptionLeavePayments.Where(f => f.BenefitAmount != 0)))
+            foreach (var leavePayment in allPayslips.SelectMany(e => e.AdoptionLeavePayments.Where(f => f.BenefitAmount != 0)))
             {
-                paymentDictionary.Add(e.Order, "Adoption benefit", e.BenefitAmount, true);
+                paymentDictionary.Add(leavePayment.Order, "Adoption benefit", leavePayment.BenefitAmount, true);
             }
-            foreach (var e in allPayslips.SelectMany(e => e.AdoptionLeavePayments.Where(f => f.TopUpAmount != 0)))
+            foreach (var leavePayment in allPayslips.SelectMany(e => e.AdoptionLeavePayments.Where(f => f.TopUpAmount != 0)))
             {
-                paymentDictionary.Add(e.Order, "Adoption pay", e.TopUpAmount, true);
+                paymentDictionary.Add(leavePayment.Order, "Adoption pay", leavePayment.TopUpAmount, true);
             }
-            foreach (var e in allPayslips.SelectMany(e => e.ParentsLeavePayments.Where(f => f.BenefitAmount != 0)))
+            foreach (var leavePayment in allPayslips.SelectMany(e => e.ParentsLeavePayments.Where(f => f.BenefitAmount != 0)))
             {
-                paymentDictionary.Add(e.Order, "Parent’s benefit", e.BenefitAmount, true);
+                paymentDictionary.Add(leavePayment.Order, "Parent’s benefit", leavePayment.BenefitAmount, true);
             }
-            foreach (var e in allPayslips.SelectMany(e => e.ParentsLeavePayments.Where(f => f.TopUpAmount != 0)))
+            foreach (var leavePayment in allPayslips.SelectMany(e => e.ParentsLeavePayments.Where(f => f.TopUpAmount != 0)))
             {
-                paymentDictionary.Add(e.Order, "Parent’s pay", e.TopUpAmount, true);
+                paymentDictionary.Add(leavePayment.Order, "Parent’s pay", leavePayment.TopUpAmount, true);
             }
             paymentDictionary.ExpungeTo(payments);
 
-            foreach (var e in allPayslips.SelectMany(e => e.SavingsSchemeTransactions).Where(f => f.EmployeeWithdrawl != 0 || f.EmployerWithdrawl != 0))
+            foreach (var transaction in allPayslips.SelectMany(e => e.SavingsSchemeTransactions).Where(f => f.EmployeeWithdrawl != 0 || f.EmployerWithdrawl != 0))
             {
-                paymentDictionary.Add(e.Order, e.SavingsScheme.Name, e.EmployeeWithdrawl + e.EmployerWithdrawl, true);
+                paymentDictionary.Add(transaction.Order, transaction.SavingsScheme.Name, transaction.EmployeeWithdrawl + transaction.EmployerWithdrawl, true);
             }
-            foreach (var e in allPayslips.SelectMany(e => e.Additions).Where(e => e.IsVisibleOnPayslip && (!Context.Employer.PayslipIsIgnoringZeroAmounts || e.Amount != 0)))
+            foreach (var addition in allPayslips.SelectMany(e => e.Additions).Where(e => e.IsVisibleOnPayslip && (!Context.Employer.PayslipIsIgnoringZeroAmounts || e.Amount != 0)))
             {
-                var description = e.DescriptionOnPayslip ?? Context.Employer.AdditionDescriptionOnPayslip;
+                var description = addition.DescriptionOnPayslip ?? Context.Employer.AdditionDescriptionOnPayslip;
                 if (description != null)
                 {
                     description = description.Replace("[period-type]", Period.Type.Name);
                     description = description.Replace("[period-number]", Period.Number.ToString());
-                    description = description.Replace("[description]", e.Description);
+                    description = description.Replace("[description]", addition.Description);
                     description = description.Replace("()", "").Trim().Replace("  ", " ");
                 }
-                paymentDictionary.Add(e.Order, !string.IsNullOrWhiteSpace(description) ? description : @"Addition", e.Amount, true);
+                paymentDictionary.Add(addition.Order, !string.IsNullOrWhiteSpace(description) ? description : @"Addition", addition.Amount, true);
             }
             var remoteWorkingAllowance = TotalRemoteWorkingAllowance;
             if (remoteWorkingAllowance != 0)
@@ -574,40 +574,40 @@ namespace Belvovan.IE.BrightPay.Data
             // The zero filter checks the total contribution, but the main line shows only the
             // non-AVC amount. That main line can therefore be zero when AVC is the only
             // contribution.
-            foreach (var e in allPayslips.SelectMany(e => e.PensionSchemeDeductions))
+            foreach (var pensionDeduction in allPayslips.SelectMany(e => e.PensionSchemeDeductions))
             {
-                if (!Context.Employer.PayslipIsIgnoringZeroAmounts || e.TotalEmployeeContributionAmount != 0)
+                if (!Context.Employer.PayslipIsIgnoringZeroAmounts || pensionDeduction.TotalEmployeeContributionAmount != 0)
                 {
-                    paymentDictionary.Add(e.Order, e.PensionScheme.Name, e.EmployeeContributionAmount, true);
-                    if (e.EmployeeAdditionalVoluntaryContributionAmount != 0)
+                    paymentDictionary.Add(pensionDeduction.Order, pensionDeduction.PensionScheme.Name, pensionDeduction.EmployeeContributionAmount, true);
+                    if (pensionDeduction.EmployeeAdditionalVoluntaryContributionAmount != 0)
                     {
-                        paymentDictionary.Add(e.Order, e.PensionScheme.Name + " (AVC)", e.EmployeeAdditionalVoluntaryContributionAmount, true);
+                        paymentDictionary.Add(pensionDeduction.Order, pensionDeduction.PensionScheme.Name + " (AVC)", pensionDeduction.EmployeeAdditionalVoluntaryContributionAmount, true);
                     }
                 }
             }
-            foreach (var e in allPayslips.SelectMany(e => e.CwpsDeductions))
+            foreach (var cwpsDeduction in allPayslips.SelectMany(e => e.CwpsDeductions))
             {
-                paymentDictionary.Add(e.Order, "CWPS", e.EmployeeAmount, true);
+                paymentDictionary.Add(cwpsDeduction.Order, "CWPS", cwpsDeduction.EmployeeAmount, true);
             }
-            foreach (var e in allPayslips.SelectMany(e => e.NeciDeductions))
+            foreach (var neciDeduction in allPayslips.SelectMany(e => e.NeciDeductions))
             {
-                paymentDictionary.Add(e.Order, "NECI", e.EmployeeAmount, true);
+                paymentDictionary.Add(neciDeduction.Order, "NECI", neciDeduction.EmployeeAmount, true);
             }
-            foreach (var e in allPayslips.SelectMany(e => e.SavingsSchemeTransactions.Where(f => f.EmployeeContributionAmount != 0)))
+            foreach (var transaction in allPayslips.SelectMany(e => e.SavingsSchemeTransactions.Where(f => f.EmployeeContributionAmount != 0)))
             {
-                paymentDictionary.Add(e.Order, e.SavingsScheme.Name, e.EmployeeContributionAmount, true);
+                paymentDictionary.Add(transaction.Order, transaction.SavingsScheme.Name, transaction.EmployeeContributionAmount, true);
             }
-            foreach (var e in allPayslips.SelectMany(e => e.Deductions).Where(e => e.IsVisibleOnPayslip && (!Context.Employer.PayslipIsIgnoringZeroAmounts || e.Amount != 0)))
+            foreach (var deduction in allPayslips.SelectMany(e => e.Deductions).Where(e => e.IsVisibleOnPayslip && (!Context.Employer.PayslipIsIgnoringZeroAmounts || e.Amount != 0)))
             {
-                var description = e.DescriptionOnPayslip ?? Context.Employer.DeductionDescriptionOnPayslip;
+                var description = deduction.DescriptionOnPayslip ?? Context.Employer.DeductionDescriptionOnPayslip;
                 if (description != null)
                 {
                     description = description.Replace("[period-type]", Period.Type.Name);
                     description = description.Replace("[period-number]", Period.Number.ToString());
-                    description = description.Replace("[description]", e.Description);
+                    description = description.Replace("[description]", deduction.Description);
                     description = description.Replace("()", "").Trim().Replace("  ", " ");
                 }
-                paymentDictionary.Add(e.Order, !string.IsNullOrWhiteSpace(description) ? description : @"Deduction", e.Amount, true);
+                paymentDictionary.Add(deduction.Order, !string.IsNullOrWhiteSpace(description) ? description : @"Deduction", deduction.Amount, true);
             }
             // Pension, scheme and custom deduction lines go through the same staging set as
             // payments, so their staged order has to be flushed here.
