@@ -321,9 +321,9 @@ namespace Belvovan.IE.BrightPay.Data
                             // Puts the whole weighting on the named department and zeroes the
                             // others. An unknown name leaves the copied split as it was.
                             departmentAssociation.Weighting = 1M;
-                            foreach (var e in departmentItem.DepartmentAssociations.Where(e => e.DepartmentId != departmentAssociation.DepartmentId))
+                            foreach (var otherAssociation in departmentItem.DepartmentAssociations.Where(e => e.DepartmentId != departmentAssociation.DepartmentId))
                             {
-                                e.Weighting = 0;
+                                otherAssociation.Weighting = 0;
                             }
                         }
                     }
