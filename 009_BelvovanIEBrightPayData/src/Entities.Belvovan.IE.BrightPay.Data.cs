@@ -476,7 +476,7 @@ namespace Belvovan.IE.BrightPay.Data
                     // money. For example, an amount of 25.00 on fundable pay of 1000.00 gives 25 /
                     // (0.01 × 1000) = 2.5 (%). This only happens after Calculate has run on this
                     // instance.
-                    EmployeeContribution = Workings.Extensions.RoundToNearestHundredthPenny(EmployeeContributionAmount / ((decimal)0.01 /*percentage*/ * _lastUsedFundablePay.Value));
+                    EmployeeContribution = Workings.Extensions.RoundToNearestHundredthPenny(EmployeeContributionAmount / (0.01m /*percentage*/ * _lastUsedFundablePay.Value));
                 }
             }
             OnChanged();
@@ -555,7 +555,7 @@ namespace Belvovan.IE.BrightPay.Data
                 {
                     // For example, an employer amount of 40.00 on fundable pay of 800.00 gives 40
                     // / 8 = 5 (%).
-                    EmployerContribution = Workings.Extensions.RoundToNearestHundredthPenny(EmployerContributionAmount / ((decimal)0.01 /*percentage*/ * _lastUsedFundablePay.Value));
+                    EmployerContribution = Workings.Extensions.RoundToNearestHundredthPenny(EmployerContributionAmount / (0.01m /*percentage*/ * _lastUsedFundablePay.Value));
                 }
             }
             OnChanged();
@@ -817,13 +817,13 @@ namespace Belvovan.IE.BrightPay.Data
                 .FirstOrDefault();
 
             // Employee contribution
-            EmployeeContributionAmount = Workings.Extensions.RoundToNearestPenny((EmployeeContributionType == ContributionType.Amount) ? EmployeeContribution : (EmployeeContribution * (decimal)0.01 /*percentage*/ * fundablePay));
+            EmployeeContributionAmount = Workings.Extensions.RoundToNearestPenny((EmployeeContributionType == ContributionType.Amount) ? EmployeeContribution : (EmployeeContribution * 0.01m /*percentage*/ * fundablePay));
             // Running balance = previous balance + this period's contribution − withdrawal. For
             // example, 500.00 + 50.00 − 20.00 = 530.00. With no earlier transaction it starts from
             // zero. Later periods are not recalculated from here.
             EmployeeBalance = (lastSavingsSchemeTransaction != null ? lastSavingsSchemeTransaction.EmployeeBalance : 0) + EmployeeContributionAmount - EmployeeWithdrawl;
             // Employer contribution
-            EmployerContributionAmount = Workings.Extensions.RoundToNearestPenny((EmployerContributionType == ContributionType.Amount) ? EmployerContribution : (EmployerContribution * (decimal)0.01 /*percentage*/ * fundablePay));
+            EmployerContributionAmount = Workings.Extensions.RoundToNearestPenny((EmployerContributionType == ContributionType.Amount) ? EmployerContribution : (EmployerContribution * 0.01m /*percentage*/ * fundablePay));
             // Employer balance = previous employer balance + employer amount − employer
             // withdrawal, starting from zero when there is no earlier transaction.
             EmployerBalance = (lastSavingsSchemeTransaction != null ? lastSavingsSchemeTransaction.EmployerBalance : 0) + EmployerContributionAmount - EmployerWithdrawl;

@@ -127,8 +127,8 @@ namespace Belvovan.IE.BrightPay.Data
                             currentWeek = currentWeek.AddDays(7);
                             continue;
                         }
-                        // The decimal cast stops integer division, which would make 4/6 equal 0.
-                        paidAmount += MaternityLeave.BenefitAmount * (daysInWeek / (decimal)6);
+                        // The decimal divisor stops integer division, which would make 4/6 equal 0.
+                        paidAmount += MaternityLeave.BenefitAmount * (daysInWeek / 6m);
                         if (daysInWeek < 6) partialWeeks++;
                     }
                     //we are beyond 182 days
@@ -143,7 +143,7 @@ namespace Belvovan.IE.BrightPay.Data
                             currentWeek = currentWeek.AddDays(7);
                             continue;
                         }
-                        paidAmount += MaternityLeave.BenefitAmount * (daysInWeek / (decimal)6);
+                        paidAmount += MaternityLeave.BenefitAmount * (daysInWeek / 6m);
                         if (daysInWeek < 6) partialWeeks++;
                     }
                     else
