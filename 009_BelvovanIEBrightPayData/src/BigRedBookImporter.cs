@@ -343,11 +343,11 @@ namespace Belvovan.IE.BrightPay.Data {
                     // left unset.
                     string payperiod = dr["PAYPERIOD"].ToString();
                     if (payperiod == "W")
-                        employee.PeriodTypeId = 1;
+                        employee.PeriodTypeId = PeriodTypeId.Week;
                     else if (payperiod == "M")
-                        employee.PeriodTypeId = 5;
+                        employee.PeriodTypeId = PeriodTypeId.Month;
                     else if (payperiod == "F")
-                        employee.PeriodTypeId = 2;
+                        employee.PeriodTypeId = PeriodTypeId.Fortnight;
 
                     string startDate = dr["STARTDATE"].ToString();
                     if (!String.IsNullOrEmpty(startDate) && startDate != _defaultDate)

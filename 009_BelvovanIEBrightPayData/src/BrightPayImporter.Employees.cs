@@ -348,26 +348,26 @@ namespace Belvovan.IE.BrightPay.Data
                                 // annual rate is worked from that one alone.
                                 employee.PeriodRate = dr.GetDecimal(1);
 
-                                if (employee.PeriodTypeId == 1)
+                                if (employee.PeriodTypeId == PeriodTypeId.Week)
                                 {
                                     // Period type ids map to periods per year: 1 gives 52, 2 gives
                                     // 26, 3 gives 13, 5 gives 12, 7 gives 4. A period rate of
                                     // 1,000.00 on type 2 gives 26,000.00.
                                     employee.AnnualRate = (employee.PeriodRate.Value * 52).RoundToNearestPenny();
                                 }
-                                else if (employee.PeriodTypeId == 2)
+                                else if (employee.PeriodTypeId == PeriodTypeId.Fortnight)
                                 {
                                     employee.AnnualRate = (employee.PeriodRate.Value * 26).RoundToNearestPenny();
                                 }
-                                else if (employee.PeriodTypeId == 3)
+                                else if (employee.PeriodTypeId == PeriodTypeId.FourWeek)
                                 {
                                     employee.AnnualRate = (employee.PeriodRate.Value * 13).RoundToNearestPenny();
                                 }
-                                else if (employee.PeriodTypeId == 5)
+                                else if (employee.PeriodTypeId == PeriodTypeId.Month)
                                 {
                                     employee.AnnualRate = (employee.PeriodRate.Value * 12).RoundToNearestPenny();
                                 }
-                                else if (employee.PeriodTypeId == 7)
+                                else if (employee.PeriodTypeId == PeriodTypeId.Quarter)
                                 {
                                     employee.AnnualRate = (employee.PeriodRate.Value * 4).RoundToNearestPenny();
                                 }

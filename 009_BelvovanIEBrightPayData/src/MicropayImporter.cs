@@ -616,18 +616,18 @@ namespace Belvovan.IE.BrightPay.Data
             // CSO_STDHRS is converted to hours per week by scaling a per-period figure. For
             // example, monthly 173.33 * 12 / 52 ≈ 40, and fortnightly 80 * 26 / 52 = 40. Weekly
             // values are copied unchanged.
-            if (employee.PeriodTypeId == 5) // monthly
+            if (employee.PeriodTypeId == PeriodTypeId.Month) // monthly
             {
               decimal csoStdHoursPerWeek = System.Convert.ToDecimal(dr["CSO_STDHRS"]);
               employee.CsoHoursPerWeek = (csoStdHoursPerWeek * 12) / 52;
             }
-            else if (employee.PeriodTypeId == 2) // fortnightly
+            else if (employee.PeriodTypeId == PeriodTypeId.Fortnight) // fortnightly
             {
               decimal csoStdHoursPerWeek = System.Convert.ToDecimal(dr["CSO_STDHRS"]);
               employee.CsoHoursPerWeek = (csoStdHoursPerWeek * 26) / 52;
 
             }
-            else if (employee.PeriodTypeId == 1) // weekly
+            else if (employee.PeriodTypeId == PeriodTypeId.Week) // weekly
             {
               decimal csoStdHoursPerWeek = System.Convert.ToDecimal(dr["CSO_STDHRS"]);
               employee.CsoHoursPerWeek = csoStdHoursPerWeek;

@@ -23,7 +23,7 @@ namespace Belvovan.IE.BrightPay.Data
 
         public RevenueWeek(int number, DateTime startDate)
         {
-            RevenuePeriodTypeId = 1;
+            RevenuePeriodTypeId = global::Belvovan.IE.BrightPay.Data.RevenuePeriodTypeId.Week;
             Number = number;
             StartDate = startDate;
             // Seven days inclusive, so a start on the 1st ends on the 7th.
@@ -40,7 +40,7 @@ namespace Belvovan.IE.BrightPay.Data
 
         public RevenueMonth(int number, DateTime startDate)
         {
-            RevenuePeriodTypeId = 2;
+            RevenuePeriodTypeId = global::Belvovan.IE.BrightPay.Data.RevenuePeriodTypeId.Month;
             Number = number;
             StartDate = startDate;
             // Start 15 Jan gives 14 Feb. Start 31 Jan gives 27 Feb (28 in a leap year), because
@@ -58,7 +58,7 @@ namespace Belvovan.IE.BrightPay.Data
 
         public RevenueYear(DateTime startDate)
         {
-            RevenuePeriodTypeId = 3;
+            RevenuePeriodTypeId = global::Belvovan.IE.BrightPay.Data.RevenuePeriodTypeId.Year;
             Number = 1;
             StartDate = startDate;
             EndDate = StartDate.AddYears(1).AddDays(-1);

@@ -684,19 +684,19 @@ namespace Belvovan.IE.BrightPay.Data
 					// "W" gives 1, "M" gives 5 and "F" gives 2. Any other value falls back to 1.
 					if (periodtype == "W")
 					{
-						employee.PeriodTypeId = 1;
+						employee.PeriodTypeId = PeriodTypeId.Week;
 					}
 					else if (periodtype == "M")
 					{
-						employee.PeriodTypeId = 5;
+						employee.PeriodTypeId = PeriodTypeId.Month;
 					}
 					else if (periodtype == "F")
 					{
-						employee.PeriodTypeId = 2;
+						employee.PeriodTypeId = PeriodTypeId.Fortnight;
 					}
 					else
 					{
-						employee.PeriodTypeId = 1;
+						employee.PeriodTypeId = PeriodTypeId.Week;
 					}
 					var paytype = employeeIEWorkingsReader["PayBy"].ToString();
 
@@ -900,7 +900,7 @@ namespace Belvovan.IE.BrightPay.Data
 		/// </summary>
 		static decimal GetBasisNumberInYear(long? periodTypeId)
 		{
-			if (periodTypeId == 5)
+			if (periodTypeId == PeriodTypeId.Month)
 			{
 				return 12;
 			}
