@@ -463,7 +463,7 @@ namespace Belvovan.IE.BrightPay.Data
                         await jsonWriter.WritePropertyNameAndValueAsync("payDate", payslip.PayDate.Value);
                         // Period type Ids 1, 2, 3 and 5 map to named frequencies. Every other Id,
                         // including 4, is reported as "Other".
-                        await jsonWriter.WritePropertyNameAndValueAsync("frequency", Period.Type.Id == 1 ? "Weekly" : Period.Type.Id == 2 ? "Fortnightly" : Period.Type.Id == 3 ? "Four-Weekly" : Period.Type.Id == 5 ? "Monthly" : "Other");
+                        await jsonWriter.WritePropertyNameAndValueAsync("frequency", Period.Type.Id == PeriodTypeId.Week ? "Weekly" : Period.Type.Id == PeriodTypeId.Fortnight ? "Fortnightly" : Period.Type.Id == PeriodTypeId.FourWeek ? "Four-Weekly" : Period.Type.Id == PeriodTypeId.Month ? "Monthly" : "Other");
                         await jsonWriter.WritePropertyNameAndValueAsync("grossPay", allPayslips.Sum(e => e.AeablePay));
                         await jsonWriter.WritePropertyNameAndValueAsync("erContribution", allPayslips.Sum(e => e.AeEmployerContribution));
                         await jsonWriter.WritePropertyNameAndValueAsync("eeContribution", allPayslips.Sum(e => e.AeEmployeeContribution));

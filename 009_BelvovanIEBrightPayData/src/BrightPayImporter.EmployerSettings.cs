@@ -91,7 +91,7 @@ namespace Belvovan.IE.BrightPay.Data {
 						// Id 7 is the only type whose first monthly end month is set two months
 						// after the calendar's start month. Every other Id gets the start month
 						// itself.
-						if (periodType.Id == 7) { // Only one need to convert
+						if (periodType.Id == PeriodTypeId.Quarter) { // Only one need to convert
 							periodType.FirstMonthlyPeriodEndDateMonth = Constants.StartOfPayrollCalendar.Month + 2;
 							periodType.FirstMonthlyPeriodEndDateYear = Constants.StartOfPayrollCalendar.Year;
 						} else {
