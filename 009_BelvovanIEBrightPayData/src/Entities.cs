@@ -139,13 +139,13 @@ namespace Belvovan.IE.BrightPay.Data
         
         public DateTime GetVirtualCurrentDateTime ()
         {
-            DateTime tmp = DateTime.UtcNow;
+            DateTime currentDateTime = DateTime.UtcNow;
             // Uses the same 0.001-day tolerance as the setter, so a near-zero offset gives the
             // plain UTC time.
             if (Math.Abs(_virtualCurrentTimeOffsetInDays) > 0.001) {
-                tmp = tmp.AddDays(VirtualCurrentTimeOffsetInDays);
+                currentDateTime = currentDateTime.AddDays(VirtualCurrentTimeOffsetInDays);
             }
-            return tmp;
+            return currentDateTime;
         }
 
 
