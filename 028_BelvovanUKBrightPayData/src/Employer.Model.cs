@@ -469,7 +469,7 @@ namespace Belvovan.UK.BrightPay.Data
 
         #endregion
 
-        #region Backing fields of the properties in Employer.cs, Employer.2.cs and Employer.Designer.cs
+        #region Backing fields of the properties in Employer.cs, Employer.ClientAndCloudSettings.cs and Employer.Designer.cs
 
         private decimal _NumberOfAnnualLeaveDaysInYear;
         private decimal _NumberOfHoursInDay;
