@@ -27,16 +27,16 @@ namespace Belvovan.UK.BrightPay.Data
         {
             var employee = payslip.Employee;
             // A home number is preferred, with a work number as the fallback.
-            var workingsOrHome = employee.PhoneNumbers.FirstOrDefault(e => e.Type == "Home");
-            if (workingsOrHome == null)
+            var homeOrWorkPhone = employee.PhoneNumbers.FirstOrDefault(e => e.Type == "Home");
+            if (homeOrWorkPhone == null)
             {
-                workingsOrHome = employee.PhoneNumbers.FirstOrDefault(e => e.Type == "Work");
+                homeOrWorkPhone = employee.PhoneNumbers.FirstOrDefault(e => e.Type == "Work");
             }
 
-            var workingsOrPersonalPhone = employee.PhoneNumbers.FirstOrDefault(e => e.Type == "Personal mobile");
-            if (workingsOrPersonalPhone == null)
+            var personalOrWorkMobile = employee.PhoneNumbers.FirstOrDefault(e => e.Type == "Personal mobile");
+            if (personalOrWorkMobile == null)
             {
-                workingsOrPersonalPhone = employee.PhoneNumbers.FirstOrDefault(e => e.Type == "Work mobile");
+                personalOrWorkMobile = employee.PhoneNumbers.FirstOrDefault(e => e.Type == "Work mobile");
             }
 
             // Sorting primary first picks the primary personal address when several exist. Without
@@ -107,8 +107,8 @@ namespace Belvovan.UK.BrightPay.Data
                 sb.Append($",{StringUtilities.UpToLength(StringUtilities.RemoveMatchingPattern(employee.AddressLine4, ",+"), 50)}");
                 sb.Append($",{StringUtilities.UpToLength(employee.PostCode, 50)}");
                 // Only digits, hyphen, plus and space are kept, up to 20 characters.
-                sb.Append($",{(workingsOrHome != null ? StringUtilities.UpToLength(StringUtilities.RemoveMatchingPattern(workingsOrHome.Value, @"[^0-9\-+ ]"), 20) : string.Empty)}");
-                sb.Append($",{(workingsOrPersonalPhone != null ? StringUtilities.UpToLength(StringUtilities.RemoveMatchingPattern(workingsOrPersonalPhone.Value, @"[^0-9\-+ ]"), 20) : string.Empty)}");
+                sb.Append($",{(homeOrWorkPhone != null ? StringUtilities.UpToLength(StringUtilities.RemoveMatchingPattern(homeOrWorkPhone.Value, @"[^0-9\-+ ]"), 20) : string.Empty)}");
+                sb.Append($",{(personalOrWorkMobile != null ? StringUtilities.UpToLength(StringUtilities.RemoveMatchingPattern(personalOrWorkMobile.Value, @"[^0-9\-+ ]"), 20) : string.Empty)}");
                 sb.Append($",{(personalEmailAddress != null ? StringUtilities.UpToLength(personalEmailAddress.Value, 75) : string.Empty)}");
                 sb.Append($",{employee.StartDate?.ToString("yyyy-MM-dd")}");
                 // "NS" marks a changed enrolment since the previous payslip, or a first-period

@@ -45,24 +45,24 @@ using Equtils = Belvovan.Utilities.Importing;
 
             action = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "IsDirectorDuringYear"));
 
-            Equtils.ImportAction action2 = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "DirectorStartDate"));
-            Equtils.ImportAction action3 = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "DirectorEndDate"));
+            Equtils.ImportAction directorStartDateAction = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "DirectorStartDate"));
+            Equtils.ImportAction directorEndDateAction = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "DirectorEndDate"));
 
-            if (action != null || action2 != null || action3 != null)
+            if (action != null || directorStartDateAction != null || directorEndDateAction != null)
             {
                 // A field missing from the import falls back to its current value, so the check
                 // sees the combination the record would hold afterwards.
-                bool dd = (bool?)action?.Value ?? IsDirectorDuringYear;
-                DateTime? startDate = (DateTime?)action2?.Value ?? DirectorStartDate;
-                DateTime? endDate = (DateTime?)action3?.Value ?? DirectorEndDate;
+                bool isDirectorDuringYear = (bool?)action?.Value ?? IsDirectorDuringYear;
+                DateTime? startDate = (DateTime?)directorStartDateAction?.Value ?? DirectorStartDate;
+                DateTime? endDate = (DateTime?)directorEndDateAction?.Value ?? DirectorEndDate;
 
-                if (IsDirectorshipInvalid(dd, startDate, endDate))
+                if (IsDirectorshipInvalid(isDirectorDuringYear, startDate, endDate))
                 {
                     // All three director fields are dropped together if the combination is
                     // invalid. Removing a null action from the list does nothing.
                     actions.Remove(action);
-                    actions.Remove(action2);
-                    actions.Remove(action3);
+                    actions.Remove(directorStartDateAction);
+                    actions.Remove(directorEndDateAction);
                 }
             }
 
@@ -86,14 +86,14 @@ using Equtils = Belvovan.Utilities.Importing;
         {
             // Only the properties declared on IPayslipOrEmployee or the interfaces it extends,
             // matched case-insensitively, are redirected.
-            System.Reflection.PropertyInfo p = new Type[] { typeof(IPayslipOrEmployee) }.Concat(typeof(IPayslipOrEmployee).GetInterfaces()).SelectMany(i => i.GetProperties())
+            System.Reflection.PropertyInfo property = new Type[] { typeof(IPayslipOrEmployee) }.Concat(typeof(IPayslipOrEmployee).GetInterfaces()).SelectMany(i => i.GetProperties())
                 .FirstOrDefault(i => string.Equals(i.Name, propertyName, StringComparison.OrdinalIgnoreCase));
-            if (p?.GetSetMethod() != null)
+            if (property?.GetSetMethod() != null)
             {
-                Payslip ps = GetOpenPayslip();
+                Payslip payslip = GetOpenPayslip();
                 // If there is no open payslip, the result is null, meaning no override.
-                if (ps != null)
-                    return new Tuple<object, System.Reflection.PropertyInfo>(ps, typeof(Payslip).GetProperty(propertyName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase));
+                if (payslip != null)
+                    return new Tuple<object, System.Reflection.PropertyInfo>(payslip, typeof(Payslip).GetProperty(propertyName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase));
             }
             return null;
         }
