@@ -88,15 +88,15 @@ namespace Belvovan.UK.BrightPay.Data {
                 sb.AppendFormat(",{0}", payslip.Period.EndDate.ToString("yyyy-MM-dd"));
                 sb.AppendFormat(",{0}", payslip.PayDate?.ToString("yyyy-MM-dd"));
                 // Period type ids not listed here all map to "MA".
-                sb.AppendFormat(",{0}", payslip.Period.Type.Id == 1L
+                sb.AppendFormat(",{0}", payslip.Period.Type.Id == PeriodTypeId.Week
                     ? "W1"
-                    : payslip.Period.Type.Id == 2L
+                    : payslip.Period.Type.Id == PeriodTypeId.Fortnight
                     ? "W2"
-                    : payslip.Period.Type.Id == 3L
+                    : payslip.Period.Type.Id == PeriodTypeId.FourWeek
                     ? "W4"
-                    : payslip.Period.Type.Id == 5L
+                    : payslip.Period.Type.Id == PeriodTypeId.Month
                     ? "M1"
-                    : payslip.Period.Type.Id == 7L
+                    : payslip.Period.Type.Id == PeriodTypeId.Quarter
                     ? "M3"
                     : "MA");
                 // Monthly periods report the HMRC month number; all other bases report the week
