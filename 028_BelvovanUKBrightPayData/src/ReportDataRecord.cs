@@ -20,7 +20,7 @@ namespace Belvovan.UK.BrightPay.Data
 		{
 			get
 			{
-				return (index < _values.Count) ? _values[index] : (object)null;
+				return (index < _values.Count) ? _values[index] : null;
 			}
 			set
 			{

@@ -29,8 +29,8 @@ namespace Belvovan.UK.BrightPay.Data.KashFlow
     private void InitialiseAttributes(string method, string url)
     {
       ((IWithAttributes)this).SetAttributes(new Dictionary<string, object>()
-      {{"Method", (object) method },
-        {"Url", (object) url}
+      {{"Method", method },
+        {"Url", url}
       });
     }
 
