@@ -153,9 +153,9 @@ namespace Belvovan.UK.Workings
                 {
                     // Dn codes take the rate n+1 bands above basic; an offset past the last band
                     // is clamped to the top band. Only the single digit after D is read.
-                    var nDMinuos1 = int.Parse(newTaxCode[1].ToString()) + 1;
+                    var bandsAboveBasic = int.Parse(newTaxCode[1].ToString()) + 1;
 
-                    var bandOffset = Constants.Tax.BasicRateIndices[bandType] + nDMinuos1;
+                    var bandOffset = Constants.Tax.BasicRateIndices[bandType] + bandsAboveBasic;
 
                     var rate = bands[bands.Length <= bandOffset ? bands.Length - 1 : bandOffset].Rate;
 

@@ -47,35 +47,35 @@ namespace Belvovan.UK.Payroll._2016
 
             // The code number is reduced by one before splitting into chunks of 500, so a number
             // that is an exact multiple of 500 stays in the lower chunk count.
-            var burdenLogisticCode = (decimal)@base - decimal.One;
+            var taxFreeAllowance = (decimal)@base - decimal.One;
 
             var periodTypeBasis = Constants.PeriodTypeToBasisMap[periodType];
             var periodsPerYear = Constants.PeriodTypeBasisToNumberInYearMap[periodTypeBasis];
-            var burdenPeriod = Constants.PeriodTypeToBasisLengthMap[periodType];
+            var periodBasisLength = Constants.PeriodTypeToBasisLengthMap[periodType];
 
             // Free pay per period from the code number: the part below 500 gives ((n % 500) + 1) *
             // 10 + 9 a year, rounded up to the penny per period, and every full 500 adds 5000 a
             // year. Example: code 1100, monthly, gives n = 1099, (99 + 1) * 10 + 9 = 1009 / 12 =
             // 84.09, plus 2 chunks of 416.67, so 917.43.
-            var taxOnBurden = (((burdenLogisticCode % 500m) + decimal.One) * 10m + 9m) / periodsPerYear;
+            var regularPayElement = (((taxFreeAllowance % 500m) + decimal.One) * 10m + 9m) / periodsPerYear;
             // Rounding happens on the single-period value before multiplying by the basis length,
             // so a multi-period value is the rounded amount times the length, not a fresh rounding
             // of the larger figure.
-            taxOnBurden = taxOnBurden.RoundUpPenny() * burdenPeriod;
+            regularPayElement = regularPayElement.RoundUpPenny() * periodBasisLength;
 
-            var chunksOf500 = (burdenLogisticCode / 500m).RoundDownPound();
-            var taxOnChunk = (5000m / periodsPerYear).RoundUpPenny();
-            var totalTaxOnChunks = chunksOf500 * taxOnChunk * burdenPeriod;
-            var taxAmount = taxOnBurden + totalTaxOnChunks;
+            var chunksOf500 = (taxFreeAllowance / 500m).RoundDownPound();
+            var cumulativePayIncrement = (5000m / periodsPerYear).RoundUpPenny();
+            var cumulativePayElement = chunksOf500 * cumulativePayIncrement * periodBasisLength;
+            var freePay = regularPayElement + cumulativePayElement;
 
             // A K code adds to taxable pay, so the same amount is returned as negative free pay;
             // the subtraction later in CalculatePaye then raises pay instead of lowering it.
             if (taxCode[0] == 'K')
             {
-                taxAmount = -taxAmount;
+                freePay = -freePay;
             }
 
-            return Period1FreePayCache[key] = taxAmount;
+            return Period1FreePayCache[key] = freePay;
         }
 
         public static decimal GetCumulativeCalculationRatio(PeriodType periodType, int periodNumber)
