@@ -458,7 +458,7 @@ namespace Belvovan.UK.Payroll._2016
             // Pay above the yearly threshold scaled to the period, rounded down to the penny, is
             // charged at 9 percent and rounded down to the pound. Plan 1 uses 17495 and plan 2
             // uses 21000; when both flags are set plan 1 wins.
-            payslip.StudentLoanDeduction = (payslip.IsStudentLoanPlan1 || payslip.IsStudentLoanPlan2) ? (System.Math.Max(decimal.Zero, payslip.NicablePay - ((payslip.IsStudentLoanPlan1 ? 17495m : 21000m) * Constants.PeriodTypeToCalculationRatio[payslip.PeriodType]).RoundDownPenny()) * .09m).RoundDownPound() : decimal.Zero;
+            payslip.StudentLoanDeduction = (payslip.IsStudentLoanPlan1 || payslip.IsStudentLoanPlan2) ? (System.Math.Max(decimal.Zero, payslip.NicablePay - ((payslip.IsStudentLoanPlan1 ? Constants.StudentLoan.Plan1AnnualTheshold : Constants.StudentLoan.Plan2AnnualTheshold) * Constants.PeriodTypeToCalculationRatio[payslip.PeriodType]).RoundDownPenny()) * Constants.StudentLoan.Rate).RoundDownPound() : decimal.Zero;
         }
 
         public static void CalculateAverageWeeklyEarnings(IMaternityLeave leave)
