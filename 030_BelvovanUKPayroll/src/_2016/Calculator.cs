@@ -94,13 +94,13 @@ namespace Belvovan.UK.Payroll._2016
             var additionalTax = .0m;
 
             // A cumulative payslip in week 53 is worked out on the period-one basis.
-            var calulationBasis = payslip.CalculationBasis == CalculationBasis.Cumulative && payslip.IsWeek53 ? CalculationBasis.PeriodOne : payslip.CalculationBasis;
+            var calculationBasis = payslip.CalculationBasis == CalculationBasis.Cumulative && payslip.IsWeek53 ? CalculationBasis.PeriodOne : payslip.CalculationBasis;
 
             // For this code no tax is charged in the period; on a cumulative basis the tax already
             // taken is handed back as a negative amount.
             if (payslip.TaxCode[0] == 'N')
             {
-                if (calulationBasis == CalculationBasis.Cumulative)
+                if (calculationBasis == CalculationBasis.Cumulative)
                 {
                     additionalTax = -(payslip.AdditionalPreviousTax + payslip.CumulativeTax);
                 }
@@ -113,7 +113,7 @@ namespace Belvovan.UK.Payroll._2016
                 var isUsingScottishRateOfIncomeTax = IsUsingScottishRateOfIncomeTax(payslip.TaxCode);
                 var taxBands = Constants.Tax.Bands[isUsingScottishRateOfIncomeTax ? TaxBandType.ScottishVariableRate : TaxBandType.Standard];
 
-                var calculationTaxablePay = calulationBasis == CalculationBasis.PeriodOne ? payslip.TaxablePay : payslip.CumulativeTaxablePay;
+                var calculationTaxablePay = calculationBasis == CalculationBasis.PeriodOne ? payslip.TaxablePay : payslip.CumulativeTaxablePay;
                 if (string.CompareOrdinal(taxCodeWithoutS, "BR") == 0)
                 {
                     var basicRateBand = taxBands.ElementAt(Constants.Tax.BasicRateIndices[isUsingScottishRateOfIncomeTax ? TaxBandType.ScottishVariableRate : TaxBandType.Standard]);
@@ -134,17 +134,17 @@ namespace Belvovan.UK.Payroll._2016
 
                     // Getting pay breakdown into tax bands
 
-                    var calculationFreePay = calulationBasis == CalculationBasis.PeriodOne ? freePay : freePay * payslip.PeriodNumber;
+                    var calculationFreePay = calculationBasis == CalculationBasis.PeriodOne ? freePay : freePay * payslip.PeriodNumber;
 
-                    // Cattle price is taxable pay after free pay, used unrounded to pick bands and
+                    // Taxable is the taxable pay after free pay, used unrounded to pick bands and
                     // rounded down to the pound for the amount taxed.
-                    var cattlePrice = calculationTaxablePay - calculationFreePay;
+                    var taxable = calculationTaxablePay - calculationFreePay;
 
-                    var cattlePriceToProcess = cattlePrice.RoundDownPound();
+                    var taxableRounded = taxable.RoundDownPound();
 
                     // The ratio scales the yearly band limits to this period, or to the year so
                     // far when the basis is cumulative.
-                    var calculationRatio = (calulationBasis == CalculationBasis.PeriodOne ? decimal.One : payslip.PeriodNumber) *
+                    var calculationRatio = (calculationBasis == CalculationBasis.PeriodOne ? decimal.One : payslip.PeriodNumber) *
                         Constants.PeriodTypeToCalculationRatio[payslip.PeriodType];
 
                     var lastLimit = .0m;
@@ -155,7 +155,7 @@ namespace Belvovan.UK.Payroll._2016
                         // A band is entered only when pay is above its lower limit rounded up to
                         // the pound; bands are checked in order, so the first one not reached ends
                         // the loop.
-                        if (cattlePrice <= (taxBand.LowerLimit * calculationRatio).RoundUpPound())
+                        if (taxable <= (taxBand.LowerLimit * calculationRatio).RoundUpPound())
                         {
                             break;
                         }
@@ -163,13 +163,13 @@ namespace Belvovan.UK.Payroll._2016
                         // True when pay also goes past the next band's start, so this band is
                         // capped at its own upper limit; for the top band it stays false and all
                         // remaining pay is taxed there.
-                        var isLastOne = index < taxBands.Length - 1 && cattlePrice > (taxBands[index + 1].LowerLimit * calculationRatio).RoundUpPound();
+                        var notLastBand = index < taxBands.Length - 1 && taxable > (taxBands[index + 1].LowerLimit * calculationRatio).RoundUpPound();
 
                         var newUpperLimit = taxBand.UpperLimit == decimal.MaxValue ? decimal.MaxValue : (taxBand.UpperLimit * calculationRatio).RoundUpPound();
 
                         // lastLimit holds the scaled upper limit of the band before, so each pass
                         // taxes only the slice inside the current band.
-                        var currentTaxableBandPay = (isLastOne ? System.Math.Min(newUpperLimit, cattlePriceToProcess) : cattlePriceToProcess) - lastLimit;
+                        var currentTaxableBandPay = (notLastBand ? System.Math.Min(newUpperLimit, taxableRounded) : taxableRounded) - lastLimit;
 
                         additionalTax += currentTaxableBandPay * taxBand.Rate;
 
@@ -177,7 +177,7 @@ namespace Belvovan.UK.Payroll._2016
                     }
                 }
 
-                if (calulationBasis == CalculationBasis.Cumulative)
+                if (calculationBasis == CalculationBasis.Cumulative)
                 {
                     // On a cumulative basis the year's tax so far is removed, so only this
                     // period's share is left, and it can be negative as a refund.
