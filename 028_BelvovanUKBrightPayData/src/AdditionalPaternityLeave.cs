@@ -503,11 +503,11 @@ namespace Belvovan.UK.BrightPay.Data {
             if (EntityState == global::System.Data.Entity.EntityState.Detached)
                 return;
 
-            var wk = ExpectedBirthDate;
+            var expectedBirthDate = ExpectedBirthDate;
             // Maps the expected birth date back to the Sunday that starts its week; a Sunday date
             // is kept as it is. Example: Wednesday 14th becomes Sunday 11th, and the qualifying
             // week then starts 105 days (15 weeks) before that Sunday.
-            ExpectedWeekOfChildbirth = (int) wk.DayOfWeek == 0 ? wk : wk.AddDays(-(int)wk.DayOfWeek);
+            ExpectedWeekOfChildbirth = (int) expectedBirthDate.DayOfWeek == 0 ? expectedBirthDate : expectedBirthDate.AddDays(-(int)expectedBirthDate.DayOfWeek);
             QualifyingWeek = ExpectedWeekOfChildbirth.AddDays(-105);
         }
 
@@ -612,22 +612,22 @@ namespace Belvovan.UK.BrightPay.Data {
             // Begins at the last day of the qualifying week, then moves back to the latest closed
             // payslip paid on or before it, falling back to pre-system payslips only when no
             // closed payslip qualifies.
-            var date2 = QualifyingWeek.AddDays(6);
-            var rtw = Employee.Payslips.Where(e => !e.IsOpen && e.PayDate <= date2).OrderByDescending(e => e.PayDate).FirstOrDefault();
-            if (rtw != null) {
-                date2 = rtw.PayDate.Value;
+            var windowEndDate = QualifyingWeek.AddDays(6);
+            var payslip = Employee.Payslips.Where(e => !e.IsOpen && e.PayDate <= windowEndDate).OrderByDescending(e => e.PayDate).FirstOrDefault();
+            if (payslip != null) {
+                windowEndDate = payslip.PayDate.Value;
             }
             else {
-                var prtw = Employee.PastPayslips.Where(e => e.PayDate <= date2).OrderByDescending(e => e.PayDate).FirstOrDefault();
-                if (prtw != null)
-                    date2 = prtw.PayDate;
+                var pastPayslip = Employee.PastPayslips.Where(e => e.PayDate <= windowEndDate).OrderByDescending(e => e.PayDate).FirstOrDefault();
+                if (pastPayslip != null)
+                    windowEndDate = pastPayslip.PayDate;
             }
 
             // The window is the 56 days (8 weeks) ending on that pay date, exclusive of the start
             // and inclusive of the end; closed and past payslips in it are summed together.
-            var date1 = date2.AddDays(-56);
-            var records = Employee.Payslips.Where(e => !e.IsOpen && e.PayDate > date1 && e.PayDate <= date2).Select(e => new { e.NicablePay, PayDate = e.PayDate.Value })
-                .Concat(Employee.PastPayslips.Where(e => e.PayDate > date1 && e.PayDate <= date2).Select(e => new { e.NicablePay, e.PayDate }))
+            var windowStartDate = windowEndDate.AddDays(-56);
+            var records = Employee.Payslips.Where(e => !e.IsOpen && e.PayDate > windowStartDate && e.PayDate <= windowEndDate).Select(e => new { e.NicablePay, PayDate = e.PayDate.Value })
+                .Concat(Employee.PastPayslips.Where(e => e.PayDate > windowStartDate && e.PayDate <= windowEndDate).Select(e => new { e.NicablePay, e.PayDate }))
                 .ToList();
 
             var earnings = records.Sum(e => e.NicablePay);
@@ -641,7 +641,7 @@ namespace Belvovan.UK.BrightPay.Data {
             // Monthly is assumed either when the employee has a monthly period type, or when no
             // period type is set and every closed payslip in the window is monthly; with no such
             // payslips at all, All() is true, so that case is treated as monthly too.
-            if ((Employee.PeriodType == null && Employee.Payslips.Where(e => !e.IsOpen && e.PayDate > date1 && e.PayDate <= date2).All(e => e.Period.Type.PeriodTypeBasisId == (long)PeriodTypeBasis.Monthly)) || (Employee.PeriodType != null && Employee.PeriodType.PeriodTypeBasisId == (long)PeriodTypeBasis.Monthly))
+            if ((Employee.PeriodType == null && Employee.Payslips.Where(e => !e.IsOpen && e.PayDate > windowStartDate && e.PayDate <= windowEndDate).All(e => e.Period.Type.PeriodTypeBasisId == (long)PeriodTypeBasis.Monthly)) || (Employee.PeriodType != null && Employee.PeriodType.PeriodTypeBasisId == (long)PeriodTypeBasis.Monthly))
                 AverageWeeklyEarnings = (earnings / 2) * (12m / 52m);
             else
                 AverageWeeklyEarnings = earnings / 8;

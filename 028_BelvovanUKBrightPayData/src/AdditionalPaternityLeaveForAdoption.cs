@@ -656,25 +656,25 @@ namespace Belvovan.UK.BrightPay.Data
             // Sunday. It then moves back to the latest closed payslip paid on or before it. Past
             // payslips are tried only when no closed payslip qualifies, and the Saturday stays if
             // neither has one.
-            var date2 = MatchingWeek.AddDays(6);
-            var payslip = Employee.Payslips.Where(e => !e.IsOpen && (e.PayDate <= date2)).OrderByDescending(e => e.PayDate).FirstOrDefault();
+            var windowEndDate = MatchingWeek.AddDays(6);
+            var payslip = Employee.Payslips.Where(e => !e.IsOpen && (e.PayDate <= windowEndDate)).OrderByDescending(e => e.PayDate).FirstOrDefault();
             if (payslip != null)
             {
-                date2 = payslip.PayDate.Value;
+                windowEndDate = payslip.PayDate.Value;
             }
             else
             {
-                var pastPayslip = Employee.PastPayslips.Where(e => e.PayDate <= date2).OrderByDescending(e => e.PayDate).FirstOrDefault();
+                var pastPayslip = Employee.PastPayslips.Where(e => e.PayDate <= windowEndDate).OrderByDescending(e => e.PayDate).FirstOrDefault();
                 if (pastPayslip != null)
-                    date2 = pastPayslip.PayDate;
+                    windowEndDate = pastPayslip.PayDate;
             }
-            // The window is the 56 days ending on the anchor pay date. It excludes date1 and
-            // includes date2, so a pay date exactly 56 days earlier is left out.
-            var date1 = date2.AddDays(-56);
+            // The window is the 56 days ending on the anchor pay date. It excludes windowStartDate and
+            // includes windowEndDate, so a pay date exactly 56 days earlier is left out.
+            var windowStartDate = windowEndDate.AddDays(-56);
             // Closed payslips and past payslips are merged into one list before summing. A pay
             // date present in both sources is counted twice.
-            var nicablePays = Employee.Payslips.Where(e => !e.IsOpen && (e.PayDate > date1) && (e.PayDate <= date2)).Select(e => new { e.NicablePay, PayDate = e.PayDate.Value })
-                .Concat(Employee.PastPayslips.Where(e => (e.PayDate > date1) && (e.PayDate <= date2)).Select(e => new { e.NicablePay, e.PayDate })).ToList();
+            var nicablePays = Employee.Payslips.Where(e => !e.IsOpen && (e.PayDate > windowStartDate) && (e.PayDate <= windowEndDate)).Select(e => new { e.NicablePay, PayDate = e.PayDate.Value })
+                .Concat(Employee.PastPayslips.Where(e => (e.PayDate > windowStartDate) && (e.PayDate <= windowEndDate)).Select(e => new { e.NicablePay, e.PayDate })).ToList();
             var nicablePay = nicablePays.Sum(e => e.NicablePay);
             // A zero total, including an empty window, sets the average to zero and returns before
             // the divisor is chosen.
@@ -687,7 +687,7 @@ namespace Belvovan.UK.BrightPay.Data
             // payslips in the window decide. All() is true on an empty set, so past payslips alone
             // count as monthly here.
             var hasOnlyMonthlyPayslips = ((Employee.PeriodType != null) && (Employee.PeriodType.PeriodTypeBasisId == 2))
-                || ((Employee.PeriodType == null) && Employee.Payslips.Where(e => !e.IsOpen && (e.PayDate > date1) && (e.PayDate <= date2)).All(e => e.Period.Type.PeriodTypeBasisId == 2));
+                || ((Employee.PeriodType == null) && Employee.Payslips.Where(e => !e.IsOpen && (e.PayDate > windowStartDate) && (e.PayDate <= windowEndDate)).All(e => e.Period.Type.PeriodTypeBasisId == 2));
             // The multiplier equals 3/13 (12/52), so the branch halves the total and scales it to
             // a week. For example, 4000 over two payslips gives 4000 / 2 * 3/13 ≈ 461.54, while
             // the other branch gives 4000 / 8 = 500.

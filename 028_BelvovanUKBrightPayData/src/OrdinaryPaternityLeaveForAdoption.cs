@@ -431,27 +431,27 @@ namespace Belvovan.UK.BrightPay.Data
             // The reference date starts as the Saturday that ends the matching week. It then moves
             // back to the last pay date on or before that Saturday, so the window ends on a real
             // pay date.
-            var date2 = MatchingWeek.AddDays(6);
+            var windowEndDate = MatchingWeek.AddDays(6);
             // Open payslips are ignored because their pay is not final. Closed payslips are
             // searched first, and past payslips are used only when no closed one qualifies.
-            var payslip = Employee.Payslips.Where(e => !e.IsOpen && e.PayDate <= date2).OrderByDescending(e => e.PayDate).FirstOrDefault();
+            var payslip = Employee.Payslips.Where(e => !e.IsOpen && e.PayDate <= windowEndDate).OrderByDescending(e => e.PayDate).FirstOrDefault();
             if (payslip != null) {
-                date2 = payslip.PayDate.Value;
+                windowEndDate = payslip.PayDate.Value;
             } else {
-                var pastPayslip = Employee.PastPayslips.Where(e => e.PayDate <= date2).OrderByDescending(e => e.PayDate).FirstOrDefault();
-                if (pastPayslip != null) date2 = pastPayslip.PayDate;
+                var pastPayslip = Employee.PastPayslips.Where(e => e.PayDate <= windowEndDate).OrderByDescending(e => e.PayDate).FirstOrDefault();
+                if (pastPayslip != null) windowEndDate = pastPayslip.PayDate;
             }
             // The window runs from 56 days before the last pay date (exclusive) up to the last pay
             // date (inclusive). For example, a last pay date of 31 March covers pay dates from 5
             // February to 31 March.
-            var date1 = date2.AddDays(-56);
+            var windowStartDate = windowEndDate.AddDays(-56);
             // Closed and past payslips in the window are combined. A pay date that appears in both
             // sources is counted twice.
             var payslipInfos =
-                Employee.Payslips.Where(e => !e.IsOpen && e.PayDate > date1 && e.PayDate <= date2).Select(e => new {
+                Employee.Payslips.Where(e => !e.IsOpen && e.PayDate > windowStartDate && e.PayDate <= windowEndDate).Select(e => new {
                     e.NicablePay,
                     EffectiveDate = e.PayDate.Value
-                }).Concat(Employee.PastPayslips.Where(e => e.PayDate > date1 && e.PayDate <= date2).Select(e => new {
+                }).Concat(Employee.PastPayslips.Where(e => e.PayDate > windowStartDate && e.PayDate <= windowEndDate).Select(e => new {
                     e.NicablePay,
                     EffectiveDate = e.PayDate
                 })).ToList();
@@ -460,7 +460,7 @@ namespace Belvovan.UK.BrightPay.Data
             // dividing. Zero will then fail the lower-earnings-limit check.
             if (nicableEarnings == 0) {
                 AverageWeeklyEarnings = 0;
-            } else if ((Employee.PeriodType != null && Employee.PeriodType.PeriodTypeBasisId == 2) || (Employee.PeriodType == null && Employee.Payslips.Where(e => !e.IsOpen && e.PayDate > date1 && e.PayDate <= date2).All(e => e.Period.Type.PeriodTypeBasisId == 2))) {
+            } else if ((Employee.PeriodType != null && Employee.PeriodType.PeriodTypeBasisId == 2) || (Employee.PeriodType == null && Employee.Payslips.Where(e => !e.IsOpen && e.PayDate > windowStartDate && e.PayDate <= windowEndDate).All(e => e.Period.Type.PeriodTypeBasisId == 2))) {
                 // Multiplying by 0.2307692307… is the same as multiplying by 12/52, so the
                 // two-period total is halved and then scaled to a weekly figure. For example, 4000
                 // over two periods gives 4000 / 2 × 12 / 52 ≈ 461.54.
