@@ -686,8 +686,8 @@ namespace Belvovan.UK.BrightPay.Data
             // With an employee-level period type, only that type decides. Without one, the closed
             // payslips in the window decide. All() is true on an empty set, so past payslips alone
             // count as monthly here.
-            var hasOnlyMonthlyPayslips = ((Employee.PeriodType != null) && (Employee.PeriodType.PeriodTypeBasisId == 2))
-                || ((Employee.PeriodType == null) && Employee.Payslips.Where(e => !e.IsOpen && (e.PayDate > windowStartDate) && (e.PayDate <= windowEndDate)).All(e => e.Period.Type.PeriodTypeBasisId == 2));
+            var hasOnlyMonthlyPayslips = ((Employee.PeriodType != null) && (Employee.PeriodType.PeriodTypeBasisId == PeriodTypeBasisId.Monthly))
+                || ((Employee.PeriodType == null) && Employee.Payslips.Where(e => !e.IsOpen && (e.PayDate > windowStartDate) && (e.PayDate <= windowEndDate)).All(e => e.Period.Type.PeriodTypeBasisId == PeriodTypeBasisId.Monthly));
             // The multiplier equals 3/13 (12/52), so the branch halves the total and scales it to
             // a week. For example, 4000 over two payslips gives 4000 / 2 * 3/13 ≈ 461.54, while
             // the other branch gives 4000 / 8 = 500.

@@ -535,12 +535,12 @@ namespace Belvovan.UK.BrightPay.Data
             }
             // The sum is divided by 8 unless the basis-2 rule below applies.
             if (
-                (Employee.PeriodType == null || Employee.PeriodType.PeriodTypeBasisId != 2) &&
+                (Employee.PeriodType == null || Employee.PeriodType.PeriodTypeBasisId != PeriodTypeBasisId.Monthly) &&
                 (Employee.PeriodType != null ||
                  !Employee.Payslips.Where(
                      e =>
                      !e.IsOpen && e.PayDate > qualifyingGrossEarningsStartDate && e.PayDate <= qualifyingGrossEarningsEndDate)
-                     .All(e => e.Period.Type.PeriodTypeBasisId == 2)))
+                     .All(e => e.Period.Type.PeriodTypeBasisId == PeriodTypeBasisId.Monthly)))
             {
                 // Eight weeks of pay spread over the 56-day window. Example: 2400 gives 300 a
                 // week.

@@ -460,7 +460,7 @@ namespace Belvovan.UK.BrightPay.Data
             // dividing. Zero will then fail the lower-earnings-limit check.
             if (nicableEarnings == 0) {
                 AverageWeeklyEarnings = 0;
-            } else if ((Employee.PeriodType != null && Employee.PeriodType.PeriodTypeBasisId == 2) || (Employee.PeriodType == null && Employee.Payslips.Where(e => !e.IsOpen && e.PayDate > windowStartDate && e.PayDate <= windowEndDate).All(e => e.Period.Type.PeriodTypeBasisId == 2))) {
+            } else if ((Employee.PeriodType != null && Employee.PeriodType.PeriodTypeBasisId == PeriodTypeBasisId.Monthly) || (Employee.PeriodType == null && Employee.Payslips.Where(e => !e.IsOpen && e.PayDate > windowStartDate && e.PayDate <= windowEndDate).All(e => e.Period.Type.PeriodTypeBasisId == PeriodTypeBasisId.Monthly))) {
                 // Multiplying by 0.2307692307… is the same as multiplying by 12/52, so the
                 // two-period total is halved and then scaled to a weekly figure. For example, 4000
                 // over two periods gives 4000 / 2 × 12 / 52 ≈ 461.54.
