@@ -159,7 +159,7 @@ namespace Belvovan.UK.BrightPay.Data
 				// two digits (3 becomes "03"). A null number throws here.
 				sb.AppendFormat( ",{0}", ( period.Type.Basis == PeriodTypeBasis.Weekly ? payslip.HmrcWeekNumber : payslip.HmrcMonthNumber ).Value.ToString().PadLeft( 2, '0' ) );
 				// Period type ids not listed here give an empty column.
-				sb.AppendFormat( ",{0}", ( period.PeriodTypeId == 1 ) ? "Weekly" : ( period.PeriodTypeId == 2 ) ? "Fortnightly" : ( period.PeriodTypeId == 3 ) ? "Four Weekly" : ( period.PeriodTypeId == 5 ) ? "Monthly" : ( period.PeriodTypeId == 7 ) ? "Quarterly" : String.Empty );
+				sb.AppendFormat( ",{0}", ( period.PeriodTypeId == PeriodTypeId.Week ) ? "Weekly" : ( period.PeriodTypeId == PeriodTypeId.Fortnight ) ? "Fortnightly" : ( period.PeriodTypeId == PeriodTypeId.FourWeek ) ? "Four Weekly" : ( period.PeriodTypeId == PeriodTypeId.Month ) ? "Monthly" : ( period.PeriodTypeId == PeriodTypeId.Quarter ) ? "Quarterly" : String.Empty );
 				sb.AppendFormat( ",{0}", payslip.AeEnrolmentDate?.ToString( "dd/MM/yyyy" ) ?? String.Empty );
 				// The postponement date is written only when there is no enrolment, opt-in or join
 				// date.
