@@ -484,7 +484,7 @@ namespace Belvovan.UK.BrightPay.Data {
             get {
                 // Only the Days method shifts the start; every other method starts on the leave
                 // start date.
-                if (StatutoryPaymentMethodId != 1)
+                if (StatutoryPaymentMethodId != Data.StatutoryPaymentMethodId.UsePayWeeks)
                     return StartDate;
 
                 // The Days method starts paying six days after the leave starts, so payslips whose

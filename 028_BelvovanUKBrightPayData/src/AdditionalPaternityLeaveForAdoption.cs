@@ -517,7 +517,7 @@ namespace Belvovan.UK.BrightPay.Data
             // Method id 1, the default, moves the statutory pay start six days after StartDate.
             // Any other method starts on StartDate. For example, a Monday StartDate with id 1
             // gives the Sunday after.
-            get { return StatutoryPaymentMethodId != 1 ? StartDate : StartDate.AddDays(6); }
+            get { return StatutoryPaymentMethodId != Data.StatutoryPaymentMethodId.UsePayWeeks ? StartDate : StartDate.AddDays(6); }
         }
 
         public IEnumerable<Day> Days

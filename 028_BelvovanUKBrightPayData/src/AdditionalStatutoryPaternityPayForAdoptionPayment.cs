@@ -510,7 +510,7 @@ namespace Belvovan.UK.BrightPay.Data
 
     // Amount and Description are only set for payment method 1. For any other method both keep
     // their previous values.
-    if (this.ParentingLeave.StatutoryPaymentMethodId == 1)
+    if (this.ParentingLeave.StatutoryPaymentMethodId == Data.StatutoryPaymentMethodId.UsePayWeeks)
     {
       // 90% of the employee's average weekly earnings up to the ASPP weekly rate.
 

@@ -499,7 +499,7 @@ namespace Belvovan.UK.BrightPay.Data
 
             // Only payment method 1 computes an amount here. Any other method leaves Amount and
             // Description as they were.
-            if (ParentingLeave.StatutoryPaymentMethodId == 1)
+            if (ParentingLeave.StatutoryPaymentMethodId == Data.StatutoryPaymentMethodId.UsePayWeeks)
             {
                 // Weekly pay is capped at 90% of average weekly earnings, rounded up to the penny.
                 // Example: earnings of 123.45 give 111.105, which becomes 111.11.

@@ -368,7 +368,7 @@ namespace Belvovan.UK.BrightPay.Data
                 // Method 1 starts statutory pay six days after the leave begins, so a leave
                 // starting on the 1st is first paid on the 7th. Any other method starts pay on
                 // StartDate. New entities default to method 1.
-                return StatutoryPaymentMethodId == 1 ?
+                return StatutoryPaymentMethodId == Data.StatutoryPaymentMethodId.UsePayWeeks ?
                     StartDate.AddDays(6) :
                     StartDate;
             }

@@ -352,7 +352,7 @@ namespace Belvovan.UK.BrightPay.Data
         /// other method, it starts on the leave start date. This date, not StartDate, decides which
         /// payslips the pay is relevant to.
         /// </summary>
-        public DateTime StatutoryPayStartDate => StatutoryPaymentMethodId == 1 ? StartDate.AddDays(6) : StartDate;
+        public DateTime StatutoryPayStartDate => StatutoryPaymentMethodId == Data.StatutoryPaymentMethodId.UsePayWeeks ? StartDate.AddDays(6) : StartDate;
         /// <summary>
         /// Only days that are within the leave dates, inclusive, are included. This needs Employee
         /// to be loaded.

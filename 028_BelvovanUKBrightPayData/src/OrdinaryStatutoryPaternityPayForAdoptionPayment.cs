@@ -67,7 +67,7 @@ namespace Belvovan.UK.BrightPay.Data
                 return;
             }
 
-            if (leave.StatutoryPaymentMethodId == 1)
+            if (leave.StatutoryPaymentMethodId == Data.StatutoryPaymentMethodId.UsePayWeeks)
             {
                 var normalRate = (averageWeeklyEarnings * 0.9m).RoundUpPenny();
                 var date = leave.StartDate.AddDays(6);

@@ -136,7 +136,7 @@ namespace Belvovan.UK.BrightPay.Data {
 
 			// Only method 1 is calculated here; with any other method Amount and Description keep
 			// their previous values.
-			if (ParentingLeave.StatutoryPaymentMethodId == 1) {
+			if (ParentingLeave.StatutoryPaymentMethodId == Data.StatutoryPaymentMethodId.UsePayWeeks) {
 				// Weekly pay is capped at 90% of average weekly earnings, rounded up to the penny;
 				// e.g. 123.45 gives 111.105, which becomes 111.11.
 				var normalRate = (averageWeeklyEarnings * 0.9m).RoundUpPenny();
