@@ -11,9 +11,9 @@ namespace Belvovan.UK.BrightPay.Data
 
         public static string StringForKey(IDictionary<string, object> info, object key)
         {
-            string keyS = key.ToString();
-            object objectS = info.ContainsKey(keyS) ? info[keyS] : null;
-            return Convert.ToString(objectS);
+            string keyString = key.ToString();
+            object value = info.ContainsKey(keyString) ? info[keyString] : null;
+            return Convert.ToString(value);
         }
     }
 }

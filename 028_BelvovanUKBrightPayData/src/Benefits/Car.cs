@@ -77,11 +77,11 @@ namespace Belvovan.UK.BrightPay.Data.Benefits
 			}
 			set
 			{
-				DateTime? nullable = _dateFirstRegistered;
-				DateTime? nullable2 = value;
+				DateTime? currentValue = _dateFirstRegistered;
+				DateTime? newValue = value;
 				// Returns early when both are null or both hold the same date, so an unchanged
 				// value raises no event and triggers no recalculation.
-				if ((nullable.HasValue == nullable2.HasValue) ? (nullable.HasValue ? (nullable.GetValueOrDefault() == nullable2.GetValueOrDefault()) : true) : false)
+				if ((currentValue.HasValue == newValue.HasValue) ? (currentValue.HasValue ? (currentValue.GetValueOrDefault() == newValue.GetValueOrDefault()) : true) : false)
 				{
 					return;
 				}
@@ -176,9 +176,9 @@ namespace Belvovan.UK.BrightPay.Data.Benefits
 			}
 			set
 			{
-				DateTime? nullable = _fromDate;
-				DateTime? nullable2 = value;
-				if ((nullable.HasValue == nullable2.HasValue) ? (nullable.HasValue ? (nullable.GetValueOrDefault() == nullable2.GetValueOrDefault()) : true) : false)
+				DateTime? currentValue = _fromDate;
+				DateTime? newValue = value;
+				if ((currentValue.HasValue == newValue.HasValue) ? (currentValue.HasValue ? (currentValue.GetValueOrDefault() == newValue.GetValueOrDefault()) : true) : false)
 				{
 					return;
 				}
@@ -197,9 +197,9 @@ namespace Belvovan.UK.BrightPay.Data.Benefits
 			}
 			set
 			{
-				DateTime? nullable = _toDate;
-				DateTime? nullable2 = value;
-				if ((nullable.HasValue == nullable2.HasValue) ? (nullable.HasValue ? (nullable.GetValueOrDefault() == nullable2.GetValueOrDefault()) : true) : false)
+				DateTime? currentValue = _toDate;
+				DateTime? newValue = value;
+				if ((currentValue.HasValue == newValue.HasValue) ? (currentValue.HasValue ? (currentValue.GetValueOrDefault() == newValue.GetValueOrDefault()) : true) : false)
 				{
 					return;
 				}
@@ -218,11 +218,11 @@ namespace Belvovan.UK.BrightPay.Data.Benefits
 			}
 			set
 			{
-				decimal? nullable = _listPrice;
-				decimal? nullable2 = value;
+				decimal? currentValue = _listPrice;
+				decimal? newValue = value;
 				// Same early return for decimals: equal values with the same null state count as
 				// unchanged.
-				if (nullable.GetValueOrDefault() == nullable2.GetValueOrDefault() && nullable.HasValue == nullable2.HasValue)
+				if (currentValue.GetValueOrDefault() == newValue.GetValueOrDefault() && currentValue.HasValue == newValue.HasValue)
 				{
 					return;
 				}
@@ -241,9 +241,9 @@ namespace Belvovan.UK.BrightPay.Data.Benefits
 			}
 			set
 			{
-				decimal? nullable = _accessoriesPrice;
-				decimal? nullable2 = value;
-				if (nullable.GetValueOrDefault() == nullable2.GetValueOrDefault() && nullable.HasValue == nullable2.HasValue)
+				decimal? currentValue = _accessoriesPrice;
+				decimal? newValue = value;
+				if (currentValue.GetValueOrDefault() == newValue.GetValueOrDefault() && currentValue.HasValue == newValue.HasValue)
 				{
 					return;
 				}
@@ -262,9 +262,9 @@ namespace Belvovan.UK.BrightPay.Data.Benefits
 			}
 			set
 			{
-				decimal? nullable = _employeeCapitalContribution;
-				decimal? nullable2 = value;
-				if (nullable.GetValueOrDefault() == nullable2.GetValueOrDefault() && nullable.HasValue == nullable2.HasValue)
+				decimal? currentValue = _employeeCapitalContribution;
+				decimal? newValue = value;
+				if (currentValue.GetValueOrDefault() == newValue.GetValueOrDefault() && currentValue.HasValue == newValue.HasValue)
 				{
 					return;
 				}
@@ -283,9 +283,9 @@ namespace Belvovan.UK.BrightPay.Data.Benefits
 			}
 			set
 			{
-				decimal? nullable = _employeePrivateContribution;
-				decimal? nullable2 = value;
-				if (nullable.GetValueOrDefault() == nullable2.GetValueOrDefault() && nullable.HasValue == nullable2.HasValue)
+				decimal? currentValue = _employeePrivateContribution;
+				decimal? newValue = value;
+				if (currentValue.GetValueOrDefault() == newValue.GetValueOrDefault() && currentValue.HasValue == newValue.HasValue)
 				{
 					return;
 				}
@@ -323,9 +323,9 @@ namespace Belvovan.UK.BrightPay.Data.Benefits
 			}
 			set
 			{
-				DateTime? nullable = _dateFreeFuelProvided;
-				DateTime? nullable2 = value;
-				if ((nullable.HasValue == nullable2.HasValue) ? (nullable.HasValue ? (nullable.GetValueOrDefault() == nullable2.GetValueOrDefault()) : true) : false)
+				DateTime? currentValue = _dateFreeFuelProvided;
+				DateTime? newValue = value;
+				if ((currentValue.HasValue == newValue.HasValue) ? (currentValue.HasValue ? (currentValue.GetValueOrDefault() == newValue.GetValueOrDefault()) : true) : false)
 				{
 					return;
 				}
@@ -344,9 +344,9 @@ namespace Belvovan.UK.BrightPay.Data.Benefits
 			}
 			set
 			{
-				DateTime? nullable = _dateFreeFuelWithdrawn;
-				DateTime? nullable2 = value;
-				if ((nullable.HasValue == nullable2.HasValue) ? (nullable.HasValue ? (nullable.GetValueOrDefault() == nullable2.GetValueOrDefault()) : true) : false)
+				DateTime? currentValue = _dateFreeFuelWithdrawn;
+				DateTime? newValue = value;
+				if ((currentValue.HasValue == newValue.HasValue) ? (currentValue.HasValue ? (currentValue.GetValueOrDefault() == newValue.GetValueOrDefault()) : true) : false)
 				{
 					return;
 				}
