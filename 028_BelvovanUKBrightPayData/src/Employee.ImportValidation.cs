@@ -12,28 +12,28 @@ using System.Xml.Serialization;
 using Belvovan.Utilities;
 using Belvovan.Utilities.Exporting;
 
-using Equtils = Belvovan.Utilities.Importing;
+using UtilitiesImporting = Belvovan.Utilities.Importing;
 
 	#endregion
 
 	/// <summary>
 	/// An object representation of the Employee EDM entity.
 	/// </summary>
-    public partial class Employee : EntityObject, Belvovan.BrightPay.Cloud.Data.IEmployee, INotifyPropertyChanging, INotifyPropertyChanged, Equtils.IUpdateableImportable, IOnExporting, IOnExported, IEmailRecipient
+    public partial class Employee : EntityObject, Belvovan.BrightPay.Cloud.Data.IEmployee, INotifyPropertyChanging, INotifyPropertyChanged, UtilitiesImporting.IUpdateableImportable, IOnExporting, IOnExported, IEmailRecipient
     {
 
 		#region Class Methods
 
-        void Equtils.IImportable.OnImportCancelled()
+        void UtilitiesImporting.IImportable.OnImportCancelled()
         {
             Delete();
         }
 
-        void Equtils.IUpdateableImportable.Validate(List<Equtils.ImportAction> actions)
+        void UtilitiesImporting.IUpdateableImportable.Validate(List<UtilitiesImporting.ImportAction> actions)
         {
             // Only the first action with this name is checked, and an invalid date is dropped on
             // its own.
-            Equtils.ImportAction action = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "StartDate"));
+            UtilitiesImporting.ImportAction action = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "StartDate"));
             if (action != null && IsStartDateInvalid((DateTime?)action.Value))
                 actions.Remove(action);
 
@@ -45,8 +45,8 @@ using Equtils = Belvovan.Utilities.Importing;
 
             action = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "IsDirectorDuringYear"));
 
-            Equtils.ImportAction directorStartDateAction = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "DirectorStartDate"));
-            Equtils.ImportAction directorEndDateAction = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "DirectorEndDate"));
+            UtilitiesImporting.ImportAction directorStartDateAction = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "DirectorStartDate"));
+            UtilitiesImporting.ImportAction directorEndDateAction = actions.FirstOrDefault(a => string.Equals(a.PropertyName, "DirectorEndDate"));
 
             if (action != null || directorStartDateAction != null || directorEndDateAction != null)
             {
@@ -82,7 +82,7 @@ using Equtils = Belvovan.Utilities.Importing;
                 actions.Remove(action);
         }
 
-        Tuple<object, System.Reflection.PropertyInfo> Equtils.IUpdateableImportable.GetOverridingUpdateInfo(string propertyName)
+        Tuple<object, System.Reflection.PropertyInfo> UtilitiesImporting.IUpdateableImportable.GetOverridingUpdateInfo(string propertyName)
         {
             // Only the properties declared on IPayslipOrEmployee or the interfaces it extends,
             // matched case-insensitively, are redirected.
