@@ -113,16 +113,16 @@ namespace Belvovan.UK.BrightPay.UI.Cis
 
 			paragraph.Inlines.Add(run);
 
-			if (movementId.HasValue && (movementId != 1))
+			if (movementId.HasValue && (movementId != MovementId.NoChange))
 			{
 				Run movementRun = new Run()
 				{
 					Style = (Style)FindResource("MovementRun")
 				};
 
-				if (movementId.Value == 2)
+				if (movementId.Value == MovementId.Up)
 					movementRun.Text = "\u00A0▲";
-				else if (movementId.Value == 3)
+				else if (movementId.Value == MovementId.Down)
 					movementRun.Text = "\u00A0▼";
 
 				paragraph.Inlines.Add(movementRun);

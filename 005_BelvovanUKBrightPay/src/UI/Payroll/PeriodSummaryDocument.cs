@@ -33,7 +33,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
                 InitializeComponent();
             }
 
-            var eConverter = (EmployeeToStringConverter)FindResource("EmployeeToStringConverter");
+            var employeeConverter = (EmployeeToStringConverter)FindResource("EmployeeToStringConverter");
 
             var i = 0;
             // A null list leaves both the data rows and the totals row empty.
@@ -56,7 +56,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
                         rows = Payslips.OrderBy(e => e.Employee.NationalInsuranceNumber).ThenBy(e => e.Employee.Surname);
                         break;
                 }
-                foreach (Payslip p in rows)
+                foreach (Payslip payslip in rows)
                 {
                     // The counter starts at zero, so the 2nd, 4th, 6th… rows get the alternate
                     // shading and the first row keeps the default style.
@@ -67,22 +67,22 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
                     DataRowGroup.Rows.Add(newRow);
                     // The converter receives these six values positionally, so their order must
                     // stay as it is.
-                    AddCell(newRow, eConverter.Convert(new object[]
+                    AddCell(newRow, employeeConverter.Convert(new object[]
                     {
-                        p.Employee.Name, 
-                        p.Employee.MiddleName, 
-                        p.Employee.Surname,
-                        p.Employee.Title, 
-                        p.Employee.WorksNumber,
-                        p.Employee.NationalInsuranceNumber
+                        payslip.Employee.Name, 
+                        payslip.Employee.MiddleName, 
+                        payslip.Employee.Surname,
+                        payslip.Employee.Title, 
+                        payslip.Employee.WorksNumber,
+                        payslip.Employee.NationalInsuranceNumber
                     }, typeof(string), null, CultureInfo.CurrentCulture));
-                    AddCell(newRow, p.GrossPay, p.GrossPayMovementId);
-                    AddCell(newRow, p.Tax, p.TaxMovementId);
-                    AddCell(newRow, p.EmployeeNIContribution, p.EmployeeNIContributionMovementId);
-                    AddCell(newRow, p.EmployerNIContribution, p.EmployerNIContributionMovementId);
-                    AddCell(newRow, p.NetPay, p.NetPayMovementId);
-                    AddCell(newRow, p.Pay, p.PayMovementId);
-                    AddCell(newRow, p.CostToEmployer, p.CostToEmployerMovementId);
+                    AddCell(newRow, payslip.GrossPay, payslip.GrossPayMovementId);
+                    AddCell(newRow, payslip.Tax, payslip.TaxMovementId);
+                    AddCell(newRow, payslip.EmployeeNIContribution, payslip.EmployeeNIContributionMovementId);
+                    AddCell(newRow, payslip.EmployerNIContribution, payslip.EmployerNIContributionMovementId);
+                    AddCell(newRow, payslip.NetPay, payslip.NetPayMovementId);
+                    AddCell(newRow, payslip.Pay, payslip.PayMovementId);
+                    AddCell(newRow, payslip.CostToEmployer, payslip.CostToEmployerMovementId);
                 }
 
                 var footerStyle = (Style)FindResource("FooterTableCell");
@@ -116,35 +116,35 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
 
         private void AddCell(TableRow row, object value, long? movementId, Style style)
         {
-            var nc = new TableCell();
+            var cell = new TableCell();
             if (style != null)
-                nc.Style = style;
-            row.Cells.Add(nc);
-            var p = new Paragraph();
-            nc.Blocks.Add(p);
-            var r = new Run();
+                cell.Style = style;
+            row.Cells.Add(cell);
+            var paragraph = new Paragraph();
+            cell.Blocks.Add(paragraph);
+            var run = new Run();
           // Only decimal values get the number style and the currency format. Any other type,
           // including other numeric types, is shown through ToString().
           if (value!=null && value is decimal)
           {
-            p.Style = (Style) FindResource("NumberParagraph");
+            paragraph.Style = (Style) FindResource("NumberParagraph");
             // "N02" uses the current thread culture. For example, 1234.5m prints as "£1,234.50"
             // under en-GB. The "£" sign is always prepended, whatever the culture.
-            r.Text = "£" + ((decimal)value).ToString("N02");
+            run.Text = "£" + ((decimal)value).ToString("N02");
           }
           else
-            r.Text = value == null ? "" : value.ToString();
-            p.Inlines.Add(r);
+            run.Text = value == null ? "" : value.ToString();
+            paragraph.Inlines.Add(run);
             // A movement id of 1 adds no marker. 2 adds an up arrow and 3 a down arrow. Any other
             // non-null value still appends a MovementRun, but with no text.
-            if (movementId != null && movementId != 1)
+            if (movementId != null && movementId != MovementId.NoChange)
             {
-                var m = new Run {Style = (Style) FindResource("MovementRun")};
+                var movementRun = new Run {Style = (Style) FindResource("MovementRun")};
                 // The non-breaking space keeps the arrow on the same line as the amount it
                 // follows.
-                if (movementId.Value == 2) m.Text = "\u00A0▲";
-                else if (movementId.Value == 3) m.Text = "\u00A0▼";
-                p.Inlines.Add(m);
+                if (movementId.Value == MovementId.Up) movementRun.Text = "\u00A0▲";
+                else if (movementId.Value == MovementId.Down) movementRun.Text = "\u00A0▼";
+                paragraph.Inlines.Add(movementRun);
             }
         }
     }
