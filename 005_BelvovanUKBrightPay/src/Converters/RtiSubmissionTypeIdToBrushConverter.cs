@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Data;
 using System.Windows.Media;
+using Belvovan.UK.BrightPay.Data;
 
 namespace Belvovan.UK.BrightPay.Converters
 {
@@ -22,27 +23,27 @@ namespace Belvovan.UK.BrightPay.Converters
             Int64 rtiSubmissionTypeId = (Int64)values[0];
 
             // A new brush is built on every call; ids outside 1 to 5 fall through to null.
-            if (rtiSubmissionTypeId == 1)
+            if (rtiSubmissionTypeId == RtiSubmissionTypeId.Eas)
             {
                 return new SolidColorBrush((Color)ColorConverter.ConvertFromString("#d4c107")); // yellow
             }
             else
-                if (rtiSubmissionTypeId == 2)
+                if (rtiSubmissionTypeId == RtiSubmissionTypeId.Fps)
                 {
                     return new SolidColorBrush((Color)ColorConverter.ConvertFromString((Boolean)values[1] ? "#943d7d" : "#0e6eb6")); // blue or purple
                 }
             else
-                if (rtiSubmissionTypeId == 3)
+                if (rtiSubmissionTypeId == RtiSubmissionTypeId.Eps)
                 {
                     return new SolidColorBrush((Color)ColorConverter.ConvertFromString("#2b7800")); // green
                 }
             else
-                if (rtiSubmissionTypeId == 4)
+                if (rtiSubmissionTypeId == RtiSubmissionTypeId.Nvr)
                 {
                     return new SolidColorBrush((Color)ColorConverter.ConvertFromString("#c42315")); // red
                 }
             else
-                if (rtiSubmissionTypeId == 5)
+                if (rtiSubmissionTypeId == RtiSubmissionTypeId.Eyu)
                 {
                     return new SolidColorBrush((Color)ColorConverter.ConvertFromString("#943d7d")); // purple
                 }

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
+using Belvovan.UK.BrightPay.Data;
 using Belvovan.Windows;
 using System.Globalization;
 
@@ -38,7 +39,7 @@ namespace Belvovan.UK.BrightPay.Converters
             Int64 id = (Int64)values[0];
             // Only type 2 looks at the flag. False gives the fps icon, and true gives the same eyu
             // icon that type 5 uses.
-            if (id == 2)
+            if (id == RtiSubmissionTypeId.Fps)
             {
                 if (!(Boolean)values[1])
                 {
@@ -46,19 +47,19 @@ namespace Belvovan.UK.BrightPay.Converters
                 }
                 return new BitmapImage(new Uri("pack://application:,,,/Resources/Images/Icons/eyu-32x32.png"));
             }
-            if (id == 3)
+            if (id == RtiSubmissionTypeId.Eps)
             {
                 return new BitmapImage(new Uri("pack://application:,,,/Resources/Images/Icons/eps-32x32.png"));
             }
-            if (id == 1)
+            if (id == RtiSubmissionTypeId.Eas)
             {
                 return new BitmapImage(new Uri("pack://application:,,,/Resources/Images/Icons/eas-32x32.png"));
             }
-            if (id == 4)
+            if (id == RtiSubmissionTypeId.Nvr)
             {
                 return new BitmapImage(new Uri("pack://application:,,,/Resources/Images/Icons/nvr-32x32.png"));
             }
-            if (id == 5)
+            if (id == RtiSubmissionTypeId.Eyu)
             {
                 return new BitmapImage(new Uri("pack://application:,,,/Resources/Images/Icons/eyu-32x32.png"));
             }
