@@ -60,8 +60,8 @@ namespace Belvovan.UK.BrightPay.UI.Cis
 			// the control is loaded again.
 			Loaded -= new RoutedEventHandler(UserControl_Loaded);
 
-			foreach (Subcontractor e in Entities.Subcontractors)
-				((ObservableCollection<Subcontractor> )ViewSource.Source).Add(e);
+			foreach (Subcontractor subcontractor in Entities.Subcontractors)
+				((ObservableCollection<Subcontractor> )ViewSource.Source).Add(subcontractor);
 
 			_listBox.SelectionChanged += new SelectionChangedEventHandler(SelectionChanged);
 
@@ -173,18 +173,18 @@ namespace Belvovan.UK.BrightPay.UI.Cis
 			// A command parameter takes precedence over the subcontractor shown in the detail
 			// view.
 			Subcontractor subcontractor = (args.Parameter as Subcontractor) ?? (SubcontractorControl.DataContext as Subcontractor);
-			SubcontractorPayslip p = subcontractor?.GetFirstOpenPayslip();
+			SubcontractorPayslip payslip = subcontractor?.GetFirstOpenPayslip();
 			// Nothing happens when there is no subcontractor or no open payment.
-			if (p != null)
-				this.FindNavigator().Navigate(Dispatcher, String.Format("Cis/Payments/{0}[Number={1}]/Subcontractor[Id={2}]", p.GetTaxPeriodType().Name, p.TaxPeriodNumber, p.Subcontractor.Id), null, null);
+			if (payslip != null)
+				this.FindNavigator().Navigate(Dispatcher, String.Format("Cis/Payments/{0}[Number={1}]/Subcontractor[Id={2}]", payslip.GetTaxPeriodType().Name, payslip.TaxPeriodNumber, payslip.Subcontractor.Id), null, null);
 			}
 
 		void NavigateToMostRecentlyFinalisedStatement_Executed(object sender, ExecutedRoutedEventArgs args)
 			{
 			Subcontractor subcontractor = (args.Parameter as Subcontractor) ?? (SubcontractorControl.DataContext as Subcontractor);
-			SubcontractorPayslip p = subcontractor?.GetLastClosedPayslip();
-			if (p != null)
-				this.FindNavigator().Navigate(Dispatcher, String.Format("Cis/Payments/{0}[Number={1}]/Subcontractor[Id={2}]", p.GetTaxPeriodType().Name, p.TaxPeriodNumber, p.Subcontractor.Id), null, null);
+			SubcontractorPayslip payslip = subcontractor?.GetLastClosedPayslip();
+			if (payslip != null)
+				this.FindNavigator().Navigate(Dispatcher, String.Format("Cis/Payments/{0}[Number={1}]/Subcontractor[Id={2}]", payslip.GetTaxPeriodType().Name, payslip.TaxPeriodNumber, payslip.Subcontractor.Id), null, null);
 			}
 		
 		void PrintStatements_Executed(object sender, ExecutedRoutedEventArgs args)

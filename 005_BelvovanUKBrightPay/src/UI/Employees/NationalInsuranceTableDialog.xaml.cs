@@ -208,11 +208,11 @@ namespace Belvovan.UK.BrightPay.UI.Employees
                 {
                     // The suggested table combines the correct age band with the current
                     // circumstance and location.
-                    var t = Constants.Nic.DiscernNationalInsuranceTable((int)NationalInsuranceAge.Under16, (int)PayslipOrEmployee.NationalInsuranceCircumstance, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
+                    var suggestedTable = Constants.Nic.DiscernNationalInsuranceTable((int)NationalInsuranceAge.Under16, (int)PayslipOrEmployee.NationalInsuranceCircumstance, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
                     MessageDialog messageDialog = new MessageDialog
                     {
                         Title = "BrightPay 2025/26",
-                        Message = "According to " + employee.GetHisOrHer() + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is under 16 years old" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.GetHeOrShe() + " should be in National Insurance table " + t + "."
+                        Message = "According to " + employee.GetHisOrHer() + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is under 16 years old" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.GetHeOrShe() + " should be in National Insurance table " + suggestedTable + "."
                         ,
                         AdditionalInformation = "Please correct the selection (or if need be, cancel and correct the employee’s date of birth) before continuing.",
                         Owner = this
@@ -226,11 +226,11 @@ namespace Belvovan.UK.BrightPay.UI.Employees
                 // The under-21 band covers ages 16 to 20; age 21 falls to the next check.
                 if (PayslipOrEmployee.NationalInsuranceAge != NationalInsuranceAge.AtLeast16AndUnder21 && age >= 16 && age < 21)
                 {
-                    var t = Constants.Nic.DiscernNationalInsuranceTable((int)NationalInsuranceAge.AtLeast16AndUnder21, (int)PayslipOrEmployee.NationalInsuranceCircumstance, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
+                    var suggestedTable = Constants.Nic.DiscernNationalInsuranceTable((int)NationalInsuranceAge.AtLeast16AndUnder21, (int)PayslipOrEmployee.NationalInsuranceCircumstance, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
                     MessageDialog messageDialog = new MessageDialog
                     {
                         Title = "BrightPay 2025/26",
-                        Message = "According to " + employee.GetHisOrHer() + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is between 16 and 21 years old" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.GetHeOrShe() + " should be in National Insurance table " + t + "."
+                        Message = "According to " + employee.GetHisOrHer() + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is between 16 and 21 years old" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.GetHeOrShe() + " should be in National Insurance table " + suggestedTable + "."
                         ,
                         AdditionalInformation = "Please correct the selection (or if need be, cancel and correct the employee’s date of birth) before continuing.",
                         Owner = this
@@ -247,11 +247,11 @@ namespace Belvovan.UK.BrightPay.UI.Employees
                 // RetirementDate.
                 if (PayslipOrEmployee.NationalInsuranceAge != NationalInsuranceAge.AtLeast21AndUnderStatePensionAge && age >= 21 && finalPayDate < retirementDate)
                 {
-                    var t = Constants.Nic.DiscernNationalInsuranceTable((int)NationalInsuranceAge.AtLeast21AndUnderStatePensionAge, (int)PayslipOrEmployee.NationalInsuranceCircumstance, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
+                    var suggestedTable = Constants.Nic.DiscernNationalInsuranceTable((int)NationalInsuranceAge.AtLeast21AndUnderStatePensionAge, (int)PayslipOrEmployee.NationalInsuranceCircumstance, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
                     MessageDialog messageDialog = new MessageDialog
                     {
                         Title = "BrightPay 2025/26",
-                        Message = "According to " + employee.GetHisOrHer() + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is between 21 years old and State Pension age" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.GetHeOrShe() + " should be in National Insurance table " + t + "."
+                        Message = "According to " + employee.GetHisOrHer() + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is between 21 years old and State Pension age" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.GetHeOrShe() + " should be in National Insurance table " + suggestedTable + "."
                         ,
                         AdditionalInformation = "Please correct the selection (or if need be, cancel and correct the employee’s date of birth) before continuing.",
                         Owner = this
@@ -266,11 +266,11 @@ namespace Belvovan.UK.BrightPay.UI.Employees
                 // by the age number.
                 if (PayslipOrEmployee.NationalInsuranceAge != NationalInsuranceAge.AtLeastStatePensionAge && finalPayDate >= retirementDate)
                 {
-                    var t = Constants.Nic.DiscernNationalInsuranceTable((int)NationalInsuranceAge.AtLeastStatePensionAge, (int)PayslipOrEmployee.NationalInsuranceCircumstance, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
+                    var suggestedTable = Constants.Nic.DiscernNationalInsuranceTable((int)NationalInsuranceAge.AtLeastStatePensionAge, (int)PayslipOrEmployee.NationalInsuranceCircumstance, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
                     MessageDialog messageDialog = new MessageDialog
                     {
                         Title = "BrightPay 2025/26",
-                        Message = "According to " + employee.GetHisOrHer() + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is at or over State Pension age" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.GetHeOrShe() + " should be in National Insurance table " + t + "."
+                        Message = "According to " + employee.GetHisOrHer() + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is at or over State Pension age" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.GetHeOrShe() + " should be in National Insurance table " + suggestedTable + "."
                         ,
                         AdditionalInformation = "Please correct the selection (or if need be, cancel and correct the employee’s date of birth) before continuing.",
                         Owner = this
@@ -285,11 +285,11 @@ namespace Belvovan.UK.BrightPay.UI.Employees
                 // keeps the current age band and location.
                 if (age >= 25 && PayslipOrEmployee.NationalInsuranceCircumstance == NationalInsuranceCircumstance.UnderUelEarningsAndApprentice)
                 {
-                    var t = Constants.Nic.DiscernNationalInsuranceTable((int)PayslipOrEmployee.NationalInsuranceAge, (int)NationalInsuranceCircumstance.Normal, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
+                    var suggestedTable = Constants.Nic.DiscernNationalInsuranceTable((int)PayslipOrEmployee.NationalInsuranceAge, (int)NationalInsuranceCircumstance.Normal, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
                     MessageDialog messageDialog = new MessageDialog
                     {
                         Title = "BrightPay 2025/26",
-                        Message = "According to " + employee.GetHisOrHer() + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is over 25 years old" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.GetHeOrShe() + " should be in National Insurance table " + t + "."
+                        Message = "According to " + employee.GetHisOrHer() + " date of birth (" + employee.DateOfBirth?.ToString("dd/MM/yyyy") + "), " + employee.FullName + " is over 25 years old" + (payslip != null ? string.Format(" in {0} {1}", payslip.Period.Type.Name.ToLower(), payslip.Period.Number) : null) + ", and so " + employee.GetHeOrShe() + " should be in National Insurance table " + suggestedTable + "."
                         ,
                         AdditionalInformation = "Please correct the selection (or if need be, cancel and correct the employee’s date of birth) before continuing.",
                         Owner = this
@@ -304,11 +304,11 @@ namespace Belvovan.UK.BrightPay.UI.Employees
                 // ReduceRateFemaleMaxDateOfBirth. A date of birth equal to that limit passes.
                 if (employee.DateOfBirth > Constants.Nic.ReduceRateFemaleMaxDateOfBirth && PayslipOrEmployee.NationalInsuranceCircumstance == NationalInsuranceCircumstance.ReducedRateMarriedWomanOrWidow)
                 {
-                    var t = Constants.Nic.DiscernNationalInsuranceTable((int)PayslipOrEmployee.NationalInsuranceAge, (int)NationalInsuranceCircumstance.Normal, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
+                    var suggestedTable = Constants.Nic.DiscernNationalInsuranceTable((int)PayslipOrEmployee.NationalInsuranceAge, (int)NationalInsuranceCircumstance.Normal, (int)PayslipOrEmployee.NationalInsuranceLocation).ToString();
                     MessageDialog messageDialog = new MessageDialog
                     {
                         Title = "BrightPay 2025/26",
-                        Message = string.Format("{0}'s date of birth ({1}) is after {2:dd/MM/yyyy} and so {3} should be in National Insurance table {4}.", employee.FullName, employee.DateOfBirth?.ToString("dd/MM/yyyy"), Constants.Nic.ReduceRateFemaleMaxDateOfBirth, employee.GetHeOrShe(), t)
+                        Message = string.Format("{0}'s date of birth ({1}) is after {2:dd/MM/yyyy} and so {3} should be in National Insurance table {4}.", employee.FullName, employee.DateOfBirth?.ToString("dd/MM/yyyy"), Constants.Nic.ReduceRateFemaleMaxDateOfBirth, employee.GetHeOrShe(), suggestedTable)
                         ,
                         AdditionalInformation = "Please correct the selection (or if need be, cancel and correct the employee’s date of birth) before continuing.",
                         Owner = this
@@ -338,19 +338,19 @@ namespace Belvovan.UK.BrightPay.UI.Employees
         {
             // The keys must match the names returned by
             // EmployeeUI.NationalInsuranceOptionsEnabled.
-            var d = EmployeeUI.NationalInsuranceOptionsEnabled(PayslipOrEmployee);
+            var enabledOptions = EmployeeUI.NationalInsuranceOptionsEnabled(PayslipOrEmployee);
 
-            IsNotLiableOptionEnabled = d["IsNotLiableOptionEnabled"];
+            IsNotLiableOptionEnabled = enabledOptions["IsNotLiableOptionEnabled"];
 
-            IsAnotherJobWithEarningsAtUelOptionEnabled = d["IsAnotherJobWithEarningsAtUelOptionEnabled"];
+            IsAnotherJobWithEarningsAtUelOptionEnabled = enabledOptions["IsAnotherJobWithEarningsAtUelOptionEnabled"];
 
-            IsApprenticeUnder25OptionEnabled = d["IsApprenticeUnder25OptionEnabled"];
+            IsApprenticeUnder25OptionEnabled = enabledOptions["IsApprenticeUnder25OptionEnabled"];
 
-            IsVeteranOptionEnabled = d["IsVeteranOptionEnabled"];
+            IsVeteranOptionEnabled = enabledOptions["IsVeteranOptionEnabled"];
 
-            IsReducedRateFemaleOptionEnabled = d["IsReducedRateFemaleOptionEnabled"];
+            IsReducedRateFemaleOptionEnabled = enabledOptions["IsReducedRateFemaleOptionEnabled"];
 
-            IsLocationOptionEnabled = d["IsLocationOptionEnabled"];
+            IsLocationOptionEnabled = enabledOptions["IsLocationOptionEnabled"];
         }
 
         /// <summary>

@@ -121,12 +121,12 @@ namespace Belvovan.UK.BrightPay.UI.Pensions
             Employer.AeDuty = AeDuty.NotSet;
             Employer.AeStagingDate = null;
 
-            var x = new StagingDateRequestDialog(Employer)
+            var dialog = new StagingDateRequestDialog(Employer)
             {
                 Owner = Window.GetWindow(this)
             };
 
-            x.ShowDialog();
+            dialog.ShowDialog();
 
             // If the dialog leaves no date, nothing is reported as changed and the screen is not
             // refreshed.

@@ -31,12 +31,12 @@ namespace Belvovan.UK.BrightPay.UI.Employees.Benefits
             var ctrl = sender as FrameworkElement;
             if (ctrl == null) return;
 
-            var b = ctrl.GetBindingExpression(TextBox.TextProperty);
-            if (b == null) return;
+            var binding = ctrl.GetBindingExpression(TextBox.TextProperty);
+            if (binding == null) return;
 
             // Re-read the cash equivalent from the loan, so the box shows the current value even
             // when no change notification was raised.
-            b.UpdateTarget();
+            binding.UpdateTarget();
         }
     }
 }
