@@ -1143,8 +1143,8 @@ namespace Belvovan.UK.BrightPay.Controls
 			{
 				// Payslip, P45 and P60 are taken by earlier branches, so among the shown documents
 				// only P11D reaches here and sets a file name and byte source.
-				var exportFileName = (string)null;
-				var getDocumentBytes = (Func<IEmailRecipient, byte[]>)null;
+				string exportFileName = null;
+				Func<IEmailRecipient, byte[]> getDocumentBytes = null;
 				var isPasswordProtected = _emailIsPasswordProtectedCheckBox.IsChecked ?? false;
 				if (Document == CreateDocumentsDialogDocument.P11D)
 				{
@@ -1158,8 +1158,8 @@ namespace Belvovan.UK.BrightPay.Controls
 			}
 			else if (Target == CreateDocumentsDialogTarget.Subcontractor)
 			{
-				var exportFileName = (string)null;
-				var getDocumentBytes = (Func<IEmailRecipient, byte[]>)null;
+				string exportFileName = null;
+				Func<IEmailRecipient, byte[]> getDocumentBytes = null;
 				var isPasswordProtected = _emailIsPasswordProtectedCheckBox.IsChecked ?? false;
 				if (Document == CreateDocumentsDialogDocument.P60)
 				{

@@ -123,7 +123,7 @@ namespace Belvovan.UK.BrightPay.UI.Employers.Calendar
                 var employerMonth = new EmployerMonth(this.FindAncestor<MainControl>().Entities, MonthStartDate.Year, MonthStartDate.Month, true, true);
 
                 // Rounds up to whole weeks, for example 31 days gives 31 / 7 = 4.43, so 5 rows.
-                NumberOfRows = (int)Math.Ceiling(employerMonth.Days.Count / (decimal)7);
+                NumberOfRows = (int)Math.Ceiling(employerMonth.Days.Count / 7m);
 
                 DataContext = employerMonth;
             }
