@@ -7,6 +7,7 @@
 	** readOnly
 	*/
 using System;
+using Belvovan.UK.BrightPay.Data;
 
 namespace Belvovan.UK.BrightPay.OSX.Support
 {
@@ -59,63 +60,63 @@ namespace Belvovan.UK.BrightPay.OSX.Support
 
             switch (employeeNameDisplayStyle)
             {
-                case 1:
+                case (int)EmployeeNameDisplayStyle.FirstLast:
                     retVal = $"{firstName} {surname}";
                     break;
 
-                case 2:
+                case (int)EmployeeNameDisplayStyle.FirstInitialLast:
                     retVal = $"{firstNameInitial} {surname}";
                     break;
 
-                case 3:
+                case (int)EmployeeNameDisplayStyle.FirstMiddleLast:
                     retVal = $"{firstName}{(!string.IsNullOrEmpty(middleName)  ? " " + middleName : null)} {surname}";
                     break;
 
-                case 4:
+                case (int)EmployeeNameDisplayStyle.FirstMiddleInitialLast:
                     // An empty middle name gives an empty initial, so no stray space is added; for
                     // example "Ann", "", "Lee" gives "Ann Lee".
                     retVal = $"{firstName}{(!string.IsNullOrEmpty(middleNameInitial) ? " " + middleNameInitial : null)} {surname}";
                     break;
 
-                case 5:
+                case (int)EmployeeNameDisplayStyle.FirstInitialMiddleInitialLast:
                     retVal = $"{firstNameInitial}{(!string.IsNullOrEmpty(middleNameInitial) ? " " + middleNameInitial : null)} {surname}";
                     break;
 
-                case 6:
+                case (int)EmployeeNameDisplayStyle.LastFirst:
                     retVal = $"{surname}, {firstName}";
                     break;
 
-                case 7:
+                case (int)EmployeeNameDisplayStyle.LastFirstInitial:
                     retVal = $"{surname}, {firstNameInitial}";
                     break;
 
-                case 8:
+                case (int)EmployeeNameDisplayStyle.LastFirstMiddle:
                     retVal = $"{surname}, {firstName}{(!string.IsNullOrEmpty(middleName) ? " " + middleName : null)}";
                     break;
 
-                case 9:
+                case (int)EmployeeNameDisplayStyle.LastFirstMiddleInitial:
                     retVal = $"{surname}, {firstName}{(!string.IsNullOrEmpty(middleNameInitial) ? " " + middleNameInitial : null)}";
                     break;
 
-                case 10:
+                case (int)EmployeeNameDisplayStyle.LastFirstInitialMiddleInitial:
                     retVal = $"{surname}, {firstNameInitial}{(!string.IsNullOrEmpty(middleNameInitial) ? " " + middleNameInitial : null)}";
                     break;
 
-                case 11:
+                case (int)EmployeeNameDisplayStyle.First:
                     retVal = firstName;
                     break;
 
-                case 12:
+                case (int)EmployeeNameDisplayStyle.Last:
                     retVal = surname;
                     break;
 
                 // Styles 100 and 200 show an identifier alone and fall back to "first surname"
                 // when it is empty.
-                case 100:
+                case (int)EmployeeNameDisplayStyle.WorksNumber:
                     retVal = string.IsNullOrEmpty(payrollId) ? firstName + " " + surname : payrollId;
                     break;
 
-                case 200:
+                case (int)EmployeeNameDisplayStyle.NationalInsuranceNumber:
                     retVal = string.IsNullOrEmpty(nino) ? firstName + " " + surname : nino;
                     break;
 

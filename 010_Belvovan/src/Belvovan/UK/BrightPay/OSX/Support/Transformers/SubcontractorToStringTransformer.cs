@@ -42,21 +42,21 @@ namespace Belvovan.UK.BrightPay.OSX.Support.Transformers
 
             switch (subcontractorNameDisplayStyle)
             {
-                case 1:
+                case (int)SubcontractorNameDisplayStyle.TradingName:
                     retVal = name;
                     break;
 
-                case 2:
+                case (int)SubcontractorNameDisplayStyle.Utr:
                     // Styles 2 to 4 show one identifier in place of the name, and fall back to the
                     // name when it is empty.
                     retVal = string.IsNullOrEmpty(utr) ? name : utr;
                     break;
 
-                case 3:
+                case (int)SubcontractorNameDisplayStyle.NinoOrCrn:
                     retVal = string.IsNullOrEmpty(nino) ? name : nino;
                     break;
 
-                case 4:
+                case (int)SubcontractorNameDisplayStyle.WorksNumber:
                     retVal = string.IsNullOrEmpty(worksNumber) ? name : worksNumber;
                     break;
 
@@ -68,17 +68,17 @@ namespace Belvovan.UK.BrightPay.OSX.Support.Transformers
 
             // A suffix is skipped when its value is already the main text, so "UTR (UTR)" is never
             // shown; style 1 can add all three.
-            if (subcontractorNameDisplayStyle != 2 & isSubcontractorNameDisplayUtr && !string.IsNullOrEmpty(utr))
+            if (subcontractorNameDisplayStyle != (int)SubcontractorNameDisplayStyle.Utr & isSubcontractorNameDisplayUtr && !string.IsNullOrEmpty(utr))
             {
                 retVal = retVal + " (" + utr + ")";
             }
 
-            if (subcontractorNameDisplayStyle != 3 & isSubcontractorNameDisplayNinoOrCrn && !string.IsNullOrEmpty(nino))
+            if (subcontractorNameDisplayStyle != (int)SubcontractorNameDisplayStyle.NinoOrCrn & isSubcontractorNameDisplayNinoOrCrn && !string.IsNullOrEmpty(nino))
             {
                 retVal = retVal + " (" + nino + ")";
             }
 
-            if (subcontractorNameDisplayStyle != 4 & isSubcontractorNameDisplayWorksNumber && !string.IsNullOrEmpty(worksNumber))
+            if (subcontractorNameDisplayStyle != (int)SubcontractorNameDisplayStyle.WorksNumber & isSubcontractorNameDisplayWorksNumber && !string.IsNullOrEmpty(worksNumber))
             {
                 retVal = retVal + " (" + worksNumber + ")";
             }
