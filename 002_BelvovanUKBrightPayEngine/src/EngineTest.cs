@@ -42,9 +42,9 @@ namespace Belvovan.UK.BrightPay.Engine
 
             // The path is relative to the working directory. A missing file throws, and the
             // launcher's catch handles it.
-            using (StreamReader sr = new StreamReader("./SubmissionTest.bpuk14.xml", System.Text.Encoding.UTF8))
+            using (StreamReader reader = new StreamReader("./SubmissionTest.bpuk14.xml", System.Text.Encoding.UTF8))
             {
-                data = sr.ReadToEnd();
+                data = reader.ReadToEnd();
             }
 
             submission.Xml = data;

@@ -10,8 +10,8 @@ namespace Belvovan.UK.BrightPay.Engine
 
     public class Mechanic
     {
-        private const string hmarker1 = "\n==================================\n";
-        private const string hmarker2 = "\n==================================\n";
+        private const string highlightMarkerAbove = "\n==================================\n";
+        private const string highlightMarkerBelow = "\n==================================\n";
 
         /// <summary>
         /// Builds an Entity Framework connection string for the given file and opens a context on
@@ -142,7 +142,7 @@ namespace Belvovan.UK.BrightPay.Engine
 
         private static void ConsoleHighlight(string value)
         {
-            Console.WriteLine("{0}{1}{2}", hmarker1, value, hmarker2);
+            Console.WriteLine("{0}{1}{2}", highlightMarkerAbove, value, highlightMarkerBelow);
         }
 
         public static void OutputAssemblyInfo()
