@@ -192,22 +192,22 @@ namespace Belvovan.UK.BrightPay.UI
         // itself, so it runs once. ToList copies the matches because Children cannot change while
         // it is being enumerated.
         FrameworkElement child = (FrameworkElement) Activator.CreateInstance(this.placeholderControl.ForType);
-        ((Panel) this.placeholderControl).Children.Add((UIElement) child);
+        this.placeholderControl.Children.Add(child);
         if (!child.IsLoaded)
         {
           RoutedEventHandler handler = null;
-          handler = new RoutedEventHandler((object i, RoutedEventArgs d) =>
+          handler = new RoutedEventHandler((object sender, RoutedEventArgs args) =>
           {
             child.Loaded -= handler;
-            foreach (UIElement element in ((IEnumerable<LoadingControl>)((Panel) this.placeholderControl).Children.OfType<LoadingControl>()).ToList<LoadingControl>())
-              ((Panel) this.placeholderControl).Children.Remove(element);
+            foreach (UIElement element in this.placeholderControl.Children.OfType<LoadingControl>().ToList<LoadingControl>())
+              this.placeholderControl.Children.Remove(element);
           });
           child.Loaded += handler;
         }
         else
         {
-          foreach (UIElement element in ((IEnumerable<LoadingControl>) ((Panel) this.placeholderControl).Children.OfType<LoadingControl>()).ToList<LoadingControl>())
-            ((Panel) this.placeholderControl).Children.Remove(element);
+          foreach (UIElement element in this.placeholderControl.Children.OfType<LoadingControl>().ToList<LoadingControl>())
+            this.placeholderControl.Children.Remove(element);
         }
         this.Opened?.Invoke(this, EventArgs.Empty);
       });

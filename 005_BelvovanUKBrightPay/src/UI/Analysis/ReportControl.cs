@@ -113,7 +113,7 @@ namespace Belvovan.UK.BrightPay.UI.Analysis
                 _isVerticalScrollingEnabled = !_isVerticalScrollingEnabled;
 
                 var scrollViewer = (ScrollViewer)sender;
-                HeaderScrollViewer.Padding = new Thickness(0, 0, _isVerticalScrollingEnabled ? ((ScrollBar)scrollViewer.Template.FindName("PART_VerticalScrollBar", (FrameworkElement)scrollViewer)).ActualWidth : 0, 0);
+                HeaderScrollViewer.Padding = new Thickness(0, 0, _isVerticalScrollingEnabled ? ((ScrollBar)scrollViewer.Template.FindName("PART_VerticalScrollBar", scrollViewer)).ActualWidth : 0, 0);
             }
         }
 
