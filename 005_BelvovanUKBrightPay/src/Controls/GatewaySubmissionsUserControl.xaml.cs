@@ -563,11 +563,11 @@ namespace Belvovan.UK.BrightPay.Controls
             // chosen path.
             if (exportDialog.IsPasswordRequired)
             {
-                string tempPath2 = Path.GetTempFileName();
+                string tempPdfPath = Path.GetTempFileName();
 
-                XpsConverter.Convert(tempPath, tempPath2, 0);
+                XpsConverter.Convert(tempPath, tempPdfPath, 0);
 
-                using (PdfDocument pdfDocument = PdfReader.Open(tempPath2, PdfDocumentOpenMode.Modify))
+                using (PdfDocument pdfDocument = PdfReader.Open(tempPdfPath, PdfDocumentOpenMode.Modify))
                 {
                     PdfSecuritySettings securitySettings = pdfDocument.SecuritySettings;
 
@@ -578,7 +578,7 @@ namespace Belvovan.UK.BrightPay.Controls
 
                 try
                 {
-                    File.Delete(tempPath2);
+                    File.Delete(tempPdfPath);
                     File.Delete(tempPath);
                 }
                 catch

@@ -89,14 +89,14 @@ namespace Belvovan.UK.BrightPay.UI
             message = string.Format("{0} of {1} employees were successfully imported.", importCount, selectedCount);
          }
 
-         MessageDialog md2 = new MessageDialog()
+         MessageDialog resultDialog = new MessageDialog()
          {
             Title = "Import from FPS",
             Message = message,
             Owner = this
          };
 
-         md2.ShowDialog();
+         resultDialog.ShowDialog();
 
          this.DialogResult = true;
          this.Close();

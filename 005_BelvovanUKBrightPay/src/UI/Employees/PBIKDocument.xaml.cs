@@ -37,71 +37,71 @@ namespace Belvovan.UK.BrightPay.UI.Employees
             // produce two sections with the same letter.
             foreach (var item in benefits.Where(e => e.Type == BenefitType.AssetsTransferred))
             {
-                var x = new AssetsTransferred(item);
+                var details = new AssetsTransferred(item);
                 // Each dictionary becomes one table row, and its entries become cells in the order
                 // they were added. A duplicate key throws when the dictionary is built, so labels
                 // in one dictionary must be unique. The "\r\n " suffix forces a label onto two
                 // lines so that values in neighbouring cells line up.
                 AddBenefit(item, "A", "Assets transferred", new Dictionary<string, object>
 			    {
-                     {"Description of asset\r\n ", x.Description},
-                     {"Cost/Market value\r\n ", x.Value},
-                     {"Amount made good or\r\nfrom which tax deducted", x.EmployeeContribution},
-                     {"Cash equivalent\r\n ", new P11DField(x.CashEquivalent){Indicator = "13", IsClass1A = true}}
+                     {"Description of asset\r\n ", details.Description},
+                     {"Cost/Market value\r\n ", details.Value},
+                     {"Amount made good or\r\nfrom which tax deducted", details.EmployeeContribution},
+                     {"Cash equivalent\r\n ", new P11DField(details.CashEquivalent){Indicator = "13", IsClass1A = true}}
 			    });
             }
 
             foreach (var item in benefits.Where(e => e.Type == BenefitType.PaymentsOnBehalf))
             {
-                var x = new PaymentsOnBehalf(item);
+                var details = new PaymentsOnBehalf(item);
                 AddBenefit(item, "B", "Payments made on behalf of employee", new Dictionary<string, object>
 			    {
-			        {"Description of payment", x.Description},
-			        {"Amount", new P11DField(x.CashEquivalent){Indicator = "15"}}
+			        {"Description of payment", details.Description},
+			        {"Amount", new P11DField(details.CashEquivalent){Indicator = "15"}}
 			    });
             }
 
             foreach (var item in benefits.Where(e => e.Type == BenefitType.UnborneTax))
             {
-                var x = new UnborneTax(item);
+                var details = new UnborneTax(item);
                 // This also uses letter B, so unborne tax prints as a separate B section after any
                 // payments made on behalf of the employee.
                 AddBenefit(item, "B", "Payments made on behalf of employee", new Dictionary<string, object>
 			    {
 			        {"Description of payment", "Tax on notional payments made during the year not borne by employee within 90 days of 5 April 2016"},
-			        {"Amount", new P11DField(x.CashEquivalent){Indicator = "15"}}
+			        {"Amount", new P11DField(details.CashEquivalent){Indicator = "15"}}
 			    });
             }
 
             foreach (var item in benefits.Where(e => e.Type == BenefitType.Vouchers))
             {
-                var x = new Vouchers(item);
+                var details = new Vouchers(item);
                 AddBenefit(item, "C", "Vouchers and credit cards", new Dictionary<string, object>
 			    {
                      {"Description\r\n ", "Value of vouchers and payments made using credit cards or tokens"},
-                     {"Gross amount\r\n ", x.Value},
-                     {"Amount made good or\r\nfrom which tax deducted", x.EmployeeContribution},
-                     {"Cash equivalent\r\n ", new P11DField(x.CashEquivalent){Indicator = "12"}}
+                     {"Gross amount\r\n ", details.Value},
+                     {"Amount made good or\r\nfrom which tax deducted", details.EmployeeContribution},
+                     {"Cash equivalent\r\n ", new P11DField(details.CashEquivalent){Indicator = "12"}}
 			    });
             }
 
             foreach (var item in benefits.Where(e => e.Type == BenefitType.Accommodation))
             {
-                var x = new Accommodation(item);
+                var details = new Accommodation(item);
                 AddBenefit(item, "D", "Living accommodation", new Dictionary<string, object>
 			    {
 			        {"Description", "Cash equivalent of accommodation provided for employee, or his/her family or household"},
-			        {"Cash equivalent", new P11DField(x.CashEquivalent){Indicator = "14", IsClass1A = true}}
+			        {"Cash equivalent", new P11DField(details.CashEquivalent){Indicator = "14", IsClass1A = true}}
 			    });
             }
 
             foreach (var item in benefits.Where(e => e.Type == BenefitType.MileageAllowance))
             {
-                var x = new MileageAllowance(item);
+                var details = new MileageAllowance(item);
                 AddBenefit(item, "E", "Mileage allowance and passenger payments", new Dictionary<string, object>
 			    {
 			        {"Description", "Amount of car and mileage allowances paid to employee for business travel in employee’s own vehicle, and passenger payments, in excess of maximum exempt amounts"},
-			        {"Taxable amount", new P11DField(x.CashEquivalent){Indicator = "12"}}
+			        {"Taxable amount", new P11DField(details.CashEquivalent){Indicator = "12"}}
 			    });
             }
 
@@ -109,40 +109,40 @@ namespace Belvovan.UK.BrightPay.UI.Employees
             // must keep three entries, or its cells stop lining up with the rows above.
             foreach (var item in benefits.Where(e => e.Type == BenefitType.Car))
             {
-                var x = new Car(item);
+                var details = new Car(item);
                 // Dates outside the current payroll year become null and print as "N/A". For
                 // example, a car available from before the start of the year shows no from-date.
                 // The ternary yields a boxed DateTime or null, so AddCell still formats it as a
                 // date.
                 AddBenefit(item, "F", "Cars and car fuel", new Dictionary<string, object>
 			    {
-			        {"Make and model", x.MakeAndModel},
-			        {"List price", x.ListPrice},
-			        {"Dates car was available from", x.FromDate >= Constants.StartOfPayrollCalendar && x.FromDate < Constants.StartOfFollowingPayrollCalendar ? x.FromDate : null}
+			        {"Make and model", details.MakeAndModel},
+			        {"List price", details.ListPrice},
+			        {"Dates car was available from", details.FromDate >= Constants.StartOfPayrollCalendar && details.FromDate < Constants.StartOfFollowingPayrollCalendar ? details.FromDate : null}
 			    },
                 new Dictionary<string, object>
 			    {
-			        {"Date first registered", x.DateFirstRegistered},
-			        {"Accessories", x.AccessoriesPrice},
-			        {"Dates car was available to", x.ToDate >= Constants.StartOfPayrollCalendar && x.ToDate < Constants.StartOfFollowingPayrollCalendar ? x.ToDate : null}
+			        {"Date first registered", details.DateFirstRegistered},
+			        {"Accessories", details.AccessoriesPrice},
+			        {"Dates car was available to", details.ToDate >= Constants.StartOfPayrollCalendar && details.ToDate < Constants.StartOfFollowingPayrollCalendar ? details.ToDate : null}
 			    },
                 new Dictionary<string, object>
 			    {
-			        {"Approved CO2 emissions figure for cars registered on or after 1 January 1998", !string.IsNullOrEmpty(x.Co2Emissions) ? x.Co2Emissions + " g/km" : "No C02 figure"},
-			        {"Capital contributions employee made towards the cost of car or accessories", x.EmployeeCapitalContribution},
-			        {"Date free fuel was withdrawn\r\n ", x.DateFreeFuelWithdrawn >= Constants.StartOfPayrollCalendar && x.DateFreeFuelWithdrawn < Constants.StartOfFollowingPayrollCalendar ? x.DateFreeFuelWithdrawn : null},
+			        {"Approved CO2 emissions figure for cars registered on or after 1 January 1998", !string.IsNullOrEmpty(details.Co2Emissions) ? details.Co2Emissions + " g/km" : "No C02 figure"},
+			        {"Capital contributions employee made towards the cost of car or accessories", details.EmployeeCapitalContribution},
+			        {"Date free fuel was withdrawn\r\n ", details.DateFreeFuelWithdrawn >= Constants.StartOfPayrollCalendar && details.DateFreeFuelWithdrawn < Constants.StartOfFollowingPayrollCalendar ? details.DateFreeFuelWithdrawn : null},
 			    },
                 new Dictionary<string, object>
 			    {
-			        {"Engine size", !string.IsNullOrEmpty(x.EngineSize) ? x.EngineSize + " cc" : null},
-			        {"Amount paid by employee for private use", x.EmployeePrivateContribution},
-			        {"Free fuel reinstated in year?", x.IsFreeFuelReinstated ? "Yes" : null},
+			        {"Engine size", !string.IsNullOrEmpty(details.EngineSize) ? details.EngineSize + " cc" : null},
+			        {"Amount paid by employee for private use", details.EmployeePrivateContribution},
+			        {"Free fuel reinstated in year?", details.IsFreeFuelReinstated ? "Yes" : null},
 			    },
                 new Dictionary<string, object>
 			    {
-			        {"Type of fuel or power used", x.PowerType},
-			        {"Cash equivalent of car", new P11DField(x.CashEquivalent){Indicator = "9", IsClass1A = true}},
-			        {"Cash equivalent of fuel for car", new P11DField(x.CashEquivalentOfFuel){Indicator = "10", IsClass1A = true}},
+			        {"Type of fuel or power used", details.PowerType},
+			        {"Cash equivalent of car", new P11DField(details.CashEquivalent){Indicator = "9", IsClass1A = true}},
+			        {"Cash equivalent of fuel for car", new P11DField(details.CashEquivalentOfFuel){Indicator = "10", IsClass1A = true}},
 			    });
             }
 
@@ -150,15 +150,15 @@ namespace Belvovan.UK.BrightPay.UI.Employees
             // column split in AddBenefit.
             foreach (var item in benefits.Where(e => e.Type == BenefitType.Van))
             {
-                var x = new Vans(item);
+                var details = new Vans(item);
                 AddBenefit(item, "G", "Vans and van fuel", new Dictionary<string, object>
 			    {
 			        {"Description", string.Format("Total cash equivalent of all vans made available in {0}", "2016/17")},
-			        {"Cash equivalent", new P11DField(x.CashEquivalent){Indicator = "9", IsClass1A = true}}
+			        {"Cash equivalent", new P11DField(details.CashEquivalent){Indicator = "9", IsClass1A = true}}
 			    }, new Dictionary<string, object>
                 {
                     {"Description", string.Format("Total cash equivalent of fuel for all vans made available in {0}", "2016/17")},
-                    {"Cash equivalent", new P11DField(x.CashEquivalentOfFuel){Indicator = "10", IsClass1A = true}}
+                    {"Cash equivalent", new P11DField(details.CashEquivalentOfFuel){Indicator = "10", IsClass1A = true}}
                 });
             }
 
@@ -166,86 +166,86 @@ namespace Belvovan.UK.BrightPay.UI.Employees
             // match the first two rows.
             foreach (var item in benefits.Where(e => e.Type == BenefitType.Loan))
             {
-                var x = new Loan(item);
+                var details = new Loan(item);
                 // A joint-borrower count that is empty or "0" prints as "N/A". The balance dates
                 // come from the calendar bounds: one day before the year start, and one day before
                 // the following year starts, which is the last day of the year. Both use the "d
                 // MMMM yyyy" format.
                 AddBenefit(item, "H", "Interest-free and low interest loans", new Dictionary<string, object>
 			    {
-                     {"Number of joint borrowers\r\n ", !string.IsNullOrEmpty(x.NumberOfJointBorrowers) && x.NumberOfJointBorrowers != "0" ? x.NumberOfJointBorrowers : null},
-			         {string.Format("Amount outstanding at {0} or at date loan was made if later", Constants.StartOfPayrollCalendar.AddDays(-1).ToString("d MMMM yyyy")), x.BalanceAtStartOfYear},
-			         {string.Format("Total amount of interest paid by the borrower in {0}", "2016/17"), x.TotalInterest}
+                     {"Number of joint borrowers\r\n ", !string.IsNullOrEmpty(details.NumberOfJointBorrowers) && details.NumberOfJointBorrowers != "0" ? details.NumberOfJointBorrowers : null},
+			         {string.Format("Amount outstanding at {0} or at date loan was made if later", Constants.StartOfPayrollCalendar.AddDays(-1).ToString("d MMMM yyyy")), details.BalanceAtStartOfYear},
+			         {string.Format("Total amount of interest paid by the borrower in {0}", "2016/17"), details.TotalInterest}
 			    },
                 new Dictionary<string, object>
 			    {
-			         {string.Format("Date loan was made in {0} if applicable", "2016/17"), x.FromDate >= Constants.StartOfPayrollCalendar && x.FromDate < Constants.StartOfFollowingPayrollCalendar ? x.FromDate : null},
-			         {string.Format("Amount outstanding at {0} or at date loan was discharged if earlier", Constants.StartOfFollowingPayrollCalendar.AddDays(-1).ToString("d MMMM yyyy")), x.BalanceAtEndOfYear},
-			         {"Maximum amount outstanding at any time in the year", x.MaximumBalance}
+			         {string.Format("Date loan was made in {0} if applicable", "2016/17"), details.FromDate >= Constants.StartOfPayrollCalendar && details.FromDate < Constants.StartOfFollowingPayrollCalendar ? details.FromDate : null},
+			         {string.Format("Amount outstanding at {0} or at date loan was discharged if earlier", Constants.StartOfFollowingPayrollCalendar.AddDays(-1).ToString("d MMMM yyyy")), details.BalanceAtEndOfYear},
+			         {"Maximum amount outstanding at any time in the year", details.MaximumBalance}
 			    },
                 new Dictionary<string, object>
 			    {
-			        {string.Format("Date loan was discharged in {0} if applicable", "2016/17"), x.ToDate >= Constants.StartOfPayrollCalendar && x.ToDate < Constants.StartOfFollowingPayrollCalendar ? x.ToDate : null},
-			        {"Cash equivalent of loans after deducting any interest paid by the borrower", new P11DField(x.CashEquivalent){Indicator = "15", IsClass1A = true}},
+			        {string.Format("Date loan was discharged in {0} if applicable", "2016/17"), details.ToDate >= Constants.StartOfPayrollCalendar && details.ToDate < Constants.StartOfFollowingPayrollCalendar ? details.ToDate : null},
+			        {"Cash equivalent of loans after deducting any interest paid by the borrower", new P11DField(details.CashEquivalent){Indicator = "15", IsClass1A = true}},
 			        {" ", " "}
 			    });
             }
 
             foreach (var item in benefits.Where(e => e.Type == BenefitType.Medical))
             {
-                var x = new Medical(item);
+                var details = new Medical(item);
                 AddBenefit(item, "I", "Private medical treatment or insurance", new Dictionary<string, object>
 			    {
                     {"Description\r\n ", "Private medical treatment or insurance"},
-			        {"Cost to employer\r\n ", x.Value},
-			        {"Amount made good or\r\nfrom which tax deducted", x.EmployeeContribution},
-			        {"Cash equivalent\r\n ", new P11DField(x.CashEquivalent){Indicator = "11", IsClass1A = true}}
+			        {"Cost to employer\r\n ", details.Value},
+			        {"Amount made good or\r\nfrom which tax deducted", details.EmployeeContribution},
+			        {"Cash equivalent\r\n ", new P11DField(details.CashEquivalent){Indicator = "11", IsClass1A = true}}
 			    });
             }
 
             foreach (var item in benefits.Where(e => e.Type == BenefitType.QualifyingRelocationExpenses))
             {
-                var x = new QualifyingRelocationExpenses(item);
+                var details = new QualifyingRelocationExpenses(item);
                 AddBenefit(item, "J", "Qualifying relocation expenses payments and benefits", new Dictionary<string, object>
 			    {
 					{"Description", "Excess over £8,000 of all qualifying relocation expenses payments and benefits for each move" },
-			        {"Amount", new P11DField(x.CashEquivalent){Indicator = "15", IsClass1A = true}},
+			        {"Amount", new P11DField(details.CashEquivalent){Indicator = "15", IsClass1A = true}},
 			    });
             }
 
             foreach (var item in benefits.Where(e => e.Type == BenefitType.Services))
             {
-                var x = new Data.Benefits.Services(item);
+                var details = new Data.Benefits.Services(item);
                 AddBenefit(item, "K", "Services supplied", new Dictionary<string, object>
 			    {
                     {"Description\r\n ", "Services supplied"},
-			        {"Cost to employer\r\n ", x.Value},
-			        {"Amount made good or\r\nfrom which tax deducted", x.EmployeeContribution},
-			        {"Cash equivalent\r\n ", new P11DField(x.CashEquivalent){Indicator = "15", IsClass1A = true}}
+			        {"Cost to employer\r\n ", details.Value},
+			        {"Amount made good or\r\nfrom which tax deducted", details.EmployeeContribution},
+			        {"Cash equivalent\r\n ", new P11DField(details.CashEquivalent){Indicator = "15", IsClass1A = true}}
 			    });
             }
 
             foreach (var item in benefits.Where(e => e.Type == BenefitType.AssetsAtEmployeeDisposal))
             {
-                var x = new AssetsAtEmployeeDisposal(item);
+                var details = new AssetsAtEmployeeDisposal(item);
                 AddBenefit(item, "L", "Assets placed at the employee’s disposal", new Dictionary<string, object>
 			    {
-                     {"Description\r\n ", x.Description},
-                     {"Cost to employer\r\n ", x.Value},
-                     {"Amount made good or\r\nfrom which tax deducted", x.EmployeeContribution},
-                     {"Cash equivalent\r\n ", new P11DField(x.CashEquivalent){Indicator = "13", IsClass1A = true}}
+                     {"Description\r\n ", details.Description},
+                     {"Cost to employer\r\n ", details.Value},
+                     {"Amount made good or\r\nfrom which tax deducted", details.EmployeeContribution},
+                     {"Cash equivalent\r\n ", new P11DField(details.CashEquivalent){Indicator = "13", IsClass1A = true}}
 			    });
             }
 
             foreach (var item in benefits.Where(e => e.Type == BenefitType.OtherItemsClass1A))
             {
-                var x = new OtherClass1AItems(item);
+                var details = new OtherClass1AItems(item);
                 AddBenefit(item, "M", "Other items", new Dictionary<string, object>
                 {
-                     {"Description\r\n ", x.Description},
-                     {"Cost to employer\r\n ", x.Value},
-                     {"Amount made good or\r\nfrom which tax deducted", x.EmployeeContribution},
-                     {"Cash equivalent\r\n ", new P11DField(x.CashEquivalent){Indicator = "15", IsClass1A = true}}
+                     {"Description\r\n ", details.Description},
+                     {"Cost to employer\r\n ", details.Value},
+                     {"Amount made good or\r\nfrom which tax deducted", details.EmployeeContribution},
+                     {"Cash equivalent\r\n ", new P11DField(details.CashEquivalent){Indicator = "15", IsClass1A = true}}
 			    });
             }
 
@@ -253,95 +253,95 @@ namespace Belvovan.UK.BrightPay.UI.Employees
             // IsClass1A flag on the cash equivalent differs.
             foreach (var item in benefits.Where(e => e.Type == BenefitType.OtherItemsNonClass1A))
             {
-                var x = new OtherNonClass1AItems(item);
+                var details = new OtherNonClass1AItems(item);
                 AddBenefit(item, "M", "Other items", new Dictionary<string, object>
                 {
-                     {"Description\r\n ", x.Description},
-                     {"Cost to employer\r\n ", x.Value},
-                     {"Amount made good or\r\nfrom which tax deducted", x.EmployeeContribution},
-                     {"Cash equivalent\r\n ", new P11DField(x.CashEquivalent){Indicator = "15"}}
+                     {"Description\r\n ", details.Description},
+                     {"Cost to employer\r\n ", details.Value},
+                     {"Amount made good or\r\nfrom which tax deducted", details.EmployeeContribution},
+                     {"Cash equivalent\r\n ", new P11DField(details.CashEquivalent){Indicator = "15"}}
 			    });
             }
 
             foreach (var item in benefits.Where(e => e.Type == BenefitType.DirectorsTax))
             {
-                var x = new DirectorTax(item);
+                var details = new DirectorTax(item);
                 AddBenefit(item, "M", "Other items", new Dictionary<string, object>
 			    {
 					{"Description ", "Income Tax paid but not deducted from director’s remuneration"},
-			        {"Tax paid", new P11DField(x.CashEquivalent){Indicator = "15"}}
+			        {"Tax paid", new P11DField(details.CashEquivalent){Indicator = "15"}}
 			    });
             }
 
             foreach (var item in benefits.Where(e => e.Type == BenefitType.TravellingAndSubsistence))
             {
-                var x = new TravellingAndSubsistence(item);
+                var details = new TravellingAndSubsistence(item);
                 AddBenefit(item, "N", "Expenses payments made to, or on behalf of, the employee", new Dictionary<string, object>
                 {
                      {"Description\r\n ", "Travelling and subsistence payments"},
-                     {"Cost to employer\r\n ", x.Value},
-                     {"Amount made good or\r\nfrom which tax deducted", x.EmployeeContribution},
-                     {"Taxable payment\r\n ", new P11DField(x.CashEquivalent){Indicator = "16"}},
+                     {"Cost to employer\r\n ", details.Value},
+                     {"Amount made good or\r\nfrom which tax deducted", details.EmployeeContribution},
+                     {"Taxable payment\r\n ", new P11DField(details.CashEquivalent){Indicator = "16"}},
 			    });
             }
 
             foreach (var item in benefits.Where(e => e.Type == BenefitType.Entertainment))
             {
-                var x = new Entertainment(item);
+                var details = new Entertainment(item);
                 AddBenefit(item, "N", "Expenses payments made to, or on behalf of, the employee", new Dictionary<string, object>
                 {
                      {"Description\r\n ", "Entertainment"},
-                     {"Cost to employer\r\n ", x.Value},
-                     {"Amount made good or\r\nfrom which tax deducted", x.EmployeeContribution},
-                     {"Taxable payment\r\n ", new P11DField(x.CashEquivalent){Indicator = "16"}},
+                     {"Cost to employer\r\n ", details.Value},
+                     {"Amount made good or\r\nfrom which tax deducted", details.EmployeeContribution},
+                     {"Taxable payment\r\n ", new P11DField(details.CashEquivalent){Indicator = "16"}},
 			    });
             }
 
             foreach (var item in benefits.Where(e => e.Type == BenefitType.BusinessTravelAllowance))
             {
-                var x = new BusinessTravelAllowance(item);
+                var details = new BusinessTravelAllowance(item);
                 AddBenefit(item, "N", "Expenses payments made to, or on behalf of, the employee", new Dictionary<string, object>
                 {
                      {"Description\r\n ", "General expenses allowance for business travel"},
-                     {"Cost to employer\r\n ", x.Value},
-                     {"Amount made good or\r\nfrom which tax deducted", x.EmployeeContribution},
-                     {"Taxable payment\r\n ", new P11DField(x.CashEquivalent){Indicator = "16"}},
+                     {"Cost to employer\r\n ", details.Value},
+                     {"Amount made good or\r\nfrom which tax deducted", details.EmployeeContribution},
+                     {"Taxable payment\r\n ", new P11DField(details.CashEquivalent){Indicator = "16"}},
 			    });
             }
 
             foreach (var item in benefits.Where(e => e.Type == BenefitType.HomeTelephone))
             {
-                var x = new HomeTelephone(item);
+                var details = new HomeTelephone(item);
                 AddBenefit(item, "N", "Expenses payments made to, or on behalf of, the employee", new Dictionary<string, object>
                 {
                      {"Description\r\n ", "Payments for use of home telephone"},
-                     {"Cost to employer\r\n ", x.Value},
-                     {"Amount made good or\r\nfrom which tax deducted", x.EmployeeContribution},
-                     {"Taxable payment\r\n ", new P11DField(x.CashEquivalent){Indicator = "16"}},
+                     {"Cost to employer\r\n ", details.Value},
+                     {"Amount made good or\r\nfrom which tax deducted", details.EmployeeContribution},
+                     {"Taxable payment\r\n ", new P11DField(details.CashEquivalent){Indicator = "16"}},
 			    });
             }
 
             foreach (var item in benefits.Where(e => e.Type == BenefitType.MobilePhone))
             {
-                var x = new HomeTelephone(item);
+                var details = new HomeTelephone(item);
                 AddBenefit(item, "N", "Expenses payments made to, or on behalf of, the employee", new Dictionary<string, object>
                 {
                      {"Description\r\n ", "Non-qualifying relocation expenses"},
-                     {"Cost to employer\r\n ", x.Value},
-                     {"Amount made good or\r\nfrom which tax deducted", x.EmployeeContribution},
-                     {"Taxable payment\r\n ", new P11DField(x.CashEquivalent){Indicator = "16"}},
+                     {"Cost to employer\r\n ", details.Value},
+                     {"Amount made good or\r\nfrom which tax deducted", details.EmployeeContribution},
+                     {"Taxable payment\r\n ", new P11DField(details.CashEquivalent){Indicator = "16"}},
 			    });
             }
 
             foreach (var item in benefits.Where(e => e.Type == BenefitType.OtherExpenses))
             {
-                var x = new OtherExpenses(item);
+                var details = new OtherExpenses(item);
                 AddBenefit(item, "N", "Expenses payments made to, or on behalf of, the employee", new Dictionary<string, object>
                 {
-                     {"Description\r\n ", x.Description},
-                     {"Cost to employer\r\n ", x.Value},
-                     {"Amount made good or\r\nfrom which tax deducted", x.EmployeeContribution},
-                     {"Taxable payment\r\n ", new P11DField(x.CashEquivalent){Indicator = "16"}},
+                     {"Description\r\n ", details.Description},
+                     {"Cost to employer\r\n ", details.Value},
+                     {"Amount made good or\r\nfrom which tax deducted", details.EmployeeContribution},
+                     {"Taxable payment\r\n ", new P11DField(details.CashEquivalent){Indicator = "16"}},
 			    });
             }
 	    }

@@ -291,11 +291,11 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
                         {
                             // PDFsharp needs an existing PDF to add security, so the conversion
                             // goes to a second scratch file first.
-                            var scratchFilePath2 = Path.Combine(tempDirectoryPath, Guid.NewGuid().ToString("N") + ".tmp");
+                            var scratchPdfFilePath = Path.Combine(tempDirectoryPath, Guid.NewGuid().ToString("N") + ".tmp");
 
-                            PdfSharp.Xps.XpsConverter.Convert(scratchFilePath, scratchFilePath2, 0);
+                            PdfSharp.Xps.XpsConverter.Convert(scratchFilePath, scratchPdfFilePath, 0);
 
-                            var pdfDocument = PdfSharp.Pdf.IO.PdfReader.Open(scratchFilePath2, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Modify);
+                            var pdfDocument = PdfSharp.Pdf.IO.PdfReader.Open(scratchPdfFilePath, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Modify);
                             var pdfSecuritySettings = pdfDocument.SecuritySettings;
 
                             pdfSecuritySettings.UserPassword = payslip.Employee.DocumentPassword;
@@ -304,7 +304,7 @@ namespace Belvovan.UK.BrightPay.UI.Payroll
 
                             try
                             {
-                                File.Delete(scratchFilePath2);
+                                File.Delete(scratchPdfFilePath);
                             }
                             catch
                             {
