@@ -583,7 +583,7 @@ namespace Belvovan.UK.BrightPay.UI
               xmlElement.SetAttribute("Source", logoImagePath);
           }
         }
-        FixedDocumentViewerWindow window = new FixedDocumentViewerWindow((AsyncronousFixedDocumentBuilder) document, new DocumentInfo((IPersistableDocumentSettings) new Belvovan.UK.BrightPay.Data.DocumentSettings("Payslips", true), this.Entities.Employer.GetClientRecipientOptions((IEmailRecipient) employee))
+        FixedDocumentViewerWindow window = new FixedDocumentViewerWindow(document, new DocumentInfo(new Belvovan.UK.BrightPay.Data.DocumentSettings("Payslips", true), this.Entities.Employer.GetClientRecipientOptions(employee))
         {
           Title = title,
           ExportPath = App.GetExportPath(this.Entities.FilePath, "Payslips"),
@@ -615,7 +615,7 @@ namespace Belvovan.UK.BrightPay.UI
     {
       Thread thread = new Thread((ThreadStart) (() =>
       {
-        FixedDocumentViewerWindow window = new FixedDocumentViewerWindow((AsyncronousFixedDocumentBuilder) new P45Document(p45s, template, this.Entities.Employer.P45IsPart1Included, this.Entities.Employer.P45IsPart1AIncluded, this.Entities.Employer.P45IsPart2Included, this.Entities.Employer.P45IsPart3Included), new DocumentInfo((IPersistableDocumentSettings) new Belvovan.UK.BrightPay.Data.DocumentSettings("P45", true), this.Entities.Employer.GetClientRecipientOptions((IEmailRecipient) employee))
+        FixedDocumentViewerWindow window = new FixedDocumentViewerWindow(new P45Document(p45s, template, this.Entities.Employer.P45IsPart1Included, this.Entities.Employer.P45IsPart1AIncluded, this.Entities.Employer.P45IsPart2Included, this.Entities.Employer.P45IsPart3Included), new DocumentInfo(new Belvovan.UK.BrightPay.Data.DocumentSettings("P45", true), this.Entities.Employer.GetClientRecipientOptions(employee))
         {
           Title = title,
           ExportPath = App.GetExportPath(this.Entities.FilePath, "P45"),
@@ -627,7 +627,7 @@ namespace Belvovan.UK.BrightPay.UI
             this.Entities.Employer.P45IsPart3Included ? new Tuple<string, Dictionary<string, object>>("UK-" + template + "-P45-Part3", e) : (Tuple<string, Dictionary<string, object>>) null
           })).ToArray<Tuple<string, Dictionary<string, object>>>())
         });
-        window.Closed += (EventHandler) ((s, a) => window.Dispatcher.InvokeShutdown());
+        window.Closed += (s, a) => window.Dispatcher.InvokeShutdown();
         window.Show();
         this._childWindows.Add(window);
         Dispatcher.Run();
@@ -644,13 +644,13 @@ namespace Belvovan.UK.BrightPay.UI
     {
       Thread thread = new Thread((ThreadStart) (() =>
       {
-        FixedDocumentViewerWindow window = new FixedDocumentViewerWindow((AsyncronousFixedDocumentBuilder) new P60Document(p60s, template), new DocumentInfo((IPersistableDocumentSettings) new Belvovan.UK.BrightPay.Data.DocumentSettings("P60", true), this.Entities.Employer.GetClientRecipientOptions((IEmailRecipient) employee))
+        FixedDocumentViewerWindow window = new FixedDocumentViewerWindow(new P60Document(p60s, template), new DocumentInfo(new Belvovan.UK.BrightPay.Data.DocumentSettings("P60", true), this.Entities.Employer.GetClientRecipientOptions(employee))
         {
           Title = title,
           ExportPath = App.GetExportPath(this.Entities.FilePath, "P60"),
           EmailAttachmentContent = EmailPartAttachment.GetFixedDocumentBuilderContent(this.Entities.Employer.P60EmailTemplate, p60s)
         });
-        window.Closed += (EventHandler) ((s, a) => window.Dispatcher.InvokeShutdown());
+        window.Closed += (s, a) => window.Dispatcher.InvokeShutdown();
         window.Show();
         this._childWindows.Add(window);
         Dispatcher.Run();
@@ -686,12 +686,12 @@ namespace Belvovan.UK.BrightPay.UI
     {
       Thread thread = new Thread((ThreadStart) (() =>
       {
-        FixedDocumentViewerWindow window = new FixedDocumentViewerWindow(createDocument(), new DocumentInfo((IPersistableDocumentSettings) new Belvovan.UK.BrightPay.Data.DocumentSettings(documentName, true), this.Entities.Employer.GetClientRecipientOptions())
+        FixedDocumentViewerWindow window = new FixedDocumentViewerWindow(createDocument(), new DocumentInfo(new Belvovan.UK.BrightPay.Data.DocumentSettings(documentName, true), this.Entities.Employer.GetClientRecipientOptions())
         {
           Title = title,
           ExportPath = App.GetExportPath(this.Entities.FilePath, documentName)
         });
-        window.Closed += (EventHandler) ((s, a) => window.Dispatcher.InvokeShutdown());
+        window.Closed += (s, a) => window.Dispatcher.InvokeShutdown();
         window.Show();
         this._childWindows.Add(window);
         Dispatcher.Run();
@@ -707,10 +707,10 @@ namespace Belvovan.UK.BrightPay.UI
     public void ShowP11DDocumentViewerWindow(List<Employee> employees)
     {
       this.Dispatcher.Invoke((Action) (() => Mouse.OverrideCursor = Cursors.Wait));
-      BenefitsDocument benefitsDocument = new BenefitsDocument(BenefitTaxAccountingMethod.CashBasis, (IEnumerable<Employee>) employees);
+      BenefitsDocument benefitsDocument = new BenefitsDocument(BenefitTaxAccountingMethod.CashBasis, employees);
       // Recipient options are tied to an employee only when exactly one is shown. Otherwise null
       // is passed.
-      this.RegisterChildWindow(benefitsDocument.GetPrintDocument().PrintPreview(this.Dispatcher, new DocumentInfo((IPersistableDocumentSettings) new Belvovan.UK.BrightPay.Data.DocumentSettings("P11D", false), new PageOrientation?(PageOrientation.Portrait), this.Entities.Employer.GetClientRecipientOptions((IEmailRecipient) (employees.Count == 1 ? employees[0] : null)))
+      this.RegisterChildWindow(benefitsDocument.GetPrintDocument().PrintPreview(this.Dispatcher, new DocumentInfo(new Belvovan.UK.BrightPay.Data.DocumentSettings("P11D", false), new PageOrientation?(PageOrientation.Portrait), this.Entities.Employer.GetClientRecipientOptions(employees.Count == 1 ? employees[0] : null))
       {
         Title = (employees.Count == 1 ? employees[0].FullName : this.Entities.Employer.Name) + " - P11D Expenses and Benefits - 2025/26",
         ExportPath = App.GetExportPath(this.Entities.FilePath, "P11D")
@@ -721,13 +721,13 @@ namespace Belvovan.UK.BrightPay.UI
     {
       Thread thread = new Thread((ThreadStart) (() =>
       {
-        FixedDocumentViewerWindow window = new FixedDocumentViewerWindow((AsyncronousFixedDocumentBuilder) new SubcontractorPayslipDocument(payslips, template), new DocumentInfo((IPersistableDocumentSettings) new Belvovan.UK.BrightPay.Data.DocumentSettings("P&D Statements", true), this.Entities.Employer.GetClientRecipientOptions())
+        FixedDocumentViewerWindow window = new FixedDocumentViewerWindow(new SubcontractorPayslipDocument(payslips, template), new DocumentInfo(new Belvovan.UK.BrightPay.Data.DocumentSettings("P&D Statements", true), this.Entities.Employer.GetClientRecipientOptions())
         {
           Title = title,
           ExportPath = App.GetExportPath(this.Entities.FilePath, "Subcontractors"),
           EmailAttachmentContent = EmailPartAttachment.GetFixedDocumentBuilderContent(this.Entities.Employer.SubcontractorPayslipEmailTemplate, payslips)
         });
-        window.Closed += (EventHandler) ((s, a) => window.Dispatcher.InvokeShutdown());
+        window.Closed += (s, a) => window.Dispatcher.InvokeShutdown();
         window.Show();
         this._childWindows.Add(window);
         Dispatcher.Run();
@@ -743,9 +743,9 @@ namespace Belvovan.UK.BrightPay.UI
     public void ShowSubcontractorYearEndDocumentViewerWindow(List<Subcontractor> subcontractors)
     {
       this.Dispatcher.Invoke((Action) (() => Mouse.OverrideCursor = Cursors.Wait));
-      SubcontractorYearEndDocument subcontractorYearEndDocument = new SubcontractorYearEndDocument((IEnumerable<Subcontractor>) subcontractors);
+      SubcontractorYearEndDocument subcontractorYearEndDocument = new SubcontractorYearEndDocument(subcontractors);
       // Recipient options are given only for a single subcontractor. Otherwise null is passed.
-      this.RegisterChildWindow(subcontractorYearEndDocument.GetPrintDocument().PrintPreview(this.Dispatcher, new DocumentInfo((IPersistableDocumentSettings) new Belvovan.UK.BrightPay.Data.DocumentSettings("Subcontractor Year End Statement", false), subcontractors.Count == 1 ? this.Entities.Employer.GetClientRecipientOptions((IEmailRecipient) subcontractors[0]) : (List<RecipientOption>) null)
+      this.RegisterChildWindow(subcontractorYearEndDocument.GetPrintDocument().PrintPreview(this.Dispatcher, new DocumentInfo(new Belvovan.UK.BrightPay.Data.DocumentSettings("Subcontractor Year End Statement", false), subcontractors.Count == 1 ? this.Entities.Employer.GetClientRecipientOptions(subcontractors[0]) : null)
       {
         // The statement is pluralised, and the employer name used, unless there is exactly one
         // subcontractor.
