@@ -274,9 +274,9 @@ namespace Belvovan.IE.BrightPay.UI.Analysis
                 PeriodTypes.Add(periodType);
             // Tax periods are listed after the pay period types, with fixed ids 1, 2 and 3 that
             // PopulatePeriods and UpdateEmployeesView switch on.
-            PeriodTypes.Add(new RevenuePeriodType { Id = 1, Name = "Tax week" });
-            PeriodTypes.Add(new RevenuePeriodType { Id = 2, Name = "Tax month" });
-            PeriodTypes.Add(new RevenuePeriodType { Id = 3, Name = "Tax year" });
+            PeriodTypes.Add(new RevenuePeriodType { Id = RevenuePeriodTypeId.Week, Name = "Tax week" });
+            PeriodTypes.Add(new RevenuePeriodType { Id = RevenuePeriodTypeId.Month, Name = "Tax month" });
+            PeriodTypes.Add(new RevenuePeriodType { Id = RevenuePeriodTypeId.Year, Name = "Tax year" });
 
             // The converter reads a static list, so it is set here and cleared on close; two
             // dialogs open together share it.
@@ -352,17 +352,17 @@ namespace Belvovan.IE.BrightPay.UI.Analysis
             }
             else if (Report.RevenuePeriodTypeId.HasValue)
             {
-                if (Report.RevenuePeriodTypeId == 1)
+                if (Report.RevenuePeriodTypeId == RevenuePeriodTypeId.Week)
                 {
                     foreach (var revenueWeekNumber in Entities.Payslips.Where(e => !e.IsOpen).Select(e => e.TaxWeekNumber).Distinct().OrderBy(e => e))
                         Periods.Add(Entities.RevenueWeeks.First(e => e.Number == revenueWeekNumber));
                 }
-                else if (Report.RevenuePeriodTypeId == 2)
+                else if (Report.RevenuePeriodTypeId == RevenuePeriodTypeId.Month)
                 {
                     foreach (var revenueMonthNumber in Entities.Payslips.Where(e => !e.IsOpen).Select(e => e.TaxMonthNumber).Distinct().OrderBy(e => e))
                         Periods.Add(Entities.RevenueMonths.First(e => e.Number == revenueMonthNumber));
                 }
-                else if (Report.RevenuePeriodTypeId == 3)
+                else if (Report.RevenuePeriodTypeId == RevenuePeriodTypeId.Year)
                     Periods.Add(Entities.RevenueYears[0]);
             }
         }
@@ -392,11 +392,11 @@ namespace Belvovan.IE.BrightPay.UI.Analysis
             }
             else if (Report.RevenuePeriodTypeId.HasValue)
             {
-                if (Report.RevenuePeriodTypeId == 1)
+                if (Report.RevenuePeriodTypeId == RevenuePeriodTypeId.Week)
                     _employeeIdsByPeriod = Entities.Payslips.Where(e => !e.IsOpen && e.TaxWeekNumber >= Report.FromPeriodNumber && e.TaxWeekNumber <= Report.ToPeriodNumber).Select(e => e.Employee.Id).Distinct().ToList();
-                else if (Report.RevenuePeriodTypeId == 2)
+                else if (Report.RevenuePeriodTypeId == RevenuePeriodTypeId.Month)
                     _employeeIdsByPeriod = Entities.Payslips.Where(e => !e.IsOpen && e.TaxMonthNumber >= Report.FromPeriodNumber && e.TaxMonthNumber <= Report.ToPeriodNumber).Select(e => e.Employee.Id).Distinct().ToList();
-                else if (Report.RevenuePeriodTypeId == 3)
+                else if (Report.RevenuePeriodTypeId == RevenuePeriodTypeId.Year)
                     _employeeIdsByPeriod = Entities.Payslips.Where(e => !e.IsOpen).Select(e => e.Employee.Id).Distinct().ToList();
             }
 

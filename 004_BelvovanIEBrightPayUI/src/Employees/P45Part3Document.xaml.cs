@@ -63,9 +63,9 @@ namespace Belvovan.IE.BrightPay.UI.Employees
             // New employment
             AddField(NewEmploymentTableRowGroup, "Date of commencement", Employee.StartDate == null ? "-" : Employee.StartDate.Value.ToString("d MMMM, yyyy"), true);
             if (!string.IsNullOrEmpty(Employee.WorksNumber)) AddField(NewEmploymentTableRowGroup, "Works number", Employee.WorksNumber, true);
-            // Only ids 5, 3 and 2 map to named frequencies; any other id, including unknown ones,
+            // Only Month, FourWeek and Fortnight map to named frequencies; any other id, including unknown ones,
             // prints as "Weekly".
-            AddField(NewEmploymentTableRowGroup, "Pay frequency", Employee.PeriodTypeId == 5 ? "Monthly" : Employee.PeriodTypeId == 3 ? "4-weekly" : Employee.PeriodTypeId == 2 ? "Fortnightly" : "Weekly", true);
+            AddField(NewEmploymentTableRowGroup, "Pay frequency", Employee.PeriodTypeId == Data.PeriodTypeId.Month ? "Monthly" : Employee.PeriodTypeId == Data.PeriodTypeId.FourWeek ? "4-weekly" : Employee.PeriodTypeId == Data.PeriodTypeId.Fortnight ? "Fortnightly" : "Weekly", true);
 
             // Previous employment
             AddField(PreviousEmploymentTableRowGroup, "Employer registration number", Employee.PreviousEmploymentEmployerRegistrationNumber, true);

@@ -55,7 +55,7 @@ namespace Belvovan.IE.BrightPay.UI.Employees
             if (!string.IsNullOrEmpty(Employee.WorksNumber)) AddField(NewEmploymentTableRowGroup, "Works number", Employee.WorksNumber, true);
             // This form knows only id 5 as monthly; every other id, fortnightly and 4-weekly
             // included, prints "Weekly".
-            AddField(NewEmploymentTableRowGroup, "Pay frequency", Employee.PeriodTypeId == 5 ? "Monthly" : "Weekly", true);
+            AddField(NewEmploymentTableRowGroup, "Pay frequency", Employee.PeriodTypeId == Data.PeriodTypeId.Month ? "Monthly" : "Weekly", true);
         }
 
         /// <summary>

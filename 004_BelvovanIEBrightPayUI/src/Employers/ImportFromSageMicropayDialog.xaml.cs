@@ -397,16 +397,16 @@ namespace Belvovan.IE.BrightPay.UI.Employers
                                     if (basis == 1)
                                     {
                                         // Cumulative.
-                                        employee.CalculationBasisId = 1;
+                                        employee.CalculationBasisId = CalculationBasisId.Cumulative;
                                     }
                                     else if (basis == 2)
                                     {
                                         // Week1/Month1.
-                                        employee.CalculationBasisId = 2;
+                                        employee.CalculationBasisId = CalculationBasisId.WeekOne;
                                     }
                                     else
                                     {
-                                        employee.CalculationBasisId = 1;
+                                        employee.CalculationBasisId = CalculationBasisId.Cumulative;
                                     }
 
                                     // Basis 3 additionally flags an exclusion order, on top of the
@@ -663,8 +663,8 @@ namespace Belvovan.IE.BrightPay.UI.Employers
                 employee.PreviousEmploymentUsc = ReadDecimal(row, "USC_PE");
                 employee.PreviousEmploymentPrdablePay = ReadDecimal(row, "GRS_PRD_PE");
                 employee.PreviousEmploymentPrd = ReadDecimal(row, "PRD_TD_PE");
-                employee.PeriodTypeId = 1L;
-                employee.PaymentCalculationMethodId = 1L;
+                employee.PeriodTypeId = PeriodTypeId.Week;
+                employee.PaymentCalculationMethodId = PaymentCalculationMethodId.Periodly;
                 employee.AnnualRate = ReadDecimal(row, "ANNUAL_PAY");
                 employee.HourlyRate = ReadDecimal(row, "HRLY_RATE1");
 
