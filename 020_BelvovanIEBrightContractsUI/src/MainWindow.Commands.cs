@@ -16,7 +16,7 @@ namespace Belvovan.IE.BrightContracts.UI
         private void NewEmployee_Executed(object sender, ExecutedRoutedEventArgs args)
         {
             // The gender a BrightPay import gives an employee whose gender is not known.
-            var employee = new Employee { Name = "New", Surname = "Employee", GenderId = 2 };
+            var employee = new Employee { Name = "New", Surname = "Employee", GenderId = GenderId.Female };
             Entities.Employees.AddObject(employee);
             employee.UpdateIsFlagged();
             Entities.SaveChanges();
