@@ -580,7 +580,7 @@ namespace Belvovan.IE.BrightPay.UI.Employers
                     }
 
                     // A null gender gives 0, "M" gives 1, and any other value gives 2.
-                    employee.GenderId = (row["GENDER"] == DBNull.Value) ? 0 : ((row["GENDER"] as string) == "M") ? 1 : 2;
+                    employee.GenderId = (row["GENDER"] == DBNull.Value) ? 0 : ((row["GENDER"] as string) == "M") ? GenderId.Male : GenderId.Female;
 
                     string? emailAddress = row["EMAIL_ADDR"] as string;
                     if (emailAddress is not null)
@@ -701,7 +701,7 @@ namespace Belvovan.IE.BrightPay.UI.Employers
                 // A missing method defaults to "p". Then "s" maps to 1, "q" maps to 2, and
                 // anything else maps to 3.
                 string methodOfPayment = ((row["PAY_METHOD"] as string) ?? "p").ToLower();
-                employee.PaymentMethodId = methodOfPayment == "s" ? 1L : (methodOfPayment == "q") ? 2L : 3L;
+                employee.PaymentMethodId = methodOfPayment == "s" ? PaymentMethodId.Cash : (methodOfPayment == "q") ? PaymentMethodId.Cheque : PaymentMethodId.CreditTransfer;
                 employee.PaymentBankSortCode = row["BANK_CODE"] as string;
                 employee.PaymentBankAccountNumber = row["AC_CODE"] as string;
                 employee.PaymentBankAccountName = row["AC_NAME"] as string;
@@ -718,7 +718,7 @@ namespace Belvovan.IE.BrightPay.UI.Employers
                 string? prdCalculationMethod = ((row["PRD_STATUS"] as string) ?? "d").ToLower();
                 if (prdCalculationMethod is not null)
                 {
-                    employee.PrdCalculationMethodId = prdCalculationMethod == "c" ? 2L : 1L;
+                    employee.PrdCalculationMethodId = prdCalculationMethod == "c" ? PrdCalculationMethodId.Standard : PrdCalculationMethodId.NotApplicable;
                 }
 
                 employee.AnnualLpt = ReadDecimal(row, "TOTAL_LPT");
