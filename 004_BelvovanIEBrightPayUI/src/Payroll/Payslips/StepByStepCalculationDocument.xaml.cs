@@ -168,12 +168,11 @@ namespace Belvovan.IE.BrightPay.UI.Payroll.Payslips
 
                     var result = new TableCell();
                     tableRow.Cells.Add(result);
-                    // Result.Value is boxed before the null check, so the cell is left empty only
-                    // when the boxed value is null. Any non-null value is shown using its own
-                    // ToString.
-                    if ((object)instruction.Result.Value != null)
+                    // The cell is left empty only when Result.Value is null. Any non-null value
+                    // is shown using its own ToString.
+                    if (instruction.Result.Value != null)
                     {
-                        result.Blocks.Add(new Paragraph(new Run(((object)instruction.Result.Value).ToString())) { TextAlignment = TextAlignment.Right });
+                        result.Blocks.Add(new Paragraph(new Run(instruction.Result.Value.ToString())) { TextAlignment = TextAlignment.Right });
                     }
 
                     // Only the calculation cell gets extra horizontal padding, which keeps the
