@@ -327,8 +327,8 @@ namespace Belvovan.IE.BrightPay.UI.PayeMod
             {
                 Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
                 {
-                    System.Windows.Window d = new PsrLogsDialog(_period) { Owner = Owner };
-                    d.ShowDialog();
+                    System.Windows.Window logsDialog = new PsrLogsDialog(_period) { Owner = Owner };
+                    logsDialog.ShowDialog();
                 }));
             };
 

@@ -15,7 +15,7 @@ namespace Belvovan.IE.BrightPay.UI.Revenue
         private readonly string _template;
         private readonly XmlDocument _xmlDataMap;
 
-        private int _i;
+        private int _pageIndex;
 
         public P60Document(object[] p60s, string template) : base(MeasurementUnit.Millimetre)
         {
@@ -32,9 +32,9 @@ namespace Belvovan.IE.BrightPay.UI.Revenue
         {
             AddPageFromResource("pack://application:,,,/Belvovan.IE.BrightPay.UI;component/Resources/Templates/P60/" + _template + ".xaml");
 
-            Map(_xmlDataMap, _p60s[_i], 0);
+            Map(_xmlDataMap, _p60s[_pageIndex], 0);
 
-            return ++_i < ProjectedNumberOfPages;
+            return ++_pageIndex < ProjectedNumberOfPages;
         }
     }
 }
