@@ -77,10 +77,10 @@ namespace Belvovan.IE.BrightContracts.UI
             _canvas.Children.Clear();
 
             var angle = 0.0;
-            foreach (var d in data)
+            foreach (var datum in data)
             {
-                AddSegment(d, angle);
-                angle += d.Percentage;
+                AddSegment(datum, angle);
+                angle += datum.Percentage;
             }
         }
 

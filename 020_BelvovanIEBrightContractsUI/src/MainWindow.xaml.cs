@@ -690,10 +690,10 @@ namespace Belvovan.IE.BrightContracts.UI
             Console.WriteLine();
             Console.WriteLine("-- BEFORE --");
 
-            foreach (var c in Entities.ContractSectionsDefinitions)
+            foreach (var definition in Entities.ContractSectionsDefinitions)
             {
-                Console.WriteLine(c.Date);
-                Console.WriteLine("    " + Entities.Contracts.Count(e => e.ContractSectionsDefinitionId == c.Id) + " contract(s)");
+                Console.WriteLine(definition.Date);
+                Console.WriteLine("    " + Entities.Contracts.Count(e => e.ContractSectionsDefinitionId == definition.Id) + " contract(s)");
             }
 
             Console.WriteLine();
@@ -750,9 +750,9 @@ namespace Belvovan.IE.BrightContracts.UI
             // Deletes older definitions that no contract references. Definitions still in use and
             // the new one (its date is not earlier than itself) are kept. ToList materialises the
             // query before the deletes.
-            foreach (var c in Entities.ContractSectionsDefinitions.Where(e => e.Date < date && !Entities.Contracts.Select(f => f.ContractSectionsDefinitionId).Contains(e.Id)).ToList())
+            foreach (var definition in Entities.ContractSectionsDefinitions.Where(e => e.Date < date && !Entities.Contracts.Select(f => f.ContractSectionsDefinitionId).Contains(e.Id)).ToList())
             {
-                Entities.DeleteObject(c);
+                Entities.DeleteObject(definition);
             }
 
             Entities.Employer.OverridingContractSectionsDefinitionDate = null;
@@ -767,10 +767,10 @@ namespace Belvovan.IE.BrightContracts.UI
             Console.WriteLine();
             Console.WriteLine("-- AFTER --");
 
-            foreach (var c in Entities.ContractSectionsDefinitions)
+            foreach (var definition in Entities.ContractSectionsDefinitions)
             {
-                Console.WriteLine(c.Date);
-                Console.WriteLine("    " + Entities.Contracts.Count(e => e.ContractSectionsDefinitionId == c.Id) + " contract(s)");
+                Console.WriteLine(definition.Date);
+                Console.WriteLine("    " + Entities.Contracts.Count(e => e.ContractSectionsDefinitionId == definition.Id) + " contract(s)");
             }
 
             Console.WriteLine();

@@ -945,7 +945,7 @@ namespace Belvovan.IE.BrightContracts.UI.PrivacyPolicies
                 return;
             }
 
-            var dialog1 = new YesNoDialog
+            var confirmationDialog = new YesNoDialog
             {
                 Title = "Bright Contracts",
                 Message = "Are you sure you want to skip this update?",
@@ -953,7 +953,7 @@ namespace Belvovan.IE.BrightContracts.UI.PrivacyPolicies
                 Owner = Window.GetWindow(this)
             };
             
-            dialog1.ShowDialog();
+            confirmationDialog.ShowDialog();
         }
         #endregion
 
