@@ -98,11 +98,11 @@ public partial class AecsResponseControl
             return;
         }
 
-        ObservableCollection<object> target = (ObservableCollection<object>) ViewSource.Source;
+        ObservableCollection<object> summaryRows = (ObservableCollection<object>) ViewSource.Source;
 
         // The summary is built only once per data context; the collection is cleared when the
         // context changes, which allows a rebuild.
-        if (target.Count > 0)
+        if (summaryRows.Count > 0)
         {
             return;
         }
@@ -139,9 +139,9 @@ public partial class AecsResponseControl
 
                     // The rejected header is only created when the collection is still empty, so
                     // it always sits first and is shared by both error loops.
-                    if (target.Count == 0)
+                    if (summaryRows.Count == 0)
                     {
-                        target.Add(rejectedPayslipsColumn = new AecsResponseControl_RejectedPayslipsHeader());
+                        summaryRows.Add(rejectedPayslipsColumn = new AecsResponseControl_RejectedPayslipsHeader());
                     }
 
                     if (rejectedPayslipsColumn != null)
@@ -151,7 +151,7 @@ public partial class AecsResponseControl
                         rejectedPayslipsColumn.Number++;
                     }
 
-                    target.Add(new AecsResponseItemData
+                    summaryRows.Add(new AecsResponseItemData
                     {
                         Employee = payslipAssociation.Payslip.Employee,
                         IsRejected = true,
@@ -179,9 +179,9 @@ public partial class AecsResponseControl
 
                 if (payslip != null)
                 {
-                    if (target.Count == 0)
+                    if (summaryRows.Count == 0)
                     {
-                        target.Add(rejectedPayslipsColumn = new AecsResponseControl_RejectedPayslipsHeader());
+                        summaryRows.Add(rejectedPayslipsColumn = new AecsResponseControl_RejectedPayslipsHeader());
                     }
 
                     if (rejectedPayslipsColumn != null)
@@ -189,7 +189,7 @@ public partial class AecsResponseControl
                         rejectedPayslipsColumn.Number++;
                     }
 
-                    target.Add(new AecsResponseItemData
+                    summaryRows.Add(new AecsResponseItemData
                     {
                         Employee = payslip.Employee,
                         IsRejected = true,
@@ -211,7 +211,7 @@ public partial class AecsResponseControl
         if (acceptedPayslipAssociations is { Count: > 0 })
         {
             AecsResponseControl_AcceptedPayslipsHeader acceptedPayslipsColumn;
-            target.Add(acceptedPayslipsColumn = new AecsResponseControl_AcceptedPayslipsHeader());
+            summaryRows.Add(acceptedPayslipsColumn = new AecsResponseControl_AcceptedPayslipsHeader());
 
             foreach (AecsPayslipAssociation payslipAssociation in acceptedPayslipAssociations)
             {
@@ -230,7 +230,7 @@ public partial class AecsResponseControl
                 {
                     foreach (GetAecsErrorsResponseData.RecordError recordWarning in recordWarnings)
                     {
-                        target.Add(new AecsResponseItemData
+                        summaryRows.Add(new AecsResponseItemData
                         {
                             Employee = payslipAssociation.Payslip.Employee,
                             Result = "Accepted with warnings",
@@ -244,7 +244,7 @@ public partial class AecsResponseControl
                 {
                     foreach (GetAecsErrorsResponseData.ContributionError contributionWarning in contributionWarnings)
                     {
-                        target.Add(new AecsResponseItemData
+                        summaryRows.Add(new AecsResponseItemData
                         {
                             Employee = payslipAssociation.Payslip.Employee,
                             Result = "Accepted with warnings",
@@ -259,7 +259,7 @@ public partial class AecsResponseControl
                 // the reply has no contribution warnings at all.
                 if (recordWarnings.Count <= 0 && contributionWarnings.Count <= 0)
                 {
-                    target.Add(new AecsResponseItemData
+                    summaryRows.Add(new AecsResponseItemData
                     {
                         Employee = payslipAssociation.Payslip.Employee,
                         Result = "Accepted"
@@ -298,9 +298,9 @@ public partial class AecsResponseControl
         }
 
         // Only item rows count; a collection holding headers alone is treated as empty.
-        IEnumerable<AecsResponseItemData> target = ViewSource.View.OfType<AecsResponseItemData>();
+        IEnumerable<AecsResponseItemData> responseItems = ViewSource.View.OfType<AecsResponseItemData>();
 
-        if (_summaryTabItem.IsSelected ? !target.Any() : _jsonDocumentControl?.DataContext is not JsonDocument)
+        if (_summaryTabItem.IsSelected ? !responseItems.Any() : _jsonDocumentControl?.DataContext is not JsonDocument)
         {
             new MessageDialog
             {
@@ -314,7 +314,7 @@ public partial class AecsResponseControl
 
         if (_summaryTabItem.IsSelected)
         {
-            AecsResponseDocument document = new(target);
+            AecsResponseDocument document = new(responseItems);
             document.AddTitleHeader("AECS", "#006fb6", period.Context.Employer.Name, $"{period.Type.Name} {period.Number} – Response");
 
             this
