@@ -93,7 +93,7 @@ namespace Belvovan.IE.BrightContracts.UI
             var stop = start + datum.Percentage * DegreesInCircle;
             // True for a sweep above 359.95 degrees, where the radial edges are left unstroked so
             // a full ring shows no seam.
-            var allSameResult = stop - start > 0 + (360 - Tolerance);
+            var isFullRing = stop - start > 0 + (DegreesInCircle - Tolerance);
 
             var data = new StreamGeometry();
             using (var context = data.Open())
@@ -108,7 +108,7 @@ namespace Belvovan.IE.BrightContracts.UI
                 var innerRadiusX = outerRadiusX - innerBorderSize;
                 var innerRadiusY = outerRadiusY - innerBorderSize;
 
-                var start1 = true;
+                var isFirstPoint = true;
                 // Outer arc in one-degree steps, unstroked, so the white outline appears only on
                 // the radial edges.
                 for (var i = start; i <= stop; i++)
@@ -117,10 +117,10 @@ namespace Belvovan.IE.BrightContracts.UI
                     var y = center.Y + outerRadiusY * Math.Sin(GetRadian(i));
                     var p = new Point(x, y);
 
-                    if (start1)
+                    if (isFirstPoint)
                     {
                         context.BeginFigure(p, true, true);
-                        start1 = false;
+                        isFirstPoint = false;
                     }
 
                     context.LineTo(p, false, false);
@@ -130,7 +130,7 @@ namespace Belvovan.IE.BrightContracts.UI
                     var x = center.X + innerRadiusX * Math.Cos(GetRadian(stop));
                     var y = center.Y + innerRadiusY * Math.Sin(GetRadian(stop));
                     var p = new Point(x, y);
-                    context.LineTo(p, !allSameResult, false);
+                    context.LineTo(p, !isFullRing, false);
                 }
 
                 for (var i = stop; i >= start; i--)
@@ -145,7 +145,7 @@ namespace Belvovan.IE.BrightContracts.UI
                     var x = center.X + outerRadiusX * Math.Cos(GetRadian(start));
                     var y = center.Y + outerRadiusY * Math.Sin(GetRadian(start));
                     var p = new Point(x, y);
-                    context.LineTo(p, !allSameResult, false);
+                    context.LineTo(p, !isFullRing, false);
                 }
 
 
