@@ -278,8 +278,8 @@ namespace Belvovan.IE.BrightPay.UI.PayeMod
             }
             Entities.SaveChanges();
 
-            var messageDialog1 = new MessageDialog {Title = "BrightPay 2026", Message = $"{selectedRpnActionPreviews.Count} update{(selectedRpnActionPreviews.Count == 1 ? " has" : "s have")} been successfully applied.", Owner = this};
-            messageDialog1.ShowDialog();
+            var successDialog = new MessageDialog {Title = "BrightPay 2026", Message = $"{selectedRpnActionPreviews.Count} update{(selectedRpnActionPreviews.Count == 1 ? " has" : "s have")} been successfully applied.", Owner = this};
+            successDialog.ShowDialog();
 
             // The list is pruned by IsApplied rather than IsSelected, so only previews that Apply
             // actually marked as done disappear. ToList copies the matches first so the collection
@@ -327,8 +327,8 @@ namespace Belvovan.IE.BrightPay.UI.PayeMod
             }
             Entities.SaveChanges();
 
-            var messageDialog1 = new MessageDialog {Title = "BrightPay 2026", Message = $"{selectedRpnActionPreviews.Count} employee{(selectedRpnActionPreviews.Count == 1 ? " has" : "s have")} been successfully added.", Owner = this};
-            messageDialog1.ShowDialog();
+            var successDialog = new MessageDialog {Title = "BrightPay 2026", Message = $"{selectedRpnActionPreviews.Count} employee{(selectedRpnActionPreviews.Count == 1 ? " has" : "s have")} been successfully added.", Owner = this};
+            successDialog.ShowDialog();
 
             foreach (var appliedRpnActionPreview in ((System.Collections.ObjectModel.ObservableCollection<RpnAddEmployeeActionPreview>)RpnAddEmployeeActionPreviewsViewSource.Source).Where(e => e.IsApplied).ToList())
             {
