@@ -306,20 +306,20 @@ namespace Belvovan.IE.BrightPay.UI.Payroll.Payslips
 
         /// <summary>
         /// Writes the standard annual USC cut-off points and derives each period value from its
-        /// annual one. n sets how many bands are filled: 1 sets only the first, 2 the first two,
-        /// and 3 (the default) all three. Bands above n are left as they were.
+        /// annual one. numberOfBands sets how many bands are filled: 1 sets only the first, 2 the first two,
+        /// and 3 (the default) all three. Bands above numberOfBands are left as they were.
         /// </summary>
-        void UseStandardRates(int n = 3)
+        void UseStandardRates(int numberOfBands = 3)
         {
             PayslipOrEmployee.AnnualUscCutOffPoint1 = 12012m;
             Calculator.CalculatePeriodUscCutOffPoint1(PayslipOrEmployee);
 
-            if (n > 1)
+            if (numberOfBands > 1)
             {
                 PayslipOrEmployee.AnnualUscCutOffPoint2 = 28700m;
                 Calculator.CalculatePeriodUscCutOffPoint2(PayslipOrEmployee);
 
-                if (n > 2)
+                if (numberOfBands > 2)
                 {
                     PayslipOrEmployee.AnnualUscCutOffPoint3 = 70044m;
                     Calculator.CalculatePeriodUscCutOffPoint3(PayslipOrEmployee);
