@@ -124,8 +124,8 @@ namespace Belvovan.IE.BrightPay.UI.Payroll.Payslips
                 });
                 this.Blocks.Add(newTable);
 
-                var trgHeaders = new TableRowGroup();
-                newTable.RowGroups.Add(trgHeaders);
+                var instructionRowGroup = new TableRowGroup();
+                newTable.RowGroups.Add(instructionRowGroup);
 
                 int count = 0;
                 foreach (var instruction in instructionSet.Instructions)
@@ -146,7 +146,7 @@ namespace Belvovan.IE.BrightPay.UI.Payroll.Payslips
                     {
                         tableRow.Background = (Brush)this.FindResource("AlternateBackgroundBrush");
                     }
-                    trgHeaders.Rows.Add(tableRow);
+                    instructionRowGroup.Rows.Add(tableRow);
 
                     var description = new TableCell();
                     tableRow.Cells.Add(description);
