@@ -38,13 +38,13 @@ namespace Belvovan.IE.BrightContracts.UI.PrivacyPolicies
 			// Unsubscribed so the options are loaded only once.
 			Loaded -= Window_Loaded;
 			_usedAdminIds = Entities.PrivacyPolicySections.Where(e => e.AdminId.HasValue).Select(e => e.AdminId.Value).ToList();
-			var xdXmlDocument = new XmlDocument();
-			xdXmlDocument.LoadXml(Entities.Employer.PrivacyPolicySectionsDefinition);
+			var xmlDocument = new XmlDocument();
+			xmlDocument.LoadXml(Entities.Employer.PrivacyPolicySectionsDefinition);
 			// Excludes -1 and every used id, e.g. used ids 3 and 7 give
 			// ".//PrivacyPolicySection[@Id != -1 and @Id != 3 and @Id != 7]". It is used to test
 			// whether a section still has an unused descendant.
 			var xPath = String.Format(".//PrivacyPolicySection[@Id != -1{0}]", _usedAdminIds.Aggregate("", (current, id) => current + (" and @Id != " + id)));
-			AddOptions(AdditionalPrivacyPolicySectionOptions, xdXmlDocument.DocumentElement, xPath, 0);
+			AddOptions(AdditionalPrivacyPolicySectionOptions, xmlDocument.DocumentElement, xPath, 0);
 			
 			IsContentLoaded = true;
 		}
@@ -97,8 +97,8 @@ namespace Belvovan.IE.BrightContracts.UI.PrivacyPolicies
 			System.IO.File.Delete(filePath);
 			using (var xpsDocument = new XpsDocument(filePath, System.IO.FileAccess.ReadWrite))
 			{
-				var xdwXpsDocumentWriter = XpsDocument.CreateXpsDocumentWriter(xpsDocument);
-				xdwXpsDocumentWriter.Write(((IDocumentPaginatorSource)flowDocument).DocumentPaginator);
+				var xpsDocumentWriter = XpsDocument.CreateXpsDocumentWriter(xpsDocument);
+				xpsDocumentWriter.Write(((IDocumentPaginatorSource)flowDocument).DocumentPaginator);
 				new FixedDocumentViewerWindow
 				{
 					Title = flowDocument.Tag.ToString(),
