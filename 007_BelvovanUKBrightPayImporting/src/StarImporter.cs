@@ -868,11 +868,11 @@ FROM EeDetails");
 
                 if (IsImportYearToDateAmounts())
                 {
-                    var employeeDetailCommand2 = sqlConnection.CreateCommand();
+                    var fpsCommand = sqlConnection.CreateCommand();
                     // Takes the most recent FPS row for the employee. The date filter compares
                     // Payment_Date with the start of the payroll calendar as a date.
                     // All year-to-date starting figures come from this single row.
-                    employeeDetailCommand2.CommandText = string.Format(string.Format(@"SELECT TOP 1 Payment_Date,
+                    fpsCommand.CommandText = string.Format(string.Format(@"SELECT TOP 1 Payment_Date,
                                                                         EeID,
                                                                         Directors_NIC,
                                                                         Taxable_Pay_This_Employment_YTD,
@@ -893,53 +893,53 @@ FROM EeDetails");
                                                                         WHERE EeID = {0} AND Payment_Date >= '{1:yyyyMMdd}'
                                                                         ORDER BY Payment_Date DESC",
                                                         employee.Id, Constants.StartOfPayrollCalendar));
-                    using (var employeeDetailReader2 = employeeDetailCommand2.ExecuteReader())
+                    using (var fpsReader = fpsCommand.ExecuteReader())
                     {
-                        while (employeeDetailReader2 != null && employeeDetailReader2.Read())
+                        while (fpsReader != null && fpsReader.Read())
                         {
-                            GetDataReaderFieldValue(employeeDetailReader2, "Taxable_Pay_This_Employment_YTD", employee, "StartingCumulativeTaxablePay");
-                            GetDataReaderFieldValue(employeeDetailReader2, "Tax_This_Employment_YTD", employee, "StartingCumulativeTax");
-                            GetDataReaderFieldValue(employeeDetailReader2, "Statutory_Maternity_Pay_YTD", employee, "StartingCumulativeStatutoryMaternityPay");
-                            GetDataReaderFieldValue(employeeDetailReader2, "Statutory_Adoption_Pay_YTD", employee, "StartingCumulativeStatutoryAdoptionPay");
-                            GetDataReaderFieldValue(employeeDetailReader2, "Statutory_Paternity_Pay_YTD", employee, "StartingCumulativeStatutoryPaternityPay");
-                            GetDataReaderFieldValue(employeeDetailReader2, "Student_Loan_YTD", employee, "StartingCumulativeStudentLoanDeduction");
-                            GetDataReaderFieldValue(employeeDetailReader2, "Shared_Parental_Pay_YTD", employee, "StartingCumulativeStatutorySharedParentalPay");
-                            GetDataReaderFieldValue(employeeDetailReader2, "Tax_Code", employee, "TaxCode");
+                            GetDataReaderFieldValue(fpsReader, "Taxable_Pay_This_Employment_YTD", employee, "StartingCumulativeTaxablePay");
+                            GetDataReaderFieldValue(fpsReader, "Tax_This_Employment_YTD", employee, "StartingCumulativeTax");
+                            GetDataReaderFieldValue(fpsReader, "Statutory_Maternity_Pay_YTD", employee, "StartingCumulativeStatutoryMaternityPay");
+                            GetDataReaderFieldValue(fpsReader, "Statutory_Adoption_Pay_YTD", employee, "StartingCumulativeStatutoryAdoptionPay");
+                            GetDataReaderFieldValue(fpsReader, "Statutory_Paternity_Pay_YTD", employee, "StartingCumulativeStatutoryPaternityPay");
+                            GetDataReaderFieldValue(fpsReader, "Student_Loan_YTD", employee, "StartingCumulativeStudentLoanDeduction");
+                            GetDataReaderFieldValue(fpsReader, "Shared_Parental_Pay_YTD", employee, "StartingCumulativeStatutorySharedParentalPay");
+                            GetDataReaderFieldValue(fpsReader, "Tax_Code", employee, "TaxCode");
 
                             // Standard_Hours_Per_Week holds the FPS hours band letter, A to E. Any
                             // other value leaves HoursWorkedStatus at its default.
-                            if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "A")
+                            if (fpsReader["Standard_Hours_Per_Week"].ToString() == "A")
                             {
                                 employee.HoursWorkedStatus = HoursWorkedStatus.LessThan16Hours;
                             }
-                            else if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "B")
+                            else if (fpsReader["Standard_Hours_Per_Week"].ToString() == "B")
                             {
                                 employee.HoursWorkedStatus = HoursWorkedStatus.Between16And24Hours;
                             }
-                            else if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "C")
+                            else if (fpsReader["Standard_Hours_Per_Week"].ToString() == "C")
                             {
                                 employee.HoursWorkedStatus = HoursWorkedStatus.Between24And30Hours;
                             }
-                            else if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "D")
+                            else if (fpsReader["Standard_Hours_Per_Week"].ToString() == "D")
                             {
                                 employee.HoursWorkedStatus = HoursWorkedStatus.MoreThan30Hours;
                             }
-                            else if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "E")
+                            else if (fpsReader["Standard_Hours_Per_Week"].ToString() == "E")
                             {
                                 employee.HoursWorkedStatus = HoursWorkedStatus.Other;
                             }
 
-                            var irregularEmployment = employeeDetailReader2["Irregular_Employment_Indicator"].ToString();
+                            var irregularEmployment = fpsReader["Irregular_Employment_Indicator"].ToString();
                             if (irregularEmployment == "-1")
                             {
                                 employee.IsIrregularPaymentPattern = true;
                             }
 
-                            GetDataReaderFieldValue(employeeDetailReader2, "Employees_Reference", employee, "FpsPayrollId");
+                            GetDataReaderFieldValue(fpsReader, "Employees_Reference", employee, "FpsPayrollId");
 
                             // A Directors_NIC value of "AN" marks the employee as a director even
                             // when EeDetails had no director start date.
-                            var dirStatus = employeeDetailReader2["Directors_NIC"].ToString();
+                            var dirStatus = fpsReader["Directors_NIC"].ToString();
                             if (dirStatus == "AN")
                             {
                                 employee.IsDirectorDuringYear = true;
@@ -947,7 +947,7 @@ FROM EeDetails");
 
                             // Convert.ToDecimal of a DBNull throws InvalidCastException, so a NULL
                             // Taxable_Pay_TP fails the whole file.
-                            employee.PeriodRate = System.Convert.ToDecimal(employeeDetailReader2["Taxable_Pay_TP"]);
+                            employee.PeriodRate = System.Convert.ToDecimal(fpsReader["Taxable_Pay_TP"]);
 
                             // AnnualRate = PeriodRate multiplied by the periods per year for the
                             // pay frequency. For example, a monthly rate of 2,000 gives 24,000 and
@@ -980,10 +980,10 @@ FROM EeDetails");
                         }
                     }
 
-                    var employeeDetailCommand3 = sqlConnection.CreateCommand();
+                    var niSummaryCommand = sqlConnection.CreateCommand();
                     // Builds one starting NI summary per NI letter from this year's NICs rows.
                     // Rows with a NULL letter are excluded so that each summary maps to a table.
-                    employeeDetailCommand3.CommandText = string.Format(@"SELECT 
+                    niSummaryCommand.CommandText = string.Format(@"SELECT 
                                                             Letter,
                                                             SUM(TotalEarnings) AS YtdTotalEarnings,
                                                             SUM(EarningsToLEL) AS YtdEarningsToLEL,
@@ -997,9 +997,9 @@ FROM EeDetails");
                                                             WHERE EeID = {0} AND PYear = {1} AND Letter IS NOT NULL Group BY Letter",
                                                            employee.Id, Constants.StartOfPayrollCalendar.Year);
 
-                    using (var employeeDetailReader3 = employeeDetailCommand3.ExecuteReader())
+                    using (var niSummaryReader = niSummaryCommand.ExecuteReader())
                     {
-                        while (employeeDetailReader3 != null && employeeDetailReader3.Read())
+                        while (niSummaryReader != null && niSummaryReader.Read())
                         {
                             // The summary starts with the standard table, so a letter that fails
                             // to convert still leaves a valid table.
@@ -1009,7 +1009,7 @@ FROM EeDetails");
                             };
                             employee.StartingNationalInsuranceTableSummaries.Add(startingNationalInsuranceTableSummary);
 
-                            GetDataReaderFieldValue(employeeDetailReader3, "Letter", startingNationalInsuranceTableSummary, "NationalInsuranceTable", (v) =>
+                            GetDataReaderFieldValue(niSummaryReader, "Letter", startingNationalInsuranceTableSummary, "NationalInsuranceTable", (v) =>
                             {
                                 var letter = (string)v;
                                 NationalInsuranceTable table;
@@ -1017,20 +1017,20 @@ FROM EeDetails");
                                 ? table
                                 : NationalInsuranceTable.A;
                             });
-                            GetDataReaderFieldValue(employeeDetailReader3, "YtdTotalEarnings", startingNationalInsuranceTableSummary, "NicablePay");
-                            GetDataReaderFieldValue(employeeDetailReader3, "YtdEarningsToLEL", startingNationalInsuranceTableSummary, "EarningsToLel");
-                            GetDataReaderFieldValue(employeeDetailReader3, "YtdEarningsLELToPET", startingNationalInsuranceTableSummary, "EarningsFromLelToPt");
+                            GetDataReaderFieldValue(niSummaryReader, "YtdTotalEarnings", startingNationalInsuranceTableSummary, "NicablePay");
+                            GetDataReaderFieldValue(niSummaryReader, "YtdEarningsToLEL", startingNationalInsuranceTableSummary, "EarningsToLel");
+                            GetDataReaderFieldValue(niSummaryReader, "YtdEarningsLELToPET", startingNationalInsuranceTableSummary, "EarningsFromLelToPt");
                             // Earnings from PT to UEL are the sum of the SET-to-UEL and SET-to-UST
                             // columns. A NULL sum (a letter with no such earnings) makes
                             // Convert.ToDecimal throw.
-                            var earningsfromptToUel = System.Convert.ToDecimal(employeeDetailReader3["YtdEarningsSETToUEL"]) + System.Convert.ToDecimal(employeeDetailReader3["YtsEarningsSEETtoUST"]);
+                            var earningsfromptToUel = System.Convert.ToDecimal(niSummaryReader["YtdEarningsSETToUEL"]) + System.Convert.ToDecimal(niSummaryReader["YtsEarningsSEETtoUST"]);
                             startingNationalInsuranceTableSummary.EarningsFromPtToUel = earningsfromptToUel;
-                            GetDataReaderFieldValue(employeeDetailReader3, "YtdEeContributionsSplit1", startingNationalInsuranceTableSummary, "EmployeeNIContribution");
+                            GetDataReaderFieldValue(niSummaryReader, "YtdEeContributionsSplit1", startingNationalInsuranceTableSummary, "EmployeeNIContribution");
                             
                             // The total NI contribution is the employee plus employer sums for the
                             // letter. For example, 120.50 + 140.00 gives 260.50.
-                            var totalisNi = System.Convert.ToDecimal(employeeDetailReader3["YtdEeContributionsSplit1"])
-                                            + System.Convert.ToDecimal(employeeDetailReader3["YtdErContributions"]);
+                            var totalisNi = System.Convert.ToDecimal(niSummaryReader["YtdEeContributionsSplit1"])
+                                            + System.Convert.ToDecimal(niSummaryReader["YtdErContributions"]);
                             startingNationalInsuranceTableSummary.TotalNIContribution = totalisNi;
                         }
                     }
@@ -1061,8 +1061,8 @@ FROM EeDetails");
                     }
                 }
 
-                var employeeDetailCommand4 = sqlConnection.CreateCommand();
-                employeeDetailCommand4.CommandText = string.Format(@"SELECT
+                var studentLoanCommand = sqlConnection.CreateCommand();
+                studentLoanCommand.CommandText = string.Format(@"SELECT
                                             EeId,
                                             StartDate,
                                             StopDate,
@@ -1073,11 +1073,11 @@ FROM EeDetails");
 
                 // Every student loan row is applied in turn, so the last row read sets the plan
                 // and dates. Plan types other than 1 and 2 set NotApplicable.
-                using (var employeeDetailReader4 = employeeDetailCommand4.ExecuteReader())
+                using (var studentLoanReader = studentLoanCommand.ExecuteReader())
                 {
-                    while (employeeDetailReader4.Read())
+                    while (studentLoanReader.Read())
                     {
-                        var slPlan = employeeDetailReader4["SLPlanType"].ToString();
+                        var slPlan = studentLoanReader["SLPlanType"].ToString();
                         if (slPlan == "1")
                         {
                             employee.StudentLoanPlan = StudentLoanPlan.Plan1;
@@ -1091,8 +1091,8 @@ FROM EeDetails");
                             employee.StudentLoanPlan = StudentLoanPlan.NotApplicable;
                         }
 
-                        GetDataReaderFieldValue(employeeDetailReader4, "StartDate", employee, "StudentLoanStartDate");
-                        GetDataReaderFieldValue(employeeDetailReader4, "StopDate", employee, "StudentLoanStopDate");
+                        GetDataReaderFieldValue(studentLoanReader, "StartDate", employee, "StudentLoanStartDate");
+                        GetDataReaderFieldValue(studentLoanReader, "StopDate", employee, "StudentLoanStopDate");
                     }
                 }
             }
@@ -1350,8 +1350,8 @@ FROM EeDetails");
 
                 if (IsImportYearToDateAmounts())
                 {
-                    var employeeDetailCommand2 = connection.CreateCommand();
-                    employeeDetailCommand2.CommandText = string.Format(string.Format(@"SELECT TOP 1 Payment_Date,
+                    var fpsCommand = connection.CreateCommand();
+                    fpsCommand.CommandText = string.Format(string.Format(@"SELECT TOP 1 Payment_Date,
                                                                         EeID,
                                                                         Directors_NIC,
                                                                         Taxable_Pay_This_Employment_YTD,
@@ -1374,58 +1374,58 @@ FROM EeDetails");
                                                                         WHERE EeID = {0} AND Payment_Date >= #{1:yyyy-MM-dd}#
                                                                         ORDER BY Payment_Date DESC ",
                                                         employee.Id, Constants.StartOfPayrollCalendar));
-                    using (var employeeDetailReader2 = employeeDetailCommand2.ExecuteReader())
+                    using (var fpsReader = fpsCommand.ExecuteReader())
                     {
-                        while (employeeDetailReader2 != null && employeeDetailReader2.Read())
+                        while (fpsReader != null && fpsReader.Read())
                         {
-                            GetDataReaderFieldValue(employeeDetailReader2, "Taxable_Pay_This_Employment_YTD", employee, "StartingCumulativeTaxablePay");
-                            GetDataReaderFieldValue(employeeDetailReader2, "Tax_This_Employment_YTD", employee, "StartingCumulativeTax");
-                            GetDataReaderFieldValue(employeeDetailReader2, "Statutory_Maternity_Pay_YTD", employee, "StartingCumulativeStatutoryMaternityPay");
-                            GetDataReaderFieldValue(employeeDetailReader2, "Statutory_Adoption_Pay_YTD", employee, "StartingCumulativeStatutoryAdoptionPay");
-                            GetDataReaderFieldValue(employeeDetailReader2, "Statutory_Paternity_Pay_YTD", employee, "StartingCumulativeStatutoryPaternityPay");
-                            GetDataReaderFieldValue(employeeDetailReader2, "Student_Loan_YTD", employee, "StartingCumulativeStudentLoanDeduction");
-                            GetDataReaderFieldValue(employeeDetailReader2, "Shared_Parental_Pay_YTD", employee, "StartingCumulativeStatutorySharedParentalPay");
-                            GetDataReaderFieldValue(employeeDetailReader2, "Tax_Code", employee, "TaxCode");
+                            GetDataReaderFieldValue(fpsReader, "Taxable_Pay_This_Employment_YTD", employee, "StartingCumulativeTaxablePay");
+                            GetDataReaderFieldValue(fpsReader, "Tax_This_Employment_YTD", employee, "StartingCumulativeTax");
+                            GetDataReaderFieldValue(fpsReader, "Statutory_Maternity_Pay_YTD", employee, "StartingCumulativeStatutoryMaternityPay");
+                            GetDataReaderFieldValue(fpsReader, "Statutory_Adoption_Pay_YTD", employee, "StartingCumulativeStatutoryAdoptionPay");
+                            GetDataReaderFieldValue(fpsReader, "Statutory_Paternity_Pay_YTD", employee, "StartingCumulativeStatutoryPaternityPay");
+                            GetDataReaderFieldValue(fpsReader, "Student_Loan_YTD", employee, "StartingCumulativeStudentLoanDeduction");
+                            GetDataReaderFieldValue(fpsReader, "Shared_Parental_Pay_YTD", employee, "StartingCumulativeStatutorySharedParentalPay");
+                            GetDataReaderFieldValue(fpsReader, "Tax_Code", employee, "TaxCode");
 
                             // Post-tax pension contributions are imported only on this route; the
                             // .mdf query does not select them.
-                            GetDataReaderFieldValue(employeeDetailReader2, "Ee_PostTax_PensionContributions_YTD", employee, "StartingCumulativeEmployeePension");
+                            GetDataReaderFieldValue(fpsReader, "Ee_PostTax_PensionContributions_YTD", employee, "StartingCumulativeEmployeePension");
 
 
-                            if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "A")
+                            if (fpsReader["Standard_Hours_Per_Week"].ToString() == "A")
                             {
                                 employee.HoursWorkedStatus = HoursWorkedStatus.LessThan16Hours;
                             }
-                            else if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "B")
+                            else if (fpsReader["Standard_Hours_Per_Week"].ToString() == "B")
                             {
                                 employee.HoursWorkedStatus = HoursWorkedStatus.Between16And24Hours;
                             }
-                            else if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "C")
+                            else if (fpsReader["Standard_Hours_Per_Week"].ToString() == "C")
                             {
                                 employee.HoursWorkedStatus = HoursWorkedStatus.Between24And30Hours;
                             }
-                            else if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "D")
+                            else if (fpsReader["Standard_Hours_Per_Week"].ToString() == "D")
                             {
                                 employee.HoursWorkedStatus = HoursWorkedStatus.MoreThan30Hours;
                             }
-                            else if (employeeDetailReader2["Standard_Hours_Per_Week"].ToString() == "E")
+                            else if (fpsReader["Standard_Hours_Per_Week"].ToString() == "E")
                             {
                                 employee.HoursWorkedStatus = HoursWorkedStatus.Other;
                             }
 
-                            var irregularEmployment = employeeDetailReader2["Irregular_Employment_Indicator"].ToString();
+                            var irregularEmployment = fpsReader["Irregular_Employment_Indicator"].ToString();
                             if (irregularEmployment == "-1")
                             {
                                 employee.IsIrregularPaymentPattern = true;
                             }
 
-                            var dirStatus = employeeDetailReader2["Directors_NIC"].ToString();
+                            var dirStatus = fpsReader["Directors_NIC"].ToString();
                             if (dirStatus == "AN")
                             {
                                 employee.IsDirectorDuringYear = true;
                             }
 
-                            employee.PeriodRate = System.Convert.ToDecimal(employeeDetailReader2["Taxable_Pay_TP"]);
+                            employee.PeriodRate = System.Convert.ToDecimal(fpsReader["Taxable_Pay_TP"]);
 
                             if (employee.PeriodTypeId == 5)
                             {
@@ -1454,8 +1454,8 @@ FROM EeDetails");
                         }
                     }
 
-                    var employeeDetailCommand3 = connection.CreateCommand();
-                    employeeDetailCommand3.CommandText = string.Format(@"SELECT 
+                    var niSummaryCommand = connection.CreateCommand();
+                    niSummaryCommand.CommandText = string.Format(@"SELECT 
                                                             Letter,
                                                             SUM(TotalEarnings) AS YtdTotalEarnings,
                                                             SUM(EarningsToLEL) AS YtdEarningsToLEL,
@@ -1468,9 +1468,9 @@ FROM EeDetails");
                                                             WHERE EeID = {0} AND PYear = {1} AND Letter IS NOT NULL Group BY Letter",
                                                            employee.Id, Constants.StartOfPayrollCalendar.Year);
 
-                    using (var employeeDetailReader3 = employeeDetailCommand3.ExecuteReader())
+                    using (var niSummaryReader = niSummaryCommand.ExecuteReader())
                     {
-                        while (employeeDetailReader3 != null && employeeDetailReader3.Read())
+                        while (niSummaryReader != null && niSummaryReader.Read())
                         {
                             var startingNationalInsuranceTableSummary = new StartingNationalInsuranceTableSummary
                                                                             {
@@ -1479,7 +1479,7 @@ FROM EeDetails");
                             employee.StartingNationalInsuranceTableSummaries.Add(
                                 startingNationalInsuranceTableSummary);
 
-                            GetDataReaderFieldValue(employeeDetailReader3, "Letter", startingNationalInsuranceTableSummary, "NationalInsuranceTable", (v) =>
+                            GetDataReaderFieldValue(niSummaryReader, "Letter", startingNationalInsuranceTableSummary, "NationalInsuranceTable", (v) =>
                             {
                                 var letter = (string) v;
                                 NationalInsuranceTable table;
@@ -1487,20 +1487,20 @@ FROM EeDetails");
                                            ? table
                                            : NationalInsuranceTable.A;
                             });
-                            GetDataReaderFieldValue(employeeDetailReader3, "YtdTotalEarnings",
+                            GetDataReaderFieldValue(niSummaryReader, "YtdTotalEarnings",
                                                     startingNationalInsuranceTableSummary, "NicablePay");
-                            GetDataReaderFieldValue(employeeDetailReader3, "YtdEarningsToLEL",
+                            GetDataReaderFieldValue(niSummaryReader, "YtdEarningsToLEL",
                                                     startingNationalInsuranceTableSummary, "EarningsToLel");
-                            GetDataReaderFieldValue(employeeDetailReader3, "YtdEarningsLELToPET",
+                            GetDataReaderFieldValue(niSummaryReader, "YtdEarningsLELToPET",
                                                     startingNationalInsuranceTableSummary, "EarningsFromLelToPt");
-                            GetDataReaderFieldValue(employeeDetailReader3, "YtdEarningsSETToUEL",
+                            GetDataReaderFieldValue(niSummaryReader, "YtdEarningsSETToUEL",
                                                     startingNationalInsuranceTableSummary, "EarningsFromPtToUel");
-                            GetDataReaderFieldValue(employeeDetailReader3, "YtdEeContributionsSplit1",
+                            GetDataReaderFieldValue(niSummaryReader, "YtdEeContributionsSplit1",
                                                     startingNationalInsuranceTableSummary, "EmployeeNIContribution");
                             // If the employee or employer sum is NULL this throws, even though
                             // GetDataReaderFieldValue skips NULLs.
-                            var totalisNi = System.Convert.ToDecimal(employeeDetailReader3["YtdEeContributionsSplit1"])
-                                            + System.Convert.ToDecimal(employeeDetailReader3["YtdErContributions"]);
+                            var totalisNi = System.Convert.ToDecimal(niSummaryReader["YtdEeContributionsSplit1"])
+                                            + System.Convert.ToDecimal(niSummaryReader["YtdErContributions"]);
                             startingNationalInsuranceTableSummary.TotalNIContribution = totalisNi;
                         }
                     }
@@ -1527,8 +1527,8 @@ FROM EeDetails");
                     }
                 }
 
-                var employeeDetailCommand4 = connection.CreateCommand();
-                employeeDetailCommand4.CommandText = string.Format(@"SELECT
+                var studentLoanCommand = connection.CreateCommand();
+                studentLoanCommand.CommandText = string.Format(@"SELECT
                                             EeId,
                                             StartDate,
                                             StopDate,
@@ -1537,11 +1537,11 @@ FROM EeDetails");
                                             FROM EeEffectiveStudentLoan
                                             WHERE EeId = {0}", employee.Id);
 
-                using (var employeeDetailReader4 = employeeDetailCommand4.ExecuteReader())
+                using (var studentLoanReader = studentLoanCommand.ExecuteReader())
                 {
-                    while (employeeDetailReader4.Read())
+                    while (studentLoanReader.Read())
                     {
-                        var slPlan = employeeDetailReader4["SLPlanType"].ToString();
+                        var slPlan = studentLoanReader["SLPlanType"].ToString();
                         if (slPlan == "1")
                         {
                             employee.StudentLoanPlan = StudentLoanPlan.Plan1;
@@ -1555,8 +1555,8 @@ FROM EeDetails");
                             employee.StudentLoanPlan = StudentLoanPlan.NotApplicable;
                         }
 
-                        GetDataReaderFieldValue(employeeDetailReader4, "StartDate", employee, "StudentLoanStartDate");
-                        GetDataReaderFieldValue(employeeDetailReader4, "StopDate", employee, "StudentLoanStopDate");
+                        GetDataReaderFieldValue(studentLoanReader, "StartDate", employee, "StudentLoanStartDate");
+                        GetDataReaderFieldValue(studentLoanReader, "StopDate", employee, "StudentLoanStopDate");
                     }
                 }
             }
