@@ -452,12 +452,12 @@ namespace Belvovan.UK.BrightPay.Importing
 								// other type gives an annual rate of 0.
 								switch (employee.PeriodTypeId)
 								{
-									case 1: employee.AnnualRate = (employee.PeriodRate.Value * 52).RoundToNearestPenny(); break;
-									case 2: employee.AnnualRate = (employee.PeriodRate.Value * 26).RoundToNearestPenny(); break;
-									case 3: employee.AnnualRate = (employee.PeriodRate.Value * 13).RoundToNearestPenny(); break;
-									case 5: employee.AnnualRate = (employee.PeriodRate.Value * 12).RoundToNearestPenny(); break;
-									case 7: employee.AnnualRate = (employee.PeriodRate.Value * 4).RoundToNearestPenny(); break;
-									case 20: employee.AnnualRate = employee.PeriodRate; break;
+									case PeriodTypeId.Week: employee.AnnualRate = (employee.PeriodRate.Value * 52).RoundToNearestPenny(); break;
+									case PeriodTypeId.Fortnight: employee.AnnualRate = (employee.PeriodRate.Value * 26).RoundToNearestPenny(); break;
+									case PeriodTypeId.FourWeek: employee.AnnualRate = (employee.PeriodRate.Value * 13).RoundToNearestPenny(); break;
+									case PeriodTypeId.Month: employee.AnnualRate = (employee.PeriodRate.Value * 12).RoundToNearestPenny(); break;
+									case PeriodTypeId.Quarter: employee.AnnualRate = (employee.PeriodRate.Value * 4).RoundToNearestPenny(); break;
+									case PeriodTypeId.TwelveMonth: employee.AnnualRate = employee.PeriodRate; break;
 									default: employee.AnnualRate = 0; break;
 								}
 

@@ -842,19 +842,19 @@ namespace Belvovan.UK.BrightPay.Importing
                 // the default in place.
                 if (employeeItems.ElementAt(23) == "0")
                 {
-                    employee.PeriodTypeId = 1;
+                    employee.PeriodTypeId = PeriodTypeId.Week;
                 }
                 else if (employeeItems.ElementAt(23) == "1")
                 {
-                    employee.PeriodTypeId = 2;
+                    employee.PeriodTypeId = PeriodTypeId.Fortnight;
                 }
                 else if (employeeItems.ElementAt(23) == "2")
                 {
-                    employee.PeriodTypeId = 3;
+                    employee.PeriodTypeId = PeriodTypeId.FourWeek;
                 }
                 else if (employeeItems.ElementAt(23) == "3")
                 {
-                    employee.PeriodTypeId = 5;
+                    employee.PeriodTypeId = PeriodTypeId.Month;
                 }
 
                 if (employeeItems.ElementAt(24) == "0" || employeeItems.ElementAt(24) == "1")
@@ -993,7 +993,7 @@ namespace Belvovan.UK.BrightPay.Importing
 
                 // Weekly-basis types 1 to 3 are matched by payroll id first, then NINO, then date
                 // of birth. Each stops at the first non-empty key even if it finds no match.
-                foreach (var emp in employees.Where(n => n.PeriodTypeId == 1 || n.PeriodTypeId == 2 || n.PeriodTypeId == 3))
+                foreach (var emp in employees.Where(n => n.PeriodTypeId == PeriodTypeId.Week || n.PeriodTypeId == PeriodTypeId.Fortnight || n.PeriodTypeId == PeriodTypeId.FourWeek))
                 {
 
 
@@ -1035,7 +1035,7 @@ namespace Belvovan.UK.BrightPay.Importing
                     {
                         if (!string.IsNullOrEmpty(fpsEmployee.PayId))
                         {
-                            foreach (var emp in employees.Where(n => n.FpsPayrollId == fpsEmployee.PayId && n.PeriodTypeId == 5))
+                            foreach (var emp in employees.Where(n => n.FpsPayrollId == fpsEmployee.PayId && n.PeriodTypeId == PeriodTypeId.Month))
                             {
                                 ImportYearToDate(emp, fpsEmployee);
                             }
@@ -1043,14 +1043,14 @@ namespace Belvovan.UK.BrightPay.Importing
                         }
                         if (!string.IsNullOrEmpty(fpsEmployee.Nino))
                         {
-                            foreach (var emp in employees.Where(n => n.NationalInsuranceNumber == fpsEmployee.Nino && n.PeriodTypeId == 5))
+                            foreach (var emp in employees.Where(n => n.NationalInsuranceNumber == fpsEmployee.Nino && n.PeriodTypeId == PeriodTypeId.Month))
                             {
                                 ImportYearToDate(emp, fpsEmployee);
                             }
                             continue;
                         }
                         var dob = fpsEmployee.BirthDate;
-                        foreach (var emp in employees.Where(n => n.DateOfBirth == fpsEmployee.BirthDate && n.PeriodTypeId == 5))
+                        foreach (var emp in employees.Where(n => n.DateOfBirth == fpsEmployee.BirthDate && n.PeriodTypeId == PeriodTypeId.Month))
                         {
                             ImportYearToDate(emp, fpsEmployee);
                         }

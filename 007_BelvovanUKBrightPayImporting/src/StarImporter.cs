@@ -695,27 +695,27 @@ FROM EeDetails");
                         // AnnualRate is then never derived.
                         if (employeeReader["Frequency"].ToString() == "12")
                         {
-                            employee.PeriodTypeId = 5;
+                            employee.PeriodTypeId = PeriodTypeId.Month;
                         }
                         else if (employeeReader["Frequency"].ToString() == "52")
                         {
-                            employee.PeriodTypeId = 1;
+                            employee.PeriodTypeId = PeriodTypeId.Week;
                         }
                         else if (employeeReader["Frequency"].ToString() == "26")
                         {
-                            employee.PeriodTypeId = 2;
+                            employee.PeriodTypeId = PeriodTypeId.Fortnight;
                         }
                         else if (employeeReader["Frequency"].ToString() == "13")
                         {
-                            employee.PeriodTypeId = 3;
+                            employee.PeriodTypeId = PeriodTypeId.FourWeek;
                         }
                         else if (employeeReader["Frequency"].ToString() == "4")
                         {
-                            employee.PeriodTypeId = 7;
+                            employee.PeriodTypeId = PeriodTypeId.Quarter;
                         }
                         else if (employeeReader["Frequency"].ToString() == "1")
                         {
-                            employee.PeriodTypeId = 20;
+                            employee.PeriodTypeId = PeriodTypeId.TwelveMonth;
                         }
 
                         // Employees who left before the start of the payroll calendar are dropped.
@@ -953,27 +953,27 @@ FROM EeDetails");
                             // pay frequency. For example, a monthly rate of 2,000 gives 24,000 and
                             // a four-weekly rate of 1,500 gives 19,500. PeriodTypeId 20 (annual)
                             // uses the rate unchanged.
-                            if (employee.PeriodTypeId == 5)
+                            if (employee.PeriodTypeId == PeriodTypeId.Month)
                             {
                                 employee.AnnualRate = employee.PeriodRate * monthsPerYear;
                             }
-                            else if (employee.PeriodTypeId == 1)
+                            else if (employee.PeriodTypeId == PeriodTypeId.Week)
                             {
                                 employee.AnnualRate = employee.PeriodRate * 52;
                             }
-                            else if (employee.PeriodTypeId == 2)
+                            else if (employee.PeriodTypeId == PeriodTypeId.Fortnight)
                             {
                                 employee.AnnualRate = employee.PeriodRate * fortnightsPerYear;
                             }
-                            else if (employee.PeriodTypeId == 3)
+                            else if (employee.PeriodTypeId == PeriodTypeId.FourWeek)
                             {
                                 employee.AnnualRate = employee.PeriodRate * fourWeekPeriodsPerYear;
                             }
-                            else if (employee.PeriodTypeId == 7)
+                            else if (employee.PeriodTypeId == PeriodTypeId.Quarter)
                             {
                                 employee.AnnualRate = employee.PeriodRate * quartersPerYear;
                             }
-                            else if (employee.PeriodTypeId == 20)
+                            else if (employee.PeriodTypeId == PeriodTypeId.TwelveMonth)
                             {
                                 employee.AnnualRate = employee.PeriodRate;
                             }
@@ -1178,27 +1178,27 @@ FROM EeDetails");
 
                     if (employeeReader["Frequency"].ToString() == "12")
                     {
-                        employee.PeriodTypeId = 5;
+                        employee.PeriodTypeId = PeriodTypeId.Month;
                     }
                     else if (employeeReader["Frequency"].ToString() == "52")
                     {
-                        employee.PeriodTypeId = 1;
+                        employee.PeriodTypeId = PeriodTypeId.Week;
                     }
                     else if (employeeReader["Frequency"].ToString() == "26")
                     {
-                        employee.PeriodTypeId = 2;
+                        employee.PeriodTypeId = PeriodTypeId.Fortnight;
                     }
                     else if (employeeReader["Frequency"].ToString() == "13")
                     {
-                        employee.PeriodTypeId = 3;
+                        employee.PeriodTypeId = PeriodTypeId.FourWeek;
                     }
                     else if (employeeReader["Frequency"].ToString() == "4")
                     {
-                        employee.PeriodTypeId = 7;
+                        employee.PeriodTypeId = PeriodTypeId.Quarter;
                     }
                     else if (employeeReader["Frequency"].ToString() == "1")
                     {
-                        employee.PeriodTypeId = 20;
+                        employee.PeriodTypeId = PeriodTypeId.TwelveMonth;
                     }
 
                     // On this route, an employee marked as a leaver is dropped unless the leave
@@ -1427,27 +1427,27 @@ FROM EeDetails");
 
                             employee.PeriodRate = System.Convert.ToDecimal(fpsReader["Taxable_Pay_TP"]);
 
-                            if (employee.PeriodTypeId == 5)
+                            if (employee.PeriodTypeId == PeriodTypeId.Month)
                             {
                                 employee.AnnualRate = employee.PeriodRate * monthsPerYear;
                             }
-                            else if (employee.PeriodTypeId == 1)
+                            else if (employee.PeriodTypeId == PeriodTypeId.Week)
                             {
                                 employee.AnnualRate = employee.PeriodRate * 52;
                             }
-                            else if (employee.PeriodTypeId == 2)
+                            else if (employee.PeriodTypeId == PeriodTypeId.Fortnight)
                             {
                                 employee.AnnualRate = employee.PeriodRate * fortnightsPerYear;
                             }
-                            else if (employee.PeriodTypeId == 3)
+                            else if (employee.PeriodTypeId == PeriodTypeId.FourWeek)
                             {
                                 employee.AnnualRate = employee.PeriodRate * fourWeekPeriodsPerYear;
                             }
-                            else if (employee.PeriodTypeId == 7)
+                            else if (employee.PeriodTypeId == PeriodTypeId.Quarter)
                             {
                                 employee.AnnualRate = employee.PeriodRate * quartersPerYear;
                             }
-                            else if (employee.PeriodTypeId == 20)
+                            else if (employee.PeriodTypeId == PeriodTypeId.TwelveMonth)
                             {
                                 employee.AnnualRate = employee.PeriodRate;
                             }

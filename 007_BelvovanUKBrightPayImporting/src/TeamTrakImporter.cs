@@ -380,7 +380,7 @@ namespace Belvovan.UK.BrightPay.Importing
                     // Only frequency "1" sets a period type; otherwise the Employee default is
                     // kept.
                     if (reader["FrequencyDesc"].ToString() == "1")
-                        employee.PeriodTypeId = 5;
+                        employee.PeriodTypeId = PeriodTypeId.Month;
 
                     GetDataReaderFieldValue(reader, "EmployeeMasterLeavingDate", employee, "LeaveDate");
 
