@@ -296,12 +296,12 @@ namespace Belvovan.BrightPay.Cloud.Client.TpmConnector
 
                         // Slot counts are queried only when the payroll list succeeded. If this
                         // second call fails, slots stay 0 while the payrolls are still returned.
-                        var output2 = CloudService.QueryAvailableEmployerSlots();
+                        var slotsOutput = CloudService.QueryAvailableEmployerSlots();
 
-                        if (output2.Result == CloudResult.Success)
+                        if (slotsOutput.Result == CloudResult.Success)
                         {
-                            ret.TotalSlots = output2.TotalSlots;
-                            ret.AvailableSlots = output2.AvailableSlots;
+                            ret.TotalSlots = slotsOutput.TotalSlots;
+                            ret.AvailableSlots = slotsOutput.AvailableSlots;
                             // Used slots are derived from the two values, not returned by the
                             // service. For example, 10 total and 3 available give 7 used.
                             ret.UsedSlots = ret.TotalSlots - ret.AvailableSlots;
