@@ -191,7 +191,7 @@ namespace Belvovan.ROS.Model
         IEnumerable<System.ComponentModel.DataAnnotations.ValidationResult> IValidatableObject.Validate(System.ComponentModel.DataAnnotations.ValidationContext validationContext)
         {
             // PaymentValue (decimal) maximum
-            if(this.PaymentValue > (decimal)999999999.99)
+            if(this.PaymentValue > 999999999.99m)
             {
                 // The accepted range is -999999999 to 999999999.99 inclusive, so 999999999.99
                 // passes and 1000000000 is reported. Comparisons with a null PaymentValue are
@@ -200,7 +200,7 @@ namespace Belvovan.ROS.Model
             }
 
             // PaymentValue (decimal) minimum
-            if(this.PaymentValue < (decimal)-999999999)
+            if(this.PaymentValue < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for PaymentValue, must be a value greater than or equal to -999999999.", new [] { "PaymentValue" });
             }

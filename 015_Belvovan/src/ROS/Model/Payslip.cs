@@ -1306,7 +1306,7 @@ namespace Belvovan.ROS.Model
             }
 
             // TaxCredits (decimal) maximum
-            if(this.TaxCredits > (decimal)999999999.99)
+            if(this.TaxCredits > 999999999.99m)
             {
                 // The lifted decimal comparison is false when TaxCredits is null, so an absent
                 // value passes both range checks. The double literal converts to exactly
@@ -1315,7 +1315,7 @@ namespace Belvovan.ROS.Model
             }
 
             // TaxCredits (decimal) minimum
-            if(this.TaxCredits < (decimal)-999999999)
+            if(this.TaxCredits < -999999999m)
             {
                 // The lower bound is a whole number while the upper keeps .99, so the accepted
                 // range is -999999999 to 999999999.99, both ends inclusive. For example,
@@ -1324,7 +1324,7 @@ namespace Belvovan.ROS.Model
             }
 
             // GrossPay (decimal) maximum
-            if(this.GrossPay > (decimal)999999999.99)
+            if(this.GrossPay > 999999999.99m)
             {
                 // GrossPay is required by the public constructor, but here a null still counts as
                 // in range, and deserialized payslips skip that constructor.
@@ -1332,61 +1332,61 @@ namespace Belvovan.ROS.Model
             }
 
             // GrossPay (decimal) minimum
-            if(this.GrossPay < (decimal)-999999999)
+            if(this.GrossPay < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for GrossPay, must be a value greater than or equal to -999999999.", new [] { "GrossPay" });
             }
 
             // PayForIncomeTax (decimal) maximum
-            if(this.PayForIncomeTax > (decimal)999999999.99)
+            if(this.PayForIncomeTax > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for PayForIncomeTax, must be a value less than or equal to 999999999.99.", new [] { "PayForIncomeTax" });
             }
 
             // PayForIncomeTax (decimal) minimum
-            if(this.PayForIncomeTax < (decimal)-999999999)
+            if(this.PayForIncomeTax < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for PayForIncomeTax, must be a value greater than or equal to -999999999.", new [] { "PayForIncomeTax" });
             }
 
             // IncomeTaxPaid (decimal) maximum
-            if(this.IncomeTaxPaid > (decimal)999999999.99)
+            if(this.IncomeTaxPaid > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for IncomeTaxPaid, must be a value less than or equal to 999999999.99.", new [] { "IncomeTaxPaid" });
             }
 
             // IncomeTaxPaid (decimal) minimum
-            if(this.IncomeTaxPaid < (decimal)-999999999)
+            if(this.IncomeTaxPaid < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for IncomeTaxPaid, must be a value greater than or equal to -999999999.", new [] { "IncomeTaxPaid" });
             }
 
             // PayForEmployeePRSI (decimal) maximum
-            if(this.PayForEmployeePRSI > (decimal)999999999.99)
+            if(this.PayForEmployeePRSI > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for PayForEmployeePRSI, must be a value less than or equal to 999999999.99.", new [] { "PayForEmployeePRSI" });
             }
 
             // PayForEmployeePRSI (decimal) minimum
-            if(this.PayForEmployeePRSI < (decimal)-999999999)
+            if(this.PayForEmployeePRSI < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for PayForEmployeePRSI, must be a value greater than or equal to -999999999.", new [] { "PayForEmployeePRSI" });
             }
 
             // PayForEmployerPRSI (decimal) maximum
-            if(this.PayForEmployerPRSI > (decimal)999999999.99)
+            if(this.PayForEmployerPRSI > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for PayForEmployerPRSI, must be a value less than or equal to 999999999.99.", new [] { "PayForEmployerPRSI" });
             }
 
             // PayForEmployerPRSI (decimal) minimum
-            if(this.PayForEmployerPRSI < (decimal)-999999999)
+            if(this.PayForEmployerPRSI < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for PayForEmployerPRSI, must be a value greater than or equal to -999999999.", new [] { "PayForEmployerPRSI" });
             }
 
             // EmployeePRSIPaid (decimal) maximum
-            if(this.EmployeePRSIPaid > (decimal)999999999.99)
+            if(this.EmployeePRSIPaid > 999999999.99m)
             {
                 // The optional amounts from here on use the same bounds and the same rule: a null
                 // value skips both checks.
@@ -1394,223 +1394,223 @@ namespace Belvovan.ROS.Model
             }
 
             // EmployeePRSIPaid (decimal) minimum
-            if(this.EmployeePRSIPaid < (decimal)-999999999)
+            if(this.EmployeePRSIPaid < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployeePRSIPaid, must be a value greater than or equal to -999999999.", new [] { "EmployeePRSIPaid" });
             }
 
             // EmployerPRSIPaid (decimal) maximum
-            if(this.EmployerPRSIPaid > (decimal)999999999.99)
+            if(this.EmployerPRSIPaid > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployerPRSIPaid, must be a value less than or equal to 999999999.99.", new [] { "EmployerPRSIPaid" });
             }
 
             // EmployerPRSIPaid (decimal) minimum
-            if(this.EmployerPRSIPaid < (decimal)-999999999)
+            if(this.EmployerPRSIPaid < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployerPRSIPaid, must be a value greater than or equal to -999999999.", new [] { "EmployerPRSIPaid" });
             }
 
             // PayForUSC (decimal) maximum
-            if(this.PayForUSC > (decimal)999999999.99)
+            if(this.PayForUSC > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for PayForUSC, must be a value less than or equal to 999999999.99.", new [] { "PayForUSC" });
             }
 
             // PayForUSC (decimal) minimum
-            if(this.PayForUSC < (decimal)-999999999)
+            if(this.PayForUSC < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for PayForUSC, must be a value greater than or equal to -999999999.", new [] { "PayForUSC" });
             }
 
             // UscPaid (decimal) maximum
-            if(this.UscPaid > (decimal)999999999.99)
+            if(this.UscPaid > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for UscPaid, must be a value less than or equal to 999999999.99.", new [] { "UscPaid" });
             }
 
             // UscPaid (decimal) minimum
-            if(this.UscPaid < (decimal)-999999999)
+            if(this.UscPaid < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for UscPaid, must be a value greater than or equal to -999999999.", new [] { "UscPaid" });
             }
 
             // LptDeducted (decimal) maximum
-            if(this.LptDeducted > (decimal)999999999.99)
+            if(this.LptDeducted > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for LptDeducted, must be a value less than or equal to 999999999.99.", new [] { "LptDeducted" });
             }
 
             // LptDeducted (decimal) minimum
-            if(this.LptDeducted < (decimal)-999999999)
+            if(this.LptDeducted < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for LptDeducted, must be a value greater than or equal to -999999999.", new [] { "LptDeducted" });
             }
 
             // GrossMedicalInsurance (decimal) maximum
-            if(this.GrossMedicalInsurance > (decimal)999999999.99)
+            if(this.GrossMedicalInsurance > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for GrossMedicalInsurance, must be a value less than or equal to 999999999.99.", new [] { "GrossMedicalInsurance" });
             }
 
             // GrossMedicalInsurance (decimal) minimum
-            if(this.GrossMedicalInsurance < (decimal)-999999999)
+            if(this.GrossMedicalInsurance < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for GrossMedicalInsurance, must be a value greater than or equal to -999999999.", new [] { "GrossMedicalInsurance" });
             }
 
             // ShareBasedRemuneration (decimal) maximum
-            if(this.ShareBasedRemuneration > (decimal)999999999.99)
+            if(this.ShareBasedRemuneration > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for ShareBasedRemuneration, must be a value less than or equal to 999999999.99.", new [] { "ShareBasedRemuneration" });
             }
 
             // ShareBasedRemuneration (decimal) minimum
-            if(this.ShareBasedRemuneration < (decimal)-999999999)
+            if(this.ShareBasedRemuneration < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for ShareBasedRemuneration, must be a value greater than or equal to -999999999.", new [] { "ShareBasedRemuneration" });
             }
 
             // TaxableBenefits (decimal) maximum
-            if(this.TaxableBenefits > (decimal)999999999.99)
+            if(this.TaxableBenefits > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for TaxableBenefits, must be a value less than or equal to 999999999.99.", new [] { "TaxableBenefits" });
             }
 
             // TaxableBenefits (decimal) minimum
-            if(this.TaxableBenefits < (decimal)-999999999)
+            if(this.TaxableBenefits < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for TaxableBenefits, must be a value greater than or equal to -999999999.", new [] { "TaxableBenefits" });
             }
 
             // TaxableLumpSum (decimal) maximum
-            if(this.TaxableLumpSum > (decimal)999999999.99)
+            if(this.TaxableLumpSum > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for TaxableLumpSum, must be a value less than or equal to 999999999.99.", new [] { "TaxableLumpSum" });
             }
 
             // TaxableLumpSum (decimal) minimum
-            if(this.TaxableLumpSum < (decimal)-999999999)
+            if(this.TaxableLumpSum < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for TaxableLumpSum, must be a value greater than or equal to -999999999.", new [] { "TaxableLumpSum" });
             }
 
             // NonTaxableLumpSum (decimal) maximum
-            if(this.NonTaxableLumpSum > (decimal)999999999.99)
+            if(this.NonTaxableLumpSum > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for NonTaxableLumpSum, must be a value less than or equal to 999999999.99.", new [] { "NonTaxableLumpSum" });
             }
 
             // NonTaxableLumpSum (decimal) minimum
-            if(this.NonTaxableLumpSum < (decimal)-999999999)
+            if(this.NonTaxableLumpSum < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for NonTaxableLumpSum, must be a value greater than or equal to -999999999.", new [] { "NonTaxableLumpSum" });
             }
 
             // EmployerRBS (decimal) maximum
-            if(this.EmployerRBS > (decimal)999999999.99)
+            if(this.EmployerRBS > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployerRBS, must be a value less than or equal to 999999999.99.", new [] { "EmployerRBS" });
             }
 
             // EmployerRBS (decimal) minimum
-            if(this.EmployerRBS < (decimal)-999999999)
+            if(this.EmployerRBS < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployerRBS, must be a value greater than or equal to -999999999.", new [] { "EmployerRBS" });
             }
 
             // EmployeeRBS (decimal) maximum
-            if(this.EmployeeRBS > (decimal)999999999.99)
+            if(this.EmployeeRBS > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployeeRBS, must be a value less than or equal to 999999999.99.", new [] { "EmployeeRBS" });
             }
 
             // EmployeeRBS (decimal) minimum
-            if(this.EmployeeRBS < (decimal)-999999999)
+            if(this.EmployeeRBS < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployeeRBS, must be a value greater than or equal to -999999999.", new [] { "EmployeeRBS" });
             }
 
             // EmployerPRSA (decimal) maximum
-            if(this.EmployerPRSA > (decimal)999999999.99)
+            if(this.EmployerPRSA > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployerPRSA, must be a value less than or equal to 999999999.99.", new [] { "EmployerPRSA" });
             }
 
             // EmployerPRSA (decimal) minimum
-            if(this.EmployerPRSA < (decimal)-999999999)
+            if(this.EmployerPRSA < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployerPRSA, must be a value greater than or equal to -999999999.", new [] { "EmployerPRSA" });
             }
 
             // EmployeePRSA (decimal) maximum
-            if(this.EmployeePRSA > (decimal)999999999.99)
+            if(this.EmployeePRSA > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployeePRSA, must be a value less than or equal to 999999999.99.", new [] { "EmployeePRSA" });
             }
 
             // EmployeePRSA (decimal) minimum
-            if(this.EmployeePRSA < (decimal)-999999999)
+            if(this.EmployeePRSA < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployeePRSA, must be a value greater than or equal to -999999999.", new [] { "EmployeePRSA" });
             }
 
             // EmployeeRAC (decimal) maximum
-            if(this.EmployeeRAC > (decimal)999999999.99)
+            if(this.EmployeeRAC > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployeeRAC, must be a value less than or equal to 999999999.99.", new [] { "EmployeeRAC" });
             }
 
             // EmployeeRAC (decimal) minimum
-            if(this.EmployeeRAC < (decimal)-999999999)
+            if(this.EmployeeRAC < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployeeRAC, must be a value greater than or equal to -999999999.", new [] { "EmployeeRAC" });
             }
 
             // EmployeeAVC (decimal) maximum
-            if(this.EmployeeAVC > (decimal)999999999.99)
+            if(this.EmployeeAVC > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployeeAVC, must be a value less than or equal to 999999999.99.", new [] { "EmployeeAVC" });
             }
 
             // EmployeeAVC (decimal) minimum
-            if(this.EmployeeAVC < (decimal)-999999999)
+            if(this.EmployeeAVC < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployeeAVC, must be a value greater than or equal to -999999999.", new [] { "EmployeeAVC" });
             }
 
             // EmployeeASC (decimal) maximum
-            if(this.EmployeeASC > (decimal)999999999.99)
+            if(this.EmployeeASC > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployeeASC, must be a value less than or equal to 999999999.99.", new [] { "EmployeeASC" });
             }
 
             // EmployeeASC (decimal) minimum
-            if(this.EmployeeASC < (decimal)-999999999)
+            if(this.EmployeeASC < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployeeASC, must be a value greater than or equal to -999999999.", new [] { "EmployeeASC" });
             }
 
             // EmployerPEPP (decimal) maximum
-            if(this.EmployerPEPP > (decimal)999999999.99)
+            if(this.EmployerPEPP > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployerPEPP, must be a value less than or equal to 999999999.99.", new [] { "EmployerPEPP" });
             }
 
             // EmployerPEPP (decimal) minimum
-            if(this.EmployerPEPP < (decimal)-999999999)
+            if(this.EmployerPEPP < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployerPEPP, must be a value greater than or equal to -999999999.", new [] { "EmployerPEPP" });
             }
 
             // EmployeePEPP (decimal) maximum
-            if(this.EmployeePEPP > (decimal)999999999.99)
+            if(this.EmployeePEPP > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployeePEPP, must be a value less than or equal to 999999999.99.", new [] { "EmployeePEPP" });
             }
 
             // EmployeePEPP (decimal) minimum
-            if(this.EmployeePEPP < (decimal)-999999999)
+            if(this.EmployeePEPP < -999999999m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmployeePEPP, must be a value greater than or equal to -999999999.", new [] { "EmployeePEPP" });
             }

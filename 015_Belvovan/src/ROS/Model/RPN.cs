@@ -743,7 +743,7 @@ namespace Belvovan.ROS.Model {
             }
 
             // YearlyTaxCredits (decimal) maximum
-            if(this.YearlyTaxCredits > (decimal)999999999.99)
+            if(this.YearlyTaxCredits > 999999999.99m)
             {
                 // Every amount below is held to the same inclusive range, -999999999 to
                 // 999999999.99. Example: 999999999.99 passes and 1000000000.00 fails. A null
@@ -752,61 +752,61 @@ namespace Belvovan.ROS.Model {
             }
 
             // YearlyTaxCredits (decimal) minimum
-            if(this.YearlyTaxCredits < (decimal)-999999999.0)
+            if(this.YearlyTaxCredits < -999999999.0m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for YearlyTaxCredits, must be a value greater than or equal to -999999999.", new [] { "YearlyTaxCredits" });
             }
 
             // PayForIncomeTaxToDate (decimal) maximum
-            if(this.PayForIncomeTaxToDate > (decimal)999999999.99)
+            if(this.PayForIncomeTaxToDate > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for PayForIncomeTaxToDate, must be a value less than or equal to 999999999.99.", new [] { "PayForIncomeTaxToDate" });
             }
 
             // PayForIncomeTaxToDate (decimal) minimum
-            if(this.PayForIncomeTaxToDate < (decimal)-999999999.0)
+            if(this.PayForIncomeTaxToDate < -999999999.0m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for PayForIncomeTaxToDate, must be a value greater than or equal to -999999999.", new [] { "PayForIncomeTaxToDate" });
             }
 
             // IncomeTaxDeductedToDate (decimal) maximum
-            if(this.IncomeTaxDeductedToDate > (decimal)999999999.99)
+            if(this.IncomeTaxDeductedToDate > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for IncomeTaxDeductedToDate, must be a value less than or equal to 999999999.99.", new [] { "IncomeTaxDeductedToDate" });
             }
 
             // IncomeTaxDeductedToDate (decimal) minimum
-            if(this.IncomeTaxDeductedToDate < (decimal)-999999999.0)
+            if(this.IncomeTaxDeductedToDate < -999999999.0m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for IncomeTaxDeductedToDate, must be a value greater than or equal to -999999999.", new [] { "IncomeTaxDeductedToDate" });
             }
 
             // PayForUSCToDate (decimal) maximum
-            if(this.PayForUSCToDate > (decimal)999999999.99)
+            if(this.PayForUSCToDate > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for PayForUSCToDate, must be a value less than or equal to 999999999.99.", new [] { "PayForUSCToDate" });
             }
 
             // PayForUSCToDate (decimal) minimum
-            if(this.PayForUSCToDate < (decimal)-999999999.0)
+            if(this.PayForUSCToDate < -999999999.0m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for PayForUSCToDate, must be a value greater than or equal to -999999999.", new [] { "PayForUSCToDate" });
             }
 
             // UscDeductedToDate (decimal) maximum
-            if(this.UscDeductedToDate > (decimal)999999999.99)
+            if(this.UscDeductedToDate > 999999999.99m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for UscDeductedToDate, must be a value less than or equal to 999999999.99.", new [] { "UscDeductedToDate" });
             }
 
             // UscDeductedToDate (decimal) minimum
-            if(this.UscDeductedToDate < (decimal)-999999999.0)
+            if(this.UscDeductedToDate < -999999999.0m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for UscDeductedToDate, must be a value greater than or equal to -999999999.", new [] { "UscDeductedToDate" });
             }
 
             // LptToDeduct (decimal) maximum
-            if(this.LptToDeduct > (decimal)999999999.99)
+            if(this.LptToDeduct > 999999999.99m)
             {
                 // LptToDeduct is optional, so null is an expected value here and produces no
                 // result.
@@ -814,7 +814,7 @@ namespace Belvovan.ROS.Model {
             }
 
             // LptToDeduct (decimal) minimum
-            if(this.LptToDeduct < (decimal)-999999999.0)
+            if(this.LptToDeduct < -999999999.0m)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for LptToDeduct, must be a value greater than or equal to -999999999.", new [] { "LptToDeduct" });
             }

@@ -169,7 +169,7 @@ namespace Belvovan.ROS.Model
         IEnumerable<System.ComponentModel.DataAnnotations.ValidationResult> IValidatableObject.Validate(ValidationContext validationContext)
         {
             // TaxRatePercent (decimal) maximum
-            if (this.TaxRatePercent > (decimal) 999999999.99)
+            if (this.TaxRatePercent > 999999999.99m)
             {
                 // A comparison with a null decimal? is false, so a null rate yields nothing from
                 // either bound. Index has no range check. The upper bound is inclusive:
@@ -178,7 +178,7 @@ namespace Belvovan.ROS.Model
             }
 
             // TaxRatePercent (decimal) minimum
-            if (this.TaxRatePercent < (decimal) -999999999)
+            if (this.TaxRatePercent < -999999999m)
             {
                 // The lower bound has no fractional part. -999999999 passes, but -999999999.01
                 // yields this result.
@@ -186,7 +186,7 @@ namespace Belvovan.ROS.Model
             }
 
             // YearlyRateCutOff (decimal) maximum
-            if (this.YearlyRateCutOff > (decimal) 999999999.99)
+            if (this.YearlyRateCutOff > 999999999.99m)
             {
                 // YearlyRateCutOff has the same inclusive bounds as TaxRatePercent. When it is
                 // null, it passes both checks.
@@ -194,7 +194,7 @@ namespace Belvovan.ROS.Model
             }
 
             // YearlyRateCutOff (decimal) minimum
-            if (this.YearlyRateCutOff < (decimal) -999999999)
+            if (this.YearlyRateCutOff < -999999999m)
             {
                 yield return new ValidationResult("Invalid value for YearlyRateCutOff, must be a value greater than or equal to -999999999.", new [] { "YearlyRateCutOff" });
             }
