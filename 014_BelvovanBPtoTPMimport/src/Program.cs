@@ -155,9 +155,9 @@ namespace Belvovan.BPtoTPMimport
             List<BrightPayEmployer> employerlist = new List<BrightPayEmployer>();
             employerlist.Add(new BrightPayEmployer(name));
 
-            foreach (var d in employerlist.OrderBy(e => e.Name))
+            foreach (var employer in employerlist.OrderBy(e => e.Name))
             {
-                ImportableEmployers.Add(d);
+                ImportableEmployers.Add(employer);
             }
         }
 
