@@ -363,19 +363,19 @@ namespace Belvovan.Utilities.Documents
       {
          ValidateBeforeParse(xe, typeof(FlowDocument));
 
-         var cA = new FlowDocument();
-         if (xe.HasAttribute(nameof(Title))) cA.Title = xe.GetAttribute(nameof(Title));
-         if (xe.HasAttribute(nameof(IsRepeatTableHeaders))) cA.IsRepeatTableHeaders = bool.Parse(xe.GetAttribute(nameof(IsRepeatTableHeaders)));
-         ParseClassName(cA, xe);
-         ParseStyles(cA, xe);
+         var flowDocument = new FlowDocument();
+         if (xe.HasAttribute(nameof(Title))) flowDocument.Title = xe.GetAttribute(nameof(Title));
+         if (xe.HasAttribute(nameof(IsRepeatTableHeaders))) flowDocument.IsRepeatTableHeaders = bool.Parse(xe.GetAttribute(nameof(IsRepeatTableHeaders)));
+         ParseClassName(flowDocument, xe);
+         ParseStyles(flowDocument, xe);
          var xeClasses = xe.SelectSingleNode($"{xe.Name}.Classes");
          if (xeClasses != null)
          {
             foreach (XmlElement xeClass in xeClasses.SelectNodes("Class"))
             {
                var c = Class.Parse(xeClass);
-               c.Document = cA;
-               cA.Classes.Add(c);
+               c.Document = flowDocument;
+               flowDocument.Classes.Add(c);
             }
          }
 
@@ -384,7 +384,7 @@ namespace Belvovan.Utilities.Documents
          {
             foreach (XmlElement xeDeclaration in xeHtmlSpecificCssDeclarations.SelectNodes("Value"))
             {
-               cA.HtmlSpecificCssDeclarations.Add(xeDeclaration.InnerText);
+               flowDocument.HtmlSpecificCssDeclarations.Add(xeDeclaration.InnerText);
             }
          }
 
@@ -393,11 +393,11 @@ namespace Belvovan.Utilities.Documents
          {
             foreach (XmlElement xeFonts in xeXamlFontResolver.SelectNodes("XamlFont"))
             {
-               cA.XamlFontResolver[xeFonts.GetAttribute("FontName")] = xeFonts.GetAttribute("Path");
+               flowDocument.XamlFontResolver[xeFonts.GetAttribute("FontName")] = xeFonts.GetAttribute("Path");
             }
          }
-         ParseBlocks(cA, xe);
-         return cA;
+         ParseBlocks(flowDocument, xe);
+         return flowDocument;
       }
 
       #endregion

@@ -88,12 +88,12 @@ namespace Belvovan.Utilities.Documents
       {
          ValidateBeforeParse(xe, typeof(Hyperlink));
 
-         var iA = new Hyperlink();
-         if (xe.SelectSingleNode($"@{nameof(Url)}|@{XmlSerialisable.GetXmlNodeName(typeof(Hyperlink).GetProperty(nameof(Url)), true)}") is XmlAttribute xaUrl) iA.Url = xaUrl.Value;
-         ParseClassName(iA, xe);
-         ParseStyles(iA, xe);
-         ParseText(iA, xe);
-         return iA;
+         var hyperlink = new Hyperlink();
+         if (xe.SelectSingleNode($"@{nameof(Url)}|@{XmlSerialisable.GetXmlNodeName(typeof(Hyperlink).GetProperty(nameof(Url)), true)}") is XmlAttribute xaUrl) hyperlink.Url = xaUrl.Value;
+         ParseClassName(hyperlink, xe);
+         ParseStyles(hyperlink, xe);
+         ParseText(hyperlink, xe);
+         return hyperlink;
       }
 
       #endregion
