@@ -184,15 +184,15 @@ namespace Belvovan.UK.GovTalk
                 stream.Write(bytes, 0, bytes.Length);
             }
 
-            string text;
+            string responseXml;
 
             using (var response = request.GetResponse())
             using (var streamReader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
             {
-                text = streamReader.ReadToEnd();
+                responseXml = streamReader.ReadToEnd();
             }
 
-            var responseMessage = Read(text);
+            var responseMessage = Read(responseXml);
 
             OnData(new DataTransferEventArgs(false, responseMessage));
 
