@@ -102,27 +102,27 @@ namespace Belvovan.QuickPayTPMImport
                     SkipBytes(32);
 
                     //Address1
-                    var add1 = ReadString(25);
-                    if (!string.IsNullOrEmpty(add1))
-                        employee.AddressLine1 = add1;
+                    var addressLine1 = ReadString(25);
+                    if (!string.IsNullOrEmpty(addressLine1))
+                        employee.AddressLine1 = addressLine1;
 
                     SkipBytes(1); //SkipBytes 1
                                   //Address2
-                    var add2 = ReadString(25);
-                    if (!string.IsNullOrEmpty(add2))
-                        employee.AddressLine2 = add2;
+                    var addressLine2 = ReadString(25);
+                    if (!string.IsNullOrEmpty(addressLine2))
+                        employee.AddressLine2 = addressLine2;
 
                     SkipBytes(1); //SkipBytes 1
                                   //Address3
-                    var add3 = ReadString(25);
-                    if (!string.IsNullOrEmpty(add3))
-                        employee.AddressLine3 = add3;
+                    var addressLine3 = ReadString(25);
+                    if (!string.IsNullOrEmpty(addressLine3))
+                        employee.AddressLine3 = addressLine3;
 
                     SkipBytes(1); //SkipBytes 1
                                   //Address4
-                    var add4 = ReadString(25);
-                    if (!string.IsNullOrEmpty(add4))
-                        employee.AddressLine4 = add4;
+                    var addressLine4 = ReadString(25);
+                    if (!string.IsNullOrEmpty(addressLine4))
+                        employee.AddressLine4 = addressLine4;
 
                     SkipBytes(1); //SkipBytes 1
                                   //Tele
