@@ -415,16 +415,16 @@ namespace Belvovan.UK.BrightPay.Importing
 		/// <summary>
 		/// Copies the specified DataReader field value in the object's corresponding property.
 		/// </summary>
-		private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object obj, Func<object, object> conversionFunction = null)
+		private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object target, Func<object, object> conversionFunction = null)
 		{
 			// The property name defaults to the column name.
-			return GetDataReaderFieldValue(dataReader, fieldName, obj, fieldName, conversionFunction);
+			return GetDataReaderFieldValue(dataReader, fieldName, target, fieldName, conversionFunction);
 		}
 
 		/// <summary>
 		/// Copies the specified DataReader field value in the object's named property.
 		/// </summary>
-		private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object obj, string propertyName, Func<object, object> conversionFunction = null)
+		private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object target, string propertyName, Func<object, object> conversionFunction = null)
 		{
 			var hasField = false;
 			for (var i = 0; i < dataReader.FieldCount; i++)
@@ -447,10 +447,10 @@ namespace Belvovan.UK.BrightPay.Importing
 			if (conversionFunction != null)
 				value = conversionFunction(value);
 
-			var propertyInfo = obj.GetType().GetProperty(propertyName);
+			var propertyInfo = target.GetType().GetProperty(propertyName);
 			if (propertyInfo == null)
 			{
-				Console.WriteLine(@"WARNING: '{0}' property does not exist on [{1}].", propertyName, obj.GetType());
+				Console.WriteLine(@"WARNING: '{0}' property does not exist on [{1}].", propertyName, target.GetType());
 			}
 			else
 			{
@@ -461,18 +461,18 @@ namespace Belvovan.UK.BrightPay.Importing
 				{
 					if (value is int)
 					{
-						propertyInfo.SetValue(obj, System.Convert.ToInt64((int) value), null);
+						propertyInfo.SetValue(target, System.Convert.ToInt64((int) value), null);
 					}
 					else
 					{
-						propertyInfo.SetValue(obj, (long) value, null);
+						propertyInfo.SetValue(target, (long) value, null);
 					}
 				}
 				else
 				{
 					// This sets the value through the Nullable-aware conversion, so nullable
 					// properties receive the underlying type.
-					propertyInfo.SetValue(obj, Convert(value, propertyInfo.PropertyType), null);
+					propertyInfo.SetValue(target, Convert(value, propertyInfo.PropertyType), null);
 				}
 			}
 

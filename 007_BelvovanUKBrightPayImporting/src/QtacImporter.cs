@@ -838,15 +838,15 @@ namespace Belvovan.UK.BrightPay.Importing
         /// </summary>
         private static int GetPercentage(int numberOfSteps, int step) => (int) Math.Floor(step * 100.0 / numberOfSteps);
 
-        private static bool GetDataReaderFieldValue(SqlDataReader dataReader, string fieldName, object obj,
+        private static bool GetDataReaderFieldValue(SqlDataReader dataReader, string fieldName, object target,
             Func<object, object> conversionFunction = null) =>
-            GetDataReaderFieldValue(dataReader, fieldName, obj, fieldName, conversionFunction);
+            GetDataReaderFieldValue(dataReader, fieldName, target, fieldName, conversionFunction);
 
         /// <summary>
         /// Values are copied into the named property via reflection, returning true only when a
         /// non-null value was found and assigned.
         /// </summary>
-        private static bool GetDataReaderFieldValue(SqlDataReader dataReader, string fieldName, object obj,
+        private static bool GetDataReaderFieldValue(SqlDataReader dataReader, string fieldName, object target,
             string propertyName, Func<object, object> conversionFunction = null)
         {
             // Check if the field exists in the data reader.
@@ -886,7 +886,7 @@ namespace Belvovan.UK.BrightPay.Importing
 
             
             //get property of the object with the given property name
-            var property = obj.GetType().GetProperty(propertyName);
+            var property = target.GetType().GetProperty(propertyName);
             
             //if we find a match
             if (property != null)
@@ -898,12 +898,12 @@ namespace Belvovan.UK.BrightPay.Importing
                 {
                     // Integer values are widened for long properties.
                     if (value is int)
-                        property.SetValue(obj, System.Convert.ToInt64((int) value));
+                        property.SetValue(target, System.Convert.ToInt64((int) value));
                     else
-                        property.SetValue(obj, (long) value);
+                        property.SetValue(target, (long) value);
                 }
                 else
-                    property.SetValue(obj, Convert(value, property.PropertyType));
+                    property.SetValue(target, Convert(value, property.PropertyType));
             }
 
             return true;

@@ -1701,9 +1701,9 @@ FROM EeDetails");
         /// <summary>
         /// This overload is used when the column and the property have the same name.
         /// </summary>
-        private static bool GetDataReaderFieldValue(DbDataReader dataReader, string fieldName, object obj, Func<object, object> conversionFunction = null)
+        private static bool GetDataReaderFieldValue(DbDataReader dataReader, string fieldName, object target, Func<object, object> conversionFunction = null)
         {
-            return GetDataReaderFieldValue(dataReader, fieldName, obj, fieldName, conversionFunction);
+            return GetDataReaderFieldValue(dataReader, fieldName, target, fieldName, conversionFunction);
         }
 
         /// <summary>
@@ -1712,7 +1712,7 @@ FROM EeDetails");
         /// properties keep their defaults. A missing property is only logged, yet the method still
         /// returns true.
         /// </summary>
-        private static bool GetDataReaderFieldValue(DbDataReader dataReader, string fieldName, object obj, string propertyName, Func<object, object> conversionFunction = null)
+        private static bool GetDataReaderFieldValue(DbDataReader dataReader, string fieldName, object target, string propertyName, Func<object, object> conversionFunction = null)
         {
             // Check if column exists or not
             bool fieldExists = false;
@@ -1745,10 +1745,10 @@ FROM EeDetails");
                 value = conversionFunction(value);
             }
 
-            var propertyInfo = obj.GetType().GetProperty(propertyName);
+            var propertyInfo = target.GetType().GetProperty(propertyName);
             if (propertyInfo == null)
             {
-                Console.WriteLine("WARNING: '{0}' property does not exist on [{1}].", propertyName, obj.GetType());
+                Console.WriteLine("WARNING: '{0}' property does not exist on [{1}].", propertyName, target.GetType());
             }
             else
             {
@@ -1758,16 +1758,16 @@ FROM EeDetails");
                 {
                     if (value is int)
                     {
-                        propertyInfo.SetValue(obj, System.Convert.ToInt64((int)value), null);
+                        propertyInfo.SetValue(target, System.Convert.ToInt64((int)value), null);
                     }
                     else
                     {
-                        propertyInfo.SetValue(obj, (long)value, null);
+                        propertyInfo.SetValue(target, (long)value, null);
                     }
                 }
                 else
                 {
-                    propertyInfo.SetValue(obj, Convert(value, propertyInfo.PropertyType), null);
+                    propertyInfo.SetValue(target, Convert(value, propertyInfo.PropertyType), null);
                 }
             }
 

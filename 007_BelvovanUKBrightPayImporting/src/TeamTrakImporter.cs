@@ -716,10 +716,10 @@ LEFT JOIN [UKAutoEnrolmentThresholds] ON [P60ContactDetails].[Company] = [UKAuto
         /// </summary>
         /// <param name="dataReader">The <see cref="System.Data.SqlClient.SqlDataReader"/> containing the underlying data.</param>
         /// <param name="fieldName">The name of the field column.</param>
-        /// <param name="obj">The <see cref="Employee"/> upon which the assignment will be made.</param>
-        private static bool GetDataReaderFieldValue(DbDataReader dataReader, string fieldName, object obj, Func<object, object> conversionFunction = null)
+        /// <param name="target">The <see cref="Employee"/> upon which the assignment will be made.</param>
+        private static bool GetDataReaderFieldValue(DbDataReader dataReader, string fieldName, object target, Func<object, object> conversionFunction = null)
         {
-            return GetDataReaderFieldValue(dataReader, fieldName, obj, fieldName, conversionFunction);
+            return GetDataReaderFieldValue(dataReader, fieldName, target, fieldName, conversionFunction);
         }
 
         /// <summary>
@@ -727,9 +727,9 @@ LEFT JOIN [UKAutoEnrolmentThresholds] ON [P60ContactDetails].[Company] = [UKAuto
         /// </summary>
         /// <param name="dataReader">The <see cref="System.Data.SqlClient.SqlDataReader"/> containing the underlying data.</param>
         /// <param name="fieldName">The name of the field column.</param>
-        /// <param name="obj">The <see cref="Employee"/> upon which the assignment will be made.</param>
+        /// <param name="target">The <see cref="Employee"/> upon which the assignment will be made.</param>
         /// <param name="propertyName">The name of the <see cref="Employee"/> property to assign.</param>
-        private static bool GetDataReaderFieldValue(DbDataReader dataReader, string fieldName, object obj,
+        private static bool GetDataReaderFieldValue(DbDataReader dataReader, string fieldName, object target,
             string propertyName, Func<object, object> conversionFunction = null)
         {
             bool exists = false;
@@ -762,10 +762,10 @@ LEFT JOIN [UKAutoEnrolmentThresholds] ON [P60ContactDetails].[Company] = [UKAuto
             if (conversionFunction != null)
                 value = conversionFunction(value);
 
-            var propertyInfo = obj.GetType().GetProperty(propertyName);
+            var propertyInfo = target.GetType().GetProperty(propertyName);
 
             if (propertyInfo == null)
-                Console.WriteLine("WARNING: '{0}' property does not exist on [{1}].", propertyName, obj.GetType());
+                Console.WriteLine("WARNING: '{0}' property does not exist on [{1}].", propertyName, target.GetType());
 
             // BrightPay assigns 'long' for FK whereas Star assigns 'int'. Note, you cannot assign 'int' primitive to object field which is long -
             // so do this special case bit....
@@ -775,12 +775,12 @@ LEFT JOIN [UKAutoEnrolmentThresholds] ON [P60ContactDetails].[Company] = [UKAuto
                 // A boxed int cannot be unboxed straight to long, so it is widened first. Any
                 // other type that is not a long throws InvalidCastException on the cast.
                 if (value is int)
-                    propertyInfo.SetValue(obj, System.Convert.ToInt64((int)value), null);
+                    propertyInfo.SetValue(target, System.Convert.ToInt64((int)value), null);
                 else
-                    propertyInfo.SetValue(obj, (long)value, null);
+                    propertyInfo.SetValue(target, (long)value, null);
             }
             else
-                propertyInfo.SetValue(obj, Convert(value, propertyInfo.PropertyType), null);
+                propertyInfo.SetValue(target, Convert(value, propertyInfo.PropertyType), null);
 
             return true;
         }
