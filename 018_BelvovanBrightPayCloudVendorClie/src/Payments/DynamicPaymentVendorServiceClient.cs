@@ -928,8 +928,8 @@ namespace Belvovan.BrightPay.Cloud.Vendor.Client.Payments {
                 this.PaymentServiceResponse=response;
                 this.updateBindableProperties(response);
                 
-            } catch(Exception ex2) {
-                this.TraceException(ex2, "Error in handleException", true);
+            } catch(Exception handlerException) {
+                this.TraceException(handlerException, "Error in handleException", true);
             }
 
         }
