@@ -872,7 +872,7 @@ namespace Belvovan.IE.Payroll._2014
                 // example on Emergency basis without a PPS number, the whole amount moves to the
                 // upper rate.
                 decimal bandAmount = Math.Min(payeablePay, payeCutOffPoint);
-                decimal payeAtLowerRate = bandAmount * 0.2M;
+                decimal payeAtLowerRate = bandAmount * Constants.Paye.StandardRate;
 
                 payslip.PayeAtLowerRate = payeAtLowerRate;
                 paye = payeAtLowerRate;
@@ -883,7 +883,7 @@ namespace Belvovan.IE.Payroll._2014
                     (
                         new StepByStepInstruction
                         (
-                            string.Format("{0} @ {1}", bandAmount.ToString("N02"), (0.2M).ToString("#0.##%")),
+                            string.Format("{0} @ {1}", bandAmount.ToString("N02"), Constants.Paye.StandardRate.ToString("#0.##%")),
                             payeAtLowerRate,
                             StepByStepInstructionValueFormat.Monetary,
                             payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)
@@ -901,7 +901,7 @@ namespace Belvovan.IE.Payroll._2014
 
                     // The 40% upper rate applies only when the employee is flagged exempt and the
                     // basis is not Emergency. Otherwise the upper rate is 41%.
-                    decimal upperRate = calculationBasis != CalculationBasis.Emergency && payslip.IsExemptFromPaye ? 0.4M : 0.41M;
+                    decimal upperRate = calculationBasis != CalculationBasis.Emergency && payslip.IsExemptFromPaye ? Constants.Paye.ExemptionMarginalRate : Constants.Paye.MarginalRate;
                     decimal payeAtUpperRate = bandAmount * upperRate;
 
                     payslip.PayeAtUpperRate = payeAtUpperRate;
@@ -1473,7 +1473,7 @@ namespace Belvovan.IE.Payroll._2014
                 if (calculationBasis == CalculationBasis.Emergency)
                 {
                     // Emergency USC is a flat 7% of this period's pay, with no cut-off points.
-                    usc = (uscablePay * 0.07M).RoundToNearestPenny();
+                    usc = (uscablePay * Constants.Usc.EmergencyRate).RoundToNearestPenny();
 
                     if (payslip.IsRecordingStepByStepInstructions)
                     {
@@ -1481,7 +1481,7 @@ namespace Belvovan.IE.Payroll._2014
                         (
                             new StepByStepInstruction
                             (
-                                string.Format("{0} @ {1}", uscablePay.ToString("N02"), (0.07M).ToString("#0.##%")),
+                                string.Format("{0} @ {1}", uscablePay.ToString("N02"), Constants.Usc.EmergencyRate.ToString("#0.##%")),
                                 usc,
                                 StepByStepInstructionValueFormat.Monetary,
                                 payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)
@@ -1499,7 +1499,7 @@ namespace Belvovan.IE.Payroll._2014
                     decimal? uscAtUpperRate = null;
 
                     decimal bandAmount = Math.Min(uscablePay, uscCutOffPoint1);
-                    decimal uscAtLowerRate = bandAmount * 0.02M;
+                    decimal uscAtLowerRate = bandAmount * Constants.Usc.Rate1;
 
                     if (payslip.IsRecordingStepByStepInstructions)
                     {
@@ -1507,7 +1507,7 @@ namespace Belvovan.IE.Payroll._2014
                         (
                             new StepByStepInstruction
                             (
-                                string.Format("{0} @ {1}", bandAmount.ToString("N02"), (0.02M).ToString("#0.##%")),
+                                string.Format("{0} @ {1}", bandAmount.ToString("N02"), Constants.Usc.Rate1.ToString("#0.##%")),
                                 uscAtLowerRate,
                                 StepByStepInstructionValueFormat.Monetary,
                                 payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)
@@ -1527,7 +1527,7 @@ namespace Belvovan.IE.Payroll._2014
                             // Example: pay 30000 with cut-off points 12012 and 17576 gives 5564 at
                             // 4%.
                             bandAmount = Math.Min(uscablePay, uscCutOffPoint2.Value) - uscCutOffPoint1;
-                            uscAtMiddleRate = bandAmount * 0.04M;
+                            uscAtMiddleRate = bandAmount * Constants.Usc.Rate2;
 
                             if (payslip.IsRecordingStepByStepInstructions)
                             {
@@ -1535,7 +1535,7 @@ namespace Belvovan.IE.Payroll._2014
                                 (
                                     new StepByStepInstruction
                                     (
-                                        string.Format("{0} @ {1}", bandAmount.ToString("N02"), (0.04M).ToString("#0.##%")),
+                                        string.Format("{0} @ {1}", bandAmount.ToString("N02"), Constants.Usc.Rate2.ToString("#0.##%")),
                                         uscAtMiddleRate,
                                         StepByStepInstructionValueFormat.Monetary,
                                         payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)
@@ -1551,7 +1551,7 @@ namespace Belvovan.IE.Payroll._2014
                         if (uscablePay > uscCutOffPoint2.Value)
                         {
                             bandAmount = uscablePay - uscCutOffPoint2.Value;
-                            uscAtUpperRate = bandAmount * 0.07M;
+                            uscAtUpperRate = bandAmount * Constants.Usc.MarginalRate;
 
                             if (payslip.IsRecordingStepByStepInstructions)
                             {
@@ -1559,7 +1559,7 @@ namespace Belvovan.IE.Payroll._2014
                                 (
                                     new StepByStepInstruction
                                     (
-                                        string.Format("{0} @ {1}", bandAmount.ToString("N02"), (0.07M).ToString("#0.##%")),
+                                        string.Format("{0} @ {1}", bandAmount.ToString("N02"), Constants.Usc.MarginalRate.ToString("#0.##%")),
                                         uscAtUpperRate,
                                         StepByStepInstructionValueFormat.Monetary,
                                         payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)
@@ -1577,7 +1577,7 @@ namespace Belvovan.IE.Payroll._2014
                         if (uscablePay > uscCutOffPoint1)
                         {
                             bandAmount = uscablePay - uscCutOffPoint1;
-                            uscAtMiddleRate = bandAmount * 0.04M;
+                            uscAtMiddleRate = bandAmount * Constants.Usc.Rate2;
 
                             if (payslip.IsRecordingStepByStepInstructions)
                             {
@@ -1585,7 +1585,7 @@ namespace Belvovan.IE.Payroll._2014
                                 (
                                     new StepByStepInstruction
                                     (
-                                        string.Format("{0} @ {1}", bandAmount.ToString("N02"), (0.04M).ToString("#0.##%")),
+                                        string.Format("{0} @ {1}", bandAmount.ToString("N02"), Constants.Usc.Rate2.ToString("#0.##%")),
                                         uscAtMiddleRate,
                                         StepByStepInstructionValueFormat.Monetary,
                                         payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)
