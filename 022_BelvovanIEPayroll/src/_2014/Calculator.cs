@@ -2658,7 +2658,7 @@ namespace Belvovan.IE.Payroll._2014
             else
             {
                 // Vans use a flat 5% rate regardless of kilometres.
-                cashEquivalenceRate = 0.05M;
+                cashEquivalenceRate = Constants.Bik.VanRate;
             }
 
             decimal annualCashEquivalenceRate = cashEquivalenceRate;
@@ -2871,7 +2871,7 @@ namespace Belvovan.IE.Payroll._2014
             }
             else
             {
-                taxableValue = benefit.Value * 0.08M;
+                taxableValue = benefit.Value * Constants.Bik.AccommodationRate;
 
                 if (payslip.IsRecordingStepByStepInstructions)
                 {
@@ -2898,7 +2898,7 @@ namespace Belvovan.IE.Payroll._2014
                                 "{0}:{1}×{2}",
                                 payslip.StepByStepInstructionSets.Last().GetNextIdentifier("1"),
                                 payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer(),
-                                (0.08M).ToString("#0.##%")
+                                Constants.Bik.AccommodationRate.ToString("#0.##%")
                             )
                         )
                     );
@@ -2906,7 +2906,7 @@ namespace Belvovan.IE.Payroll._2014
             }
 
             // Furnishings add 5% of their value a year. Example: 10000 gives 500.
-            decimal furnitureValue = benefit.AssetsValue * 0.05M;
+            decimal furnitureValue = benefit.AssetsValue * Constants.Bik.FixedAssetsRate;
 
             if (payslip.IsRecordingStepByStepInstructions)
             {
@@ -2933,7 +2933,7 @@ namespace Belvovan.IE.Payroll._2014
                             "{0}:{1}×{2}",
                             payslip.StepByStepInstructionSets.Last().GetNextIdentifier("1"),
                             payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer(),
-                            (0.05M).ToString("#0.##%")
+                            Constants.Bik.FixedAssetsRate.ToString("#0.##%")
                         )
                     )
                 );
@@ -3158,7 +3158,7 @@ namespace Belvovan.IE.Payroll._2014
 
             // The imputed rate is 4% for home loans and 13.5% for other loans. Example: a 10000
             // non-home loan gives 1350 a year.
-            decimal equivalentRate = benefit.IsHomeLoan ? 0.04M : 0.135M;
+            decimal equivalentRate = benefit.IsHomeLoan ? Constants.Bik.HomeRate : Constants.Bik.LoanRate;
             decimal equivalentValue = benefit.Value * equivalentRate;
 
             if (payslip.IsRecordingStepByStepInstructions)
