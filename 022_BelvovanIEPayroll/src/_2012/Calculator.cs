@@ -889,7 +889,7 @@ namespace Belvovan.IE.Payroll._2012
             else
             {
                 // Vans use a flat 5% rate whatever the mileage.
-                cashEquivalentRateAnnual = 0.05m;
+                cashEquivalentRateAnnual = Constants.Bik.VanRate;
             }
 
             decimal cashEquivalentRateToDate = cashEquivalentRateAnnual;
@@ -959,20 +959,20 @@ namespace Belvovan.IE.Payroll._2012
             }
             else
             {
-                benefitOnValue = benefit.Value * 0.08m;
+                benefitOnValue = benefit.Value * Constants.Bik.AccommodationRate;
                 if (payslip.IsRecordingStepByStepInstructions)
                 {
                     payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(String.Format("Value of property"), benefit.Value, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)));
-                    payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(String.Format("Annual benefit"), benefitOnValue, StepByStepInstructionValueFormat.Monetary, String.Format("{0}:{1}×{2}", payslip.StepByStepInstructionSets.Last().GetNextIdentifier("1"), payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer(), 0.08m.ToString("#0.##%"))));
+                    payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(String.Format("Annual benefit"), benefitOnValue, StepByStepInstructionValueFormat.Monetary, String.Format("{0}:{1}×{2}", payslip.StepByStepInstructionSets.Last().GetNextIdentifier("1"), payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer(), Constants.Bik.AccommodationRate.ToString("#0.##%"))));
                 }
             }
 
             // Fixed assets add 5% of their value a year on top of the property benefit.
-            decimal benefitOnFixedAssets = benefit.AssetsValue * 0.05m;
+            decimal benefitOnFixedAssets = benefit.AssetsValue * Constants.Bik.FixedAssetsRate;
             if (payslip.IsRecordingStepByStepInstructions)
             {
                 payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(String.Format("Value of fixed assets (furniture, etc.)"), benefit.AssetsValue, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)));
-                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(String.Format("Annual fixed assets benefit"), benefitOnFixedAssets, StepByStepInstructionValueFormat.Monetary, String.Format("{0}:{1}×{2}", payslip.StepByStepInstructionSets.Last().GetNextIdentifier("1"), payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer(), 0.05m.ToString("#0.##%"))));
+                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(String.Format("Annual fixed assets benefit"), benefitOnFixedAssets, StepByStepInstructionValueFormat.Monetary, String.Format("{0}:{1}×{2}", payslip.StepByStepInstructionSets.Last().GetNextIdentifier("1"), payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer(), Constants.Bik.FixedAssetsRate.ToString("#0.##%"))));
             }
 
             decimal annualValue = (benefitOnValue + benefitOnFixedAssets).RoundToNearestPenny();
@@ -1043,7 +1043,7 @@ namespace Belvovan.IE.Payroll._2012
             }
 
             // Home loans use a 5% rate and other loans 12.5%.
-            decimal interestBenefitRate = benefit.IsHomeLoan ? 0.05m : 0.125m;
+            decimal interestBenefitRate = benefit.IsHomeLoan ? Constants.Bik.HomeRate : Constants.Bik.LoanRate;
             decimal interestBenefit = benefit.Value * interestBenefitRate;
 
             if (payslip.IsRecordingStepByStepInstructions)

@@ -789,7 +789,7 @@ namespace Belvovan.IE.Payroll._2013 {
 
       // Vans use a fixed 5% rate. Cars look up their rate by annual kilometres in the standard or
       // reduced table, and First throws if no band holds the figure.
-      decimal cashEquivalentRate = !benefit.IsVan ? (!benefit.IsReduction ? Constants.Bik.VehicleCashEquivalentRates.First(e => e.Key.Contains(equivalentAnnualKm)).Value : Constants.Bik.ReducedVehicleCashEquivalentRates.First(e => e.Key.Contains(equivalentAnnualKm)).Value) : 0.05m;
+      decimal cashEquivalentRate = !benefit.IsVan ? (!benefit.IsReduction ? Constants.Bik.VehicleCashEquivalentRates.First(e => e.Key.Contains(equivalentAnnualKm)).Value : Constants.Bik.ReducedVehicleCashEquivalentRates.First(e => e.Key.Contains(equivalentAnnualKm)).Value) : Constants.Bik.VanRate;
       if (payslip.IsRecordingStepByStepInstructions) {
         payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Cash equivalent rate", cashEquivalentRate, StepByStepInstructionValueFormat.Percentage, string.Format("{0}:'Based on '{1}", payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true), payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer("K"))));
       }
@@ -833,18 +833,18 @@ namespace Belvovan.IE.Payroll._2013 {
           payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Annual rent", value, StepByStepInstructionValueFormat.Monetary, string.Format("{0}:{1}×12", payslip.StepByStepInstructionSets.Last().GetNextIdentifier("1"), payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer())));
         }
       } else {
-        value = benefit.Value * 0.08m;
+        value = benefit.Value * Constants.Bik.AccommodationRate;
         if (payslip.IsRecordingStepByStepInstructions) {
           payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Value of property", benefit.Value, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)));
-          payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Annual benefit", value, StepByStepInstructionValueFormat.Monetary, string.Format("{0}:{1}×{2}", payslip.StepByStepInstructionSets.Last().GetNextIdentifier("1"), payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer(), 0.08m.ToString("#0.##%"))));
+          payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Annual benefit", value, StepByStepInstructionValueFormat.Monetary, string.Format("{0}:{1}×{2}", payslip.StepByStepInstructionSets.Last().GetNextIdentifier("1"), payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer(), Constants.Bik.AccommodationRate.ToString("#0.##%"))));
         }
       }
       // Furniture and other fixed assets add 5% of their value a year.
-      decimal assetsValue = benefit.AssetsValue * 0.05m;
+      decimal assetsValue = benefit.AssetsValue * Constants.Bik.FixedAssetsRate;
 
       if (payslip.IsRecordingStepByStepInstructions) {
         payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Value of fixed assets (furniture, etc.)", benefit.AssetsValue, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)));
-        payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Annual fixed assets benefit", assetsValue, StepByStepInstructionValueFormat.Monetary, string.Format("{0}:{1}×{2}", payslip.StepByStepInstructionSets.Last().GetNextIdentifier("1"), payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer(), 0.05m.ToString("#0.##%"))));
+        payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction("Annual fixed assets benefit", assetsValue, StepByStepInstructionValueFormat.Monetary, string.Format("{0}:{1}×{2}", payslip.StepByStepInstructionSets.Last().GetNextIdentifier("1"), payslip.StepByStepInstructionSets.Last().ReadIdentifierBuffer(), Constants.Bik.FixedAssetsRate.ToString("#0.##%"))));
       }
       decimal annualValue = (value + assetsValue).RoundToNearestPenny();
 
@@ -893,7 +893,7 @@ namespace Belvovan.IE.Payroll._2013 {
 
       // Home loans use a 4% reference rate and other loans 13.5%. The benefit is the shortfall of
       // actual interest below this rate.
-      decimal taxableFraction = benefit.IsHomeLoan ? 0.04m : 0.135m;
+      decimal taxableFraction = benefit.IsHomeLoan ? Constants.Bik.HomeRate : Constants.Bik.LoanRate;
       decimal annualValue = benefit.Value * taxableFraction;
 
       if (payslip.IsRecordingStepByStepInstructions) {
