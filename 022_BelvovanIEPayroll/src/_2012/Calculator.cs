@@ -301,10 +301,10 @@ namespace Belvovan.IE.Payroll._2012
                     // Example: pay of 1000 with a cut-off of 632 gives 126.40 plus 368 at 41%,
                     // which is 150.88.
                     decimal applyTo = Math.Min(applyToPay, period1CutOff);
-                    paye = applyTo * 0.20m;
+                    paye = applyTo * Constants.Paye.StandardRate;
                     if (payslip.IsRecordingStepByStepInstructions)
                     {
-                        payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(applyTo.ToString("N02") + " @ " + 0.20m.ToString("#0.##%"), paye, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                        payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(applyTo.ToString("N02") + " @ " + Constants.Paye.StandardRate.ToString("#0.##%"), paye, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
                     }
 
                     if (applyToPay > period1CutOff)
@@ -484,11 +484,11 @@ namespace Belvovan.IE.Payroll._2012
                 // period's USC pay.
                 if (calculationBasis == CalculationBasis.Emergency)
                 {
-                    usc = (applyToUsc * 0.07m).RoundToNearestPenny();
+                    usc = (applyToUsc * Constants.Usc.EmergencyRate).RoundToNearestPenny();
 
                     if (payslip.IsRecordingStepByStepInstructions)
                     {
-                        payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(applyToUsc.ToString("N02") + " @ " + 0.07m.ToString("#0.##%"), usc, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                        payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(applyToUsc.ToString("N02") + " @ " + Constants.Usc.EmergencyRate.ToString("#0.##%"), usc, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
                     }
                 }
                 else
@@ -499,10 +499,10 @@ namespace Belvovan.IE.Payroll._2012
                     // The first band is applied even when pay is below cut-off 1; Math.Min keeps
                     // the slice at no more than the pay itself.
                     decimal bandAmount = Math.Min(applyToUsc, uscCutOffPoint1);
-                    decimal uscAtLowerRate = bandAmount * 0.02m;
+                    decimal uscAtLowerRate = bandAmount * Constants.Usc.Rate1;
                     if (payslip.IsRecordingStepByStepInstructions)
                     {
-                        payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(bandAmount.ToString("N02") + " @ " + 0.02m.ToString("#0.##%"), uscAtLowerRate, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                        payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(bandAmount.ToString("N02") + " @ " + Constants.Usc.Rate1.ToString("#0.##%"), uscAtLowerRate, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
                     }
 
                     if (uscCutOffPoint2.HasValue)
@@ -513,10 +513,10 @@ namespace Belvovan.IE.Payroll._2012
                             // with pay 500, cut-off 1 at 193 and cut-off 2 at 323, the slice is
                             // 323 - 193 = 130, charged at 4%.
                             bandAmount = Math.Min(applyToUsc, uscCutOffPoint2.Value) - uscCutOffPoint1;
-                            uscAtMiddleRate = bandAmount * 0.04m;
+                            uscAtMiddleRate = bandAmount * Constants.Usc.Rate2;
                             if (payslip.IsRecordingStepByStepInstructions)
                             {
-                                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(bandAmount.ToString("N02") + " @ " + 0.04m.ToString("#0.##%"), uscAtMiddleRate, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(bandAmount.ToString("N02") + " @ " + Constants.Usc.Rate2.ToString("#0.##%"), uscAtMiddleRate, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
                             }
                         }
 
@@ -524,11 +524,11 @@ namespace Belvovan.IE.Payroll._2012
                         if (applyToUsc > uscCutOffPoint2Value)
                         {
                             bandAmount = applyToUsc - (uscCutOffPoint2Value);
-                            var uscAtUpperRateValue = bandAmount * 0.07m;
+                            var uscAtUpperRateValue = bandAmount * Constants.Usc.MarginalRate;
                             uscAtUpperRate = uscAtUpperRateValue;
                             if (payslip.IsRecordingStepByStepInstructions)
                             {
-                                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(bandAmount.ToString("N02") + " @ " + 0.07m.ToString("#0.##%"), uscAtUpperRateValue, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(bandAmount.ToString("N02") + " @ " + Constants.Usc.MarginalRate.ToString("#0.##%"), uscAtUpperRateValue, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
                             }
                         }
                     }
@@ -538,10 +538,10 @@ namespace Belvovan.IE.Payroll._2012
                         if (applyToUsc > uscCutOffPoint)
                         {
                             bandAmount = (applyToUsc - (uscCutOffPoint));
-                            uscAtMiddleRate = bandAmount * 0.04m;
+                            uscAtMiddleRate = bandAmount * Constants.Usc.Rate2;
                             if (payslip.IsRecordingStepByStepInstructions)
                             {
-                                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(bandAmount.ToString("N02") + " @ " + 0.04m.ToString("#0.##%"), uscAtMiddleRate, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(bandAmount.ToString("N02") + " @ " + Constants.Usc.Rate2.ToString("#0.##%"), uscAtMiddleRate, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
                             }
                         }
                     }

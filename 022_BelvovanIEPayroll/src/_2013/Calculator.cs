@@ -384,10 +384,10 @@ namespace Belvovan.IE.Payroll._2013 {
 
         if (calculationBasis == CalculationBasis.Emergency) {
           // Emergency USC is a flat 7% on this period's pay with no bands.
-          value = (taxablePay * 0.07m).RoundToNearestPenny();
+          value = (taxablePay * Constants.Usc.EmergencyRate).RoundToNearestPenny();
 
           if (payslip.IsRecordingStepByStepInstructions) {
-            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxablePay.ToString("N02"), 0.07m.ToString("#0.##%")), value, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxablePay.ToString("N02"), Constants.Usc.EmergencyRate.ToString("#0.##%")), value, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
           }
         } else {
           decimal amount1 = 0;
@@ -395,25 +395,25 @@ namespace Belvovan.IE.Payroll._2013 {
 
           // A missing first cut off point counts as 0, so the 2% band is then empty.
           decimal taxable = Math.Min(taxablePay, periodCutOffPoint1 ?? 0);
-          amount1 = taxable * 0.02m;
+          amount1 = taxable * Constants.Usc.Rate1;
           if (payslip.IsRecordingStepByStepInstructions) {
-            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), 0.02m.ToString("#0.##%")), amount1, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), Constants.Usc.Rate1.ToString("#0.##%")), amount1, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
           }
 
           if (periodCutOffPoint2 != null) {
             if (taxablePay > periodCutOffPoint1) {
               taxable = Math.Min(taxablePay, (decimal)periodCutOffPoint2) - (decimal)periodCutOffPoint1;
-              amount2 = taxable * 0.04m;
+              amount2 = taxable * Constants.Usc.Rate2;
               if (payslip.IsRecordingStepByStepInstructions) {
-                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), 0.04m.ToString("#0.##%")), (decimal)amount2, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), Constants.Usc.Rate2.ToString("#0.##%")), (decimal)amount2, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
               }
             }
 
             if (taxablePay > periodCutOffPoint2) {
               taxable = taxablePay - (decimal)periodCutOffPoint2;
-              amount3 = taxable * 0.07m;
+              amount3 = taxable * Constants.Usc.MarginalRate;
               if (payslip.IsRecordingStepByStepInstructions) {
-                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), 0.07m.ToString("#0.##%")), (decimal)amount3, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), Constants.Usc.MarginalRate.ToString("#0.##%")), (decimal)amount3, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
               }
             }
           } else {
@@ -421,9 +421,9 @@ namespace Belvovan.IE.Payroll._2013 {
 
             if (taxablePay > cut) {
               taxable = taxablePay - (decimal)cut;
-              amount2 = taxable * 0.04m;
+              amount2 = taxable * Constants.Usc.Rate2;
               if (payslip.IsRecordingStepByStepInstructions) {
-                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), 0.04m.ToString("#0.##%")), (decimal)amount2, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), Constants.Usc.Rate2.ToString("#0.##%")), (decimal)amount2, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
               }
             }
           }
