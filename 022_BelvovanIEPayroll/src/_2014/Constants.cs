@@ -122,14 +122,11 @@ namespace Belvovan.IE.Payroll._2014
         {
             if (periodType == PeriodType.Month)
             {
-                DateTime cursor = StartOfPayrollCalendar;
-
                 // This is the first day of the next month, and the day before it is the month's
                 // end. For month 12 that gives 1 January 2015 minus one day, which is 31 December.
-                DateTime start = cursor.AddMonths(number);
-                DateTime startOfFollowing = StartOfFollowingPayrollCalendar;
+                DateTime startOfNextMonth = StartOfPayrollCalendar.AddMonths(number);
 
-                return Belvovan.Utilities.DateTimeUtilities.Min(start.AddDays(-1), keepInTaxYear ? startOfFollowing.AddDays(-1) : DateTime.MaxValue);
+                return Belvovan.Utilities.DateTimeUtilities.Min(startOfNextMonth.AddDays(-1), keepInTaxYear ? StartOfFollowingPayrollCalendar.AddDays(-1) : DateTime.MaxValue);
             }
 
             if (periodType == PeriodType.Fortnight)
@@ -142,18 +139,16 @@ namespace Belvovan.IE.Payroll._2014
                 number = 4 * (number);
             }
 
-            DateTime start2 = StartOfPayrollCalendar;
-            DateTime startOfFollowing2 = StartOfFollowingPayrollCalendar;
             // Week w ends on day 7w. Week 53 runs to 6 January 2015, and fortnight 27 runs to 13
             // January 2015, until the clamp below cuts them back to 31 December.
-            DateTime end = start2.AddDays((7 * number) - 1);
+            DateTime end = StartOfPayrollCalendar.AddDays((7 * number) - 1);
 
             // Without the clamp, the final week, fortnight or four-week period ends in the
             // following year. Callers pass false when they need the full nominal length of the
             // period.
             if (keepInTaxYear)
             {
-                return Belvovan.Utilities.DateTimeUtilities.Min(end, startOfFollowing2.AddDays(-1));
+                return Belvovan.Utilities.DateTimeUtilities.Min(end, StartOfFollowingPayrollCalendar.AddDays(-1));
             }
 
             return end;
