@@ -390,30 +390,30 @@ namespace Belvovan.IE.Payroll._2013 {
             payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxablePay.ToString("N02"), Constants.Usc.EmergencyRate.ToString("#0.##%")), value, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
           }
         } else {
-          decimal amount1 = 0;
-          decimal? amount2 = default, amount3 = default;
+          decimal uscAtLowerRate = 0;
+          decimal? uscAtMiddleRate = default, uscAtUpperRate = default;
 
           // A missing first cut off point counts as 0, so the 2% band is then empty.
           decimal taxable = Math.Min(taxablePay, periodCutOffPoint1 ?? 0);
-          amount1 = taxable * Constants.Usc.Rate1;
+          uscAtLowerRate = taxable * Constants.Usc.Rate1;
           if (payslip.IsRecordingStepByStepInstructions) {
-            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), Constants.Usc.Rate1.ToString("#0.##%")), amount1, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), Constants.Usc.Rate1.ToString("#0.##%")), uscAtLowerRate, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
           }
 
           if (periodCutOffPoint2 != null) {
             if (taxablePay > periodCutOffPoint1) {
               taxable = Math.Min(taxablePay, (decimal)periodCutOffPoint2) - (decimal)periodCutOffPoint1;
-              amount2 = taxable * Constants.Usc.Rate2;
+              uscAtMiddleRate = taxable * Constants.Usc.Rate2;
               if (payslip.IsRecordingStepByStepInstructions) {
-                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), Constants.Usc.Rate2.ToString("#0.##%")), (decimal)amount2, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), Constants.Usc.Rate2.ToString("#0.##%")), (decimal)uscAtMiddleRate, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
               }
             }
 
             if (taxablePay > periodCutOffPoint2) {
               taxable = taxablePay - (decimal)periodCutOffPoint2;
-              amount3 = taxable * Constants.Usc.MarginalRate;
+              uscAtUpperRate = taxable * Constants.Usc.MarginalRate;
               if (payslip.IsRecordingStepByStepInstructions) {
-                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), Constants.Usc.MarginalRate.ToString("#0.##%")), (decimal)amount3, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), Constants.Usc.MarginalRate.ToString("#0.##%")), (decimal)uscAtUpperRate, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
               }
             }
           } else {
@@ -421,16 +421,16 @@ namespace Belvovan.IE.Payroll._2013 {
 
             if (taxablePay > cut) {
               taxable = taxablePay - (decimal)cut;
-              amount2 = taxable * Constants.Usc.Rate2;
+              uscAtMiddleRate = taxable * Constants.Usc.Rate2;
               if (payslip.IsRecordingStepByStepInstructions) {
-                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), Constants.Usc.Rate2.ToString("#0.##%")), (decimal)amount2, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), Constants.Usc.Rate2.ToString("#0.##%")), (decimal)uscAtMiddleRate, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
               }
             }
           }
 
           // Absent upper bands are null, and Convert.ToDecimal turns them into 0, so bands that
           // were not entered add nothing.
-          value = amount1 + Convert.ToDecimal(amount2) + Convert.ToDecimal(amount3);
+          value = uscAtLowerRate + Convert.ToDecimal(uscAtMiddleRate) + Convert.ToDecimal(uscAtUpperRate);
           value = value.RoundToNearestPenny();
         }
 
