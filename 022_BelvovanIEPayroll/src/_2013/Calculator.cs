@@ -417,10 +417,8 @@ namespace Belvovan.IE.Payroll._2013 {
               }
             }
           } else {
-            decimal? cut = periodCutOffPoint1;
-
-            if (taxablePay > cut) {
-              taxable = taxablePay - (decimal)cut;
+            if (taxablePay > periodCutOffPoint1) {
+              taxable = taxablePay - (decimal)periodCutOffPoint1;
               uscAtMiddleRate = taxable * Constants.Usc.Rate2;
               if (payslip.IsRecordingStepByStepInstructions) {
                 payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(string.Format("{0} @ {1}", taxable.ToString("N02"), Constants.Usc.Rate2.ToString("#0.##%")), (decimal)uscAtMiddleRate, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
