@@ -92,8 +92,8 @@ namespace Belvovan.IE.Payroll._2013
             /// </summary>
             public static PrsiSubclass GetPreviousSubclass(PrsiSubclass prsiSubclass)
             {
-                var i = Subclasses.IndexOf(prsiSubclass);
-                PrsiSubclass previousSubclass = i == 0? null: Subclasses[i - 1];
+                var index = Subclasses.IndexOf(prsiSubclass);
+                PrsiSubclass previousSubclass = index == 0? null: Subclasses[index - 1];
                 return previousSubclass != null && previousSubclass.IsSkippedAsPrevious
                     ? GetPreviousSubclass(previousSubclass)
                     : previousSubclass;
@@ -374,22 +374,22 @@ namespace Belvovan.IE.Payroll._2013
             }
             else
             {
-                var n = 1;
-                var d = StartOfPayrollCalendar.AddDays(7);
+                var number = 1;
+                var cursorEndDate = StartOfPayrollCalendar.AddDays(7);
                 do
                 {
-                    if (dateTime < d)
+                    if (dateTime < cursorEndDate)
                     {
-                        return n;
+                        return number;
                     }
                     else
                     {
-                        n = n + 1;
-                        d = d.AddDays(7);
+                        number = number + 1;
+                        cursorEndDate = cursorEndDate.AddDays(7);
                     }
                 }
-                while (n <= 53);
-                return n;
+                while (number <= 53);
+                return number;
             }
         }
 
@@ -405,22 +405,22 @@ namespace Belvovan.IE.Payroll._2013
             }
             else
             {
-                var n = 1;
-                var d = StartOfPayrollCalendar.AddMonths(1);
+                var number = 1;
+                var cursorEndDate = StartOfPayrollCalendar.AddMonths(1);
                 do
                 {
-                    if (dateTime < d)
+                    if (dateTime < cursorEndDate)
                     {
-                        return n;
+                        return number;
                     }
                     else
                     {
-                        n = n + 1;
-                        d = d.AddMonths(1);
+                        number = number + 1;
+                        cursorEndDate = cursorEndDate.AddMonths(1);
                     }
                 }
-                while (n <= 12);
-                return n;
+                while (number <= 12);
+                return number;
             }
         }
 
