@@ -314,11 +314,11 @@ namespace Belvovan.IE.Payroll._2012
                         // PAYE and the basis is not Emergency, in which case 0.40 is used. The 20%
                         // band below is the same in both cases.
                         decimal rate = calculationBasis != CalculationBasis.Emergency && payslip.IsExemptFromPaye ? 0.40m : 0.41m;
-                        decimal calc = (applyTo * rate);
-                        paye += calc;
+                        decimal payeAtUpperRate = (applyTo * rate);
+                        paye += payeAtUpperRate;
                         if (payslip.IsRecordingStepByStepInstructions)
                         {
-                            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(applyTo.ToString("N02") + " @ " + rate.ToString("#0.##%"), calc, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
+                            payslip.StepByStepInstructionSets.Last().Instructions.Add(new StepByStepInstruction(applyTo.ToString("N02") + " @ " + rate.ToString("#0.##%"), payeAtUpperRate, StepByStepInstructionValueFormat.Monetary, payslip.StepByStepInstructionSets.Last().GetNextIdentifier(true)) { IsIndented = true, IsItalic = true });
                         }
                     }
 
