@@ -534,10 +534,9 @@ namespace Belvovan.IE.Payroll._2012
                     }
                     else
                     {
-                        var uscCutOffPoint = uscCutOffPoint1;
-                        if (applyToUsc > uscCutOffPoint)
+                        if (applyToUsc > uscCutOffPoint1)
                         {
-                            bandAmount = (applyToUsc - (uscCutOffPoint));
+                            bandAmount = (applyToUsc - (uscCutOffPoint1));
                             uscAtMiddleRate = bandAmount * Constants.Usc.Rate2;
                             if (payslip.IsRecordingStepByStepInstructions)
                             {
