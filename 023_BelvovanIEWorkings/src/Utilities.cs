@@ -23,9 +23,9 @@ namespace Belvovan.IE.Workings
 			{
 				return null;
 			}
-			var bi = 98 - BigInteger.Parse(string.Concat(bic[0] - 55, bic[1] - 55, bic[2] - 55, bic[3] - 55, nsc, ban, 18, 14, "00")) % 97;
+			var checkDigits = 98 - BigInteger.Parse(string.Concat(bic[0] - 55, bic[1] - 55, bic[2] - 55, bic[3] - 55, nsc, ban, 18, 14, "00")) % 97;
 			// Check digits are padded to two, for example 5 becomes "05".
-			return "IE" + bi.ToString().PadLeft(2, '0') + bic.Substring(0, 4) + nsc + ban;
+			return "IE" + checkDigits.ToString().PadLeft(2, '0') + bic.Substring(0, 4) + nsc + ban;
 		}
     }
 }
