@@ -1200,7 +1200,7 @@ namespace Belvovan.IE.BrightContracts.Data
                 // Relies on IsCurrent having been updated just above. Expiring means current with
                 // an expiry less than 30 days away: 26 days left counts as expiring, exactly 30 or
                 // more does not.
-                bool isExpiring = (!this.IsCurrent || !this.DateOfExpiration.HasValue) || !(now < this.DateOfExpiration.Value) ? false : (now > this.DateOfExpiration.Value.AddDays(-30.0));
+                bool isExpiring = (!this.IsCurrent || !this.DateOfExpiration.HasValue) || !(now < this.DateOfExpiration.Value) ? false : (now > this.DateOfExpiration.Value.AddDays(-IsExpiringDays));
                 if (isExpiring != this.IsExpiring)
                 {
                     this.IsExpiring = isExpiring;
