@@ -70,7 +70,7 @@ namespace Belvovan.IE.BrightContracts.Data
             {
                 // Visibility 1 means every page, 2 means odd zero-based indexes (2nd, 4th, …) and
                 // 3 means even indexes (1st, 3rd, …). Any other id draws nothing.
-                if (_contractsSettings.HeaderVisibilityId == 1 || (_contractsSettings.HeaderVisibilityId == 2 && pageNumber % 2 == 1) || (_contractsSettings.HeaderVisibilityId == 3 && pageNumber % 2 == 0))
+                if (_contractsSettings.HeaderVisibilityId == HeaderOrFooterVisibilityId.AllPages || (_contractsSettings.HeaderVisibilityId == HeaderOrFooterVisibilityId.EvenPages && pageNumber % 2 == 1) || (_contractsSettings.HeaderVisibilityId == HeaderOrFooterVisibilityId.OddPages && pageNumber % 2 == 0))
                 {
                     var drawingVisual = new DrawingVisual();
                     using (var drawingContext = drawingVisual.RenderOpen())
@@ -93,15 +93,15 @@ namespace Belvovan.IE.BrightContracts.Data
                         // Alignment 1 is the content's left edge, 2 is centred on the content, and
                         // 3 is flush with its right edge. Any other id leaves X at 0, the page
                         // edge.
-                        if (_contractsSettings.HeaderHorizontalAlignmentId == 1)
+                        if (_contractsSettings.HeaderHorizontalAlignmentId == HorizontalAlignmentId.Left)
                         {
                             point.X = original.ContentBox.Left;
                         }
-                        else if (_contractsSettings.HeaderHorizontalAlignmentId == 2)
+                        else if (_contractsSettings.HeaderHorizontalAlignmentId == HorizontalAlignmentId.Center)
                         {
                             point.X = original.ContentBox.Left + original.ContentBox.Width / 2 - formattedText.Width / 2;
                         }
-                        else if (_contractsSettings.HeaderHorizontalAlignmentId == 3)
+                        else if (_contractsSettings.HeaderHorizontalAlignmentId == HorizontalAlignmentId.Right)
                         {
                             point.X = original.ContentBox.Left + original.ContentBox.Width - formattedText.Width;
                         }
@@ -115,7 +115,7 @@ namespace Belvovan.IE.BrightContracts.Data
             }
             if (!string.IsNullOrEmpty(_footer))
             {
-                if (_contractsSettings.FooterVisibilityId == 1 || (_contractsSettings.FooterVisibilityId == 2 && pageNumber % 2 == 1) || (_contractsSettings.FooterVisibilityId == 3 && pageNumber % 2 == 0))
+                if (_contractsSettings.FooterVisibilityId == HeaderOrFooterVisibilityId.AllPages || (_contractsSettings.FooterVisibilityId == HeaderOrFooterVisibilityId.EvenPages && pageNumber % 2 == 1) || (_contractsSettings.FooterVisibilityId == HeaderOrFooterVisibilityId.OddPages && pageNumber % 2 == 0))
                 {
                     var drawingVisual = new DrawingVisual();
                     using (var drawingContext = drawingVisual.RenderOpen())
@@ -131,15 +131,15 @@ namespace Belvovan.IE.BrightContracts.Data
                         // example, height 1122, content bottom 1026 and Extent 12 give 1122 - 48 -
                         // 6 - 5 = 1063.
                         var point = new Point(0, original.BleedBox.Height - (original.BleedBox.Height - original.ContentBox.Bottom) / 2 - formattedText.Extent / 2 - 5);
-                        if (_contractsSettings.FooterHorizontalAlignmentId == 1)
+                        if (_contractsSettings.FooterHorizontalAlignmentId == HorizontalAlignmentId.Left)
                         {
                             point.X = original.ContentBox.Left;
                         }
-                        else if (_contractsSettings.FooterHorizontalAlignmentId == 2)
+                        else if (_contractsSettings.FooterHorizontalAlignmentId == HorizontalAlignmentId.Center)
                         {
                             point.X = original.ContentBox.Left + original.ContentBox.Width / 2 - formattedText.Width / 2;
                         }
-                        else if (_contractsSettings.FooterHorizontalAlignmentId == 3)
+                        else if (_contractsSettings.FooterHorizontalAlignmentId == HorizontalAlignmentId.Right)
                         {
                             point.X = original.ContentBox.Left + original.ContentBox.Width - formattedText.Width;
                         }

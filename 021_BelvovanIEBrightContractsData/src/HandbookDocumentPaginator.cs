@@ -59,7 +59,7 @@ namespace Belvovan.IE.BrightContracts.Data
                 {
                     // 1 means every page, 2 means odd zero-based indexes and 3 means even indexes.
                     // Other ids draw nothing.
-                    if (_handbook.HeaderVisibilityId == 1 || (_handbook.HeaderVisibilityId == 2 && pageNumber % 2 == 1) || (_handbook.HeaderVisibilityId == 3 && pageNumber % 2 == 0))
+                    if (_handbook.HeaderVisibilityId == HeaderOrFooterVisibilityId.AllPages || (_handbook.HeaderVisibilityId == HeaderOrFooterVisibilityId.EvenPages && pageNumber % 2 == 1) || (_handbook.HeaderVisibilityId == HeaderOrFooterVisibilityId.OddPages && pageNumber % 2 == 0))
                     {
                         var drawingVisual = new DrawingVisual();
                         using (var drawingContext = drawingVisual.RenderOpen())
@@ -79,15 +79,15 @@ namespace Belvovan.IE.BrightContracts.Data
                             var point = new Point(0, original.ContentBox.Top / 2 - formattedText.Extent / 2 + 5);
                             // 1 is left, 2 is centred and 3 is right within the content box. Other
                             // ids leave X at 0.
-                            if (_handbook.HeaderHorizontalAlignmentId == 1)
+                            if (_handbook.HeaderHorizontalAlignmentId == HorizontalAlignmentId.Left)
                             {
                                 point.X = original.ContentBox.Left;
                             }
-                            else if (_handbook.HeaderHorizontalAlignmentId == 2)
+                            else if (_handbook.HeaderHorizontalAlignmentId == HorizontalAlignmentId.Center)
                             {
                                 point.X = original.ContentBox.Left + original.ContentBox.Width / 2 - formattedText.Width / 2;
                             }
-                            else if (_handbook.HeaderHorizontalAlignmentId == 3)
+                            else if (_handbook.HeaderHorizontalAlignmentId == HorizontalAlignmentId.Right)
                             {
                                 point.X = original.ContentBox.Left + original.ContentBox.Width - formattedText.Width;
                             }
@@ -104,7 +104,7 @@ namespace Belvovan.IE.BrightContracts.Data
                 // Same cover-page rule as the header, using IsFooterOnCoverPage.
                 if (pageNumber != 0 || !_handbook.IsCoverPageIncluded || _handbook.IsFooterOnCoverPage)
                 {
-                    if (_handbook.FooterVisibilityId == 1 || (_handbook.FooterVisibilityId == 2 && pageNumber % 2 == 1) || (_handbook.FooterVisibilityId == 3 && pageNumber % 2 == 0))
+                    if (_handbook.FooterVisibilityId == HeaderOrFooterVisibilityId.AllPages || (_handbook.FooterVisibilityId == HeaderOrFooterVisibilityId.EvenPages && pageNumber % 2 == 1) || (_handbook.FooterVisibilityId == HeaderOrFooterVisibilityId.OddPages && pageNumber % 2 == 0))
                     {
                         var drawingVisual = new DrawingVisual();
                         using (var drawingContext = drawingVisual.RenderOpen())
@@ -119,15 +119,15 @@ namespace Belvovan.IE.BrightContracts.Data
                             // Centred in the bottom margin, then moved 5 up. For example, height
                             // 1122, bottom 1026 and Extent 12 give 1063.
                             var point = new Point(0, original.BleedBox.Height - (original.BleedBox.Height - original.ContentBox.Bottom) / 2 - formattedText.Extent / 2 - 5);
-                            if (_handbook.FooterHorizontalAlignmentId == 1)
+                            if (_handbook.FooterHorizontalAlignmentId == HorizontalAlignmentId.Left)
                             {
                                 point.X = original.ContentBox.Left;
                             }
-                            else if (_handbook.FooterHorizontalAlignmentId == 2)
+                            else if (_handbook.FooterHorizontalAlignmentId == HorizontalAlignmentId.Center)
                             {
                                 point.X = original.ContentBox.Left + original.ContentBox.Width / 2 - formattedText.Width / 2;
                             }
-                            else if (_handbook.FooterHorizontalAlignmentId == 3)
+                            else if (_handbook.FooterHorizontalAlignmentId == HorizontalAlignmentId.Right)
                             {
                                 point.X = original.ContentBox.Left + original.ContentBox.Width - formattedText.Width;
                             }

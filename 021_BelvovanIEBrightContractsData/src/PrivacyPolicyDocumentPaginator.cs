@@ -59,7 +59,7 @@ namespace Belvovan.IE.BrightContracts.Data
                 {
                     // 1 means every page, 2 means odd zero-based indexes and 3 means even indexes.
                     // Any other id draws nothing.
-                    if (_privacyPolicy.HeaderVisibilityId == 1 || (_privacyPolicy.HeaderVisibilityId == 2 && pageNumber % 2 == 1) || (_privacyPolicy.HeaderVisibilityId == 3 && pageNumber % 2 == 0))
+                    if (_privacyPolicy.HeaderVisibilityId == HeaderOrFooterVisibilityId.AllPages || (_privacyPolicy.HeaderVisibilityId == HeaderOrFooterVisibilityId.EvenPages && pageNumber % 2 == 1) || (_privacyPolicy.HeaderVisibilityId == HeaderOrFooterVisibilityId.OddPages && pageNumber % 2 == 0))
                     {
                         var drawingVisual = new DrawingVisual();
                         using (var drawingContext = drawingVisual.RenderOpen())
@@ -79,15 +79,15 @@ namespace Belvovan.IE.BrightContracts.Data
                             var point = new Point(0, original.ContentBox.Top / 2 - formattedText.Extent / 2 + 5);
                             // 1 is left, 2 is centred and 3 is right within the content box. Other
                             // ids leave X at 0.
-                            if (_privacyPolicy.HeaderHorizontalAlignmentId == 1)
+                            if (_privacyPolicy.HeaderHorizontalAlignmentId == HorizontalAlignmentId.Left)
                             {
                                 point.X = original.ContentBox.Left;
                             }
-                            else if (_privacyPolicy.HeaderHorizontalAlignmentId == 2)
+                            else if (_privacyPolicy.HeaderHorizontalAlignmentId == HorizontalAlignmentId.Center)
                             {
                                 point.X = original.ContentBox.Left + original.ContentBox.Width / 2 - formattedText.Width / 2;
                             }
-                            else if (_privacyPolicy.HeaderHorizontalAlignmentId == 3)
+                            else if (_privacyPolicy.HeaderHorizontalAlignmentId == HorizontalAlignmentId.Right)
                             {
                                 point.X = original.ContentBox.Left + original.ContentBox.Width - formattedText.Width;
                             }
@@ -104,7 +104,7 @@ namespace Belvovan.IE.BrightContracts.Data
                 // Same cover-page rule as the header, using IsFooterOnCoverPage.
                 if (pageNumber != 0 || !_privacyPolicy.IsCoverPageIncluded || _privacyPolicy.IsFooterOnCoverPage)
                 {
-                    if (_privacyPolicy.FooterVisibilityId == 1 || (_privacyPolicy.FooterVisibilityId == 2 && pageNumber % 2 == 1) || (_privacyPolicy.FooterVisibilityId == 3 && pageNumber % 2 == 0))
+                    if (_privacyPolicy.FooterVisibilityId == HeaderOrFooterVisibilityId.AllPages || (_privacyPolicy.FooterVisibilityId == HeaderOrFooterVisibilityId.EvenPages && pageNumber % 2 == 1) || (_privacyPolicy.FooterVisibilityId == HeaderOrFooterVisibilityId.OddPages && pageNumber % 2 == 0))
                     {
                         var drawingVisual = new DrawingVisual();
                         using (var drawingContext = drawingVisual.RenderOpen())
@@ -119,15 +119,15 @@ namespace Belvovan.IE.BrightContracts.Data
                             // Centred in the bottom margin, then moved 5 up. For example, height
                             // 1122, bottom 1026 and Extent 12 give 1063.
                             var point = new Point(0, original.BleedBox.Height - (original.BleedBox.Height - original.ContentBox.Bottom) / 2 - formattedText.Extent / 2 - 5);
-                            if (_privacyPolicy.FooterHorizontalAlignmentId == 1)
+                            if (_privacyPolicy.FooterHorizontalAlignmentId == HorizontalAlignmentId.Left)
                             {
                                 point.X = original.ContentBox.Left;
                             }
-                            else if (_privacyPolicy.FooterHorizontalAlignmentId == 2)
+                            else if (_privacyPolicy.FooterHorizontalAlignmentId == HorizontalAlignmentId.Center)
                             {
                                 point.X = original.ContentBox.Left + original.ContentBox.Width / 2 - formattedText.Width / 2;
                             }
-                            else if (_privacyPolicy.FooterHorizontalAlignmentId == 3)
+                            else if (_privacyPolicy.FooterHorizontalAlignmentId == HorizontalAlignmentId.Right)
                             {
                                 point.X = original.ContentBox.Left + original.ContentBox.Width - formattedText.Width;
                             }
