@@ -408,11 +408,11 @@ namespace Belvovan.IE.BrightContracts.Data
                     if (dataReader["Gender"].ToString() == "1")
                     {
                         // Only "1" maps to 1. Any other value, including null, maps to 2.
-                        employee.GenderId = 1;
+                        employee.GenderId = GenderId.Male;
                     }
                     else
                     {
-                        employee.GenderId = 2;
+                        employee.GenderId = GenderId.Female;
                     }
                     GetDataReaderFieldValue(dataReader, "DateOfBirth", employee);
                     GetDataReaderFieldValue(dataReader, "Image", employee);
