@@ -688,13 +688,13 @@ namespace Belvovan.IE.BrightContracts.Data
         /// </summary>
         /// <param name="dataReader">The data reader.</param>
         /// <param name="fieldName">Name of the field.</param>
-        /// <param name="obj">The object we are adding these values to.</param>
+        /// <param name="target">The object we are adding these values to.</param>
         /// <param name="conversionFunction">An optional conversion applied to the value, e.g. decryption.</param>
         /// <returns>True if the field was found and had a value; otherwise false</returns>
-        private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object obj, Func<object, object> conversionFunction = null)
+        private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object target, Func<object, object> conversionFunction = null)
         {
             // The column and the property share the name.
-            return GetDataReaderFieldValue(dataReader, fieldName, obj, fieldName, conversionFunction);
+            return GetDataReaderFieldValue(dataReader, fieldName, target, fieldName, conversionFunction);
         }
 
         /// <summary>
@@ -702,11 +702,11 @@ namespace Belvovan.IE.BrightContracts.Data
         /// </summary>
         /// <param name="dataReader">The data reader.</param>
         /// <param name="fieldName">Name of the field.</param>
-        /// <param name="obj">The object we are adding these values to.</param>
+        /// <param name="target">The object we are adding these values to.</param>
         /// <param name="propertyName">Name of the property to set.</param>
         /// <param name="conversionFunction">An optional conversion applied to the value, e.g. decryption.</param>
         /// <returns>True if the field was found and had a value; otherwise false</returns>
-        private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object obj, string propertyName, Func<object, object> conversionFunction = null)
+        private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object target, string propertyName, Func<object, object> conversionFunction = null)
         {
             bool foundField = false;
             // Checking the names first means a missing column logs a warning and returns false
@@ -740,10 +740,10 @@ namespace Belvovan.IE.BrightContracts.Data
             }
 
             // A missing property only logs a warning, and true is still returned.
-            PropertyInfo property = obj.GetType().GetProperty(propertyName);
+            PropertyInfo property = target.GetType().GetProperty(propertyName);
             if (property == null)
             {
-                Console.WriteLine("WARNING: '{0}' property does not exist on [{1}].", propertyName, obj.GetType());
+                Console.WriteLine("WARNING: '{0}' property does not exist on [{1}].", propertyName, target.GetType());
             }
             else
             {
@@ -753,16 +753,16 @@ namespace Belvovan.IE.BrightContracts.Data
                 {
                     if (value is int)
                     {
-                        property.SetValue(obj, System.Convert.ToInt64(((int)value)), null);
+                        property.SetValue(target, System.Convert.ToInt64(((int)value)), null);
                     }
                     else
                     {
-                        property.SetValue(obj, ((long)value), null);
+                        property.SetValue(target, ((long)value), null);
                     }
                 }
                 else
                 {
-                    property.SetValue(obj, Convert(value, property.PropertyType), null);
+                    property.SetValue(target, Convert(value, property.PropertyType), null);
                 }
             }
 
