@@ -2709,32 +2709,32 @@ namespace Belvovan.UK.BrightContracts.Data {
 		}
 
 		private void UpdateDateOfExpiration() {
-			DateTime? doe = null;
+			DateTime? newDateOfExpiration = null;
 			double expectedTempDurationLength;
 
 			if (string.Compare(ContractType, "Temporary", StringComparison.OrdinalIgnoreCase) == 0) {
 				expectedTempDurationLength = (double)(ExpectedTemporaryDurationLength ?? 0);
 				if (string.Compare(ExpectedTemporaryDurationType, "day(s)", StringComparison.OrdinalIgnoreCase) == 0) {
-					doe = DateOfContract.AddDays(expectedTempDurationLength);
+					newDateOfExpiration = DateOfContract.AddDays(expectedTempDurationLength);
 				} else if (string.Compare(ExpectedTemporaryDurationType, "week(s)", StringComparison.OrdinalIgnoreCase) == 0) {
-					doe = DateOfContract.AddDays(expectedTempDurationLength * 7);
+					newDateOfExpiration = DateOfContract.AddDays(expectedTempDurationLength * 7);
 				} else if (string.Compare(ExpectedTemporaryDurationType, "month(s)", StringComparison.OrdinalIgnoreCase) == 0) {
-					doe = DateOfContract.AddMonths((int)Math.Floor(expectedTempDurationLength));
-					doe = ((DateTime)doe).AddDays((expectedTempDurationLength % 1) * 30);
+					newDateOfExpiration = DateOfContract.AddMonths((int)Math.Floor(expectedTempDurationLength));
+					newDateOfExpiration = ((DateTime)newDateOfExpiration).AddDays((expectedTempDurationLength % 1) * 30);
 				} else if (string.Compare(ExpectedTemporaryDurationType, "year(s)", StringComparison.OrdinalIgnoreCase) == 0) {
-					doe = DateOfContract.AddYears((int)Math.Floor(expectedTempDurationLength));
-					doe = ((DateTime)doe).AddDays((expectedTempDurationLength % 1) * 365);
+					newDateOfExpiration = DateOfContract.AddYears((int)Math.Floor(expectedTempDurationLength));
+					newDateOfExpiration = ((DateTime)newDateOfExpiration).AddDays((expectedTempDurationLength % 1) * 365);
 				}
 			} else if (string.Compare(ContractType, "Fixed Term (Specified Term)", StringComparison.OrdinalIgnoreCase) == 0) {
-				doe =FixedTermExpirationDate;
+				newDateOfExpiration =FixedTermExpirationDate;
 			} else if (string.Compare(ContractType, "Fixed Term (Specified Purpose)", StringComparison.OrdinalIgnoreCase) == 0) {
-				doe = FixedTermExpirationDate;
+				newDateOfExpiration = FixedTermExpirationDate;
 			} else {
-				doe = null;
+				newDateOfExpiration = null;
 			}
 
-			if (doe != DateOfExpiration) {
-				DateOfExpiration = doe;
+			if (newDateOfExpiration != DateOfExpiration) {
+				DateOfExpiration = newDateOfExpiration;
 				UpdateStatus();
 			}
 		}
@@ -2823,7 +2823,7 @@ namespace Belvovan.UK.BrightContracts.Data {
 
 		public void CreateXpsDocument(string filePath, Dispatcher dispatcher, Action<string> dispatcherCallback, bool isTrial, bool join = false) {
 			bool isCallbackQueued = join && dispatcher != null && dispatcher.CheckAccess();
-			var t = new Thread(() => {
+			var thread = new Thread(() => {
 				#region Logic
 				
 				bool hadContextChanges = Context.HasChanges();
@@ -3008,10 +3008,10 @@ namespace Belvovan.UK.BrightContracts.Data {
 					dispatcher.Invoke(new Action(delegate { dispatcherCallback(filePath); }));
 				}
 			});
-			t.SetApartmentState(ApartmentState.STA);
-			t.Start();
+			thread.SetApartmentState(ApartmentState.STA);
+			thread.Start();
 			if (join) {
-				t.Join();
+				thread.Join();
 			}
 		}
 
