@@ -2808,7 +2808,7 @@ namespace Belvovan.UK.BrightContracts.Data {
 		}
 
 		public string CreateTemporaryXpsDocument(bool isTrial, bool join = false) {
-			return CreateTemporaryXpsDocument(null, (Action<string>)null, isTrial, join);
+			return CreateTemporaryXpsDocument(null, null, isTrial, join);
 		}
 
 		public string CreateTemporaryXpsDocument(Dispatcher dispatcher, Action<string> dispatcherCallback, bool isTrial, bool join = false) {
