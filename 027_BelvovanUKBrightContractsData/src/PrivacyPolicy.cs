@@ -1803,9 +1803,9 @@ namespace Belvovan.UK.BrightContracts.Data
             // Section numbers are lists of zero-based positions, one entry per level. For example,
             // [1, 0] is the first child of the second top-level section.
             // SectionNumberingStyle.Parse turns this list into the visible label.
-            int dex = 0;
+            int counter = 0;
             foreach (PrivacyPolicySection section in this.GetTopLevelSections())
-                this.AddSection(xamlBuilder, section, new List<int> { dex++ });
+                this.AddSection(xamlBuilder, section, new List<int> { counter++ });
             xamlBuilder.Append("</FlowDocument>");
             return xamlBuilder.ToString();
         }
@@ -1937,9 +1937,9 @@ namespace Belvovan.UK.BrightContracts.Data
                     sectionNumbering.Count > 1 ? Spaces.Substring(0, (sectionNumbering.Count - 2) * 8) : null,
                     sectionNumbering.Count == 1 ? this.GetTitleParagraphAttributes(2) : null,
                     sectionNumbering.Count == 1 ? " KeepWithNext=\"True\"" : " Margin=\"0 0 0 7\"");
-            int dex = 0;
+            int counter = 0;
             foreach (var childSection in section.ChildSections.OrderBy(e => e.Order))
-                this.AddToTableOfContents(xamlBuilder, childSection, new List<int>(sectionNumbering) { dex++ });
+                this.AddToTableOfContents(xamlBuilder, childSection, new List<int>(sectionNumbering) { counter++ });
         }
 
         /// <summary>
@@ -1958,11 +1958,11 @@ namespace Belvovan.UK.BrightContracts.Data
             // already declares the namespace. A null Content adds only the heading.
             if (section.Content != null)
                 xamlBuilder.Append(section.Content.Replace(" xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\"", string.Empty));
-            int dex = 0;
+            int counter = 0;
             if (!doNotAddChildSections)
             {
                 foreach (PrivacyPolicySection childSection in section.ChildSections.OrderBy(e => e.Order))
-                    this.AddSection(xamlBuilder, childSection, new List<int>(sectionNumbering) { dex++ });
+                    this.AddSection(xamlBuilder, childSection, new List<int>(sectionNumbering) { counter++ });
             }
         }
 
