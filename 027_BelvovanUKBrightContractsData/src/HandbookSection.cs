@@ -529,12 +529,12 @@ namespace Belvovan.UK.BrightContracts.Data
         public int GetLevel() {
             // A root section is level 1, its child is level 2, and a grandchild is level 3.
             var level = 1;
-            var hs = this;
+            var handbookSection = this;
             // The walk follows ParentSection, so every ancestor must be reachable, either loaded
             // or lazily loadable.
-            while (hs.ParentSectionId != null) {
+            while (handbookSection.ParentSectionId != null) {
                 level++;
-                hs = hs.ParentSection;
+                handbookSection = handbookSection.ParentSection;
             }
 
             return level;
@@ -544,16 +544,16 @@ namespace Belvovan.UK.BrightContracts.Data
         public Boolean IsAncestorOf(HandbookSection handbookSection) {
             // The walk starts at the parent, so a section is never its own ancestor. The argument
             // must not be null.
-            var hs = handbookSection.ParentSection;
+            var ancestor = handbookSection.ParentSection;
 
             // The comparison is by reference. This only gives the right answer when both sections
             // come from the same context.
-            while (hs != null && hs != this) {
-                hs = hs.ParentSection;
+            while (ancestor != null && ancestor != this) {
+                ancestor = ancestor.ParentSection;
             }
 
             // The result is false when the walk reaches a root without meeting this section.
-            return hs == this;
+            return ancestor == this;
         }
 
         // Tests if this HandbookSection is a descendant of the given HandbookSection
