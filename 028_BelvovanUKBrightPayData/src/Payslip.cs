@@ -26,10 +26,10 @@ namespace Belvovan.UK.BrightPay.Data
 			set
 			{
 				var oldValue = _HmrcMonthNumber;
-				Nullable<int> nullable = value;
+				Nullable<int> newValue = value;
 				// Equal only when both are null or both hold the same number. Assigning the
 				// current value leaves the entity unmodified in the change tracker.
-				if (!(oldValue.GetValueOrDefault() == nullable.GetValueOrDefault() & oldValue.HasValue == nullable.HasValue))
+				if (!(oldValue.GetValueOrDefault() == newValue.GetValueOrDefault() & oldValue.HasValue == newValue.HasValue))
 				{
 				    // Changing must be reported before the field is written so the tracker can
 				    // capture the original value. Changed is reported after the write.
@@ -51,11 +51,11 @@ namespace Belvovan.UK.BrightPay.Data
 			set
 			{
 				var oldValue = _LastPrintedDate;
-				Nullable<global::System.DateTime> nullable = value;
+				Nullable<global::System.DateTime> newValue = value;
 				// Both null counts as unchanged. Old null and new date counts as changed, and so
 				// does the reverse. Two dates are compared by ticks only, so a value that differs
 				// only in DateTimeKind is not reported or stored.
-				if (oldValue.HasValue != nullable.HasValue || (oldValue.HasValue && oldValue.GetValueOrDefault() != nullable.GetValueOrDefault()))
+				if (oldValue.HasValue != newValue.HasValue || (oldValue.HasValue && oldValue.GetValueOrDefault() != newValue.GetValueOrDefault()))
 				{
 				    this.ReportPropertyChanging("LastPrintedDate");
 				    this._LastPrintedDate = StructuralObject.SetValidValue(value);
@@ -75,9 +75,9 @@ namespace Belvovan.UK.BrightPay.Data
 			set
 			{
 				var oldValue = _LastEmailedDate;
-				Nullable<global::System.DateTime> nullable = value;
+				Nullable<global::System.DateTime> newValue = value;
 				// Same null and tick comparison as LastPrintedDate.
-				if (oldValue.HasValue != nullable.HasValue || (oldValue.HasValue && oldValue.GetValueOrDefault() != nullable.GetValueOrDefault()))
+				if (oldValue.HasValue != newValue.HasValue || (oldValue.HasValue && oldValue.GetValueOrDefault() != newValue.GetValueOrDefault()))
 				{
 				    this.ReportPropertyChanging("LastEmailedDate");
 				    this._LastEmailedDate = StructuralObject.SetValidValue(value);
@@ -97,9 +97,9 @@ namespace Belvovan.UK.BrightPay.Data
 			set
 			{
 				var oldValue = _LastExportedDate;
-				Nullable<global::System.DateTime> nullable = value;
+				Nullable<global::System.DateTime> newValue = value;
 				// Same null and tick comparison as LastPrintedDate.
-				if (oldValue.HasValue != nullable.HasValue || (oldValue.HasValue && oldValue.GetValueOrDefault() != nullable.GetValueOrDefault()))
+				if (oldValue.HasValue != newValue.HasValue || (oldValue.HasValue && oldValue.GetValueOrDefault() != newValue.GetValueOrDefault()))
 				{
 				    this.ReportPropertyChanging("LastExportedDate");
 				    this._LastExportedDate = StructuralObject.SetValidValue(value);
@@ -119,9 +119,9 @@ namespace Belvovan.UK.BrightPay.Data
 			set
 			{
 				var oldValue = _CloudAvailabilityDate;
-				Nullable<global::System.DateTime> nullable = value;
+				Nullable<global::System.DateTime> newValue = value;
 				// Same null and tick comparison as LastPrintedDate.
-				if (oldValue.HasValue != nullable.HasValue || (oldValue.HasValue && oldValue.GetValueOrDefault() != nullable.GetValueOrDefault()))
+				if (oldValue.HasValue != newValue.HasValue || (oldValue.HasValue && oldValue.GetValueOrDefault() != newValue.GetValueOrDefault()))
 				{
 				    this.ReportPropertyChanging("CloudAvailabilityDate");
 				    this._CloudAvailabilityDate = StructuralObject.SetValidValue(value);

@@ -42,9 +42,9 @@ namespace Belvovan.UK.BrightPay.Data.Benefits
 			}
 			set
 			{
-				decimal? local1 = _cashEquivalent;
-				decimal? local2 = value;
-				if (local1.GetValueOrDefault() == local2.GetValueOrDefault() && local1.HasValue == local2.HasValue)
+				decimal? currentValue = _cashEquivalent;
+				decimal? newValue = value;
+				if (currentValue.GetValueOrDefault() == newValue.GetValueOrDefault() && currentValue.HasValue == newValue.HasValue)
 				{
 					return;
 				}
@@ -62,9 +62,9 @@ namespace Belvovan.UK.BrightPay.Data.Benefits
 			}
 			set
 			{
-				decimal? local1 = _cashEquivalentOfFuel;
-				decimal? local2 = value;
-				if (local1.GetValueOrDefault() == local2.GetValueOrDefault() && local1.HasValue == local2.HasValue)
+				decimal? currentValue = _cashEquivalentOfFuel;
+				decimal? newValue = value;
+				if (currentValue.GetValueOrDefault() == newValue.GetValueOrDefault() && currentValue.HasValue == newValue.HasValue)
 				{
 					return;
 				}
