@@ -320,7 +320,7 @@ namespace Belvovan.UK.BrightPay.Data {
                 }
             }
         }
-        private long _StatutoryPaymentMethodId = 1L;
+        private long _StatutoryPaymentMethodId = Data.StatutoryPaymentMethodId.UsePayWeeks;
         
         [global::System.Data.Entity.Core.Objects.DataClasses.EdmScalarPropertyAttribute(EntityKeyProperty=false, IsNullable=false)]
         [global::System.Runtime.Serialization.DataMemberAttribute()]

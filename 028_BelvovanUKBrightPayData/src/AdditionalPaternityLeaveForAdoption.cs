@@ -315,7 +315,7 @@ namespace Belvovan.UK.BrightPay.Data
         /// <summary>
         /// The default of 1 selects the six-day offset in StatutoryPayStartDate.
         /// </summary>
-        private long _StatutoryPaymentMethodId = 1;
+        private long _StatutoryPaymentMethodId = Data.StatutoryPaymentMethodId.UsePayWeeks;
         [EdmScalarProperty(EntityKeyProperty=false, IsNullable=false)]
         [DataMember]
         public long StatutoryPaymentMethodId

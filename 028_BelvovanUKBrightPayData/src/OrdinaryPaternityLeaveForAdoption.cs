@@ -18,7 +18,7 @@ namespace Belvovan.UK.BrightPay.Data
         /// Payment method 1 is the default for new records. It also decides the statutory pay start
         /// date.
         /// </summary>
-        private long _StatutoryPaymentMethodId = 1;
+        private long _StatutoryPaymentMethodId = Data.StatutoryPaymentMethodId.UsePayWeeks;
         /// <summary>
         /// New records use the calculated average weekly earnings unless this is turned off.
         /// </summary>

@@ -27,7 +27,7 @@ namespace Belvovan.UK.BrightPay.Data {
 	public class HmrcWeek : HmrcPeriod {
 
 		public HmrcWeek(int number, DateTime startDate) {
-			HmrcPeriodTypeId = 1;
+			HmrcPeriodTypeId = Data.HmrcPeriodTypeId.Week;
 			Number = number;
 			StartDate = startDate;
 			// A tax week spans seven days, start and end inclusive; e.g. starting 6 April it ends
@@ -45,7 +45,7 @@ namespace Belvovan.UK.BrightPay.Data {
 	public class HmrcMonth : HmrcPeriod {
 
 		public HmrcMonth(int number, DateTime startDate) {
-			HmrcPeriodTypeId = 2;
+			HmrcPeriodTypeId = Data.HmrcPeriodTypeId.Month;
 			Number = number;
 			StartDate = startDate;
 			// Ends the day before the same day next month; e.g. 6 April to 5 May.
