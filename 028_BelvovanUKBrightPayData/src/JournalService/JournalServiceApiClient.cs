@@ -107,7 +107,7 @@ namespace Belvovan.UK.BrightPay.Data.JournalService
                 }
                 args.Result = response;
             };
-            BackgroundWorker.RunWorkerCompleted += (RunWorkerCompletedEventHandler)((sender, args) => DoResponseProcessing(args));
+            BackgroundWorker.RunWorkerCompleted += (sender, args) => DoResponseProcessing(args);
             RunBackgroundWorker();
         }
     }

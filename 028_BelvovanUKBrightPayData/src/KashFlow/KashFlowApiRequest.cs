@@ -41,7 +41,7 @@ namespace Belvovan.UK.BrightPay.Data.KashFlow
     protected override void DoSend(bool isAsync)
     {
       this.CreateBackgroundWorker(isAsync);
-      this.BackgroundWorker.DoWork += (DoWorkEventHandler) ((sender, args) =>
+      this.BackgroundWorker.DoWork += (sender, args) =>
        {
          if (this.SendCancelledDuringTimeout(args))
            return;
@@ -49,10 +49,10 @@ namespace Belvovan.UK.BrightPay.Data.KashFlow
          if (!this.CreateWebRequest("application/soap+xml; charset=utf-8", SecurityProtocolType.Tls12))
            return;
          
-         this.SendWebRequest(args, (Func<HttpWebResponse, ApiResponse>) (webResponse => new KashFlowApiResponse(this, webResponse)));
-       });
+         this.SendWebRequest(args, webResponse => new KashFlowApiResponse(this, webResponse));
+       };
       // Response handling runs when the worker completes, after the send has finished.
-      this.BackgroundWorker.RunWorkerCompleted += (RunWorkerCompletedEventHandler) ((sender, args) => this.DoResponseProcessing(args));
+      this.BackgroundWorker.RunWorkerCompleted += (sender, args) => this.DoResponseProcessing(args);
       this.RunBackgroundWorker();
     }
   }

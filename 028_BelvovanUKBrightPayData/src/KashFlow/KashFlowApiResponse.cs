@@ -51,12 +51,12 @@ namespace Belvovan.UK.BrightPay.Data.KashFlow
     {
       // A null body leaves XDocumentContent null, so every ServiceResult call then rejects the
       // response. Malformed XML throws from Parse.
-      this.InvokeRead((Action) (() =>
+      this.InvokeRead(() =>
       {
         ReadContent(ContentType.Xml);
         if (Content != null)
           XDocumentContent = XDocument.Parse(Content);
-      }));
+      });
     }
 
     /// <summary>
