@@ -970,7 +970,7 @@ namespace Belvovan.UK.BrightPay.Data
                             {
                                 // With a department, auto-enrolment deductions are matched on the
                                 // scheme name only.
-                                var ae = string.Equals(variationItem.PensionSchemeName, "_$ANY$_")
+                                var aeDeductions = string.Equals(variationItem.PensionSchemeName, "_$ANY$_")
                                     ? (from p in payslip.AeQualifyingSchemeDeductions
                                        join d in context.AeQualifyingSchemeDeductionDepartmentAssociations on p.Id equals d.AeQualifyingSchemeDeductionId
                                        let a = new { p, d }
@@ -981,7 +981,7 @@ namespace Belvovan.UK.BrightPay.Data
                                      let a = new { p, d }
                                      where string.Equals(a.p.Scheme?.Name, variationItem.PensionSchemeName, StringComparison.OrdinalIgnoreCase) && a.d.DepartmentId == variationItem.DepartmentId.Value
                                      select new { PayslipItem = a.p, a.d.Weighting });
-                                var p2 = string.Equals(variationItem.PensionSchemeName, "_$ANY$_")
+                                var pensionDeductions = string.Equals(variationItem.PensionSchemeName, "_$ANY$_")
                                     ? (from p in payslip.PensionSchemeDeductions
                                        join d in context.PensionSchemeDeductionDepartmentAssociations on p.Id equals d.PensionSchemeDeductionId
                                        let a = new { p, d }
@@ -994,8 +994,8 @@ namespace Belvovan.UK.BrightPay.Data
                                      select new { PayslipItem = a.p, a.d.Weighting });
                                 // A variation is skipped only when neither deduction list matches.
                                 // Otherwise both weighted contribution totals are added together.
-                                if (!ae.Any() && !p2.Any()) continue;
-                                value = RoundDynamicDepartmentalValue(ae.Sum(e => e.PayslipItem.TotalContributionAmount * e.Weighting) + p2.Sum(e => e.PayslipItem.TotalContributionAmount * e.Weighting), string.Format("{0}/{1}", NominalLedgerItemType.TotalPension, variationItem.PensionSchemeName));
+                                if (!aeDeductions.Any() && !pensionDeductions.Any()) continue;
+                                value = RoundDynamicDepartmentalValue(aeDeductions.Sum(e => e.PayslipItem.TotalContributionAmount * e.Weighting) + pensionDeductions.Sum(e => e.PayslipItem.TotalContributionAmount * e.Weighting), string.Format("{0}/{1}", NominalLedgerItemType.TotalPension, variationItem.PensionSchemeName));
                                 variationTrackingOptionName = payslip.DepartmentAssociations.FirstOrDefault(e => e.DepartmentId == variationItem.DepartmentId.Value)?.Department.Name;
                                 variationDepartmentId = variationItem.DepartmentId.Value;
                             }
@@ -1003,18 +1003,18 @@ namespace Belvovan.UK.BrightPay.Data
                             {
                                 // Without a department, an auto-enrolment deduction matches on
                                 // either the scheme's account name or the scheme name.
-                                var ae = string.Equals(variationItem.PensionSchemeName, "_$ANY$_")
+                                var aeDeductions = string.Equals(variationItem.PensionSchemeName, "_$ANY$_")
                                     ? payslip.AeQualifyingSchemeDeductions
                                     : payslip.AeQualifyingSchemeDeductions.Where(e => string.Equals(e.Scheme?.Account?.Name, variationItem.PensionSchemeName, StringComparison.OrdinalIgnoreCase) || string.Equals(e.Scheme?.Name, variationItem.PensionSchemeName, StringComparison.OrdinalIgnoreCase));
-                                var p2 = string.Equals(variationItem.PensionSchemeName, "_$ANY$_")
+                                var pensionDeductions = string.Equals(variationItem.PensionSchemeName, "_$ANY$_")
                                     ? payslip.PensionSchemeDeductions
                                     : payslip.PensionSchemeDeductions.Where(e => string.Equals(e.PensionScheme?.Name, variationItem.PensionSchemeName, StringComparison.OrdinalIgnoreCase));
-                                if (!ae.Any() && !p2.Any()) continue;
-                                value = ae.Sum(e => e.TotalContributionAmount) + p2.Sum(e => e.TotalContributionAmount);
+                                if (!aeDeductions.Any() && !pensionDeductions.Any()) continue;
+                                value = aeDeductions.Sum(e => e.TotalContributionAmount) + pensionDeductions.Sum(e => e.TotalContributionAmount);
                                 // Both deduction kinds are cast to one interface so the
                                 // tracking-option and department helpers can take them as a single
                                 // sequence.
-                                var pensionSchemeDeductions = (IEnumerable<IStatementItemWithDepartmentAssociations>)ae.Cast<IStatementItemWithDepartmentAssociations>().Concat(p2);
+                                var pensionSchemeDeductions = (IEnumerable<IStatementItemWithDepartmentAssociations>)aeDeductions.Cast<IStatementItemWithDepartmentAssociations>().Concat(pensionDeductions);
                                 SetTrackingOptionNameFromItems(employeePensionsJournalEntry.TrackingOptionName, pensionSchemeDeductions, ref variationTrackingOptionName);
                                 variationDepartmentId = GetSingleFullyWeightedDepartmentId(pensionSchemeDeductions);
                             }
@@ -1165,7 +1165,7 @@ namespace Belvovan.UK.BrightPay.Data
                             {
                                 // With a department, auto-enrolment deductions here match on
                                 // either the account name or the scheme name.
-                                var ae = string.Equals(variationItem.PensionSchemeName, "_$ANY$_")
+                                var aeDeductions = string.Equals(variationItem.PensionSchemeName, "_$ANY$_")
                                     ? (from p in payslip.AeQualifyingSchemeDeductions
                                        join d in context.AeQualifyingSchemeDeductionDepartmentAssociations on p.Id equals d.AeQualifyingSchemeDeductionId
                                        let a = new { p, d }
@@ -1176,7 +1176,7 @@ namespace Belvovan.UK.BrightPay.Data
                                      let a = new { p, d }
                                      where (string.Equals(a.p.Scheme?.Account?.Name, variationItem.PensionSchemeName, StringComparison.OrdinalIgnoreCase) || string.Equals(a.p.Scheme?.Name, variationItem.PensionSchemeName, StringComparison.OrdinalIgnoreCase)) && a.d.DepartmentId == variationItem.DepartmentId.Value
                                      select new { PayslipItem = a.p, a.d.Weighting });
-                                var p2 = string.Equals(variationItem.PensionSchemeName, "_$ANY$_")
+                                var pensionDeductions = string.Equals(variationItem.PensionSchemeName, "_$ANY$_")
                                     ? (from p in payslip.PensionSchemeDeductions
                                        join d in context.PensionSchemeDeductionDepartmentAssociations on p.Id equals d.PensionSchemeDeductionId
                                        let a = new { p, d }
@@ -1187,25 +1187,25 @@ namespace Belvovan.UK.BrightPay.Data
                                      let a = new { p, d }
                                      where string.Equals(a.p.PensionScheme?.Name, variationItem.PensionSchemeName, StringComparison.OrdinalIgnoreCase) && a.d.DepartmentId == variationItem.DepartmentId.Value
                                      select new { PayslipItem = a.p, a.d.Weighting });
-                                if (!ae.Any() && !p2.Any()) continue;
+                                if (!aeDeductions.Any() && !pensionDeductions.Any()) continue;
                                 // Employer contribution totals from both deduction kinds are
                                 // weighted, added together and rounded under an EmployerPension
                                 // key.
-                                value = RoundDynamicDepartmentalValue(ae.Sum(e => e.PayslipItem.TotalEmployerContributionAmount * e.Weighting) + p2.Sum(e => e.PayslipItem.TotalEmployerContributionAmount * e.Weighting), string.Format("{0}/{1}", NominalLedgerItemType.EmployerPension, variationItem.PensionSchemeName));
+                                value = RoundDynamicDepartmentalValue(aeDeductions.Sum(e => e.PayslipItem.TotalEmployerContributionAmount * e.Weighting) + pensionDeductions.Sum(e => e.PayslipItem.TotalEmployerContributionAmount * e.Weighting), string.Format("{0}/{1}", NominalLedgerItemType.EmployerPension, variationItem.PensionSchemeName));
                                 variationTrackingOptionName = payslip.DepartmentAssociations.FirstOrDefault(e => e.DepartmentId == variationItem.DepartmentId.Value)?.Department.Name;
                                 variationDepartmentId = variationItem.DepartmentId.Value;
                             }
                             else
                             {
-                                var ae = string.Equals(variationItem.PensionSchemeName, "_$ANY$_")
+                                var aeDeductions = string.Equals(variationItem.PensionSchemeName, "_$ANY$_")
                                     ? payslip.AeQualifyingSchemeDeductions
                                     : payslip.AeQualifyingSchemeDeductions.Where(e => string.Equals(e.Scheme?.Account?.Name, variationItem.PensionSchemeName, StringComparison.OrdinalIgnoreCase) || string.Equals(e.Scheme?.Name, variationItem.PensionSchemeName, StringComparison.OrdinalIgnoreCase));
-                                var p2 = string.Equals(variationItem.PensionSchemeName, "_$ANY$_")
+                                var pensionDeductions = string.Equals(variationItem.PensionSchemeName, "_$ANY$_")
                                     ? payslip.PensionSchemeDeductions
                                     : payslip.PensionSchemeDeductions.Where(e => string.Equals(e.PensionScheme?.Name, variationItem.PensionSchemeName, StringComparison.OrdinalIgnoreCase));
-                                if (!ae.Any() && !p2.Any()) continue;
-                                value = ae.Sum(e => e.TotalEmployerContributionAmount) + p2.Sum(e => e.TotalEmployerContributionAmount);
-                                var pensionSchemeDeductions = (IEnumerable<IStatementItemWithDepartmentAssociations>)ae.Cast<IStatementItemWithDepartmentAssociations>().Concat(p2);
+                                if (!aeDeductions.Any() && !pensionDeductions.Any()) continue;
+                                value = aeDeductions.Sum(e => e.TotalEmployerContributionAmount) + pensionDeductions.Sum(e => e.TotalEmployerContributionAmount);
+                                var pensionSchemeDeductions = (IEnumerable<IStatementItemWithDepartmentAssociations>)aeDeductions.Cast<IStatementItemWithDepartmentAssociations>().Concat(pensionDeductions);
                                 SetTrackingOptionNameFromItems(employerPensionsJournalEntry.TrackingOptionName, pensionSchemeDeductions, ref variationTrackingOptionName);
                                 variationDepartmentId = GetSingleFullyWeightedDepartmentId(pensionSchemeDeductions);
                             }
