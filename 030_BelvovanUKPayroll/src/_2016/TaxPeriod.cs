@@ -36,7 +36,7 @@ namespace Belvovan.UK.Payroll._2016
         public static TaxPeriod FromDate(PeriodType periodType, DateTime date)
         {
             // run up the number of periods to the date
-            int n = 1;
+            int number = 1;
 
             // seek the correct start date
             DateTime startDate = Constants.StartOfPayrollCalendar;
@@ -61,32 +61,32 @@ namespace Belvovan.UK.Payroll._2016
                 while (startDate.AddDays(7) <= date)
                 {
                     startDate = startDate.AddDays(7);
-                    n++;
+                    number++;
                 }
 
                 // EndDate is the sixth day after the start, so the period spans seven inclusive
                 // days.
-                return new TaxPeriod() { PeriodType = periodType, Number = n, StartDate = startDate, EndDate = startDate.AddDays(6) };
+                return new TaxPeriod() { PeriodType = periodType, Number = number, StartDate = startDate, EndDate = startDate.AddDays(6) };
             }
             else if (periodType == PeriodType.Fortnight)
             {
                 while (startDate.AddDays(14) <= date)
                 {
                     startDate = startDate.AddDays(14);
-                    n++;
+                    number++;
                 }
 
-                return new TaxPeriod() { PeriodType = periodType, Number = n, StartDate = startDate, EndDate = startDate.AddDays(13) };
+                return new TaxPeriod() { PeriodType = periodType, Number = number, StartDate = startDate, EndDate = startDate.AddDays(13) };
             }
             else if (periodType == PeriodType.FourWeek)
             {
                 while (startDate.AddDays(28) <= date)
                 {
                     startDate = startDate.AddDays(28);
-                    n++;
+                    number++;
                 }
 
-                return new TaxPeriod() { PeriodType = periodType, Number = n, StartDate = startDate, EndDate = startDate.AddDays(27) };
+                return new TaxPeriod() { PeriodType = periodType, Number = number, StartDate = startDate, EndDate = startDate.AddDays(27) };
             }
             else if (periodType == PeriodType.Month)
             {
@@ -95,32 +95,32 @@ namespace Belvovan.UK.Payroll._2016
                 while (startDate.AddMonths(1) <= date)
                 {
                     startDate = startDate.AddMonths(1);
-                    n++;
+                    number++;
                 }
 
                 // The end is the day before the next monthly start; a period starting 6 April ends
                 // 5 May.
-                return new TaxPeriod() { PeriodType = periodType, Number = n, StartDate = startDate, EndDate = startDate.AddMonths(1).AddDays(-1) };
+                return new TaxPeriod() { PeriodType = periodType, Number = number, StartDate = startDate, EndDate = startDate.AddMonths(1).AddDays(-1) };
             }
             else if (periodType == PeriodType.Quarter)
             {
                 while (startDate.AddMonths(3) <= date)
                 {
                     startDate = startDate.AddMonths(3);
-                    n++;
+                    number++;
                 }
 
-                return new TaxPeriod() { PeriodType = periodType, Number = n, StartDate = startDate, EndDate = startDate.AddMonths(3).AddDays(-1) };
+                return new TaxPeriod() { PeriodType = periodType, Number = number, StartDate = startDate, EndDate = startDate.AddMonths(3).AddDays(-1) };
             }
             else if (periodType == PeriodType.TwelveMonth)
             {
                 while (startDate.AddMonths(12) <= date)
                 {
                     startDate = startDate.AddMonths(12);
-                    n++;
+                    number++;
                 }
 
-                return new TaxPeriod() { PeriodType = periodType, Number = n, StartDate = startDate, EndDate = startDate.AddMonths(12).AddDays(-1) };
+                return new TaxPeriod() { PeriodType = periodType, Number = number, StartDate = startDate, EndDate = startDate.AddMonths(12).AddDays(-1) };
             }
             else
             {
