@@ -749,18 +749,18 @@ namespace Belvovan.UK.BrightPay.Data
 							GetDataReaderFieldValue(dataReader, "totalpayinthisemployment", employee, "StartingCumulativeTaxablePay");
 							GetDataReaderFieldValue(dataReader, "totaltaxinthisemployment", employee, "StartingCumulativeTax");
 
-							StartingNationalInsuranceTableSummary stntYTD = new StartingNationalInsuranceTableSummary()
+							StartingNationalInsuranceTableSummary summary = new StartingNationalInsuranceTableSummary()
 							{
 								NationalInsuranceTable = NationalInsuranceTable.A
 							};
-							employee.StartingNationalInsuranceTableSummaries.Add(stntYTD);
-							GetDataReaderFieldValue(dataReader, "NicYTDTableID", stntYTD, "NationalInsuranceTable", (v) => HmrcBasicToolsImporter.NationalInsuranceTableFromId((long)v));
-							GetDataReaderFieldValue(dataReader, "payfornicsytd", stntYTD, "NicablePay");
-							GetDataReaderFieldValue(dataReader, "lelytd", stntYTD, "EarningsToLel");
-							GetDataReaderFieldValue(dataReader, "toptytd", stntYTD, "EarningsFromLelToPt");
-							GetDataReaderFieldValue(dataReader, "touelytd", stntYTD, "EarningsFromPtToUel");
-							GetDataReaderFieldValue(dataReader, "totalcontributionsytd", stntYTD, "TotalNIContribution");
-							GetDataReaderFieldValue(dataReader, "employeescontributionsytd", stntYTD, "EmployeeNIContribution");
+							employee.StartingNationalInsuranceTableSummaries.Add(summary);
+							GetDataReaderFieldValue(dataReader, "NicYTDTableID", summary, "NationalInsuranceTable", (v) => HmrcBasicToolsImporter.NationalInsuranceTableFromId((long)v));
+							GetDataReaderFieldValue(dataReader, "payfornicsytd", summary, "NicablePay");
+							GetDataReaderFieldValue(dataReader, "lelytd", summary, "EarningsToLel");
+							GetDataReaderFieldValue(dataReader, "toptytd", summary, "EarningsFromLelToPt");
+							GetDataReaderFieldValue(dataReader, "touelytd", summary, "EarningsFromPtToUel");
+							GetDataReaderFieldValue(dataReader, "totalcontributionsytd", summary, "TotalNIContribution");
+							GetDataReaderFieldValue(dataReader, "employeescontributionsytd", summary, "EmployeeNIContribution");
 
 							GetDataReaderFieldValue(dataReader, "studentloandeductionytd", employee, "StartingCumulativeStudentLoanDeduction");
 							GetDataReaderFieldValue(dataReader, "sspytd", employee, "StartingCumulativeStatutorySickPay");
@@ -789,13 +789,13 @@ namespace Belvovan.UK.BrightPay.Data
 			return (int)Math.Floor(step * 100.0 / numberOfSteps);
 		}
 
-		private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object obj,
+		private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object entity,
 			Func<object, object> conversionFunction = null)
 		{
-			return GetDataReaderFieldValue(dataReader, fieldName, obj, fieldName, conversionFunction);
+			return GetDataReaderFieldValue(dataReader, fieldName, entity, fieldName, conversionFunction);
 		}
 
-		private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object obj, string propertyName,
+		private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object entity, string propertyName,
 			Func<object, object> conversionFunction = null)
 		{
 			bool fieldExists = false;
@@ -825,23 +825,23 @@ namespace Belvovan.UK.BrightPay.Data
 				value = conversionFunction(value);
 			}
 
-			PropertyInfo property = obj.GetType().GetProperty(propertyName);
+			PropertyInfo property = entity.GetType().GetProperty(propertyName);
 			if (property != null)
 			{
 				if (property.PropertyType == typeof(long) || property.PropertyType == typeof(long?))
 				{
 					if (value is Int32)
 					{
-						property.SetValue(obj, System.Convert.ToInt64((Int32)value));
+						property.SetValue(entity, System.Convert.ToInt64((Int32)value));
 					}
 					else
 					{
-						property.SetValue(obj, (long)value);
+						property.SetValue(entity, (long)value);
 					}
 				}
 				else
 				{
-					property.SetValue(obj, Convert(value, property.PropertyType));
+					property.SetValue(entity, Convert(value, property.PropertyType));
 				}
 			}
 

@@ -786,12 +786,12 @@ namespace Belvovan.UK.BrightPay.Data
             return (int)Math.Floor(step * 100.0 / numberOfSteps);
         }
 
-        private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object obj, Func<object, object> conversionFunction = null)
+        private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object entity, Func<object, object> conversionFunction = null)
         {
-            return GetDataReaderFieldValue(dataReader, fieldName, obj, fieldName, conversionFunction);
+            return GetDataReaderFieldValue(dataReader, fieldName, entity, fieldName, conversionFunction);
         }
 
-        private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object obj, string propertyName, Func<object, object> conversionFunction = null)
+        private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object entity, string propertyName, Func<object, object> conversionFunction = null)
         {
 
             var found = false;
@@ -819,23 +819,23 @@ namespace Belvovan.UK.BrightPay.Data
                 value = conversionFunction(value);
             }
 
-            var property = obj.GetType().GetProperty(propertyName);
+            var property = entity.GetType().GetProperty(propertyName);
             if (property != null)
             {
                 if (property.PropertyType == typeof(Int64) || property.PropertyType == typeof(Int64?))
                 {
                     if (value is Int32)
                     {
-                        property.SetValue(obj, System.Convert.ToInt64((Int32)value));
+                        property.SetValue(entity, System.Convert.ToInt64((Int32)value));
                     }
                     else
                     {
-                        property.SetValue(obj, (Int64)value);
+                        property.SetValue(entity, (Int64)value);
                     }
                 }
                 else
                 {
-                    property.SetValue(obj, Convert(value, property.PropertyType));
+                    property.SetValue(entity, Convert(value, property.PropertyType));
                 }
             }
 
