@@ -1014,7 +1014,7 @@ namespace Belvovan.UK.BrightPay.Data
                                 // Both deduction kinds are cast to one interface so the
                                 // tracking-option and department helpers can take them as a single
                                 // sequence.
-                                var pensionSchemeDeductions = (IEnumerable<IStatementItemWithDepartmentAssociations>)aeDeductions.Cast<IStatementItemWithDepartmentAssociations>().Concat(pensionDeductions);
+                                var pensionSchemeDeductions = aeDeductions.Cast<IStatementItemWithDepartmentAssociations>().Concat(pensionDeductions);
                                 SetTrackingOptionNameFromItems(employeePensionsJournalEntry.TrackingOptionName, pensionSchemeDeductions, ref variationTrackingOptionName);
                                 variationDepartmentId = GetSingleFullyWeightedDepartmentId(pensionSchemeDeductions);
                             }
@@ -1205,7 +1205,7 @@ namespace Belvovan.UK.BrightPay.Data
                                     : payslip.PensionSchemeDeductions.Where(e => string.Equals(e.PensionScheme?.Name, variationItem.PensionSchemeName, StringComparison.OrdinalIgnoreCase));
                                 if (!aeDeductions.Any() && !pensionDeductions.Any()) continue;
                                 value = aeDeductions.Sum(e => e.TotalEmployerContributionAmount) + pensionDeductions.Sum(e => e.TotalEmployerContributionAmount);
-                                var pensionSchemeDeductions = (IEnumerable<IStatementItemWithDepartmentAssociations>)aeDeductions.Cast<IStatementItemWithDepartmentAssociations>().Concat(pensionDeductions);
+                                var pensionSchemeDeductions = aeDeductions.Cast<IStatementItemWithDepartmentAssociations>().Concat(pensionDeductions);
                                 SetTrackingOptionNameFromItems(employerPensionsJournalEntry.TrackingOptionName, pensionSchemeDeductions, ref variationTrackingOptionName);
                                 variationDepartmentId = GetSingleFullyWeightedDepartmentId(pensionSchemeDeductions);
                             }
