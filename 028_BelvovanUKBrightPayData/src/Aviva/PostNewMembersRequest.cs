@@ -147,7 +147,7 @@ namespace Belvovan.UK.BrightPay.Data.Aviva
           address["postcode"] = employee.PostCode?.Trim();
           // Period pensionable pay times periods per year, rounded to the pound: 1,234.56 monthly
           // × 12 = 14,814.72, sent as 14,815.
-          planholder["annualSalary"] = Belvovan.UK.Workings.Extensions.RoundToNearestPound((decimal)payslip.EmployeePensionablePay * (decimal)payslip.Period.Type.NumberInYear);
+          planholder["annualSalary"] = Belvovan.UK.Workings.Extensions.RoundToNearestPound(payslip.EmployeePensionablePay * payslip.Period.Type.NumberInYear);
           // Checked in order: an enrolment date means Eligible, then an opt-in date means
           // Non-eligible, then a join date means Entitled. With none of them the value is null.
           planholder["employeeType"] = enrolment.EnrolmentDate != null ? "Eligible" : (enrolment.OptInDate != null ? "Non-eligible" : (enrolment.JoinDate != null ? "Entitled" : null));
