@@ -507,7 +507,7 @@ namespace Belvovan.UK.BrightPay.Data {
             // Maps the expected birth date back to the Sunday that starts its week; a Sunday date
             // is kept as it is. Example: Wednesday 14th becomes Sunday 11th, and the qualifying
             // week then starts 105 days (15 weeks) before that Sunday.
-            ExpectedWeekOfChildbirth = (int) expectedBirthDate.DayOfWeek == 0 ? expectedBirthDate : expectedBirthDate.AddDays(-(int)expectedBirthDate.DayOfWeek);
+            ExpectedWeekOfChildbirth = expectedBirthDate.DayOfWeek == DayOfWeek.Sunday ? expectedBirthDate : expectedBirthDate.AddDays(-(int)expectedBirthDate.DayOfWeek);
             QualifyingWeek = ExpectedWeekOfChildbirth.AddDays(-105);
         }
 
