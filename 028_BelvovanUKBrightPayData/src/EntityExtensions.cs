@@ -19,16 +19,16 @@ namespace Belvovan.UK.BrightPay.Data
         /// Determines whether the entity has any attributes.
         /// </summary>
         /// <returns>true if there are one or more attributes, else false.</returns>
-		public static bool HasAttributes(this IEntityWithAttributes obj)
+		public static bool HasAttributes(this IEntityWithAttributes entity)
         {
-            if (String.IsNullOrEmpty(obj.Attributes))
+            if (String.IsNullOrEmpty(entity.Attributes))
                 return false;
 
             // The dictionary is deserialised once and cached on the entity; later calls use the
             // cache until it is reset to null.
-            if (obj.AttributesDictionary == null)
-                obj.AttributesDictionary = CollectionUtilities.Deserialise(obj.Attributes);
-            return obj.AttributesDictionary.Count > 0;
+            if (entity.AttributesDictionary == null)
+                entity.AttributesDictionary = CollectionUtilities.Deserialise(entity.Attributes);
+            return entity.AttributesDictionary.Count > 0;
         }
 
         /// <summary>
@@ -36,16 +36,16 @@ namespace Belvovan.UK.BrightPay.Data
         /// </summary>
         /// <param name="key">The attribute key.</param>
         /// <returns>true if the key exists, else false.</returns>
-		public static bool HasAttribute(this IEntityWithAttributes obj, string key)
+		public static bool HasAttribute(this IEntityWithAttributes entity, string key)
         {
-            if (String.IsNullOrEmpty(obj.Attributes))
+            if (String.IsNullOrEmpty(entity.Attributes))
                 return false;
 
             // Deserialise lazily so that a plain key lookup still works on an entity loaded with
             // only its column value.
-            if (obj.AttributesDictionary == null)
-                obj.AttributesDictionary = CollectionUtilities.Deserialise(obj.Attributes);
-            return obj.AttributesDictionary.ContainsKey(key);
+            if (entity.AttributesDictionary == null)
+                entity.AttributesDictionary = CollectionUtilities.Deserialise(entity.Attributes);
+            return entity.AttributesDictionary.ContainsKey(key);
         }
 
         /// <summary>
@@ -53,32 +53,32 @@ namespace Belvovan.UK.BrightPay.Data
         /// </summary>
         /// <param name="key">The attribute key.</param>
         /// <returns>The value for the key, or null if no matching key exists.</returns>
-		public static object GetAttribute(this IEntityWithAttributes obj, string key)
+		public static object GetAttribute(this IEntityWithAttributes entity, string key)
         {
-            if (String.IsNullOrEmpty(obj.Attributes))
+            if (String.IsNullOrEmpty(entity.Attributes))
                 return null;
 
-            if (obj.AttributesDictionary == null)
-                obj.AttributesDictionary = CollectionUtilities.Deserialise(obj.Attributes);
+            if (entity.AttributesDictionary == null)
+                entity.AttributesDictionary = CollectionUtilities.Deserialise(entity.Attributes);
             // A missing key gives null, the same as a key whose stored value is null, so
             // HasAttribute is needed to tell them apart.
-            if (!obj.AttributesDictionary.ContainsKey(key))
+            if (!entity.AttributesDictionary.ContainsKey(key))
                 return null;
 
-            return obj.AttributesDictionary[key];
+            return entity.AttributesDictionary[key];
         }
 
         /// <summary>
         /// Gets the attributes key-value collection.
         /// </summary>
         /// <returns>The dictionary containing all entries.</returns>
-		public static Dictionary<string, object> GetAttributes(this IEntityWithAttributes obj)
+		public static Dictionary<string, object> GetAttributes(this IEntityWithAttributes entity)
         {
             // With no stored attributes and no cached dictionary this returns null rather than an
             // empty dictionary, so callers must check for null.
-            if (obj.AttributesDictionary == null && !String.IsNullOrEmpty(obj.Attributes))
-                obj.AttributesDictionary = CollectionUtilities.Deserialise(obj.Attributes);
-            return obj.AttributesDictionary;
+            if (entity.AttributesDictionary == null && !String.IsNullOrEmpty(entity.Attributes))
+                entity.AttributesDictionary = CollectionUtilities.Deserialise(entity.Attributes);
+            return entity.AttributesDictionary;
         }
 
         /// <summary>
@@ -86,86 +86,86 @@ namespace Belvovan.UK.BrightPay.Data
         /// </summary>
         /// <param name="key">The attribute key.</param>
         /// <param name="value">The value to associate with this key.  The value must be supported by CollectionUtilities.Serialise()</param>
-		public static void SetAttribute(this IEntityWithAttributes obj, string key, object value)
+		public static void SetAttribute(this IEntityWithAttributes entity, string key, object value)
         {
-            SetAttributes(obj, new Dictionary<string, object>() { { key, value } });
+            SetAttributes(entity, new Dictionary<string, object>() { { key, value } });
         }
 
         /// <summary>
         /// Adds the specified attributes to the entity.  If a key exists then the new value overrides the old value.
         /// </summary>
         /// <param name="keysAndValues">The keys and values to associate in the Setting.  On or more items must be specified.</param>
-        public static void SetAttributes(this IEntityWithAttributes obj, Dictionary<string, object> keysAndValues)
+        public static void SetAttributes(this IEntityWithAttributes entity, Dictionary<string, object> keysAndValues)
         {
-            if (obj.AttributesDictionary == null)
+            if (entity.AttributesDictionary == null)
             {
                 // An empty or null column starts a new dictionary, so setting works on an entity
                 // that has never had attributes.
-                if (String.IsNullOrEmpty(obj.Attributes))
-                    obj.AttributesDictionary = new Dictionary<string, object>();
+                if (String.IsNullOrEmpty(entity.Attributes))
+                    entity.AttributesDictionary = new Dictionary<string, object>();
                 else
-                    obj.AttributesDictionary = CollectionUtilities.Deserialise(obj.Attributes);
+                    entity.AttributesDictionary = CollectionUtilities.Deserialise(entity.Attributes);
             }
             foreach (string key in keysAndValues.Keys)
             {
-                obj.AttributesDictionary[key] = keysAndValues[key];
+                entity.AttributesDictionary[key] = keysAndValues[key];
             }
             // The whole dictionary is re-serialised after each change so the Attributes column
             // always matches the cached dictionary.
-            obj.Attributes = CollectionUtilities.Serialise(obj.AttributesDictionary, false);
+            entity.Attributes = CollectionUtilities.Serialise(entity.AttributesDictionary, false);
         }
 
         /// <summary>
         /// Deletes the specified attribute from the entity.
         /// </summary>
         /// <param name="key">The attribute key to delete.</param>
-		public static void RemoveAttribute(this IEntityWithAttributes obj, string key)
+		public static void RemoveAttribute(this IEntityWithAttributes entity, string key)
         {
             // With no stored attributes there is nothing to remove, so this returns without
             // creating a dictionary.
-            if (String.IsNullOrEmpty(obj.Attributes))
+            if (String.IsNullOrEmpty(entity.Attributes))
                 return;
 
-            if (obj.AttributesDictionary == null)
-                obj.AttributesDictionary = CollectionUtilities.Deserialise(obj.Attributes);
+            if (entity.AttributesDictionary == null)
+                entity.AttributesDictionary = CollectionUtilities.Deserialise(entity.Attributes);
             // The column is rewritten only when a key was actually removed, leaving an unchanged
             // entity unmodified.
-            if (obj.AttributesDictionary.Remove(key))
-                obj.Attributes = CollectionUtilities.Serialise(obj.AttributesDictionary, false);
+            if (entity.AttributesDictionary.Remove(key))
+                entity.Attributes = CollectionUtilities.Serialise(entity.AttributesDictionary, false);
         }
 
         /// <summary>
         /// Deletes all the specified attributes from the entity.
         /// </summary>
         /// <param name="keys">The attribute keys to delete.</param>
-		public static void RemoveAttributes(this IEntityWithAttributes obj, params string[] keys)
+		public static void RemoveAttributes(this IEntityWithAttributes entity, params string[] keys)
         {
-            if (String.IsNullOrEmpty(obj.Attributes))
+            if (String.IsNullOrEmpty(entity.Attributes))
                 return;
 
-            if (obj.AttributesDictionary == null)
-                obj.AttributesDictionary = CollectionUtilities.Deserialise(obj.Attributes);
+            if (entity.AttributesDictionary == null)
+                entity.AttributesDictionary = CollectionUtilities.Deserialise(entity.Attributes);
             // This tracks whether any key was removed, so the column is serialised once at the end
             // rather than for each key.
             bool foundKey = false;
             foreach (string key in keys)
             {
-                if (obj.AttributesDictionary.Remove(key))
+                if (entity.AttributesDictionary.Remove(key))
                     foundKey = true;
             }
             if (foundKey)
-                obj.Attributes = CollectionUtilities.Serialise(obj.AttributesDictionary, false);
+                entity.Attributes = CollectionUtilities.Serialise(entity.AttributesDictionary, false);
         }
 
         /// <summary>
         /// Clears all attributes from the entity.
         /// </summary>
-		public static void RemoveAllAttributes(this IEntityWithAttributes obj, string key)
+		public static void RemoveAllAttributes(this IEntityWithAttributes entity, string key)
         {
             // Both the cache and the column are cleared, so later reads see no attributes and do
             // not rebuild the old dictionary.
-            obj.AttributesDictionary = null;
-            obj.Attributes = null;
+            entity.AttributesDictionary = null;
+            entity.Attributes = null;
         }
         #endregion Entity Settings
     }
