@@ -789,13 +789,13 @@ namespace Belvovan.UK.BrightPay.Data
 			return (int)Math.Floor(step * 100.0 / numberOfSteps);
 		}
 
-		private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object entity,
+		private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object target,
 			Func<object, object> conversionFunction = null)
 		{
-			return GetDataReaderFieldValue(dataReader, fieldName, entity, fieldName, conversionFunction);
+			return GetDataReaderFieldValue(dataReader, fieldName, target, fieldName, conversionFunction);
 		}
 
-		private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object entity, string propertyName,
+		private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object target, string propertyName,
 			Func<object, object> conversionFunction = null)
 		{
 			bool fieldExists = false;
@@ -825,23 +825,23 @@ namespace Belvovan.UK.BrightPay.Data
 				value = conversionFunction(value);
 			}
 
-			PropertyInfo property = entity.GetType().GetProperty(propertyName);
+			PropertyInfo property = target.GetType().GetProperty(propertyName);
 			if (property != null)
 			{
 				if (property.PropertyType == typeof(long) || property.PropertyType == typeof(long?))
 				{
 					if (value is Int32)
 					{
-						property.SetValue(entity, System.Convert.ToInt64((Int32)value));
+						property.SetValue(target, System.Convert.ToInt64((Int32)value));
 					}
 					else
 					{
-						property.SetValue(entity, (long)value);
+						property.SetValue(target, (long)value);
 					}
 				}
 				else
 				{
-					property.SetValue(entity, Convert(value, property.PropertyType));
+					property.SetValue(target, Convert(value, property.PropertyType));
 				}
 			}
 

@@ -786,12 +786,12 @@ namespace Belvovan.UK.BrightPay.Data
             return (int)Math.Floor(step * 100.0 / numberOfSteps);
         }
 
-        private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object entity, Func<object, object> conversionFunction = null)
+        private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object target, Func<object, object> conversionFunction = null)
         {
-            return GetDataReaderFieldValue(dataReader, fieldName, entity, fieldName, conversionFunction);
+            return GetDataReaderFieldValue(dataReader, fieldName, target, fieldName, conversionFunction);
         }
 
-        private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object entity, string propertyName, Func<object, object> conversionFunction = null)
+        private static bool GetDataReaderFieldValue(SQLiteDataReader dataReader, string fieldName, object target, string propertyName, Func<object, object> conversionFunction = null)
         {
 
             var found = false;
@@ -819,23 +819,23 @@ namespace Belvovan.UK.BrightPay.Data
                 value = conversionFunction(value);
             }
 
-            var property = entity.GetType().GetProperty(propertyName);
+            var property = target.GetType().GetProperty(propertyName);
             if (property != null)
             {
                 if (property.PropertyType == typeof(Int64) || property.PropertyType == typeof(Int64?))
                 {
                     if (value is Int32)
                     {
-                        property.SetValue(entity, System.Convert.ToInt64((Int32)value));
+                        property.SetValue(target, System.Convert.ToInt64((Int32)value));
                     }
                     else
                     {
-                        property.SetValue(entity, (Int64)value);
+                        property.SetValue(target, (Int64)value);
                     }
                 }
                 else
                 {
-                    property.SetValue(entity, Convert(value, property.PropertyType));
+                    property.SetValue(target, Convert(value, property.PropertyType));
                 }
             }
 
