@@ -117,8 +117,9 @@ namespace Belvovan.UK.BrightPay.UI.Pensions
 
 		private void Send()
 		{
-			// If the user is not authorised for this action, do nothing.
-			if(!WebServiceHelper.Authorise(this, _account)) { return; }
+			// If the user is not authorised for this action, send nothing and show the authentication
+			// error, from which Refresh can try again.
+			if(!WebServiceHelper.Authorise(this, _account)) { this.State = NestValidateSetupDialogState.AuthenticationError; return; }
 
 			// A new request is created for each send. Its result arrives through
 			// WebServiceResponseProcessed, not here.
