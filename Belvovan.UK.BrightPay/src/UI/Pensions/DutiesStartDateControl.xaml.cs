@@ -128,13 +128,10 @@ namespace Belvovan.UK.BrightPay.UI.Pensions
 
             dialog.ShowDialog();
 
-            // If the dialog leaves no date, nothing is reported as changed and the screen is not
-            // refreshed.
-            if (Employer.AeStagingDate != null)
-            {
-                OnChanged();
-                Refresh();
-            }
+            // Reported and refreshed even when the dialog leaves no date, since the duty and date
+            // were cleared above.
+            OnChanged();
+            Refresh();
         }
 
         private void GoToPage_Executed(object sender, ExecutedRoutedEventArgs args)
