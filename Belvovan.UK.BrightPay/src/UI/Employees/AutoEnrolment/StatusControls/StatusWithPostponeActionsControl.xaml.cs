@@ -84,11 +84,11 @@ namespace Belvovan.UK.BrightPay.UI.Employees.AutoEnrolment.StatusControls
     {
       if (!this.Validate() || (AssessmentDate == null || DeferralDate == null))
         return;
-      // The deferral date must fall after the later of the period start and the assessment date,
-      // and no more than three months after the assessment date. For example, a period starting 1
-      // April with assessment on 10 April allows 11 April to 10 July. AddMonths clamps to the end
+      // The deferral date must fall after the later of the period end and the assessment date,
+      // and no more than three months after the assessment date. For example, a period ending 30
+      // April with assessment on 10 April allows 1 May to 10 July. AddMonths clamps to the end
       // of the month, so 30 November plus three months is 28 or 29 February.
-      if (DeferralDate < DateTimeUtilities.Max(Payslip.Period.StartDate.AddDays(1), AssessmentDate.Value.AddDays(1)) || DeferralDate > AssessmentDate.Value.AddMonths(3))
+      if (DeferralDate < DateTimeUtilities.Max(Payslip.Period.EndDate.AddDays(1), AssessmentDate.Value.AddDays(1)) || DeferralDate > AssessmentDate.Value.AddMonths(3))
       {
         var dialog = new MessageDialog { Title = "BrightPay 2025/26", Message = "The deferral date must be within three months of the assessment date, and beyond the current pay period.", Owner = Window.GetWindow(this) };
         dialog.ShowDialog();
