@@ -80,6 +80,8 @@ namespace Belvovan.UK.BrightPay.UI.Cis
             else if (Subcontractor != null)
             {
                 Title = string.Format("Email Payment and Deduction Statements ({0})", Subcontractor.TradingName);
+                PayslipSelectionListControl.IsSubcontractorOrderingDisabled = true;
+                PayslipSelectionListControl.AddRange(Subcontractor.GetClosedPayslips().Where(e => e.NetPay != 0 && e.Subcontractor.PrimaryEmailAddressValue != null), false);
             }
 
             var hmrcDesignTemplates = GetDesignTemplates();
@@ -176,9 +178,10 @@ namespace Belvovan.UK.BrightPay.UI.Cis
 
         private IEnumerable<Data.SubcontractorPayslip> GetRelevantPayslips()
         {
-            // Maps each selected row to its subcontractor's payslip for this period and drops
+            // Maps each selected row to its payslip (the row itself when the dialog is for one
+            // subcontractor, else the subcontractor's payslip for this period) and drops
             // subcontractors without one.
-            return from e in PayslipSelectionListControl.GetSelectedPayslips() select e.Subcontractor.GetPayslip(Period) into e where e != null select e;
+            return from e in PayslipSelectionListControl.GetSelectedPayslips() select Period == null ? e as Data.SubcontractorPayslip : e.Subcontractor.GetPayslip(Period) into e where e != null select e;
         }
 
         private void MenuItem_Click(object sender, RoutedEventArgs args)
