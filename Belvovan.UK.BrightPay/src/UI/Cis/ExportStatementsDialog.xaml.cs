@@ -86,6 +86,8 @@ namespace Belvovan.UK.BrightPay.UI.Cis
             else if (Subcontractor != null)
             {
                 Title = $"Export Payment and Deduction Statements ({Subcontractor.TradingName})";
+                PayslipSelectionListControl.IsSubcontractorOrderingDisabled = true;
+                PayslipSelectionListControl.AddRange(Subcontractor.GetClosedPayslips().Where(e => e.NetPay != 0), false);
             }
             TemplateComboBox.ItemsSource = new List<DesignTemplate>
             {
@@ -319,7 +321,7 @@ namespace Belvovan.UK.BrightPay.UI.Cis
         {
             // Each selected subcontractor is mapped to its payslip for this period. Those without
             // one are dropped silently.
-            return PayslipSelectionListControl.GetSelectedPayslips().Select(e => e.Subcontractor.GetPayslip(Period)).Where(e => e != null);
+            return PayslipSelectionListControl.GetSelectedPayslips().Select(e => Period == null ? e as SubcontractorPayslip : e.Subcontractor.GetPayslip(Period)).Where(e => e != null);
         }
 
     }

@@ -45,6 +45,8 @@ namespace Belvovan.UK.BrightPay.UI.Cis
             else if (Subcontractor != null)
             {
                 Title = $"Print Payment and Deduction Statements ({Subcontractor.TradingName})";
+                PayslipSelectionListControl.IsSubcontractorOrderingDisabled = true;
+                PayslipSelectionListControl.AddRange(Subcontractor.GetClosedPayslips().Where(e => e.NetPay != 0), false);
             }
             var designTemplates = GetDesignTemplates();
             // A stored print template that is no longer offered is replaced with the first
@@ -127,7 +129,7 @@ namespace Belvovan.UK.BrightPay.UI.Cis
 
         private IEnumerable<SubcontractorPayslip> GetRelevantPayslips()
         {
-            return PayslipSelectionListControl.GetSelectedPayslips().Select(e => e.Subcontractor.GetPayslip(Period)).Where(e => e != null);
+            return PayslipSelectionListControl.GetSelectedPayslips().Select(e => Period == null ? e as SubcontractorPayslip : e.Subcontractor.GetPayslip(Period)).Where(e => e != null);
         }
 
     }
