@@ -88,6 +88,25 @@ namespace Belvovan.UK.GovTalk.Tests
         }
 
         /// <summary>
+        /// A compressed part is written with its compression type as the Type attribute.
+        /// </summary>
+        [Fact]
+        public void EndOfYearCompressedPartIsSentWithItsType()
+        {
+            var message = new EndOfYearHmrcMessage(SenderType.Employer, "EMPLOYER1", "secret1", "123", "AB12345") { Uri = _gateway.SubmissionUrl };
+            message.IRenvelope.IRheader.PeriodEnd = new DateTime(2013, 4, 5);
+            message.IRenvelope.EndOfYearReturn.CompressedPart = new CompressedPart { Value = "H4sIAAAAAAAA", Type = CompressionType.gzip };
+            var sent = new List<XmlDocument>();
+            message.DataTransferred += (s, a) => { if (a.IsSend) sent.Add(a.Message.XmlDocument); };
+
+            Assert.True(message.Send());
+
+            var part = sent[0].SelectSingleNode("//EndOfYearReturn/CompressedPart");
+            Assert.Equal("gzip", part.Attributes["Type"].Value);
+            Assert.Equal("H4sIAAAAAAAA", part.InnerText);
+        }
+
+        /// <summary>
         /// A message made without a sender type is refused before anything is sent, until the
         /// credentials are set.
         /// </summary>

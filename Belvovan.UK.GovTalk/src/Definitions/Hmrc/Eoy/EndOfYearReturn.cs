@@ -31,7 +31,7 @@ namespace Belvovan.UK.GovTalk.Definitions.Hmrc.Eoy
         public string UniqueID;
 
         [Node(Type = NodeType.Element, Name = "CompressedPart")]
-        public string CompressedPart;
+        public CompressedPart CompressedPart = new CompressedPart();
 
         [Node(Type = NodeType.Element, Name = "P35")]
         public P35 P35 = new P35();
