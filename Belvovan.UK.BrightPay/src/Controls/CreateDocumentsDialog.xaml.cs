@@ -1979,6 +1979,7 @@ namespace Belvovan.UK.BrightPay.Controls
 			// The period type comes from the subcontractor's own setting, not from the payslip.
 			text = text.Replace("[period-type]", payslip.Subcontractor.TaxPeriodTypeId.GetDescription());
 			text = text.Replace("[period-number]", payslip.TaxPeriodNumber.ToString());
+			text = text.Replace("[period-start-date]", Entities.GetTaxPeriod(payslip.TaxPeriodTypeId, payslip.TaxPeriodEndDate)?.StartDate.ToString("dd-MM-yyyy"));
 			text = text.Replace("[period-end-date]", payslip.TaxPeriodEndDate.ToString("dd-MM-yyyy"));
 			text = text.Replace("[pay-date]", payslip.PayDate?.ToString("dd-MM-yyyy"));
 			text = text.Replace("[tax-year-name]", "2025/26");
