@@ -7,6 +7,7 @@ using System.Threading;
 using System.Data.Entity.Core.Objects;
 using Belvovan.UK.BrightPay.Controls;
 using Belvovan.UK.BrightPay.Data;
+using Belvovan.Windows;
 using Belvovan.Windows.Validation;
 
 namespace Belvovan.UK.BrightPay.UI.Hmrc
@@ -67,8 +68,23 @@ namespace Belvovan.UK.BrightPay.UI.Hmrc
                     Mouse.OverrideCursor = Cursors.Wait;
                 }), DispatcherPriority.Background);
 
-                HmrcPayment.CreateHmrcPayments(Entities, (isMonthly ? HmrcPaymentFrequency.Month : HmrcPaymentFrequency.Quarter));
-                ((ObjectContext)entities).SaveChanges();
+                try
+                {
+                    HmrcPayment.CreateHmrcPayments(Entities, (isMonthly ? HmrcPaymentFrequency.Month : HmrcPaymentFrequency.Quarter));
+                    ((ObjectContext)entities).SaveChanges();
+                }
+                catch (Exception exception)
+                {
+                    // Nothing is saved: the error is shown on the UI thread and Continue can be
+                    // pressed again.
+                    Dispatcher.BeginInvoke(new Action(delegate
+                    {
+                        Mouse.OverrideCursor = null;
+                        IsBusy = false;
+                        new MessageDialog { Title = "BrightPay 2025/26", Message = exception.Message, Owner = System.Windows.Window.GetWindow(this) }.ShowDialog();
+                    }), DispatcherPriority.Background);
+                    return;
+                }
 
                 // Raised on the UI thread, and only after SaveChanges has returned.
                 Dispatcher.BeginInvoke(new Action(delegate
