@@ -38,7 +38,8 @@ namespace Belvovan.UK.BrightPay.Data
             base.EstablishSecurity(protocolType);
             if (Client.Mapping.UseTestWebServiceIfAvailable)
             {
-                ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback((sender, certificate, chain, errors) => { return true; });
+                // Any certificate is accepted for this request's own web request only; every other request is checked as usual.
+                ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback((sender, certificate, chain, errors) => { return errors == SslPolicyErrors.None || sender == WebRequest; });
             }
         }
     }

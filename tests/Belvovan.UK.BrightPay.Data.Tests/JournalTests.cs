@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Security;
 using System.Threading;
 using Belvovan.UK.BrightPay.Data.JournalService;
 using Belvovan.Utilities;
@@ -120,6 +122,27 @@ namespace Belvovan.UK.BrightPay.Data.Tests
                 Send(refused, service.ServiceUrl);
                 Assert.Equal("Incorrect username or password", refused.Response.Error);
                 Assert.Single(service.Journals);
+            }
+        }
+
+        [Fact]
+        public void TestServiceOptionLeavesOtherRequestsCertificatesChecked()
+        {
+            using (var service = new KashFlowService.Service())
+            using (Entities entities = CreateFile(NominalLedgerMappingTarget.Kashflow, NominalLedgerMappingSubmissionMethod.Api, "101", "101", "101", "101", "101", "102", "103", "104", "105", "106"))
+            {
+                service.Start(0);
+                NominalLedgerMapping mapping = entities.NominalLedgerMappings.Single();
+                mapping.UseTestWebServiceIfAvailable = true;
+                mapping.CreateCredentialsAuthClient().SaveCredentials("user", "password");
+                foreach (JournalApiRequest request in mapping.GetNominalAccountApiRequests())
+                {
+                    Send(request, service.ServiceUrl);
+                    Assert.Null(request.Response.Error);
+                }
+
+                RemoteCertificateValidationCallback callback = ServicePointManager.ServerCertificateValidationCallback;
+                Assert.False(callback != null && callback(WebRequest.Create("https://example.com/"), null, null, SslPolicyErrors.RemoteCertificateChainErrors));
             }
         }
 
