@@ -525,8 +525,8 @@ namespace Belvovan.UK.BrightPay.Importing
                         }
 
                         GetDataReaderFieldValue(reader, "StudentLoanEndDate", employee, "StudentLoanStopDate");
-                        GetDataReaderFieldValue(reader, "DirectorDateTerminated", employee, "DirectorStartDate");
-                        GetDataReaderFieldValue(reader, "DirectorDateTerminated", employee, "DirectorStartDate");
+                        GetDataReaderFieldValue(reader, "DirectorDateTerminated", employee, "DirectorEndDate");
+                        GetDataReaderFieldValue(reader, "DirectorDateTerminated", employee, "DirectorEndDate");
 
                         {
                             var postGraduateLoan = reader["PostGradLoan"].ToString();
