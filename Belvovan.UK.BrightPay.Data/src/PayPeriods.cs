@@ -62,8 +62,7 @@ namespace Belvovan.UK.BrightPay.Data {
 	public class HmrcYear : HmrcPeriod {
 
 		public HmrcYear(DateTime startDate) {
-			// Shares type id 2 with HmrcMonth, so the id alone does not tell a month from a year.
-			HmrcPeriodTypeId = 2;
+			HmrcPeriodTypeId = Data.HmrcPeriodTypeId.Year;
 			Number = 1;
 			StartDate = startDate;
 			// Ends the day before the start's anniversary; e.g. 6 April to 5 April of the next
