@@ -589,9 +589,8 @@ namespace Belvovan.UK.BrightPay.Importing
 
                 _payItems.Add(payItem);
 
-                // Drops the sixteen fixed fields, then skips to the next "Pay Event" line. A count
-                // of zero never equals the counter once it reaches 1, so the loop runs past the
-                // end.
+                // Drops the sixteen fixed fields, then skips to the next "Pay Event" line, but not
+                // after the last record.
                 payslipItems.RemoveRange(0, 16);
 
                 if (i != numberOfPayItems)
