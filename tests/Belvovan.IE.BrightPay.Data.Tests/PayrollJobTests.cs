@@ -6,9 +6,6 @@ using System.Xml.Linq;
 using Belvovan.IE.BrightPay.Data;
 using Xunit;
 
-// The documents' styles go through StyleSet's name cache, one static dictionary, which the program fills from one thread only.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Belvovan.IE.BrightPay.Data.Tests
 {
     /// <summary>

@@ -4,9 +4,6 @@ using System.Linq;
 using Belvovan.UK.BrightPay.Data.Documents;
 using Xunit;
 
-// The documents' styles go through StyleSet's name cache, one static dictionary, which the program fills from one thread only.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Belvovan.UK.BrightPay.Data.Tests
 {
     public class PayrollDocumentTests : IDisposable

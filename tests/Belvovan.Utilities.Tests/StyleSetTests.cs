@@ -2,9 +2,6 @@ using System;
 using Belvovan.Utilities.Documents;
 using Xunit;
 
-// The documents' styles go through StyleSet's name cache, one static dictionary, which the program fills from one thread only.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Belvovan.Utilities.Tests
 {
 	public class StyleSetTests

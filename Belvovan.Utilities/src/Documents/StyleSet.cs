@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -16,7 +17,7 @@ namespace Belvovan.Utilities.Documents {
     /// Shared across all instances and never cleared. It maps raw key text, exactly as given, to
     /// its resolved Style, so "font-size" and "FontSize" are cached as separate entries.
     /// </summary>
-    private static readonly Dictionary<string, Style> KeyCache = new Dictionary<string, Style>();
+    private static readonly ConcurrentDictionary<string, Style> KeyCache = new ConcurrentDictionary<string, Style>();
 
     /// <summary>Sets the value of the specified <see cref="Style"/>.</summary>
     public void SetStyle(string style, string value) {
@@ -139,8 +140,7 @@ namespace Belvovan.Utilities.Documents {
         value = "TextDecorations";
       }
       if (System.Enum.TryParse(value, true, out Style result)) {
-        // Only keys that resolve are cached, so an invalid key throws again on every call. The
-        // check-then-set on a shared static dictionary is not synchronised.
+        // Only keys that resolve are cached, so an invalid key throws again on every call.
         if (!KeyCache.ContainsKey(key)) KeyCache[key] = result;
         return result;
       }
