@@ -10,6 +10,7 @@ namespace Belvovan.Utilities
 	public sealed partial class FpsReaderOld : IEnumerable, IDisposable
 	{
 		private string _filePath;
+		private List<IFpsXml> _fpsList;
 		
 		public FpsReaderOld (string fileName)
 		{
@@ -31,7 +32,7 @@ namespace Belvovan.Utilities
 		
 		public void ReadFps(string fileName)
 		{
-			List<IFpsXml> fpsList = new List<IFpsXml>();
+			_fpsList = new List<IFpsXml>();
 			// A fresh FpsData instance is filled for every Employee in turn, so a field that is
 			// absent for one employee keeps its default value.
 			var xmldata = new FpsData(this);
@@ -138,7 +139,7 @@ namespace Belvovan.Utilities
 				if (niLetters.Element ("EmpeeContribnsYTD") != null)
 					xmldata.EeNicYtd = decimal.Parse(niLetters.Element ("EmpeeContribnsYTD").Value, CultureInfo.InvariantCulture);
 				
-				fpsList.Add (xmldata);
+				_fpsList.Add (xmldata);
             	
 				
             }
@@ -181,8 +182,11 @@ namespace Belvovan.Utilities
             public decimal TotalNicYtd;
             public decimal EeNicYtd;
 
+			private FpsReaderOld _fpsReader;
+
 			public FpsData (FpsReaderOld fpsReader)
 			{
+				_fpsReader = fpsReader;
 			}
 			
 			public IEnumerator GetEnumerator()
@@ -190,12 +194,14 @@ namespace Belvovan.Utilities
                 return this;
 			}
 			/// <summary>
-			/// Advancing only increments position and always reports another item, so a foreach
-			/// over this never ends by itself.
+			/// Advances through the employees the reader read, and reports false after the last.
 			/// </summary>
 			public bool MoveNext()
 			{
 				position++;
+				if (position >= _fpsReader._fpsList.Count)
+					return false;
+				Current = _fpsReader._fpsList[position];
 				return true;
 			}
 			
