@@ -115,6 +115,13 @@ namespace Belvovan.Utilities
 
             if (valueType == typeof(string))
             {
+                if (forJavascript)
+                {
+                    // Javascript output goes to JSON readers, so backslashes and control
+                    // characters are escaped as well as quotes.
+                    sb.Append(Newtonsoft.Json.JsonConvert.ToString((string)value));
+                    return;
+                }
                 sb.Append('\"');
                 sb.Append(((string)value).Replace("\"", "\\\""));
                 sb.Append('\"');

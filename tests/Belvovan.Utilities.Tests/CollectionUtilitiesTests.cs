@@ -37,5 +37,16 @@ namespace Belvovan.Utilities.Tests
 			Assert.Equal(7, ((Dictionary<string, object>) result["Nested"])["Inner"]);
 			Assert.Null(result["Nothing"]);
 		}
+
+		[Fact]
+		public void JavascriptOutputReadsBackAsJsonWithBackslashesAndLineBreaks()
+		{
+			var data = new Dictionary<string, object> { { "Folder", "C:\\Exports\\" }, { "Note", "Line 1\n\"Line 2\"" } };
+
+			var result = Newtonsoft.Json.Linq.JObject.Parse(data.Serialise(true));
+
+			Assert.Equal("C:\\Exports\\", (string)result["Folder"]);
+			Assert.Equal("Line 1\n\"Line 2\"", (string)result["Note"]);
+		}
 	}
 }
