@@ -48,5 +48,17 @@ namespace Belvovan.BrightPay.Cloud.Tests
             Assert.Equal(requestId, request.Headers["bp-request-id"]);
             Assert.Equal(expected, request.Headers["bp-authorization"]);
         }
+
+        [Fact]
+        public void HmacSha1HashIsKeyedWithTheGivenKey()
+        {
+            byte[] key = Encoding.UTF8.GetBytes("client-secret-key");
+            byte[] data = Encoding.UTF8.GetBytes("payload");
+
+            SignUtil.CalculateHMACSHA1Hash(data, 0, data.Length, key, out string hash);
+
+            using (var hmac = new HMACSHA1(key))
+                Assert.Equal(BitConverter.ToString(hmac.ComputeHash(data)).Replace("-", "").ToLower(), hash);
+        }
     }
 }

@@ -234,19 +234,20 @@ namespace Belvovan.BrightPay.Cloud.Common.Util
             }
 
 
-        public static byte[] CalculateHMACSHA1Hash(byte[] inputBytes, int start, int count)
+        public static byte[] CalculateHMACSHA1Hash(byte[] inputBytes, int start, int count, byte[] key)
             {
             System.Security.Cryptography.HMAC hasher = System.Security.Cryptography.HMAC.Create();
+            hasher.Key = key;
 
             byte[] yResult = hasher.ComputeHash(inputBytes, start, count);
 
             return yResult;
             }
 
-        public static byte[] CalculateHMACSHA1Hash(byte[] inputBytes, int start, int count, out string sHashString)
+        public static byte[] CalculateHMACSHA1Hash(byte[] inputBytes, int start, int count, byte[] key, out string sHashString)
             {
 
-            byte[] yResult = CalculateHMACSHA1Hash(inputBytes, start, count);
+            byte[] yResult = CalculateHMACSHA1Hash(inputBytes, start, count, key);
             sHashString = BitConverter.ToString(yResult).ToLower().Replace("-", "");
             return yResult;
             }
