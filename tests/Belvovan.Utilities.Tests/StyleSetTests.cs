@@ -21,6 +21,7 @@ namespace Belvovan.Utilities.Tests
 			Assert.Contains("margin:1px 2px 3px 4px;", html);
 			Assert.Contains("text-decoration:line-through;", html);
 			Assert.Contains("border-spacing:0px;border-collapse:collapse;", html);
+			Assert.Contains("background-color:LightGray;", new FlowDocument(new Paragraph("x").WithStyles("background-color:LightGray")).GetHtml());
 
 			var xaml = new FlowDocument(new Paragraph("x").WithStyles("margin:1 2 3 4;font-weight:bold;page-break-before:true")).GetXaml();
 			Assert.Contains("Margin=\"4 1 2 3\"", xaml);

@@ -292,9 +292,9 @@ namespace Belvovan.Utilities.Documents {
     private static string GetCssValue(KeyValuePair<Style, string> keyValuePair) {
       if (keyValuePair.Key == Style.FontFamily) return keyValuePair.Value;
       if (keyValuePair.Key == Style.Background || keyValuePair.Key == Style.BorderBrush || keyValuePair.Key == Style.Foreground) {
-        // A 9-character colour is taken as #AARRGGBB and reordered to #RRGGBBAA for CSS. For
-        // example, "#80FF0000" becomes "#FF000080". Other lengths pass through unchanged.
-        return keyValuePair.Value.Length != 9 ? keyValuePair.Value : "#" + keyValuePair.Value.Substring(3) + keyValuePair.Value.Substring(1, 2);
+        // A 9-character hash colour is taken as #AARRGGBB and reordered to #RRGGBBAA for CSS. For
+        // example, "#80FF0000" becomes "#FF000080". Other values pass through unchanged.
+        return keyValuePair.Value.Length != 9 || keyValuePair.Value[0] != '#' ? keyValuePair.Value : "#" + keyValuePair.Value.Substring(3) + keyValuePair.Value.Substring(1, 2);
       }
       if (keyValuePair.Key == Style.Margin ||
           keyValuePair.Key == Style.BorderThickness || keyValuePair.Key == Style.Padding ||
