@@ -155,21 +155,22 @@ namespace Belvovan.IE.BrightPay.Data {
         }
 
         /// <summary>
-        /// Marks the action and all of its fields for deletion in the employee's context. Nothing
+        /// Marks the action and all of its fields for deletion in the action's own context. Nothing
         /// is removed from the store until that context saves.
         /// </summary>
         public void Delete() {
+            // The context is found through the action itself, as an unmatched action has no
+            // Employee to reach it through.
+            var context = Entities.GetContext(this);
             // ToList takes a copy first. DeleteObject removes each field from Fields, and changing
             // a collection while enumerating it directly would throw.
             foreach (var field in Fields.ToList()) {
-                // Requires Employee to be loaded and non-null, because its Context is the one used
-                // for deletion. If Employee is null, this line throws before anything is deleted.
-                this.Employee.Context.DeleteObject(field);
+                context.DeleteObject(field);
             }
 
             // The action is deleted last, after all of its fields, so no field still in the
             // context refers to an action that has been deleted.
-            this.Employee.Context.DeleteObject(this);
+            context.DeleteObject(this);
         }
     }
 }

@@ -79,6 +79,29 @@ namespace Belvovan.IE.BrightPay.Data.Tests
         }
 
         [Fact]
+        public void AnUnmatchedP2cActionIsDeletedWithItsFields()
+        {
+            Entities.CreateDataFile(_filePath, new Employer { Name = "Example Trading Ltd", EmployerRegistrationNumber = "1234567T" });
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                var action = new P2cAction { Date = new DateTime(2026, 1, 5, 0, 0, 0, DateTimeKind.Utc), UnmatchedEmployeeName = "Ann Walsh" };
+                action.Fields.Add(new P2cActionField { Name = "AddressLine1", NewValue = "1 Main Street" });
+                entities.P2cActions.AddObject(action);
+                entities.SaveChanges();
+
+                action.Delete();
+                entities.SaveChanges();
+            }
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                Assert.Empty(entities.P2cActions);
+                Assert.Empty(entities.P2cActionFields);
+            }
+        }
+
+        [Fact]
         public void AStartDateMovedPastThePeriodMovesTheOpenPayslipToTheFirstPeriodOfTheEmployment()
         {
             var weekly = new PeriodType { Name = "Weekly", ShortName = "Wk", PeriodTypeBasis = PeriodTypeBasis.Weekly, Length = 1, FirstWeeklyPeriodEndDate = new DateTime(2026, 1, 2, 0, 0, 0, DateTimeKind.Utc) };
