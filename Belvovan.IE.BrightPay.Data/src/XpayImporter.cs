@@ -309,9 +309,9 @@ namespace Belvovan.IE.BrightPay.Data
 				FileUtilities.RemoveInvalidFilenameCharacters(employer.Name, "") + "." + "bpie21"),
 				startNumber: 1);
 
-			  // Collections are passed by position. This importer fills only the first, second and
-			  // tenth slots, with departments, deduction types and employees.
-			  Entities.CreateDataFile(filePath, employer, new IEnumerable[] { departments, deductionTypes, null, null, null, null, null, null, null,
+			  // Collections are passed by position. This importer fills only the first, second, third
+			  // and tenth slots, with departments, deduction types, the employer's bank account and employees.
+			  Entities.CreateDataFile(filePath, employer, new IEnumerable[] { departments, deductionTypes, bankAccounts, null, null, null, null, null, null,
 				employees, null });
 
 			return new ImportedEmployer(filePath, employer.Name, employer.EmployerRegistrationNumber);
