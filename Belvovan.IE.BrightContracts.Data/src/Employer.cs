@@ -1271,7 +1271,6 @@ namespace Belvovan.IE.BrightContracts.Data {
                 }
                 // This is written after the old ids are collected, through the tracked setter.
                 PrivacyPolicySectionsDefinition = xml;
-                OverridingHandbookSectionsDefinitionDate = null;
             }
             
             /// <summary>
