@@ -797,7 +797,7 @@ namespace Belvovan.IE.BrightContracts.Data
         /// each parent. An element is skipped when its processed content is blank and it has no
         /// child elements. An element with children is kept even when every child turns out blank.
         /// </summary>
-        private void AddSections(int? parentId, XmlNodeList xnlSections, string xpath)
+        private void AddSections(ContractSection parentSection, XmlNodeList xnlSections, string xpath)
         {
             int order = 1;
             foreach (XmlElement element in xnlSections)
@@ -819,13 +819,13 @@ namespace Belvovan.IE.BrightContracts.Data
                         Description = element.GetAttribute("Description"),
                         IsTitleHidden = element.HasAttribute("IsTitleHidden"),
                         Content = string.IsNullOrWhiteSpace(content) ? null : HtmlToXamlConverter.ConvertHtmlToXaml(content, false),
-                        ParentSectionId = parentId,
+                        ParentSection = parentSection,
                         Order = order++,
                         AdminId = new int?(int.Parse(element.GetAttribute("Id"))),
                         AdminDateLastUpdated = new DateTime?(time)
                     };
                     this.ContractSections.Add(section);
-                    this.AddSections(new int?(section.Id), element.SelectNodes(xpath), xpath);
+                    this.AddSections(section, element.SelectNodes(xpath), xpath);
                 }
             }
         }

@@ -3067,7 +3067,7 @@ namespace Belvovan.UK.BrightContracts.Data {
 			AddSections(null, xDoc.DocumentElement.SelectNodes("ContractSection"), "ContractSection");
 		}
 
-		private void AddSections(long? parentId, XmlNodeList xnlSections, string xpath) {
+		private void AddSections(ContractSection parentSection, XmlNodeList xnlSections, string xpath) {
 			int order = 1;
 			foreach (XmlElement xeSection in xnlSections) {
 				var sectionContent = xeSection.SelectSingleNode("Content[text()]") != null ? ProcessConditionsAndVariables(xeSection.SelectSingleNode("Content").InnerText) : null;
@@ -3080,13 +3080,13 @@ namespace Belvovan.UK.BrightContracts.Data {
 					Description = xeSection.GetAttribute("Description"),
 					IsTitleHidden = xeSection.HasAttribute("IsTitleHidden"),
 					Content = string.IsNullOrWhiteSpace(sectionContent) ? null : HtmlToXamlConverter.ConvertHtmlToXaml(sectionContent, false),
-					ParentSectionId = parentId,
+					ParentSection = parentSection,
 					Order = order++,
 					AdminId = int.Parse(xeSection.GetAttribute("Id")),
 					AdminDateLastUpdated = adminDateLastUpdated,
 				};
 				ContractSections.Add(contractSection);
-				AddSections(contractSection.Id, xeSection.SelectNodes(xpath), xpath);
+				AddSections(contractSection, xeSection.SelectNodes(xpath), xpath);
 			}
 		}
 

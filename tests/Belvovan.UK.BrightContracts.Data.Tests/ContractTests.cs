@@ -51,6 +51,25 @@ namespace Belvovan.UK.BrightContracts.Data.Tests
         }
 
         [Fact]
+        public void ANestedSectionOfTheDefinitionIsSavedUnderItsParent()
+        {
+            Entities.CreateDataFile(FilePath, NewEmployer(), new[] { new Employee { Name = "Ann", Surname = "Walsh", GenderId = GenderId.Female } });
+
+            using (Entities entities = Entities.FromFile(FilePath))
+            {
+                entities.ContractSectionsDefinitions.AddObject(new ContractSectionsDefinition { Date = new DateTime(2030, 1, 1), Content = "<ContractSectionsDefinition><ContractSection Id=\"1\" Title=\"Pay\" DateLastUpdated=\"2030-01-01\"><ContractSection Id=\"2\" Title=\"Overtime\" DateLastUpdated=\"2030-01-01\"><Content>&lt;p&gt;Overtime is paid.&lt;/p&gt;</Content></ContractSection></ContractSection></ContractSectionsDefinition>" });
+                entities.SaveChanges();
+                new Contract(entities, entities.Employees.Single()) { JobType = "Clerk", LineManager = "Sue Byrne" }.Populate();
+                entities.SaveChanges();
+            }
+
+            using (Entities entities = Entities.FromFile(FilePath))
+            {
+                Assert.Equal("Pay", entities.Contracts.Single().ContractSections.Single(e => e.Title == "Overtime").ParentSection.Title);
+            }
+        }
+
+        [Fact]
         public void ANewContractMadeFromAnotherTakesItsTerms()
         {
             Entities.CreateDataFile(FilePath, NewEmployer(), new[] { new Employee { Name = "Ann", Surname = "Walsh", GenderId = GenderId.Female } });
