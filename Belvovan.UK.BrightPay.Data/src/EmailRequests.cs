@@ -80,8 +80,9 @@ namespace Belvovan.UK.BrightPay.Data
 
         /// <summary>
         /// Fills the smart text of subjects, messages and file names: [first-name], [surname],
-        /// [works-number], [trading-name], [period-type], [period-number], [tax-year-name] and
-        /// [tax-year-end-date] (dates with dashes, as they also make file names).
+        /// [works-number], [trading-name], [period-type], [period-number], [period-start-date],
+        /// [period-end-date], [pay-date], [tax-year-name] and [tax-year-end-date] (dates with dashes,
+        /// as they also make file names).
         /// </summary>
         public static string FillSmartText(string text, object entity)
         {
@@ -100,11 +101,15 @@ namespace Belvovan.UK.BrightPay.Data
                 .Replace("[tax-year-end-date]", Constants.StartOfFollowingPayrollCalendar.AddDays(-1).ToString("dd-MM-yyyy"));
             if (entity is Payslip payslip)
             {
-                text = text.Replace("[period-type]", payslip.Period.Type.Name).Replace("[period-number]", payslip.Period.Number.ToString());
+                text = text.Replace("[period-type]", payslip.Period.Type.Name).Replace("[period-number]", payslip.Period.Number.ToString())
+                    .Replace("[period-start-date]", payslip.Period.StartDate.ToString("dd-MM-yyyy")).Replace("[period-end-date]", payslip.Period.EndDate.ToString("dd-MM-yyyy"))
+                    .Replace("[pay-date]", payslip.PayDate?.ToString("dd-MM-yyyy"));
             }
             else if (entity is SubcontractorPayslip subcontractorPayslip)
             {
-                text = text.Replace("[period-type]", subcontractorPayslip.GetTaxPeriodType().Name).Replace("[period-number]", subcontractorPayslip.TaxPeriodNumber.ToString());
+                text = text.Replace("[period-type]", subcontractorPayslip.GetTaxPeriodType().Name).Replace("[period-number]", subcontractorPayslip.TaxPeriodNumber.ToString())
+                    .Replace("[period-start-date]", Entities.GetTaxPeriod(subcontractorPayslip.TaxPeriodTypeId, subcontractorPayslip.TaxPeriodEndDate)?.StartDate.ToString("dd-MM-yyyy"))
+                    .Replace("[period-end-date]", subcontractorPayslip.TaxPeriodEndDate.ToString("dd-MM-yyyy")).Replace("[pay-date]", subcontractorPayslip.PayDate?.ToString("dd-MM-yyyy"));
             }
 
             return text;

@@ -29,7 +29,7 @@ namespace Belvovan.UK.BrightPay.Data.Tests
             {
                 Name = "Example Trading Ltd", EmployerPayeOfficeNumber = "123", EmployerPayeReferenceNumber = "AB45678", AccountsOfficeReference = "123PA00045678",
                 Utr = "1234567890", HmrcSenderId = "CONTRACTOR1", HmrcPassword = "secret1",
-                PayslipEmailSubject = "Payslip for [first-name]", PayslipEmailBody = "Your payslip for [period-type] [period-number].", PayslipExportFileName = "Payslip [surname] [period-number]",
+                PayslipEmailSubject = "Payslip for [first-name]", PayslipEmailBody = "Your payslip for [period-type] [period-number], ending [period-end-date].", PayslipExportFileName = "Payslip [surname] [period-number]",
                 PayslipEmailTemplate = "UK-BrightPay-25-26-Payslip-A5-Single", PayslipIsPasswordProtected = true
             };
             Employee employee = new Employee { Name = "Ann", Surname = "Walsh", EmailAddress = "ann@example.com", DocumentPassword = "pw1", NationalInsuranceNumber = "AB123456C", TaxCode = "1257L", LeaveDate = new DateTime(2025, 6, 1, 0, 0, 0, DateTimeKind.Utc) };
@@ -106,7 +106,7 @@ namespace Belvovan.UK.BrightPay.Data.Tests
                 JToken part = posted["Parts"][1];
                 Assert.Equal("ann@example.com", (string)part["To"][0]);
                 Assert.Equal("Payslip for Ann", (string)part["Subject"]);
-                Assert.Equal("Your payslip for Monthly 2.", (string)part["Body"]);
+                Assert.Equal("Your payslip for Monthly 2, ending 05-06-2025.", (string)part["Body"]);
                 JToken attachment = part["Attachments"][0];
                 Assert.Equal("Payslip Walsh 2.pdf", (string)attachment["Filename"]);
                 Assert.Equal("pw1", (string)attachment["Password"]);
