@@ -128,8 +128,14 @@ namespace Belvovan.UK.BrightPay.UI.Pensions
 
             dialog.ShowDialog();
 
-            // Reported and refreshed even when the dialog leaves no date, since the duty and date
-            // were cleared above.
+            // A date found now came from the dialog, so the duty is set with it and the screen shows
+            // it. Reported and refreshed even when the dialog leaves no date, since the duty and
+            // date were cleared above.
+            if (Employer.AeStagingDate != null)
+            {
+                Employer.AeDuty = AeDuty.Set;
+            }
+
             OnChanged();
             Refresh();
         }
