@@ -141,7 +141,7 @@ namespace Belvovan.Utilities.Documents {
       }
       if (System.Enum.TryParse(value, true, out Style result)) {
         // Only keys that resolve are cached, so an invalid key throws again on every call.
-        if (!KeyCache.ContainsKey(key)) KeyCache[key] = result;
+        KeyCache.TryAdd(key, result);
         return result;
       }
       throw new System.ArgumentException($"'{key}' is not a valid style key.", nameof(key));
