@@ -60,5 +60,16 @@ namespace Belvovan.BrightPay.Cloud.Tests
             Assert.Equal("R-2", loaded.RequestID);
             Assert.Null(loaded.Data);
         }
+
+        [Fact]
+        public void SavingAnUnserializableObjectKeepsTheSavedFile()
+        {
+            string path = Path.Combine(folder, "payroll.cloudinfo");
+            XmlService.SaveObject(new ClientPayrollRequestItem { RequestID = "R-1", Type = PayrollRequestTypeEnum.ResetPassword }, path, true);
+
+            Assert.ThrowsAny<Exception>(() => XmlService.SaveObject(new System.Collections.Generic.Dictionary<string, string>(), path, true));
+
+            Assert.Equal("R-1", XmlService.LoadObject<ClientPayrollRequestItem>(path, true).RequestID);
+        }
     }
 }

@@ -194,6 +194,14 @@ namespace Belvovan.BrightPay.Cloud.Common.Services
                 // directory.
                 FileService.CreateFolderForFilePath(sPath);
 
+                string xml = ObjectToXml(obj);
+                if (bEncrypt)
+                {
+                    // The encrypted form is base64 text. LoadObject must be called with the same
+                    // bEncrypt value to read it back.
+                    xml = TextService.EncryptStringAES(xml, LocalEncryptKey);
+                }
+
                 if (!File.Exists(sPath))
                 {
                     fs = File.Create(sPath);
@@ -203,14 +211,6 @@ namespace Belvovan.BrightPay.Cloud.Common.Services
                     // FileMode.Create truncates an existing file, so a shorter document leaves no
                     // old bytes behind.
                     fs = File.Open(sPath, FileMode.Create, FileAccess.Write);
-                }
-
-                string xml = ObjectToXml(obj);
-                if (bEncrypt)
-                {
-                    // The encrypted form is base64 text. LoadObject must be called with the same
-                    // bEncrypt value to read it back.
-                    xml = TextService.EncryptStringAES(xml, LocalEncryptKey);
                 }
 
                 sw = new StreamWriter(fs);
