@@ -203,7 +203,7 @@ namespace Belvovan.ROS.Model
             }
 
             // LineItemID (string) pattern
-            Regex regexLineItemID = new Regex(@"[A-Za-z0-9_\\-]*", RegexOptions.CultureInvariant);
+            Regex regexLineItemID = new Regex(@"^[A-Za-z0-9_\\-]*\z", RegexOptions.CultureInvariant);
             if (this.LineItemID != null && false == regexLineItemID.Match(this.LineItemID).Success)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for LineItemID, must match a pattern of " + regexLineItemID, new [] { "LineItemID" });

@@ -129,7 +129,7 @@ namespace Belvovan.ROS.Model
             }
 
             // LineItem (string) pattern
-            Regex regexLineItem = new Regex(@"[A-Za-z0-9_\\-]*", RegexOptions.CultureInvariant);
+            Regex regexLineItem = new Regex(@"^[A-Za-z0-9_\\-]*\z", RegexOptions.CultureInvariant);
             if (this.LineItem != null && false == regexLineItem.Match(this.LineItem).Success)
             {
                 // The Regex is rebuilt per call, and its pattern text reaches the message through

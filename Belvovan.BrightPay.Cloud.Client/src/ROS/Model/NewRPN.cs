@@ -162,7 +162,7 @@ namespace Belvovan.ROS.Model
             }
 
             // RequestId (string) pattern
-            Regex regexRequestId = new Regex(@"[A-Za-z0-9_\\-]*", RegexOptions.CultureInvariant);
+            Regex regexRequestId = new Regex(@"^[A-Za-z0-9_\\-]*\z", RegexOptions.CultureInvariant);
             if (this.RequestId != null && false == regexRequestId.Match(this.RequestId).Success)
             {
                 // The pattern text is added to the message through Regex.ToString.

@@ -194,7 +194,7 @@ namespace Belvovan.ROS.Model
             }
 
             // EmploymentID (string) pattern
-            Regex regexEmploymentID = new Regex(@"[A-Za-z0-9_\\-]*", RegexOptions.CultureInvariant);
+            Regex regexEmploymentID = new Regex(@"^[A-Za-z0-9_\\-]*\z", RegexOptions.CultureInvariant);
             if (this.EmploymentID != null && false == regexEmploymentID.Match(this.EmploymentID).Success)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for EmploymentID, must match a pattern of " + regexEmploymentID, new [] { "EmploymentID" });

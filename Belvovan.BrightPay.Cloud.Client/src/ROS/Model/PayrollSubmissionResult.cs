@@ -236,7 +236,7 @@ namespace Belvovan.ROS.Model
             }
 
             // AcknowledgementID (string) pattern
-            Regex regexAcknowledgementID = new Regex(@"[A-Za-z0-9_\\-]*", RegexOptions.CultureInvariant);
+            Regex regexAcknowledgementID = new Regex(@"^[A-Za-z0-9_\\-]*\z", RegexOptions.CultureInvariant);
             if (this.AcknowledgementID != null && false == regexAcknowledgementID.Match(this.AcknowledgementID).Success)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for AcknowledgementID, must match a pattern of " + regexAcknowledgementID, new [] { "AcknowledgementID" });

@@ -1241,7 +1241,7 @@ namespace Belvovan.ROS.Model
             }
 
             // LineItemID (string) pattern
-            Regex regexLineItemID = new Regex(@"[A-Za-z0-9_\\-]*", RegexOptions.CultureInvariant);
+            Regex regexLineItemID = new Regex(@"^[A-Za-z0-9_\\-]*\z", RegexOptions.CultureInvariant);
             if (this.LineItemID != null && false == regexLineItemID.Match(this.LineItemID).Success)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for LineItemID, must match a pattern of " + regexLineItemID, new [] { "LineItemID" });
@@ -1260,7 +1260,7 @@ namespace Belvovan.ROS.Model
             }
 
             // PreviousLineItemID (string) pattern
-            Regex regexPreviousLineItemID = new Regex(@"[A-Za-z0-9_\\-]*", RegexOptions.CultureInvariant);
+            Regex regexPreviousLineItemID = new Regex(@"^[A-Za-z0-9_\\-]*\z", RegexOptions.CultureInvariant);
             if (this.PreviousLineItemID != null && false == regexPreviousLineItemID.Match(this.PreviousLineItemID).Success)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for PreviousLineItemID, must match a pattern of " + regexPreviousLineItemID, new [] { "PreviousLineItemID" });
@@ -1299,7 +1299,7 @@ namespace Belvovan.ROS.Model
             }
 
             // RpnNumber (string) pattern
-            Regex regexRpnNumber = new Regex(@"[A-Za-z0-9_\\-]*", RegexOptions.CultureInvariant);
+            Regex regexRpnNumber = new Regex(@"^[A-Za-z0-9_\\-]*\z", RegexOptions.CultureInvariant);
             if (this.RpnNumber != null && false == regexRpnNumber.Match(this.RpnNumber).Success)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for RpnNumber, must match a pattern of " + regexRpnNumber, new [] { "RpnNumber" });

@@ -693,7 +693,7 @@ namespace Belvovan.ROS.Model {
             }
 
             // RpnNumber (string) pattern
-            Regex regexRpnNumber = new Regex(@"[A-Za-z0-9_\\-]*", RegexOptions.CultureInvariant);
+            Regex regexRpnNumber = new Regex(@"^[A-Za-z0-9_\\-]*\z", RegexOptions.CultureInvariant);
             if (this.RpnNumber != null && false == regexRpnNumber.Match(this.RpnNumber).Success)
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Invalid value for RpnNumber, must match a pattern of " + regexRpnNumber, new [] { "RpnNumber" });

@@ -207,7 +207,7 @@ namespace Belvovan.ROS.Model
             }
 
             // SubmissionID (string) pattern
-            Regex regexSubmissionID = new Regex(@"[A-Za-z0-9_\\-]*", RegexOptions.CultureInvariant);
+            Regex regexSubmissionID = new Regex(@"^[A-Za-z0-9_\\-]*\z", RegexOptions.CultureInvariant);
             if (this.SubmissionID != null && false == regexSubmissionID.Match(this.SubmissionID).Success)
             {
                 yield return new ValidationResult("Invalid value for SubmissionID, must match a pattern of " + regexSubmissionID, new [] { "SubmissionID" });
