@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.Threading;
 using Belvovan.Utilities.Documents;
 using Xunit;
 
@@ -40,6 +42,25 @@ namespace Belvovan.Utilities.Tests
 			var parsed = FlowDocument.Parse(xml);
 			Assert.Equal(xml, parsed.GetXml());
 			Assert.Equal(text, parsed.GetPlainText());
+		}
+
+		[Fact]
+		public void ColumnWidthsWrittenUnderOneCultureReadTheSameUnderAnother()
+		{
+			var culture = Thread.CurrentThread.CurrentCulture;
+			try
+			{
+				Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+				var xml = BuildDocument().GetXml();
+				Assert.Contains("width=\"25%\"", FlowDocument.Parse(xml.Replace(",25", ".25")).GetHtml());
+				Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+				Assert.Contains("width=\"25%\"", FlowDocument.Parse(xml).GetHtml());
+				Assert.Contains("width=\"25%\"", FlowDocument.Parse(xml.Replace(".25", ",25")).GetHtml());
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
 		}
 	}
 }

@@ -36,9 +36,9 @@ namespace Belvovan.Utilities.Documents {
     internal void WriteAsXml(FlowDocumentStringBuilder sb) {
       sb.Append("<" + GetXmlNodeName(typeof(TableColumn), sb.IsAbbreviationEnabled), AppendAction.None);
       // Widths within 0.001 of zero count as unset and are not written. The format keeps up to
-      // five decimals, for example 0.333333 becomes "0.33333".
+      // five decimals with a point under any culture, for example 0.333333 becomes "0.33333".
       if (Math.Abs(PercentageWidth - 0.0) > 0.001) {
-        sb.Append($@" {GetXmlNodeName(GetType().GetProperty(nameof(PercentageWidth)), sb.IsAbbreviationEnabled)}=""{PercentageWidth:#0.#####}""", AppendAction.None);
+        sb.Append(FormattableString.Invariant($@" {GetXmlNodeName(GetType().GetProperty(nameof(PercentageWidth)), sb.IsAbbreviationEnabled)}=""{PercentageWidth:#0.#####}"""), AppendAction.None);
       }
       if (!string.IsNullOrEmpty(TextAlignment)) {
         sb.Append(@" " + GetXmlNodeName(GetType().GetProperty(nameof(TextAlignment)), sb.IsAbbreviationEnabled) + @"=""" + System.Security.SecurityElement.Escape(TextAlignment) + @"""", AppendAction.None);
@@ -67,9 +67,9 @@ namespace Belvovan.Utilities.Documents {
       // This accepts either the full property name or its abbreviated XmlNodeName ("W"), so
       // abbreviated and full XML both parse.
       if (xe.SelectSingleNode("@" + nameof(PercentageWidth) + "|@" + GetXmlNodeName(typeof(TableColumn).GetProperty(nameof(PercentageWidth)), true)) is XmlAttribute attr1) {
-        // Parsing uses the current culture, while writing uses a format whose decimal separator
-        // also depends on culture.
-        if (!double.TryParse(attr1.Value, out var value)) throw new Exception($"'{attr1.Value}' is not a valid value for @{attr1.Name}.");
+        // Parsing uses the invariant culture, as writing does; a comma, which files written under
+        // a comma culture hold, is read as the decimal point.
+        if (!double.TryParse(attr1.Value.Replace(',', '.'), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var value)) throw new Exception($"'{attr1.Value}' is not a valid value for @{attr1.Name}.");
         result.PercentageWidth = value;
       }
       if (xe.SelectSingleNode("@" + nameof(TextAlignment) + "|@" + GetXmlNodeName(typeof(TableColumn).GetProperty(nameof(TextAlignment)), true)) is XmlAttribute attr2) {
