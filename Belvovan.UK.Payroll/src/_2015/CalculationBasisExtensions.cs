@@ -15,14 +15,14 @@ namespace Belvovan.UK.Payroll._2015
         public static string AsString(this CalculationBasis value, bool toLower = false)
         {
             string result;
-            // Only Cumulative is named explicitly; WeekOne and any other value share the
+            // Only Cumulative is named explicitly; PeriodOne and any other value share the
             // "Week/Month 1" label.
             switch (value)
             {
                 case CalculationBasis.Cumulative:
                     result = "Cumulative";
                     break;
-                case CalculationBasis.WeekOne:
+                case CalculationBasis.PeriodOne:
                 default:
                     result = "Week/Month 1";
                     break;
