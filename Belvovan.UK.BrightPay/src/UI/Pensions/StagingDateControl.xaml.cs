@@ -166,10 +166,10 @@ namespace Belvovan.UK.BrightPay.UI.Pensions
             {
                 State = StagingDateControlState.Exempt;
             }
-            else if (State == StagingDateControlState.ManualEntry)
+            else if (State != StagingDateControlState.ManualEntry)
             {
-                // With no date and no exemption, ManualEntry falls back to Idle. Any other state
-                // is left unchanged.
+                // With no date and no exemption, any state but ManualEntry falls back to Idle;
+                // ManualEntry is left unchanged.
                 State = StagingDateControlState.Idle;
             }
         }
