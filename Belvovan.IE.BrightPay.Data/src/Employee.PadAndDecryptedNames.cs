@@ -261,8 +261,8 @@ namespace Belvovan.IE.BrightPay.Data
                 if (type == null)
                 {
                     matched.Description = padAddition.Name;
-                    matched.Amount = padAddition.Amount;
                 }
+                matched.Amount = padAddition.Amount;
 
                 UpdateDepartmentWeightings(matched, padAddition.Departments);
             }

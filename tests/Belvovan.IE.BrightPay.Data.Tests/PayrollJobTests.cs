@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using Belvovan.BrightPay.Cloud.Client.Models;
 using Belvovan.IE.BrightPay.Data;
 using Xunit;
 
@@ -206,6 +207,41 @@ namespace Belvovan.IE.BrightPay.Data.Tests
                     Assert.Equal(payslip.Employee.PaymentBankAccountName ?? payslip.Employee.FullName, transfer.Element(ns + "Cdtr").Element(ns + "Nm").Value);
                 }
                 Assert.Equal(payslips.Sum(e => e.Pay).ToString("F02"), document.Descendants(ns + "GrpHdr").Single().Element(ns + "CtrlSum").Value);
+            }
+        }
+
+        /// <summary>
+        /// An employee's part of a PAD request for the payslip, with no items yet.
+        /// </summary>
+        private static ClientPadRequestEmployee NewPadEmployee(Payslip payslip)
+        {
+            return new ClientPadRequestEmployee
+            {
+                GUID = payslip.Employee.Guid, Errors = new List<ClientPadRequestError>(), PeriodPayments = new List<ClientPadPaymentItem>(), HourlyPayments = new List<ClientPadPaymentItem>(),
+                DailyPayments = new List<ClientPadPaymentItem>(), PiecePayments = new List<ClientPadPaymentItem>(), Additions = new List<ClientPadAdditionItem>(),
+                Deductions = new List<ClientPadDeductionItem>(), PensionSchemes = new List<ClientPadPensionSchemeItem>(), SavingsSchemes = new List<ClientPadSavingsSchemeItem>()
+            };
+        }
+
+        [Fact]
+        public void APadRequestWritesTheNewAmountOfAnExistingAdditionWithAType()
+        {
+            CreateFileAndFinaliseJanuary();
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                var payslip = entities.Payslips.Where(e => e.IsOpen).ToList().Single(e => e.Employee.Surname == "Walsh");
+                var type = new AdditionType { Guid = Guid.NewGuid().ToString(), Name = "Bonus", IsPayeDeducted = true, Amount = 100m };
+                entities.AdditionTypes.AddObject(type);
+                payslip.Additions.Add(new Addition(type));
+                entities.SaveChanges();
+
+                var padEmployee = NewPadEmployee(payslip);
+                padEmployee.Additions.Add(new ClientPadAdditionItem { AdditionID = payslip.Additions.Single().Id, AdditionTypeID = type.Id, Name = "Bonus", Amount = 250m });
+                entities.Employer.ProcessPadRequest(entities, new ClientPadRequestModel { PeriodID = (int) payslip.PeriodId, Employees = new List<ClientPadRequestEmployee> { padEmployee } });
+
+                Assert.Equal(PadEmployeeState.Processed, padEmployee.State);
+                Assert.Equal(250m, payslip.Additions.Single().Amount);
             }
         }
     }
