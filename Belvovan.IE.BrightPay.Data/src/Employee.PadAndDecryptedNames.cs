@@ -290,8 +290,8 @@ namespace Belvovan.IE.BrightPay.Data
                 if (type == null)
                 {
                     matched.Description = padDeduction.Name;
-                    matched.Amount = padDeduction.Amount;
                 }
+                matched.Amount = padDeduction.Amount;
 
                 UpdateDepartmentWeightings(matched, padDeduction.Departments);
             }

@@ -244,5 +244,27 @@ namespace Belvovan.IE.BrightPay.Data.Tests
                 Assert.Equal(250m, payslip.Additions.Single().Amount);
             }
         }
+
+        [Fact]
+        public void APadRequestWritesTheNewAmountOfAnExistingDeductionWithAType()
+        {
+            CreateFileAndFinaliseJanuary();
+
+            using (Entities entities = Entities.FromFile(_filePath))
+            {
+                var payslip = entities.Payslips.Where(e => e.IsOpen).ToList().Single(e => e.Employee.Surname == "Walsh");
+                var type = new DeductionType { Guid = Guid.NewGuid().ToString(), Name = "Union Dues", Amount = 20m };
+                entities.DeductionTypes.AddObject(type);
+                payslip.Deductions.Add(new Deduction(type));
+                entities.SaveChanges();
+
+                var padEmployee = NewPadEmployee(payslip);
+                padEmployee.Deductions.Add(new ClientPadDeductionItem { DeductionID = payslip.Deductions.Single().Id, DeductionTypeID = type.Id, Name = "Union Dues", Amount = 35m });
+                entities.Employer.ProcessPadRequest(entities, new ClientPadRequestModel { PeriodID = (int) payslip.PeriodId, Employees = new List<ClientPadRequestEmployee> { padEmployee } });
+
+                Assert.Equal(PadEmployeeState.Processed, padEmployee.State);
+                Assert.Equal(35m, payslip.Deductions.Single().Amount);
+            }
+        }
     }
 }
