@@ -27,11 +27,24 @@ namespace Belvovan.IE.BrightPay.Data
         /// </summary>
         static readonly Regex Regex = new Regex(@"\<(?<type>String|Decimal|Integer|PoundsAndPence|Pence|DateTime|DayOfYear)\:(?<name>[A-Za-z0-9]+)(\:(?<format>[A-Za-z0-9\-]*))?\>");
 
-        // Public Holidays for 2014
-        static readonly DateTime[] PublicHolidays = new DateTime[] 
+        // Public Holidays of the year: New Year's Day, St Brigid's Day (from 2023: the first Monday of
+        // February, or 1 February when that is a Friday), St Patrick's Day, Easter Monday (Easter
+        // Sunday by the anonymous Gregorian algorithm), the first Mondays of May, June and August,
+        // the last Monday of October, Christmas Day and St Stephen's Day
+        static List<DateTime> PublicHolidays(int year)
         {
-            new DateTime(2014, 01, 01), new DateTime(2014, 03, 17), new DateTime(2014, 04, 21), new DateTime(2014, 05, 05), new DateTime(2014, 06, 02), new DateTime(2014, 08, 04), new DateTime(2014, 10, 27), new DateTime(2014, 12, 25), new DateTime(2014, 12, 26)
-        };
+            Func<int, DateTime> firstMonday = month => new DateTime(year, month, 1).AddDays((8 - (int)new DateTime(year, month, 1).DayOfWeek) % 7);
+            int a = year % 19, b = year / 100, c = year % 100, g = (b - (b + 8) / 25 + 1) / 3, h = (19 * a + b - b / 4 - g + 15) % 30, l = (32 + 2 * (b % 4) + 2 * (c / 4) - h - c % 4) % 7, n = h + l - 7 * ((a + 11 * h + 22 * l) / 451) + 114;
+            var publicHolidays = new List<DateTime>
+            {
+                new DateTime(year, 01, 01), new DateTime(year, 03, 17), new DateTime(year, n / 31, n % 31 + 1).AddDays(1), firstMonday(5), firstMonday(6), firstMonday(8), firstMonday(11).AddDays(-7), new DateTime(year, 12, 25), new DateTime(year, 12, 26)
+            };
+            if (year >= 2023)
+            {
+                publicHolidays.Add(new DateTime(year, 02, 01).DayOfWeek == DayOfWeek.Friday ? new DateTime(year, 02, 01) : firstMonday(2));
+            }
+            return publicHolidays;
+        }
 
         #endregion
 
@@ -532,10 +545,9 @@ namespace Belvovan.IE.BrightPay.Data
                     else if (String.CompareOrdinal(name, "NextWorkingDay") == 0)
                     {
                         var nextWorkingDay = value.AddDays(1);
-                        // Skips weekends and the listed public holidays. For example, Friday 25
-                        // April 2014 moves to Monday 28 April 2014. Holidays outside the listed
-                        // set are not skipped.
-                        while (nextWorkingDay.DayOfWeek == DayOfWeek.Saturday || nextWorkingDay.DayOfWeek == DayOfWeek.Sunday || PublicHolidays.Contains(nextWorkingDay.Date))
+                        // Skips weekends and the public holidays of the year. For example, Friday 25
+                        // April 2014 moves to Monday 28 April 2014.
+                        while (nextWorkingDay.DayOfWeek == DayOfWeek.Saturday || nextWorkingDay.DayOfWeek == DayOfWeek.Sunday || PublicHolidays(nextWorkingDay.Year).Contains(nextWorkingDay.Date))
                         {
                             nextWorkingDay = nextWorkingDay.AddDays(1);
                         }
@@ -580,7 +592,7 @@ namespace Belvovan.IE.BrightPay.Data
                     else if (String.CompareOrdinal(name, "NextWorkingDay") == 0)
                     {
                         var nextWorkingDay = value.AddDays(1);
-                        while (nextWorkingDay.DayOfWeek == DayOfWeek.Saturday || nextWorkingDay.DayOfWeek == DayOfWeek.Sunday || PublicHolidays.Contains(nextWorkingDay.Date))
+                        while (nextWorkingDay.DayOfWeek == DayOfWeek.Saturday || nextWorkingDay.DayOfWeek == DayOfWeek.Sunday || PublicHolidays(nextWorkingDay.Year).Contains(nextWorkingDay.Date))
                         {
                             nextWorkingDay = nextWorkingDay.AddDays(1);
                         }

@@ -210,6 +210,21 @@ namespace Belvovan.IE.BrightPay.Data.Tests
             }
         }
 
+        [Theory]
+        [InlineData("2026-01-30", "2026-02-03")]
+        [InlineData("2026-04-03", "2026-04-07")]
+        [InlineData("2026-05-01", "2026-05-05")]
+        public void ABankFilesNextWorkingDaySkipsTheWeekendAndThePublicHolidayAfterIt(string payDate, string nextWorkingDay)
+        {
+            var template = new BacsTemplate { Name = "Bank file", Header = "<DateTime:NextWorkingDay>", Data = string.Empty };
+            using (var writer = new StreamWriter(_outputPath))
+            {
+                template.WritePaymentsFile(writer, new Employer { Name = "Example Trading Ltd" }, new BankAccount(), new List<Payslip>(), DateTime.Parse(payDate));
+            }
+
+            Assert.Equal(nextWorkingDay, File.ReadAllLines(_outputPath)[0]);
+        }
+
         /// <summary>
         /// An employee's part of a PAD request for the payslip, with no items yet.
         /// </summary>
