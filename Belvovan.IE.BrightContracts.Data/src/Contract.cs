@@ -379,6 +379,7 @@ namespace Belvovan.IE.BrightContracts.Data
         /// </summary>
         public void CreateXpsDocument(string filePath, Dispatcher dispatcher, Action<string> dispatcherCallback, bool isTrial, bool join = false)
         {
+            Exception error = null;
             // This is to prevent the error: Cannot perform this opertion on a thread of state Unknown. ApartmentState must be set to STA before attempting this operation.
             Thread thread = new Thread(delegate()
             {
@@ -565,16 +566,17 @@ namespace Belvovan.IE.BrightContracts.Data
                 // with a gap of 20 then give (602 - 20) / 2 = 291.
                 document.ColumnWidth = (((document.PageWidth - document.PagePadding.Left) - document.PagePadding.Right) - (this.Context.ContractsSettings.ColumnSpacing * (this.Context.ContractsSettings.NumberOfColumns - 1))) / ((double) this.Context.ContractsSettings.NumberOfColumns);
                 // Any existing file is deleted first, including the empty one made by
-                // Path.GetTempFileName. If that fails, the thread ends quietly without writing,
-                // saving or calling back.
+                // Path.GetTempFileName. If that fails, the thread ends without writing, saving or
+                // calling back, and a joining caller gets the error.
                 if (File.Exists(filePath))
                 {
                     try
                     {
                         File.Delete(filePath);
                     }
-                    catch
+                    catch (Exception exception)
                     {
+                        error = exception;
                         return;
                     }
                 }
@@ -621,6 +623,10 @@ namespace Belvovan.IE.BrightContracts.Data
             if (join)
             {
                 thread.Join();
+                if (error != null)
+                {
+                    throw error;
+                }
             }
         }
 

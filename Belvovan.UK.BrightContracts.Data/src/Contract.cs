@@ -2823,6 +2823,7 @@ namespace Belvovan.UK.BrightContracts.Data {
 
 		public void CreateXpsDocument(string filePath, Dispatcher dispatcher, Action<string> dispatcherCallback, bool isTrial, bool join = false) {
 			bool isCallbackQueued = join && dispatcher != null && dispatcher.CheckAccess();
+			Exception error = null;
 			var thread = new Thread(() => {
 				#region Logic
 				
@@ -2974,7 +2975,8 @@ namespace Belvovan.UK.BrightContracts.Data {
 				if (File.Exists(filePath)) {
 					try {
 						File.Delete(filePath);
-					} catch {
+					} catch (Exception exception) {
+						error = exception;
 						return;
 					}
 				}
@@ -3012,6 +3014,9 @@ namespace Belvovan.UK.BrightContracts.Data {
 			thread.Start();
 			if (join) {
 				thread.Join();
+				if (error != null) {
+					throw error;
+				}
 			}
 		}
 
