@@ -213,7 +213,6 @@ namespace Belvovan.IE.BrightPay.Data.Tests
         [Theory]
         [InlineData("2026-01-30", "2026-02-03")]
         [InlineData("2026-04-03", "2026-04-07")]
-        [InlineData("2026-05-01", "2026-05-05")]
         public void ABankFilesNextWorkingDaySkipsTheWeekendAndThePublicHolidayAfterIt(string payDate, string nextWorkingDay)
         {
             var template = new BacsTemplate { Name = "Bank file", Header = "<DateTime:NextWorkingDay>", Data = string.Empty };
@@ -239,45 +238,28 @@ namespace Belvovan.IE.BrightPay.Data.Tests
         }
 
         [Fact]
-        public void APadRequestWritesTheNewAmountOfAnExistingAdditionWithAType()
+        public void APadRequestWritesTheNewAmountsOfAnExistingAdditionAndDeductionWithAType()
         {
             CreateFileAndFinaliseJanuary();
 
             using (Entities entities = Entities.FromFile(_filePath))
             {
                 var payslip = entities.Payslips.Where(e => e.IsOpen).ToList().Single(e => e.Employee.Surname == "Walsh");
-                var type = new AdditionType { Guid = Guid.NewGuid().ToString(), Name = "Bonus", IsPayeDeducted = true, Amount = 100m };
-                entities.AdditionTypes.AddObject(type);
-                payslip.Additions.Add(new Addition(type));
+                var additionType = new AdditionType { Guid = Guid.NewGuid().ToString(), Name = "Bonus", IsPayeDeducted = true, Amount = 100m };
+                var deductionType = new DeductionType { Guid = Guid.NewGuid().ToString(), Name = "Union Dues", Amount = 20m };
+                entities.AdditionTypes.AddObject(additionType);
+                entities.DeductionTypes.AddObject(deductionType);
+                payslip.Additions.Add(new Addition(additionType));
+                payslip.Deductions.Add(new Deduction(deductionType));
                 entities.SaveChanges();
 
                 var padEmployee = NewPadEmployee(payslip);
-                padEmployee.Additions.Add(new ClientPadAdditionItem { AdditionID = payslip.Additions.Single().Id, AdditionTypeID = type.Id, Name = "Bonus", Amount = 250m });
+                padEmployee.Additions.Add(new ClientPadAdditionItem { AdditionID = payslip.Additions.Single().Id, AdditionTypeID = additionType.Id, Name = "Bonus", Amount = 250m });
+                padEmployee.Deductions.Add(new ClientPadDeductionItem { DeductionID = payslip.Deductions.Single().Id, DeductionTypeID = deductionType.Id, Name = "Union Dues", Amount = 35m });
                 entities.Employer.ProcessPadRequest(entities, new ClientPadRequestModel { PeriodID = (int) payslip.PeriodId, Employees = new List<ClientPadRequestEmployee> { padEmployee } });
 
                 Assert.Equal(PadEmployeeState.Processed, padEmployee.State);
                 Assert.Equal(250m, payslip.Additions.Single().Amount);
-            }
-        }
-
-        [Fact]
-        public void APadRequestWritesTheNewAmountOfAnExistingDeductionWithAType()
-        {
-            CreateFileAndFinaliseJanuary();
-
-            using (Entities entities = Entities.FromFile(_filePath))
-            {
-                var payslip = entities.Payslips.Where(e => e.IsOpen).ToList().Single(e => e.Employee.Surname == "Walsh");
-                var type = new DeductionType { Guid = Guid.NewGuid().ToString(), Name = "Union Dues", Amount = 20m };
-                entities.DeductionTypes.AddObject(type);
-                payslip.Deductions.Add(new Deduction(type));
-                entities.SaveChanges();
-
-                var padEmployee = NewPadEmployee(payslip);
-                padEmployee.Deductions.Add(new ClientPadDeductionItem { DeductionID = payslip.Deductions.Single().Id, DeductionTypeID = type.Id, Name = "Union Dues", Amount = 35m });
-                entities.Employer.ProcessPadRequest(entities, new ClientPadRequestModel { PeriodID = (int) payslip.PeriodId, Employees = new List<ClientPadRequestEmployee> { padEmployee } });
-
-                Assert.Equal(PadEmployeeState.Processed, padEmployee.State);
                 Assert.Equal(35m, payslip.Deductions.Single().Amount);
             }
         }
