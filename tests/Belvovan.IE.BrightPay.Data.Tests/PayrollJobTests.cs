@@ -224,19 +224,6 @@ namespace Belvovan.IE.BrightPay.Data.Tests
             Assert.Equal(nextWorkingDay, File.ReadAllLines(_outputPath)[0]);
         }
 
-        /// <summary>
-        /// An employee's part of a PAD request for the payslip, with no items yet.
-        /// </summary>
-        private static ClientPadRequestEmployee NewPadEmployee(Payslip payslip)
-        {
-            return new ClientPadRequestEmployee
-            {
-                GUID = payslip.Employee.Guid, Errors = new List<ClientPadRequestError>(), PeriodPayments = new List<ClientPadPaymentItem>(), HourlyPayments = new List<ClientPadPaymentItem>(),
-                DailyPayments = new List<ClientPadPaymentItem>(), PiecePayments = new List<ClientPadPaymentItem>(), Additions = new List<ClientPadAdditionItem>(),
-                Deductions = new List<ClientPadDeductionItem>(), PensionSchemes = new List<ClientPadPensionSchemeItem>(), SavingsSchemes = new List<ClientPadSavingsSchemeItem>()
-            };
-        }
-
         [Fact]
         public void APadRequestWritesTheNewAmountsOfAnExistingAdditionAndDeductionWithAType()
         {
@@ -253,7 +240,12 @@ namespace Belvovan.IE.BrightPay.Data.Tests
                 payslip.Deductions.Add(new Deduction(deductionType));
                 entities.SaveChanges();
 
-                var padEmployee = NewPadEmployee(payslip);
+                var padEmployee = new ClientPadRequestEmployee
+                {
+                    GUID = payslip.Employee.Guid, Errors = new List<ClientPadRequestError>(), PeriodPayments = new List<ClientPadPaymentItem>(), HourlyPayments = new List<ClientPadPaymentItem>(),
+                    DailyPayments = new List<ClientPadPaymentItem>(), PiecePayments = new List<ClientPadPaymentItem>(), Additions = new List<ClientPadAdditionItem>(),
+                    Deductions = new List<ClientPadDeductionItem>(), PensionSchemes = new List<ClientPadPensionSchemeItem>(), SavingsSchemes = new List<ClientPadSavingsSchemeItem>()
+                };
                 padEmployee.Additions.Add(new ClientPadAdditionItem { AdditionID = payslip.Additions.Single().Id, AdditionTypeID = additionType.Id, Name = "Bonus", Amount = 250m });
                 padEmployee.Deductions.Add(new ClientPadDeductionItem { DeductionID = payslip.Deductions.Single().Id, DeductionTypeID = deductionType.Id, Name = "Union Dues", Amount = 35m });
                 entities.Employer.ProcessPadRequest(entities, new ClientPadRequestModel { PeriodID = (int) payslip.PeriodId, Employees = new List<ClientPadRequestEmployee> { padEmployee } });
